@@ -1,0 +1,195 @@
+namespace CYVIVEX.Kernel.Geography
+{
+    using System;
+    using System.Linq;
+
+    
+    /// <summary>
+    /// Reads POLYGON and LINESTRING well-known text. Each point is written as "x y" with an
+    /// optional z, where x is the longitude.
+    /// </summary>
+    public class WKTParser
+    {
+        public const string POLYGON = "POLYGON";
+        public const string LINESTRING = "LINESTRING";
+        public const string OPEN_TAG = "(";
+        public const string CLOSE_TAG = ")";
+        public const char DELIMITER = ',';
+        public const char GEO_DELIMITER = ' ';
+
+        public bool TryParseGeography(string wkt, out Geography geography)
+        {
+            geography = null;
+            if (!string.IsNullOrEmpty(wkt))
+            {
+                // The keyword is matched case-sensitively after trimming. If polygon parsing
+                // fails, the text still goes through the LINESTRING check.
+                if (wkt.Trim().StartsWith(POLYGON))
+                {
+                    GeoPolygon polygon;
+                    
+                    if (TryParsePolygon(wkt, out polygon))
+                    {
+                        geography = polygon;
+                        return true;
+                    }
+                }
+                if (wkt.Trim().StartsWith(LINESTRING))
+                {
+                    GeoLine geoLine;
+                    
+                    if (TryParseLine(wkt, out geoLine))
+                    {
+                        geography = geoLine;
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        public bool TryParsePolygon(string wkt, out GeoPolygon polygon)
+        {
+            polygon = null;
+            if (!string.IsNullOrEmpty(wkt))
+            {
+                if (wkt.Trim().StartsWith(POLYGON))
+                {
+                
+                    // Skipping two open tags passes "POLYGON ((". Reading stops at the first ")",
+                    // so only the first ring is read.
+                    string[] points = ExtractPoints(wkt, POLYGON,
+                        new string[] { OPEN_TAG, OPEN_TAG }, CLOSE_TAG);
+
+                    if (points != null)
+                    {
+                        polygon = new GeoPolygon();
+                        return AddPoints(polygon, points);
+                    }
+                }
+
+            }
+            return false;
+        }
+
+        public bool TryParseLine(string wkt, out GeoLine geoLine)
+        {
+            geoLine = null;
+            if (!string.IsNullOrEmpty(wkt))
+            {
+                if (wkt.Trim().StartsWith(LINESTRING))
+                {
+                
+                    string[] points = ExtractPoints(wkt, LINESTRING,
+                        new string[] { OPEN_TAG }, CLOSE_TAG);
+
+                    if (points != null)
+                    {
+                        geoLine = new GeoLine();
+                        return AddPoints(geoLine, points);
+                    }
+                }
+
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Returns the comma-split text between the last opening tag and the next close tag, or
+        /// null. For example, "POLYGON ((1 2, 3 4))" gives "1 2" and " 3 4". Empty wkt or suffix
+        /// throws.
+        /// </summary>
+        private string[] ExtractPoints(string wkt, string suffix, string[] tags, string closeTag)
+        {
+            if (string.IsNullOrEmpty(wkt) ||
+                string.IsNullOrEmpty(suffix))
+            {
+                throw new ArgumentNullException();
+            }
+
+            string trimmed = wkt.Trim();
+
+            int startIndex = trimmed.IndexOf(suffix);
+
+            if (startIndex >= 0)
+            {
+                if (tags != null)
+                {
+                    startIndex += suffix.Length;
+                    foreach (string tag in tags)
+                    {
+                        if (startIndex >= 0)
+                        {
+                            startIndex = trimmed.IndexOf(tag, startIndex);
+                            // A missing tag leaves -1. Since later steps need a non-negative
+                            // index, the extraction then returns null.
+                            if (startIndex > 0)
+                            {
+                                startIndex += tag.Length;
+                            }
+                        }
+                    }
+                }
+
+
+                if (startIndex > 0)
+                {
+                    int endindex = trimmed.IndexOf(closeTag, startIndex);
+                    // Empty parentheses give endindex equal to startIndex, which yields null.
+                    if (endindex > startIndex)
+                    {
+                        string points = trimmed.Substring(startIndex, endindex - startIndex);
+
+                        if (!string.IsNullOrEmpty(points))
+                        {
+                            return points.Split(DELIMITER);
+                        }
+                    }
+                }
+            }
+            return null;
+        }
+
+        private bool AddPoints(GeoFigure figure, string[] points)
+        {
+            if (figure == null || points == null)
+            {
+                throw new ArgumentNullException("");
+            }
+
+            foreach (var strPoint in points)
+            {
+                // The split is on single spaces. "1  2" gives an empty second field, so that point
+                // fails to parse and is dropped.
+                string[] xyz = strPoint.Trim().Split(GEO_DELIMITER);
+                if ((xyz != null) && (xyz.Length > 1))
+                {
+                    double d1,d2;
+                    double d3 = 0;
+
+                    // The first number is stored as longitude (d2) and the second as latitude
+                    // (d1), because the GeoInformation constructor takes latitude first. Invariant
+                    // culture makes "." the decimal separator whatever the locale.
+                    if (double.TryParse(xyz[0], System.Globalization.NumberStyles.Any,
+                        System.Globalization.CultureInfo.InvariantCulture.NumberFormat, out d2) &&
+                        double.TryParse(xyz[1], System.Globalization.NumberStyles.Any,
+                        System.Globalization.CultureInfo.InvariantCulture.NumberFormat, out d1))
+                    {
+                        if ((xyz.Length > 2) && 
+                            (!double.TryParse(xyz[2], System.Globalization.NumberStyles.Any,
+                        System.Globalization.CultureInfo.InvariantCulture.NumberFormat, out d3)))
+                        {
+                            // An unreadable z value becomes 0 rather than rejecting the point.
+                            d3 = 0;
+                        }
+
+                        figure.AddPoint(new GeoInformation(d1, d2, d3));
+                    }
+                }
+            }
+            // True only when every item produced a point, assuming the figure started empty. On
+            // false, the figure still holds the points that did parse.
+            return (figure.Points().Length == points.Length);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace CYVIVEX.Service.DTO.V243
+{
+    /// <summary>
+    /// Members are matched by exact name, so the spelling "unknonw" must stay as it is.
+    /// </summary>
+    public enum ServiceURLType
+    {
+        unknonw, Content, USAM, PUSH
+    }
+}

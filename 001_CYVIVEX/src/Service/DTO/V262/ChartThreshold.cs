@@ -1,0 +1,22 @@
+using System;
+using System.ServiceModel;
+using System.Runtime.Serialization;
+
+namespace CYVIVEX.Service.DTO.V262
+{
+#if SILVERLIGHT
+    [DataContract(Name = "ChartThreshold", Namespace = "http://tempuri.org/CYVIVEX.Service.DTO.V262.xsd")]
+    [Bindable(true)]
+#else
+    [DataContract(Name = "ChartThreshold", Namespace = "http://tempuri.org/CYVIVEX.Service.DTO.V262.xsd")]
+    [Serializable]
+#endif
+    public class ChartThreshold
+    {
+        [DataMember(IsRequired = true, Order = 5, EmitDefaultValue = false)]
+        public object Value { get; set; }
+
+        [DataMember(IsRequired = true, Order = 10, EmitDefaultValue = false)]
+        public int Color { get; set; }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Runtime.Serialization;
+using CYVIVEX.Service.DTO.V260;
+
+namespace CYVIVEX.Service.DTO.V470
+{
+    using CYVIVEX.Kernel.Content.Service;
+
+    /// <summary>
+    /// WCF replaces {0} with the generic argument's type name, so each T gets its own contract
+    /// name.
+    /// </summary>
+    [DataContract(Name="IdxPVRof{0}")]
+	[Serializable]
+	/// <summary>
+	/// Class IndexedPropertyValueRecord
+	/// </summary>
+	/// <typeparam name="T"></typeparam>
+	public class IndexPropertyValueRecord<T> : PropertyValueRecord
+	{
+		/// <summary>
+		/// Gets or sets the values.
+		/// </summary>
+		/// <value>The values.</value>
+		[DataMember]
+		public IndexValueRecordItem<T>[] Values { get; set; }
+		/// <summary>
+		/// Marks the record as first available with service version V470.
+		/// </summary>
+		internal override ServiceVersions SupportedSince
+		{
+			get { return ServiceVersions.V470; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace CYVIVEX.Service
+{
+    public interface IUBIKService
+    {
+         CYVIVEXServiceEnvironment Environment { get; set; }
+         Guid ID {get;set;}
+    }
+}

@@ -1,0 +1,29 @@
+using CYVIVEX.SmartStudio.Modules.ProjectEditor.ViewModels;
+using System.Windows.Controls;
+
+namespace CYVIVEX.SmartStudio.Modules.ProjectEditor.Views
+{
+
+	public partial class ProjectView : UserControl
+	{
+		/// <summary>
+		/// Typed access to DataContext. The cast throws when DataContext is another type.
+		/// </summary>
+		ProjectViewModel ViewModel
+		{
+			get
+			{
+				return (ProjectViewModel)DataContext;
+			}
+		}
+
+
+		#region Constructors
+
+		public ProjectView()
+		{
+			InitializeComponent();
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,14 @@
+namespace CYVIVEX.Abstract.Content
+{
+    /// <summary>
+    /// Values are spaced by 10, leaving room for new levels between them; Read is 0 and the
+    /// default.
+    /// </summary>
+    public enum LockStatus
+    {
+        Read = 0,
+        ReadWrite = 10,
+        UserReadSystemWrite = 20,
+        SystemReadUserWrite = 30,
+    }
+}

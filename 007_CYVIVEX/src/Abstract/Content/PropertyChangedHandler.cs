@@ -1,0 +1,4 @@
+namespace CYVIVEX.Abstract.Content
+{
+    public delegate void PropertyChangedHandler(IProperty sender, IValueChangedArgs e);
+}

@@ -1,0 +1,7 @@
+namespace CYVIVEX.Abstract.Content
+{
+    public enum PropertyMode
+    {
+        initialize, active, reInitialize
+    }
+}

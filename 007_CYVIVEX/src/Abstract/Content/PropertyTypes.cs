@@ -1,0 +1,28 @@
+using System;
+namespace CYVIVEX.Abstract.Content
+{
+    /// <summary>
+    /// 11 and 12 are unused; numbers are shared codes, so never reuse or renumber them.
+    /// </summary>
+    public enum PropertyTypes
+    {
+        Undefined = 0,
+        Bool = 1,
+        String = 2,
+        Int = 3,
+        Double = 4,
+        DateTime = 5,
+        Guid = 6,
+        FileReference = 7,
+
+        GeoData = 8,
+
+        XML = 9,
+
+        ByteStream = 10,
+
+        Geography = 13,
+        Signature = 14,
+        Chart = 15
+    }
+}

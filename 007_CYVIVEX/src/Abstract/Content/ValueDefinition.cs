@@ -1,0 +1,21 @@
+namespace CYVIVEX.Abstract.Content
+{
+    /// <summary>
+    /// Default and SingleValue share 0 and cannot be told apart at runtime. Range comparisons sit
+    /// in the block from 32 upward, the collection test at 16.
+    /// </summary>
+    public enum ValueDefinition
+    {
+        Default = 0,
+        SingleValue = 0,
+
+        CollectionIn = 16,
+
+        InclusiveGreater = 32,
+        ExclusiveGreater = 33,
+        InclusiveLess = 34,
+        ExclusiveLess = 35,
+        InclusiveBetween = 36,
+        ExclusiveBetween = 37
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace CYVIVEX.Service.DTO.V223
+{
+    [DataContract]
+    public class SatelliteCriterion : PushCriterion
+    {
+
+
+        /// <summary>
+        /// Defaults to Guid.Empty when absent from the payload.
+        /// </summary>
+        [DataMember]
+        public virtual Guid SatelliteID
+        {
+            get;
+            set;
+        }
+
+        public SatelliteCriterion() { }
+    }
+}

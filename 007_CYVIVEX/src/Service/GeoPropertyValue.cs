@@ -1,0 +1,45 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace CYVIVEX.Service
+{
+    [DataContract]
+    public class GeoPropertyValue : PropertyValue, IEquatable<GeoPropertyValue>
+    {
+        public GeoPropertyValue() { }
+
+        [DataMember]
+        public GeoData Value { get; set; }
+
+        public override object GetValue()
+        {
+            return Value;
+        }
+        public override bool Equals(object obj)
+        {
+            return obj is GeoPropertyValue && Equals((GeoPropertyValue)obj);
+        }
+        /// <summary>
+        /// Only Value is compared; MetaPropertyID and the other base members take no part.
+        /// </summary>
+        public bool Equals(GeoPropertyValue toCompare)
+        {
+            if (toCompare != null)
+            {
+                if (Value != null)
+                {
+                    return Value.Equals(toCompare.Value);
+                }
+                return toCompare.Value == null;
+            }
+            return false;
+        }
+        /// <summary>
+        /// Reference hash while Equals is value based.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return base.GetHashCode();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Data.SqlClient;
+using VM = CYVIVEX.Data.DynamicLiveMode.DAO.DTO.ViewModels;
+
+
+namespace CYVIVEX.Data.DynamicLiveMode.DAO {
+    /// <summary>
+    /// Lists the databases reachable over the given connection.
+    /// </summary>
+    public interface IDatabaseSchemaDAO {
+        string[] GetDatabaseNames(SqlConnection connection);
+    }
+}

@@ -1,0 +1,9 @@
+namespace CYVIVEX.Data.DynamicLiveMode.DAO {
+    /// <summary>
+    /// Tells a generated select whether to return rows or only their number.
+    /// </summary>
+    public enum SelectionMode {
+        READ,
+        COUNT
+    }
+}

@@ -1,0 +1,15 @@
+namespace CYVIVEX.DataExchange
+{
+    /// <summary>
+    /// error sits at 100, apart from the normal outcomes.
+    /// </summary>
+    public enum DataExchangeImportStatus
+    {
+        undefined,
+        created,
+        updated,
+        skipped,
+
+        error = 100
+    }
+}

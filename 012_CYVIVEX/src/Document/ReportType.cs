@@ -1,0 +1,13 @@
+namespace CYVIVEX.Document
+{
+    /// <summary>
+    /// Unknown is the default value.
+    /// </summary>
+    public enum ReportType
+    {
+        Unknown,
+        Excel,
+        Visio,
+        ExcelWithMacro,
+    }
+}

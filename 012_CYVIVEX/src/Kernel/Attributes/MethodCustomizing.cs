@@ -1,0 +1,16 @@
+namespace CYVIVEX.Kernel.Attributes
+{
+    using System;
+
+    /// <summary>
+    /// Value is the overrideable flag for the marked method.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public class MethodCustomizing : CYVIVEXCustomizingAttribute
+    {
+        public MethodCustomizing(bool overrideable)
+        {
+            this.m_value = overrideable;
+        }
+    }
+}

@@ -1,0 +1,407 @@
+using System;
+using System.Collections.Generic;
+using CYVIVEX.Archon;
+using CYVIVEX.Content.ACM;
+using CYVIVEX.Kernel.SSO;
+using CYVIVEX.Service.DTO.V220;
+
+namespace CYVIVEX.Kernel
+{
+    public class CYVIVEXSessionManager
+    {
+        private object m_lock = new object();
+        private Dictionary<SessionKey, SessionInformation> m_sessions = new Dictionary<SessionKey, SessionInformation>();
+        private Dictionary<Guid, SessionKey> m_tokens = new Dictionary<Guid, SessionKey>();
+
+        public virtual CYVIVEXEnvironment Environment { get; private set; }
+
+        public bool DeviceRestrictive { get; protected set; }
+
+        public bool LoginRestrictive { get; protected set; }
+
+        public bool TokenRestrictive { get; protected set; }
+
+        public virtual int TokenValidityPeriode { get; set; } = 300;
+
+        private const int DEFAULT_TOKEN_VALIDITY_PERIODE = 300;
+
+        private const int DEFAULT_SESSION_DURATION_HOURS = 1;
+
+        public CYVIVEXSessionManager(CYVIVEXEnvironment environment, bool deviceRestrictive, bool loginRestrictive, bool tokenRestrictive)
+        {
+            Environment = environment ?? throw new ArgumentNullException(nameof(environment));
+            DeviceRestrictive = deviceRestrictive;
+            LoginRestrictive = loginRestrictive;
+            TokenRestrictive = tokenRestrictive;
+        }
+
+        internal void Terminate() => CancelAllOpenSessions();
+
+        protected virtual bool CheckSatellite(SessionDetails info, out SatelliteDevice satellite)
+        {
+            if (info == null) { throw new ArgumentNullException(nameof(info)); }
+            satellite = SatelliteDevice.GetSatelliteInstance(info.SatelliteName, Environment);
+            return satellite != null ? satellite.IsActive() || !DeviceRestrictive : !DeviceRestrictive;
+        }
+
+        protected virtual bool CheckLogin(CredentialDetails info, out Login login)
+        {
+            if (info == null) { throw new ArgumentNullException(nameof(info)); }
+            login = LoginFinder.Instance.GetLoginInstance(info.LoginName, info.DomainName, Environment, info.OsType);
+            return login != null ? login.ValidatePassword(info.Password) || !LoginRestrictive : !LoginRestrictive;
+        }
+
+        protected virtual bool CheckLogin(LoginDetails info, out Login login)
+        {
+            if (info == null) { throw new ArgumentNullException(nameof(info)); }
+            login = LoginFinder.Instance.GetLoginInstance(info.LoginName, info.DomainName, Environment, info.OsType);
+            return login != null || !LoginRestrictive ;
+        }
+
+        protected virtual bool CheckLogin(SSODetails info, out Login login)
+        {
+            if (info == null) { throw new ArgumentNullException(nameof(info)); }
+            if (info.Processor == null) { throw new ArgumentNullException(nameof(info.Processor)); }
+            login = null;
+            if (info.Processor is ICyvivexAuthSSOProcessor uibkAuth)
+            {
+                login = uibkAuth.GetLogin(info.OsType);
+            }
+            else if (!string.IsNullOrEmpty(info.Processor.GetLoginID()))
+            {
+                login = LoginFinder.Instance.GetLoginInstance(info.Processor.GetLoginID(), null, Environment, info.OsType);
+            }
+            return login != null;
+        }
+
+        private bool ValidTenantRelationship(Login login, Tenant tenant)
+        {
+            return tenant != null ? login != null ? login.PrimaryTenant?.Equals(tenant) == true : false : true;
+        }
+
+        public virtual void CancelAllOpenSessions()
+        {
+            lock (m_lock)
+            {
+                m_sessions.Clear();
+            }
+        }
+
+        internal virtual List<SessionInformation> SessionInformation()
+        {
+            List<SessionInformation> sessions = new List<SessionInformation>();
+            sessions.AddRange(m_sessions.Values);
+            return sessions;
+        }
+
+        public virtual bool ForceDisconnectionOfSession(Guid token)
+        {
+            if (m_tokens.TryGetValue(token, out SessionKey key))
+            {
+                if (m_sessions.TryGetValue(key, out SessionInformation session))
+                {
+                    session.Disconnecting = true;
+                    return session.Disconnecting;
+                }
+            }
+            return false;
+        }
+
+        public virtual bool ForceDisconnectionOfAllSessions()
+        {
+            bool result = true;
+            foreach (var session in m_sessions.Values)
+            {
+                session.Disconnecting = true;
+                result &= session.Disconnecting;
+            }
+            return result;
+        }
+
+        public virtual bool CloseCyvivexSession(Guid token, IArchonHandler archonHandler = null)
+        {
+            lock (m_lock)
+            {
+                if (m_tokens.TryGetValue(token, out SessionKey key))
+                {
+                    if (m_sessions.TryGetValue(key, out SessionInformation session))
+                    {
+                        bool killSession = archonHandler == null;
+                        if (archonHandler != null)
+                        {
+                            killSession = archonHandler.TryDeleteSession(key.Login, key.Device);
+                            if (!killSession)
+                            {
+                                if (archonHandler.TryGetSessionDetails(key.Login, key.Device, out string license, out DateTime expires))
+                                {
+                                    UpdateSessionWithExpiresTimestamp(session, expires);
+                                }
+                                else
+                                {
+                                    killSession = true;
+                                }
+                            }
+                        }
+
+                        if (killSession && session.Session != null && session.Session.Terminate())
+                        {
+                            m_sessions.Remove(key);
+                            m_tokens.Remove(token);
+                            return true;
+                        }
+                    }
+                }
+            }
+            return false;
+        }
+
+        internal virtual bool TryLoadAndAddSession(SessionKey key, out SessionInformation session)
+        {
+            session = null;
+            Query query = Query.CreateTemporaryInstance(Environment, CYVIVEXMobileSession.SystemMetaClass(Environment));
+            query.AddSearchCriterion<string>("LOGINNAME", -1, key.Login, QuerySearchItemOperator.Equals, true);
+            query.AddSearchCriterion<string>("SATELLITE_ID", -1, key.Device, QuerySearchItemOperator.Equals, true);
+            query.AddSearchCriterion<DateTime>("LICENSE_EXPIRE_TS", -1, DateTime.Now, QuerySearchItemOperator.GreaterThan, true);
+            CYVIVEXMobileSession sess = null;
+            foreach (CYVIVEXMobileSession s in query.Evaluate())
+            {
+                if (s.LogoutTimeStamp == null)
+                {
+                    if (sess == null || s.LicenseExpireTimeStamp > sess.LicenseExpireTimeStamp)
+                    {
+                        sess = s;
+                    }
+                }
+            }
+            if (sess != null)
+            {
+                ClientInformation info = new ClientInformation()
+                {
+                    ClientName = sess.ClientName,
+                    CustomizingVersion = sess.CustomizingVersion,
+                    KernelVersion = sess.KernelVersion
+                };
+                session = new SessionInformation(sess, info);
+                lock (m_lock)
+                {
+                    if (!m_sessions.ContainsKey(key))
+                    {
+                        m_sessions.Add(key, session);
+                    }
+                }
+            }
+            return session != null;
+        }
+
+        internal virtual SessionInformation CreateAndAddSession(
+            SessionKey key,
+            SessionDetails information,
+            SatelliteDevice satellite,
+            Login login,
+            string license = null,
+            DateTime? expireTS = null)
+        {
+            MetaClass mc = information is CredentialDetails || information is SSODetails ?
+                CYVIVEXMobileSession.SystemMetaClass(Environment) :
+                CYVIVEXSession.SystemMetaClass(Environment);
+            if (mc != null && ValidTenantRelationship(login, information.Tenant))
+            {
+                BaseClass bc = mc.CreateNewInstance();
+                if (bc != null)
+                {
+                    if (bc is CYVIVEXSession session)
+                    {
+                        session.Login = login;
+                        session.Satellite = satellite;
+                        session.StampLoginTime();
+                        session.Tenant = information.Tenant;
+                        if (session is CYVIVEXMobileSession uMS)
+                        {
+                            uMS.LoginID = information.GetLoginID();
+                            uMS.SatelliteID = information.SatelliteName;
+                            uMS.ApplicationName = information.Application;
+                            uMS.ContextName = information.Context;
+                            uMS.GEO = information.Geo;
+                            uMS.Model = information.Model;
+                            uMS.Manufacturer = information.Manufacturer;
+                            uMS.OSType = information.OsType;
+                            uMS.OSVersionCode = information.OSVersionCode;
+                            uMS.LicenseKey = license;
+                            uMS.LicenseExpireTimeStamp = expireTS.Value;
+                        }
+                        session.Save();
+                        SessionInformation result = new SessionInformation(session, information.ClientInformation);
+                        lock (m_lock)
+                        {
+                            if (!m_sessions.ContainsKey(key))
+                            {
+                                m_sessions.Add(key, result);
+                            }
+                        }
+                        return result;
+                    }
+                }
+            }
+            return null;
+        }
+
+        internal virtual void UpdateSessionWithExpiresTimestamp(SessionInformation session, DateTime expires)
+        {
+            if (session == null) { throw new ArgumentNullException(nameof(session)); }
+            if (session.Session != null)
+            {
+                if (session.Session is CYVIVEXMobileSession ums)
+                {
+                    if (ums.LicenseExpireTimeStamp > expires)
+                    {
+                        ums.LicenseExpireTimeStamp = expires;
+                        ums.Save();
+                    }
+                }
+            }
+        }
+
+        public virtual CreateSessionInformation CreateSession(LoginDetails information)
+        {
+            if (information == null) { throw new ArgumentNullException(nameof(information)); }
+            CreateSessionInformation info = new CreateSessionInformation();
+            if (information.IsValid())
+            {
+                info.SatelliteOK = CheckSatellite(information, out SatelliteDevice satellite);
+                info.SatelliteBlocked = satellite != null && !satellite.IsActive();
+                info.LoginOK = CheckLogin(information, out Login login);
+                if (info.LoginOK && info.SatelliteOK)
+                {
+                    SessionKey key = new SessionKey(information.GetLoginID(), information.SatelliteName, Guid.NewGuid());
+                    SessionInformation session = CreateAndAddSession(key, information, satellite, login);
+                    if (session != null)
+                    {
+                        session.SetTokenValidity();
+                        m_tokens.Add(session.Session.UID, key);
+                        info.Token = session.Session.UID;
+                        info.Session = session.Session;
+                    }
+                }
+            }
+            return info;
+        }
+
+        public virtual SessionInformation VerifyTokenValidity(Guid token)
+        {
+            if (m_tokens.TryGetValue(token, out SessionKey key))
+            {
+                if (m_sessions.TryGetValue(key, out var session))
+                {
+                    session.Ping();
+                    return session;
+                }
+            }
+            return null;
+        }
+
+        public virtual CreateSessionInformation CreateToken(SessionDetails information)
+        {
+            if (information == null) { throw new ArgumentNullException(nameof(information)); }
+            CreateSessionInformation info = new CreateSessionInformation();
+            Login login = null;
+            SatelliteDevice satellite = null;
+            if (information.IsValid())
+            {
+                info.SatelliteOK = CheckSatellite(information, out satellite);
+                info.SatelliteBlocked = satellite != null && !satellite.IsActive();
+                if (information is CredentialDetails cd)
+                {
+                    info.LoginOK = CheckLogin(cd, out login);
+                    info.PasswordProtectionFailed = login != null;
+                }
+                else if (information is SSODetails sso)
+                {
+                    info.LoginOK = CheckLogin(sso, out login);
+                }
+                if (info.LoginOK && info.SatelliteOK)
+                {
+                    SessionInformation session = null;
+                    string license = null;
+                    DateTime? expires = null;
+                    SessionKey key = new SessionKey(information.GetLoginID(), information.SatelliteName);
+                    if (information.ArchonHandler != null && information.ArchonHandler.TryPostSession(information.GetLoginID(), information.SatelliteName, out license, out DateTime expiresTS))
+                    {
+                        expires = expiresTS;
+                        info.Licensed = true;
+                    }
+                    lock (m_lock)
+                    {
+                        if (m_sessions.TryGetValue(key, out session) || TryLoadAndAddSession(key, out session))
+                        {
+                            if (!session.ValidLicense(license))
+                            {
+                                RemoveToken(key);
+                                m_sessions.Remove(key);
+                            }
+                            else
+                            {
+                                info.Token = RenewToken(key, session);
+                                if (expires != null)
+                                {
+                                    UpdateSessionWithExpiresTimestamp(session, expires.Value);
+                                }
+                            }
+                        }
+                        if (info.Token == null)
+                        {
+                            session = CreateAndAddSession(key, information, satellite, login, license, expires ?? DateTime.Now.AddHours(DEFAULT_SESSION_DURATION_HOURS));
+                            info.Token = NewToken(key, session);
+                        }
+                        info.Session = session.Session;
+                    }
+                }
+            }
+            if (!info.OK)
+            {
+                LoginEvent.Create(Environment, info.PasswordProtectionFailed, !info.LoginOK && login == null, !info.SatelliteOK && satellite == null, info.SatelliteBlocked, information);
+            }
+            return info;
+        }
+
+        private Guid NewToken(SessionKey key, SessionInformation session)
+        {
+            if (session == null) { throw new ArgumentNullException(nameof(session)); }
+            session.SetTokenValidity(TokenValidityPeriode);
+            Guid result = Guid.NewGuid();
+            m_tokens.Add(result, key);
+            session.LastPing = DateTime.Now;
+            return result;
+        }
+
+        private bool TryGetToken(SessionKey key, out Guid token)
+        {
+            token = new Guid();
+            foreach (var item in m_tokens)
+            {
+                if (item.Value.Equals(key))
+                {
+                    token = item.Key;
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private void RemoveToken(SessionKey key)
+        {
+            if (TryGetToken(key, out Guid token))
+            {
+                m_tokens.Remove(token);
+            }
+        }
+
+        private Guid RenewToken(SessionKey key, SessionInformation session)
+        {
+            lock (m_lock)
+            {
+                RemoveToken(key);
+                return NewToken(key, session);
+            }
+        }
+    }
+}

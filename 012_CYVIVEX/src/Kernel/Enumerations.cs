@@ -1,0 +1,81 @@
+namespace CYVIVEX.Kernel
+{
+    public enum ACMDeleteConfiguration
+    {
+        NotDeleteable,
+        RemoveFromOwner,
+        Deleteable,
+    }
+
+    public enum BinariesDeploymentTypes
+    {
+        undefined,
+        FileSystem,
+        Database,
+    }
+
+    public enum DeleteStatus
+    {
+        /// <summary>
+        /// Explicit values are fixed so a stored status keeps its meaning if members are reordered;
+        /// Deleted is negative and lies outside the marked range.
+        /// </summary>
+        NotDeleted = 0,
+        Deleted = -1,
+        MarkedForDeletion = 1,
+        MarkedForShallowDeletion = 2,
+    }
+
+    public enum DocumentTypes
+    {
+        Binaries,
+        Document,
+        Template,
+        Report,
+        TemporaryFiles,
+        LocalBinaries,
+        LocalBinaryCopy,
+        LocalCompile,
+        LocalVersions,
+        LocalPlugins,
+        LocalTemporary,
+        LocalDebug,
+        Backup,
+
+        ImportDocuments,
+        ExportDocuments,
+    }
+
+    public enum FileSystemTypes
+    {
+        Undefined,
+        UNC,
+        Cloud,
+    }
+
+    /// <summary>
+    /// Members are declared in ascending version order, so an ordinal comparison follows version
+    /// order only while new versions are appended at the end.
+    /// </summary>
+    public enum KernelVersions
+    {
+        unknown,
+        Version_2_2_0_0,
+        Version_2_2_1_0,
+        Version_2_2_2_0,
+        Version_2_2_3_0,
+        Version_2_3_0_0,
+        Version_2_4_0_0,
+        Version_2_5_0_0,
+        Version_2_5_1_0,
+        Version_2_5_2_0,
+        Version_2_6_0_0,
+        Version_2_6_1_0,
+        Version_2_6_2_0,
+        Version_2_6_3_0,
+        Version_3_5_0_0,
+        Version_3_6_0_0,
+        Version_3_7_0_0,
+        Version_4_0_0_0,
+    }
+}

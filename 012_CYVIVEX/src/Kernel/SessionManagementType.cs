@@ -1,0 +1,11 @@
+namespace CYVIVEX.Kernel
+{
+  /// <summary>
+  /// The default value 0 selects SingleLocal_Management.
+  /// </summary>
+  public enum SessionManagementType
+  {
+    SingleLocal_Management = 0,
+    LAS_Management = 1
+  }
+}

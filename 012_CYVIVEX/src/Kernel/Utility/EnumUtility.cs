@@ -1,0 +1,92 @@
+using System;
+using System.Linq;
+
+namespace CYVIVEX.Kernel.Utility
+{
+
+    public class EnumUtility
+    {
+        public const string DESCR = "Description";
+        public const string ORDER = "Order";
+
+        /// <summary>
+        /// Get an attribute from current item.
+        /// IMPORTANT. If T (type of result) is not equal to type of attribute value an empty result is returned without notification.
+        /// </summary>
+        /// <typeparam name="T">The result type of method.</typeparam>
+        /// <param name="item">The current item of string which to get attribute from.</param>
+        /// <param name="attribute">The name of requested attribute.</param>
+        public static T GetAttribute<T>(object item, string attribute)
+        {
+            // Both arguments are checked before reflection. The item's string form is used as the
+            // field name.
+            if (item == null)
+            {
+                throw new ArgumentNullException("Item must not be null!");
+            }
+
+            if (string.IsNullOrEmpty(attribute))
+            {
+                throw new ArgumentNullException("attribute");
+            }
+
+            // Scans the named arguments of every attribute on the field named after item, usually
+            // an enum member. Returns the first one whose name matches and whose value is already
+            // a T. No conversion is attempted.
+            var memInfo = item.GetType().GetField(item.ToString());
+            if (memInfo != null)
+            {
+                var attList = memInfo.GetCustomAttributesData();
+                if (attList != null && attList.Count > 0)
+                {
+                    // find first match 
+                    foreach (var att in attList)
+                    {
+                        foreach (var arg in att.NamedArguments)
+                        {
+                            if (arg.TypedValue.Value is T && arg.MemberName.Equals(attribute))
+                            {
+                                return (T)arg.TypedValue.Value;
+                            }
+                        }
+                    }
+                }
+            }
+            // default return value is string representation of value
+            if (typeof(T) == typeof(string))
+            {
+                return (T)Convert.ChangeType(item.ToString(), typeof(T));
+            }
+            // For any T other than string the result is default, for example 0 for int.
+            return default(T);
+        }
+
+        /// <summary>
+        /// Gets the display string.
+        /// </summary>
+        /// <param name="item">The item.</param>
+        public static string GetDisplayString(object item)
+        {
+            if (item == null)
+            {
+                throw new ArgumentNullException("Item must not be null!");
+            }
+
+            // Falls back to ToString when no field has that name, such as a combined flags value,
+            // or when the field has no attributes.
+            var memInfo = item.GetType().GetField(item.ToString());
+            if (memInfo != null)
+            {
+                var attList = memInfo.GetCustomAttributesData();
+                if (attList != null && attList.Count > 0)
+                {
+                    // Uses the first named argument of the first attribute on the member. That
+                    // attribute must have at least one named argument with a string value,
+                    // otherwise this throws.
+                    return (string)attList[0].NamedArguments.First().TypedValue.Value;
+                }
+            }
+            return item.ToString();
+        }
+    }
+}

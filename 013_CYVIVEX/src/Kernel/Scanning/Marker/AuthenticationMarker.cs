@@ -1,0 +1,94 @@
+namespace CYVIVEX.Kernel.Scanning.Marker
+{
+	/// <summary>
+	/// Login marker; by default a password is requested and a PIN is not.
+	/// </summary>
+	public class AuthenticationMarker : IIdentificationMarker<string>
+	{
+		private string mName;
+		private string mID;
+      private bool mRequestPIN;
+		private bool mRequestPassword = true;
+
+		public AuthenticationMarker()
+		{
+		}
+
+		public AuthenticationMarker(string ID)
+		{
+			mID = ID;
+		}
+
+		public AuthenticationMarker(string name, string ID) : this(ID)
+		{
+			mName = name;
+		}
+
+		public MarkerTypes Type
+		{
+			get { return MarkerTypes.Authentication; }
+		}
+
+		public string Name
+		{
+			get { return mName; }
+			set { mName = value; }
+		}
+
+		public string ID
+		{
+			get { return mID; }
+			set { mID = value; }
+		}
+
+		public bool RequestPassword
+		{
+			get { return mRequestPassword; }
+			set { mRequestPassword = value; }
+		}
+
+		public bool RequestPIN
+        {
+            get { return mRequestPIN; }
+            set { mRequestPIN = value; }
+        }
+
+		/// <summary>
+		/// Returns "" when no ID is set, the ID alone when the name is empty, otherwise "name: ID".
+		/// </summary>
+		public override string ToString()
+		{
+			if (mID != null)
+			{
+				if (string.IsNullOrEmpty(mName))
+					return mID.ToString();
+
+				return mName + ": " + mID.ToString();
+			}
+
+			return "";
+		}
+
+		/// <summary>
+		/// Compares only against IdMarker instances, so one AuthenticationMarker never equals
+		/// another; two null IDs are never equal.
+		/// </summary>
+		public override bool Equals(object obj)
+		{
+			var UIDMarker = obj as IdMarker;
+			return (UIDMarker != null)
+			       && (UIDMarker.ID != null)
+			       && (this.ID != null)
+			       && UIDMarker.ID.Equals(this.ID);
+		}
+
+		/// <summary>
+		/// Hash is the reference hash, so markers equal by ID can still land in different hash
+		/// buckets.
+		/// </summary>
+		public override int GetHashCode()
+		{
+			return base.GetHashCode();
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace CYVIVEX.Library.Interfaces
+{
+    /// <summary>
+    /// nbrOfObjects gives how many objects were updated.
+    /// </summary>
+    public delegate void DataUpdateHandler(object sender, int nbrOfObjects);
+}

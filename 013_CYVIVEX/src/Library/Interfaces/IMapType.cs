@@ -1,0 +1,10 @@
+namespace CYVIVEX.Library.Interfaces
+{
+    /// <summary>
+    /// Source of the map tiles.
+    /// </summary>
+    public interface IMapType
+    {
+        string TileProviderUrl { get; }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace CYVIVEX.SmartStudio.Modules.OleDBModelImport.Views
+{
+    /// <summary>
+    /// Interaction logic for OleDBModelImportView.xaml
+    /// </summary>
+    public partial class OleDBModelImportView : UserControl
+    {
+        public OleDBModelImportView()
+        {
+            // Builds the controls declared in XAML; the markup declares no content.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System.ComponentModel;
+using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Conventions;
+using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Inspectors;
+
+namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.Inspectors
+{
+    /// <summary>
+    /// Offers TEditor only for an exact match with T; subtypes and nullable forms do not match.
+    /// </summary>
+    public class ScopeConnectionLinkPropertyPropertyEditorBuilder<T, TEditor> : PropertyEditorBuilder where TEditor : IEditor, new()
+    {
+        public override bool IsApplicable(PropertyDescriptor propertyDescriptor)
+        {
+            return propertyDescriptor.PropertyType == typeof(T);
+        }
+
+        public override IEditor BuildEditor(PropertyDescriptor propertyDescriptor)
+        {
+            // A fresh editor per property; the descriptor is not used here.
+            return new TEditor();
+        }
+    }
+}

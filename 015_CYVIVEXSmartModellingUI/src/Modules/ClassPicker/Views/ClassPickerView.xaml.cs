@@ -1,0 +1,33 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using CYVIVEX.SmartModelling.UI.Modules.ClassPicker.ViewModels;
+
+namespace CYVIVEX.SmartModelling.UI.Modules.ClassPicker.Views
+{
+    /// <summary>
+    /// Interaction logic for ClassPickerView.xaml
+    /// </summary>
+    public partial class ClassPickerView : UserControl
+    {
+        private ClassPickerViewModel ViewModel { get { return (ClassPickerViewModel)DataContext; } }
+
+        #region Constructor
+        public ClassPickerView()
+        {
+            this.InitializeComponent();
+        }
+        #endregion
+
+        /// <summary>
+        /// Focus only refreshes the view here and does not re-read the selection. A null
+        /// DataContext is skipped.
+        /// </summary>
+        private void UserControl_GotFocus(object sender, RoutedEventArgs e)
+        {
+            if (ViewModel != null)
+                ViewModel.RefreshView();
+        }
+
+    }
+}

@@ -1,0 +1,21 @@
+using System.ComponentModel.Composition;
+
+using Caliburn.Micro;
+
+using CYVIVEX.SmartModelling.UI.Modules.SelectiveListPicker.ViewModels;
+using CYVIVEX.WPF.Gemini.Framework;
+
+namespace CYVIVEX.SmartModelling.UI.Modules.SelectiveListPicker
+{
+    [Export(typeof(IModule))]
+    public class Module : ModuleBase
+    {
+        /// <summary>
+        /// Runs after the modules are initialised, so the selective list panel is shown at startup.
+        /// </summary>
+        public override void PostInitialize()
+        {
+            Shell.ShowTool(IoC.Get<SelectiveListPickerViewModel>());
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using CYVIVEX.Abstract.Content;
+
+namespace CYVIVEX.Kernel.Classification
+{
+    /// <summary>
+    /// Inventory classification that also carries text captured by OCR scanning.
+    /// </summary>
+    public interface IOCRInventoryClassification : IInventoryClassification, IClassification
+    {
+        bool TryGetScannedOCRText(IContent content, out string ocrText);
+    }
+}

@@ -1,0 +1,12 @@
+namespace CYVIVEX.Kernel.Logging
+{
+    /// <summary>
+    /// Log levels in rising order of severity.
+    /// </summary>
+    public enum LogLevel
+    {
+        Debug,
+        Error,
+        Critical
+    }
+}

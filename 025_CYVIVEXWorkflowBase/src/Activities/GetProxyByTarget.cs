@@ -1,0 +1,52 @@
+using System.Activities;
+using CYVIVEX.WorkflowBase.Attributes;
+using CYVIVEX.WorkflowBase.Interfaces;
+using System.ComponentModel;
+using CYVIVEX.WorkflowBase;
+using CYVIVEX.Kernel;
+using CYVIVEX.WorkflowBase.Designers;
+using CYVIVEX.Interface;
+using CYVIVEX.Kernel.Content;
+using CYVIVEX.Content;
+
+namespace CYVIVEX.WorkflowBase.Activities
+{
+    [Category("CYVIVEX Data Exchange")]
+    [Designer(typeof(CYVIVEXDefaultActivityDesigner))]
+    public class GetProxyByTarget : NativeActivity<bool>, IUBIKActivity
+    {
+        [RequiredArgument]
+        public InArgument<BaseClass> CYVIVEXObject { get; set; }
+
+        [RequiredArgument]
+        public InArgument<MetaProxy> MetaProxy { get; set; }
+
+        public OutArgument<Proxy> Proxy { get; set; }
+
+        protected override void Execute(NativeActivityContext context)
+        {
+            bool success = false;
+            BaseClass baseClass = CYVIVEXObject.Get(context);
+            MetaProxy metaProxy = MetaProxy.Get(context);
+            
+
+            if (baseClass != null)
+            {
+                ProxyManager manager;
+                if (CYVIVEX.WorkflowBase.Utilities.TryGetProxyManager(baseClass, out manager))
+                {
+                    Proxy proxy = null;
+
+                    // is object in manager
+                    success = manager.TryLoadProxy(metaProxy, (ContentClass)baseClass, out proxy);
+                    
+                    // Written even on failure, so Proxy holds whatever the manager returned.
+                    Proxy.Set(context, proxy);
+                }
+
+            }
+            this.Result.Set(context, success);
+        }
+
+    }
+}
