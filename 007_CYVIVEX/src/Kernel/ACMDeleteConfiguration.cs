@@ -6,6 +6,7 @@ namespace CYVIVEX.Kernel
     /// </summary>
     public enum ACMDeleteConfiguration
     {
-        NotDeleteable, RemoveFromOwner, Deleteable
+        NotDeleteable, RemoveFromOwner, Deleteable,
+        Forbidden = NotDeleteable
     }
 }

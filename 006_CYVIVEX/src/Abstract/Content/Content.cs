@@ -128,7 +128,7 @@ namespace CYVIVEX.Abstract.Content
 
 		#region IHasRightDefinition
 
-		public Kernel.UserRights? Right { get; set; }
+		public UserRights? Right { get; set; }
 
 	
 		#endregion

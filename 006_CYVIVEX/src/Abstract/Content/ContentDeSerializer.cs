@@ -6,6 +6,7 @@ using CYVIVEX.Service;
 using CYVIVEX.Service.DTO.V252;
 using CYVIVEX.Service.DTO.V260;
 using CYVIVEX.Service.DTO.V262;
+using CyvivexContent = CYVIVEX.Service.CyvivexContent;
 
 namespace CYVIVEX.Abstract.Content
 {

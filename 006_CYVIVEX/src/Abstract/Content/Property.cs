@@ -141,7 +141,7 @@ namespace CYVIVEX.Abstract.Content
 
 		public bool? IsPreloadProperty { get; set; }
 
-		public virtual Kernel.UserRights? Right { get; set; }
+		public virtual UserRights? Right { get; set; }
 
 		public ValueDefinition? ValueDefinition { get; set; }
 

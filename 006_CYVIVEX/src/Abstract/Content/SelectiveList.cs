@@ -17,7 +17,7 @@ namespace CYVIVEX.Abstract.Content
 
 		public Guid UID{ get; set; }
 
-		public CYVIVEX.Service.PropertyTypes Type { get; set; }
+		public PropertyTypes Type { get; set; }
 
 		public virtual List<ISelectiveItem<T>> Items {
 			get {

@@ -1,5 +1,4 @@
 using System;
-using CYVIVEX.Abstract.Resources;
 using CYVIVEX.Service;
 
 namespace CYVIVEX.Abstract.Content

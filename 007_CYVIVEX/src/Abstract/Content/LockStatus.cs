@@ -10,5 +10,7 @@ namespace CYVIVEX.Abstract.Content
         ReadWrite = 10,
         UserReadSystemWrite = 20,
         SystemReadUserWrite = 30,
+        LOCKED = Read,
+        UNLOCKED = ReadWrite,
     }
 }

@@ -2,6 +2,7 @@ namespace CYVIVEX.Abstract.Content
 {
     public enum PropertyMode
     {
-        initialize, active, reInitialize
+        initialize, active, reInitialize,
+        INIT = initialize, NORMAL = active, NEW = reInitialize
     }
 }

@@ -23,6 +23,22 @@ namespace CYVIVEX.Abstract.Content
 
         Geography = 13,
         Signature = 14,
-        Chart = 15
+        Chart = 15,
+
+        // Names of the content model's earlier revision (006); DEVICE is a type of its own.
+        UNDEFINED = Undefined,
+        YESNO = Bool,
+        TEXT = String,
+        INTEGER = Int,
+        NUMERICAL = Double,
+        DATE = DateTime,
+        CHALLENGE = Guid,
+        FILEREFERENCE = FileReference,
+        GEODATA = GeoData,
+        ICON21 = ByteStream,
+        ICON32 = Signature,
+        GEOGRAPHY = Geography,
+        CHART = Chart,
+        DEVICE = 16
     }
 }

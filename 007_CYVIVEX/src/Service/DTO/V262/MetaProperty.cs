@@ -1,4 +1,3 @@
-using CYVIVEX.Service.DTO.V200;
 
 namespace CYVIVEX.Service.DTO.V262
 {
