@@ -33,6 +33,7 @@ namespace CYVIVEX.Abstract.Content
         NUMERICAL = Double,
         DATE = DateTime,
         CHALLENGE = Guid,
+        GUID = Guid,
         FILEREFERENCE = FileReference,
         GEODATA = GeoData,
         ICON21 = ByteStream,
