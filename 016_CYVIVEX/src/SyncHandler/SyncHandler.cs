@@ -383,7 +383,7 @@ namespace CYVIVEX.SyncHandler
                 OnConnectionLost();
                 // Polling starts last, after the mode switch and the notifications, so a quick
                 // reconnect cannot restore the mode before it was saved.
-                StartServicePolling(STABLE_CONNECTION_TIME_SECONDS, POLLING_INTERVAL_SECONDS);
+                StartServicePolling(STABLE_CONNECTION_TIME_SECONDS, POLLING_INTERVAL_SECONDS * 1000);
             }
         }
 

@@ -4,14 +4,11 @@ using CYVIVEX.Abstract.Content;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using CYVIVEX.Content;
-using CYVIVEX.DataService.Interfaces;
 using CYVIVEX.Extensions;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
-using CYVIVEX.Kernel.DocumentStorage;
 using CYVIVEX.Kernel.Logging;
 using CYVIVEX.Library.Classes;
-using CYVIVEX.Library.Exceptions;
 using CYVIVEX.Library.Interfaces;
 
 namespace CYVIVEX.SyncHandler.Classes

@@ -1,11 +1,9 @@
-using CYVIVEX.Contract.V260;
 using CYVIVEX.Library.Interfaces;
 using CYVIVEX.Abstract.Content;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using CYVIVEX.Kernel.Abstract;
 using CYVIVEX.Library.Classes;
 
 using CYVIVEX.Kernel.Logging;
@@ -13,14 +11,10 @@ using CYVIVEX.Kernel.Content;
 using CYVIVEX.Library.Enum;
 using CYVIVEX.DataService;
 using System.Runtime.CompilerServices;
-using CYVIVEX.DataService.V1;
-using CYVIVEX.DataService.V2;
 using CYVIVEX.Kernel;
 using CYVIVEX.Service.DTO.V260;
-using CYVIVEX.Kernel.Portable.Helper;
 using CYVIVEX.SyncHandler.Classes;
 using CYVIVEX.Library.LiveValues;
-using CYVIVEX.Kernel.Service;
 using CommitLogTuple = System.Tuple<string, CYVIVEX.Kernel.Logging.CommitLogArgs.CommitType, bool>;
 
 namespace CYVIVEX.SyncHandler.Classes

@@ -4,7 +4,6 @@ using CYVIVEX.Library.Classes;
 using CYVIVEX.Abstract.Content;
 using System.Threading.Tasks;
 using System.Threading;
-using CYVIVEX.SyncHandler.Abstract.Classes;
 
 namespace CYVIVEX.SyncHandler.Classes.TaskManagement
 {

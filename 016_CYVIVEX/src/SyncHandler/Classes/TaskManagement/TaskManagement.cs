@@ -5,11 +5,8 @@ using CYVIVEX.Library.Interfaces;
 using System.Linq;
 using System.Threading.Tasks;
 using CYVIVEX.SyncHandler.Classes.TaskManagement.Tasks;
-using CYVIVEX.Abstract.Content.MetaData;
 using CYVIVEX.Kernel;
 using CYVIVEX.Abstract.Content;
-using CYVIVEX.Abstract.WebService.Classes;
-using CYVIVEX.Abstract.Content.Classes;
 
 namespace CYVIVEX.SyncHandler.Classes.TaskManagement
 {

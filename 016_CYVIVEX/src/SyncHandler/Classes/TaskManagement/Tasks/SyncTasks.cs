@@ -2,14 +2,10 @@ using System;
 using System.Linq;
 using CYVIVEX.Library.Interfaces;
 using CYVIVEX.Abstract.Content;
-using CYVIVEX.Service.Proxy.Classes.Update;
-using CYVIVEX.Service.DTO.V210;
 using System.Collections.Generic;
-using CYVIVEX.SyncHandler.Abstract.Classes;
 using CYVIVEX.Library.Classes;
 using CYVIVEX.Service.DTO.V211;
 using CYVIVEX.Library.LiveValues;
-using CYVIVEX.Service.Proxy.Classes.GetLiveValues;
 
 namespace CYVIVEX.SyncHandler.Classes.TaskManagement.Tasks
 {
@@ -112,14 +108,14 @@ namespace CYVIVEX.SyncHandler.Classes.TaskManagement.Tasks
             // Meta definitions, infrastructure and root objects record their sync timestamp under
             // a fixed id with child depth 1 and parent depth 0, the same key their IsNecessary
             // checks.
-            SyncManager?.UpdateSyncTimestamp(SyncHandler.Classes.SyncManager.MetaDefGuid, 1, 0);
+            SyncManager?.UpdateSyncTimestamp(Classes.SyncManager.MetaDefGuid, 1, 0);
             return result;
         }
 
         protected override bool IsNecessary()
         {
             // With no SyncManager the task is skipped, because expiry cannot be checked.
-            return SyncManager != null && (IgnoreExpiry || SyncManager.IsSyncOutdated(SyncHandler.Classes.SyncManager.MetaDefGuid, 1, 0));
+            return SyncManager != null && (IgnoreExpiry || SyncManager.IsSyncOutdated(Classes.SyncManager.MetaDefGuid, 1, 0));
         }
     }
 
@@ -191,13 +187,13 @@ namespace CYVIVEX.SyncHandler.Classes.TaskManagement.Tasks
         protected override IServiceContentLevelDelta InternalExecute()
         {
             var result = WebServiceClient.GetInfrastructureObjects(SyncManager?.DataProvider?.GetKnownHierarchy(new HierarchyInfrastructure(), 0, 1));
-            SyncManager?.UpdateSyncTimestamp(SyncHandler.Classes.SyncManager.InfrasGuid, 1, 0);
+            SyncManager?.UpdateSyncTimestamp(Classes.SyncManager.InfrasGuid, 1, 0);
             return result;
         }
 
         protected override bool IsNecessary()
         {
-            return SyncManager != null && (IgnoreExpiry || SyncManager.IsSyncOutdated(SyncHandler.Classes.SyncManager.InfrasGuid, 1, 0));
+            return SyncManager != null && (IgnoreExpiry || SyncManager.IsSyncOutdated(Classes.SyncManager.InfrasGuid, 1, 0));
         }
     }
 
@@ -206,13 +202,13 @@ namespace CYVIVEX.SyncHandler.Classes.TaskManagement.Tasks
         protected override IServiceContentLevelDelta InternalExecute()
         {
             var result = WebServiceClient.GetRootObjects(SyncManager?.DataProvider?.GetKnownHierarchy(new HierarchyRoot(), 0, 1));
-            SyncManager?.UpdateSyncTimestamp(SyncHandler.Classes.SyncManager.RootGuid, 1, 0);
+            SyncManager?.UpdateSyncTimestamp(Classes.SyncManager.RootGuid, 1, 0);
             return result;
         }
 
         protected override bool IsNecessary()
         {
-            return SyncManager != null && (IgnoreExpiry || SyncManager.IsSyncOutdated(SyncHandler.Classes.SyncManager.RootGuid, 1, 0));
+            return SyncManager != null && (IgnoreExpiry || SyncManager.IsSyncOutdated(Classes.SyncManager.RootGuid, 1, 0));
         }
     }
 }
