@@ -1,6 +1,5 @@
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Library.Interfaces;
-using CYVIVEX.Library.Interfaces.Enum;
 using CYVIVEX.Library.Enum;
 
 namespace CYVIVEX.Library

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using CYVIVEX.Kernel.Discrete;
 using CYVIVEX.Library.Interfaces;
 using CYVIVEX.Library.Enum;
+using CYVIVEX.Library.Classes;
 
 namespace CYVIVEX.Library
 {

@@ -40,6 +40,9 @@ namespace CYVIVEX.Abstract.Content
         ICON32 = Signature,
         GEOGRAPHY = Geography,
         CHART = Chart,
-        DEVICE = 16
+        DEVICE = 16,
+
+        // Name of the client library (013) for the icon type.
+        Icon = ICON21
     }
 }

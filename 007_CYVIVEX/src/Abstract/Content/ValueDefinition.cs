@@ -16,6 +16,16 @@ namespace CYVIVEX.Abstract.Content
         InclusiveLess = 34,
         ExclusiveLess = 35,
         InclusiveBetween = 36,
-        ExclusiveBetween = 37
+        ExclusiveBetween = 37,
+
+        // Names of the client library (013) for the same definitions.
+        Simple = SingleValue,
+        Set = CollectionIn,
+        RangeGE = InclusiveGreater,
+        RangeGT = ExclusiveGreater,
+        RangeLE = InclusiveLess,
+        RangeLT = ExclusiveLess,
+        Range = InclusiveBetween,
+        RangeOpen = ExclusiveBetween
     }
 }

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using CYVIVEX.Library.Interfaces;
 using CYVIVEX.Library.Enum;
 using CYVIVEX.Service.DTO.V260;
-using CYVIVEX.Library.Message;
 
 namespace CYVIVEX.Kernel.Classification
 {
@@ -32,7 +31,7 @@ namespace CYVIVEX.Kernel.Classification
         /// Looked up on every access, so the storage always matches the content's current session
         /// id.
         /// </summary>
-        protected IDocumentStorage DocumentStorage { get { return Library.Kernel.GetDocumentStorage(this.Content.SessionId); } }
+        protected IDocumentStorage DocumentStorage { get { return Kernel.GetDocumentStorage(this.Content.SessionId); } }
 
         protected ISyncManager SyncManager { get { return this.Content.SyncManager; } }
 

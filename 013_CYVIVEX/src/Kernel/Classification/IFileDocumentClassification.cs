@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Library.Classes;
+using CYVIVEX.Library;
 using CYVIVEX.Library.Interfaces;
 
 namespace CYVIVEX.Kernel.Classification

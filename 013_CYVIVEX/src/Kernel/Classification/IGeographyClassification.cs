@@ -15,7 +15,7 @@ namespace CYVIVEX.Kernel.Classification
         /// <summary>
         /// points is the Geography DTO from the V252 service contract.
         /// </summary>
-        bool TryGetPoints(IContent content, out Geography points);
+        bool TryGetPoints(IContent content, out CYVIVEX.Service.DTO.V252.Geography points);
         bool TryGetZLevel(IContent content, out int? zLevel);
     }
 }

@@ -37,7 +37,7 @@ namespace CYVIVEX.Kernel.Logging
 				try
 				{
 					// create directory ---- LOG
-					IFolder logFolder = await FileSystem.Current.GetFolderFromPathAsync(LogConfig.LogFolderContainerPath);
+					IFolder logFolder = await FileSystem.Current.GetFolderFromPathAsync(Kernel.LogConfig.LogFolderContainerPath);
 					
 					// OpenIfExists keeps earlier logs; the folder is looked up again on every
 					// line.
@@ -48,7 +48,7 @@ namespace CYVIVEX.Kernel.Logging
 
 					// write in file
 					if (file != null)
-						await FileUtils.WriteLineToFile(file, message, true);
+						await Kernel.FileUtils.WriteLineToFile(file, message, true);
 				}
 				catch(Exception)
 				{
@@ -86,7 +86,7 @@ namespace CYVIVEX.Kernel.Logging
 			get{ return fileName; }
 			// The setter stores a cleaned name with invalid file-name characters replaced by a
 			// space, so the getter may differ from what was assigned.
-			set{ fileName = FileUtils.GetValidFileName (value, " "); }
+			set{ fileName = Kernel.FileUtils.GetValidFileName (value, " "); }
 		}
 		#endregion
 	}

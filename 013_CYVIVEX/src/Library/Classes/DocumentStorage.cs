@@ -417,7 +417,7 @@ namespace CYVIVEX.Library.Classes
 		/// </summary>
 		private async Task<Uri> GetAppDocumentUri(string fileName)
 		{
-			foreach (var value in Enum.GetValues(typeof(DocStorageType)))
+			foreach (var value in System.Enum.GetValues(typeof(DocStorageType)))
 			{
 				var uri = await m_localStorage.GetFileURI(fileName, GetDocFolderName((DocStorageType)value), StorageType.LocalStorage);
 				var uriString = uri;

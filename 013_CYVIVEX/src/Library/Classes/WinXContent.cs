@@ -301,7 +301,7 @@ namespace CYVIVEX.Library.Classes
                 var dp = DataProvider;
                 if (dp != null)
                 {
-                    dp.LoadOnDemandPropertiesAsync(this);
+                    dp.LoadOnDemandPropertiesAsync(new IWinXContent[] { this });
                     return RawProperties;
                 }
                 return PropertyValues();
@@ -330,7 +330,7 @@ namespace CYVIVEX.Library.Classes
             var dp = DataProvider;
             if (dp != null)
             {
-                dp.LoadOnDemandProperties(this);
+                dp.LoadOnDemandProperties(new IWinXContent[] { this });
                 // Blocks the calling thread, polling every 50 ms until loading leaves the Caching
                 // state.
                 while (CacheState == CacheState.Caching)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CYVIVEX.Kernel.TranslationUI.Windows;
 using CYVIVEX.Service.DTO.V260;
 
 namespace CYVIVEX.Library.Interfaces

@@ -1,4 +1,3 @@
-using CYVIVEX.Service.DTO.V263;
 
 namespace CYVIVEX.Library.Interfaces
 {

@@ -1,0 +1,9 @@
+namespace CYVIVEX.Kernel.Classification
+{
+    /// <summary>
+    /// Content that the hierarchy filter can hide.
+    /// </summary>
+    public interface IHierarchyFilterableClassification : IClassification
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CYVIVEX.Kernel.Classification
+{
+    /// <summary>
+    /// Geography drawn as a line.
+    /// </summary>
+    public interface ILineClassification : IGeographyClassification, IClassification
+    {
+    }
+}

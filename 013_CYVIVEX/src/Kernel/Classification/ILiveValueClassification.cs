@@ -1,0 +1,9 @@
+namespace CYVIVEX.Kernel.Classification
+{
+    /// <summary>
+    /// Meta property whose value is a live value.
+    /// </summary>
+    public interface ILiveValueClassification : IMetaPropertyClassification
+    {
+    }
+}

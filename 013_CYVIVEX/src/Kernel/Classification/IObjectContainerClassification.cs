@@ -1,0 +1,9 @@
+namespace CYVIVEX.Kernel.Classification
+{
+    /// <summary>
+    /// Content that contains other objects.
+    /// </summary>
+    public interface IObjectContainerClassification : IClassification
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CYVIVEX.Kernel.Classification
+{
+    /// <summary>
+    /// Template variant of the offline query.
+    /// </summary>
+    public interface IOfflineTemplateQueryClassification : IOfflineQueryClassification, IClassification
+    {
+    }
+}

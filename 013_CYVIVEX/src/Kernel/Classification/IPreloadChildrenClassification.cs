@@ -1,0 +1,9 @@
+namespace CYVIVEX.Kernel.Classification
+{
+    /// <summary>
+    /// Content whose children are loaded together with it.
+    /// </summary>
+    public interface IPreloadChildrenClassification : IClassification
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CYVIVEX.Kernel.Classification
+{
+    /// <summary>
+    /// File document that comes with a thumbnail.
+    /// </summary>
+    public interface IThumbnailedFileClassification : IFileDocumentClassification, IClassification
+    {
+    }
+}
