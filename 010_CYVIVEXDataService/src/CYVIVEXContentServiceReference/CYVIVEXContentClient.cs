@@ -2813,6 +2813,10 @@ namespace CYVIVEX.DataService.CYVIVEXContentServiceReference {
             WSHttpBinding_IUBIKContent = 0,
 
             BasicHttpBinding_IUBIKContent = 1,
+
+            NETHttpBinding_SecureCYVIVEXContent = WSHttpBinding_IUBIKContent,
+
+            NETHttpBinding_NonSecureCYVIVEXContent = BasicHttpBinding_IUBIKContent,
         }
     }
 }

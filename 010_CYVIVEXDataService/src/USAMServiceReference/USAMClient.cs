@@ -1120,6 +1120,12 @@ namespace CYVIVEX.DataService.USAMServiceReference {
             
             /// <remarks/>
             BasicHttpBinding_IUSAM,
+            
+            /// <remarks/>
+            USAM_SOAP = WSHttpBinding_IUSAM,
+            
+            /// <remarks/>
+            USAM_SOAP11 = BasicHttpBinding_IUSAM,
         }
     }
 }
