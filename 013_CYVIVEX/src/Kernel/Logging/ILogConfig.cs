@@ -5,8 +5,11 @@ namespace CYVIVEX.Kernel.Logging
     /// </summary>
     public enum LogLevel {
         Debug,
+        Warn,
         Error,
-        Critical
+        Critical,
+
+        DEBUG = Debug
     }
 
     public interface ILogConfig

@@ -13,14 +13,25 @@ namespace CYVIVEX.Kernel.Search
         BarCode = 2200,
         ARMarker = 2300,
         IDMarker = 3100,
-        RFIDCode = 4000
+        RFIDCode = 4000,
+
+        // Scan types of the scan result handling (017).
+        Manual = 1200,
+        SearchOpticalCodeOffline = 2400,
+        SearchOpticalCodeOnline = 2500,
+        Offline_SearchOpticalCodeOnline = 2600,
+        SearchOpticalCodeZenrizo = 2700,
+        Barcode = BarCode
     }
 
     public enum SearchMode
     {
         Unspecified,
         Offline,
-        Online
+        Online,
+
+        Default = Unspecified,
+        OfflineOnly = Offline
     }
 
     /// <summary>

@@ -6,6 +6,12 @@ namespace CYVIVEX.Library.Enum
     public enum DataServiceError
     {
         Ok = 0,
-        Failed = 1
+        Failed = 1,
+
+        // Names the service proxies (010) and the sync manager (016) use; the sync manager reads
+        // Undefined as "no error".
+        NoError = Ok,
+        Undefined = Ok,
+        ServiceError = Failed
     }
 }

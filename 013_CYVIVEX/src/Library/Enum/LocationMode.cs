@@ -7,6 +7,7 @@ namespace CYVIVEX.Library.Enum
     {
         UseAll = 0,
         ManualOnly = 1,
-        BeaconProximity = 2
+        BeaconProximity = 2,
+        MarkerOnly = 3
     }
 }

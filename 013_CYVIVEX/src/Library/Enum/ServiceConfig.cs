@@ -6,6 +6,12 @@ namespace CYVIVEX.Library.Enum
     public enum ServiceConfig
     {
         WSHttpBinding,
-        BasicHttpBinding
+        BasicHttpBinding,
+
+        // Names the sync handler (016) and the service proxies (010) use: the .NET (SOAP)
+        // endpoint, and the basic HTTP (SOAP11) endpoint.
+        DotNet = WSHttpBinding,
+        SOAP11 = BasicHttpBinding,
+        NonSecure = BasicHttpBinding
     }
 }

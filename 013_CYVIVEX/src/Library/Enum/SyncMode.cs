@@ -7,6 +7,12 @@ namespace CYVIVEX.Library.Enum
     {
         Online = 0,
         Manual = 1,
-        Offline = 2
+        Offline = 2,
+
+        // Names the data provider (009) and the sync manager (016) use: OfflineToOnline reads
+        // from the service but commits only when forced.
+        FullSync = Online,
+        OfflineOnly = Offline,
+        OfflineToOnline = Manual
     }
 }

@@ -7,6 +7,10 @@ namespace CYVIVEX.Library.Interfaces
     {
         NotCached,
         Caching,
-        Cached
+        Cached,
+
+        // Names the data provider (009) uses for the same states.
+        FullFromDB = Caching,
+        Full = Cached
     }
 }

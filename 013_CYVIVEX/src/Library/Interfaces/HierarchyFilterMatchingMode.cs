@@ -7,6 +7,11 @@ namespace CYVIVEX.Library.Interfaces
     {
         Equals = 0,
         StartsWith = 1,
-        Contains = 2
+        Contains = 2,
+        RegEx = 3,
+
+        // Names the hierarchy filter (017) uses for the same modes.
+        Beginning = StartsWith,
+        Includes = Contains
     }
 }

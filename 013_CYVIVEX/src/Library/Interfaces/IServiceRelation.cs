@@ -10,7 +10,15 @@ namespace CYVIVEX.Library.Interfaces
     {
         Root = 0,
         Infrastructure = 1,
-        Hierarchy = 2
+        Hierarchy = 2,
+
+        // Names the data provider (009), the service proxies (010) and the sync manager (016)
+        // use for the same relations.
+        ROOTRELATION = Root,
+        INFRASTRUCTURERELATION = Infrastructure,
+        CONTENTRELATION = Hierarchy,
+        ChildToParent = Hierarchy,
+        Any = Hierarchy
     }
 
     /// <summary>

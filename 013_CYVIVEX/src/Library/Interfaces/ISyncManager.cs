@@ -139,6 +139,9 @@ namespace CYVIVEX.Library.Interfaces
         Undefined = 0,
         Initializing = -1,
         Running = 1,
-        Stopped = 2
+        Stopped = 2,
+        Uninitialized = -2,
+
+        Executing = Running
     }
 }

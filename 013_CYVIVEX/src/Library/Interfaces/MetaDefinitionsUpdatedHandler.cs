@@ -16,6 +16,19 @@ namespace CYVIVEX.Library.Interfaces
         /// </summary>
         UncommitedData = 10,
         InterruptedByUser = 20,
+        /// <summary>
+        /// The server's meta definitions differ from the local ones and were not taken over.
+        /// </summary>
+        Outdated = 30,
+        /// <summary>
+        /// The request for the server's meta definitions failed.
+        /// </summary>
+        RequestError = 6,
+
+        // Names the data provider (009) uses: Imported after new definitions were saved, Updated
+        // when uncommitted local changes blocked the replacement.
+        Imported = Success,
+        Updated = UncommitedData,
     }
 
     public delegate void MetaDefinitionsUpdatedHandler(object sender, IMetaDefsUpdateEventArgs e);

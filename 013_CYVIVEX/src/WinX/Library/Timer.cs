@@ -19,7 +19,9 @@ namespace CYVIVEX.WinX.Library
             MilliSeconds = 1,
             Seconds = 1000,
             Minutes = 60000,
-            Hours = 3600000
+            Hours = 3600000,
+
+            Milliseconds = MilliSeconds
         }
 
         public Timer(Action<object> callback, object state, int dueTime, int timePeriod,

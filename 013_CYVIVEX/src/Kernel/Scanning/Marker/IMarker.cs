@@ -6,7 +6,9 @@ namespace CYVIVEX.Kernel.Scanning.Marker
     {
         Location,
         Identification,
-        Authentication
+        Authentication,
+
+        LLA = Location
     }
 
     /// <summary>
