@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using CYVIVEX.Common.Locations;
 
 namespace CYVIVEX.Positioning
 {

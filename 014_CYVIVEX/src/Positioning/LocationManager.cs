@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
-using CYVIVEX.Common.Locations;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Logging;
 using CYVIVEX.Kernel.Scanning.Marker;
@@ -12,8 +11,7 @@ using CYVIVEX.Library.Enum;
 using CYVIVEX.Library.Interfaces;
 using CYVIVEX.Positioning.Classes;
 using CYVIVEX.Positioning.Interfaces;
-using CYVIVEX.Positioning.Models;
-using CYVIVEX.Positioning.Settings;
+using CYVIVEX.WinX.Positioning;
 
 namespace CYVIVEX.Positioning
 {

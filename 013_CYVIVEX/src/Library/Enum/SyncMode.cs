@@ -8,6 +8,10 @@ namespace CYVIVEX.Library.Enum
         Online = 0,
         Manual = 1,
         Offline = 2,
+        /// <summary>
+        /// The MRO manager (017) computes no display locks while the sync manager is in this mode.
+        /// </summary>
+        syncMode = 3,
 
         // Names the data provider (009) and the sync manager (016) use: OfflineToOnline reads
         // from the service but commits only when forced.

@@ -1,0 +1,16 @@
+namespace CYVIVEX.Positioning
+{
+    /// <summary>
+    /// Common base of positions and orientations: every location value carries the source that
+    /// produced it, which decides whether the location manager accepts it under the current mode.
+    /// </summary>
+    public abstract class BaseLocation
+    {
+        protected BaseLocation(LocationSource source)
+        {
+            Source = source;
+        }
+
+        public LocationSource Source { get; set; }
+    }
+}
