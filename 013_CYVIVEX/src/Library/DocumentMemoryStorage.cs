@@ -72,7 +72,7 @@ namespace CYVIVEX.Library
         /// <returns>A task which finishes when saving is done</returns>
         /// <param name="docInfo">all information contained needed to save a document.</param>
         /// <param name="data">The data.</param>
-        public async Task SaveDocument(DocumentInfo docInfo, byte[] data)
+        public async Task<bool> SaveDocument(DocumentInfo docInfo, byte[] data, bool offline = false)
         {
             var fileName = await GetDocumentFileName(docInfo);
             bool exists;
@@ -102,6 +102,7 @@ namespace CYVIVEX.Library
             }
             // The saved event is raised after the lock is released.
             OnDocumentSaved(docInfo, true);
+            return true;
         }
 
         /// <summary>
