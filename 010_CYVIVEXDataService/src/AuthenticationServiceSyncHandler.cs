@@ -9,10 +9,8 @@ using CYVIVEX.DataService.USAMServiceReference;
 using CYVIVEX.Kernel;
 using CYVIVEX.Library.Classes;
 using CYVIVEX.Library.Classes.Utils;
-using CYVIVEX.Library.Constants;
 using CYVIVEX.Library.Enum;
 using CYVIVEX.Library.Interfaces;
-using CYVIVEX.Library.Languages;
 using CYVIVEX.Service.DTO.V260;
 
 namespace CYVIVEX.DataService

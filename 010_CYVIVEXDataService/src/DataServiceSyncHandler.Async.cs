@@ -7,6 +7,7 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 
 using CYVIVEX.DataService.CYVIVEXContentServiceReference;
+using UploadFileCompletedEventArgs = CYVIVEX.DataService.CYVIVEXContentServiceReference.UploadFileCompletedEventArgs;
 
 namespace CYVIVEX.DataService
 {

@@ -17,11 +17,12 @@ using CYVIVEX.Library.Classes.Utils;
 using CYVIVEX.Service;
 
 using CYVIVEX.DataService.CYVIVEXContentServiceReference;
-using CYVIVEX.Service.DTO.V210;
 using CYVIVEX.Service.DTO.V211;
 using CYVIVEX.Service.DTO.V212;
 using CYVIVEX.Service.DTO.V244;
 using CYVIVEX.Service.DTO.V250;
+using CyvivexContent = CYVIVEX.Service.CyvivexContent;
+using UploadFileCompletedEventArgs = CYVIVEX.DataService.CYVIVEXContentServiceReference.UploadFileCompletedEventArgs;
 
 namespace CYVIVEX.DataService
 {
