@@ -23,6 +23,7 @@ using CYVIVEX.Service.DTO.V244;
 using CYVIVEX.Service.DTO.V250;
 using CyvivexContent = CYVIVEX.Service.CyvivexContent;
 using UploadFileCompletedEventArgs = CYVIVEX.DataService.CYVIVEXContentServiceReference.UploadFileCompletedEventArgs;
+using ContentDeSerializer = CYVIVEX.DataService.Serialization.ContentDeSerializer;
 
 namespace CYVIVEX.DataService
 {

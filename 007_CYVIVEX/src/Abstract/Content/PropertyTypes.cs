@@ -43,6 +43,12 @@ namespace CYVIVEX.Abstract.Content
         DEVICE = 16,
 
         // Name of the client library (013) for the icon type.
-        Icon = ICON21
+        Icon = ICON21,
+
+        // Names the service proxies (010) switch on: Geo is the geo point; the file kinds are types of their own.
+        Geo = GeoData,
+        File = 17,
+        Image = 18,
+        FileWithThumbnail = 19
     }
 }
