@@ -745,7 +745,10 @@ namespace CYVIVEX.DataService
         {
             var exIn = ex is AggregateException ? ex.InnerException : ex;
 
-            if (exIn is System.ServiceModel.Security.MessageSecurityException || exIn is CYVIVEX.Library.Classes.TokenExpiredException)
+            // The service answers an invalid token with HTTP 401: .NET's WCF client raises it as a MessageSecurityException,
+            // Mono's as a WebException carrying the 401 response.
+            if (exIn is System.ServiceModel.Security.MessageSecurityException || exIn is CYVIVEX.Library.Classes.TokenExpiredException
+                || ((exIn as WebException)?.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.Unauthorized)
             {
                 throw new CYVIVEX.Library.Classes.TokenExpiredException("Invalid token.", ex.InnerException);
             }
