@@ -53,7 +53,7 @@ namespace CYVIVEX.Kernel.Scanning
         {
             string name = !string.IsNullOrEmpty(marker.Name) ? marker.Name : marker.ToString();
 
-            LocationSettings settings = Kernel.ApplicationSettings.CurrentProfile.LocationSettings;
+            var settings = Kernel.ApplicationSettings.CurrentProfile.LocationSettings;
             Position position = LocationManager.GetInstance(settings).CurrentPosition;
             // Exact equality on all three coordinates; any difference, even in altitude only, sets
             // the marker again and plays the sound.
