@@ -10,7 +10,13 @@ namespace CYVIVEX.Abstract.Content
         NoRight = 0,
         Read = 10,
         Write = 20,
-        Default = Write
+        Default = Write,
+        // Names the classification part (017) uses.
+        Invalid = NoRight,
+        R = Read,
+        Deprecated = Read,
+        W = Write,
+        ReadWrite = Write
     }
 
     public static class UserRightsUtil

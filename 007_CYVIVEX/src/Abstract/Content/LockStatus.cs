@@ -12,5 +12,10 @@ namespace CYVIVEX.Abstract.Content
         SystemReadUserWrite = 30,
         LOCKED = Read,
         UNLOCKED = ReadWrite,
+        // Names the classification part (017) uses.
+        Locked = LOCKED,
+        Undefined = Read,
+        In = UNLOCKED,
+        Lock = ReadWrite,
     }
 }

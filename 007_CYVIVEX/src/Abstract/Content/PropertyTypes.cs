@@ -43,6 +43,11 @@ namespace CYVIVEX.Abstract.Content
         DEVICE = 16,
 
         // Name of the client library (013) for the icon type.
-        Icon = ICON21
+        Icon = ICON21,
+
+        // Names the classification part (017) uses.
+        Integer = Int,
+        Document = FileReference,
+        Test = Double
     }
 }

@@ -26,6 +26,16 @@ namespace CYVIVEX.Abstract.Content
         RangeLE = InclusiveLess,
         RangeLT = ExclusiveLess,
         Range = InclusiveBetween,
-        RangeOpen = ExclusiveBetween
+        RangeOpen = ExclusiveBetween,
+
+        // Names the classification part (017) uses for the same definitions.
+        OwnValue = SingleValue,
+        OwnValueIsInIndexList = CollectionIn,
+        OwnValueIsGreaterInclusive = InclusiveGreater,
+        OwnValueIsGreaterExclusive = ExclusiveGreater,
+        OwnValueIsSmallerInclusive = InclusiveLess,
+        OwnValueIsSmallerExclusive = ExclusiveLess,
+        LeftValueIsInclusive = InclusiveBetween,
+        LeftValueIsExclusive = ExclusiveBetween
     }
 }

@@ -6,7 +6,8 @@ namespace CYVIVEX.Kernel.Logging
     public enum LogLevel {
         Debug,
         Error,
-        Critical
+        Critical,
+        DEBUG = Debug
     }
 
     public interface ILogConfig

@@ -13,7 +13,13 @@ namespace CYVIVEX.Kernel.Search
         BarCode = 2200,
         ARMarker = 2300,
         IDMarker = 3100,
-        RFIDCode = 4000
+        RFIDCode = 4000,
+        Barcode = BarCode,
+        SearchOpticalCodeOffline = 2400,
+        SearchOpticalCodeOnline = 2500,
+        Offline_SearchOpticalCodeOnline = 2600,
+        SearchOpticalCodeZenrizo = 2700,
+        Manual = 5000
     }
 
     public enum SearchMode

@@ -7,6 +7,7 @@ namespace CYVIVEX.Library.Enum
     {
         Online = 0,
         Manual = 1,
-        Offline = 2
+        Offline = 2,
+        syncMode = Offline
     }
 }

@@ -7,6 +7,9 @@ namespace CYVIVEX.Library.Interfaces
     {
         Equals = 0,
         StartsWith = 1,
-        Contains = 2
+        Contains = 2,
+        RegEx = 3,
+        Beginning = StartsWith,
+        Includes = Contains
     }
 }

@@ -31,6 +31,7 @@ namespace CYVIVEX.Library.Interfaces
         /// </summary>
         Task<bool> LaunchFile(string fileName, string folderName, StorageType storage, bool displayApplicationPicker = false);
         Task<string> GetFileURI(string fileName, string folderName, StorageType storage);
+        Task<string> GetFileURI(string fileName, string directoryPath);
         Task LaunchURI(string uri);
 
         /// <summary>

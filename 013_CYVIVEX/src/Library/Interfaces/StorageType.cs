@@ -8,6 +8,9 @@ namespace CYVIVEX.Library.Interfaces
         LocalStorage = 0,
         TempStorage = 1,
         RoamingStorage = 2,
-        PublicLibrary = 3
+        PublicLibrary = 3,
+        Local = LocalStorage,
+        File = LocalStorage,
+        Roaming = RoamingStorage
     }
 }

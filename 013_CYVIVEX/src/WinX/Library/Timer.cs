@@ -17,6 +17,7 @@ namespace CYVIVEX.WinX.Library
             /// cast unit gives the delay in milliseconds.
             /// </summary>
             MilliSeconds = 1,
+            Milliseconds = MilliSeconds,
             Seconds = 1000,
             Minutes = 60000,
             Hours = 3600000
