@@ -1,20 +1,11 @@
 using System;
 using System.Collections.Generic;
-using CYVIVEX.Abstract.Merge.Conflict;
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Library.Interfaces;
 using CYVIVEX.MRO.Classification;
-using CYVIVEX.MRO.Permissions;
-using CYVIVEX.Common.HelperClasses;
-using CYVIVEX.Abstract.Classification;
-using CYVIVEX.Common.Data;
-using CYVIVEX.Abstract.Structure.Link;
-using CYVIVEX.Common.Classification;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
 using System.Linq;
-using CYVIVEX.Common.Tasks;
-using CYVIVEX.Abstract.Structure;
 
 namespace CYVIVEX.MRO
 {
@@ -184,7 +175,7 @@ namespace CYVIVEX.MRO
                         newStatus.IsLocked = status.IsLocked;
                         //Set when coming from pool without initialized MROStatus
                         if (status is IWorkPackageStatus && newStatus is IWorkPackageStatus)
-                            ((newStatus as IWorkPackageStatus).OrgaStatus = (status as IWorkPackageStatus).OrgaStatus);
+                            (newStatus as IWorkPackageStatus).OrgaStatus = (status as IWorkPackageStatus).OrgaStatus;
                     }
                     // The recalculated status is returned only and never written to the cache.
                     return newStatus;

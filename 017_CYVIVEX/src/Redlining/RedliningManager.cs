@@ -11,7 +11,7 @@ namespace CYVIVEX.Redlining
     /// <summary>
     /// Redlining EC
     /// </summary>
-    public class RedliningManager : CYVIVEX.Library.Interfaces.IRedLiningManager
+    public class RedliningManager : IRedLiningManager
     {
         /// <summary>
         /// The data provider
@@ -157,7 +157,7 @@ namespace CYVIVEX.Redlining
                     if (metaDef != null)
                     {
                         //create new redlined document instance
-                        var redlinedDocObject = this.DataProvider.CreateNewContentObject(metaDef);
+                        var redlinedDocObject = this.DataProvider.CreateNewContentObject(metaDef, null);
                         // Objects that are not IWinXContent are dropped and null is returned.
                         if (redlinedDocObject != null && redlinedDocObject is IWinXContent)
                         {

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
-using CYVIVEX.Library.Constants;
 using CYVIVEX.Library.Interfaces;
 
 namespace CYVIVEX.Utility

@@ -8,7 +8,6 @@ using CYVIVEX.Abstract.Content;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Library.Interfaces;
-using CYVIVEX.Library.Interfaces.Extensions;
 
 namespace CYVIVEX.Utility
 {

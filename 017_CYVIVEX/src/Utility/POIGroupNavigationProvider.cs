@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using CYVIVEX.Kernel.Classification;
-using CYVIVEX.Kernel.Model;
 using CYVIVEX.Library;
 using CYVIVEX.Library.Interfaces;
 using CYVIVEX.Utility;
-using CYVIVEX.WinX.Library.ContentData.ContentTypes;
 
 namespace CYVIVEX.Utility
 {

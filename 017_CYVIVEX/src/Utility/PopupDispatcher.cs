@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using CYVIVEX.Kernel;
 using CYVIVEX.Library.Interfaces;
 using CYVIVEX.Service.DTO.V243;
-using CYVIVEX.WinX.Library.ContentData.ContentTypes;
 
 namespace CYVIVEX.Utility
 {

@@ -3,10 +3,8 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using CYVIVEX.Kernel.Classification;
-using CYVIVEX.Kernel.Model;
 using CYVIVEX.Library;
 using CYVIVEX.Library.Interfaces;
-using CYVIVEX.WinX.Library.ContentData.ContentTypes;
 
 namespace CYVIVEX.Utility
 {

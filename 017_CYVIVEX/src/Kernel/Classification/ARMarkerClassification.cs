@@ -9,7 +9,7 @@ namespace CYVIVEX.Kernel.Classification
     /// Marker classification that also indexes instances by marker id, for reverse lookup in
     /// GetInstancesWithARMarkerID.
     /// </summary>
-    public class ARMarkerClassification : CollectableClassification, IARMarkerClassification
+    public partial class ARMarkerClassification : CollectableClassification, IARMarkerClassification
     {
         public static Guid ARMARKER_UID = new Guid("ede2ac11-ae7f-4b33-a3c2-4bd49c1e3dbd");
         public static Guid DIRECT_ARMARKER_UID = new Guid("206a7a97-555e-4dee-ad8c-a7d477f414a3");

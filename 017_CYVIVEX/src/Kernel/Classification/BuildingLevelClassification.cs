@@ -2,10 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using CYVIVEX.Abstract.Content;
-using CYVIVEX.Abstract.Positioning;
-using CYVIVEX.Library.Common;
-using CYVIVEX.Library.Helper;
-using CYVIVEX.Library.Querying;
 
 namespace CYVIVEX.Kernel.Classification
 {

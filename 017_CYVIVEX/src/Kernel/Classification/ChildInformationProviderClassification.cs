@@ -26,7 +26,7 @@ namespace CYVIVEX.Kernel.Classification
 			count = 0;
 
 			IProperty<int?> documentCountProperty;
-			if (base.TryGetProperty<int?>(content, DOCCOUNT_PROPERTY_NAME, out documentCountProperty))
+			if (TryGetProperty<int?>(content, DOCCOUNT_PROPERTY_NAME, out documentCountProperty))
 			{
 				count = documentCountProperty.Value.HasValue ? documentCountProperty.Value.Value : 0;
 
@@ -40,7 +40,7 @@ namespace CYVIVEX.Kernel.Classification
 			count = 0;
 
 			IProperty<int?> nonDocumentCountProperty;
-			if (base.TryGetProperty<int?>(content, NONDOCCOUNT_PROPERTY_NAME, out nonDocumentCountProperty))
+			if (TryGetProperty<int?>(content, NONDOCCOUNT_PROPERTY_NAME, out nonDocumentCountProperty))
 			{
 				count = nonDocumentCountProperty.Value.HasValue ? nonDocumentCountProperty.Value.Value : 0;
 

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 
 using CYVIVEX.Abstract.Content;
-using CYVIVEX.Content.Content;
 
 using CYVIVEX.Library.Interfaces;
 using CYVIVEX.Library.Classes;
+using CYVIVEX.Library;
 using CYVIVEX.Utility.ClassificationProcessor;
 
 

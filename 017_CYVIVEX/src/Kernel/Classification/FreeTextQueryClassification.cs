@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Library.Interfaces;
-using CYVIVEX.Kernel.Router;
 using CYVIVEX.Library.Classes;
 using CYVIVEX.Library;
 #if WINDOWS_UWP || WINDOWS_PHONE_APP || WINDOWS_PHONE_APP  

@@ -75,9 +75,9 @@ namespace CYVIVEX.Kernel.Classification
 	}
  
 
-	public bool TryGetPoints(IContent content, out Geography points)
+	public bool TryGetPoints(IContent content, out CYVIVEX.Service.DTO.V252.Geography points)
 	{
-		return base.TryGetValue<Geography>(content, POINTS_PROPERTY_NAME, out points);
+		return base.TryGetValue<CYVIVEX.Service.DTO.V252.Geography>(content, POINTS_PROPERTY_NAME, out points);
 	}
  
 

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 
 using CYVIVEX.Abstract.Content;
-using CYVIVEX.Content.Content;
 
 using CYVIVEX.Kernel.Classification;
 
 using CYVIVEX.Library.Interfaces;
-using CYVIVEX.Library.Misc;
 using CYVIVEX.Service;
 
 

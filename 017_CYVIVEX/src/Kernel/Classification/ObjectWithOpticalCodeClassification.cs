@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CYVIVEX.Abstract.Content;
-using CYVIVEX.Content.Content;
 using CYVIVEX.Library.Interfaces;
 
 namespace CYVIVEX.Kernel.Classification

@@ -1,13 +1,7 @@
 using System;
 using System.Collections.Generic;
 using CYVIVEX.Library.Interfaces;
-using CYVIVEX.Library.Common;
-using CYVIVEX.Library.Helper;
-using CYVIVEX.Library.Querying;
-using CYVIVEX.Library.Configuration;
-using CYVIVEX.Library.LocalStorage;
 using CYVIVEX.Abstract.Content;
-using CYVIVEX.Library.Events;
 namespace CYVIVEX.Kernel.Classification
 {
     /// <summary>

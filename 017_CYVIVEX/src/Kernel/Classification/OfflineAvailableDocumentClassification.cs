@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Library.Interfaces;
 using CYVIVEX.Library.Classes;
+using CYVIVEX.Library;
 
 namespace CYVIVEX.Kernel.Classification
 {

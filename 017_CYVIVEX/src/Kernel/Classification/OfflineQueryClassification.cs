@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Library.Interfaces;
-using CYVIVEX.Library.Search;
 
 namespace CYVIVEX.Kernel.Classification
 {

@@ -1,7 +1,6 @@
 using System;
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Library.Interfaces;
-using CYVIVEX.Library.Search;
 
 namespace CYVIVEX.Kernel.Classification
 {

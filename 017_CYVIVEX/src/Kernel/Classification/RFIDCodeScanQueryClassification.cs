@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CYVIVEX.Abstract.Content;
-using CYVIVEX.Library.Common;
-using CYVIVEX.Library.Helper;
-using CYVIVEX.Library.Querying;
 using CYVIVEX.Kernel.Classification;
 
 namespace CYVIVEX.Kernel.Classification

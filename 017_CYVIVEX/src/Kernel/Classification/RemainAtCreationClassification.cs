@@ -1,10 +1,5 @@
 using System;
 using CYVIVEX.Library.Interfaces;
-using CYVIVEX.Library.Common;
-using CYVIVEX.Library.Helper;
-using CYVIVEX.Library.Querying;
-using CYVIVEX.Library.Configuration;
-using CYVIVEX.Library.LocalStorage;
 using CYVIVEX.Abstract.Content;
 
 namespace CYVIVEX.Kernel.Classification

@@ -3,7 +3,6 @@
 using System;
 using System.Threading.Tasks;
 using CYVIVEX.Library.Interfaces;
-using CYVIVEX.Library.Extensions;
 
 #endregion
 

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CYVIVEX.Component.Services;
 using CYVIVEX.Kernel.Logging;
-using CYVIVEX.Library.Classes.Platform;
 using CYVIVEX.Library.Enum;
-using CYVIVEX.Library.Enum.Mapping;
 using CYVIVEX.Library.Interfaces;
 
 namespace CYVIVEX.Kernel.Search

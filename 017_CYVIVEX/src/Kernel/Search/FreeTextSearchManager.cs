@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using CYVIVEX.Content;
-using CYVIVEX.Content.Properties;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Library.Classes.Utils;
 using CYVIVEX.Library.Interfaces;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CYVIVEX.Library.Enum.Mapping;
 using CYVIVEX.Library.Interfaces;
 
 namespace CYVIVEX.Kernel.Search

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CYVIVEX.Abstract.Content;
-using CYVIVEX.Component.Services;
-using CYVIVEX.Content.Properties;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Library.Interfaces;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CYVIVEX.Contract.Api.Content;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Library.Interfaces;
 

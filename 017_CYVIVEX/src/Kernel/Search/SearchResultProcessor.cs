@@ -1,4 +1,3 @@
-using CYVIVEX.Contract.Api.Content;
 using CYVIVEX.Library.Interfaces;
 
 namespace CYVIVEX.Kernel.Search

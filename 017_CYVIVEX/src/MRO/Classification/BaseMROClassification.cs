@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Library.Interfaces;
-using CYVIVEX.MRO.Localization;
-using CYVIVEX.MRO.Resources;
 using CYVIVEX.Abstract.Content;
 
 namespace CYVIVEX.MRO.Classification

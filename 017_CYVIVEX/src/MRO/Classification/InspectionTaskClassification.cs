@@ -2,8 +2,6 @@ using System;
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Library.Interfaces;
-using CYVIVEX.MRO.Localization;
-using CYVIVEX.MRO.Resources;
 
 namespace CYVIVEX.MRO.Classification
 {

@@ -3,7 +3,6 @@ using CYVIVEX.Abstract.Content;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Library.Interfaces;
 using CYVIVEX.MRO;
-using CYVIVEX.MRO.Localization;
 
 namespace CYVIVEX.MRO.Classification
 {

@@ -2,7 +2,6 @@ using System;
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Kernel.Classification;
 using System.Collections.Generic;
-using CYVIVEX.Localization;
 using System.Linq;
 
 namespace CYVIVEX.MRO.Classification

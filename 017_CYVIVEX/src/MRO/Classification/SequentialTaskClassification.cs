@@ -2,7 +2,6 @@ using System.Linq;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Library.Interfaces;
-using CYVIVEX.Positioning.Localization;
 using CYVIVEX.Abstract.Content;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Library.Interfaces;
-using CYVIVEX.MRO.Localization;
 using CYVIVEX.Abstract.Content;
 
 namespace CYVIVEX.MRO.Classification

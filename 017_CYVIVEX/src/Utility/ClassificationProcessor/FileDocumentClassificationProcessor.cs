@@ -2,9 +2,7 @@ using System.Threading.Tasks;
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
-using CYVIVEX.Kernel.Managers;
 using CYVIVEX.Library.Interfaces;
-using CYVIVEX.Utility.StorableProperty;
 
 namespace CYVIVEX.Utility.ClassificationProcessor
 {

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
-using CYVIVEX.Kernel.Kernel;
 using CYVIVEX.Library.Interfaces;
 
 namespace CYVIVEX.Utility.ClassificationProcessor
@@ -15,7 +14,7 @@ namespace CYVIVEX.Utility.ClassificationProcessor
         /// </summary>
         public override async Task OnFound()
         {
-            UnlockManager.Unlock(Content);
+            Kernel.Kernel.UnlockManager.Unlock(Content);
         }
     }
 }

@@ -7,7 +7,6 @@ using CYVIVEX.Abstract.Content;
 using CYVIVEX.Extensions;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
-using CYVIVEX.Kernel.VTable;
 using CYVIVEX.Library.Interfaces;
 using CYVIVEX.Utility.HierarchyFiltering.Settings;
 using CYVIVEX.Utility.Utils;
