@@ -5,8 +5,10 @@ namespace CYVIVEX.Kernel.Logging
     /// </summary>
     public enum LogLevel {
         Debug,
+        Warn,
         Error,
         Critical,
+
         DEBUG = Debug
     }
 

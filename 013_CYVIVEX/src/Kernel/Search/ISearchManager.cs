@@ -14,19 +14,24 @@ namespace CYVIVEX.Kernel.Search
         ARMarker = 2300,
         IDMarker = 3100,
         RFIDCode = 4000,
-        Barcode = BarCode,
+
+        // Scan types of the scan result handling (017).
+        Manual = 1200,
         SearchOpticalCodeOffline = 2400,
         SearchOpticalCodeOnline = 2500,
         Offline_SearchOpticalCodeOnline = 2600,
         SearchOpticalCodeZenrizo = 2700,
-        Manual = 5000
+        Barcode = BarCode
     }
 
     public enum SearchMode
     {
         Unspecified,
         Offline,
-        Online
+        Online,
+
+        Default = Unspecified,
+        OfflineOnly = Offline
     }
 
     /// <summary>

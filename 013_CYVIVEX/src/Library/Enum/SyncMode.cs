@@ -8,6 +8,13 @@ namespace CYVIVEX.Library.Enum
         Online = 0,
         Manual = 1,
         Offline = 2,
+
+        // Names the data provider (009) and the sync manager (016) use: OfflineToOnline reads
+        // from the service but commits only when forced.
+        FullSync = Online,
+        OfflineOnly = Offline,
+        OfflineToOnline = Manual,
+        // Name the MRO manager (017) uses in the same place where the older MRO manager reads Offline.
         syncMode = Offline
     }
 }

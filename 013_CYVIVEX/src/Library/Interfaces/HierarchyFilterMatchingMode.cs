@@ -9,6 +9,8 @@ namespace CYVIVEX.Library.Interfaces
         StartsWith = 1,
         Contains = 2,
         RegEx = 3,
+
+        // Names the hierarchy filter (017) uses for the same modes.
         Beginning = StartsWith,
         Includes = Contains
     }

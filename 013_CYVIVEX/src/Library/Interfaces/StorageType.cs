@@ -9,8 +9,11 @@ namespace CYVIVEX.Library.Interfaces
         TempStorage = 1,
         RoamingStorage = 2,
         PublicLibrary = 3,
+        Cache = 4,
+        File = 5,
+
+        // Names the utility services (017) use.
         Local = LocalStorage,
-        File = LocalStorage,
         Roaming = RoamingStorage
     }
 }

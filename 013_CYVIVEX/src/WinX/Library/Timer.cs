@@ -17,10 +17,11 @@ namespace CYVIVEX.WinX.Library
             /// cast unit gives the delay in milliseconds.
             /// </summary>
             MilliSeconds = 1,
-            Milliseconds = MilliSeconds,
             Seconds = 1000,
             Minutes = 60000,
-            Hours = 3600000
+            Hours = 3600000,
+
+            Milliseconds = MilliSeconds
         }
 
         public Timer(Action<object> callback, object state, int dueTime, int timePeriod,
