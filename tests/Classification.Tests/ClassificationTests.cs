@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Xml;
+using System.Xml.Xsl;
+using CYVIVEX.Abstract.Content;
+using CYVIVEX.Content;
+using CYVIVEX.Kernel.Classification;
+using CYVIVEX.Kernel.Search;
+using CYVIVEX.Library.Enum;
+using CYVIVEX.Library.Interfaces;
+using CYVIVEX.MRO;
+using CYVIVEX.MRO.Classification;
+using CYVIVEX.Utility.HierarchyFiltering;
+using CYVIVEX.Utility.HierarchyFiltering.Settings;
+using CYVIVEX.Utility.Reporting;
+using Moq;
+using Xunit;
+
+namespace CYVIVEX.Tests.Classification
+{
+    public class ClassificationTests
+    {
+        [Fact]
+        public void ManagerResolvesTheClassificationsOfAContentObject()
+        {
+            var session = new Session();
+            var manual = session.Add("Manual", new[] { FileDocumentClassification.GUID, ObjectWithOpticalCodeClassification.GUID },
+                ("FILETYPE", "*.pdf;*.txt"), ("BARCODE", "4711"), ("REMARK", "x"));
+            var note = session.Add("Note", new Guid[0], ("FILETYPE", "*.doc"));
+            var classifications = session.Classifications;
+
+            Assert.True(classifications.GetFileDocumentClassification().FullfilledBy(manual));
+            Assert.False(classifications.GetFileDocumentClassification().FullfilledBy(note));
+            Assert.Equal("pdf", classifications.GetFileDocumentClassification().GetDocumentInfo(manual).FileEnding);
+            Assert.Equal(new[] { manual.UID }, classifications.GetObjectWithOpticalCodeClassification().GetInstancesWithBarcode("4711"));
+            // Only the properties a fulfilled classification names are preloaded.
+            Assert.True(manual["BARCODE"].IsPreloadProperty);
+            Assert.False(manual["REMARK"].IsPreloadProperty);
+            Assert.False(note["FILETYPE"].IsPreloadProperty);
+        }
+
+        static async Task<SearchResult> Search(SearchType type, string value)
+        {
+            var finished = new TaskCompletionSource<SearchResult>();
+            var callback = new Mock<ISearchCallback>();
+            callback.Setup(c => c.OnSearchFinished(It.IsAny<SearchResult>())).Callback<SearchResult>(r => finished.TrySetResult(r));
+            Kernel.Kernel.SearchManager.Search(new SearchParameter { Type = type, Value = value }, callback.Object);
+            Assert.Same(finished.Task, await Task.WhenAny(finished.Task, Task.Delay(10000)));
+            return finished.Task.Result;
+        }
+
+        [Fact]
+        public async Task FreeTextSearchScoresContentByTheCriteriaItMatches()
+        {
+            var session = new Session();
+            var p7 = session.Add("Pump 7", new Guid[0], ("LOCATION", "Hall A"));
+            var p8 = session.Add("Pump 8", new Guid[0], ("LOCATION", "Hall B"));
+            session.Add("Valve", new Guid[0], ("LOCATION", "Yard"));
+            var all = new[] { p7, p8 };
+            // The local content database answers by substring, as its SQL LIKE queries do.
+            var database = new Mock<IContentDatabaseService>();
+            database.Setup(d => d.FindByDisplayString(It.IsAny<string>())).Returns<string>(text => Task.FromResult<ISet<Guid>>(
+                new HashSet<Guid>(all.Where(c => c.DisplayStrings[0].Contains(text)).Select(c => c.UID))));
+            database.Setup(d => d.FindByPropertyDisplayString(It.IsAny<string>())).Returns<string>(text => Task.FromResult<ISet<PropertyKey>>(
+                new HashSet<PropertyKey>(all.SelectMany(c => c.RawProperties.Where(p => p.DisplayValue.Contains(text)).Select(p => new PropertyKey(c.UID, p.MetaUID))))));
+            database.Setup(d => d.FindByMetaPropertyDescription(It.IsAny<string>())).Returns(Task.FromResult<ISet<Guid>>(new HashSet<Guid>()));
+            session.Provider.SetupGet(p => p.ContentDatabase).Returns(database.Object);
+            Kernel.Kernel.SearchManager = new SearchManager();
+            Kernel.Kernel.SearchManager.RegisterManager(SearchType.FreeText, new FreeTextSearchManager(session.Provider.Object));
+
+            var result = await Search(SearchType.FreeText, "\"Pump 7\" Hall");
+
+            Assert.True(result.IsFinal);
+            Assert.Equal(new Dictionary<string, int> { ["Pump 7"] = 100, ["Pump 8"] = 50 },
+                result.Matches.ToDictionary(m => m.Object.DisplayStrings[0], m => m.Probability));
+        }
+
+        [Fact]
+        public async Task LcsSearchFindsContentByAnInexactOcrReading()
+        {
+            var session = new Session();
+            var pump = session.Add("Pump", new[] { ObjectWithOCRTextClassification.GUID }, ("OCRTEXT", "PUMP-4711"));
+            session.Add("Valve", new[] { ObjectWithOCRTextClassification.GUID }, ("OCRTEXT", "VALVE-0815"));
+            Kernel.Kernel.SearchManager = new SearchManager();
+            Kernel.Kernel.SearchManager.RegisterManager(SearchType.OCR, new OCRTextSearchManager(session.Provider.Object));
+
+            var match = (await Search(SearchType.OCR, "pump 4711")).Matches.Single();
+
+            Assert.Same(pump, match.Object);
+            Assert.InRange(match.Probability, LCSSearchManager.DEFAULT_PROBABIILITY_THRESHOLD, 99);
+        }
+
+        [Theory]
+        [InlineData("abcbdab", "bdcaba", 4)]
+        [InlineData("pump-4711", "pump", 4)]
+        [InlineData("xyz", "abc", 0)]
+        public void LongestCommonSubsequence(string target, string match, int length)
+        {
+            var lcs = LCSFinder.GetLCS(target, match);
+
+            Assert.Equal(length, lcs.Length);
+            Assert.True(IsSubsequence(lcs, target) && IsSubsequence(lcs, match));
+        }
+
+        static bool IsSubsequence(string part, string whole)
+        {
+            int i = 0;
+            foreach (var c in whole)
+                if (i < part.Length && part[i] == c) i++;
+            return i == part.Length;
+        }
+
+        [Fact]
+        public void MroStatusRollsUpAndLocksRollDown()
+        {
+            var session = new Session();
+            var sync = new Mock<ISyncManager>();
+            sync.SetupGet(s => s.SessionId).Returns(session.Id);
+            sync.SetupGet(s => s.SyncMode).Returns(SyncMode.Offline);
+            Kernel.Kernel.SetSyncManager(sync.Object);
+            var mro = new MROManager(session.Id);
+            Kernel.Kernel.MROManager = mro;
+            var locked = new List<Guid>();
+            mro.LockStateChanged += (sender, uid) => locked.Add(uid);
+
+            var workPackage = session.Add("WP", new[] { WorkPackageClassification.GUID, TaskOwnerClassification.GUID }, ("ORGA_STATUS", 0.0));
+            var owner = session.Add("Group", new[] { TaskOwnerClassification.GUID }, ("ORGA_STATUS", 0.0));
+            var first = session.Add("Check 1", new[] { TaskClassification.GUID_V2MRO }, ("VALUE", ""));
+            var second = session.Add("Check 2", new[] { TaskClassification.GUID_V2MRO }, ("VALUE", ""), ("WEIGHT", 3.0));
+            Session.Link(workPackage, owner);
+            Session.Link(owner, first, second);
+            foreach (var content in new[] { workPackage, owner, first, second })
+                content.OnContentLoaded();
+            locked.Clear();
+
+            Validate(first);
+            Assert.Equal(25, mro.GetMROStatus(owner).Progress);
+            Assert.Equal(25, mro.GetMROStatus(workPackage).Progress);
+            Validate(second);
+            Assert.Equal(100, mro.GetMROStatus(workPackage).Progress);
+            Assert.Empty(locked);
+
+            session.Classifications.GetWorkPackageClassification().TrySetOrgaStatus(workPackage, MROManager.ORGA_STATUS_FINISHED);
+
+            Assert.True(mro.GetMROStatus(first).IsLocked);
+            Assert.True(mro.GetMROStatus(owner).IsLocked);
+            Assert.Equal(new[] { workPackage.UID, owner.UID, first.UID, second.UID }.OrderBy(u => u), locked.OrderBy(u => u));
+        }
+
+        static void Validate(IWinXContent task)
+        {
+            var value = (Property<string>)task["VALUE"];
+            value.ValidationTS = DateTime.Now;
+            value.Value = "ok";
+        }
+
+        [Fact]
+        public async Task HierarchyFilterHidesWhatTheProfileRulesOut()
+        {
+            var session = new Session(asDefault: true);
+            var storage = new FolderStorage();
+            Kernel.Kernel.LocalStorage = storage;
+            var profile = new Mock<IProfile>();
+            profile.SetupGet(p => p.Project).Returns("P1");
+            Kernel.Kernel.ApplicationSettings = Mock.Of<IApplicationSettings>(s => s.CurrentProfile == profile.Object);
+            HierarchyFilterPreset.Store(new HierarchyFilterPreset
+            {
+                IgnoreBranchDownload = true,
+                Settings = { new HierarchyFilterSetting { PropertyName = "LOCATION", Level = 0 } }
+            });
+            var composer = new Mock<IHierarchyFilterComposer>();
+            composer.Setup(c => c.ComposeFilterProfile()).ReturnsAsync(
+                "<HierarchyFilterRulesProfile><Name>Hall A</Name><HierarchyFilterRules><HierarchyFilterRule>" +
+                "<PropertyName>LOCATION</PropertyName><Value>hall a</Value><MatchingMode>Beginning</MatchingMode>" +
+                "</HierarchyFilterRule></HierarchyFilterRules></HierarchyFilterRulesProfile>");
+            Kernel.Kernel.HierarchyFilterComposer = composer.Object;
+
+            var site = session.Add("Site", new Guid[0]);
+            site.LastOfflineSync = DateTime.Now;
+            var hallA = session.Add("Hall A", new[] { HierarchyFilterableFolderClassification.GUID });
+            var hallB = session.Add("Hall B", new[] { HierarchyFilterableFolderClassification.GUID });
+            var pumpA = session.Add("Pump A", new[] { HierarchyFilterableClassification.GUID }, ("LOCATION", "Hall A/3"));
+            var pumpB = session.Add("Pump B", new[] { HierarchyFilterableClassification.GUID }, ("LOCATION", "Hall B/1"));
+            Session.Link(site, hallA, hallB);
+            Session.Link(hallA, pumpA);
+            Session.Link(hallB, pumpB);
+
+            var filter = HierarchyFilterManager.Instance();
+            filter.Subscribe(Mock.Of<IHierarchyFilterSubscriber>());
+            filter.Initialize(null);
+            Assert.True(await filter.ComposeFilterProfile());
+
+            Assert.True(filter.FiltersApplied);
+            Assert.Equal(new[] { "Hall B", "Pump B" },
+                new[] { site, hallA, hallB, pumpA, pumpB }.Where(filter.Filter).Select(c => c.DisplayStrings[0]));
+            Assert.True(File.Exists(Path.Combine(storage.Root, ((int)StorageType.File).ToString(), "Databases", "P1", "Hall A.hfprofile")));
+
+            filter.RemoveFilter();
+            Assert.False(filter.Filter(pumpB));
+        }
+
+        [Fact]
+        public async Task ReportIsWrittenAsXmlThatTheShippedStylesheetRenders()
+        {
+            var session = new Session(asDefault: true);
+            var storage = new FolderStorage();
+            Kernel.Kernel.LocalStorage = storage;
+            var pump = session.Add("Pump P-1", new Guid[0], ("Pressure", "3 bar"));
+            var seal = session.Add("Seal S-9", new Guid[0], ("Material", "PTFE"));
+            Session.Link(pump, seal);
+            var reports = new ReportUtils();
+
+            var handle = await reports.CreateReport(session.Add("Site", new Guid[0]), new[] { pump }, "alice");
+
+            var folder = Path.Combine(storage.Root, ((int)StorageType.LocalStorage).ToString(), "Reports");
+            var report = new XmlDocument();
+            report.Load(Path.Combine(folder, handle.FileName));
+            Assert.Equal("type=\"text/xsl\" href=\"Stylesheet/stylesheet.xsl\"", report.SelectSingleNode("/processing-instruction('xml-stylesheet')").Value);
+            Assert.Equal("Seal S-9", report.SelectSingleNode("/Report/Objects/ReportContent/Children/ReportContent/DisplayStrings/string").InnerText);
+            var stylesheet = new XslCompiledTransform();
+            stylesheet.Load(Path.Combine(folder, "Stylesheet", "stylesheet.xsl"));
+            var html = new StringWriter();
+            stylesheet.Transform(report, null, html);
+            foreach (var text in new[] { "<h1>Site</h1>", "alice", "Pump P-1", "3 bar", "Seal S-9", "PTFE" })
+                Assert.Contains(text, html.ToString());
+        }
+    }
+}
