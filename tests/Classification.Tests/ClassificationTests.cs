@@ -8,6 +8,8 @@ using System.Xml.Xsl;
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Content;
 using CYVIVEX.Kernel.Classification;
+using CYVIVEX.Kernel.Scanning;
+using CYVIVEX.Kernel.Scanning.Marker;
 using CYVIVEX.Kernel.Search;
 using CYVIVEX.Library.Enum;
 using CYVIVEX.Library.Interfaces;
@@ -111,6 +113,27 @@ namespace CYVIVEX.Tests.Classification
             foreach (var c in whole)
                 if (i < part.Length && part[i] == c) i++;
             return i == part.Length;
+        }
+
+        [Fact]
+        public void RepeatedScanIsSearchedOnceUnlessForced()
+        {
+            var search = new Mock<ISearchManager>();
+            Kernel.Kernel.SearchManager = search.Object;
+            var handler = new ScanResultHandler(null);
+            var marker = MarkerManager.CreateIdMarker("P-101");
+
+            handler.HandleScanResult(new ScanEventArgs(marker, SearchType.QRCode));
+            handler.HandleScanResult(new ScanEventArgs(marker, SearchType.QRCode));
+            handler.HandleScanResult(new ScanEventArgs(marker, SearchType.BarCode));
+            handler.HandleScanResult(new ScanEventArgs("4711", SearchType.QRCode));
+            handler.HandleScanResult(new ScanEventArgs("4711", SearchType.QRCode));
+            handler.HandleScanResult(new ScanEventArgs("4711", SearchType.QRCode) { Forced = true });
+
+            // A smart marker is searched by the id it carries; the duplicate within five seconds is
+            // dropped, while another scan type, another value or a forced scan is searched again.
+            var searched = search.Invocations.Select(i => (SearchParameter)i.Arguments[0]).Select(p => (p.Type, p.Value));
+            Assert.Equal(new[] { (SearchType.QRCode, "P-101"), (SearchType.BarCode, "P-101"), (SearchType.QRCode, "4711"), (SearchType.QRCode, "4711") }, searched);
         }
 
         [Fact]
