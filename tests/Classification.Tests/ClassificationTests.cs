@@ -12,9 +12,11 @@ using CYVIVEX.Kernel.Scanning;
 using CYVIVEX.Kernel.Scanning.Marker;
 using CYVIVEX.Kernel.Search;
 using CYVIVEX.Library.Enum;
+using CYVIVEX.Library.Classes;
 using CYVIVEX.Library.Interfaces;
 using CYVIVEX.MRO;
 using CYVIVEX.MRO.Classification;
+using CYVIVEX.Utility;
 using CYVIVEX.Utility.HierarchyFiltering;
 using CYVIVEX.Utility.HierarchyFiltering.Settings;
 using CYVIVEX.Utility.Reporting;
@@ -178,6 +180,33 @@ namespace CYVIVEX.Tests.Classification
             var value = (Property<string>)task["VALUE"];
             value.ValidationTS = DateTime.Now;
             value.Value = "ok";
+        }
+
+        [Theory]
+        [InlineData(ValueDefinition.InclusiveGreater, 10.0, true)]
+        [InlineData(ValueDefinition.ExclusiveGreater, 10.0, false)]
+        [InlineData(ValueDefinition.ExclusiveLess, 9.5, true)]
+        [InlineData(ValueDefinition.InclusiveBetween, 20.0, true)]
+        [InlineData(ValueDefinition.ExclusiveBetween, 20.0, false)]
+        [InlineData(ValueDefinition.ExclusiveBetween, 15.0, true)]
+        [InlineData(ValueDefinition.CollectionIn, 15.0, false)]
+        public void OfflineQueryMatchesRangeCriteriaAtTheirBounds(ValueDefinition definition, double pressure, bool matches)
+        {
+            var session = new Session(asDefault: true);
+            var pump = session.Add("Pump", new Guid[0], ("PRESSURE", pressure));
+            var queryDefinition = new MetaDefinition { UID = Guid.NewGuid() };
+            queryDefinition.AddClassification(OfflineQueryClassification.GUID);
+            var query = new WinXContent(Guid.NewGuid(), 1, queryDefinition);
+            var classes = new Property<Guid?>(new MetaProperty { UID = Guid.NewGuid(), Name = OfflineQueryClassification.METACLASS_IDS_NAME });
+            classes.IndexValues = new Guid?[] { pump.MetaUID };
+            query.AddPropertyValue(classes);
+            // Bounds 10 and 20: the single value for one-sided criteria, the index values for ranges and lists.
+            var criterion = new Property<double?>(pump["PRESSURE"].MetaProperty) { ValueDefinition = definition };
+            criterion.IndexValues = new double?[] { 10, 20 };
+            criterion.Value = 10;
+            query.AddPropertyValue(criterion);
+
+            Assert.Equal(matches, new OfflineQueryManager(null).IsQueryResult(query, pump));
         }
 
         [Fact]

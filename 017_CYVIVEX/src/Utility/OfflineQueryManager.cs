@@ -404,13 +404,13 @@ namespace CYVIVEX.Utility
             return stringCollection;
         }
         /// <see cref="IOfflineQueryManager" />
-        private bool CompareValues(IComparable candidate, IComparable criterion, bool greater, bool inclusive)
+        private bool CompareValues(IComparable candidate, IComparable criterion, bool greater, bool exclusive)
         {
 // checks input of comparison and checks whether to return greater or lower/smaller
             if ((candidate != null) && (criterion != null))
             {
                 // Result above zero means the candidate is greater, so true is returned only when
-                // greater is requested; equality returns inclusive.
+                // greater is requested; equality passes unless the bound is exclusive.
                 int result = candidate.CompareTo(criterion);
                 if (result > 0)
                 {
@@ -420,7 +420,7 @@ namespace CYVIVEX.Utility
                 {
                     return !greater;
                 }
-                return inclusive; // candidate is equal to criterion
+                return !exclusive; // candidate is equal to criterion
             }
             // A missing bound imposes no limit, while a null candidate against a set bound fails.
             if (criterion == null)
