@@ -48,6 +48,12 @@ namespace CYVIVEX.Abstract.Content
         // Names the classification part (017) uses.
         Integer = Int,
         Document = FileReference,
-        Test = Double
+        Test = Double,
+
+        // Names the service proxies (010) switch on: Geo is the geo point; the file kinds are types of their own.
+        Geo = GeoData,
+        File = 17,
+        Image = 18,
+        FileWithThumbnail = 19
     }
 }
