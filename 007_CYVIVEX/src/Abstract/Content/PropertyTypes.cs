@@ -45,6 +45,11 @@ namespace CYVIVEX.Abstract.Content
         // Name of the client library (013) for the icon type.
         Icon = ICON21,
 
+        // Names the classification part (017) uses.
+        Integer = Int,
+        Document = FileReference,
+        Test = Double,
+
         // Names the service proxies (010) switch on: Geo is the geo point; the file kinds are types of their own.
         Geo = GeoData,
         File = 17,
