@@ -16,7 +16,9 @@ namespace CYVIVEX.Abstract.Content
         R = Read,
         Deprecated = Read,
         W = Write,
-        ReadWrite = Write
+        ReadWrite = Write,
+        // Name the data provider's (009) paste check uses; the client knows read and write only.
+        Execute = Write
     }
 
     public static class UserRightsUtil

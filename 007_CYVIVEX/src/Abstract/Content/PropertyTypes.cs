@@ -54,6 +54,12 @@ namespace CYVIVEX.Abstract.Content
         Geo = GeoData,
         File = 17,
         Image = 18,
-        FileWithThumbnail = 19
+        FileWithThumbnail = 19,
+
+        // Names the data provider (009) creates and copies properties by: the three png kinds and the chart.
+        PngData = DEVICE,
+        PngIcon = ICON21,
+        LargePngData = ICON32,
+        ChartData = Chart
     }
 }
