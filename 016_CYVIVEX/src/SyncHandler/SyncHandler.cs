@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using CYVIVEX.Abstract.Content;
+using CYVIVEX.Library;
 using CYVIVEX.Library.Classes;
 using CYVIVEX.Library.Enum;
 using CYVIVEX.Library.Interfaces;
