@@ -26,7 +26,7 @@ namespace CYVIVEX.Push
         /// <param name="failedPushes">Ids of pushes that failed before</param>
         /// <param name="parameters">Push parameters of the receiver</param>
         /// <returns></returns>
-        PushContent GetPushData(Guid? pushID, IEnumerable<Guid> failedPushes, IEnumerable<PushParameter> parameters);
+        PushEnvelope GetPushData(Guid? pushID, IEnumerable<Guid> failedPushes, IEnumerable<PushParameter> parameters);
 
         /// <summary>
         /// Adds push data for the receivers matching the criteria

@@ -10,7 +10,6 @@ using CYVIVEX.Kernel;
 using CYVIVEX.Content;
 using CYVIVEX.Content.ACM;
 using CYVIVEX.Service.DTO.V220;
-using CYVIVEX.Content.Meta;
 
 namespace CYVIVEX.Service
 {

@@ -2,8 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using CYVIVEX.Kernel;
-using CYVIVEX.Meta;
-using CYVIVEX.Data;
 using CYVIVEX.Service.DTO.V211;
 using CYVIVEX.Content.ACM;
 using System.Xml.Serialization;

@@ -55,7 +55,7 @@ namespace CYVIVEX.Service
     /// MetaPropertyID and ValidationTS are not compared here.
     /// </summary>
     [DataContract]
-    public class FileReferencePropertyValue : PropertyValue, IEquatable<FileReferencePropertyValue>
+    public partial class FileReferencePropertyValue : PropertyValue, IEquatable<FileReferencePropertyValue>
     {
 
         public FileReferencePropertyValue() { }

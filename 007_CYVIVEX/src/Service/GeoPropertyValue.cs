@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 namespace CYVIVEX.Service
 {
     [DataContract]
-    public class GeoPropertyValue : PropertyValue, IEquatable<GeoPropertyValue>
+    public partial class GeoPropertyValue : PropertyValue, IEquatable<GeoPropertyValue>
     {
         public GeoPropertyValue() { }
 

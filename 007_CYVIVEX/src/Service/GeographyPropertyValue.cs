@@ -9,7 +9,7 @@ namespace CYVIVEX.Service
     /// Holds the general Geography type, so Value may be GeoData or any other subclass.
     /// </summary>
     [DataContract]
-    public class GeographyPropertyValue : PropertyValue, IEquatable<GeographyPropertyValue>
+    public partial class GeographyPropertyValue : PropertyValue, IEquatable<GeographyPropertyValue>
     {
         [DataMember]
         public Geography Value { get; set; }

@@ -11,7 +11,7 @@ namespace CYVIVEX.Service
     /// Guid reference value with optional index values and a filter query.
     /// </summary>
     [DataContract]
-    public class GuidPropertyValue : PropertyValue, IEquatable<GuidPropertyValue>
+    public partial class GuidPropertyValue : PropertyValue, IEquatable<GuidPropertyValue>
     {
         public GuidPropertyValue() { }
 

@@ -57,7 +57,7 @@ namespace CYVIVEX.Service
     }
 
     [DataContract]
-    public class PngIconPropertyValue : TypePropertyValue<PngIconData>, IEquatable<PngIconPropertyValue>
+    public partial class PngIconPropertyValue : TypePropertyValue<PngIconData>, IEquatable<PngIconPropertyValue>
     {
         /// <summary>
         /// Compares icon bytes only; the base members are not compared here.

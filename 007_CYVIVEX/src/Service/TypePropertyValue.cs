@@ -9,7 +9,7 @@ namespace CYVIVEX.Service
     /// Generic value carrier named TypePropertyValueOf plus the type argument on the wire.
     /// </summary>
     [DataContract(Name = "TypePropertyValueOf{0}")]
-    public class TypePropertyValue<T> : PropertyValue, IEquatable<TypePropertyValue<T>>
+    public partial class TypePropertyValue<T> : PropertyValue, IEquatable<TypePropertyValue<T>>
     {
         public TypePropertyValue() { }
 

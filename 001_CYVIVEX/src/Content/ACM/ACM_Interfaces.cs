@@ -395,7 +395,7 @@ namespace CYVIVEX.Content.ACM
         /// <param name="content">Sort information</param>
         /// <param name="metaDefinition">Metadefinition</param>
         /// <returns>an abstract representation of the metadefinition which supports the context</returns>
-        IScopedContentAbstract CreateContentAbstract(ViewSortInformation content, MetaDefinition metaDefinition);
+        IScopedContentAbstract CreateContentAbstract(ViewSortInformation content, CYVIVEX.Service.MetaDefinition metaDefinition);
 
         /// <summary>
         /// Checks if the context implements a concrete interface

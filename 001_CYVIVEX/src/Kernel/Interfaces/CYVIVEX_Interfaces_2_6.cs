@@ -78,6 +78,7 @@ namespace CYVIVEX.Service
         V252 = 252,
         V260 = 260,
         V262 = 262,
-        V263 = 263
+        V263 = 263,
+        V470 = 470
     }
 }

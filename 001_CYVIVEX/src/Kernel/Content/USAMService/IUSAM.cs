@@ -1,5 +1,6 @@
 using System.CodeDom.Compiler;
 using System.ServiceModel;
+using CYVIVEX.Service.DTO.V220;
 
 namespace CYVIVEX.Kernel.Content.USAMService
 {

@@ -2,8 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using CYVIVEX.Content;
 using CYVIVEX.Kernel;
-using CYVIVEX.Service.Methods;
-using CYVIVEX.Kernel.Primitives;
 
 namespace CYVIVEX.Service.DTO.V212
 {

@@ -26,7 +26,7 @@ namespace CYVIVEX.Service.DTO.V220
                 LastPing = info.LastPing;
                 if (info.GeoData != null)
                 {
-                    this.GeoData = new DTO.GeoData( info.GeoData );
+                    this.GeoData = new GeoData( info.GeoData );
                 }
                 Disconnecting = info.Disconnecting;
                 // Without client information the three client fields stay null. With it, a version

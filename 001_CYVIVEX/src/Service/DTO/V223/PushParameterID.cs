@@ -29,6 +29,11 @@ namespace CYVIVEX.Service.DTO.V223
         /// <summary>
         /// Persistent name of sender's satellite
         /// </summary>
-        Satellite = 4
+        Satellite = 4,
+
+        /// <summary>
+        /// The sender's location, as the geo criteria name CurrentLocation.
+        /// </summary>
+        Geo = CurrentLocation
     }
 }

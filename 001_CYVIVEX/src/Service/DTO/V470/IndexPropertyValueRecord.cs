@@ -31,5 +31,18 @@ namespace CYVIVEX.Service.DTO.V470
 		{
 			get { return ServiceVersions.V470; }
 		}
+		/// <summary>
+		/// Copies the record; each item gets a clone of its value record.
+		/// </summary>
+		public override object Clone()
+		{
+			return new IndexPropertyValueRecord<T>
+			{
+				Timestamp = Timestamp,
+				User = User,
+				Device = Device,
+				Values = Values == null ? null : Array.ConvertAll(Values, v => v == null ? null : new IndexValueRecordItem<T> { Index = v.Index, Updated = v.Updated, Value = v.Value == null ? null : (TypePropertyValueRecord<T>)v.Value.Clone() })
+			};
+		}
 	}
 }

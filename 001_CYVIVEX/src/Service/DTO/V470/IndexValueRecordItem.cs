@@ -27,7 +27,7 @@ namespace CYVIVEX.Service.DTO.V470
 		/// </summary>
 		/// <value>The value.</value>
 		[DataMember]
-		public TypedPropertyValueRecord<T> Value { get; set; }
+		public TypePropertyValueRecord<T> Value { get; set; }
 
 		/// <summary>
 		/// Flags whether this indexed value changed.

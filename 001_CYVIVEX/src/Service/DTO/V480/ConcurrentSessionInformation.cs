@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using CYVIVEX.Service.DTO.V303;
 
 namespace CYVIVEX.Service.DTO.V480
 {

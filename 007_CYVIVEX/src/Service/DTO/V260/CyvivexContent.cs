@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 namespace CYVIVEX.Service.DTO.V260
 {
     [DataContract]
-    public class CyvivexContent : V240.CyvivexContent, IEquatable<V260.CyvivexContent>, IRightsRestrictable
+    public partial class CyvivexContent : V240.CyvivexContent, IEquatable<V260.CyvivexContent>, IRightsRestrictable
     {
        [DataMember]
 	   public int? GroupRight { get; set;}

@@ -20,7 +20,7 @@ namespace CYVIVEX.Service.DTO.V260
     [KnownType(typeof(TypePropertyValueRecord<double?>))]
     [KnownType(typeof(GuidPropertyValueRecord))]
 	[KnownType(typeof(PngIconPropertyValueRecord))]
-    public abstract class PropertyValueRecord : IPropertyValueRecord, ICloneable, IEquatable<PropertyValueRecord>
+    public abstract partial class PropertyValueRecord : IPropertyValueRecord, ICloneable, IEquatable<PropertyValueRecord>
     {
         public abstract object Clone();
 

@@ -1,0 +1,9 @@
+namespace CYVIVEX.SmartModelling
+{
+    /// <summary>
+    /// The model a requirement model analyser checks.
+    /// </summary>
+    public class RequirementModel
+    {
+    }
+}
