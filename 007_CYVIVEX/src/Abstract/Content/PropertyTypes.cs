@@ -33,12 +33,22 @@ namespace CYVIVEX.Abstract.Content
         NUMERICAL = Double,
         DATE = DateTime,
         CHALLENGE = Guid,
+        GUID = Guid,
         FILEREFERENCE = FileReference,
         GEODATA = GeoData,
         ICON21 = ByteStream,
         ICON32 = Signature,
         GEOGRAPHY = Geography,
         CHART = Chart,
-        DEVICE = 16
+        DEVICE = 16,
+
+        // Name of the client library (013) for the icon type.
+        Icon = ICON21,
+
+        // Names the service proxies (010) switch on: Geo is the geo point; the file kinds are types of their own.
+        Geo = GeoData,
+        File = 17,
+        Image = 18,
+        FileWithThumbnail = 19
     }
 }
