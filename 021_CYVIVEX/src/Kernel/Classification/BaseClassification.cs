@@ -106,15 +106,15 @@ namespace CYVIVEX.Kernel.Classification
         /// </summary>
         public static bool FullfillsClassification(IContent content, Guid classificationUID)
         {
-            if (content != null && content is Content)
+            if (content != null && content is Abstract.Content.Content)
             {
-                return FullfillsClassification((Content)content, classificationUID);
+                return FullfillsClassification((Abstract.Content.Content)content, classificationUID);
             }
 
             return false;
         }
 
-        public static bool FullfillsClassification(Content content, Guid classificationUID)
+        public static bool FullfillsClassification(Abstract.Content.Content content, Guid classificationUID)
         {
             if (content != null && content.MetaDefinition != null)
             {

@@ -18,7 +18,7 @@ namespace CYVIVEX.Kernel.Classification
         /// <summary>
         /// Points come as a service Geography object rather than a plain coordinate list.
         /// </summary>
-        bool TryGetPoints(IContent content, out Geography points);
+        bool TryGetPoints(IContent content, out CYVIVEX.Service.DTO.V252.Geography points);
         bool TryGetZLevel(IContent content, out int? zLevel);
     }
 }

@@ -20,7 +20,7 @@ namespace CYVIVEX.Kernel.Logging
         protected string FileName
         {
             get { return fileName; }
-            set { fileName = FileUtils.GetValidFileName(value, " "); }
+            set { fileName = Kernel.FileUtils.GetValidFileName(value, " "); }
         }
 
 
@@ -45,7 +45,7 @@ namespace CYVIVEX.Kernel.Logging
             await sema.WaitAsync();
             try
             {
-                    var root = await FileSystem.Current.GetFolderFromPathAsync(LogConfig.LogFolderContainerPath);
+                    var root = await FileSystem.Current.GetFolderFromPathAsync(Kernel.LogConfig.LogFolderContainerPath);
                     // The "Logs" folder under the configured container path is created on first
                     // use and reused afterwards.
                     var folder = await root.CreateFolderAsync("Logs", CreationCollisionOption.OpenIfExists);
@@ -53,7 +53,7 @@ namespace CYVIVEX.Kernel.Logging
 
                     if (file != null)
                     {
-                        await FileUtils.WriteLineToFile(file, message, true);
+                        await Kernel.FileUtils.WriteLineToFile(file, message, true);
                     }
             }
             catch (Exception ex)

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Linq;
-using CYVIVEX.Kernel.Kernel;
+using static CYVIVEX.Kernel.Kernel;
 using CYVIVEX.WinX.Library.Interfaces;
 
 namespace CYVIVEX.WinX.Library.Classes
@@ -283,7 +283,7 @@ namespace CYVIVEX.WinX.Library.Classes
         {
             byte[] data = null;
             //check every docstorage
-            foreach (DocStorageType st in Enum.GetValues(typeof(DocStorageType)))
+            foreach (DocStorageType st in System.Enum.GetValues(typeof(DocStorageType)))
             {
                 data = await m_localStorage.Restore(fileName, GetDocFolderName(st), stype);
                 if (data != null && data.Length > 1)

@@ -39,9 +39,9 @@ namespace CYVIVEX.WinX.Library.Classes
 
         /// <summary>
         /// Returns false whenever a processor blocks upload. While cached, changes are computed
-        /// from the base; otherwise the IsChanged flag gathered during caching is used.
+        /// from the properties; otherwise the IsChanged flag gathered during caching is used.
         /// </summary>
-        public override bool Changed()
+        public virtual bool Changed()
         {
             if (!UploadToServiceAllowed)
                 return false;
@@ -51,7 +51,7 @@ namespace CYVIVEX.WinX.Library.Classes
             lock (cacheLock)
             {
                 if (this.CacheState == CacheState.Cached)
-                    return base.Changed();
+                    return IsRawPropertyChanged();
                 return IsChanged;
             }
         }
@@ -63,7 +63,7 @@ namespace CYVIVEX.WinX.Library.Classes
         {
             foreach (var p in RawProperties)
             {
-                if (p.Changed())
+                if (p.HasUncommittedChanges())
                     return true;
             }
 
@@ -168,7 +168,7 @@ namespace CYVIVEX.WinX.Library.Classes
             lock (cacheLock)
             {
                 if (this.CacheState == CacheState.Cached)
-                    IsChanged = base.Changed();
+                    IsChanged = IsRawPropertyChanged();
                 else IsChanged |= IsRawPropertyChanged();
             }
             if (m_classificationProcessors != null)

@@ -11,8 +11,8 @@ namespace CYVIVEX.WinX.Library.Interfaces
         /// <summary>
         /// The bool reports whether the save succeeded.
         /// </summary>
-        Task<bool> Save(byte[] data, string fileName, string folderName, StorageType storage);
-        Task<byte[]> Restore(string fileName, string folderName, StorageType storage);
+        Task<bool> Save(byte[] data, string fileName, string folderName, StorageType storage = StorageType.LocalStorage);
+        Task<byte[]> Restore(string fileName, string folderName, StorageType storage = StorageType.LocalStorage);
         Task LaunchFile(string fileName, string folderName, StorageType storage);
         Task<string> GetFileURI(string fileName, string folderName, StorageType storage);
         Task LaunchURI(string uri);

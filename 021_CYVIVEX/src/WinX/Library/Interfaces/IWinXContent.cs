@@ -55,5 +55,6 @@ namespace CYVIVEX.WinX.Library.Interfaces
         /// </summary>
         bool SetCacheState(CacheState newState);
         bool IsChanged { get; set; }
+        bool Changed();
     }
 }
