@@ -1,7 +1,6 @@
 using System;
 using CYVIVEX.WinX.Library.Interfaces;
 using CYVIVEX.WinX.Positioning.BeaconUtils;
-using CYVIVEX.WinX.Positioning.Indoor;
 
 namespace CYVIVEX.WinX.Positioning
 {

@@ -6,6 +6,7 @@ namespace CYVIVEX.Kernel.Logging
     public enum LogLevel
     {
         Debug,
+        Info,
         Error,
         Critical
     }
