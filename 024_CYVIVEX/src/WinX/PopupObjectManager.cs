@@ -4,14 +4,8 @@ using System.Linq;
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
-using CYVIVEX.Kernel.EventArgs;
-using CYVIVEX.Kernel.Library;
-using CYVIVEX.Kernel.Processor;
 using CYVIVEX.WinX.Library.Classes;
-using CYVIVEX.WinX.Library.Exceptions;
 using CYVIVEX.WinX.Library.Interfaces;
-using CYVIVEX.WinX.Library.Library;
-using CYVIVEX.WinX.Library.Service;
 
 namespace CYVIVEX.WinX
 {

@@ -17,6 +17,8 @@ namespace CYVIVEX.Abstract.Content
         Deprecated = Read,
         W = Write,
         ReadWrite = Write,
+        // Name the WinX classification part (024) uses.
+        ReadOnly = Read,
         // Name the data provider's (009) paste check uses; the client knows read and write only.
         Execute = Write
     }

@@ -17,6 +17,8 @@ namespace CYVIVEX.Abstract.Content
         Undefined = Read,
         In = UNLOCKED,
         Lock = ReadWrite,
+        // Name the WinX classification part (024) uses.
+        notLocked = UNLOCKED,
         // Lock kinds the data provider (009) copies values and validation stamps for; the service's codes stop at 30.
         Security = 40,
         Validation = 50,

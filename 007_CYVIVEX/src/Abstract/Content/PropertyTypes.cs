@@ -50,6 +50,9 @@ namespace CYVIVEX.Abstract.Content
         Document = FileReference,
         Test = Double,
 
+        // Name the WinX classification part (024) gives lists of floating-point values.
+        TFloat = Double,
+
         // Names the service proxies (010) switch on: Geo is the geo point; the file kinds are types of their own.
         Geo = GeoData,
         File = 17,

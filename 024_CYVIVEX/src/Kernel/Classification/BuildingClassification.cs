@@ -1,6 +1,5 @@
 using System;
 using CYVIVEX.Abstract.Content;
-using CYVIVEX.Common.Classification;
 using CYVIVEX.WinX.Library.Interfaces;
 
 namespace CYVIVEX.Kernel.Classification
@@ -9,7 +8,7 @@ namespace CYVIVEX.Kernel.Classification
     /// A building is treated as a POI group with its own classification UID, so any code that
     /// checks for POI groups by type also accepts buildings.
     /// </summary>
-    public class BuildingClassification : POIGroupClassification, CYVIVEX.WinX.Library.Interfaces.IBuildingClassification
+    public class BuildingClassification : POIGroupClassification, IBuildingClassification
     {
         public static Guid GUID = new Guid("222227B5-F002-4F0D-8571-B6BDBE5D6909");
         public override Guid ClassificationUID { get { return GUID; } }

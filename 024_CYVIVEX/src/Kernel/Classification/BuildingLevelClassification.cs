@@ -45,10 +45,10 @@ namespace CYVIVEX.Kernel.Classification
         /// A property holding null still returns true with index 0, so level 0 cannot be told apart
         /// from an unset level.
         /// </summary>
-        public bool TryGetLevelIndex(Content.IContent content, out int index)
+        public bool TryGetLevelIndex(Abstract.Content.IContent content, out int index)
         {
             index = 0;
-            Content.Property<int?> indexProperty;
+            Abstract.Content.Property<int?> indexProperty;
             if (TryGetProperty<int?>(content, BuildingLevelClassification.LEVEL_INDEX_NAME, out indexProperty))
             {
                 index = indexProperty.Value.HasValue ? indexProperty.Value.Value : 0;
@@ -62,10 +62,10 @@ namespace CYVIVEX.Kernel.Classification
         /// A property holding null returns true with height 0, so a zero height may also mean the
         /// value is unset.
         /// </summary>
-        public bool TryGetLevelHeight(Content.IContent content, out double height)
+        public bool TryGetLevelHeight(Abstract.Content.IContent content, out double height)
         {
             height = 0;
-            Content.Property<double?> heightProperty;
+            Abstract.Content.Property<double?> heightProperty;
             if (TryGetProperty<double?>(content, BuildingLevelClassification.LEVEL_HEIGHT_NAME, out heightProperty))
             {
                 height = heightProperty.Value.HasValue ? heightProperty.Value.Value : 0;

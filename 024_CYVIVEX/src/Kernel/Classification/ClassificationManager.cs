@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CYVIVEX.Abstract.Content;
-using CYVIVEX.Common.Content;
-using CYVIVEX.Contract.Content;
 using CYVIVEX.WinX.Library.Classes;
 using CYVIVEX.WinX.Library.Interfaces;
 using CYVIVEX.WinX.Utility.ClassificationProcessor;
@@ -121,7 +119,7 @@ namespace CYVIVEX.Kernel.Classification
         /// </summary>
         protected virtual IClassification[] GetSystemClassifications()
         {
-            return (new CYVIVEX.WinX.Library.Interfaces.IClassification[]{
+            return (new IClassification[]{
                                                         GetGeoClassification(),
                                                         GetStatusColorClassification(),
                                                         GetFileDocumentClassification(),
@@ -188,9 +186,9 @@ namespace CYVIVEX.Kernel.Classification
                     content.SetClassificationProcessors(classification.GetProcessors(content).ToArray());
                     // Collectable classifications also remember the object's UID, so
                     // ScanForContent and DeRegisterInstance can find it later.
-                    if (classification is CYVIVEX.WinX.Library.Interfaces.ICollectableClassification)
+                    if (classification is ICollectableClassification)
                     {
-                        ((CYVIVEX.WinX.Library.Interfaces.ICollectableClassification)classification).RegisterInstance(content.UID);
+                        ((ICollectableClassification)classification).RegisterInstance(content.UID);
                     }
                 }
             }
@@ -234,7 +232,7 @@ namespace CYVIVEX.Kernel.Classification
                             newValue |= classification.IsClassificationProperty(property, content);
 
                         }
-                        property.IsClassificationProperty = newValue;
+                        property.IsPreloadProperty = newValue;
                     }
                 }
             }
@@ -266,7 +264,7 @@ namespace CYVIVEX.Kernel.Classification
                     }
                     // The comparison must happen before the assignment below, otherwise no change
                     // would ever be detected.
-                    if (property.IsClassificationProperty != newValue)
+                    if (property.IsPreloadProperty != newValue)
                     {
                         if (changedProperties == null)
                         {
@@ -275,7 +273,7 @@ namespace CYVIVEX.Kernel.Classification
                         }
                         (changedProperties as List<IProperty>).Add(property);
                     }
-                    property.IsClassificationProperty = newValue;
+                    property.IsPreloadProperty = newValue;
                 }
             }
         }
@@ -322,7 +320,7 @@ namespace CYVIVEX.Kernel.Classification
         }
 
         #region BasicClassification
-        public CYVIVEX.WinX.Library.Interfaces.IOfflineAvailableDocumentClassification GetOfflineAvailableDocumentClassification()
+        public IOfflineAvailableDocumentClassification GetOfflineAvailableDocumentClassification()
         {
             if (m_offlineAvailableDocClassification == null)
             {
@@ -333,7 +331,7 @@ namespace CYVIVEX.Kernel.Classification
         #endregion
 
         #region Template Classification
-        public CYVIVEX.WinX.Library.Interfaces.IChildItemTemplateClassification GetChildItemTemplateClassification()
+        public IChildItemTemplateClassification GetChildItemTemplateClassification()
         {
             if (m_childItemTemplateClassification == null)
             {
@@ -342,7 +340,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_childItemTemplateClassification;
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.IChildAreaTemplateClassification GetChildAreaTemplateClassification()
+        public IChildAreaTemplateClassification GetChildAreaTemplateClassification()
         {
             if (m_childAreaTemplateClassification == null)
             {
@@ -362,7 +360,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_geo;
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.IStatusColorClassification GetStatusColorClassification()
+        public IStatusColorClassification GetStatusColorClassification()
         {
             if (m_statusColor == null)
             {
@@ -375,12 +373,12 @@ namespace CYVIVEX.Kernel.Classification
         /// The content argument is ignored. Every object gets the same shared status-colour
         /// instance.
         /// </summary>
-        public CYVIVEX.WinX.Library.Interfaces.IStatusColorClassification GetStatusColorClassification(CYVIVEX.WinX.Library.Interfaces.IWinXContent content)
+        public IStatusColorClassification GetStatusColorClassification(CYVIVEX.WinX.Library.Interfaces.IWinXContent content)
         {
             return GetStatusColorClassification();
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.IFileDocumentClassification GetFileDocumentClassification()
+        public IFileDocumentClassification GetFileDocumentClassification()
         {
             if (m_fileDocument == null)
             {
@@ -389,7 +387,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_fileDocument;
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.IRedLinedFileDocumentClassification GetRedLinedFileDocumentClassification()
+        public IRedLinedFileDocumentClassification GetRedLinedFileDocumentClassification()
         {
             if (m_redLinedFileDocument == null)
             {
@@ -398,7 +396,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_redLinedFileDocument;
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.IUrlDocumentClassification GetUrlDocumentClassification()
+        public IUrlDocumentClassification GetUrlDocumentClassification()
         {
             if (m_urlDoc == null)
             {
@@ -407,7 +405,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_urlDoc;
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.IPopUpFIleDocumentClassification GetPopUpFIleDocumentClassification()
+        public IPopUpFIleDocumentClassification GetPopUpFIleDocumentClassification()
         {
             if (m_popupFile == null)
             {
@@ -416,7 +414,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_popupFile;
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.IEditableDocumentClassification GetEditableDocumentClassification()
+        public IEditableDocumentClassification GetEditableDocumentClassification()
         {
             if (m_editableFile == null)
             {
@@ -425,7 +423,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_editableFile;
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.IThumbnailedFileClassification GetThumbnailedFileClassification()
+        public IThumbnailedFileClassification GetThumbnailedFileClassification()
         {
             if (m_thumbnail == null)
             {
@@ -433,7 +431,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_thumbnail;
         }
-        public CYVIVEX.WinX.Library.Interfaces.IOpticalCodeScanQueryClassification GetOpticalCodeScanQueryClassification()
+        public IOpticalCodeScanQueryClassification GetOpticalCodeScanQueryClassification()
         {
             if (m_ocScanQuery == null)
             {
@@ -441,7 +439,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_ocScanQuery;
         }
-        public CYVIVEX.WinX.Library.Interfaces.IObjectWithOpticalCodeClassification GetObjectWithOpticalCodeClassification()
+        public IObjectWithOpticalCodeClassification GetObjectWithOpticalCodeClassification()
         {
             if (m_oOpticalCode == null)
             {
@@ -449,7 +447,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_oOpticalCode;
         }
-        public CYVIVEX.WinX.Library.Interfaces.IRFIDCodeScanQueryClassification GetRFIDCodeScanQueryClassification()
+        public IRFIDCodeScanQueryClassification GetRFIDCodeScanQueryClassification()
         {
             if (m_rfidCodeScanQuery == null)
             {
@@ -457,7 +455,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_rfidCodeScanQuery;
         }
-        public CYVIVEX.WinX.Library.Interfaces.IObjectWithRFIDCodeClassification GetObjectWithRFIDCodeClassification()
+        public IObjectWithRFIDCodeClassification GetObjectWithRFIDCodeClassification()
         {
             if (m_rfidCode == null)
             {
@@ -465,7 +463,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_rfidCode;
         }
-        public CYVIVEX.WinX.Library.Interfaces.IQueryClassification GetQueryClassification()
+        public IQueryClassification GetQueryClassification()
         {
             if (m_query == null)
             {
@@ -474,7 +472,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_query;
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.IMapItemClassification GetMapItemClassification()
+        public IMapItemClassification GetMapItemClassification()
         {
             if (m_mapItem == null)
             {
@@ -482,7 +480,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_mapItem;
         }
-        public CYVIVEX.WinX.Library.Interfaces.IMapLayerClassification GetMapLayerClassification()
+        public IMapLayerClassification GetMapLayerClassification()
         {
             if (m_mapLayer == null)
             {
@@ -491,7 +489,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_mapLayer;
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.IMapLayerWithImageClassification GetMapLayerWithImageClassification()
+        public IMapLayerWithImageClassification GetMapLayerWithImageClassification()
         {
             if (m_mapLayerWithImage == null)
             {
@@ -500,7 +498,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_mapLayerWithImage;
         }
 
-        public virtual CYVIVEX.WinX.Library.Interfaces.ISortedItemClassification GetSortedItemClassification()
+        public virtual ISortedItemClassification GetSortedItemClassification()
         {
             if (m_sortedItem == null)
             {
@@ -662,7 +660,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_progressReporting;
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.INamedObjectClassification GetNamedObjectClassification()
+        public INamedObjectClassification GetNamedObjectClassification()
         {
             if (m_name == null)
             {
@@ -679,7 +677,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_documentowner;
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.IThumbnailedDocumentClassification GetThumbnailedDocumentClassification()
+        public IThumbnailedDocumentClassification GetThumbnailedDocumentClassification()
         {
             if (m_thumbnaileddocument == null)
             {
@@ -687,7 +685,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_thumbnaileddocument;
         }
-        public virtual CYVIVEX.WinX.Library.Interfaces.IDocumentClassification GetDocumentClassification()
+        public virtual IDocumentClassification GetDocumentClassification()
         {
             if (m_document == null)
             {
@@ -695,7 +693,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_document;
         }
-        public CYVIVEX.WinX.Library.Interfaces.ITextDocumentClassification GetTextDocumentClassification()
+        public ITextDocumentClassification GetTextDocumentClassification()
         {
             if (m_textdocument == null)
             {
@@ -704,7 +702,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_textdocument;
         }
 
-        public virtual CYVIVEX.WinX.Library.Interfaces.IPOIGroupClassification GetPOIGroupClassification()
+        public virtual IPOIGroupClassification GetPOIGroupClassification()
         {
             if (m_poiGroup == null)
             {
@@ -712,7 +710,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_poiGroup;
         }
-        public virtual CYVIVEX.WinX.Library.Interfaces.IPOIGroupItemClassification GetPOIGroupItemClassification()
+        public virtual IPOIGroupItemClassification GetPOIGroupItemClassification()
         {
             if (m_poiGroupItem == null)
             {
@@ -721,7 +719,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_poiGroupItem;
         }
 
-        public virtual CYVIVEX.WinX.Library.Interfaces.IAlternativeViewClassification GetAlternativeViewClassification()
+        public virtual IAlternativeViewClassification GetAlternativeViewClassification()
         {
             if (m_alternativeViewClassification == null)
             {
@@ -729,7 +727,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_alternativeViewClassification;
         }
-        public CYVIVEX.WinX.Library.Interfaces.IHasAlternativeChildClassification GetHasAlternativeChildClassification()
+        public IHasAlternativeChildClassification GetHasAlternativeChildClassification()
         {
             if (m_hasAltChildClassification == null)
             {
@@ -738,7 +736,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_hasAltChildClassification;
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.IPropertyWizardClassification GetPropertyWizardClassification()
+        public IPropertyWizardClassification GetPropertyWizardClassification()
         {
             if (m_propertyWizardClassification == null)
             {
@@ -747,7 +745,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_propertyWizardClassification;
         }        
         
-        public CYVIVEX.WinX.Library.Interfaces.IRemainAtCreationClassification GetRemainAtCreationClassification()
+        public IRemainAtCreationClassification GetRemainAtCreationClassification()
         {
             if (m_remainAtCreationClassification == null)
             {
@@ -756,7 +754,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_remainAtCreationClassification;
         }        
         
-        public CYVIVEX.WinX.Library.Interfaces.IObjectContainerClassification GetObjectContainerClassification()
+        public IObjectContainerClassification GetObjectContainerClassification()
         {
             if (m_objectContainerClassification == null)
             {
@@ -765,7 +763,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_objectContainerClassification;
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.IPreloadChildrenClassification GetPreloadChildrenClassification()
+        public IPreloadChildrenClassification GetPreloadChildrenClassification()
         {
             if (m_preloadChildrenClassification == null)
             {
@@ -782,7 +780,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_building;
         }
-        public virtual CYVIVEX.WinX.Library.Interfaces.IBuildingLevelClassification GetBuildingLevelClassification()
+        public virtual IBuildingLevelClassification GetBuildingLevelClassification()
         {
             if (m_buildingLevl == null)
             {
@@ -791,7 +789,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_buildingLevl;
         }
         
-        public CYVIVEX.WinX.Library.Interfaces.IMapOverlayClassification GetMapOverlayClassification()
+        public IMapOverlayClassification GetMapOverlayClassification()
         {
             if (m_mapOverlay == null)
             {
@@ -799,7 +797,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_mapOverlay;
         }
-        public virtual CYVIVEX.WinX.Library.Interfaces.IGeographyClassification GetGeographyClassification()
+        public virtual IGeographyClassification GetGeographyClassification()
         {
             if (m_geography == null)
             {
@@ -807,7 +805,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_geography;
         }
-        public virtual CYVIVEX.WinX.Library.Interfaces.ILineClassification GetLineClassification()
+        public virtual ILineClassification GetLineClassification()
         {
             if (m_line == null)
             {
@@ -815,7 +813,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_line;
         }
-        public virtual CYVIVEX.WinX.Library.Interfaces.IPolygonClassification GetPolygonClassification()
+        public virtual IPolygonClassification GetPolygonClassification()
         {
             if (m_polygon == null)
             {
@@ -823,7 +821,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_polygon;
         }
-        public virtual CYVIVEX.WinX.Library.Interfaces.IOCRInventoryClassification GetOCRInventoryClassification()
+        public virtual IOCRInventoryClassification GetOCRInventoryClassification()
         {
             if (m_ocrInventory == null)
             {
@@ -831,7 +829,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_ocrInventory;
         }
-        public virtual CYVIVEX.WinX.Library.Interfaces.IInventoryCollectorClassification GetInventoryCollectorClassification()
+        public virtual IInventoryCollectorClassification GetInventoryCollectorClassification()
         {
             if (m_inventoryCollector == null)
             {
@@ -839,7 +837,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_inventoryCollector;
         }
-        public CYVIVEX.WinX.Library.Interfaces.ILiveValueClassification GetLiveValueClassification()
+        public ILiveValueClassification GetLiveValueClassification()
         {
             if (m_liveValue == null)
             {
@@ -847,7 +845,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_liveValue;
         }
-        public CYVIVEX.WinX.Library.Interfaces.IObjectWithOCRTextClassification GetObjectWithOCRTextClassification()
+        public IObjectWithOCRTextClassification GetObjectWithOCRTextClassification()
         {
             if (m_objectWithOCRText == null)
             {
@@ -855,7 +853,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_objectWithOCRText;
         }
-        public CYVIVEX.WinX.Library.Interfaces.IUnlockGroupByScanClassification GetUnlockGroupByScanClassification()
+        public IUnlockGroupByScanClassification GetUnlockGroupByScanClassification()
         {
             if (m_unlockGroupByScanClassification == null)
             {
@@ -863,7 +861,7 @@ namespace CYVIVEX.Kernel.Classification
             }
             return m_unlockGroupByScanClassification;
         }
-        public CYVIVEX.WinX.Library.Interfaces.IUnlockByScanClassification GetUnlockByScanClassification()
+        public IUnlockByScanClassification GetUnlockByScanClassification()
         {
             if (m_unlockByScanClassification == null)
             {
@@ -872,7 +870,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_unlockByScanClassification;
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.IShowPropertiesClassification GetShowPropertiesClassification()
+        public IShowPropertiesClassification GetShowPropertiesClassification()
         {
             if (m_showPropertiesClassification == null)
             {
@@ -881,7 +879,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_showPropertiesClassification;
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.IShowDocumentsClassification GetShowDocumentsClassification()
+        public IShowDocumentsClassification GetShowDocumentsClassification()
         {
             if (m_showDocumentsClassification == null)
             {
@@ -890,7 +888,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_showDocumentsClassification;
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.IIconClassification GetIconClassification()
+        public IIconClassification GetIconClassification()
         {
             if (m_iconClassification == null)
             {
@@ -899,7 +897,7 @@ namespace CYVIVEX.Kernel.Classification
             return m_iconClassification;
         }
 
-        public CYVIVEX.WinX.Library.Interfaces.IObjectWithIconClassification GetObjectWithIconClassification()
+        public IObjectWithIconClassification GetObjectWithIconClassification()
         {
             if (m_objectWithIconClassification == null)
             {

@@ -96,7 +96,7 @@ namespace CYVIVEX.Kernel.Classification
         /// <summary>
         /// Tries to get the points
         /// </summary>
-        public bool TryGetPoints(IContent content, out Geography points)
+        public bool TryGetPoints(IContent content, out CYVIVEX.Service.DTO.V252.Geography points)
         {
             return TryGetValue(content, POINTS_PROPERTY_NAME, out points);
         }

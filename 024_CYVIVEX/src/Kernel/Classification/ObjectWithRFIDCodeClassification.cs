@@ -14,10 +14,10 @@ namespace CYVIVEX.Kernel.Classification
 		/// <summary>
 		/// Returns true whenever the property exists, even if its value is null.
 		/// </summary>
-		public bool TryGetRFIDCode(Content.IContent content, out string rfidCode)
+		public bool TryGetRFIDCode(Abstract.Content.IContent content, out string rfidCode)
 		{
             rfidCode = null;
-            Content.Property<string> rfidProperty;
+            Abstract.Content.Property<string> rfidProperty;
             if (TryGetProperty<string>(content, ObjectWithRFIDCodeClassification.RFIDCODE_PROPERTY_NAME, out rfidProperty))
             {
                 rfidCode = rfidProperty.Value;
@@ -31,9 +31,9 @@ namespace CYVIVEX.Kernel.Classification
         /// Changes only an existing property; returns false when the content has no RFIDTAG
         /// property.
         /// </summary>
-        public bool TrySetRFIDCode(Content.IContent content, string rfidCode)
+        public bool TrySetRFIDCode(Abstract.Content.IContent content, string rfidCode)
         {
-            Content.Property<string> rfidProperty;
+            Abstract.Content.Property<string> rfidProperty;
             if (TryGetProperty<string>(content, ObjectWithRFIDCodeClassification.RFIDCODE_PROPERTY_NAME, out rfidProperty))
             {
                 rfidProperty.Value = rfidCode;

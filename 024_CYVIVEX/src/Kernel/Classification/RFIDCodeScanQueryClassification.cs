@@ -18,10 +18,10 @@ namespace CYVIVEX.Kernel.Classification
 
 		#region IRFIDCodeScanQueryClassification implementation
 
-		public bool TryGetRFIDCode(Content.IContent content, out string rfidCode)
+		public bool TryGetRFIDCode(Abstract.Content.IContent content, out string rfidCode)
 		{
             rfidCode = null;
-            Content.Property<string> rfIDProperty;
+            Abstract.Content.Property<string> rfIDProperty;
             if (TryGetProperty<string>(content, RFIDCodeScanQueryClassification.RFID_PROPERTY_NAME, out rfIDProperty))
             {
                 rfidCode = rfIDProperty.Value;
@@ -34,9 +34,9 @@ namespace CYVIVEX.Kernel.Classification
         /// <summary>
         /// Does nothing silently when the content lacks the RFIDTAG property.
         /// </summary>
-        public void SetRFIDCode(Content.IContent content, string rfidCode)
+        public void SetRFIDCode(Abstract.Content.IContent content, string rfidCode)
         {
-            Content.Property<string> rfIDProperty;
+            Abstract.Content.Property<string> rfIDProperty;
             if (TryGetProperty<string>(content, RFIDCodeScanQueryClassification.RFID_PROPERTY_NAME, out rfIDProperty))
             {
                 rfIDProperty.Value = rfidCode;

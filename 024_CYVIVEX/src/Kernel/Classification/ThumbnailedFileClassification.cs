@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CYVIVEX.Abstract.Content;
-using CYVIVEX.Kernel.Library;
 using CYVIVEX.Service;
 
 namespace CYVIVEX.Kernel.Classification

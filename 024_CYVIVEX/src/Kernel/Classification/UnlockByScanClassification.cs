@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CYVIVEX.Abstract.Content;
-using CYVIVEX.Common.Content.Attributes;
 using CYVIVEX.WinX.Library.Interfaces;
 using CYVIVEX.WinX.Utility.ClassificationProcessor;
 

@@ -1,6 +1,7 @@
 using CYVIVEX.WinX.Library.Interfaces;
 using CYVIVEX.WinX.Library.Enum;
 using System;
+using CYVIVEX.Kernel.Search;
 
 namespace CYVIVEX.Kernel.Scanning
 {

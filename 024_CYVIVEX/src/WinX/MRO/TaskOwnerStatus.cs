@@ -5,7 +5,6 @@ namespace CYVIVEX.WinX.MRO
     using System;
     using System.Threading.Tasks;
 
-    using CYVIVEX.WinX.Library.Base;
     using CYVIVEX.WinX.Library.Interfaces;
 
     #endregion

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Kernel;
 using CYVIVEX.WinX.Library.Classes;
-using CYVIVEX.WinX.Library.Exceptions;
 using CYVIVEX.WinX.Library.Interfaces;
 
 namespace CYVIVEX.WinX.Redlining

@@ -80,7 +80,7 @@ namespace CYVIVEX.WinX.Library.Interfaces
         /// <summary>
         /// parentUID is nullable, so an object can be created with no parent.
         /// </summary>
-        IWinXContent CreateNewContentObject(IMetaDefinition metaDefinition, Guid? parentUID);
+        IWinXContent CreateNewContentObject(IMetaDefinition metaDefinition, Guid? parentUID = null);
 
         /// <summary>
         /// forceLoad defaults to false, so a stored copy may be served instead of a fresh download.

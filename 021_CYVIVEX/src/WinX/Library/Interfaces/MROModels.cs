@@ -13,7 +13,7 @@ namespace CYVIVEX.WinX.Library.Interfaces
         /// <summary>
         /// delete marks that the content was removed, so its status is updated for a deletion.
         /// </summary>
-        void UpdateMROStatus(IWinXContent mroContent, bool delete);
+        void UpdateMROStatus(IWinXContent mroContent, bool delete = false);
         IMROStatus GetMROStatus(IWinXContent mroContent);
         /// <summary>
         /// outOfSync marks content whose local status differs from the server.

@@ -2,7 +2,6 @@ using CYVIVEX.Abstract.Content;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Kernel.Interfaces;
-using CYVIVEX.Kernel.Localization;
 using CYVIVEX.WinX.Library.Interfaces;
 
 namespace CYVIVEX.WinX.Utility.ClassificationProcessor

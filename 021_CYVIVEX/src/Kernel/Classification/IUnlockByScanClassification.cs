@@ -1,0 +1,9 @@
+namespace CYVIVEX.Kernel.Classification
+{
+    /// <summary>
+    /// Content that stays locked until it is scanned.
+    /// </summary>
+    public interface IUnlockByScanClassification : IClassification
+    {
+    }
+}
