@@ -94,14 +94,13 @@ namespace CYVIVEX.Kernel.Scanning
 				object commonResultListLocker = new object ();
 				ICollectableClassification[] cList = GetSearchRelevantClassifications ();
 
-				// Each worker's seed list is replaced by the store's result, or null when the
-				// classification is null or yields no result list.
+				// Each worker adds the store's result for every classification it takes to its own
+				// list; a null classification or a missing result list adds nothing.
 				Parallel.ForEach (cList, () => new List<IWinXContent> (), (cls, loop, innerLoopResultList) => {
-					innerLoopResultList = null;
 					if (cls != null) {
 						DataProviderContentResult rList = DataProviderInstance.GetContentObjects (cls) as DataProviderContentResult;
 						if (rList != null && rList.ResultList != null) {
-							innerLoopResultList = rList.ResultList.ToList ();
+							innerLoopResultList.AddRange (rList.ResultList);
 						}
 					}
 					return innerLoopResultList;
