@@ -208,8 +208,8 @@ namespace CYVIVEX.Tests.WinXLibrary
         {
             var session = new Session();
             var cm = session.Classifications;
-            var redlinedClass = Session.Definition("Redline", new[] { Session.Uid(cm.GetRedLinedFileDocumentClassification()) }, ("FILETYPE", false), ("DESCR", false));
-            var planClass = Session.Definition("Plan", new[] { Session.Uid(cm.GetFileDocumentClassification()) }, ("FILETYPE", false));
+            var redlinedClass = Session.Definition("Redline", new[] { Session.Uid(cm.GetRedLinedFileDocumentClassification()) }, ("FILETYPE", PropertyTypes.String), ("DESCR", PropertyTypes.String));
+            var planClass = Session.Definition("Plan", new[] { Session.Uid(cm.GetFileDocumentClassification()) }, ("FILETYPE", PropertyTypes.String));
             planClass.AddChildDefinition(redlinedClass.UID);
             session.Provider.Setup(p => p.GetMetaDefinitions()).Returns(new DataProviderMetaDefinitionResult { ResultList = new IMetaDefinition[] { planClass, redlinedClass } });
             session.Provider.Setup(p => p.CreateNewContentObject(It.IsAny<IMetaDefinition>(), null)).Returns<IMetaDefinition, Guid?>((m, parent) => Session.Create(m, ""));
@@ -252,6 +252,67 @@ namespace CYVIVEX.Tests.WinXLibrary
 
             Assert.Equal(new[] { ((IWinXContent)notice, new byte[] { 7 }) }, shown);
             session.Provider.Verify(p => p.LoadDocument(It.IsAny<Guid>(), It.IsAny<bool>()), Times.Once());
+        }
+
+        [Fact]
+        public void OfflineSyncDownloadsOutdatedBranchesOneAfterAnotherInFullSync()
+        {
+            var session = new Session(SyncMode.Offline);
+            var fresh = session.Add("Hall A", new Guid[0]);
+            var stale = session.Add("Hall B", new Guid[0]);
+            var never = session.Add("Yard", new Guid[0]);
+            fresh.LastOfflineSync = DateTime.Now.AddHours(-1);
+            stale.LastOfflineSync = DateTime.Now.AddHours(-3);
+            session.Provider.Setup(p => p.GetRootObjects(null, false)).Returns(new DataProviderContentResult { ResultList = new IWinXContent[] { fresh, stale, never } });
+            var downloads = new List<Guid>();
+            session.Provider.Setup(p => p.DownloadBranch(It.IsAny<Guid>())).Callback<Guid>(downloads.Add).Returns(true);
+            var profile = Mock.Of<IProfile>(p => p.AutoBranchSync == true);
+            var sync = new OfflineSyncManager();
+
+            sync.Register(session.Provider.Object, Mock.Of<IApplicationSettings>(s => s.CurrentProfile == profile));
+            // The timer's first run (after a second) queues the roots; offline nothing is downloaded.
+            Assert.True(SpinWait.SpinUntil(() => session.Provider.Invocations.Any(i => i.Method.Name == "GetRootObjects"), 5000));
+            Thread.Sleep(100);
+            Assert.Empty(downloads);
+
+            session.Provider.Object.SyncMode = SyncMode.Sync_Mode_ALL;
+            session.Provider.Raise(p => p.SyncModeChanged += null, session.Provider.Object, SyncMode.Sync_Mode_ALL);
+            Assert.Equal(new[] { stale.UID }, downloads);
+            session.Provider.Raise(p => p.BranchDocumentsDownloaded += null, session.Provider.Object, new BranchDocumentsDownloadEventArgs());
+            session.Provider.Raise(p => p.BranchDocumentsDownloaded += null, session.Provider.Object, new BranchDocumentsDownloadEventArgs());
+            sync.Unregister();
+
+            Assert.Equal(new[] { stale.UID, never.UID }, downloads);
+        }
+
+        [Fact]
+        public void PoiNavigationEntersBuildingsOnTheirGroundLevelAndLeavesThemToTheirSite()
+        {
+            var session = new Session();
+            var cm = session.Classifications;
+            Guid group = POIGroupClassification.GUID, item = Session.Uid(cm.GetPOIGroupItemClassification());
+            Guid building = Session.Uid(cm.GetBuildingClassification()), level = Session.Uid(cm.GetBuildingLevelClassification());
+            Guid siteId = Guid.NewGuid(), plantId = Guid.NewGuid(), upperId = Guid.NewGuid();
+            var site = session.Add("Site", new[] { group }, ("POI_GROUP_ID", siteId));
+            var plant = session.Add("Plant", new[] { group, building, item }, ("POI_GROUP_ID", plantId), ("PARENT_POI_GROUP_ID", siteId));
+            var upper = session.Add("First floor", new[] { group, level, item }, ("POI_GROUP_ID", upperId), ("PARENT_POI_GROUP_ID", plantId), ("LEVEL_INDEX", 1));
+            var ground = session.Add("Ground floor", new[] { group, level, item }, ("POI_GROUP_ID", Guid.NewGuid()), ("PARENT_POI_GROUP_ID", plantId), ("LEVEL_INDEX", 0));
+            var pump = session.Add("Pump", new[] { item }, ("PARENT_POI_GROUP_ID", upperId));
+            var navigation = new POIGroupNavigationProvider(session.Provider.Object);
+            var switched = new List<IWinXContent>();
+            navigation.POIGroupSwitched += e => switched.Add(e.POIGroup);
+
+            Assert.True(navigation.NavigateToItem(plant));
+            Assert.Equal(new[] { site, plant, ground }, navigation.CurrentVisiblePOIGroups);
+            Assert.Equal((plant, ground), (navigation.CurrentBuilding, navigation.CurrentLevel));
+            Assert.True(navigation.NavigateToItem(pump));
+            Assert.Same(upper, navigation.CurrentVisiblePOIGroup);
+            Assert.False(navigation.NavigateToItem(upper));
+            Assert.True(navigation.ExitPOIGroup());
+            Assert.Equal(new[] { site }, navigation.CurrentVisiblePOIGroups);
+            Assert.True(navigation.ExitPOIGroup());
+
+            Assert.Equal(new[] { ground, upper, site, null }, switched);
         }
     }
 }

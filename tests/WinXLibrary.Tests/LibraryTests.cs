@@ -70,7 +70,7 @@ namespace CYVIVEX.Tests.WinXLibrary
         public void ContentIsChangedByItsPropertiesUnlessAProcessorBlocksTheUpload()
         {
             Kernel.Kernel.DataProvider = null;
-            var content = Session.Create(Session.Definition("Pump", new Guid[0], ("NAME", false)), "Pump");
+            var content = Session.Create(Session.Definition("Pump", new Guid[0], ("NAME", PropertyTypes.String)), "Pump");
             var name = (Property<string>)content.RawProperties.Single();
             name.CloseInitMode();
             Assert.False(content.Changed());

@@ -43,18 +43,21 @@ namespace CYVIVEX.Tests.WinXLibrary
 
         public static Guid Uid(IClassification classification) => ((BaseClassification)classification).ClassificationUID;
 
-        /// <summary>A content object of a class with the given classifications and string/double properties.</summary>
+        /// <summary>A content object of a class with the given classifications and string/double/int/Guid properties.</summary>
         public WinXContent Add(string name, Guid[] classifications, params (string Name, object Value)[] properties)
         {
-            var content = Create(Definition(name, classifications, properties.Select(p => (p.Name, p.Value is double)).ToArray()), name);
+            var content = Create(Definition(name, classifications, properties.Select(p => (p.Name, TypeOf(p.Value))).ToArray()), name);
             // Values loaded in init mode count as the committed ones.
             foreach (var property in content.RawProperties)
                 property.OpenInitMode();
             foreach (var (propertyName, value) in properties)
-                if (value is double d)
-                    ((Property<double?>)content[propertyName]).Value = d;
-                else
-                    ((Property<string>)content[propertyName]).Value = (string)value;
+                switch (value)
+                {
+                    case double d: ((Property<double?>)content[propertyName]).Value = d; break;
+                    case int i: ((Property<int?>)content[propertyName]).Value = i; break;
+                    case Guid g: ((Property<Guid?>)content[propertyName]).Value = g; break;
+                    default: ((Property<string>)content[propertyName]).Value = (string)value; break;
+                }
             foreach (var property in content.RawProperties)
                 property.CloseInitMode();
             local[content.UID] = content;
@@ -62,17 +65,16 @@ namespace CYVIVEX.Tests.WinXLibrary
             return content;
         }
 
-        public static MetaDefinition Definition(string name, Guid[] classifications, params (string Name, bool IsDouble)[] properties)
+        static PropertyTypes TypeOf(object value) =>
+            value is double ? PropertyTypes.Double : value is int ? PropertyTypes.Int : value is Guid ? PropertyTypes.Guid : PropertyTypes.String;
+
+        public static MetaDefinition Definition(string name, Guid[] classifications, params (string Name, PropertyTypes Type)[] properties)
         {
             var definition = new MetaDefinition { UID = Guid.NewGuid(), DisplayString = name + " class" };
             foreach (var classification in classifications)
                 definition.AddClassification(classification);
-            foreach (var (propertyName, isDouble) in properties)
-                definition.AddMetaProperty(new MetaProperty
-                {
-                    UID = Guid.NewGuid(), Name = propertyName, Description = propertyName,
-                    PropertyType = isDouble ? PropertyTypes.Double : PropertyTypes.String
-                });
+            foreach (var (propertyName, type) in properties)
+                definition.AddMetaProperty(new MetaProperty { UID = Guid.NewGuid(), Name = propertyName, Description = propertyName, PropertyType = type });
             return definition;
         }
 
@@ -81,7 +83,9 @@ namespace CYVIVEX.Tests.WinXLibrary
         {
             var content = new WinXContent(Guid.NewGuid(), 1, definition) { DisplayStrings = new[] { name, "" } };
             foreach (var meta in definition.MetaProperties)
-                content.AddPropertyValue(meta.PropertyType == PropertyTypes.Double ? (IProperty)new Property<double?>(meta) : new Property<string>(meta));
+                content.AddPropertyValue(meta.PropertyType == PropertyTypes.Double ? new Property<double?>(meta)
+                    : meta.PropertyType == PropertyTypes.Int ? new Property<int?>(meta)
+                    : meta.PropertyType == PropertyTypes.Guid ? new Property<Guid?>(meta) : (IProperty)new Property<string>(meta));
             return content;
         }
 
