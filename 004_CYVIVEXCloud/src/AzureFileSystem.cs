@@ -94,10 +94,11 @@ namespace CYVIVEX.Cloud
             , string sourceFileName
             , string targetFileName
             , string version
-            , bool fromServer = false)
+            , bool fromServer = false
+            , bool includeSymbols = false)
         {
             if (!fromServer)
-                return base.CopyAssembliesToLocalVersionsFolder(sourcePath, sourceFileName, targetFileName, version);
+                return base.CopyAssembliesToLocalVersionsFolder(sourcePath, sourceFileName, targetFileName, version, fromServer, includeSymbols);
 
             // The version folder is on local disk, so Path.Combine and backslashes are fine here,
             // unlike blob names.
@@ -134,10 +135,11 @@ namespace CYVIVEX.Cloud
         public override bool CopyAssembliesToLocalCopyFolder(string sourcePath
             , string sourceFileName
             , string targetFileName = null
-            , bool fromServer = false)
+            , bool fromServer = false
+            , bool includeSymbols = false)
         {
             if (!fromServer)
-                return base.CopyAssembliesToLocalCopyFolder(sourcePath, sourceFileName, targetFileName);
+                return base.CopyAssembliesToLocalCopyFolder(sourcePath, sourceFileName, targetFileName, fromServer, includeSymbols);
 
             // Make locally a copy of binaries
             string localDstFile = Path.Combine(LocalBinaryCopyPath, targetFileName == null ? sourceFileName : targetFileName);

@@ -6,7 +6,7 @@ using System.Linq;
 using Microsoft.WindowsAzure.Storage;
 using Microsoft.WindowsAzure.Storage.Auth;
 using Microsoft.WindowsAzure.Storage.Blob;
-using ProtocolType=CYVIVEX.Kernel.ProtocolType;
+using ProtocolType=CYVIVEX.Cloud.ProtocolType;
 
 namespace CYVIVEX.Cloud
 {

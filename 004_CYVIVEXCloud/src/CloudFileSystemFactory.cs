@@ -1,5 +1,4 @@
 using CYVIVEX.Cloud;
-using CYVIVEX.Kernel.File;
 using CYVIVEX.Kernel;
 
 namespace CYVIVEX.Cloud
