@@ -77,7 +77,101 @@ namespace CYVIVEX.Kernel
         /// <summary>
         /// serialized chart information
         /// </summary>
-        Chart = 15
+        Chart = 15,
+        /// <summary>
+        /// 64 bit integer value (the kernel's Long / LongInteger properties)
+        /// </summary>
+        Long = 16,
+        /// <summary>
+        /// Reference to another content object (resolved through the meta property's MetaReference)
+        /// </summary>
+        Reference = 17,
+        /// <summary>
+        /// Value taken from a selective list
+        /// </summary>
+        Selective = 18,
+        /// <summary>
+        /// HTML text, held as a text stream
+        /// </summary>
+        textHTML = 19,
+        /// <summary>
+        /// Image held as base64 text
+        /// </summary>
+        IMAGE_BASE64 = 20,
+        /// <summary>
+        /// Long (unicode) text, as opposed to the length-limited String
+        /// </summary>
+        Text = 21,
+        AudioVideo = 22,
+        complexProperty = 23,
+        Json = 24,
+        Char = 25,
+        /// <summary>
+        /// The proxy types that rules and meta proxies distinguish from the plain value types
+        /// </summary>
+        BaseClass = 26,
+        Query = 27,
+        QueryHost = 28,
+        ReferenceListReference = 29,
+        ReferenceListValue = 30,
+        ReferenceListValueReference = 31,
+        /// <summary>
+        /// Interface framework target types that are synchronised as text
+        /// </summary>
+        IID = 32,
+        Url = 33,
+        Schema = 34,
+        IntArrayProperty = 35,
+        DoubleArrayProperty = 36,
+        DateTimeArrayProperty = 37,
+        cuint = 38,
+        cnumber = 39,
+        ctranslatedString = 40,
+        CompletenessType = 41,
+        ListUserMetaclassType = 42,
+        /// <summary>
+        /// Meta property that stands for a meta proxy (live values)
+        /// </summary>
+        MetaProxy = 43,
+        InheritanceTable = 44,
+        Relation = 45,
+        /// <summary>
+        /// Custom meta property codes of which only MEA, PRI and VEC carry a value type
+        /// </summary>
+        FNR = 46,
+        SND = 47,
+        TMP = 48,
+        RPR = 49,
+        STS = 50,
+        SCT = 51,
+        BVL = 52,
+        SEC = 53,
+        CAL = 54,
+        ACC = 55,
+        MEA = 56,
+        PRI = 57,
+        VEC = 58,
+
+        // Other spellings the kernel's files use for the members above.
+        undefined = Undefined, UNDEFINED = Undefined, Unknown = Undefined, NONE = Undefined, cnotdefined = Undefined, Void = Undefined,
+        boolean = Bool, Boolean = Bool, BOOLEAN = Bool, BoolProperty = Bool, cbool = Bool, BoolType = Bool, boolType = Bool, BOL = Bool,
+        STRING = String, StringProperty = String, cstring = String, StringType = String, stringType = String, text250CharMax = String, STR = String,
+        integer = Int, Integer = Int, INTEGER = Int, IntegerProperty = Int, cint = Int, IntType = Int, intType = Int, PT_INT = Int, NUM = Int,
+        real = Double, DOUBLE = Double, DoubleProperty = Double, cdouble = Double, DoubleType = Double, doubleType = Double, Decimal = Double,
+        dateTime = DateTime, DATETIME = DateTime, DateTimeProperty = DateTime, cdatetime = DateTime, DateTimeType = DateTime, TYPE_DATETIME = DateTime, Date = DateTime,
+        guid = Guid, GuidProperty = Guid, cguid = Guid, ObjectIdType = Guid,
+        FILE_REFERENCE = FileReference, cfile = FileReference,
+        GeoInformation = GeoData, GEODATA = GeoData, GeoInformationProperty = GeoData, cgeoInformation = GeoData, geoInformation = GeoData, Geo = GeoData, GeoLocation = GeoData,
+        IMAGE_ONLINE = ByteStream, Byte = ByteStream, image = ByteStream, PT_IMAGE = ByteStream,
+        ENCRYPTED_STRING = EncryptedText,
+        geography = Geography, GEOGRAPHY = Geography,
+        CHART = Chart, ChartData = Chart,
+        LONG = Long, LongProperty = Long, LongType = Long, longType = Long, LongInteger = Long,
+        REFERENCE = Reference, ccontentObjectLink = Reference, Link = Reference, LocalObjectReferenceProperty = Reference, MetaReference = Reference, MetaReferenceType = Reference,
+        stringList = Selective, ListType = Selective,
+        HTML_ONLINE = textHTML,
+        textUnicode = Text, TextType = Text, UnicodeTns = Text,
+        baseClass = BaseClass
     }
 
     /// <summary>

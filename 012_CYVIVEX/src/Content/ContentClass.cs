@@ -6,7 +6,7 @@ using CYVIVEX.Content.ACM;
 using CYVIVEX.Database;
 using CYVIVEX.Display;
 using CYVIVEX.Document;
-using CYVIVEX.Format.TypeConverters;
+using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Injection;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Attributes;

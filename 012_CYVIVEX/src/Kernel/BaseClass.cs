@@ -14,7 +14,7 @@ using CYVIVEX.Kernel.Classes.Comparer;
 using CYVIVEX.Kernel.Rules;
 using CYVIVEX.Main;
 using CYVIVEX.Kernel.Exceptions;
-using CYVIVEX.Format.TypeConverters;
+using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Content;
 using CYVIVEX.Content.Attributes;
 using CYVIVEX.Interface;

@@ -4,7 +4,7 @@ using System.Data;
 using System.Reflection;
 
 using CYVIVEX.Data;
-using CYVIVEX.Format.TypeConverters;
+using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Kernel.Attributes;
 using CYVIVEX.Kernel.ChangeLog;
 using CYVIVEX.Kernel.Comparer;

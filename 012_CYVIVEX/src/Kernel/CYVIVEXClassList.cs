@@ -333,9 +333,9 @@ namespace CYVIVEX.Kernel
         /// Converts the CYVIVEXClassList to a new CYVIVEXClassList<Content> object.
         /// </summary>
         /// <returns>The new list Type of Content</returns>
-        public virtual CYVIVEXClassList<Content.ContentClass> ConvertToContents()
+        public virtual CYVIVEXClassList<CYVIVEX.Content.ContentClass> ConvertToContents()
         {
-            return this.Convert<Content.ContentClass>();
+            return this.Convert<CYVIVEX.Content.ContentClass>();
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ using System.Reflection;
 using CYVIVEX.Configuration;
 using CYVIVEX.Kernel.Configuration;
 using CYVIVEX.Kernel.Types;
-using CYVIVEX.Format.TypeConverters;
+using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Kernel.Security;
 using CYVIVEX.Statistics;
 using Microsoft.Practices.EnterpriseLibrary.Logging;

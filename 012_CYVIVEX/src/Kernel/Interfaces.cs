@@ -369,7 +369,7 @@ namespace CYVIVEX.Kernel
 
     public interface ISerializedEventItem
     {
-        Content.ContentClass Content { get; }
+        CYVIVEX.Content.ContentClass Content { get; }
 
         /// <summary>
         /// Reports whether the serialized content still matches the live object.
@@ -420,22 +420,22 @@ namespace CYVIVEX.Kernel
         /// fullBranchSync controls whether the whole branch is gathered for synchronization rather
         /// than only the direct children.
         /// </summary>
-        CYVIVEXClassList<Content.ContentClass> Children(
-            Content.ACM.IACMCyvivexContent contentObject,
+        CYVIVEXClassList<CYVIVEX.Content.ContentClass> Children(
+            CYVIVEX.Content.ACM.IACMCyvivexContent contentObject,
             bool fullBranchSync,
             IExtendedViewInformation viewInfo);
 
-        CYVIVEXClassList<Content.ContentClass> Children(Content.ACM.IACMCyvivexContent contentObject, IExtendedViewInformation viewInfo);
+        CYVIVEXClassList<CYVIVEX.Content.ContentClass> Children(CYVIVEX.Content.ACM.IACMCyvivexContent contentObject, IExtendedViewInformation viewInfo);
 
-        CYVIVEXClassList<Content.ContentClass> ChildrenForBranchSync(Content.ACM.IACMCyvivexContent contentObject, IExtendedViewInformation viewInfo);
+        CYVIVEXClassList<CYVIVEX.Content.ContentClass> ChildrenForBranchSync(CYVIVEX.Content.ACM.IACMCyvivexContent contentObject, IExtendedViewInformation viewInfo);
 
-        CYVIVEXClassList<Content.ContentClass> Parents(Content.ACM.IACMCyvivexContent contentObject, IExtendedViewInformation viewInfo);
+        CYVIVEXClassList<CYVIVEX.Content.ContentClass> Parents(CYVIVEX.Content.ACM.IACMCyvivexContent contentObject, IExtendedViewInformation viewInfo);
 
-        CYVIVEXClassList<Content.ContentClass> RootObjects();
+        CYVIVEXClassList<CYVIVEX.Content.ContentClass> RootObjects();
 
-        bool AddElement(Content.ContentClass owner, Content.ContentClass child);
+        bool AddElement(CYVIVEX.Content.ContentClass owner, CYVIVEX.Content.ContentClass child);
 
-        bool RemoveElement(Content.ContentClass owner, Content.ContentClass child);
+        bool RemoveElement(CYVIVEX.Content.ContentClass owner, CYVIVEX.Content.ContentClass child);
 
         CYVIVEXClassList<MetaClass> PossibleChildMetaClasses(MetaClass parentMetaClass);
 
@@ -444,24 +444,24 @@ namespace CYVIVEX.Kernel
 
     public interface IViewItem
     {
-        CYVIVEXClassList<Content.ContentClass> Children(
-            Content.ACM.IACMCyvivexContent contentObject,
+        CYVIVEXClassList<CYVIVEX.Content.ContentClass> Children(
+            CYVIVEX.Content.ACM.IACMCyvivexContent contentObject,
             bool fullBranchSync,
             IExtendedViewInformation viewInfo);
 
-        CYVIVEXClassList<Content.ContentClass> Parents(Content.ACM.IACMCyvivexContent contentObject, IExtendedViewInformation viewInfo);
+        CYVIVEXClassList<CYVIVEX.Content.ContentClass> Parents(CYVIVEX.Content.ACM.IACMCyvivexContent contentObject, IExtendedViewInformation viewInfo);
 
-        bool AddElement(Content.ContentClass owner, Content.ContentClass child);
+        bool AddElement(CYVIVEX.Content.ContentClass owner, CYVIVEX.Content.ContentClass child);
 
-        bool RemoveElement(Content.ContentClass owner, Content.ContentClass child);
+        bool RemoveElement(CYVIVEX.Content.ContentClass owner, CYVIVEX.Content.ContentClass child);
 
         /// <summary>
         /// Tells whether this item applies to the given owner, so a view can skip items that do not
         /// apply before evaluating them.
         /// </summary>
-        bool IsDefinedForChildsEvaluation(Content.ACM.IACMCyvivexContent owner);
+        bool IsDefinedForChildsEvaluation(CYVIVEX.Content.ACM.IACMCyvivexContent owner);
 
-        bool IsDefinedForParentsEvaluation(Content.ACM.IACMCyvivexContent child);
+        bool IsDefinedForParentsEvaluation(CYVIVEX.Content.ACM.IACMCyvivexContent child);
 
         MetaClass TargetMetaClass();
 

@@ -9,7 +9,7 @@ using CYVIVEX.Data;
 using CYVIVEX.Display;
 using CYVIVEX.Document;
 using CYVIVEX.Format;
-using CYVIVEX.Format.TypeConverters;
+using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Injection;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
@@ -181,7 +181,7 @@ namespace CYVIVEX.Kernel
 					BaseProperty prop = null;
 					if (TryGetSystemProperty(SystemStrings.CLASSTYPE, out prop))
 					{
-						((Content.Property<int>)prop).SetValue(System.Convert.ToInt32(value));
+						((CYVIVEX.Content.Property<int>)prop).SetValue(System.Convert.ToInt32(value));
 					}
 				}
 				catch (Exception ex)

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Reflection;
 
 using CYVIVEX.Content;
-using CYVIVEX.Format.TypeConverters;
+using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Kernel.Classes.Comparer;
 using CYVIVEX.Kernel.Security;
 using CYVIVEX.Kernel.SystemRule;

@@ -11,7 +11,7 @@ namespace CYVIVEX.Kernel
 	/// <summary>
 	/// a reference indicates that a meta class is a reference list
 	/// </summary>
-    public class Reference : Content.ContentClass
+    public class Reference : CYVIVEX.Content.ContentClass
     {
 		#region .ctor
 

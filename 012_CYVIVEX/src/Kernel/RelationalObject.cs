@@ -6,7 +6,7 @@ using System.Reflection;
 using CYVIVEX.Config;
 using CYVIVEX.Content;
 using CYVIVEX.Document;
-using CYVIVEX.Format.TypeConverters;
+using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Kernel.Attributes;
 
 namespace CYVIVEX.Kernel

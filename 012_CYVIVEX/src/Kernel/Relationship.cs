@@ -16,7 +16,7 @@ namespace CYVIVEX.Kernel
     /// <summary>
 	/// a relationship may define a relation on left or on right side (or both to get many-to-many relation)
 	/// </summary>
-    public class Relationship : Content.ContentClass
+    public class Relationship : CYVIVEX.Content.ContentClass
     {
 
         #region fields

@@ -7,7 +7,7 @@ namespace CYVIVEX.Kernel
 	/// a release info keeps the source code of a release, identified by to an integer number defined by the applications own
     /// kernel version list
 	/// </summary>
-    public class ReleaseInfo : Content.ContentClass
+    public class ReleaseInfo : CYVIVEX.Content.ContentClass
     {
 		/// <summary>
 		/// gets the meta class of this component

@@ -8,7 +8,7 @@ namespace CYVIVEX.Kernel
     /// <summary>
     /// an item of selective list with a name and a description
     /// </summary>
-    public class SelectiveItem : Content.ContentClass, ISelectiveItem
+    public class SelectiveItem : CYVIVEX.Content.ContentClass, ISelectiveItem
     {
         /// <summary>
         /// gets the meta class of this component

@@ -3,14 +3,14 @@ using System.ComponentModel;
 using System.Collections.Generic;
 
 using CYVIVEX.Content;
-using CYVIVEX.Format.TypeConverters;
+using static CYVIVEX.Format.TypeConverters;
 
 namespace CYVIVEX.Kernel
 {
 	/// <summary>
 	/// a class referencing a selective list
 	/// </summary>
-    public class SelectiveList : Content.ContentClass, ISelectiveList
+    public class SelectiveList : CYVIVEX.Content.ContentClass, ISelectiveList
     {
 		/// <summary>
 		/// gets the meta class of this component

@@ -5,7 +5,7 @@ namespace CYVIVEX.Kernel
 	/// <summary>
 	/// a metric unit for physical or technical measures
 	/// </summary>
-	public class Unit : Content.ContentClass
+	public class Unit : CYVIVEX.Content.ContentClass
 	{
 	    public string Symbol { get; set; }
 

@@ -57,8 +57,8 @@ namespace CYVIVEX.Kernel.Attributes
                 BaseProperty prop;
                 // Only a non-null DateTime property yields a value; every other case reads as
                 // null.
-                if (TryGetSystemProperty(SystemStrings.VALIDATION_TS, out prop) && !prop.IsNull() && prop is Content.Property<DateTime>)
-                    return ((Content.Property<DateTime>)prop).Value;
+                if (TryGetSystemProperty(SystemStrings.VALIDATION_TS, out prop) && !prop.IsNull() && prop is CYVIVEX.Content.Property<DateTime>)
+                    return ((CYVIVEX.Content.Property<DateTime>)prop).Value;
 
                 return null;
             }
@@ -119,16 +119,16 @@ namespace CYVIVEX.Kernel.Attributes
             get
             {
                 BaseProperty prop;
-                if (TryGetSystemProperty(SystemStrings.VALIDATIONUSER, out prop) && prop is Content.GuidProperty)
-                    return ((Content.GuidProperty)prop).Value;
+                if (TryGetSystemProperty(SystemStrings.VALIDATIONUSER, out prop) && prop is CYVIVEX.Content.GuidProperty)
+                    return ((CYVIVEX.Content.GuidProperty)prop).Value;
 
                 return null;
             }
             set
             {
                 BaseProperty prop;
-                if (TryGetSystemProperty(SystemStrings.VALIDATIONUSER, out prop) && prop is Content.GuidProperty)
-                    ((Content.GuidProperty)prop).Value = value;
+                if (TryGetSystemProperty(SystemStrings.VALIDATIONUSER, out prop) && prop is CYVIVEX.Content.GuidProperty)
+                    ((CYVIVEX.Content.GuidProperty)prop).Value = value;
             }
         }
 
@@ -175,8 +175,8 @@ namespace CYVIVEX.Kernel.Attributes
             get
             {
                 BaseProperty prop;
-                if (TryGetSystemProperty(SystemStrings.OWNER, out prop) && prop is Content.GuidProperty)
-                    return ((Content.GuidProperty)prop).Value;
+                if (TryGetSystemProperty(SystemStrings.OWNER, out prop) && prop is CYVIVEX.Content.GuidProperty)
+                    return ((CYVIVEX.Content.GuidProperty)prop).Value;
 
                 return null;
             }

@@ -31,8 +31,8 @@ namespace CYVIVEX.Kernel.Attributes
                 BaseProperty prop;
                 // Only a non-null DateTime property yields a value; a missing, empty or
                 // differently typed property all read as null.
-                if (TryGetSystemProperty(SystemStrings.INTERFACE_TS, out prop) && !prop.IsNull() && prop is Content.Property<DateTime>)
-                    return ((Content.Property<DateTime>)prop).Value;
+                if (TryGetSystemProperty(SystemStrings.INTERFACE_TS, out prop) && !prop.IsNull() && prop is CYVIVEX.Content.Property<DateTime>)
+                    return ((CYVIVEX.Content.Property<DateTime>)prop).Value;
 
                 return null;
             }
@@ -98,8 +98,8 @@ namespace CYVIVEX.Kernel.Attributes
             get
             {
                 BaseProperty prop;
-                if (TryGetSystemProperty(SystemStrings.LK_PROXYREFERENCE, out prop) && prop is Content.GuidProperty)
-                    return ((Content.GuidProperty)prop).Value;
+                if (TryGetSystemProperty(SystemStrings.LK_PROXYREFERENCE, out prop) && prop is CYVIVEX.Content.GuidProperty)
+                    return ((CYVIVEX.Content.GuidProperty)prop).Value;
 
                 return null;
             }
@@ -107,8 +107,8 @@ namespace CYVIVEX.Kernel.Attributes
             {
                 BaseProperty prop;
                 // Silently ignored when the property is missing or not a Guid property.
-                if (TryGetSystemProperty(SystemStrings.LK_PROXYREFERENCE, out prop) && prop is Content.GuidProperty)
-                    ((Content.GuidProperty)prop).Value = value;
+                if (TryGetSystemProperty(SystemStrings.LK_PROXYREFERENCE, out prop) && prop is CYVIVEX.Content.GuidProperty)
+                    ((CYVIVEX.Content.GuidProperty)prop).Value = value;
             }
         }
 

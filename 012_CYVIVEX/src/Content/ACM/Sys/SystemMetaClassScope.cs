@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
 
 namespace CYVIVEX.Content.ACM.Sys

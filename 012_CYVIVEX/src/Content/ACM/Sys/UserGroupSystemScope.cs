@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
 
 namespace CYVIVEX.Content.ACM.Sys

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using CYVIVEX.Format.TypeConverters;
+using static CYVIVEX.Format.TypeConverters;
 
 namespace CYVIVEX.Kernel.Classes.Format
 {
