@@ -245,7 +245,18 @@ namespace CYVIVEX.Kernel
         /// Image formats begin at 20, leaving room below for non-image kinds.
         /// </summary>
         Png = 20,
-        Jpeg = 21
+        Jpeg = 21,
+        /// <summary>
+        /// XML text payload
+        /// </summary>
+        XML = 2,
+        /// <summary>
+        /// Raw binary payload
+        /// </summary>
+        BINARY = 3,
+
+        // Other spellings the kernel's files use for the members above.
+        NONE = Unknown, TEXT = String, PNG_IMAGE = Png, PNGIMAGE = Png, JPG_IMAGE = Jpeg, JPGIMAGE = Jpeg
     }
 
     /// <summary>

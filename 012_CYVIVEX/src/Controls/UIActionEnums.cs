@@ -23,6 +23,12 @@ namespace CYVIVEX.Controls
         UserParameter_04,
         UserParameter_05,
 
+        Special1 = UserParameter_01,
+        Special2 = UserParameter_02,
+        Special3 = UserParameter_03,
+        Special4 = UserParameter_04,
+        Special5 = UserParameter_05,
+
 
         
     }

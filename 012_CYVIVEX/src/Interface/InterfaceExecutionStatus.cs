@@ -11,6 +11,7 @@ namespace CYVIVEX.Interface
         Conflict,
         Started,
         Scheduled,
-        Error = 10
+        Error = 10,
+        Finished = Success
     }
 }

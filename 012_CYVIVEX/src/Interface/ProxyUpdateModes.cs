@@ -10,5 +10,6 @@ namespace CYVIVEX.Interface
         Client,
         BiDirectional,
         BiDirectional_MasterInCaseOfConflict,
+        NotDefined = Undefined,
     }
 }

@@ -12,7 +12,7 @@ namespace CYVIVEX.Kernel
 		private static AuthenticationManager m_instance = null;
 		private const int MAX_VALID_IN_MINUTES = 5;
 		private static object threadLock = new Object();
-		private static string _privateKey = "RSA_PRIVATE_KEY_XML_PLACEHOLDER"; // Internal Key
+		private static string _privateKey = System.Configuration.ConfigurationManager.AppSettings["CYVIVEX.TokenPrivateKey"]; // Internal Key (RSA key XML from the application settings)
 
 		public static AuthenticationManager
 		Instance

@@ -7,7 +7,8 @@ namespace CYVIVEX.Kernel
   {
     initialize = 0,
     active = 1,
-    reInitialize = 2
+    reInitialize = 2,
+    undefined = initialize
   }
 
 }

@@ -87,6 +87,12 @@ namespace CYVIVEX.Kernel {
     [Display(Name = "EnableChangeNotificationPolling", Description = "Enable change detection", Order = 106)]
     EnableChangeNotificationPolling = 56,
 
+    [Display(Name = "MetaTableName", Description = "Meta Class Name", Order = 107)]
+    MetaTableName = 57,
+
+    [Display(Name = "MetaPropertyName", Description = "Meta Property Name", Order = 108)]
+    MetaPropertyName = 58,
+
     /// <summary>
     /// Custom keys run from 1001 to 1020 with Order 201 to 220, so setting n has key 1000 + n and
     /// order 200 + n; Custom 20 is 1020 and 220.

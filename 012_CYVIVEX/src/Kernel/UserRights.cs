@@ -10,6 +10,7 @@ namespace CYVIVEX.Kernel
     Read = 10,
     Write = 20,
     RestrictiveRead = 30,
-    RestrictiveNoRight = 40
+    RestrictiveNoRight = 40,
+    Edit = Write
   }
 }

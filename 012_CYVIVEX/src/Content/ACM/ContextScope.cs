@@ -11,6 +11,7 @@ using CYVIVEX.Service;
 using CYVIVEX.Utility.Inheritance;
 using V240 = CYVIVEX.Service.DTO.V240;
 using V250 = CYVIVEX.Service.DTO.V250;
+using Classification = CYVIVEX.Kernel.Classification;
 
 namespace CYVIVEX.Content.ACM
 {

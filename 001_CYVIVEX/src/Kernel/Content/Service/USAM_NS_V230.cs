@@ -24,7 +24,14 @@ namespace CYVIVEX.Kernel.Content.Service
         /// <summary>
         /// Satellite has normal read/change rights plus "change_visibility_rights" mapped to property rights
         /// </summary>
-        SystemReadUserWrite=30
+        SystemReadUserWrite=30,
+
+        // The kernel's ACM names for these levels: NotLocked is the default 0 (no write), Setable the
+        // user-only write, WriteFinallyLocked the system-only write, Locked both.
+        NotLocked = Read,
+        Setable = SystemReadUserWrite,
+        WriteFinallyLocked = UserReadSystemWrite,
+        Locked = ReadWrite
     }
 }
 

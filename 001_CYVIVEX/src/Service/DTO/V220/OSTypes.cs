@@ -35,7 +35,13 @@ namespace CYVIVEX.Service.DTO.V220
         /// <summary>
         /// Native Windows client (i.e. WPF or UWP)
         /// </summary>
-        X_Windows = 6
+        X_Windows = 6,
+
+        // Spellings the kernel uses for "no OS given / no OS restriction".
+        Unkown = Unknown,
+        NullValue = Unknown,
+        NONE = Unknown,
+        All = Unknown
 
     }
 }
