@@ -3,7 +3,6 @@ using System.IO;
 
 namespace CYVIVEX.Content
 {
-    using CYVIVEX.Database;
     using CYVIVEX.Kernel;
 
     /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 
 using CYVIVEX.Content.ACM;
-using CYVIVEX.Database;
 using CYVIVEX.Display;
 using CYVIVEX.Document;
 using static CYVIVEX.Format.TypeConverters;

@@ -4,7 +4,6 @@ using System.Drawing;
 
 namespace CYVIVEX.Content
 {
-    using CYVIVEX.Database;
     using CYVIVEX.Kernel;
     using CYVIVEX.Kernel._c;
     using CYVIVEX.Service;    
@@ -131,7 +130,7 @@ namespace CYVIVEX.Content
         internal override object GetValue(string key)
         {
             // Serial means the content serialized in database!
-            if (key.Equals(Identifier.Serial))
+            if (key.Equals(_c.Identifier.Serial))
             {
                 return this.GetValue(0);
             }

@@ -4,7 +4,6 @@ using System.Reflection;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Attributes;
 using CYVIVEX.Kernel.ChangeLog;
-using CYVIVEX.Kernel.ErrorMsg;
 
 
 namespace CYVIVEX.Content

@@ -4,7 +4,6 @@ using System.Linq;
 using CYVIVEX.Content.ACM;
 using CYVIVEX.Interface;
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Data;
 using CYVIVEX.Utility;
 
 namespace CYVIVEX.Controls

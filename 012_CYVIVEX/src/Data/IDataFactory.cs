@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CYVIVEX.Kernel;
 using CYVIVEX.Content.ACM;
-using CYVIVEX.Kernel.Iterators;
 using CYVIVEX.Kernel.Attributes;
 
 namespace CYVIVEX.Data

@@ -10,7 +10,6 @@ using CYVIVEX.Injection;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Attributes;
 using CYVIVEX.Kernel.ChangeLog;
-using CYVIVEX.Kernel.Iterators;
 
 namespace CYVIVEX.Data
 {

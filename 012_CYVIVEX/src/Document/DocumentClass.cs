@@ -2,14 +2,11 @@ using System;
 using System.IO;
 using System.Drawing;
 using System.Linq;
-using CYVIVEX.WebAPI;
 using System.ComponentModel;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Attributes;
 using CYVIVEX.Content;
 using CYVIVEX.Kernel.Logging;
-using CYVIVEX.Kernel.Logging.Entries;
-using CYVIVEX.Kernel.Exceptions;
 
 namespace CYVIVEX.Document
 {

@@ -13,7 +13,6 @@ using CYVIVEX.Kernel;
 using CYVIVEX.Document;
 
 using CYVIVEX.Kernel.Logging;
-using CYVIVEX.Kernel.Logging.Entries;
 
 namespace CYVIVEX.Injection
 {

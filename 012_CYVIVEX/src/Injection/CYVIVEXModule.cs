@@ -1,7 +1,6 @@
 using System;
 using CYVIVEX.Kernel;
 using CYVIVEX.Content;
-using CYVIVEX.Kernel.Search;
 
 namespace CYVIVEX.Injection
 {

@@ -415,7 +415,7 @@ namespace CYVIVEX.Interface
                 // objects saved.
                 foreach (ProxyUpdateInformationBase result in Results)
                 {
-                    if (result.ErrorCode == ProxyExecutionErrorCode.NoError)
+                    if (result.ErrorCode == ProxyUpdateErrorCode.NoError)
                     {
                         InternalOnProxyFinished(result);
                     }

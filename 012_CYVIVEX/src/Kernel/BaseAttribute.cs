@@ -1,8 +1,6 @@
 using CYVIVEX.Content;
 using CYVIVEX.Kernel.Attributes;
-using CYVIVEX.Kernel.Exceptions;
 using CYVIVEX.Kernel.Logging;
-using CYVIVEX.Kernel.Stores;
 
 namespace CYVIVEX.Kernel
 {

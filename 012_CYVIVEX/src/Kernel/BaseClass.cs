@@ -9,19 +9,13 @@ using Serilog;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using CYVIVEX.Kernel.Attributes;
-using CYVIVEX.Tools;
 using CYVIVEX.Kernel.Classes.Comparer;
-using CYVIVEX.Kernel.Rules;
-using CYVIVEX.Main;
-using CYVIVEX.Kernel.Exceptions;
 using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Content;
-using CYVIVEX.Content.Attributes;
 using CYVIVEX.Interface;
 using CYVIVEX.Kernel.Classes;
 using CYVIVEX.Kernel.Interfaces;
 using CYVIVEX.Kernel.Transactions;
-using CYVIVEX.Injection.DataCallback;
 
 #endregion
 

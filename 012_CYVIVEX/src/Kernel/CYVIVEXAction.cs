@@ -1,15 +1,11 @@
-using CYVIVEX.Injection.Storage;
 using System;
 using System.Linq;
 using System.Reflection;
 using System.ComponentModel.DataAnnotations;
 using CYVIVEX.Content;
 using CYVIVEX.Kernel.Attributes;
-using CYVIVEX.Kernel.Exceptions;
 using CYVIVEX.Kernel.Logging;
 using System.Collections.Generic;
-using CYVIVEX.Kernel.Configuration;
-using CYVIVEX.Kernel.Utilities;
 
 namespace CYVIVEX.Kernel
 {

@@ -1,7 +1,6 @@
 using System;
 using CYVIVEX.Content;
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Content.WellKnownProperties;
 
 namespace CYVIVEX.Kernel
 {

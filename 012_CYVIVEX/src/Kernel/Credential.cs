@@ -81,7 +81,7 @@ namespace CYVIVEX.Kernel
 			get; set;
 		}
 
-		public Service.DTO.V220.IClientInformation ClientInformation
+		public IClientInformation ClientInformation
 		{
 			get; set;
 		}

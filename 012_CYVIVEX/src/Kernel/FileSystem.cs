@@ -399,7 +399,7 @@ namespace CYVIVEX.Kernel
         /// </summary>
         internal static string GetVersionPrefix(System.Version version)
         {
-            return CYVIVEX.Injection.AbstractCustomizingManager.VersionToString(version, '_') + "_";
+            return AbstractCustomizingManager.VersionToString(version, '_') + "_";
         }
 
         /// <summary>
@@ -408,7 +408,7 @@ namespace CYVIVEX.Kernel
         /// </summary>
         internal static bool TryParseVersionPrefix(string filePath, out System.Version version)
         {
-            return (version = CYVIVEX.Injection.AbstractCustomizingManager.StringToVersion(Path.GetFileName(filePath), '_')) != null;
+            return (version = AbstractCustomizingManager.StringToVersion(Path.GetFileName(filePath), '_')) != null;
         }
         #endregion
 
@@ -634,7 +634,7 @@ namespace CYVIVEX.Kernel
                 if(File.Exists(sourceFile))
                 {
                     FileInfo sourceFileInfo = new FileInfo(sourceFile);
-                    string targetPath = string.Format(@"{0}\{1}_{2}", LocalBinaryCopyPath, CYVIVEX.Injection.AbstractCustomizingManager.VersionToString(version, '_'), sourceFileInfo.Name);
+                    string targetPath = string.Format(@"{0}\{1}_{2}", LocalBinaryCopyPath, AbstractCustomizingManager.VersionToString(version, '_'), sourceFileInfo.Name);
                     if (!File.Exists(targetPath))
                     {
                         File.Copy(sourceFile, targetPath);

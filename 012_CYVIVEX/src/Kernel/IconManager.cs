@@ -1,6 +1,5 @@
 using System;
 using CYVIVEX.Display;
-using CYVIVEX.Meta;
 
 namespace CYVIVEX.Kernel
 {

@@ -7,7 +7,6 @@ using System.Reflection;
 using CYVIVEX.Content;
 using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Kernel.Classes.Comparer;
-using CYVIVEX.Kernel.Security;
 using CYVIVEX.Kernel.SystemRule;
 using CYVIVEX.Kernel.Utility;
 

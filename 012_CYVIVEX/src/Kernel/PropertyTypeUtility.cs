@@ -1,10 +1,8 @@
 namespace CYVIVEX.Kernel
 {
-    using FieldFeeder;
     using System;
     using System.Diagnostics.CodeAnalysis;
     using CYVIVEX.Content;
-    using CYVIVEX.Content.ObjectServices;
     using Kernel.Geography;
     using CYVIVEX.Service.DTO;
     using CYVIVEX.Service.DTO.V262;

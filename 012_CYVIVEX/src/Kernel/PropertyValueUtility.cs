@@ -1,6 +1,5 @@
 namespace CYVIVEX.Kernel
 {
-    using FieldFeeder;
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Globalization;

@@ -1,11 +1,9 @@
 namespace CYVIVEX.Kernel
 {
-    using FieldFeeder;
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;
     using CYVIVEX.Content;
-    using CYVIVEX.Content.ObjectServices;
     using CYVIVEX.Kernel.Attributes;
     using CYVIVEX.Utility;
 

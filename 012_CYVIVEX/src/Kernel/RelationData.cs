@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using CYVIVEX.Config;
 using CYVIVEX.Content;
 using CYVIVEX.Kernel.Attributes;
 

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using CYVIVEX.Content;
 using CYVIVEX.Content.ACM;
-using CYVIVEX.Content.Relation;
 using CYVIVEX.Kernel.Attributes;
 using CYVIVEX.Service.DTO.V360;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
-using CYVIVEX.Config;
 using CYVIVEX.Content;
 using CYVIVEX.Document;
 using static CYVIVEX.Format.TypeConverters;

@@ -10,8 +10,6 @@ using CYVIVEX.Kernel.SystemRule;
 
 namespace CYVIVEX.Kernel
 {
-	using CYVIVEX.Kernel.State;
-	using CYVIVEX.Kernel.State.Rules;
 	
     /// <summary>
 	/// a relationship may define a relation on left or on right side (or both to get many-to-many relation)

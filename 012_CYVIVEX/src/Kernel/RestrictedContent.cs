@@ -1,9 +1,6 @@
 using System;
 using CYVIVEX.Content;
-using CYVIVEX.Injection.Storage;
 using CYVIVEX.Kernel.Attributes;
-using CYVIVEX.Kernel.Configuration;
-using CYVIVEX.Kernel.Exceptions;
 using CYVIVEX.Kernel.Logging;
 
 namespace CYVIVEX.Kernel

@@ -1,6 +1,5 @@
 using System;
 
-using CYVIVEX.DB;
 using CYVIVEX.Content;
 
 namespace CYVIVEX.Kernel

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 
-using CYVIVEX.DB;
 using CYVIVEX.Content;
 
 namespace CYVIVEX.Kernel

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 
-using CYVIVEX.DB;
 using CYVIVEX.Content;
 
 using CYVIVEX.Kernel.Classification;

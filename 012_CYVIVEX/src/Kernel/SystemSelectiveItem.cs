@@ -3,7 +3,6 @@ using System;
 using CYVIVEX.Content;
 using CYVIVEX.Kernel.SystemRule;
 using CYVIVEX.Kernel.Utility;
-using CYVIVEX.Kernel.State.Rules;
 
 namespace CYVIVEX.Kernel
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using CYVIVEX.Content;
 using CYVIVEX.Kernel.SystemRule;
 using CYVIVEX.Kernel.Utility;
-using CYVIVEX.Kernel.State.Rules;
 
 namespace CYVIVEX.Kernel
 {

@@ -1,7 +1,6 @@
 using System;
 
 
-using CYVIVEX.DB;
 using CYVIVEX.Content;
 using CYVIVEX.Kernel.Classification;
 

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CYVIVEX.Content;
 using CYVIVEX.Content.ACM;
-using CYVIVEX.Content.Relation;
-using CYVIVEX.Environment.Security;
 using CYVIVEX.Injection;
-using CYVIVEX.LDAP;
 using CYVIVEX.Utility.Inheritance;
 
 namespace CYVIVEX.Kernel

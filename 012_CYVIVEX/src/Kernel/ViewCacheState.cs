@@ -10,9 +10,7 @@ namespace CYVIVEX.Kernel
     using CYVIVEX.Service;
     using CYVIVEX.Service.DTO.V211;
     using CYVIVEX.Service.DTO.V240;
-    using CYVIVEX.Service.DTO.V300;
     using CYVIVEX.Service.DTO.V360;
-    using CYVIVEX.Service.Tool;
 
     using CyvivexContent = CYVIVEX.Service.CyvivexContent;
 

@@ -1,10 +1,7 @@
 using System;
 using CYVIVEX.Content.ACM;
-using CYVIVEX.Content.ACM.Relations;
 using CYVIVEX.Content.ACM.Sys;
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.IO;
-using CYVIVEX.Service.DTO.V230;
 
 namespace CYVIVEX.Kernel
 {

@@ -9,15 +9,11 @@ using CYVIVEX.Injection;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Attributes;
 using CYVIVEX.Kernel.Classes.Format;
-using CYVIVEX.Kernel.EventArgs;
 using CYVIVEX.Kernel.SSO;
-using CYVIVEX.Kernel.Validation;
 using CYVIVEX.Utility.Inheritance;
 using CYVIVEX.Service;
-using CYVIVEX.Service.Tool;
 using CYVIVEX.Service.DTO.V240;
 using CYVIVEX.Kernel.Classes;
-using CYVIVEX.Content.Classes;
 
 namespace CYVIVEX.Content.ACM
 {

@@ -6,12 +6,12 @@ using CYVIVEX.Content;
 using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Content.Service;
-using CYVIVEX.Kernel.Filter;
 using CYVIVEX.Service;
 using CYVIVEX.Utility.Inheritance;
 using V240 = CYVIVEX.Service.DTO.V240;
 using V250 = CYVIVEX.Service.DTO.V250;
 using Classification = CYVIVEX.Kernel.Classification;
+using MetaProperty = CYVIVEX.Kernel.MetaProperty;
 
 namespace CYVIVEX.Content.ACM
 {
@@ -674,7 +674,7 @@ namespace CYVIVEX.Content.ACM
         {
             // The index count is looked up through the metaproperty ID, not the mProperty passed
             // to the caller. It is non-zero only for custom min/max composites.
-            CYVIVEXObject uo = Environment.CYVIVEXDataFactory().SystemObject(metaProperty.ID);
+            BaseClass uo = Environment.CYVIVEXDataFactory().SystemObject(metaProperty.ID);
             if (uo is MetaProperty owner)
             { 
                 if ((owner is CustomMetaProperty) && (owner as CustomMetaProperty).IsMinMaxProperty())

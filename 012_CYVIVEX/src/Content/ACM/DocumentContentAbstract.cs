@@ -3,6 +3,7 @@ using System;
 using CYVIVEX.Content;
 using CYVIVEX.Document;
 using CYVIVEX.Kernel;
+using SelectiveItem = CYVIVEX.Kernel.SelectiveItem;
 using CYVIVEX.Service;
 using CYVIVEX.Utility;
 

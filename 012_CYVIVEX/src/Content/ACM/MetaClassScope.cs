@@ -7,7 +7,6 @@ using CYVIVEX.Kernel;
 using CYVIVEX.Content;
 using CYVIVEX.Utility;
 using CYVIVEX.Service;
-using CYVIVEX.UBISystem;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Document;
 

@@ -2,7 +2,6 @@ using System;
 
 using CYVIVEX.Kernel;
 using CYVIVEX.Content;
-using CYVIVEX.UBISystem;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Document;
 using CYVIVEX.Utility;

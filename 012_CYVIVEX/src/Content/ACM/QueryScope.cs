@@ -8,7 +8,6 @@ using CYVIVEX.Kernel;
 using CYVIVEX.Content;
 using CYVIVEX.Utility;
 using CYVIVEX.Service;
-using CYVIVEX.UBISystem;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Kernel.Attributes;
 

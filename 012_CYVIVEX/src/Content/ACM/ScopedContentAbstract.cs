@@ -4,6 +4,7 @@ using System.Linq;
 using CYVIVEX.Service.DTO.V240;
 using CYVIVEX.Content;
 using CYVIVEX.Kernel;
+using MetaProperty = CYVIVEX.Kernel.MetaProperty;
 using CYVIVEX.DataExchange;
 
 namespace CYVIVEX.Content.ACM

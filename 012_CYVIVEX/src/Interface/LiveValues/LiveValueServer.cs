@@ -1,14 +1,8 @@
 using System;
 using CYVIVEX.Content;
-using CYVIVEX.Content.Attributes;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Attributes;
-using CYVIVEX.Kernel.BaseWebService;
-using CYVIVEX.Kernel.DataStructures;
 using CYVIVEX.Kernel.Logging;
-using CYVIVEX.Kernel.Logging.Entries;
-using CYVIVEX.Kernel.Reports;
-using CYVIVEX.WebAPI;
 
 namespace CYVIVEX.Interface.LiveValues
 {

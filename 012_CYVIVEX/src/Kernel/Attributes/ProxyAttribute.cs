@@ -2,7 +2,6 @@ using System;
 using CYVIVEX.Injection;
 using CYVIVEX.Interface;
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Iterators;
 
 namespace CYVIVEX.Kernel.Attributes
 {

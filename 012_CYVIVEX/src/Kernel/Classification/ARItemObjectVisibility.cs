@@ -2,16 +2,10 @@ using System;
 using System.Security.Permissions;
 using System.DirectoryServices.AccountManagement;
 using System.Runtime.InteropServices;
-using Microsoft.Practices;
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Cloning;
 using CYVIVEX.Kernel.Content;
-using CYVIVEX.Kernel.Workflow;
-using CYVIVEX.Kernel.Concrete;
-using CYVIVEX.Kernel.Workflow.Activities;
 using System.ComponentModel.Composition;
 using System.Xml.Serialization;
-using CYVIVEX.Kernel.Versioning;
 
 namespace CYVIVEX.Kernel.Classification
 {

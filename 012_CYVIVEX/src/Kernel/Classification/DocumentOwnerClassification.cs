@@ -4,11 +4,9 @@ using CYVIVEX.Document;
 using CYVIVEX.Service;
 using CYVIVEX.Content.ACM;
 using CYVIVEX.Content;
-using CYVIVEX.Content.Data.Classes.Extensions;
 using CYVIVEX.Kernel.Content.Data.Classes;
 using CYVIVEX.Kernel.Content.Data;
 using CYVIVEX.Service.DTO.V240;
-using CYVIVEX.Service.Tool;
 using CyvivexContent = CYVIVEX.Service.DTO.V240.CyvivexContent;
 
 namespace CYVIVEX.Kernel.Classification

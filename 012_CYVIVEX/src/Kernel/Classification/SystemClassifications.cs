@@ -1,5 +1,4 @@
 using CYVIVEX.Kernel.Attributes;
-using CYVIVEX.Kernel.Types;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -174,6 +173,8 @@ namespace CYVIVEX.Kernel.Classification
         { 
             return new CYVIVEXClassList<MetaProperty>();
         }
+
+        private Dictionary<string, MetaProperty> m_metaProperties;
 
         /// <summary>
         /// The dictionary is built lazily on first call, with no lock. For a duplicate name, the

@@ -1,4 +1,5 @@
 using System;
+using CYVIVEX.Content;
 
 namespace CYVIVEX.Kernel.ExclusiveAccess
 {

@@ -1,7 +1,6 @@
 using System;
 
 using CYVIVEX.Document;
-using CYVIVEX.Kernel.DataModel.Query;
 using CYVIVEX.Kernel.Attributes;
 
 namespace CYVIVEX.Kernel.Replication

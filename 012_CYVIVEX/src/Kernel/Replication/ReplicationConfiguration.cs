@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CYVIVEX.Kernel.Attributes;
-using CYVIVEX.Kernel.DataModel.Query;
 using CYVIVEX.Content;
 
 namespace CYVIVEX.Kernel.Replication

@@ -3,7 +3,6 @@ using CYVIVEX.Service;
 using CYVIVEX.Content;
 using CYVIVEX.Content.ACM;
 using CYVIVEX.Content.ACM.Sys;
-using CSUtility.Support;
 
 namespace CYVIVEX.Kernel.Sys
 {

@@ -1,6 +1,5 @@
 using System;
 
-using CYVIVEX.Content.Validation;
 using CYVIVEX.Service;
 
 namespace CYVIVEX.Kernel.SystemRule

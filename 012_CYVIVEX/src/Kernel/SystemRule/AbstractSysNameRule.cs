@@ -1,7 +1,6 @@
 using System;
 using CYVIVEX.Service;
 
-using CSUtility.Tools;
 
 namespace CYVIVEX.Kernel.SystemRule
 {

@@ -1,6 +1,5 @@
 using CYVIVEX.Service;
 using CYVIVEX.Content;
-using CYVIVEX.Content.Validation;
 
 namespace CYVIVEX.Kernel.SystemRule
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using CYVIVEX.Kernel.DataModel.Query;
 
 
 namespace CYVIVEX.Kernel.SystemRule

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.ComponentModel.Composition;
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Caching;
-using CYVIVEX.Localization;
 using CYVIVEX.Utility;
 using CYVIVEX.Kernel.SystemRule;
 using CYVIVEX.Injection;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CYVIVEX.Kernel.DataModel.Query;
 
 namespace CYVIVEX.Kernel.SystemRule
 {

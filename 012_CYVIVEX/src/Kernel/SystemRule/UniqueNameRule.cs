@@ -1,6 +1,5 @@
 using System;
 
-using CYVIVEX.Kernel.DataModel.Query;
 
 namespace CYVIVEX.Kernel.SystemRule
 {

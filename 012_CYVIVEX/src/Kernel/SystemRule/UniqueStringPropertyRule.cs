@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using CYVIVEX.Kernel.DataModel.Query;
 using SystemStrings = CYVIVEX.Kernel.SystemStrings;
 
 namespace CYVIVEX.Kernel.SystemRule

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using CYVIVEX.Kernel.Classes.ValueType;
 using CYVIVEX.Service.DTO.V240;
 
 namespace CYVIVEX.Kernel.Classes.Format

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
-using CYVIVEX.Kernel.Classes.ValueType;
 using CYVIVEX.Service;
 
 namespace CYVIVEX.Kernel.Classes.Format

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
-using CYVIVEX.Kernel.Classes.ValueType;
 using CYVIVEX.Service;
 
 namespace CYVIVEX.Kernel.Classes.Format

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Diagnostics.CodeAnalysis;
-using CYVIVEX.Kernel.Classes.ValueType;
 using CYVIVEX.Service;
 
 namespace CYVIVEX.Kernel.Classes.Format

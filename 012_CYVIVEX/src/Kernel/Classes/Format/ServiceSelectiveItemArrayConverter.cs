@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using CYVIVEX.Kernel.Classes.ValueType;
 using CYVIVEX.Service;
 
 namespace CYVIVEX.Kernel.Classes.Format

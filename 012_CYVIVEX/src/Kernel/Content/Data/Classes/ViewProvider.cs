@@ -6,10 +6,8 @@ using CYVIVEX.Service;
 using CYVIVEX.Content;
 using CYVIVEX.Content.ACM;
 using CYVIVEX.Kernel;
-using CSUtility.Tools;
 using CYVIVEX.Service.DTO.V211;
 using CYVIVEX.Service.DTO.V220;
-using CYVIVEX.Service.Tool;
 
 namespace CYVIVEX.Kernel.Content.Data.Classes
 {
@@ -390,7 +388,7 @@ namespace CYVIVEX.Kernel.Content.Data.Classes
             {
                 foreach (ContentClass rootItem in roots)
                 {
-                    Service.DTO.V211.TreeItemRelation relation = new Service.DTO.V211.RootTreeItemRelation(rootItem.UID);
+                    CYVIVEX.Service.DTO.V211.TreeItemRelation relation = new CYVIVEX.Service.DTO.V211.RootTreeItemRelation(rootItem.UID);
                     // A relation that is already present means that branch has been visited, which
                     // stops cycles and repeated work.
                     if (!serverRelations.Contains(relation))
@@ -413,7 +411,7 @@ namespace CYVIVEX.Kernel.Content.Data.Classes
             {
                 foreach (ContentClass rootItem in infrastructure)
                 {
-                    Service.DTO.V211.TreeItemRelation relation = new Service.DTO.V211.InfrastructureTreeItemRelation(rootItem.UID);
+                    CYVIVEX.Service.DTO.V211.TreeItemRelation relation = new CYVIVEX.Service.DTO.V211.InfrastructureTreeItemRelation(rootItem.UID);
                     if (!serverRelations.Contains(relation))
                     {
                         this.CollectRecursive(new ViewProviderHierarchyStartingPoint(rootItem), queryContents, depth - 1, down, ctx, serverContent, serverRelations, version, relation, session);
@@ -495,10 +493,10 @@ namespace CYVIVEX.Kernel.Content.Data.Classes
             bool result = serviceContent != null;
             // Content that does not implement IRightsRestrictable is always accepted. For content
             // that does, the evaluated right is written back onto the DTO as a side effect.
-            if ((null != serviceContent) && (serviceContent is Service.DTO.V240.IRightsRestrictable))
+            if ((null != serviceContent) && (serviceContent is CYVIVEX.Service.DTO.V240.IRightsRestrictable))
             {
-                UserRights evaluatedUserRight = groupRightsEvaluator.EvaluateRight((Service.DTO.V240.IRightsRestrictable)serviceContent, (null != session) ? session.Login : null);
-                ((Service.DTO.V240.IRightsRestrictable)serviceContent).GroupRight = (int)evaluatedUserRight;
+                UserRights evaluatedUserRight = groupRightsEvaluator.EvaluateRight((CYVIVEX.Service.DTO.V240.IRightsRestrictable)serviceContent, (null != session) ? session.Login : null);
+                ((CYVIVEX.Service.DTO.V240.IRightsRestrictable)serviceContent).GroupRight = (int)evaluatedUserRight;
                 // The right value 0 means no access. Property rights are evaluated only for
                 // content that is accessible.
                 result = (int)evaluatedUserRight != 0;
@@ -513,9 +511,9 @@ namespace CYVIVEX.Kernel.Content.Data.Classes
         internal static bool EvaluateOSValidity(CyvivexContent serviceContent, CYVIVEXSession session)
         {
             bool result = serviceContent != null;
-            if (serviceContent != null && serviceContent is Service.DTO.V260.CyvivexContent)
+            if (serviceContent != null && serviceContent is CYVIVEX.Service.DTO.V260.CyvivexContent)
             {
-                OSTypes[] OSTypeGroup = ((Service.DTO.V260.CyvivexContent)serviceContent).InternalOSTypes;
+                OSTypes[] OSTypeGroup = ((CYVIVEX.Service.DTO.V260.CyvivexContent)serviceContent).InternalOSTypes;
                 // A null OS list, or one that contains NONE, means no restriction. Otherwise a
                 // session is required, and the content is accepted only if the list contains that
                 // session's OSType.
@@ -573,7 +571,7 @@ namespace CYVIVEX.Kernel.Content.Data.Classes
             if (propertyValue.MetaPropertyTag is Interface.LiveValues.LiveValueMetaProperty)
             {
                 Interface.LiveValues.LiveValueMetaProperty liveValueProperty = (Interface.LiveValues.LiveValueMetaProperty)propertyValue.MetaPropertyTag;
-                Service.DTO.V240.GroupRight[] propValueRights = propertyValue.InternalGroupRights;
+                CYVIVEX.Service.DTO.V240.GroupRight[] propValueRights = propertyValue.InternalGroupRights;
                 // The link rule applies only to live-value properties without their own group
                 // rights. If rights are set on the property, the normal evaluator decides.
                 if (propValueRights == null || propValueRights.Length == 0)
@@ -674,7 +672,7 @@ namespace CYVIVEX.Kernel.Content.Data.Classes
                             // The relation always points from parent to child. Walking down the
                             // current node is the parent, and walking up the found node is the
                             // parent.
-                            Service.DTO.V211.TreeItemRelation relation = new Service.DTO.V211.TreeItemRelation(down ? hierarchyStartingPoint.UID.Value : childContent.UID, down ? childContent.UID : hierarchyStartingPoint.UID.Value);
+                            CYVIVEX.Service.DTO.V211.TreeItemRelation relation = new CYVIVEX.Service.DTO.V211.TreeItemRelation(down ? hierarchyStartingPoint.UID.Value : childContent.UID, down ? childContent.UID : hierarchyStartingPoint.UID.Value);
                             if (!serverRelations.Contains(relation))
                             {
                                 int nextDepth = (depth > 0 ? depth - 1 : depth);
