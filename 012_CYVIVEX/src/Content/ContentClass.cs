@@ -17,7 +17,7 @@ using CYVIVEX.Utility;
 
 namespace CYVIVEX.Content
 {
-    using CYVIVEX.Kernel._c;
+    using static CYVIVEX.Kernel._c;
     
     /// <summary>
     /// Content object that adds cascade deletion, meta-class fallbacks for display data and

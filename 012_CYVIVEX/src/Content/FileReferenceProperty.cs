@@ -5,7 +5,7 @@ using System.Drawing;
 namespace CYVIVEX.Content
 {
     using CYVIVEX.Kernel;
-    using CYVIVEX.Kernel._c;
+    using static CYVIVEX.Kernel._c;
     using CYVIVEX.Service;    
     using Db = CYVIVEX.Kernel.SystemStrings;
     

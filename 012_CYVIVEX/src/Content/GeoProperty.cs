@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace CYVIVEX.Content
 {
-    using Format.TypeConverters;
+    using static Format.TypeConverters;
     using Kernel;
     using Kernel.Geography;
     using CYVIVEX.Service;

@@ -7,10 +7,7 @@ using System.Reflection;
 using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Utility;
 using CYVIVEX.Kernel;
-using CYVIVEX.Format.TypeConverters.Localization;
-using CYVIVEX.Format.TypeConverters.PropertyTypeEditors.Localization;
 using CYVIVEX.Kernel.SystemRule;
-using CYVIVEX.Format.TypeConverters.RuleItems;
 
 namespace CYVIVEX.Kernel
 {

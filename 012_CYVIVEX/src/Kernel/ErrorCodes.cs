@@ -9,6 +9,7 @@ namespace CYVIVEX.Kernel
         public const int ViewItemSpecializationAddElementElementObjectNull = 12031;
         public const int ViewItemSpecializationAddElementBadSetting = 12032;
         public const int ViewItemSpecializationTargetMetaClassDefinedMetaClassNull = 12033;
+        public const int ViewItemSpecializationTargetMetaClass = 12034;
     }
 
     /// <summary>

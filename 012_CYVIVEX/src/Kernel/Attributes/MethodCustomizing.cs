@@ -8,9 +8,9 @@ namespace CYVIVEX.Kernel.Attributes
     [AttributeUsage(AttributeTargets.Method)]
     public class MethodCustomizing : CYVIVEXCustomizingAttribute
     {
-        public MethodCustomizing(bool overrideable)
+        public MethodCustomizing(bool allowOverride)
         {
-            this.m_value = overrideable;
+            this.m_value = allowOverride;
         }
     }
 }

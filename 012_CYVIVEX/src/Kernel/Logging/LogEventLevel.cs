@@ -13,6 +13,7 @@ namespace CYVIVEX.Kernel.Logging
         Information,
         Warning,
         Error,
-        Fatal
+        Fatal,
+        Info = Information
     }
 }
