@@ -533,7 +533,7 @@ namespace CYVIVEX.DataExchange
             {
                 foreach (var item in OriginContent.Properties)
                 {
-                    BaseProperty fingerPrint = item.CreateFingerPrint(isDisabled: false);
+                    BaseProperty fingerPrint = item.CreateFingerPrint(false);
                     if (fingerPrint != null)
                     {
                         AddProperty(fingerPrint);

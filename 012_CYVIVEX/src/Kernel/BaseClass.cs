@@ -1645,7 +1645,7 @@ namespace CYVIVEX.Kernel
         /// <summary>
         /// Reverts unsaved changes.
         /// </summary>
-        public void RevertUnsavedChanges(IObjectUpdateInformation updateInformation)
+        public void RevertUnsavedChanges(IObjectUpdateInformation updateInformation = null)
         {
             // A new instance has nothing stored to go back to, so reverting it marks it for
             // deletion instead of reloading it.

@@ -602,7 +602,7 @@ namespace CYVIVEX.Kernel
         /// <summary>
         /// Returns the (localized) description for the given id (database resource key) or the default description if the database is not initialized.
         /// </summary>
-        public virtual string       GetDescription(string id, string defaultDescription, int idx = -1)
+        public virtual string       GetDescription(string id, string defaultDescription = null, int idx = -1)
         {
             if (!m_initalization)
             {
@@ -2254,7 +2254,7 @@ namespace CYVIVEX.Kernel
         {
         }
 
-        public void                 CheckIfProxyPropertyIdsAreUnique(Guid?[] ids)
+        public void                 CheckIfProxyPropertyIdsAreUnique(params Guid?[] ids)
         {
         }
 

@@ -27,7 +27,7 @@ namespace CYVIVEX.Kernel
 
         private const int DEFAULT_SESSION_DURATION_HOURS = 1;
 
-        public CYVIVEXSessionManager(CYVIVEXEnvironment environment, bool deviceRestrictive, bool loginRestrictive, bool tokenRestrictive)
+        public CYVIVEXSessionManager(CYVIVEXEnvironment environment, bool deviceRestrictive, bool loginRestrictive = false, bool tokenRestrictive = false)
         {
             Environment = environment ?? throw new ArgumentNullException(nameof(environment));
             DeviceRestrictive = deviceRestrictive;

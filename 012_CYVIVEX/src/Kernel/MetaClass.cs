@@ -2428,7 +2428,7 @@ namespace CYVIVEX.Kernel
 		/// applied as a pattern on the name. Any other filter must match the name exactly. If
 		/// loading is not allowed or an exception occurs, the result is an empty list.
 		/// </summary>
-		public virtual CYVIVEXClassList<RelationalObject> AllInstances(string filterName)
+		public virtual CYVIVEXClassList<RelationalObject> AllInstances(string filterName = null)
         {
             if(this.LoadInstancesAllowed())
             {

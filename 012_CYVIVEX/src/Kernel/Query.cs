@@ -264,7 +264,7 @@ namespace CYVIVEX.Kernel
         /// <summary>
         /// BaseClass values are stored by UID, so the criterion type becomes Guid rather than T.
         /// </summary>
-        public virtual Guid AddSearchCriterion<T>(string propertyName, int index, T value, QuerySearchItemOperator searchOperator, bool logicalAnd)
+        public virtual Guid AddSearchCriterion<T>(string propertyName, int index, T value, QuerySearchItemOperator searchOperator, bool logicalAnd = true)
         {
             if (FilterClass == null)
             {
@@ -679,7 +679,7 @@ namespace CYVIVEX.Kernel
         /// <param name="sOperator">operator</param>
         /// <param name="likeComparison">likeComparison</param>
         /// <returns>filter successful</returns>
-        public virtual bool AddPropertyFilter(bool logicalAND, string propertyName, object propertyValue, bool isNull, string sOperator, bool likeComparison)
+        public virtual bool AddPropertyFilter(bool logicalAND, string propertyName, object propertyValue, bool isNull = false, string sOperator = "=", bool likeComparison = false)
         {
             return AddPropertyFilter(logicalAND, propertyName, -1, propertyValue, isNull, sOperator, likeComparison);
         }
@@ -688,7 +688,7 @@ namespace CYVIVEX.Kernel
         /// Returns true only when a criterion was added. Conversion errors are logged and give
         /// false rather than throwing; an unknown property also gives false.
         /// </summary>
-        public virtual bool AddPropertyFilter(bool logicalAND, string propertyName, int index, object propertyValue, bool isNull, string sOperator, bool likeComparison)
+        public virtual bool AddPropertyFilter(bool logicalAND, string propertyName, int index, object propertyValue, bool isNull = false, string sOperator = "=", bool likeComparison = false)
         {
             if (FilterClass == null)
             {

@@ -136,7 +136,7 @@ namespace CYVIVEX.Kernel
         /// setzt einen neuen Gueltigkeitszeitraum fuer das Token...
         /// </summary>
         /// <param name="durationPeriode"></param>
-        internal virtual void SetTokenValidity(Nullable<int> durationPeriode)
+        internal virtual void SetTokenValidity(Nullable<int> durationPeriode = null)
         {
             if (durationPeriode.HasValue)
             {

@@ -35,7 +35,7 @@ namespace CYVIVEX.Kernel
             return null;
         }
 
-        public static SystemDesignMetaProperty CreateSystemDesignMetaProperty(CYVIVEXEnvironment environment, PropertyTypes type, string name, System.Guid? uid, bool multiLang, int orderID)
+        public static SystemDesignMetaProperty CreateSystemDesignMetaProperty(CYVIVEXEnvironment environment, PropertyTypes type, string name, System.Guid? uid, bool multiLang = false, int orderID = 0)
         {
             return InternalCreateSystemDesignMetaProperty(environment, name, null, uid, type, multiLang, 0, orderID);
         }

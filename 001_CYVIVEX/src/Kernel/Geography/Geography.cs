@@ -23,6 +23,39 @@ namespace CYVIVEX.Kernel.Geography
             return ((d1 > 0 && d2 < 0) || (d1 < 0 && d2 > 0)) && ((d3 > 0 && d4 < 0) || (d3 < 0 && d4 > 0));
         }
 
+        /// <summary>
+        /// Flat approximation of the distance in km (71.5 km per degree of longitude, 111.3 per degree of latitude).
+        /// </summary>
+        public static double Distance2D(GeoInformation a, GeoInformation b)
+        {
+            double dx = 71.5 * (a.Longitude - b.Longitude);
+            double dy = 111.3 * (a.Latitude - b.Latitude);
+            return System.Math.Sqrt(dx * dx + dy * dy);
+        }
+
+        /// <summary>
+        /// Great-circle distance in km (spherical law of cosines, earth radius 6378.388 km).
+        /// </summary>
+        public static double ExactDistance2D(GeoInformation a, GeoInformation b)
+        {
+            double sinA = System.Math.Sin(a.Latitude / 180 * System.Math.PI);
+            double sinB = System.Math.Sin(b.Latitude / 180 * System.Math.PI);
+            double cosA = System.Math.Cos(a.Latitude / 180 * System.Math.PI);
+            double cosB = System.Math.Cos(b.Latitude / 180 * System.Math.PI);
+            double cosDl = System.Math.Cos((b.Longitude - a.Longitude) / 180 * System.Math.PI);
+            return System.Math.Acos(sinA * sinB + cosA * cosB * cosDl) * 6378.388;
+        }
+
+        /// <summary>
+        /// Flat distance in km with the altitude difference (given in m) added.
+        /// </summary>
+        public static double Distance3D(GeoInformation a, GeoInformation b)
+        {
+            double d2 = Distance2D(a, b);
+            double dz = (b.Altitude - a.Altitude) / 1000;
+            return System.Math.Sqrt(d2 * d2 + dz * dz);
+        }
+
         // Cross product of (b - a) and (pt - a): above zero when pt is left of a->b.
         private static double Side(GeoInformation a, GeoInformation b, GeoInformation pt)
         {

@@ -119,7 +119,7 @@ namespace CYVIVEX.Kernel.Classification
                     CYVIVEXClassList<ContentClass> childrenContent = new CYVIVEXClassList<ContentClass>();
                     // Only locally available children are read, and only those that pass the OS
                     // validity and user rights checks are counted.
-                    foreach (ContentClass childContent in context.NextContentLevel(content, session: null, fetchFromServer: false))
+                    foreach (ContentClass childContent in context.NextContentLevel(content, null))
                     {
                         //First we serialize the content
                         CYVIVEX.Service.CyvivexContent childCertain = context.SerializeContent(childContent, DataEvaluator.ConvertToServiceVersion(-1), true, session, true);
