@@ -196,6 +196,14 @@ namespace CYVIVEX.Kernel
         /// </summary>
         unknownError = 4,
 
+        /// <summary>
+        /// The session is about to disconnect
+        /// </summary>
+        Disconnecting = 1,
+
+        // The kernel's names for the valid and the out-of-date token.
+        Valid = ok,
+        Invalid = expired
     }
 
     /// <summary>

@@ -215,6 +215,20 @@ namespace CYVIVEX.Service
                 this.InitialValues.InitValue(value);
             }
         }
+        public virtual void SetInitialValue(PropertyTypes mPropertyType, string value, string formatString, string[] indexValues)
+        {
+            this.SetInitialValue(mPropertyType, value, formatString);
+            if (indexValues != null && this.InitialValues != null)
+            {
+                this.InitialValues.InitIndexValues(indexValues);
+            }
+        }
+
+        /// <summary>
+        /// Set for meta properties a query scope delivers; kept on the server only.
+        /// </summary>
+        public virtual bool IsQueryProperty { get; set; }
+
         public virtual void SetDefaultValue(PropertyTypes mPropertyType, string value, string formatString)
         {
             if (this.DefaultValues == null)

@@ -146,6 +146,16 @@ namespace CYVIVEX.Content.ACM
         void SetInitialValue(PropertyTypes type, string value, string formatString);
 
         /// <summary>
+        /// Sets the initial value and, when given, the initial values of the indices.
+        /// </summary>
+        void SetInitialValue(PropertyTypes type, string value, string formatString, string[] indexValues);
+
+        /// <summary>
+        /// Marks a meta property delivered by a query scope (server side only, not serialized).
+        /// </summary>
+        bool IsQueryProperty { get; set; }
+
+        /// <summary>
         /// Default value of the property.
         /// </summary>
         /// <param name="type"></param>
@@ -359,6 +369,11 @@ namespace CYVIVEX.Content.ACM
         /// The id of the scope
         /// </summary>
         Guid UID { get; }
+
+        /// <summary>
+        /// The id under which the scope is known to its context
+        /// </summary>
+        Guid ScopeID { get; }
 
         /// <summary>
         /// Returns all related MetaProperties.

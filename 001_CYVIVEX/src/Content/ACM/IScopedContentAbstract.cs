@@ -4,7 +4,7 @@ namespace CYVIVEX.Content.ACM
     /// A content abstract created by a context scope (implemented by the kernel's
     /// ScopedContentAbstract).
     /// </summary>
-    public interface IScopedContentAbstract
+    public interface IScopedContentAbstract : IContentAbstract
     {
     }
 }

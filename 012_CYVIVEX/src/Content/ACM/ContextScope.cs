@@ -1274,6 +1274,22 @@ namespace CYVIVEX.Content.ACM
             // through.
             return CreateContentAbstract((ContentClass)content, (Context)context);
         }
+
+        /// <summary>
+        /// create content abstract for a sorted view entry (the abstract takes group and order from its own properties)
+        /// </summary>
+        IScopedContentAbstract IContextScope.CreateContentAbstract(ViewSortInformation content, IContext context)
+        {
+            return content == null ? null : CreateContentAbstract(content.ContentObject as ContentClass, (Context)context);
+        }
+
+        /// <summary>
+        /// create content abstract of a sorted view entry for a meta definition
+        /// </summary>
+        IScopedContentAbstract IContextScope.CreateContentAbstract(ViewSortInformation content, CYVIVEX.Service.MetaDefinition metaDefinition)
+        {
+            return content == null ? null : CreateContentAbstract(content.ContentObject as IContentClass, metaDefinition);
+        }
         #endregion
 
         /// <summary>
