@@ -4,6 +4,7 @@ using CYVIVEX.Content.ACM;
 using CYVIVEX.Kernel.ExclusiveAccess;
 using CYVIVEX.Service;
 using CYVIVEX.Service.DTO.V240;
+using CyvivexContent = CYVIVEX.Service.DTO.V240.CyvivexContent;
 
 namespace CYVIVEX.Kernel.Classification
 {

@@ -1,6 +1,7 @@
 using CYVIVEX.Content.ACM;
 using CYVIVEX.Service;
 using CYVIVEX.Service.DTO.V240;
+using CyvivexContent = CYVIVEX.Service.DTO.V240.CyvivexContent;
 using System;
 using System.Linq;
 using CYVIVEX.Document;

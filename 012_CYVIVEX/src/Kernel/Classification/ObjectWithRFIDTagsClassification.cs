@@ -2,6 +2,7 @@ using System;
 using CYVIVEX.Content.ACM;
 using CYVIVEX.Service;
 using CYVIVEX.Service.DTO.V240;
+using CyvivexContent = CYVIVEX.Service.DTO.V240.CyvivexContent;
 
 namespace CYVIVEX.Kernel.Classification
 {

@@ -9,7 +9,7 @@ namespace CYVIVEX.Service.DTO.V240
 	/// </summary>
     [Serializable]
     [DataContract]
-    public class CyvivexContent : CYVIVEX.Service.CyvivexContent, IEquatable<CyvivexContent>
+    public partial class CyvivexContent : CYVIVEX.Service.CyvivexContent, IEquatable<CyvivexContent>
     {
         /// <summary>
         /// point in time of of the completed validation action

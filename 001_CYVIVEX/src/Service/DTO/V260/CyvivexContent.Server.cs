@@ -12,5 +12,10 @@ namespace CYVIVEX.Service.DTO.V260
         /// The origin group right items; not sent, like the property values' ones.
         /// </summary>
         public virtual GroupRight[] InternalGroupRights { get; set; }
+
+        /// <summary>
+        /// The client operating systems the content is valid for (null or containing NONE: all); not sent.
+        /// </summary>
+        public virtual CYVIVEX.Service.DTO.V220.OSTypes[] InternalOSTypes { get; set; }
     }
 }
