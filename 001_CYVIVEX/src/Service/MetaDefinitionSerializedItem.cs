@@ -9,6 +9,22 @@ namespace CYVIVEX.Service
     [DataContract]
     public class MetaDefinitionSerializedItem
     {
+        public MetaDefinitionSerializedItem()
+        {
+        }
+
+        public MetaDefinitionSerializedItem(MetaDefinition[] metaDefinitions, SelectiveList[] selectiveLists)
+        {
+            MetaDefinitions = metaDefinitions;
+            SelectiveLists = selectiveLists;
+        }
+
+        /// <summary>
+        /// Administrative information of the released set (scope assignment, validity borders, hash relevant names)
+        /// </summary>
+        [DataMember]
+        public AdministrativeInfoTag AdminInfoTag { get; set; }
+
         [DataMember]
         public MetaDefinition[] MetaDefinitions { get; set; }
 

@@ -10,6 +10,7 @@ namespace CYVIVEX.Kernel
     using CYVIVEX.Service;
     using CYVIVEX.Service.DTO.V211;
     using CYVIVEX.Service.DTO.V240;
+    using CYVIVEX.Service.DTO.V350;
     using CYVIVEX.Service.DTO.V360;
 
     using CyvivexContent = CYVIVEX.Service.CyvivexContent;
