@@ -4,7 +4,7 @@ namespace CYVIVEX.Kernel
     /// A position on the server side. Unlike the client's value type this is a class, held by
     /// reference; Lat, Lon and Alt are short names for the same coordinates.
     /// </summary>
-    public class GeoInformation
+    public class GeoInformation : System.ICloneable
     {
         /// <summary>
         /// Latitude comes first, as everywhere in the kernel.
@@ -41,7 +41,7 @@ namespace CYVIVEX.Kernel
         {
         }
 
-        public GeoInformation Clone()
+        public object Clone()
         {
             return new GeoInformation(Latitude, Longitude, Altitude);
         }

@@ -127,7 +127,7 @@ namespace CYVIVEX.Content
 
         protected override PropertyValueRecord CreateAndFillPropertyValueRecordInstance()
         {
-            return new TypedPropertyValueRecord<CYVIVEX.Service.GeoData>()
+            return new TypePropertyValueRecord<CYVIVEX.Service.GeoData>()
             {
                 Value = GetLogValue(this.Log)
             };
@@ -240,7 +240,7 @@ namespace CYVIVEX.Content
             PropertyValueRecordHandler<T0> handler = new PropertyValueRecordHandler<T0>(propertyLog);
 
             // The record carries the log's ChangedTo value with its timestamp, device and user.
-            result.Value = handler.CreatePropertyValueRecord() as TypedPropertyValueRecord<T0?>;
+            result.Value = handler.CreatePropertyValueRecord() as TypePropertyValueRecord<T0?>;
 
             return result; 
         }
@@ -257,7 +257,7 @@ namespace CYVIVEX.Content
 
             // The full record is built only for its metadata; its Value is then replaced with this
             // index's value.
-            result.Value = handler.CreatePropertyValueRecord() as TypedPropertyValueRecord<T0?>;
+            result.Value = handler.CreatePropertyValueRecord() as TypePropertyValueRecord<T0?>;
 
             if (result.Value != null)
             {
@@ -364,7 +364,7 @@ namespace CYVIVEX.Content
 
             StringPropertyValueRecordHandler handler = new StringPropertyValueRecordHandler(propertyLog);
 
-            result.Value = handler.CreatePropertyValueRecord() as TypedPropertyValueRecord<string>;
+            result.Value = handler.CreatePropertyValueRecord() as TypePropertyValueRecord<string>;
 
             return result;
         }
@@ -379,7 +379,7 @@ namespace CYVIVEX.Content
 
             StringPropertyValueRecordHandler handler = new StringPropertyValueRecordHandler(propertyLog);
 
-            result.Value = handler.CreatePropertyValueRecord() as TypedPropertyValueRecord<string>;
+            result.Value = handler.CreatePropertyValueRecord() as TypePropertyValueRecord<string>;
 
             if (result.Value != null)
             {
@@ -401,7 +401,7 @@ namespace CYVIVEX.Content
 
         protected override PropertyValueRecord CreateAndFillPropertyValueRecordInstance()
         {
-            return new TypedPropertyValueRecord<T?>()
+            return new TypePropertyValueRecord<T?>()
             {
                 Value = this.GetLogValue(this.Log)
             };
@@ -418,7 +418,7 @@ namespace CYVIVEX.Content
 
         protected override PropertyValueRecord CreateAndFillPropertyValueRecordInstance()
         {
-            return new TypedPropertyValueRecord<string>()
+            return new TypePropertyValueRecord<string>()
             {
                 Value = this.GetLogValue(this.Log)
             };
