@@ -5,7 +5,7 @@ namespace CYVIVEX.Kernel
     /// <summary>
     /// The meta class of a content object (implemented by the kernel's MetaClass).
     /// </summary>
-    public interface IMetaClass
+    public interface IMetaClass : IBaseClass
     {
         /// <summary>
         /// The UID of the meta class

@@ -594,6 +594,15 @@ namespace CYVIVEX.Service
         /// </summary>
         /// <param name="content">The content that should be extended.</param>
         /// <param name="properties">The list of meta-properties that should be added to the content.</param>
+        /// <summary>
+        /// Adds empty values for the properties the content lacks; the content's service version
+        /// was chosen when it was created, so the version adds nothing here.
+        /// </summary>
+        public static void AddAdditionalProperties(CyvivexContent content, List<CYVIVEX.Kernel.IMetaProperty> properties, ServiceVersions version)
+        {
+            AddAdditionalProperties(content, properties);
+        }
+
         public static void AddAdditionalProperties(CyvivexContent content, List<CYVIVEX.Kernel.IMetaProperty> properties)
         {
             if (content != null && properties != null)

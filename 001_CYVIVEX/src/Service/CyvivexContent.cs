@@ -15,7 +15,7 @@ namespace CYVIVEX.Service
     [KnownType(typeof(CYVIVEX.Service.DTO.V260.CyvivexContent))]
     [KnownType(typeof(CYVIVEX.Service.DTO.V240.CyvivexContent))]
     [KnownType(typeof(CyvivexContent))]
-    public class CyvivexContent : IEquatable<CyvivexContent>, CYVIVEX.Kernel.Interfaces.IUniqueIdentifiable, IACMCyvivexContent
+    public partial class CyvivexContent : IEquatable<CyvivexContent>, CYVIVEX.Kernel.Interfaces.IUniqueIdentifiable, IACMCyvivexContent
     {
         [DataMember]
         public virtual Guid UID { get; set; }

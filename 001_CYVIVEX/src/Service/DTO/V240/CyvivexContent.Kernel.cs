@@ -5,45 +5,14 @@ using CYVIVEX.Kernel;
 namespace CYVIVEX.Service.DTO.V240
 {
     /// <summary>
-    /// Server-side state the kernel attaches to a content while serializing it (not sent): the
-    /// view-cache classifications still to evaluate, and additional values that belong to the
-    /// content's version although they are not part of the content itself.
+    /// Server-side state the kernel attaches to a content while serializing it (not sent):
+    /// additional values that belong to the content's version although they are not part of the
+    /// content itself.
     /// </summary>
     public partial class CyvivexContent
     {
         [NonSerialized]
-        private List<IViewCacheRelevantClassification> m_classifications;
-
-        [NonSerialized]
         private SortedDictionary<Guid, string> m_additionalVersionInfo;
-
-        /// <summary>
-        /// Attaches a classification whose values are set later from the view cache.
-        /// </summary>
-        public virtual void AddClassification(IViewCacheRelevantClassification classification)
-        {
-            if (classification == null)
-            {
-                return;
-            }
-            if (m_classifications == null)
-            {
-                m_classifications = new List<IViewCacheRelevantClassification>();
-            }
-            if (!m_classifications.Contains(classification))
-            {
-                m_classifications.Add(classification);
-            }
-        }
-
-        /// <summary>
-        /// The attached classifications; false when there are none.
-        /// </summary>
-        public virtual bool HasClassifications(out IViewCacheRelevantClassification[] classifications)
-        {
-            classifications = m_classifications != null ? m_classifications.ToArray() : new IViewCacheRelevantClassification[0];
-            return classifications.Length > 0;
-        }
 
         /// <summary>
         /// Records a value (e.g. a computed count) under a key; the content's Version then also
