@@ -277,7 +277,7 @@ namespace CYVIVEX.Kernel
         {
             get
             {
-                if (Environment.TryGetSystemSetting(SystemSettings.MetaPropertyName, out var sMetaPropertyName))
+                if (Environment.TryGetSystemSetting(SystemSettings.MetaPropertyName, out string sMetaPropertyName))
                 {
                     return this.Name.Equals(sMetaPropertyName);
                 }
@@ -289,7 +289,7 @@ namespace CYVIVEX.Kernel
         {
             get
             {
-                if (Environment.TryGetSystemSetting(SystemSettings.MetaTableName, out var metaClassName))
+                if (Environment.TryGetSystemSetting(SystemSettings.MetaTableName, out string metaClassName))
                 {
                     return this.Name.Equals(metaClassName);
                 }

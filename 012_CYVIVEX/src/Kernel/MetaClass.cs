@@ -3615,7 +3615,7 @@ namespace CYVIVEX.Kernel
         }
 
 		#region private
-		private object metaPropertyLock = new object();
+		protected object metaPropertyLock = new object();
         private object relationsLock = new object();
         private object reverseRelationsLock = new object();
 		private object rootMetaClassLock = new object();

@@ -53,6 +53,14 @@ namespace CYVIVEX.Utility
         }
         
         /// <summary>
+        /// The hash of the values taken together, in the order given.
+        /// </summary>
+        public static int GetHashCode(object value1, object value2, object value3)
+        {
+            return GetHashCode(new object[] { value1, value2, value3 });
+        }
+
+        /// <summary>
         /// DisplayString may throw; then, or when it is empty, only UID and Version form the key,
         /// e.g. "abc~3".
         /// </summary>

@@ -11,4 +11,14 @@ namespace CYVIVEX.Service.DTO.V264
         [DataMember]
         public string Key { get; set; }
     }
+
+    /// <summary>
+    /// A live value attribute with its typed value.
+    /// </summary>
+    [DataContract]
+    public class LiveValueAttribute<T> : LiveValueAttribute
+    {
+        [DataMember]
+        public T Value { get; set; }
+    }
 }
