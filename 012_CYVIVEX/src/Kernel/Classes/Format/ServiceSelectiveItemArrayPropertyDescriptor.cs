@@ -5,6 +5,8 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace CYVIVEX.Kernel.Classes.Format
 {
+    using SelectiveItem = CYVIVEX.Service.SelectiveItem;
+
     /// <summary>
     /// Read-only grid entry for an array of SelectiveItem pick-list entries.
     /// </summary>

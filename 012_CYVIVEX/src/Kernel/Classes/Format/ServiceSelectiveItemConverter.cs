@@ -5,6 +5,8 @@ using CYVIVEX.Service;
 
 namespace CYVIVEX.Kernel.Classes.Format
 {
+    using SelectiveItem = CYVIVEX.Service.SelectiveItem;
+
     /// <summary>
     /// Shows one choice entry by its description text and lists its plain properties with nothing
     /// filtered out.
