@@ -57,7 +57,7 @@ namespace CYVIVEX.Kernel
                 while (m_active)
                 {
                     // Each pass asks the service about this session's token by its UID.
-                    SessionInformation sessioninfo = USAMInvoker.TokenValidity(Session.UID.ToString());
+                    CYVIVEX.Service.DTO.V220.SessionInformation sessioninfo = USAMInvoker.TokenValidity(Session.UID.ToString());
                     if (sessioninfo != null)
                     {
                         // A disconnecting answer ends the session through the owner; the loop then

@@ -2507,7 +2507,7 @@ namespace CYVIVEX.Kernel
 		{
 			if (!IsNewInstance && Environment.TryGetSystemString(SystemStrings.NAME, out string PROP_OBJECT_NAME))
 			{
-				BaseProperty[] savedProperties = this.Properties.UnsavedProperties();
+				CYVIVEXPropertyList<BaseProperty> savedProperties = this.Properties.UnsavedProperties();
 				foreach (BaseProperty prop in savedProperties)
 				{
 					if (prop.Name.Equals(PROP_OBJECT_NAME))
@@ -3343,7 +3343,7 @@ namespace CYVIVEX.Kernel
                 // Only meta rules from the chain are kept. The three system rules are added on
                 // every call.
                 List<IRule> listRules = new List<IRule>();
-                List<IRule> currentRules = this.AllRules;
+                CYVIVEXList<IRule> currentRules = this.AllRules;
                 foreach (IRule uRule in currentRules)
                 {
                     if (uRule != null && uRule.IsMetaRule)

@@ -162,9 +162,9 @@ namespace CYVIVEX.Kernel
                 {
                     // A temporary query rooted at the base class. Its filter is then narrowed to
                     // the current class.
-                    var qry = ScanQuery.InternalCreateWorkingInstance(
-                         isTemporary: true,
-                         baseMetaClass: Environment.GetSystemMetaClass(SystemObjects.BASECLASS));
+                    var qry = Query.CreateTemporaryInstance(
+                         Environment,
+                         Environment.GetSystemMetaClass(SystemObjects.BASECLASS));
                     qry.InternalSetFilterClass(mcRoot);
                     qry.AddSearchCriterion(GetSearchTextPropertyName(), -1, SearchText, QuerySearchItemOperator.Equals, true);
                     // A failing query for one class is logged and skipped, so the other classes

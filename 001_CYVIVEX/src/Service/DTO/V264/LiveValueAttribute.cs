@@ -10,6 +10,9 @@ namespace CYVIVEX.Service.DTO.V264
     {
         [DataMember]
         public string Key { get; set; }
+
+        [DataMember]
+        public string Description { get; set; }
     }
 
     /// <summary>

@@ -5,6 +5,8 @@ using CYVIVEX.Service;
 
 namespace CYVIVEX.Kernel.Classes.Format
 {
+    using SelectiveItem = CYVIVEX.Service.SelectiveItem;
+
     /// <summary>
     /// Lists a choice-entry array as indexed children and hands each one the parent descriptor's
     /// environment.
