@@ -401,6 +401,60 @@ namespace CYVIVEX.Kernel
         }
 
         /// <summary>
+        /// Removes an element added by AddElement: the reference is cleared on the side AddElement set it
+        /// (only while it still points to the other object), or the relation is removed from the side that carries it.
+        /// </summary>
+        public virtual bool RemoveElement(ContentClass contentObject, ContentClass element)
+        {
+            if (contentObject == null)
+            {
+                CYVIVEXKernel.ThrowAssertion(MethodBase.GetCurrentMethod(), CYVIVEXError.ViewItemSpecializationAddElementContentObjectNull, this);
+                return false;
+            }
+            if (element == null)
+            {
+                CYVIVEXKernel.ThrowAssertion(MethodBase.GetCurrentMethod(), CYVIVEXError.ViewItemSpecializationAddElementElementObjectNull, this);
+                return false;
+            }
+
+            try
+            {
+                string refName = this.ReferenceName;
+                if (refName.Length > 0)
+                {
+                    if (!this.EvaluateRelationReverse)
+                    {
+                        if (element.Equals(contentObject.GetLinkedObject(refName)))
+                        {
+                            contentObject.SetLinkedObject(refName, null);
+                            return true;
+                        }
+                    }
+                    else
+                    {
+                        if (contentObject.Equals(element.GetLinkedObject(refName)))
+                        {
+                            element.SetLinkedObject(refName, null);
+                            return true;
+                        }
+                    }
+                    return false;
+                }
+
+                Relationship relation = RelationShip;
+                if (relation != null)
+                {
+                    return this.EvaluateRelationReverse ? element.RemoveRelation(relation, contentObject) : contentObject.RemoveRelation(relation, element);
+                }
+            }
+            catch (Exception ex)
+            {
+                CYVIVEXKernel.LogException(CYVIVEXError.ViewItemSpecializationAddElementBadSetting, this, ex);
+            }
+            return false;
+        }
+
+        /// <summary>
         /// Gets the targeted meta class of the (various) structural content relation.
         /// </summary>
         /// <returns>

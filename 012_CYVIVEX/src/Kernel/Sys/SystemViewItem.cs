@@ -36,5 +36,23 @@ namespace CYVIVEX.Kernel.Sys
         public abstract bool IsDefinedForChildsEvaluation(IACMCyvivexContent owner);
 
         public abstract bool IsDefinedForParentsEvaluation(IACMCyvivexContent child);
+
+        /// <summary>
+        /// System view items show fixed system structures; nothing can be added through them.
+        /// </summary>
+        public virtual bool AddElement(ContentClass owner, ContentClass child)
+        {
+            CYVIVEXKernel.LogWarning(System.Reflection.MethodBase.GetCurrentMethod(), 22007, this, "Adding an element to a system ViewItem is not allowed.");
+            return false;
+        }
+
+        /// <summary>
+        /// System view items show fixed system structures; nothing can be removed through them.
+        /// </summary>
+        public virtual bool RemoveElement(ContentClass owner, ContentClass child)
+        {
+            CYVIVEXKernel.LogWarning(System.Reflection.MethodBase.GetCurrentMethod(), 22008, this, "Removing an element from a system ViewItem is not allowed.");
+            return false;
+        }
     }
 }
