@@ -23,6 +23,32 @@ namespace CYVIVEX.Service
         /// </summary>
         /// <param name="xmlItem">the MetaDefinitionSerializedItem</param>
         /// <returns>the Xml as a string</returns>
+        /// <summary>
+        /// Prepares a number text for invariant parsing: white space is removed and the decimal
+        /// separator becomes '.'. With both '.' and ',' present the later one is the decimal
+        /// separator and the other one is dropped as group separator ("1.234,5" and "1,234.5" give
+        /// "1234.5"); a lone ',' is a decimal comma ("1,5" gives "1.5"). Null stays null.
+        /// </summary>
+        public static string CleanNumberString(string numberString)
+        {
+            if (numberString == null)
+            {
+                return null;
+            }
+            string text = new string(numberString.Where(c => !char.IsWhiteSpace(c)).ToArray());
+            int lastDot = text.LastIndexOf('.');
+            int lastComma = text.LastIndexOf(',');
+            if (lastDot >= 0 && lastComma >= 0)
+            {
+                text = lastComma > lastDot ? text.Replace(".", "").Replace(',', '.') : text.Replace(",", "");
+            }
+            else if (lastComma >= 0)
+            {
+                text = text.Replace(',', '.');
+            }
+            return text;
+        }
+
         public static string SerializeMetaDefinitionXMLItem(MetaDefinitionSerializedItem xmlItem)
         {
 

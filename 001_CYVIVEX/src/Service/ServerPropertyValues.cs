@@ -48,6 +48,14 @@ namespace CYVIVEX.Service
         public PngIconPropertyValue(IBaseProperty property, IMetaProperty metaProperty) : base(property, metaProperty) { }
 
         /// <summary>
+        /// Replaces the icon (e.g. by a computed thumbnail).
+        /// </summary>
+        public virtual void SetValue(PngIconData value)
+        {
+            this.Value = value;
+        }
+
+        /// <summary>
         /// The kernel holds byte streams as text: images as Base64, text streams as plain text.
         /// </summary>
         protected override PngIconData ToValue(object value, IMetaProperty metaProperty)

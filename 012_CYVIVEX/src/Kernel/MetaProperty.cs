@@ -1398,6 +1398,40 @@ namespace CYVIVEX.Kernel
             return false;
         }
 
+        /// <summary>
+        /// True when the meta property has been released to the live mode (its RELEASEDTOLIVEMODE value).
+        /// </summary>
+        public virtual bool ReleasedToLiveMode
+        {
+            get
+            {
+                BaseProperty property = null;
+                if (this.TryGetSystemProperty(SystemStrings.RELEASEDTOLIVEMODE, typeof(Property<bool>), out property))
+                {
+                    return ((Property<bool>)property).Value;
+                }
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// True when unsaved changes were made to locked (write protected) properties; their names are
+        /// returned comma separated.
+        /// </summary>
+        internal virtual bool LockedChangedProperty(out string propertyNames)
+        {
+            System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
+            foreach (BaseProperty property in this.Properties.UnsavedProperties())
+            {
+                if (property.Locked)
+                {
+                    names.Add(property.Name);
+                }
+            }
+            propertyNames = names.Count > 0 ? String.Join(", ", names) : null;
+            return names.Count > 0;
+        }
+
         public virtual CYVIVEXClassList<PoolMetaProperty> UsedByPoolMetaProperties()
         {
             CYVIVEXClassList<PoolMetaProperty> results = new CYVIVEXClassList<PoolMetaProperty>();

@@ -12,6 +12,7 @@ namespace CYVIVEX.Kernel.Geography
     {
         public const string POLYGON = "POLYGON";
         public const string LINESTRING = "LINESTRING";
+        public const string POINT = "POINT";
         public const string OPEN_TAG = "(";
         public const string CLOSE_TAG = ")";
         public const char DELIMITER = ',';
@@ -148,6 +149,30 @@ namespace CYVIVEX.Kernel.Geography
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// Reads a POINT ("POINT (x y [z])", x the longitude); false for anything else.
+        /// </summary>
+        public bool TryParseGeoInformation(string wkt, out GeoInformation geoInformation)
+        {
+            geoInformation = null;
+            if (!string.IsNullOrEmpty(wkt) && wkt.Trim().StartsWith(POINT))
+            {
+                string text = wkt.Trim();
+                int open = text.IndexOf(OPEN_TAG, StringComparison.Ordinal);
+                int close = text.IndexOf(CLOSE_TAG, StringComparison.Ordinal);
+                if (open >= 0 && close > open)
+                {
+                    GeoLine point = new GeoLine();
+                    if (AddPoints(point, new string[] { text.Substring(open + 1, close - open - 1) }))
+                    {
+                        geoInformation = point.Points()[0];
+                        return true;
+                    }
+                }
+            }
+            return false;
         }
 
         private bool AddPoints(GeoFigure figure, string[] points)
