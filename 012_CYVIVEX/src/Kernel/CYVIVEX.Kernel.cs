@@ -1820,8 +1820,8 @@ namespace CYVIVEX.Kernel
             // If there is no session (e.g. USAM Service not started) a session should be created to manage the login locally
             m_currentSession = this.CreateNewSession(
                 string.IsNullOrEmpty(loginName) ? Environment.UserName : loginName,
-                string.IsNullOrEmpty(satelliteName) ? Environment.MachineName : satelliteName,
                 string.IsNullOrEmpty(domainName) ? Environment.UserDomainName : domainName,
+                string.IsNullOrEmpty(satelliteName) ? Environment.MachineName : satelliteName,
                 ignoreSessionFail,
                 tenant);
 
