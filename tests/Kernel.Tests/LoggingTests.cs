@@ -1,0 +1,27 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using CYVIVEX.Kernel;
+using CYVIVEX.Kernel.Classes.Basic;
+using Serilog;
+using Xunit;
+
+namespace CYVIVEX.Tests.Kernel
+{
+    public class LoggingTests
+    {
+        [Fact]
+        public void LoggedErrorsAreWrittenToTheErrorFileOfTheLogFolder()
+        {
+            string folder = LoggerInitializer.Instance.LogRootPath;
+            string marker = "kernel test " + Guid.NewGuid();
+
+            CYVIVEXKernel.LogError(4711, null, MethodBase.GetCurrentMethod(), marker);
+            Log.CloseAndFlush();
+
+            string errorFile = Directory.GetFiles(folder).Single(f => Path.GetFileName(f).StartsWith("Error"));
+            Assert.Contains(marker, File.ReadAllText(errorFile));
+        }
+    }
+}
