@@ -17,11 +17,13 @@ using CYVIVEX.Library.Classes.Utils;
 using CYVIVEX.Service;
 
 using CYVIVEX.DataService.CYVIVEXContentServiceReference;
-using CYVIVEX.Service.DTO.V210;
 using CYVIVEX.Service.DTO.V211;
 using CYVIVEX.Service.DTO.V212;
 using CYVIVEX.Service.DTO.V244;
 using CYVIVEX.Service.DTO.V250;
+using CyvivexContent = CYVIVEX.Service.CyvivexContent;
+using UploadFileCompletedEventArgs = CYVIVEX.DataService.CYVIVEXContentServiceReference.UploadFileCompletedEventArgs;
+using ContentDeSerializer = CYVIVEX.DataService.Serialization.ContentDeSerializer;
 
 namespace CYVIVEX.DataService
 {
@@ -743,7 +745,10 @@ namespace CYVIVEX.DataService
         {
             var exIn = ex is AggregateException ? ex.InnerException : ex;
 
-            if (exIn is System.ServiceModel.Security.MessageSecurityException || exIn is CYVIVEX.Library.Classes.TokenExpiredException)
+            // The service answers an invalid token with HTTP 401: .NET's WCF client raises it as a MessageSecurityException,
+            // Mono's as a WebException carrying the 401 response.
+            if (exIn is System.ServiceModel.Security.MessageSecurityException || exIn is CYVIVEX.Library.Classes.TokenExpiredException
+                || ((exIn as WebException)?.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.Unauthorized)
             {
                 throw new CYVIVEX.Library.Classes.TokenExpiredException("Invalid token.", ex.InnerException);
             }

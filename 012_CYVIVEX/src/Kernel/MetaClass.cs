@@ -9,7 +9,7 @@ using CYVIVEX.Data;
 using CYVIVEX.Display;
 using CYVIVEX.Document;
 using CYVIVEX.Format;
-using CYVIVEX.Format.TypeConverters;
+using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Injection;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
@@ -181,7 +181,7 @@ namespace CYVIVEX.Kernel
 					BaseProperty prop = null;
 					if (TryGetSystemProperty(SystemStrings.CLASSTYPE, out prop))
 					{
-						((Content.Property<int>)prop).SetValue(System.Convert.ToInt32(value));
+						((CYVIVEX.Content.Property<int>)prop).SetValue(System.Convert.ToInt32(value));
 					}
 				}
 				catch (Exception ex)
@@ -2428,7 +2428,7 @@ namespace CYVIVEX.Kernel
 		/// applied as a pattern on the name. Any other filter must match the name exactly. If
 		/// loading is not allowed or an exception occurs, the result is an empty list.
 		/// </summary>
-		public virtual CYVIVEXClassList<RelationalObject> AllInstances(string filterName)
+		public virtual CYVIVEXClassList<RelationalObject> AllInstances(string filterName = null)
         {
             if(this.LoadInstancesAllowed())
             {
@@ -2507,7 +2507,7 @@ namespace CYVIVEX.Kernel
 		{
 			if (!IsNewInstance && Environment.TryGetSystemString(SystemStrings.NAME, out string PROP_OBJECT_NAME))
 			{
-				BaseProperty[] savedProperties = this.Properties.UnsavedProperties();
+				CYVIVEXPropertyList<BaseProperty> savedProperties = this.Properties.UnsavedProperties();
 				foreach (BaseProperty prop in savedProperties)
 				{
 					if (prop.Name.Equals(PROP_OBJECT_NAME))
@@ -3343,7 +3343,7 @@ namespace CYVIVEX.Kernel
                 // Only meta rules from the chain are kept. The three system rules are added on
                 // every call.
                 List<IRule> listRules = new List<IRule>();
-                List<IRule> currentRules = this.AllRules;
+                CYVIVEXList<IRule> currentRules = this.AllRules;
                 foreach (IRule uRule in currentRules)
                 {
                     if (uRule != null && uRule.IsMetaRule)
@@ -3615,7 +3615,7 @@ namespace CYVIVEX.Kernel
         }
 
 		#region private
-		private object metaPropertyLock = new object();
+		protected object metaPropertyLock = new object();
         private object relationsLock = new object();
         private object reverseRelationsLock = new object();
 		private object rootMetaClassLock = new object();
