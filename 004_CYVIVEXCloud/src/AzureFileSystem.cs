@@ -114,7 +114,7 @@ namespace CYVIVEX.Cloud
 
                 // The whole blob is downloaded into memory just to hash it, so large assemblies
                 // cost a full transfer even when nothing has changed.
-                byte[] srcHash = GetMD5Hash( CloudContainer.DownloadToStream(CombinePath(sourcePath, sourceFileName)));
+                byte[] srcHash = GetMD5Hash( DownloadToStream(CombinePath(sourcePath, sourceFileName)));
                 byte[] dstHash = GetMD5Hash(localDstFile);
 
                 // copy if updated only or if doesn't exist.
@@ -149,7 +149,7 @@ namespace CYVIVEX.Cloud
 
                 // Same hash check as the versions folder: an identical local copy returns true
                 // without downloading.
-                byte[] srcHash = GetMD5Hash(CloudContainer.DownloadToStream(CombinePath(sourcePath, sourceFileName)));
+                byte[] srcHash = GetMD5Hash(DownloadToStream(CombinePath(sourcePath, sourceFileName)));
                 byte[] dstHash = GetMD5Hash(localDstFile);
                 if (srcHash != null && dstHash != null && srcHash.SequenceEqual(dstHash)) return true; // no change
 

@@ -233,7 +233,6 @@ namespace CYVIVEX.Compiler
             {
                 case CYVIVEX.Kernel.PropertyTypes.NVarchar: displayType = "CYVIVEX.WPF.Controls.MetaProperties.CmpMPString"; break;
                 case CYVIVEX.Kernel.PropertyTypes.Boolean: displayType = "CYVIVEX.WPF.Controls.MetaProperties.CmpMPBoolean"; break;
-                case CYVIVEX.Kernel.PropertyTypes.Varchar: displayType = "CYVIVEX.WPF.Controls.MetaProperties.CmpMPString"; break;
                 case CYVIVEX.Kernel.PropertyTypes.Integer: displayType = "CYVIVEX.WPF.Controls.MetaProperties.CmpMPInt32"; break;
                 case CYVIVEX.Kernel.PropertyTypes.Double: displayType = "CYVIVEX.WPF.Controls.MetaProperties.CmpMPDouble"; break;
                 case CYVIVEX.Kernel.PropertyTypes.DateTime: displayType = "CYVIVEX.WPF.Controls.MetaProperties.CmpMPDateTime"; break;
@@ -243,9 +242,6 @@ namespace CYVIVEX.Compiler
                 case CYVIVEX.Kernel.PropertyTypes.DataValue: displayType = "CYVIVEX.WPF.Controls.MetaProperties.CmpMPString"; break;
                 case CYVIVEX.Kernel.PropertyTypes.Text: displayType = "CYVIVEX.WPF.Controls.MetaProperties.CmpMPString"; break;
                 case CYVIVEX.Kernel.PropertyTypes.Byte: displayType = "CYVIVEX.WPF.Controls.MetaProperties.CmpMPString"; break;
-                case CYVIVEX.Kernel.PropertyTypes.Decimal: displayType = "CYVIVEX.WPF.Controls.MetaProperties.CmpMPString"; break;
-                case CYVIVEX.Kernel.PropertyTypes.NText: displayType = "CYVIVEX.WPF.Controls.MetaProperties.CmpMPString"; break;
-                case CYVIVEX.Kernel.PropertyTypes.LargeByte: displayType = "CYVIVEX.WPF.Controls.MetaProperties.CmpMPString"; break;
             }            
             return displayType;
         }

@@ -230,9 +230,8 @@ namespace CYVIVEX.Compiler
             output.Add("System.Windows.Forms.dll");
             output.Add("CYVIVEX.Data.dll");
             output.Add("CYVIVEX.Kernel.dll");
-            output.Add("CYVIVEX.Kernel.Content.dll");
+            output.Add("CYVIVEX.Contracts.Server.dll");
             output.Add("CYVIVEX.Compiler.dll");
-            output.Add("CYVIVEX.Injection.dll");
             output.Add("CYVIVEX.Cloud.dll");
             output.Add("CYVIVEX.Workflow.dll");
             output.Add("System.Xml.dll");

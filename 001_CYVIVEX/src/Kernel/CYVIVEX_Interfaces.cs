@@ -151,6 +151,12 @@ namespace CYVIVEX.Kernel
         MEA = 56,
         PRI = 57,
         VEC = 58,
+        /// <summary>
+        /// Data value properties, for which the code generator (005) writes no control
+        /// </summary>
+        DataValue = 59,
+        // The storage-type names the code generator (005) uses.
+        NVarchar = String, Varchar = String, NText = Text, LargeByte = ByteStream,
 
         // Other spellings the kernel's files use for the members above.
         undefined = Undefined, UNDEFINED = Undefined, Unknown = Undefined, NONE = Undefined, cnotdefined = Undefined, Void = Undefined,

@@ -44,6 +44,13 @@ namespace CYVIVEX.Kernel
 
         ImportDocuments,
         ExportDocuments,
+
+        // Web content kept under its own path; the cloud file system (004) leaves these paths as they are.
+        DynamicPages,
+        StyleSheets,
+        Javascript,
+        MiscellaneousData,
+        Media,
     }
 
     public enum FileSystemTypes

@@ -91,6 +91,13 @@ namespace CYVIVEX.Kernel
     Action = 165,
     Dispatching = 166,
     OCRScanQuery = 167,
-    Icon = 168
+    Icon = 168,
+    /// <summary>
+    /// Core class types the code generator (005) names, from an older kernel.
+    /// </summary>
+    RootSystem = SystemRoot,
+    CYVIVEXObject = 500,
+    CoreBusines = 501,
+    Logging = 502
   }
 }

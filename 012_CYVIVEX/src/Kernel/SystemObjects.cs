@@ -371,6 +371,16 @@ namespace CYVIVEX.Kernel
     SYSREL_METACLASS_ACTION = 252,
     DISPATCHING = 253,
     OCRSCANQUERY = 254,
-    ICON = 255
+    ICON = 255,
+    /// <summary>
+    /// The root system classes the code generator (005) collects, under an older kernel's names:
+    /// SysAny and Instance are the system root and the base class; the others have no object here.
+    /// </summary>
+    SysAny = SYSROOT,
+    Instance = BASECLASS,
+    Right = 500,
+    UsersFolderRoot = 501,
+    LogsFolder = 502,
+    ContentFactory = 503
   }
 }
