@@ -5,7 +5,7 @@ namespace CYVIVEX.Kernel
     /// <summary>
     /// The meta class of a content object (implemented by the kernel's MetaClass).
     /// </summary>
-    public interface IMetaClass : IBaseClass
+    public interface IMetaClass
     {
         /// <summary>
         /// The UID of the meta class

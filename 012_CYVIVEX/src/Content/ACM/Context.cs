@@ -339,7 +339,7 @@ namespace CYVIVEX.Content.ACM
 
         public virtual IContextScope FindSuitableScope(IMetaClass mc)
         {
-            return InternalFindSuitableScope(mc);
+            return InternalFindSuitableScope(mc as IBaseClass);
         }
 
         public virtual string FormatString(PropertyTypes pType)
