@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using CYVIVEX.Content;
-using CYVIVEX.Format.TypeConverters;
+using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Interfaces;
 
@@ -533,7 +533,7 @@ namespace CYVIVEX.DataExchange
             {
                 foreach (var item in OriginContent.Properties)
                 {
-                    BaseProperty fingerPrint = item.CreateFingerPrint(isDisabled: false);
+                    BaseProperty fingerPrint = item.CreateFingerPrint(false);
                     if (fingerPrint != null)
                     {
                         AddProperty(fingerPrint);
