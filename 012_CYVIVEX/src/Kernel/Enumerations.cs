@@ -45,7 +45,7 @@ namespace CYVIVEX.Kernel
         ImportDocuments,
         ExportDocuments,
 
-        // Web content kept under its own path; the cloud file system (004) leaves these paths as they are.
+        // Web content types the cloud file system (004) names; GetDocumentPath has no folder of its own for them.
         DynamicPages,
         StyleSheets,
         Javascript,
