@@ -5,9 +5,8 @@ using System.Linq;
 using System.Reflection;
 
 using CYVIVEX.Content;
-using CYVIVEX.Format.TypeConverters;
+using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Kernel.Classes.Comparer;
-using CYVIVEX.Kernel.Security;
 using CYVIVEX.Kernel.SystemRule;
 using CYVIVEX.Kernel.Utility;
 
@@ -1397,6 +1396,40 @@ namespace CYVIVEX.Kernel
                 }
             }
             return false;
+        }
+
+        /// <summary>
+        /// True when the meta property has been released to the live mode (its RELEASEDTOLIVEMODE value).
+        /// </summary>
+        public virtual bool ReleasedToLiveMode
+        {
+            get
+            {
+                BaseProperty property = null;
+                if (this.TryGetSystemProperty(SystemStrings.RELEASEDTOLIVEMODE, typeof(Property<bool>), out property))
+                {
+                    return ((Property<bool>)property).Value;
+                }
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// True when unsaved changes were made to locked (write protected) properties; their names are
+        /// returned comma separated.
+        /// </summary>
+        internal virtual bool LockedChangedProperty(out string propertyNames)
+        {
+            System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
+            foreach (BaseProperty property in this.Properties.UnsavedProperties())
+            {
+                if (property.Locked)
+                {
+                    names.Add(property.Name);
+                }
+            }
+            propertyNames = names.Count > 0 ? String.Join(", ", names) : null;
+            return names.Count > 0;
         }
 
         public virtual CYVIVEXClassList<PoolMetaProperty> UsedByPoolMetaProperties()
