@@ -5,7 +5,6 @@ using CYVIVEX.Data.SQLServer;
 using System.Data.Common;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Attributes;
-using CYVIVEX.Kernel.JobSystem;
 
 namespace CYVIVEX.Data.DBMaintenance
 {

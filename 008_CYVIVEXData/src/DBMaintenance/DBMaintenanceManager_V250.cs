@@ -5,12 +5,10 @@ using System.Data;
 using CYVIVEX.Kernel;
 using System.Data.Common;
 using System.Resources;
-using CYVIVEX.Data.Resources;
 
 using CYVIVEX.Interface;
 
 using CYVIVEX.Kernel.Attributes;
-using CYVIVEX.Kernel.Caching;
 
 namespace CYVIVEX.Data.DBMaintenance
 {

@@ -8,9 +8,7 @@ using System.Resources;
 
 using CYVIVEX.Kernel;
 using CYVIVEX.Interface;
-using CYVIVEX.Kernel.Caching;
 using CYVIVEX.Kernel.Attributes;
-using CYVIVEX.Data.Resources;
 
 namespace CYVIVEX.Data.DBMaintenance
 {

@@ -8,7 +8,6 @@ using System.Linq;
 using CYVIVEX.Interface;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Attributes;
-using CYVIVEX.Data.DataKernel;
 using CYVIVEX.Data.DBMaintenance;
 
 #endregion

@@ -10,9 +10,6 @@ using CYVIVEX.Data.DynamicLiveMode;
 using CYVIVEX.Data.DynamicLiveMode.DAO;
 using CYVIVEX.Data.Utility;
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Data;
-using CYVIVEX.Kernel.Environment.Providers;
-using CYVIVEX.Kernel.Utility.Providers;
 using CYVIVEX.Kernel.Utility;
 using System.Transactions;
 

@@ -8,25 +8,16 @@ using System.Collections.Concurrent;
 using System.Transactions;
 
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Data;
-using CYVIVEX.Kernel.Data.Providers;
-using CYVIVEX.Kernel.Environment;
 using CYVIVEX.Kernel.Utility;
 
 using CYVIVEX.Data.Utility;
-using CYVIVEX.Data.PersistentDataLink.BusinessLogic;
-using CYVIVEX.Data.PersistentDataLink.DAO;
-using CYVIVEX.Data.PersistentDataLink.DAO.DTO;
 
 using CYVIVEX.Data.DynamicLiveMode.DAO;
 using CYVIVEX.Data.DynamicLiveMode.DAO.DTO;
 using CYVIVEX.Kernel.Geography;
 using Microsoft.SqlServer.Types;
-using CYVIVEX.Data.Utility.ViewCreation.Providers;
 using System.Reflection;
 using System.Data.SqlClient;
-using CYVIVEX.Kernel.Environment.Providers;
-using CYVIVEX.Kernel.Content.Query;
 
 namespace CYVIVEX.Data.DynamicLiveMode
 {

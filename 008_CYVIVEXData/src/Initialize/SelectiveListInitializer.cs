@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CYVIVEX.Content.ACM;
-using CYVIVEX.Content.Mosaic;
 using CYVIVEX.DataExchange;
 using CYVIVEX.Document;
 using CYVIVEX.Kernel;

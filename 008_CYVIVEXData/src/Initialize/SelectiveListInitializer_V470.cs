@@ -2,8 +2,6 @@ using System;
 using CYVIVEX.Data.SystemDefinitions;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Attributes;
-using CYVIVEX.Kernel.Content.Preferences;
-using CYVIVEX.Kernel.Extending;
 using CYVIVEX.Service.DTO.V220;
 
 namespace CYVIVEX.Data.Initialize

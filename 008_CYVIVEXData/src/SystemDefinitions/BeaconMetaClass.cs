@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Attributes;
 using CYVIVEX.Kernel.Content.Service;
-using CYVIVEX.Service.DTO.V230;
 
 namespace CYVIVEX.Data.SystemDefinitions
 {

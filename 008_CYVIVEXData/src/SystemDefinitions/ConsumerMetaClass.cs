@@ -1,6 +1,4 @@
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Query.Conditions;
-using CYVIVEX.Kernel.Query;
 namespace CYVIVEX.Data.SystemDefinitions
 {
   /// <summary>

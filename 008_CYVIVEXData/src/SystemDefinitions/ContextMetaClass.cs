@@ -1,5 +1,4 @@
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Query.Conditions;
 using System.Collections.Generic;
 namespace CYVIVEX.Data.SystemDefinitions
 {

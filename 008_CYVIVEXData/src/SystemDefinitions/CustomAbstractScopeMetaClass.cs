@@ -1,5 +1,4 @@
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Query.Conditions;
 using CYVIVEX.Content.ACM;
 namespace CYVIVEX.Data.SystemDefinitions
 {

@@ -1,5 +1,4 @@
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Query.Conditions;
 namespace CYVIVEX.Data.SystemDefinitions
 {
   /// <summary>

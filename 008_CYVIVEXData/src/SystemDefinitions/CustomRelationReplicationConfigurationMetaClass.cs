@@ -1,7 +1,6 @@
 using System;
 
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Database;
 
 namespace CYVIVEX.Data.SystemDefinitions
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Database;
 
 namespace CYVIVEX.Data.SystemDefinitions
 {

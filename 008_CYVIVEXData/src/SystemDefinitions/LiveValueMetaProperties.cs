@@ -3,8 +3,6 @@ using System;
 using CYVIVEX.Data;
 using CYVIVEX.Kernel;
 using CYVIVEX.Data.Initialize;
-using CYVIVEX.Kernel.Content.SystemIDs.System;
-using CYVIVEX.Kernel.Content.SystemIDs.System.Main;
 
 namespace CYVIVEX.Data.SystemDefinitions
 {

@@ -2,7 +2,6 @@ using System;
 
 using CYVIVEX.Data;
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Content.SystemIDs.System.Main;
 using CYVIVEX.Data.Initialize;
 
 namespace CYVIVEX.Data.SystemDefinitions

@@ -1,6 +1,5 @@
 using System;
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.ExtensionMethods;
 using CYVIVEX.Data.DynamicLiveMode;
 using CYVIVEX.Data.Initialize;
 

@@ -1,6 +1,5 @@
 using System;
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Structs;
 
 
 namespace CYVIVEX.Data.SystemDefinitions

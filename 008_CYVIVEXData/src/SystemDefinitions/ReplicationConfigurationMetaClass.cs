@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Structs;
 using CYVIVEX.Kernel.Replication;
 
 

@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Text;
-using CYVIVEX.Data.DynamicLiveMode.Control;
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.QueryLanguage;
 
 namespace CYVIVEX.Data.SystemDefinitions
 {

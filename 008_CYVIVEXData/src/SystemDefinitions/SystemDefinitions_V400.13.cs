@@ -1,5 +1,4 @@
 using System;
-using CYVIVEX.Data.TypeSystem;
 using CYVIVEX.Kernel;
 
 

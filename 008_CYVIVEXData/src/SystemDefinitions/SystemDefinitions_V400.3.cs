@@ -1,7 +1,5 @@
 using System;
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Customization.UiAction;
-using CYVIVEX.Kernel.Zugriff;
 
 namespace CYVIVEX.Data.SystemDefinitions
 {

@@ -1,7 +1,6 @@
 using System;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Content;
-using CYVIVEX.Data.DataProviders.MsSql;
 
 namespace CYVIVEX.Data.SystemDefinitions
 {

@@ -3,8 +3,6 @@ using System;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Kernel.Content;
-using CYVIVEX.Kernel.Query;
-using CYVIVEX.Kernel.Utils;
 
 namespace CYVIVEX.Data.SystemDefinitions
 {

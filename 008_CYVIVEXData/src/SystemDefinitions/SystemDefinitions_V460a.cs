@@ -1,5 +1,4 @@
 using System;
-using CYVIVEX.Data.SystemDefinitions.V460a;
 using CYVIVEX.Kernel;
 
 namespace CYVIVEX.Data.SystemDefinitions

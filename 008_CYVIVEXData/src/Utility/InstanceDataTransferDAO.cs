@@ -4,12 +4,13 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Text;
-using CYVIVEX.Data.Retro;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Content;
 
 namespace CYVIVEX.Data.Utility
 {
+    using CYVIVEX.Data.Retro;
+
     /// <summary>
     /// This is a lazily created single instance reached through Instance. The constructor is
     /// protected, so the class can still be subclassed.

@@ -10,7 +10,6 @@ using CYVIVEX.Data.DynamicLiveMode;
 using CYVIVEX.Data.DynamicLiveMode.DAO.DTO;
 using CYVIVEX.Data.DynamicLiveMode.ModelAdaption;
 using CYVIVEX.Data.DynamicLiveMode.UpdateFromChangeNotification;
-using CYVIVEX.Data.Retro;
 using CYVIVEX.Data.SystemDefinitions;
 using CYVIVEX.Kernel;
 using IDataFactory = CYVIVEX.Data.IDataFactory;
@@ -19,6 +18,8 @@ using CYVIVEX.Content;
 
 namespace CYVIVEX.Data.Utility
 {
+    using CYVIVEX.Data.Retro;
+
     /// <summary>
     /// Copies instance data from a source database, whose name is given at construction, into the
     /// current database; each step holds its own pooled connection and releases it by a temporary

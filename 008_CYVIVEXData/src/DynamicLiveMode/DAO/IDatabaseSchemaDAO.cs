@@ -1,5 +1,4 @@
 using System.Data.SqlClient;
-using VM = CYVIVEX.Data.DynamicLiveMode.DAO.DTO.ViewModels;
 
 
 namespace CYVIVEX.Data.DynamicLiveMode.DAO {

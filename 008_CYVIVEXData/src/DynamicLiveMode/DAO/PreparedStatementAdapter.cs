@@ -9,7 +9,6 @@ using CYVIVEX.Data.DynamicLiveMode.DAO.DTO;
 using CYVIVEX.Data.DynamicLiveMode.ModelAdaption;
 using CYVIVEX.Data.SQLServer;
 using CYVIVEX.Kernel;
-using IDataFactory = CYVIVEX.Kernel.Content.IDataFactory;
 
 namespace CYVIVEX.Data.DynamicLiveMode.DAO
 {

@@ -13,7 +13,6 @@ using CYVIVEX.Data.DynamicLiveMode.DAO;
 using CYVIVEX.Data.DynamicLiveMode.ModelAdaption.Executors;
 using CYVIVEX.Data.DynamicLiveMode.Planning;
 using CYVIVEX.Data.DynamicLiveMode.Planning.DTO;
-using CYVIVEX.Data.DynamicLiveMode.Utility;
 using CYVIVEX.Data.SQLServer;
 using CYVIVEX.Interface;
 using CYVIVEX.Kernel;

@@ -5,7 +5,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using CYVIVEX.Data.DynamicLiveMode.Analysis.DTO;
 using CYVIVEX.Data.DynamicLiveMode.DAO.DTO;
 using CYVIVEX.Data.DynamicLiveMode.Planning.DTO;
-using CYVIVEX.Data.DynamicLiveMode.Tools;
 using System.Data.SqlClient;
 using CYVIVEX.Kernel;
 using Microsoft.Practices.EnterpriseLibrary.Common.Utility;

@@ -1,13 +1,14 @@
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using CYVIVEX.Kernel;
-using CYVIVEX.Data.Retro;
 using CYVIVEX.Data.DynamicLiveMode.Planning.DTO;
 using CYVIVEX.Data.DynamicLiveMode.DAO.DTO;
 using CYVIVEX.Data.DynamicLiveMode.DAO;
 
 namespace CYVIVEX.Data.DynamicLiveMode.ModelAdaption.Executors
 {
+    using CYVIVEX.Data.Retro;
+
     /// <summary>
     /// Drops and recreates the view of an entity, then does the same for every derived entity,
     /// because their views include the parent's columns.

@@ -3,12 +3,13 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using CYVIVEX.Data.DynamicLiveMode.Planning.DTO;
 using CYVIVEX.Kernel;
-using CYVIVEX.Data.Retro;
 using CYVIVEX.Data.DynamicLiveMode.DAO.DTO;
 using CYVIVEX.Data.DynamicLiveMode.DAO;
 
 namespace CYVIVEX.Data.DynamicLiveMode.ModelAdaption.Executors
 {
+    using CYVIVEX.Data.Retro;
+
     /// <summary>
     /// Base for executors that rebuild views. Subclasses supply the per-entity statement.
     /// </summary>
