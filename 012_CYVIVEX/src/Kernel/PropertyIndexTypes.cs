@@ -18,6 +18,25 @@ namespace CYVIVEX.Kernel
     /// <summary>
     ///  Initializes a short column index constraint definition.
     /// </summary>
-    ColumnIndex = 3
+    ColumnIndex = 3,
+
+    /// <summary>
+    /// Names the data layer (008) uses for the members above.
+    /// </summary>
+    NONE = NoIndex,
+    None = NoIndex,
+    noIndex = NoIndex,
+    Unique = UniqueColumnIndex,
+    unique = UniqueColumnIndex,
+    Index = ColumnIndex,
+    notUnique = ColumnIndex,
+    IndexedAllowDuplicates = ColumnIndex,
+    NonStatic_Exact = ColumnIndex,
+    SortableIndex = ColumnIndex,
+    FullIndexing = ColumnIndex,
+    FullText = ColumnIndex,
+    TreeIndexed = ColumnIndex,
+    IsReferedObjectID = ColumnIndex,
+    StringAndReference = ColumnIndex
   }
 }
