@@ -102,9 +102,9 @@ namespace CYVIVEX.Data.SystemDefinitions
 		/// calls. Each property is created against the given environment. All of them are created
 		/// before any is added, so an exception in one creation leaves no partial list behind.
 		/// </summary>
-		public static UBIKClassList<MetaProperty> DefineSystemMetaProperties(UBIKEnvironment environment)
+		public static CYVIVEXClassList<MetaProperty> DefineSystemMetaProperties(CYVIVEXEnvironment environment)
 		{
-			var result = new UBIKClassList<MetaProperty>();
+			var result = new CYVIVEXClassList<MetaProperty>();
 			// create system metaproperties
 			var metaDefinition = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(
 				environment,

@@ -212,11 +212,11 @@ namespace CYVIVEX.Data.SystemDefinitions
         /// </summary>
         /// <param name="environment"></param>
         /// <returns></returns>
-        public static UBIKClassList<MetaProperty> DefineSystemMetaProperties(UBIKEnvironment environment)
+        public static CYVIVEXClassList<MetaProperty> DefineSystemMetaProperties(CYVIVEXEnvironment environment)
         {
 #pragma warning disable 612, 618
 
-            UBIKClassList<CYVIVEX.Kernel.MetaProperty> Properties = new UBIKClassList<MetaProperty>();
+            CYVIVEXClassList<CYVIVEX.Kernel.MetaProperty> Properties = new CYVIVEXClassList<MetaProperty>();
 
 
 

@@ -17,8 +17,8 @@ namespace CYVIVEX.Data.SystemDefinitions
 		private const string NAMESPACE = "System.Main.Base";
 		private const string DESCRIPTION = "Service Log";
 
-		private UbikEventMetaClass _parent;
-		public ServiceLogMetaClass(UBIKEnvironment environment, UbikEventMetaClass parent)
+		private CyvivexEventMetaClass _parent;
+		public ServiceLogMetaClass(CYVIVEXEnvironment environment, CyvivexEventMetaClass parent)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);

@@ -22,7 +22,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 		/// <summary>
 		/// The parent is passed in, so the service log class must be constructed first.
 		/// </summary>
-		public ServicePostLogMetaClass(UBIKEnvironment environment, ServiceLogMetaClass parent)
+		public ServicePostLogMetaClass(CYVIVEXEnvironment environment, ServiceLogMetaClass parent)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);

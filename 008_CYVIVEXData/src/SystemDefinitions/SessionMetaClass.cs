@@ -17,7 +17,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 		private const string NAMESPACE = "System.Main.Session";
 		private const string DESCRIPTION = "UBIK sessions";
 
-		public SessionMetaClass(UBIKEnvironment environment)
+		public SessionMetaClass(CYVIVEXEnvironment environment)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);
@@ -59,11 +59,11 @@ namespace CYVIVEX.Data.SystemDefinitions
 		/// </summary>
 		public override Type GetRuntimeType()
 		{
-			return typeof(UBIKSession);
+			return typeof(CYVIVEXSession);
 		}
 		public override Type GetSystemRuntimeType()
 		{
-			return typeof(UBIKSession);
+			return typeof(CYVIVEXSession);
 		}
 		#endregion
 	}

@@ -14,9 +14,9 @@ namespace CYVIVEX.Data.SystemDefinitions
         /// checks for duplicates, so each name/namespace/UID triple has to stay unique by hand when
         /// a field is added.
         /// </summary>
-        public static UBIKClassList<MetaProperty> DefineSystemMetaProperties(UBIKEnvironment environment)
+        public static CYVIVEXClassList<MetaProperty> DefineSystemMetaProperties(CYVIVEXEnvironment environment)
         {
-            UBIKClassList<MetaProperty> metaProperties = new UBIKClassList<MetaProperty>();
+            CYVIVEXClassList<MetaProperty> metaProperties = new CYVIVEXClassList<MetaProperty>();
 
             // These locals only name the arguments of the first factory call. The fields after it
             // pass the same values inline.

@@ -24,7 +24,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 		/// The preset root class has to be built first and passed in, because it is held here as
 		/// the parent.
 		/// </summary>
-		public SharedPresetMetaClass(UBIKEnvironment environment, PresetRootMetaClass parentMc)
+		public SharedPresetMetaClass(CYVIVEXEnvironment environment, PresetRootMetaClass parentMc)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);

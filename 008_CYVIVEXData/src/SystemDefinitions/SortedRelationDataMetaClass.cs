@@ -16,7 +16,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 		private const string NAMESPACE = "System.Relation.Template";
 		private const string DESCRIPTION = "Sorted relation data";
 
-		public SortedRelationDataMetaClass(UBIKEnvironment environment)
+		public SortedRelationDataMetaClass(CYVIVEXEnvironment environment)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);

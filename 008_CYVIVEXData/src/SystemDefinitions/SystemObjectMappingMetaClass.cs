@@ -17,7 +17,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 		private const string NAMESPACE = "System.Main.Base";
 		private const string DESCRIPTION = "System object assignments";
 
-		public SystemObjectMappingMetaClass(UBIKEnvironment environment)
+		public SystemObjectMappingMetaClass(CYVIVEXEnvironment environment)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);

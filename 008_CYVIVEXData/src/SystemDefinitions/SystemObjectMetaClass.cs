@@ -17,7 +17,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 		private const string NAMESPACE = "System.Main.Base";
 		private const string DESCRIPTION = "System objects";
 
-		public SystemObjectMetaClass(UBIKEnvironment environment)
+		public SystemObjectMetaClass(CYVIVEXEnvironment environment)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);

@@ -17,7 +17,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 		private const string NAMESPACE = "System.Main.Base";
 		private const string DESCRIPTION = "Root system objects";
 
-		public SystemRootMetaClass(UBIKEnvironment environment)
+		public SystemRootMetaClass(CYVIVEXEnvironment environment)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME,NAMESPACE,DESCRIPTION);

@@ -16,7 +16,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 		private const string NAMESPACE = "System.Main.Base";
 		private const string DESCRIPTION = "System strings";
 
-		public SystemStringMetaClass(UBIKEnvironment environment)
+		public SystemStringMetaClass(CYVIVEXEnvironment environment)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);

@@ -15,14 +15,14 @@ namespace CYVIVEX.Data.SystemDefinitions
 		private const string NAMESPACE = "System.Main.UBIKSession";
 		private const string DESCRIPTION = "Team to login relation data";
 
-		public TeamMemberRelationDataMetaClass(UBIKEnvironment environment)
+		public TeamMemberRelationDataMetaClass(CYVIVEXEnvironment environment)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);
 			
 			// Passing an empty list defines no properties, so instances carry only what they
 			// inherit from relation data.
-			UBIKClassList<MetaProperty> properties = new UBIKClassList<MetaProperty>();
+			CYVIVEXClassList<MetaProperty> properties = new CYVIVEXClassList<MetaProperty>();
 			DefineMetaProperties(properties);
 		}
 		#endregion

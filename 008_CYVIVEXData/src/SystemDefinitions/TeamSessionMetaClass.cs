@@ -15,13 +15,13 @@ namespace CYVIVEX.Data.SystemDefinitions
 		private const string NAMESPACE = "System.Main.UBIKSession";
 		private const string DESCRIPTION = "Team session objects";
 
-		public TeamSessionMetaClass(UBIKEnvironment environment)
+		public TeamSessionMetaClass(CYVIVEXEnvironment environment)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);
 			
 			// An empty property list, so everything comes from the team session system object.
-			UBIKClassList<MetaProperty> properties = new UBIKClassList<MetaProperty>();
+			CYVIVEXClassList<MetaProperty> properties = new CYVIVEXClassList<MetaProperty>();
 			DefineMetaProperties(properties);
 		}
 		#endregion
@@ -45,11 +45,11 @@ namespace CYVIVEX.Data.SystemDefinitions
 		/// </summary>
 		public override Type GetRuntimeType()
 		{
-			return typeof(UBIKTeamSession);
+			return typeof(CYVIVEXTeamSession);
 		}
 		public override Type GetSystemRuntimeType()
 		{
-			return typeof(UBIKTeamSession);
+			return typeof(CYVIVEXTeamSession);
 		}
 		#endregion
 	}

@@ -15,14 +15,14 @@ namespace CYVIVEX.Data.SystemDefinitions
 		private const string NAMESPACE = "System.Relation.Data.UBIKSession";
 		private const string DESCRIPTION = "Tenant to consumer relation data";
 
-		public TenantConsumerRelationDataMetaClass(UBIKEnvironment environment)
+		public TenantConsumerRelationDataMetaClass(CYVIVEXEnvironment environment)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);
 			
 			// The empty list leaves instances with only the properties inherited from relation
 			// data.
-			UBIKClassList<MetaProperty> properties = new UBIKClassList<MetaProperty>();
+			CYVIVEXClassList<MetaProperty> properties = new CYVIVEXClassList<MetaProperty>();
 			DefineMetaProperties(properties);
 		}
 		#endregion

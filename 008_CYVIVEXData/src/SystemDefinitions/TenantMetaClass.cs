@@ -17,7 +17,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 		private const string NAMESPACE = "System.Main.UBIKSession";
 		private const string DESCRIPTION = "Tenant objects";
 
-		public TenantMetaClass(UBIKEnvironment environment)
+		public TenantMetaClass(CYVIVEXEnvironment environment)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);

@@ -26,7 +26,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 		/// <summary>
 		/// The beacon class is passed in as the parent and must be built first.
 		/// </summary>
-		public TrilaterationBeaconMetaClass(UBIKEnvironment environment, BeaconMetaClass parent)
+		public TrilaterationBeaconMetaClass(CYVIVEXEnvironment environment, BeaconMetaClass parent)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);

@@ -17,7 +17,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 		private const string NAMESPACE = "System.Main.Settings";
 		private const string DESCRIPTION = "UI action configuration objects";
 
-		public UIActionConfigurationMetaClass(UBIKEnvironment environment)
+		public UIActionConfigurationMetaClass(CYVIVEXEnvironment environment)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);

@@ -16,7 +16,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 		private const string NAMESPACE = "System.Relation.Data";
 		private const string DESCRIPTION = "UIAction to parameter relation data";
 
-		public UIActionParameterRelationDataMetaClass(UBIKEnvironment environment)
+		public UIActionParameterRelationDataMetaClass(CYVIVEXEnvironment environment)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);

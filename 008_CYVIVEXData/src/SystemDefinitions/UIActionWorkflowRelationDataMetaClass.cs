@@ -16,7 +16,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 		private const string NAMESPACE = "System.Relation.Data";
 		private const string DESCRIPTION = "UIAction to workflow relation data";
 
-		public UIActionWorkflowRelationDataMetaClass(UBIKEnvironment environment)
+		public UIActionWorkflowRelationDataMetaClass(CYVIVEXEnvironment environment)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);

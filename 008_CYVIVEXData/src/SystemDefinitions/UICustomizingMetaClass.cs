@@ -20,7 +20,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 
 		private FileDocumentMetaClass _parent;
 
-		public UICustomizingMetaClass(UBIKEnvironment environment, FileDocumentMetaClass parent)
+		public UICustomizingMetaClass(CYVIVEXEnvironment environment, FileDocumentMetaClass parent)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);

@@ -9,7 +9,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 	/// The base class for system events. It registers as the UbikEvent system object, and service
 	/// logs use it as their parent.
 	/// </summary>
-	public class UbikEventMetaClass : SystemDesignMetaClass
+	public class CyvivexEventMetaClass : SystemDesignMetaClass
 	{
 		#region Constructor, Destructor
 		public static Guid UID = Guid.Parse("F584415C-5A23-4FD1-A013-EA9A90E7295C");
@@ -23,7 +23,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 		/// Because of this parameter, the numeric sequence class has to be constructed before the
 		/// event class.
 		/// </summary>
-		public UbikEventMetaClass(UBIKEnvironment environment, NumericSequenceMetaClass parent)
+		public CyvivexEventMetaClass(CYVIVEXEnvironment environment, NumericSequenceMetaClass parent)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);

@@ -17,7 +17,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 		private const string NAMESPACE = "System.Unit";
 		private const string DESCRIPTION = "Unit items";
 
-		public UnitItemMetaClass(UBIKEnvironment environment)
+		public UnitItemMetaClass(CYVIVEXEnvironment environment)
 		{
 			InitUidAndEnvironment(UID, environment);
 			InitStrings(NAME, NAMESPACE, DESCRIPTION);
