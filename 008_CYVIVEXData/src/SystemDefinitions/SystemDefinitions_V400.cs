@@ -3,6 +3,8 @@ using System;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Kernel.Content;
+using SSO = CYVIVEX.Kernel.Classification.SSO;
+using DynamicSelectiveLists = CYVIVEX.Kernel.Classification.DynamicSelectiveLists;
 
 namespace CYVIVEX.Data.SystemDefinitions
 {
