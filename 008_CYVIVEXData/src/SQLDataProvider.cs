@@ -590,7 +590,7 @@ namespace CYVIVEX.Data
         /// Adds one input parameter per distinct parameter name; descriptors with null values are
         /// skipped, so their parameters must not appear in the statement.
         /// </summary>
-        internal virtual DbCommand BuildSelectCommand(SQLStatement sqlStatement, DBColumnDescriptor[] columnParameters)
+        internal virtual DbCommand BuildSelectCommand(SQLStatement sqlStatement, DBColumnDescriptor[] columnParameters = null)
         {
             if (sqlStatement == null)
             {

@@ -159,7 +159,7 @@ namespace CYVIVEX.Data.SQLServer
 		/// grouping from CreateWherePart drops the clause instead of producing "WHERE" with nothing
 		/// after it.
 		/// </summary>
-		public static SQLStatement CreateSelectStatement(string tableName, SQLStatement select, SQLStatement where, SQLStatement orderBy)
+		public static SQLStatement CreateSelectStatement(string tableName, SQLStatement select = null, SQLStatement wherePart = null, SQLStatement orderBy = null)
 		{
 			SQLGrouping selectStatement = new SQLGrouping();
 			selectStatement.AddItem(new SQLOperator("SELECT"));
@@ -173,10 +173,10 @@ namespace CYVIVEX.Data.SQLServer
 			}
 			selectStatement.AddItem(new SQLOperator("FROM"));
 			selectStatement.AddItem(new SQLConstant(tableName));
-			if (where != null && where.ToString().Length > 0)
+			if (wherePart != null && wherePart.ToString().Length > 0)
 			{
 				selectStatement.AddItem(new SQLOperator("WHERE"));
-				selectStatement.AddItem(where);
+				selectStatement.AddItem(wherePart);
 			}
 			if (orderBy != null && orderBy.ToString().Length > 0)
 			{

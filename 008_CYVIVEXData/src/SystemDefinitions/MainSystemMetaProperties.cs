@@ -222,14 +222,12 @@ namespace CYVIVEX.Data.SystemDefinitions
 
             // System.CTS
             var cts = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.Create, PROPERTY_NAME_CTS, NS_SYSTEM, PROPERTY_UID_CTS, false, 10);
-            // The timestamp pair CTS and UTS uses the parameterless overload. The other
-            // bookkeeping properties below pass true.
-            cts.SetProbablyIrrelevantForUser();
+            cts.SetProbablyIrrelevantForUser(true);
             cts.Description = "Create timestamp";
 
             // System.UTS
             var uts = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.Create, PROPERTY_NAME_UTS, NS_SYSTEM, PROPERTY_UID_UTS, false, 11);
-            uts.SetProbablyIrrelevantForUser();
+            uts.SetProbablyIrrelevantForUser(true);
             uts.Description = "Update timestamp";
 
             // System.VERSION
