@@ -172,7 +172,7 @@ namespace CYVIVEX.Data.Retro
 			{
 				// Any exception, such as one from a null column name, is logged and the column is
 				// reported as invalid.
-				CYVIVEXKernel.LogException((long)DataExceptionSubFlags.COLUMN_NAME_TOKENIZATION, this, e);				
+				CYVIVEXKernel.LogException((int)DataExceptionSubFlags.COLUMN_NAME_TOKENIZATION, this, e);				
 			}
 
 			return false;

@@ -84,7 +84,7 @@ namespace CYVIVEX.Data.Retro
 			if (mClass == null)
 			{
 				// If the assertion returns, callers get an empty name.
-				CYVIVEXKernel.ThrowAssertion(MethodBase.GetCurrentMethod(), (long)DataExceptionSubFlags.TABLE_NAME_IS_NULL, this);
+				CYVIVEXKernel.ThrowAssertion(MethodBase.GetCurrentMethod(), (int)DataExceptionSubFlags.TABLE_NAME_IS_NULL, this);
 				return "";
 			}
 

@@ -15,7 +15,7 @@ namespace CYVIVEX.Data.SystemDefinitions
         {
             foreach (BaseClass c in environment.CYVIVEXDataFactory().GetBaseObjects(mc))
             {
-                if (c.MetaClass != null && c.MetaClass.UID.Equals(mc.UID))
+                if (c.MetaClass != null && c.MetaClass.UID.Equals(SystemObjectMappingMetaClass.UID))
                 {
                     environment.AddSystemObject(c.GetValue<int>(MainSystemMetaProperties.PROPERTY_NAME_KEY),
                         c.GetValue<Guid>(MainSystemMetaProperties.PROPERTY_NAME_IDENTIFIER),

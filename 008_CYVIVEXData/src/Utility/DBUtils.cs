@@ -68,7 +68,8 @@ namespace CYVIVEX.Data.Utility
 								(int)LogIDs.DATABASE,
 								$"DB Deadlock, rolling back transaction. " +
 								$"Tried {retries}/{MAX_RETRIES} times - " +
-								$"{MAX_RETRIES - retries} retries left."
+								$"{MAX_RETRIES - retries} retries left.",
+								null
 							);
 
 							// Pauses double per failed attempt: 100, 200, 400 ms up to 25600 ms

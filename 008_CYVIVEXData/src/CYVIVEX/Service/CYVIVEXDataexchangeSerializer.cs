@@ -81,7 +81,7 @@ namespace CYVIVEX.Service
                 {
                     if (item.Changed())
                     {
-                        item.UpdateAndSaveOriginContent();
+                        item.UpdateAndSaveOriginContent(null);
 
                         // This is the state if the object has save against the database. Inheridance is resolved 
                         // in the save method
