@@ -125,7 +125,7 @@ namespace CYVIVEX.Data
                 }
                 // A non-relation meta class gets its own structure node as well, so its instances
                 // can be filed under it and it joins the class hierarchy.
-                if (obj is MetaClass && (obj as MetaClass).ClassType != MCCLASSTYPE.MCRELATION)
+                if (obj is MetaClass && (obj as MetaClass).ClassType != MetaClassTypes.Relation)
                 {
                     AddStructureItem(obj.UID, (obj as MetaClass));
                 }

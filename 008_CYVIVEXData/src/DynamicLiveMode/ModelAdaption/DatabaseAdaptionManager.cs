@@ -227,7 +227,7 @@ namespace CYVIVEX.Data.DynamicLiveMode.ModelAdaption
     protected void ExtractMetaClassesAndMetaProperties(IEnumerable<BaseClass> metaDefinitions, out Dictionary<Guid, MetaClass> metaClasses, out Dictionary<Guid, MetaProperty> metaProperties)
     {
       // SystemObject classes are excluded and never produce an entity definition.
-      IEnumerable<MetaClass> classes = metaDefinitions.Where(bc => bc is MetaClass && ((MetaClass)bc).ClassType != SystemMetaClasses.SystemObject).Cast<MetaClass>();
+      IEnumerable<MetaClass> classes = metaDefinitions.Where(bc => bc is MetaClass && ((MetaClass)bc).ClassType != MetaClassTypes.SystemObject).Cast<MetaClass>();
       IEnumerable<MetaProperty> properties = metaDefinitions.Where(bc => bc is MetaProperty).Cast<MetaProperty>();
       classes = classes.Union(
         metaDefinitions.Where(
