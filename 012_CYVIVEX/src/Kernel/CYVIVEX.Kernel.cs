@@ -12,11 +12,7 @@ using CYVIVEX.Interface;
 using CYVIVEX.Kernel.Classes.DataObjects.Kernel;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Kernel.ExclusiveAccess;
-using CYVIVEX.Kernel.Queries;
-using CYVIVEX.Kernel.Rules;
-using CYVIVEX.Kernel.SchemaProperties;
 using CYVIVEX.Kernel.Transactions;
-using CYVIVEX.Locks;
 using CYVIVEX.Push;
 using CYVIVEX.Service;
 using CYVIVEX.Service.DTO.V220;
@@ -606,7 +602,7 @@ namespace CYVIVEX.Kernel
         /// <summary>
         /// Returns the (localized) description for the given id (database resource key) or the default description if the database is not initialized.
         /// </summary>
-        public virtual string       GetDescription(string id, string defaultDescription, int idx = -1)
+        public virtual string       GetDescription(string id, string defaultDescription = null, int idx = -1)
         {
             if (!m_initalization)
             {
@@ -1824,8 +1820,8 @@ namespace CYVIVEX.Kernel
             // If there is no session (e.g. USAM Service not started) a session should be created to manage the login locally
             m_currentSession = this.CreateNewSession(
                 string.IsNullOrEmpty(loginName) ? Environment.UserName : loginName,
-                string.IsNullOrEmpty(satelliteName) ? Environment.MachineName : satelliteName,
                 string.IsNullOrEmpty(domainName) ? Environment.UserDomainName : domainName,
+                string.IsNullOrEmpty(satelliteName) ? Environment.MachineName : satelliteName,
                 ignoreSessionFail,
                 tenant);
 
@@ -2258,7 +2254,7 @@ namespace CYVIVEX.Kernel
         {
         }
 
-        public void                 CheckIfProxyPropertyIdsAreUnique(Guid?[] ids)
+        public void                 CheckIfProxyPropertyIdsAreUnique(params Guid?[] ids)
         {
         }
 

@@ -146,6 +146,16 @@ namespace CYVIVEX.Content.ACM
         void SetInitialValue(PropertyTypes type, string value, string formatString);
 
         /// <summary>
+        /// Sets the initial value and, when given, the initial values of the indices.
+        /// </summary>
+        void SetInitialValue(PropertyTypes type, string value, string formatString, string[] indexValues);
+
+        /// <summary>
+        /// Marks a meta property delivered by a query scope (server side only, not serialized).
+        /// </summary>
+        bool IsQueryProperty { get; set; }
+
+        /// <summary>
         /// Default value of the property.
         /// </summary>
         /// <param name="type"></param>
@@ -361,6 +371,11 @@ namespace CYVIVEX.Content.ACM
         Guid UID { get; }
 
         /// <summary>
+        /// The id under which the scope is known to its context
+        /// </summary>
+        Guid ScopeID { get; }
+
+        /// <summary>
         /// Returns all related MetaProperties.
         /// </summary>
         /// <returns></returns>
@@ -395,7 +410,7 @@ namespace CYVIVEX.Content.ACM
         /// <param name="content">Sort information</param>
         /// <param name="metaDefinition">Metadefinition</param>
         /// <returns>an abstract representation of the metadefinition which supports the context</returns>
-        IScopedContentAbstract CreateContentAbstract(ViewSortInformation content, MetaDefinition metaDefinition);
+        IScopedContentAbstract CreateContentAbstract(ViewSortInformation content, CYVIVEX.Service.MetaDefinition metaDefinition);
 
         /// <summary>
         /// Checks if the context implements a concrete interface

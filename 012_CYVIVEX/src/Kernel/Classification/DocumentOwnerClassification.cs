@@ -4,11 +4,9 @@ using CYVIVEX.Document;
 using CYVIVEX.Service;
 using CYVIVEX.Content.ACM;
 using CYVIVEX.Content;
-using CYVIVEX.Content.Data.Classes.Extensions;
 using CYVIVEX.Kernel.Content.Data.Classes;
 using CYVIVEX.Kernel.Content.Data;
 using CYVIVEX.Service.DTO.V240;
-using CYVIVEX.Service.Tool;
 using CyvivexContent = CYVIVEX.Service.DTO.V240.CyvivexContent;
 
 namespace CYVIVEX.Kernel.Classification
@@ -121,7 +119,7 @@ namespace CYVIVEX.Kernel.Classification
                     CYVIVEXClassList<ContentClass> childrenContent = new CYVIVEXClassList<ContentClass>();
                     // Only locally available children are read, and only those that pass the OS
                     // validity and user rights checks are counted.
-                    foreach (ContentClass childContent in context.NextContentLevel(content, session: null, fetchFromServer: false))
+                    foreach (ContentClass childContent in context.NextContentLevel(content, null))
                     {
                         //First we serialize the content
                         CYVIVEX.Service.CyvivexContent childCertain = context.SerializeContent(childContent, DataEvaluator.ConvertToServiceVersion(-1), true, session, true);
