@@ -184,6 +184,7 @@ namespace CYVIVEX.Data.SQLServer
                     res = DbType.String;
                     break;
                 case PropertyTypes.pGuid:
+                case PropertyTypes.Reference:
                     res = DbType.Guid;
                     break;
                 case PropertyTypes.pDateTime:
