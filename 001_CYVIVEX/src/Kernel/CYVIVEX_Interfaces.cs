@@ -349,7 +349,12 @@ namespace CYVIVEX.Kernel
         BINARY = 3,
 
         // Other spellings the kernel's files use for the members above.
-        NONE = Unknown, TEXT = String, PNG_IMAGE = Png, PNGIMAGE = Png, JPG_IMAGE = Jpeg, JPGIMAGE = Jpeg
+        NONE = Unknown, TEXT = String, PNG_IMAGE = Png, PNGIMAGE = Png, JPG_IMAGE = Jpeg, JPGIMAGE = Jpeg,
+        /// <summary>
+        /// Names the data layer (008) uses.
+        /// </summary>
+        NotUsedByteStream = Unknown,
+        Annotation = 30
     }
 
     /// <summary>

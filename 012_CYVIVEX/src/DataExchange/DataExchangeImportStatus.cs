@@ -10,6 +10,12 @@ namespace CYVIVEX.DataExchange
         updated,
         skipped,
 
-        error = 100
+        error = 100,
+        /// <summary>
+        /// Names the data layer (008) uses.
+        /// </summary>
+        Imported = created,
+        Updated = updated,
+        NotModified = skipped
     }
 }

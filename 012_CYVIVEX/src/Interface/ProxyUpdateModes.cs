@@ -11,5 +11,12 @@ namespace CYVIVEX.Interface
         BiDirectional,
         BiDirectional_MasterInCaseOfConflict,
         NotDefined = Undefined,
+        /// <summary>
+        /// Names the data layer (008) uses.
+        /// </summary>
+        EXPORT_AND_IMPORT = BiDirectional,
+        TimeStampOnly = 10,
+        LinkOnly = 11,
+        ValueOnly = 12
     }
 }

@@ -77,5 +77,10 @@ namespace CYVIVEX.Kernel
         Version_3_6_0_0,
         Version_3_7_0_0,
         Version_4_0_0_0,
+        /// <summary>
+        /// Names the data layer (008) uses.
+        /// </summary>
+        Version400 = Version_4_0_0_0,
+        V400 = Version_4_0_0_0
     }
 }

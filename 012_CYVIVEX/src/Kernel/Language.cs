@@ -5,6 +5,17 @@ namespace CYVIVEX.Kernel
 {
     public class Language : ContentClass
     {
+        /// <summary>
+        /// Index of the seeded system languages in the environment's language list (and so in
+        /// multi-language values): English, German, Portuguese.
+        /// </summary>
+        public enum LanguageCode
+        {
+            English = 0,
+            German = 1,
+            Portuguese = 2
+        }
+
         public static MetaClass SystemMetaClass(CYVIVEXEnvironment environment)
         {
             return environment != null ? environment.GetSystemMetaClass(SystemObjects.LANGUAGE) : null;

@@ -58,6 +58,13 @@ namespace CYVIVEX.Kernel
     /// <summary>
     /// Is not in
     /// </summary>
-    IsNotIn = 10
+    IsNotIn = 10,
+    /// <summary>
+    /// Names the data layer (008) uses.
+    /// </summary>
+    EqualTo = Equals,
+    Equal = Equals,
+    Different = NotEqual,
+    InSet = IsIn
   }
 }

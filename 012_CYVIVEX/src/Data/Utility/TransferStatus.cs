@@ -11,6 +11,17 @@ namespace CYVIVEX.Data.Utility
         MAPPED,
         SOURCE_MISSING,
         TARGET_MISSING,
-        PARTIALLY_MAPPED
+        PARTIALLY_MAPPED,
+        /// <summary>
+        /// Names the data layer (008) uses.
+        /// </summary>
+        DATA_READY = MAPPED,
+        MIXED_READYABLE = PARTIALLY_MAPPED,
+        SOURCE_PROBLEM = SOURCE_MISSING,
+        COLUMN_EXISTENCE_PROBLEM = TARGET_MISSING,
+        ERROR = ERRONEOUS,
+        DONE = TRANSFERRED,
+        OK = MAPPED,
+        Resolved = PARTIALLY_MAPPED
     }
 }
