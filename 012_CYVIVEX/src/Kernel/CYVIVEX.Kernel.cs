@@ -1256,7 +1256,7 @@ namespace CYVIVEX.Kernel
         /// overload registers only the mapping, with no object, so the object is loaded lazily on
         /// first lookup.
         /// </summary>
-        public virtual bool         AddSystemObject(Int32 key, Guid uid, Guid metaClassUID, Guid? customUID, Guid? customMetaUID)
+        public virtual bool         AddSystemObject(Int32 key, Guid uid, Guid metaClassUID, Guid? customUID = null, Guid? customMetaUID = null)
         {
             try
             {
@@ -1272,6 +1272,15 @@ namespace CYVIVEX.Kernel
                 CYVIVEXKernel.LogException(10, this, ex);
             }
             return false;
+        }
+
+        /// <summary>
+        /// Registers the mapping of a system object (and of its customizable counterpart) under
+        /// the key, without the object itself.
+        /// </summary>
+        public virtual bool         AddSystemObject(SystemObjects key, Guid uid, Guid metaClassUID, Guid? customUID = null, Guid? customMetaUID = null)
+        {
+            return AddSystemObject((int)key, uid, metaClassUID, customUID, customMetaUID);
         }
 
         public virtual bool         AddSystemObject(SystemObjects key, BaseClass systemObject)
