@@ -11,6 +11,10 @@ namespace CYVIVEX.Data
         noIndex,
         primaryKey,
         uniqueValues,
-        notUniqueValues
+        notUniqueValues,
+        /// <summary>
+        /// Not set: the default value, noIndex.
+        /// </summary>
+        unkown = noIndex
     }     
 }

@@ -354,7 +354,13 @@ namespace CYVIVEX.Kernel
         /// Names the data layer (008) uses.
         /// </summary>
         NotUsedByteStream = Unknown,
-        Annotation = 30
+        Annotation = 30,
+        PNGImage = Png,
+        Image = Png,
+        ImageMediumSize = 22,
+        Compressed = 31,
+        Binary = 32,
+        Folder = 33
     }
 
     /// <summary>

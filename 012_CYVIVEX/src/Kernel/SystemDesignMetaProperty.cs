@@ -40,7 +40,7 @@ namespace CYVIVEX.Kernel
             return InternalCreateSystemDesignMetaProperty(environment, name, null, uid, type, multiLang, 0, orderID);
         }
 
-        public static SystemDesignMetaProperty CreateSystemDesignMetaProperty(CYVIVEXEnvironment environment, PropertyTypes type, string name, string nameSpace, System.Guid? uid, bool multiLang, int orderID = 0)
+        public static SystemDesignMetaProperty CreateSystemDesignMetaProperty(CYVIVEXEnvironment environment, PropertyTypes type, string name, string nameSpace, System.Guid? uid, bool multiLang = false, int orderID = 0)
         {
             return InternalCreateSystemDesignMetaProperty(environment, name, nameSpace, uid, type, multiLang, 0, orderID);
         }

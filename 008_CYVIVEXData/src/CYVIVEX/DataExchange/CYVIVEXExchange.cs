@@ -61,7 +61,7 @@ namespace CYVIVEX.DataExchange
             List<CyvivexContent> retVal = new List<CyvivexContent>();
             foreach (var item in abstractItems)
             {
-                CyvivexContent content = CYVIVEXContentSerializer.SerializeExt(item, CYVIVEX.Kernel.Interfaces.ServiceVersions.V210, CYVIVEX.Service.DTO.V220.OSTypes.Unknown);
+                CyvivexContent content = CYVIVEXContentSerializer.SerializeExt(item, ServiceVersions.V210, CYVIVEX.Service.DTO.V220.OSTypes.Unknown);
                 if (content != null)
                 {
                     retVal.Add(content);

@@ -38,7 +38,7 @@ namespace CYVIVEX.Data.DynamicLiveMode.UpdateFromChangeNotification
 		/// </summary>
 		public void Initialize()
 		{
-			if (environment.TryGetSystemSetting(SystemSettings.MEMORY_SYNCHRONIZING_ENABLED, out var syncString) && syncString == "1")
+			if (environment.TryGetSystemSetting(SystemSettings.MEMORY_SYNCHRONIZING_ENABLED, out string syncString) && syncString == "1")
 			{
 				SleepAfterAudit = true;
 				SleepDurationMillis = 2000;
