@@ -32,6 +32,14 @@ namespace CYVIVEX.Kernel.Geography
             m_points.Add(point);
         }
 
+        /// <summary>
+        /// Appends the points in their order.
+        /// </summary>
+        public void AddPoints(IEnumerable<GeoInformation> points)
+        {
+            m_points.AddRange(points);
+        }
+
         public void ClearPoints()
         {
             m_points.Clear();

@@ -12,6 +12,7 @@ namespace CYVIVEX.Kernel.Geography
     {
         public const string POLYGON = "POLYGON";
         public const string LINESTRING = "LINESTRING";
+        public const string MULTILINESTRING = "MULTILINESTRING";
         public const string POINT = "POINT";
         public const string OPEN_TAG = "(";
         public const string CLOSE_TAG = ")";
@@ -93,6 +94,58 @@ namespace CYVIVEX.Kernel.Geography
 
             }
             return false;
+        }
+
+        /// <summary>
+        /// Reads "MULTILINESTRING ((x y, x y), (x y, x y))": one line per parenthesised point
+        /// list. False when the keyword is missing, a list is empty or a point cannot be read.
+        /// </summary>
+        public bool TryParseMultiLine(string wkt, out GeoMultiLine multiLine)
+        {
+            multiLine = null;
+            if (string.IsNullOrEmpty(wkt) || !wkt.Trim().StartsWith(MULTILINESTRING))
+            {
+                return false;
+            }
+
+            string text = wkt.Trim().Substring(MULTILINESTRING.Length).Trim();
+            if (!text.StartsWith(OPEN_TAG) || !text.EndsWith(CLOSE_TAG))
+            {
+                return false;
+            }
+            // Drop the outer parentheses; what remains is "(...), (...)".
+            text = text.Substring(1, text.Length - 2);
+
+            var result = new GeoMultiLine();
+            int position = 0;
+            while (true)
+            {
+                int open = text.IndexOf(OPEN_TAG, position, StringComparison.Ordinal);
+                if (open < 0)
+                {
+                    break;
+                }
+                int close = text.IndexOf(CLOSE_TAG, open, StringComparison.Ordinal);
+                if (close < 0)
+                {
+                    return false;
+                }
+                string points = text.Substring(open + 1, close - open - 1);
+                var line = new GeoLine();
+                if (string.IsNullOrWhiteSpace(points) || !AddPoints(line, points.Split(DELIMITER)))
+                {
+                    return false;
+                }
+                result.AddLine(line);
+                position = close + 1;
+            }
+
+            if (result.Lines().Length == 0)
+            {
+                return false;
+            }
+            multiLine = result;
+            return true;
         }
 
         /// <summary>
