@@ -487,7 +487,7 @@ namespace CYVIVEX.Data.SQLServer
 			}
 			
 
-			ifExists.AddItem(new SQLLogicalGrouping(ifClause));
+			ifExists.AddItem(new SQLLogicalGrouping(new SQLStatement[] { ifClause }));
 			ifExists.AddItem(execClaus);
 
 			return ifExists;

@@ -15,7 +15,7 @@ namespace CYVIVEX.DataExchange
     /// at construction and do not follow later changes to the origin. Properties start empty and
     /// are added by subclasses.
     /// </summary>
-    public class ContentAbstract : IUniqueIdentifiable
+    public class ContentAbstract : IUniqueIdentifiable, CYVIVEX.Content.ACM.IContentAbstract
     {
         private HashSet<string> m_changedPropertyNames = new HashSet<string>();
         private object propNameLock = new object();
@@ -419,6 +419,36 @@ namespace CYVIVEX.DataExchange
             get { return m_deleted; }
         }
 
+        #region ContractContentImplementation
+        // The snapshot is serialized (data exchange files) through the content contract.
+        IMetaProperty CYVIVEX.Content.ACM.IContentAbstract.GetMetaProperty(string propertyName)
+        {
+            return GetMetaProperty(propertyName);
+        }
+
+        IBaseClass CYVIVEX.Content.ACM.IContentAbstract.OriginContent
+        {
+            get { return OriginContent; }
+        }
+
+        List<IBaseProperty> CYVIVEX.Content.ACM.IContentAbstract.Properties
+        {
+            get
+            {
+                List<IBaseProperty> baseProperties = new List<IBaseProperty>();
+                foreach (BaseProperty prop in Properties)
+                {
+                    // Properties that cannot be converted to a contract are left out.
+                    IBaseProperty property = prop.ConvertToPropertyValueContract();
+                    if (property != null)
+                    {
+                        baseProperties.Add(property);
+                    }
+                }
+                return baseProperties;
+            }
+        }
+        #endregion
     }
 
     public class DataExchangeBluePrint : ContentClass
