@@ -214,12 +214,24 @@ namespace CYVIVEX.Data.DynamicLiveMode.ModelAdaption
         /// </summary>
         public virtual bool CreateTable(Guid entityDefinitionId, Dictionary<Guid, PropertyDefinitionTuple> columnDescriptors, SqlConnection connection)
         {
-            string tableName = ConvertToTableName(entityDefinitionId);
-            if (TableExists(tableName, connection))
+            if (TableExists(ConvertToTableName(entityDefinitionId), connection))
             {
                 return false;
             }
+            foreach (string statement in CreateTableStatements(entityDefinitionId, columnDescriptors))
+            {
+                Execute(statement, connection);
+            }
+            return true;
+        }
 
+        /// <summary>
+        /// The statements CreateTable runs: CREATE TABLE, the primary key on ID, the METAID and
+        /// ARCHIVESTATUS indexes and the composite index over METAID, DELSTATUS and VERSION.
+        /// </summary>
+        internal static List<string> CreateTableStatements(Guid entityDefinitionId, Dictionary<Guid, PropertyDefinitionTuple> columnDescriptors)
+        {
+            string tableName = ConvertToTableName(entityDefinitionId);
             var columns = new List<DBColumnDescriptor>(DefaultColumns());
             var compositeIndexColumns = new Dictionary<string, Guid>();
             foreach (KeyValuePair<Guid, PropertyDefinitionTuple> column in columnDescriptors)
@@ -231,12 +243,14 @@ namespace CYVIVEX.Data.DynamicLiveMode.ModelAdaption
                 }
             }
 
-            Execute(SQLStatement.CreateTableStatement(tableName, columns.ToArray(), new[] { Constants.ID_COLUMN_NAME }).ToString(), connection);
-            Execute(SQLStatement.CreateAlterTablePrimaryKeyStatement(tableName, new[] { Constants.ID_COLUMN_NAME },
-                string.Format("{0}_{1}", PRIMARYKEY_PREFIX, tableName)).ToString(), connection);
-            Execute(CreateAddMetaIdAndArchiveStatusIndexStatements(tableName), connection);
-            Execute(CreateAddDefaultCompositeIndexStatements(tableName, compositeIndexColumns), connection);
-            return true;
+            return new List<string>
+            {
+                SQLStatement.CreateTableStatement(tableName, columns.ToArray(), new[] { Constants.ID_COLUMN_NAME }).ToString(),
+                SQLStatement.CreateAlterTablePrimaryKeyStatement(tableName, new[] { Constants.ID_COLUMN_NAME },
+                    string.Format("{0}_{1}", PRIMARYKEY_PREFIX, tableName)).ToString(),
+                CreateAddMetaIdAndArchiveStatusIndexStatements(tableName),
+                CreateAddDefaultCompositeIndexStatements(tableName, compositeIndexColumns)
+            };
         }
 
         /// <summary>
@@ -305,15 +319,28 @@ namespace CYVIVEX.Data.DynamicLiveMode.ModelAdaption
         /// </summary>
         public virtual bool CreateIndex(Guid entityId, Guid columnId, PropertyIndexTypes indexType, SqlConnection connection)
         {
+            string statement = CreateIndexStatement(entityId, columnId, indexType);
+            if (statement != null)
+            {
+                Execute(statement, connection);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// CREATE [UNIQUE] NONCLUSTERED INDEX IDX_&lt;column&gt;_&lt;table&gt; on the column; null
+        /// for NoIndex.
+        /// </summary>
+        internal static string CreateIndexStatement(Guid entityId, Guid columnId, PropertyIndexTypes indexType)
+        {
             if (indexType == PropertyIndexTypes.NoIndex)
             {
-                return true;
+                return null;
             }
             string tableName = ConvertToTableName(entityId);
             string columnName = ConvertToColumnName(columnId);
-            Execute(SQLStatement.CreateIndexStatement(tableName, new[] { columnName }, ConvertToIndexName(tableName, columnName), false,
-                indexType == PropertyIndexTypes.UniqueColumnIndex).ToString(), connection);
-            return true;
+            return SQLStatement.CreateIndexStatement(tableName, new[] { columnName }, ConvertToIndexName(tableName, columnName), false,
+                indexType == PropertyIndexTypes.UniqueColumnIndex).ToString();
         }
 
         #endregion
@@ -335,6 +362,17 @@ namespace CYVIVEX.Data.DynamicLiveMode.ModelAdaption
         public virtual bool CreateView(string viewName, string database, string owner, Guid entityDefinitionId, List<Guid> inheritance,
             Dictionary<Guid, Dictionary<Guid, PropertyColumnDetails>> columnDetails, SqlConnection connection)
         {
+            DropView(viewName, entityDefinitionId, connection);
+            Execute(CreateViewStatement(viewName, database, owner, entityDefinitionId, inheritance, columnDetails), connection);
+            return true;
+        }
+
+        /// <summary>
+        /// The CREATE VIEW statement of CreateView.
+        /// </summary>
+        internal static string CreateViewStatement(string viewName, string database, string owner, Guid entityDefinitionId, List<Guid> inheritance,
+            Dictionary<Guid, Dictionary<Guid, PropertyColumnDetails>> columnDetails)
+        {
             var entities = new List<Guid> { entityDefinitionId };
             if (inheritance != null)
             {
@@ -346,7 +384,7 @@ namespace CYVIVEX.Data.DynamicLiveMode.ModelAdaption
                 "t0." + Constants.ID_COLUMN_NAME,
                 "t0." + Constants.META_ID_COLUMN_NAME
             };
-            var columnNames = new HashSet<string>(selectColumns.Select(c => c.Substring(3)), StringComparer.OrdinalIgnoreCase);
+            var columnNames = new HashSet<string>(new[] { Constants.ID_COLUMN_NAME, Constants.META_ID_COLUMN_NAME }, StringComparer.OrdinalIgnoreCase);
             var from = new StringBuilder();
             var where = new List<string>();
             for (int i = 0; i < entities.Count; i++)
@@ -377,9 +415,7 @@ namespace CYVIVEX.Data.DynamicLiveMode.ModelAdaption
                 }
             }
 
-            DropView(viewName, entityDefinitionId, connection);
-            Execute(string.Format("CREATE VIEW [{0}] AS SELECT {1} FROM {2} WHERE {3}", viewName, string.Join(", ", selectColumns), from, string.Join(" AND ", where)), connection);
-            return true;
+            return string.Format("CREATE VIEW [{0}] AS SELECT {1} FROM {2} WHERE {3}", viewName, string.Join(", ", selectColumns), from, string.Join(" AND ", where));
         }
 
         #endregion
@@ -398,22 +434,30 @@ namespace CYVIVEX.Data.DynamicLiveMode.ModelAdaption
             {
                 return false;
             }
-            var sessionColumns = new List<string> { "i." + ConvertToColumnName(updateSessionCol.Value) };
+            RemoveChangeNotificationTrigger(entityDefinitionId, connection);
+            Execute(CreateChangeNotificationTriggerStatement(entityDefinitionId, updateSessionCol.Value, createSessionCol), connection);
+            return true;
+        }
+
+        /// <summary>
+        /// The CREATE TRIGGER statement of CreateChangeNotificationTrigger.
+        /// </summary>
+        internal static string CreateChangeNotificationTriggerStatement(Guid entityDefinitionId, Guid updateSessionCol, Guid? createSessionCol)
+        {
+            var sessionColumns = new List<string> { "i." + ConvertToColumnName(updateSessionCol) };
             if (createSessionCol.HasValue)
             {
                 sessionColumns.Add("i." + ConvertToColumnName(createSessionCol.Value));
             }
             sessionColumns.Add("CAST('" + Guid.Empty + "' AS uniqueidentifier)");
 
-            RemoveChangeNotificationTrigger(entityDefinitionId, connection);
-            Execute(string.Format(
+            return string.Format(
                 "CREATE TRIGGER {0} ON {1} AFTER INSERT, UPDATE AS BEGIN SET NOCOUNT ON; " +
                 "INSERT INTO {2} ({3}, {4}, {5}, {6}) SELECT i.{7}, i.{8}, GETDATE(), COALESCE({9}) FROM inserted i; END",
                 ConvertToTriggerName(entityDefinitionId), ConvertToTableName(entityDefinitionId), ChangeNotificationDAO.TABLE_NAME,
                 ChangeNotificationDAO.ID_COLUMN_NAME, ChangeNotificationDAO.META_ID_COLUMN_NAME, ChangeNotificationDAO.TS_COLUMN_NAME,
                 ChangeNotificationDAO.SESSION_COLUMN_NAME, Constants.ID_COLUMN_NAME, Constants.META_ID_COLUMN_NAME,
-                string.Join(", ", sessionColumns)), connection);
-            return true;
+                string.Join(", ", sessionColumns));
         }
 
         /// <summary>
