@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using CYVIVEX.Data;
+using CYVIVEX.Data.SystemDefinitions;
+using CYVIVEX.Interface;
+using CYVIVEX.Kernel;
+using Moq;
+using Xunit;
+
+namespace CYVIVEX.Tests.Data
+{
+    // The system model the data layer sets up: the definitions of every version (V400 to V480a)
+    // as the provider runs them, checked on an environment without a database.
+    public class SystemDefinitionsTests
+    {
+        readonly CYVIVEXEnvironment environment;
+        readonly SystemDefinitions_V480a definitions = new SystemDefinitions_V480a();
+        readonly CYVIVEXClassList<MetaProperty> properties;
+        readonly CYVIVEXClassList<MetaClass> classes;
+
+        public SystemDefinitionsTests()
+        {
+            var factory = new Mock<IUBIKDataFactory>() { DefaultValue = DefaultValue.Mock };
+            environment = new CYVIVEXEnvironment(factory.Object, 0);
+            // As the system objects initializer defines and registers them at start.
+            definitions.DefineDefaultSystemStrings(environment);
+            var classifications = definitions.DefineSystemClassifications(environment);
+            classes = definitions.DefineSystemMetaClasses(environment);
+            properties = definitions.DefineSystemMetaProperties(environment);
+            var lists = definitions.DefineSystemSelectiveLists(environment);
+            foreach (BaseClass systemObject in classes.Cast<BaseClass>().Union(properties).Union(classifications).Union(lists)
+                .Union(lists.SelectMany(sl => sl.SelectiveItems)))
+            {
+                environment.AddSystemObject(systemObject);
+            }
+        }
+
+        [Fact]
+        public void ProviderRunsTheVersionsInAscendingOrder()
+        {
+            List<Version> versions = DLMSystemDefinitionProvider.Instance.GetSupportedVersions();
+
+            Assert.Equal(7, versions.Count);
+            Assert.Equal(versions.OrderBy(v => v), versions);
+            Assert.Equal(versions.Count, versions.Distinct().Count());
+            Assert.Equal(definitions.Version, DLMSystemDefinitionProvider.Instance.GetHighestSupportedVersion());
+        }
+
+        [Fact]
+        public void EveryMetaClassAndPropertyHasItsOwnId()
+        {
+            Assert.All(classes, mc => Assert.NotEqual(Guid.Empty, mc.UID));
+            Assert.All(classes, mc => Assert.False(string.IsNullOrEmpty(mc.Name)));
+            Assert.Empty(classes.GroupBy(mc => mc.UID).Where(g => g.Count() > 1).Select(g => g.First().Name));
+            Assert.All(properties, mp => Assert.NotEqual(Guid.Empty, mp.UID));
+            Assert.Empty(properties.GroupBy(mp => mp.UID).Where(g => g.Count() > 1).Select(g => g.First().Name));
+        }
+
+        [Fact]
+        public void EveryPropertyAMetaClassDeclaresIsDefined()
+        {
+            var defined = new HashSet<Guid>(properties.Select(mp => mp.UID));
+
+            // A proxy class also lists the import/export properties it builds from its proxy properties.
+            var undefined = classes.SelectMany(mc => mc.MetaProperties
+                .Where(mp => !defined.Contains(mp.UID))
+                .Where(mp => !(mc is MetaProxy && (mp.Name.StartsWith("IMP_") || mp.Name.StartsWith("EXP_"))))
+                .Select(mp => mc.Name + "." + mp.Name));
+
+            Assert.Empty(undefined);
+            Assert.True(classes.Sum(mc => mc.MetaProperties.Count) > 0);
+        }
+
+        [Fact]
+        public void EveryMetaClassOfTheDefinitionsIsListed()
+        {
+            var listed = new HashSet<MetaClass>(classes);
+            var members = new List<string>();
+            for (Type type = definitions.GetType(); type != typeof(SystemDefinitionsBase); type = type.BaseType)
+            {
+                foreach (PropertyInfo property in type.GetProperties(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                {
+                    if (typeof(MetaClass).IsAssignableFrom(property.PropertyType) && property.GetIndexParameters().Length == 0)
+                    {
+                        var mc = (MetaClass)property.GetValue(definitions);
+                        if (mc == null || !listed.Contains(mc))
+                            members.Add(type.Name + "." + property.Name);
+                    }
+                }
+            }
+
+            Assert.Empty(members);
+        }
+    }
+}
