@@ -94,10 +94,11 @@ namespace CYVIVEX.Cloud
             , string sourceFileName
             , string targetFileName
             , string version
-            , bool fromServer = false)
+            , bool fromServer = false
+            , bool includeSymbols = false)
         {
             if (!fromServer)
-                return base.CopyAssembliesToLocalVersionsFolder(sourcePath, sourceFileName, targetFileName, version);
+                return base.CopyAssembliesToLocalVersionsFolder(sourcePath, sourceFileName, targetFileName, version, fromServer, includeSymbols);
 
             // The version folder is on local disk, so Path.Combine and backslashes are fine here,
             // unlike blob names.
@@ -113,7 +114,7 @@ namespace CYVIVEX.Cloud
 
                 // The whole blob is downloaded into memory just to hash it, so large assemblies
                 // cost a full transfer even when nothing has changed.
-                byte[] srcHash = GetMD5Hash( CloudContainer.DownloadToStream(CombinePath(sourcePath, sourceFileName)));
+                byte[] srcHash = GetMD5Hash( DownloadToStream(CombinePath(sourcePath, sourceFileName)));
                 byte[] dstHash = GetMD5Hash(localDstFile);
 
                 // copy if updated only or if doesn't exist.
@@ -134,10 +135,11 @@ namespace CYVIVEX.Cloud
         public override bool CopyAssembliesToLocalCopyFolder(string sourcePath
             , string sourceFileName
             , string targetFileName = null
-            , bool fromServer = false)
+            , bool fromServer = false
+            , bool includeSymbols = false)
         {
             if (!fromServer)
-                return base.CopyAssembliesToLocalCopyFolder(sourcePath, sourceFileName, targetFileName);
+                return base.CopyAssembliesToLocalCopyFolder(sourcePath, sourceFileName, targetFileName, fromServer, includeSymbols);
 
             // Make locally a copy of binaries
             string localDstFile = Path.Combine(LocalBinaryCopyPath, targetFileName == null ? sourceFileName : targetFileName);
@@ -147,7 +149,7 @@ namespace CYVIVEX.Cloud
 
                 // Same hash check as the versions folder: an identical local copy returns true
                 // without downloading.
-                byte[] srcHash = GetMD5Hash(CloudContainer.DownloadToStream(CombinePath(sourcePath, sourceFileName)));
+                byte[] srcHash = GetMD5Hash(DownloadToStream(CombinePath(sourcePath, sourceFileName)));
                 byte[] dstHash = GetMD5Hash(localDstFile);
                 if (srcHash != null && dstHash != null && srcHash.SequenceEqual(dstHash)) return true; // no change
 

@@ -44,6 +44,13 @@ namespace CYVIVEX.Kernel
 
         ImportDocuments,
         ExportDocuments,
+
+        // Web content types the cloud file system (004) names; GetDocumentPath has no folder of its own for them.
+        DynamicPages,
+        StyleSheets,
+        Javascript,
+        MiscellaneousData,
+        Media,
     }
 
     public enum FileSystemTypes

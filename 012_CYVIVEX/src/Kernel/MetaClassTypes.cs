@@ -210,6 +210,13 @@ namespace CYVIVEX.Kernel
     PLANTSTRUCTURE = 306,
     SystemObject = 307,
     UT_MCLASSINFO = 308,
-    mctCombination = 309
+    mctCombination = 309,
+    /// <summary>
+    /// Core class types the code generator (005) names, from an older kernel.
+    /// </summary>
+    RootSystem = SystemRoot,
+    CYVIVEXObject = 500,
+    CoreBusines = 501,
+    Logging = 502
   }
 }

@@ -719,6 +719,16 @@ namespace CYVIVEX.Kernel
     ViewMetaProxyMetaClass = 429,
     WORKFLOW_INSTANCE = 430,
     relationPropertyToClass = 431,
-    systemProperty = 432
+    systemProperty = 432,
+    /// <summary>
+    /// The root system classes the code generator (005) collects, under an older kernel's names:
+    /// SysAny and Instance are the system root and the base class; the others have no object here.
+    /// </summary>
+    SysAny = SYSROOT,
+    Instance = BASECLASS,
+    Right = 500,
+    UsersFolderRoot = 501,
+    LogsFolder = 502,
+    ContentFactory = 503
   }
 }
