@@ -1184,6 +1184,23 @@ namespace CYVIVEX.Kernel
                 }
             }
         }
+
+        /// <summary>
+        /// True when the meta class has been released to the live mode (its RELEASEDTOLIVEMODE value),
+        /// as for meta properties.
+        /// </summary>
+        public virtual bool ReleasedToLiveMode
+        {
+            get
+            {
+                BaseProperty prop = null;
+                if (this.TryGetSystemProperty(SystemStrings.RELEASEDTOLIVEMODE, typeof(Property<bool>), out prop))
+                {
+                    return ((Property<bool>)prop).Value;
+                }
+                return false;
+            }
+        }
         #endregion
 
         #region relations, reverseRelations, allRelations, allReverseRelations
