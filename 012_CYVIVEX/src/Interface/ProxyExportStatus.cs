@@ -7,6 +7,7 @@ namespace CYVIVEX.Interface
     public enum ProxyExportStatus
     {
         Undefined = -1,
+        UNKNOWN = Undefined,
         
         Completed,
         QueuedForExport,

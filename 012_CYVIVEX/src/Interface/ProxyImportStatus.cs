@@ -7,6 +7,7 @@ namespace CYVIVEX.Interface
 	public enum ProxyImportStatus
 	{
 		Undefined = -1,
+		NULL = Undefined,
 
 		ProxyUpdated,
 		QueuedForImport,

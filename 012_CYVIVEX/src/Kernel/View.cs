@@ -435,6 +435,36 @@ namespace CYVIVEX.Kernel
         }
 
         /// <summary>
+        ///   The root objects with their group and order ids (GROUPID/ORDERID of sorted items, else 0), sorted by group, then order.
+        /// </summary>
+        public virtual List<ViewSortInformation> SortedRootObjects()
+        {
+            return ToSortedList(RootObjects());
+        }
+
+        /// <summary>
+        ///   The children of <paramref name="contentObject" /> with their group and order ids, sorted by group, then order.
+        /// </summary>
+        public virtual List<ViewSortInformation> SortedChildren(IACMCyvivexContent contentObject)
+        {
+            return ToSortedList(Children(contentObject));
+        }
+
+        private static List<ViewSortInformation> ToSortedList(CYVIVEXClassList<ContentClass> contents)
+        {
+            List<ViewSortInformation> result = new List<ViewSortInformation>();
+            foreach (ContentClass content in contents)
+            {
+                int groupID, orderID;
+                if (!content.TryGetValue(Classification.SortedItemClassification.GROUPID_PROPERTY_NAME, out groupID)) groupID = 0;
+                if (!content.TryGetValue(Classification.SortedItemClassification.ORDERID_PROPERTY_NAME, out orderID)) orderID = 0;
+                result.Add(new ViewSortInformation(content, groupID, orderID));
+            }
+            // OrderBy is stable: entries with equal ids keep the view's order.
+            return result.OrderBy(i => i.GroupID).ThenBy(i => i.OrderID).ToList();
+        }
+
+        /// <summary>
         ///   Gibt im Kontext der View dieMetaClassen zurück, die an der aktuellen Node als Child-Node angelegt werden
         ///   können
         /// </summary>
