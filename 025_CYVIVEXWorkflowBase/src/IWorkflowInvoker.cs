@@ -1,7 +1,6 @@
 using System.Activities;
 using System.Collections.Generic;
 
-using CYVIVEX.Language;
 
 namespace CYVIVEX.WorkflowBase
 {

@@ -6,7 +6,6 @@ using CYVIVEX.Kernel;
 using CYVIVEX.Compiler;
 using System.Windows.Forms;
 using CYVIVEX.WorkflowBase.Attributes;
-using CYVIVEX.Windows;
 using CYVIVEX.WorkflowBase.Designers;
 
 namespace CYVIVEX.WorkflowBase.Activities
@@ -40,7 +39,7 @@ namespace CYVIVEX.WorkflowBase.Activities
  
     }
 
-    [Category("CYVIVEX Relations")]
+    [@Category("CYVIVEX Relations")]
     [Designer(typeof(CYVIVEXRelationActivityDesigner))]
     public class AssignToNamedRelation : AssignToRelation, IUBIKActivity
     {
@@ -62,7 +61,7 @@ namespace CYVIVEX.WorkflowBase.Activities
         }
     }
 
-    [Category("CYVIVEX Relations")]
+    [@Category("CYVIVEX Relations")]
     [Designer(typeof(CYVIVEXRelationActivityDesigner))]
     public class AssignToSystemRelation : AssignToRelation, IUBIKActivity
     {

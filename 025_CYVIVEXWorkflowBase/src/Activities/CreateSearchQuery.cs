@@ -7,9 +7,6 @@ using CYVIVEX.WorkflowBase.Designers;
 using System.Windows;
 using CYVIVEX.Compiler;
 using CYVIVEX.Kernel.Interfaces;
-using CYVIVEX.WorkflowBase.Configuration;
-using CYVIVEX.WorkflowBase.Controls;
-using CYVIVEX.WorkflowBase.ViewModels;
 using System.Xml.Xsl;
 
 namespace CYVIVEX.WorkflowBase.Activities

@@ -5,14 +5,13 @@ using CYVIVEX.Kernel;
 using System.Activities;
 using CYVIVEX.WorkflowBase.Attributes;
 using CYVIVEX.Kernel.Content;
-using CYVIVEX.Administration;
 using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 
 namespace CYVIVEX.WorkflowBase.Activities
 {
-    [Category("CYVIVEX File Primitives")]
+    [@Category("CYVIVEX File Primitives")]
     public class DeleteDirectoryContent : NativeActivity<int>, IUBIKActivity
     {
         [RequiredArgument]

@@ -5,12 +5,11 @@ using CYVIVEX.Kernel;
 using System.Activities;
 using CYVIVEX.WorkflowBase.Attributes;
 using CYVIVEX.Kernel.Content;
-using CYVIVEX.Administration;
 using System.ComponentModel;
 
 namespace CYVIVEX.WorkflowBase.Activities
 {
-    [Category("CYVIVEX File Primitives")]
+    [@Category("CYVIVEX File Primitives")]
     public class DeleteFile : NativeActivity<int>, IUBIKActivity
     {
         public InArgument<List<string>> FileNames { get; set; }

@@ -26,15 +26,13 @@ namespace CYVIVEX.WorkflowBase.Activities
 	using System.Windows.Media.Animation;
 	using CYVIVEX.WorkflowBase;
 	using CYVIVEX.WorkflowBase.Designers;
-	using CYVIVEX.WorkflowBase.Utilities;
-	using CYVIVEX.WorkflowBase.Utilities.ReferenceMgmt;
 	using System.Collections.Generic;
 
 	
 	/// <summary>
 	/// Invokes a given workflow either directly or by workflowname of a specified BaseClass instance argument. Any additional InArguments may be specified as a dictionary.
 	/// </summary>
-	[Category("CYVIVEX ControlFlow")]
+	[@Category("CYVIVEX ControlFlow")]
 	[Designer(typeof(CYVIVEXDefaultActivityDesigner))]
 	public class InvokeWorkflow : NativeActivity<bool>, IUBIKActivity
 	{
@@ -172,7 +170,7 @@ namespace CYVIVEX.WorkflowBase.Activities
 	/// <summary>
 	/// Queries objects of a specific BaseClass by a specified PropertyValue and QueryOperator.
 	/// </summary>
-	[Category("CYVIVEX Object Primitives")]
+	[@Category("CYVIVEX Object Primitives")]
 	[Designer(typeof(CYVIVEXQueryActivityDesigner))]
 	public class GetObjectsByPropertyValue : NativeActivity<CYVIVEXClassList<BaseClass>>, IUBIKActivity
 	{
@@ -298,7 +296,7 @@ namespace CYVIVEX.WorkflowBase.Activities
 		}
 	}
 	
-	[Category("CYVIVEX Relations")]
+	[@Category("CYVIVEX Relations")]
 	[Designer(typeof(CYVIVEXRelationActivityDesigner))]
 	public class RemoveFromNamedRelation : RemoveFromRelation, IUBIKActivity
 	{
@@ -319,7 +317,7 @@ namespace CYVIVEX.WorkflowBase.Activities
 		}
 	}
 	
-	[Category("CYVIVEX Relations")]
+	[@Category("CYVIVEX Relations")]
 	[Designer(typeof(CYVIVEXRelationActivityDesigner))]
 	public class RemoveFromSystemRelation : RemoveFromRelation, IUBIKActivity
 	{

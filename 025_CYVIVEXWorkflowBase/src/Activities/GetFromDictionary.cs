@@ -8,7 +8,7 @@ using System.IO.Packaging;
 
 namespace CYVIVEX.WorkflowBase.Activities
 {
-    [Category("CYVIVEX Collection")]
+    [@Category("CYVIVEX Collection")]
     [Designer(typeof(CYVIVEXDefaultActivityDesigner))]
     public class GetFromDictionary : NativeActivity<bool>, IUBIKActivity
     {
@@ -41,8 +41,8 @@ namespace CYVIVEX.WorkflowBase.Activities
              this.Result.Set(context, success);
          }
     }
-    [Category("CYVIVEX Collection")]
-    [DisplayName("GetFromDictionary<T>")]
+    [@Category("CYVIVEX Collection")]
+    [@DisplayName("GetFromDictionary<T>")]
     [Designer(typeof(CYVIVEXDefaultActivityDesigner))]
     public class GetFromDictionary<T> : NativeActivity<bool>, IUBIKActivity
     {

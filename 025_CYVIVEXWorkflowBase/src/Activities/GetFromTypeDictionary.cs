@@ -9,8 +9,8 @@ using System.IO.Packaging;
 
 namespace CYVIVEX.WorkflowBase.Activities
 {
-    [Category("CYVIVEX Collection")]
-    [DisplayName("GetFromTypeDictionary<T>")]
+    [@Category("CYVIVEX Collection")]
+    [@DisplayName("GetFromTypeDictionary<T>")]
     [Designer(typeof(CYVIVEXDefaultActivityDesigner))]
     public class GetFromTypeDictionary<T> : NativeActivity<bool>, IUBIKActivity
     {

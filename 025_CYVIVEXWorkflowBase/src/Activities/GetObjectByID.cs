@@ -24,10 +24,10 @@ namespace CYVIVEX.WorkflowBase.Activities
         {
             BaseClass result;
 
-            bool success = Utilities.Utilities.GetObjectByID<BaseClass>(
-                obj: CYVIVEXObject.Get(context),
+            bool success = Utilities.GetObjectByID<BaseClass>(
+                cyvivexObject: CYVIVEXObject.Get(context),
                 id: ID.Get(context),
-                result: out result);
+                value: out result);
 
             this.Result.Set(context, result);
         }
@@ -52,10 +52,10 @@ namespace CYVIVEX.WorkflowBase.Activities
         {
             T result;
 
-            bool success = Utilities.Utilities.GetObjectByID<T>(
-                obj: CYVIVEXObject.Get(context),
+            bool success = Utilities.GetObjectByID<T>(
+                cyvivexObject: CYVIVEXObject.Get(context),
                 id: ID.Get(context),
-                result: out result);
+                value: out result);
 
             this.Result.Set(context, result);
             this.Success.Set(context, success);

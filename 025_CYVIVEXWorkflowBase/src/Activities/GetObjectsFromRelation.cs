@@ -6,7 +6,6 @@ using CYVIVEX.Kernel;
 using CYVIVEX.Compiler;
 using System.Windows.Forms;
 using CYVIVEX.WorkflowBase.Attributes;
-using CYVIVEX.Windows;
 using CYVIVEX.WorkflowBase.Designers;
 
 namespace CYVIVEX.WorkflowBase.Activities
@@ -49,7 +48,7 @@ namespace CYVIVEX.WorkflowBase.Activities
 
     }
 
-    [Category("CYVIVEX Relations")]
+    [@Category("CYVIVEX Relations")]
     [Designer(typeof(CYVIVEXRelationActivityDesigner))]
     public class GetObjectsFromNamedRelation  : GetObjectsFromRelation, IUBIKActivity
     {
@@ -82,7 +81,7 @@ namespace CYVIVEX.WorkflowBase.Activities
         }
     }
 
-    [Category("CYVIVEX Relations")]
+    [@Category("CYVIVEX Relations")]
     [Designer(typeof(CYVIVEXRelationActivityDesigner))]
     public class GetObjectsFromSystemRelation : GetObjectsFromRelation, IUBIKActivity
     {

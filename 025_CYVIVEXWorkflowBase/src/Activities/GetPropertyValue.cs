@@ -36,7 +36,7 @@ namespace CYVIVEX.WorkflowBase.Activities
 
             object value;
 
-            result = Utilities.Utilities.GetPropertyValue<object>(
+            result = Utilities.GetPropertyValue<object>(
                 CYVIVEXObject.Get(context),
                 PropertyName.Get(context),
                 index,
@@ -80,7 +80,7 @@ namespace CYVIVEX.WorkflowBase.Activities
 
             T value;
 
-            result = Utilities.Utilities.GetPropertyValue<T>(
+            result = Utilities.GetPropertyValue<T>(
                 CYVIVEXObject.Get(context),
                 PropertyName.Get(context),
                 index,

@@ -17,12 +17,12 @@ namespace CYVIVEX.WorkflowBase.Activities
     public class GetProxyInformation : NativeActivity<bool>, IUBIKActivity
 	{
         [RequiredArgument]
-        public InArgument<Interface.Proxy> ProxyObject { get; set; }
+        public InArgument<global::CYVIVEX.Interface.Proxy> ProxyObject { get; set; }
 
         // optional
         public OutArgument<BaseClass> Target { get; set; }
-        public OutArgument<Interface.ProxyImportStatus> ImportStatus { get; set; }
-        public OutArgument<Interface.ProxyExportStatus> ExportStatus { get; set; }
+        public OutArgument<global::CYVIVEX.Interface.ProxyImportStatus> ImportStatus { get; set; }
+        public OutArgument<global::CYVIVEX.Interface.ProxyExportStatus> ExportStatus { get; set; }
         public OutArgument<int> ImportTargetVersion { get; set; }
         public OutArgument<int> ExportTargetVersion { get; set; }
         public OutArgument<int> ImportVersion { get; set; }
@@ -40,7 +40,7 @@ namespace CYVIVEX.WorkflowBase.Activities
         protected override void Execute(NativeActivityContext context)
         {
             bool result = false;
-            Interface.Proxy derivate = ProxyObject.Get(context);
+            global::CYVIVEX.Interface.Proxy derivate = ProxyObject.Get(context);
 
             if (derivate != null)
             {
@@ -89,7 +89,7 @@ namespace CYVIVEX.WorkflowBase.Activities
     public class GetProxyKeyValue<T> : NativeActivity<bool>, IUBIKActivity
     {
         [RequiredArgument]
-        public InArgument<Interface.Proxy> ProxyObject { get; set; }
+        public InArgument<global::CYVIVEX.Interface.Proxy> ProxyObject { get; set; }
 
         [RequiredArgument]
         public InArgument<string> KeyName { get; set; }
@@ -99,14 +99,14 @@ namespace CYVIVEX.WorkflowBase.Activities
         protected override void Execute(NativeActivityContext context)
         {
             bool result = false;
-            Interface.Proxy derivate = ProxyObject.Get(context);
+            global::CYVIVEX.Interface.Proxy derivate = ProxyObject.Get(context);
             string propName = KeyName.Get(context);
             T val;
             DateTime? ts;
 
             // The proxy is dereferenced before any null check, so a null ProxyObject throws here
             // rather than returning false.
-            Kernel.CYVIVEXClassList<Kernel.MetaProperty> list = ((Interface.MetaProxy)(object)derivate.MetaClass).ExternalPrimaryKeys();
+            Kernel.CYVIVEXClassList<Kernel.MetaProperty> list = ((global::CYVIVEX.Interface.MetaProxy)(object)derivate.MetaClass).ExternalPrimaryKeys();
 
             // A null or empty key list means nothing can match, so Result stays false.
             if (list != null && list.Count > 0)
@@ -139,7 +139,7 @@ namespace CYVIVEX.WorkflowBase.Activities
     public class GetProxyTargetInformation : NativeActivity<bool>, IUBIKActivity
     {
         [RequiredArgument]
-        public InArgument<Interface.Proxy> ProxyObject { get; set; }
+        public InArgument<global::CYVIVEX.Interface.Proxy> ProxyObject { get; set; }
 
         // optional
         public OutArgument<BaseClass> Target { get; set; }
@@ -152,7 +152,7 @@ namespace CYVIVEX.WorkflowBase.Activities
         protected override void Execute(NativeActivityContext context)
         {
             bool result = false;
-            Interface.Proxy derivate = ProxyObject.Get(context);
+            global::CYVIVEX.Interface.Proxy derivate = ProxyObject.Get(context);
 
             if (derivate != null && derivate.Target != null)
             {
@@ -183,21 +183,21 @@ namespace CYVIVEX.WorkflowBase.Activities
     /// </summary>
     [Category("CYVIVEX Data Exchange")]
     [System.ComponentModel.Designer(typeof(CYVIVEXDefaultActivityDesigner))]
-    public class GetProxyByExternalKeys : NativeActivity<Interface.Proxy>, IUBIKActivity
+    public class GetProxyByExternalKeys : NativeActivity<global::CYVIVEX.Interface.Proxy>, IUBIKActivity
     {
         [RequiredArgument]
-        public InArgument<Interface.MetaProxy> MetaProxy { get; set; }
+        public InArgument<global::CYVIVEX.Interface.MetaProxy> MetaProxy { get; set; }
 
         [RequiredArgument]
-        public InArgument<System.Collections.Generic.List<Interface.ExternalPrimaryKey<object>>> ExternalKeys { get; set; }
+        public InArgument<System.Collections.Generic.List<global::CYVIVEX.Interface.ExternalPrimaryKey<object>>> ExternalKeys { get; set; }
 
         public OutArgument<Boolean> Success { get; set; }
 
 
         protected override void Execute(NativeActivityContext context)
         {
-            Interface.MetaProxy metaProxy = MetaProxy.Get(context);
-            System.Collections.Generic.List<Interface.ExternalPrimaryKey<object>> externalKeys = ExternalKeys.Get(context);
+            global::CYVIVEX.Interface.MetaProxy metaProxy = MetaProxy.Get(context);
+            System.Collections.Generic.List<global::CYVIVEX.Interface.ExternalPrimaryKey<object>> externalKeys = ExternalKeys.Get(context);
 
             // Outputs are reset first so every early exit leaves a defined "not found" state.
             Result.Set(context, null);
@@ -206,11 +206,11 @@ namespace CYVIVEX.WorkflowBase.Activities
             // check parameters
             if (externalKeys.Count > 0)
             {
-                Interface.ProxyManager pm;
+                global::CYVIVEX.Interface.ProxyManager pm;
 
-                if (Utilities.Utilities.TryGetProxyManager(metaProxy, out pm))
+                if (Utilities.TryGetProxyManager(metaProxy, out pm))
                 {
-                    Interface.Proxy proxy;
+                    global::CYVIVEX.Interface.Proxy proxy;
 
                     if (pm.TryLoadProxy(metaProxy, externalKeys.ToArray(), out proxy))
                     {
@@ -254,7 +254,7 @@ namespace CYVIVEX.WorkflowBase.Activities
 				{
                     // The encoding name is resolved before the write, so an unresolvable name
                     // lands in the catch and yields false.
-                    System.Text.Encoding enc = Utilities.Utilities.EvaluateEncoding(encoding);
+                    System.Text.Encoding enc = Utilities.EvaluateEncoding(encoding);
 
 					if (append)
 					{
@@ -344,7 +344,7 @@ namespace CYVIVEX.WorkflowBase.Activities
                             {
                                 // Only with Overwrite is the existing target removed; if that
                                 // delete fails the move is skipped and the result is false.
-                                deleted = Utilities.Utilities.TryDeleteFile(targetName);
+                                deleted = Utilities.TryDeleteFile(targetName);
                             }
                         }
 

@@ -14,7 +14,7 @@ namespace CYVIVEX.WorkflowBase.Activities
     public abstract class GetProxyExportImportValue : NativeActivity<bool>
     {
         [RequiredArgument]
-        public InArgument<Interface.Proxy> ProxyObject { get; set; }
+        public InArgument<global::CYVIVEX.Interface.Proxy> ProxyObject { get; set; }
 
         [RequiredArgument]
         public InArgument<string> PropertyName { get; set; }
@@ -58,7 +58,7 @@ namespace CYVIVEX.WorkflowBase.Activities
         protected override void Execute(NativeActivityContext context)
         {
             bool result = false;
-            Interface.Proxy proxy = ProxyObject.Get(context);
+            global::CYVIVEX.Interface.Proxy proxy = ProxyObject.Get(context);
             string name = PropertyName.Get(context);
             bool import = Import.Get(context);
             T value;

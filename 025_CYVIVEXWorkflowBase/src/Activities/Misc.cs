@@ -29,7 +29,7 @@ namespace CYVIVEX.WorkflowBase.Activities
 	/// <summary>
 	/// Dispatch a debug message, depending on debug configuration
 	/// </summary>
-	[Category("CYVIVEX ControlFlow")]
+	[@Category("CYVIVEX ControlFlow")]
 	[Designer(typeof(CYVIVEXDefaultActivityDesigner))]
 	public class DebugMessage : NativeActivity<string>, IUBIKActivity
 	{
@@ -64,7 +64,7 @@ namespace CYVIVEX.WorkflowBase.Activities
 	/// Loads an import/export module from an assembly file, initializes it with Parameters, and
 	/// starts whichever of import and export it implements.
 	/// </summary>
-	[Category("CYVIVEX ControlFlow")]
+	[@Category("CYVIVEX ControlFlow")]
 	[Designer(typeof(CYVIVEXDefaultActivityDesigner))]
 	public class InvokeInterface : NativeActivity<bool>, IUBIKActivity
 	{

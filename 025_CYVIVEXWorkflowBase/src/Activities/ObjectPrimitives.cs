@@ -23,14 +23,12 @@ namespace CYVIVEX.WorkflowBase.Activities
 	using System.Windows.Media.Animation;
 	using CYVIVEX.WorkflowBase;
 	using CYVIVEX.WorkflowBase.Designers;
-	using CYVIVEX.WorkflowBase.Utilities;
-	using CYVIVEX.WorkflowBase.Utilities.ReferenceMgmt;
 
 	
 	/// <summary>
 	/// Deletes the BaseClass instance
 	/// </summary>
-	[Category("CYVIVEX Object Primitives")]
+	[@Category("CYVIVEX Object Primitives")]
 	[Designer(typeof(CYVIVEXDeleteActivityDesigner))]
 	public class DeleteObject : NativeActivity<bool>, IUBIKActivity
 	{
@@ -63,7 +61,7 @@ namespace CYVIVEX.WorkflowBase.Activities
 	/// <summary>
 	/// Saves the BaseClass instance.
 	/// </summary>
-	[Category("CYVIVEX Object Primitives")]
+	[@Category("CYVIVEX Object Primitives")]
 	[Designer(typeof(CYVIVEXSaveActivityDesigner))]
 	public class SaveObject : NativeActivity<bool>, IUBIKActivity
 	{
@@ -97,7 +95,7 @@ namespace CYVIVEX.WorkflowBase.Activities
 	/// <summary>
 	/// Sets the propertyvalue of a BaseClass Instance. If index is initialized, the operation is equal to Set(#Index, #Value), otherwhise Set(#Value).
 	/// </summary>
-	[Category("CYVIVEX Object Primitives")]
+	[@Category("CYVIVEX Object Primitives")]
 	[Designer(typeof(CYVIVEXDefaultActivityDesigner))]
 	public class SetPropertyValue : NativeActivity<bool>, IUBIKActivity
 	{
@@ -161,7 +159,7 @@ namespace CYVIVEX.WorkflowBase.Activities
 	/// <summary>
 	/// Create a new instance of an RelationalObject
 	/// </summary>
-	[Category("CYVIVEX Object Primitives")]
+	[@Category("CYVIVEX Object Primitives")]
 	[Designer(typeof(CYVIVEXDefaultActivityDesigner))]
 	public class CreateInstance : NativeActivity<RelationalObject>, IUBIKActivity
 	{
@@ -188,8 +186,8 @@ namespace CYVIVEX.WorkflowBase.Activities
 	/// <summary>
 	/// Create a new instance of type T of an RelationalObject
 	/// </summary>
-	[Category("CYVIVEX Object Primitives")]
-	[DisplayName("CreateInstance<T>")]
+	[@Category("CYVIVEX Object Primitives")]
+	[@DisplayName("CreateInstance<T>")]
 	[Designer(typeof(CYVIVEXDefaultActivityDesigner))]
 	public class CreateInstance<T> : NativeActivity<T>, IUBIKActivity
 	{

@@ -8,7 +8,7 @@ using System.Diagnostics;
 
 namespace CYVIVEX.WorkflowBase.Activities
 {
-    [Category("CYVIVEX File Primitives")]
+    [@Category("CYVIVEX File Primitives")]
     public class OpenExternal : NativeActivity<bool>, IUBIKActivity
     {
         [RequiredArgument]

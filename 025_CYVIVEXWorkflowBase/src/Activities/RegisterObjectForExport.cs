@@ -1,6 +1,5 @@
 using System.Activities;
 using CYVIVEX.WorkflowBase.Attributes;
-using CYVIVEX.WorkflowBase.Interfaces;
 using System.ComponentModel;
 using CYVIVEX.WorkflowBase;
 using CYVIVEX.Kernel;
@@ -11,7 +10,7 @@ using CYVIVEX.Content;
 
 namespace CYVIVEX.WorkflowBase.Activities
 {
-    [Category("CYVIVEX Data Exchange")]
+    [@Category("CYVIVEX Data Exchange")]
     [Designer(typeof(CYVIVEXDefaultActivityDesigner))]
     public class RegisterObjectForExport : NativeActivity<bool>, IUBIKActivity
     {

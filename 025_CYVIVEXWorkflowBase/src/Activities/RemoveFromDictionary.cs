@@ -8,7 +8,7 @@ using System.IO.Packaging;
 
 namespace CYVIVEX.WorkflowBase.Activities
 {
-    [Category("CYVIVEX Collection")]
+    [@Category("CYVIVEX Collection")]
     [Designer(typeof(CYVIVEXDefaultActivityDesigner))]
     public class RemoveFromDictionary : NativeActivity<bool>, IUBIKActivity
     {

@@ -14,7 +14,7 @@ namespace CYVIVEX.WorkflowBase.Activities
     public abstract class SetProxyExportImportValue : NativeActivity<bool>
     {
         [RequiredArgument]
-        public InArgument<Interface.Proxy> ProxyObject { get; set; }
+        public InArgument<global::CYVIVEX.Interface.Proxy> ProxyObject { get; set; }
 
         [RequiredArgument]
         public InArgument<string> PropertyName { get; set; }
@@ -57,7 +57,7 @@ namespace CYVIVEX.WorkflowBase.Activities
         protected override void Execute(NativeActivityContext context)
         {
             bool result = false;
-            Interface.Proxy proxy = ProxyObject.Get(context);
+            global::CYVIVEX.Interface.Proxy proxy = ProxyObject.Get(context);
             string name = PropertyName.Get(context);
             T val = Value.Get(context);
             DateTime? ts = TimeStamp.Get(context);

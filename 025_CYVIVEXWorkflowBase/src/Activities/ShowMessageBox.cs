@@ -6,7 +6,7 @@ using System.ComponentModel;
 
 namespace CYVIVEX.WorkflowBase.Activities
 {
-    [Category("CYVIVEX UI Primitives")]
+    [@Category("CYVIVEX UI Primitives")]
     public class ShowMessageBox : NativeActivity<DialogResult>, IUBIKActivity
     {
 

@@ -8,7 +8,7 @@ using CYVIVEX.Kernel.Geography;
 
 namespace CYVIVEX.WorkflowBase.Activities
 {
-    [Category("CYVIVEX Geography")]
+    [@Category("CYVIVEX Geography")]
     [Designer(typeof(CYVIVEXDefaultActivityDesigner))]
     public class WKTToGeography : NativeActivity<Geography>, IUBIKActivity
     {

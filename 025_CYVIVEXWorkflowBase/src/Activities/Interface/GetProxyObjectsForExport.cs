@@ -26,7 +26,7 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
 	/// <summary>
 	/// Retrieves all proxy objects of a given MetaProxy where its export state equals to the specified ExportStatus. If ExportStatus is not specified, all proxy objects of the given MetaProxy are fetched.
 	/// </summary>
-	[Category("CYVIVEX Data Exchange")]
+	[@Category("CYVIVEX Data Exchange")]
 	public class GetProxyObjectsForExport : NativeActivity<CYVIVEXClassList<Proxy>>, IUBIKActivity
 	{
 		/// <summary>

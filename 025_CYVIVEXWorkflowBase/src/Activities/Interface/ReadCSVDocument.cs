@@ -6,7 +6,6 @@ using System.Xml.XPath;
 using System.Xml.Linq;
 
 using CYVIVEX.Kernel;
-using CYVIVEX.Language;
 using CYVIVEX.WorkflowBase.Designers;
 using CYVIVEX.WorkflowBase.Attributes;
 using CYVIVEX.WorkflowBase;

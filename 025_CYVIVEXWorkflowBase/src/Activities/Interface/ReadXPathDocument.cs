@@ -4,7 +4,6 @@ using System.Xml;
 using System.Xml.XPath;
 
 using CYVIVEX.Kernel;
-using CYVIVEX.Language;
 using CYVIVEX.WorkflowBase.Designers;
 using CYVIVEX.WorkflowBase.Attributes;
 using CYVIVEX.WorkflowBase;

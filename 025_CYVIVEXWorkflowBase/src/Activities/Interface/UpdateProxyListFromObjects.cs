@@ -18,7 +18,7 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         // Arguments
         [RequiredArgument]
         public InArgument<CYVIVEXClassList<Proxy>> ProxyObjects { get; set; }
-        public OutArgument<List<ProxyUpdateInformation>> ExportInformation { get; set; }
+        public OutArgument<List<ProxyExportInformation>> ExportInformation { get; set; }
 
 
         protected override void Execute(NativeActivityContext context)
@@ -35,7 +35,7 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
                 if (Utilities.TryGetProxyManager(myProxies[0], out manager))
                 {
                     exportInformation = manager.UpdateCyvivexToProxy(myProxies);
-                    ExportInformation.Set(context, (object)exportInformation);
+                    ExportInformation.Set(context, exportInformation);
                     // True whenever any entries come back, even if some of them report failure.
                     retVal = (exportInformation.Count > 0);
 

@@ -24,7 +24,7 @@ namespace CYVIVEX.WorkflowBase.Activities.Replication
 	using CYVIVEX.WorkflowBase.Designers;
 	using Kernel.Replication;
 	
-	[Category("CYVIVEX Replication")]
+	[@Category("CYVIVEX Replication")]
 	public class ReplicateInstance : NativeActivity<ReplicationResult>, IUBIKActivity
 	{
 		[RequiredArgument]
