@@ -2753,6 +2753,9 @@ namespace CYVIVEX.Win8.DataService.CYVIVEXContentServiceReference {
         public enum EndpointConfiguration {
             WSHttpBinding_IUBIKContent,
             BasicHttpBinding_IUBIKContent,
+            // The names the WinX sync handler uses: the SOAP endpoint, and the SOAP11 one.
+            BasicHttpBinding_CYVIVEXContent = WSHttpBinding_IUBIKContent,
+            BasicHttpBinding_CYVIVEXContent1 = BasicHttpBinding_IUBIKContent,
         }
         private static System.ServiceModel.Channels.Binding GetBindingForEndpoint(EndpointConfiguration endpointConfiguration) {
             if ((endpointConfiguration == EndpointConfiguration.WSHttpBinding_IUBIKContent)) {
