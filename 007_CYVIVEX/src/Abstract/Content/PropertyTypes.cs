@@ -60,6 +60,13 @@ namespace CYVIVEX.Abstract.Content
         PngData = DEVICE,
         PngIcon = ICON21,
         LargePngData = ICON32,
-        ChartData = Chart
+        ChartData = Chart,
+
+        // Names the WinX service proxies (019) switch on: the bool and the png icon; the link-like kinds are types of their own.
+        Boolean = Bool,
+        PNGIcon = PngIcon,
+        Reference = 20,
+        Link = 21,
+        FileLink = 22
     }
 }

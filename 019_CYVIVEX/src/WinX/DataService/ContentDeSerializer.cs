@@ -2,7 +2,6 @@ using System;
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Service;
 using CYVIVEX.WinX.Library.Interfaces;
-using CYVIVEX.WinX.Library.Interfaces.Data;
 using CYVIVEX.WinX.Library.LiveValues;
 
 namespace CYVIVEX.WinX.DataService

@@ -175,7 +175,7 @@ namespace CYVIVEX.WinX.DataService
                 {
                     // With deltaSync set only properties reporting Changed are sent; with it
                     // cleared every property is sent, changed or not.
-                    if (!deltaSync || property.Changed())
+                    if (!deltaSync || property.HasUncommittedChanges())
                     {
                         // A property with no meta property, or of an unhandled type, serializes to
                         // null and is still added, so the array can hold null entries.

@@ -6,6 +6,10 @@ namespace CYVIVEX.WinX.Library.Enum
     public enum DataServiceError
     {
         Ok,
-        Failed
+        Failed,
+
+        // Names the WinX service proxies (019) use: no error, and a reply the server marks as not OK.
+        NoError = Ok,
+        Unknown_ServerError = Failed
     }
 }

@@ -9,6 +9,13 @@ namespace CYVIVEX.WinX.Library.Enum
         Ok,
         Failed,
         Offline,
-        Demo
+        Demo,
+
+        // Names the WinX service proxies (019) and the sync handler (023) use; a login the server
+        // refuses has failed, one that cannot reach the server is an offline login.
+        OK = Ok,
+        Success = Ok,
+        INVALID_CREDENTIALS = Failed,
+        CONNECTION_ERROR = Offline
     }
 }

@@ -8,7 +8,12 @@ namespace CYVIVEX.WinX.Library.Enum
     public enum ServiceConfig
     {
         WSHttpBinding,
-        BasicHttpBinding
+        BasicHttpBinding,
+
+        // Names the WinX service proxies (019) and the sync handler (023) use: Secure picks the basic
+        // HTTP (SOAP11) endpoint, UseLegacy (the sync handler's default) the SOAP one.
+        Secure = BasicHttpBinding,
+        UseLegacy = WSHttpBinding
     }
 
 }

@@ -50,6 +50,9 @@ namespace CYVIVEX.WinX.Library.Interfaces
     {
         Root,
         Infrastructure,
-        Hierarchy
+        Hierarchy,
+
+        // Name the WinX service proxies (019) give every relation below the root and infrastructure.
+        Content = Hierarchy
     }
 }
