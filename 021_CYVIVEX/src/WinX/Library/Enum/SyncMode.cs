@@ -9,6 +9,9 @@ namespace CYVIVEX.WinX.Library.Enum
         Manual,
         Offline,
         Upload,
-        ReadOnly
+        ReadOnly,
+
+        // Name the sync handler's settings (023) give their initial mode: online with content and infrastructure.
+        ContentAndInfrastructure = Online
     }
 }

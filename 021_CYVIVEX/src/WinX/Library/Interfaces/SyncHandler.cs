@@ -17,7 +17,10 @@ namespace CYVIVEX.WinX.Library.Interfaces
     {
         PENDING,
         STARTED,
-        FINISHED
+        FINISHED,
+
+        // Name the sync handler (023) reports a task by when its execution begins.
+        Processing = STARTED
     }
 
     /// <summary>
@@ -28,7 +31,13 @@ namespace CYVIVEX.WinX.Library.Interfaces
         Undefined = 0,
         Initializing = -1,
         Running = 1,
-        Stopped = 2
+        Stopped = 2,
+
+        // Names the sync handler (023) and the data provider (020) use: Started is the running
+        // execution; Idle, a handler not (or no longer) initialized, is a state of its own.
+        Started = Running,
+        Idle = 3,
+        IDLE = Idle
     }
 
 

@@ -15,6 +15,10 @@ namespace CYVIVEX.WinX.SyncHandler.Enum
         CreateTask,
         LoadDocumentTask,
         SaveDocumentTask,
-        LiveValueTask
+        LiveValueTask,
+
+        // Names the sync handler (023) dispatches on.
+        GetRootObjectsTask = GetRootObjectTask,
+        GetLiveValuesTask = LiveValueTask
     }
 }
