@@ -13,14 +13,9 @@ using CYVIVEX.WinX.Library.Enum;
 using CYVIVEX.WinX.SyncHandler;
 using CYVIVEX.WinX.SyncHandler.Enum;
 
-using CYVIVEX.Content.Classification.Asset;
-using CYVIVEX.Content.Classification.Content;
-using CYVIVEX.Content.Classification.Portable;
-using CYVIVEX.Content.Content.EntityClasses;
 
 using System.Diagnostics;
 
-using CYVIVEX.Service.DTO.V114;
 using CYVIVEX.Service.DTO.V211;
 using CYVIVEX.Service.DTO.V260;
 using CYVIVEX.WinX.DataProvider.Interfaces;
@@ -428,24 +423,24 @@ namespace CYVIVEX.WinX.DataProvider
         /// </summary>
         private async Task<bool> HasUncommittedChanges()
         {
-            // Blocks until the added, modified and removed UID lists are all empty, polling every
-            // 500 ms; it never returns while any of them stays non-empty.
-            while (m_ramCache.UidLists.AddedContentUIDs.Count > 0 ||
-                m_ramCache.UidLists.ModifiedContentUIDs.Count > 0 ||
-                m_ramCache.UidLists.RemovedContentUIDs.Count > 0)
+            // Blocks until the created and changed UID lists (the changed list also holds the
+            // deleted objects) are empty, polling every 500 ms; it never returns while any of them
+            // stays non-empty.
+            while (m_ramCache.UidLists.CreatedObjects.Count > 0 ||
+                m_ramCache.UidLists.ChangedObjects.Count > 0)
             {
                 await Task.Delay(500);
             }
-            // Then polls every 100 ms while SyncOpenTasks reports true for a single OpenTasksInfo
-            // with an empty sync state, so both loops must drain before the final check.
-            while (this.SyncOpenTasks(new List<TaskInfo>() { new OpenTasksInfo() { HasChanged = false, SyncState = string.Empty } }, false) == true)
+            // Then polls every 100 ms while sync tasks are open, so both loops must drain before
+            // the final check.
+            while (m_ramCache.UidLists.OpenTasks.Count > 0)
             {
                 await Task.Delay(100);
             }
 
-            // After the wait loops, a non-zero UidLists count or a non-zero open sync task count
-            // still counts as pending changes.
-            return (m_ramCache.UidLists.Count > 0 || this.OpenSyncTaskCount > 0);
+            // After the wait loops, a UID still to commit or an open sync task still counts as
+            // pending changes.
+            return (m_ramCache.UidLists.CreatedObjects.Count + m_ramCache.UidLists.ChangedObjects.Count > 0 || m_ramCache.UidLists.OpenTasks.Count > 0);
         }
 
         #region ram cache
@@ -785,7 +780,7 @@ namespace CYVIVEX.WinX.DataProvider
 
         internal GetContentLevelsTask CreateGetContentLevelTask(
             TaskStatusHandler callback,
-            Guid startingPoint, int childrenDepth, int parentDepth, bool isBranchDownload)
+            Guid startingPoint, int childrenDepth, int parentDepth, bool isBranchDownload = false)
         {
             return
             new GetContentLevelsTask(callback)

@@ -1,24 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CYVIVEX.Contract.Object;
-using CYVIVEX.Kernel.Content.Manager;
 using CYVIVEX.Kernel.Logging;
-using CYVIVEX.WinX.DataProvider.Classes.Document;
 using CYVIVEX.WinX.DataProvider.Classes.RamCache;
 using CYVIVEX.WinX.DataProvider.Interfaces;
 using CYVIVEX.WinX.Library.Classes;
 using CYVIVEX.WinX.Library.Enum;
 using CYVIVEX.WinX.Library.Interfaces;
-using CYVIVEX.WinX.SyncHandler.Exceptions;
 using CYVIVEX.WinX.SyncHandler.Enum;
 using System.Threading.Tasks;
 using CYVIVEX.Kernel.Classification;
-using CYVIVEX.Kernel.Classification.Manager;
-using CYVIVEX.Kernel.Logging.Interfaces;
 using CYVIVEX.Abstract.Content;
-using CYVIVEX.Abstract.Security.Manager;
-using CYVIVEX.WinX.DataProvider.Classes.Document.Interfaces;
 
 namespace CYVIVEX.WinX.DataProvider
 {
@@ -34,7 +26,7 @@ namespace CYVIVEX.WinX.DataProvider
 			// The UID is marked as a document to store before editing starts, and OnDocumentSaved
 			// removes it only after a successful save.
 			m_ramCache.UidLists.AddDocumentsToStore(new[] { documentObject.UID });
-			DocStorage.StartEditingDocument(docInfo);
+			DocStorage.CreateCopyForEdit(docInfo);
 
 			return true;
 		}
@@ -46,7 +38,7 @@ namespace CYVIVEX.WinX.DataProvider
 
 			var docInfo = GetDocumentInfo(documentObject);
 
-			await DocStorage.CancelEditingDocument(docInfo);
+			await DocStorage.RemoveCopyForEdit(docInfo);
 		}
 
 		public void OnDocumentFileChanged(IWinXContent documentObject)
@@ -64,7 +56,7 @@ namespace CYVIVEX.WinX.DataProvider
 		public async Task<bool> CheckIsDocumentChanged(IWinXContent documentObject)
 		{
 			var docInfo = GetDocumentInfo(documentObject);
-			return await DocStorage.IsDocumentChangedAsync(docInfo);
+			return await DocStorage.CheckIsDocumentChanged(docInfo);
 		}
 
 		public virtual IDataProviderResult LoadDocument(Guid documentID, bool forceLoad = false)
@@ -543,7 +535,7 @@ namespace CYVIVEX.WinX.DataProvider
 				// A placeholder open task keeps the open-task list non-empty while the document is
 				// copied and re-queued, so switching to offline cannot finish in the middle of
 				// this.
-				m_ramCache.UidLists.AddOpenTasks(new TaskInfo(dummyID, TaskType.UpdateDocument) { StatusHandler = null });
+				m_ramCache.UidLists.AddOpenTasks(new TaskInfo(dummyID, TaskType.UpdateDocument, null));
 
 				if(UseDocumentStorage) {
 					var data = DocStorage.LoadDocument(docInfo);

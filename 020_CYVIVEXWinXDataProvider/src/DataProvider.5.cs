@@ -11,7 +11,6 @@ using CYVIVEX.WinX.DataProvider.Interfaces;
 using CYVIVEX.WinX.Library.Classes;
 using CYVIVEX.WinX.Library.Enum;
 using CYVIVEX.WinX.Library.Interfaces;
-using CYVIVEX.WinX.Processes;
 using CYVIVEX.WinX.Utility;
 using IDataProvider = CYVIVEX.WinX.Library.Interfaces.IDataProvider;
 

@@ -10,13 +10,10 @@ using System.Threading.Tasks;
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Logging;
-using CYVIVEX.Service.DTO.Content.Meta;
 using CYVIVEX.Service.DTO.V260;
-using CYVIVEX.WinX.DataProvider.Database;
 using CYVIVEX.WinX.DataProvider.Interfaces;
 using CYVIVEX.WinX.Library;
 using CYVIVEX.WinX.Library.Classes;
-using CYVIVEX.WinX.Library.Data;
 using CYVIVEX.WinX.Library.Enum;
 using CYVIVEX.WinX.Library.Interfaces;
 using CYVIVEX.WinX.Library.LiveValues;
@@ -81,11 +78,11 @@ namespace CYVIVEX.WinX.DataProvider
                 metaStorage = null;
                 x = null;
                 w.Stop();
-                LoggingHub.Log(this, "MetaDefinitions: " + w.ElapsedMilliseconds);
+                LoggingHub.Log(this, "MetaDefinitions: " + w.ElapsedMilliseconds, LogLevel.Debug);
                 w.Restart();
                 await LoadInitialDataFromLocalDatabaseToCache();
                 w.Stop();
-                LoggingHub.Log(this, "AllContentObjects: " +w.ElapsedMilliseconds);
+                LoggingHub.Log(this, "AllContentObjects: " +w.ElapsedMilliseconds, LogLevel.Debug);
             }
             else
             {

@@ -6,18 +6,12 @@ using System.Threading.Tasks;
 using CYVIVEX.WinX.DataProvider.Classes.RamCache;
 using CYVIVEX.WinX.DataProvider.Interfaces;
 using CYVIVEX.WinX.Library.Classes;
-using CYVIVEX.WinX.Library.Contepts;
 using CYVIVEX.WinX.Library.Interfaces;
 using CYVIVEX.WinX.Library.Enum;
-using CYVIVEX.WinX.Library.UtilityProvider;
 using CYVIVEX.WinX.DataProvider.Classes;
-using CYVIVEX.CYVIVEX_AbstractContent.Model;
 using CYVIVEX.WinX.Library.LiveValues;
 using System.Collections.Concurrent;
 using CYVIVEX.Abstract.Content;
-using CYVIVEX.Content.Classes;
-using CYVIVEX.Service.DTO.V210;
-using CYVIVEX.WinX.Library.Query;
 using CYVIVEX.Service.DTO.V211;
 using CYVIVEX.WinX.Redlining;
 using CYVIVEX.Kernel.Classification;
@@ -305,7 +299,7 @@ namespace CYVIVEX.WinX.DataProvider
                 var classificationManager = GetClassificationManager();
                 if (classificationManager != null)
                 {
-                    classificationManager.ClearCacheLBs();
+                    classificationManager.Reset();
                     // Every time a load runs, the classification cache is reset and then rebuilt
                     // from the objects just loaded.
                     classificationManager.RegisterContent(contentObjects.Values);
@@ -342,7 +336,7 @@ namespace CYVIVEX.WinX.DataProvider
             var classificationManager = GetClassificationManager();
             if (classificationManager != null)
             {
-                classificationManager.ClearCacheLBs();
+                classificationManager.Reset();
                 classificationManager.RegisterContent(contentObjectsWithRelationData.Values);
             }
 
@@ -629,7 +623,7 @@ namespace CYVIVEX.WinX.DataProvider
             // collected and no content is added for the start point.
             if (startPoint is HierarchyRoot)
             {
-                contentTakeTypeFromTable = ServiceRelationType.Hierarchy;
+                contentTakeTypeFromTable = ServiceRelationType.Root;
                 parentDepth = 0;
                 if (childDepth != 0)
                     childUIDS = GetRootUids();
@@ -712,7 +706,7 @@ namespace CYVIVEX.WinX.DataProvider
                     ServiceRelationType takeContentTypeFromTable = (winXContent != null ? contentTakeTypeFromTable : contentTakeTypeFromTable);
 
                     // For root and infrastructure starting points winXContent is null, so these
-                    // relations carry a null parent and the table type Hierarchy or
+                    // relations carry a null parent and the table type Root or
                     // Infrastructure.
                     ServiceRelation serviceRelation = new ServiceRelation(
                         takeContentTypeFromTable,

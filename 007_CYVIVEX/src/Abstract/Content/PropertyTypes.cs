@@ -70,6 +70,10 @@ namespace CYVIVEX.Abstract.Content
         PNGIcon = PngIcon,
         Reference = 20,
         Link = 21,
-        FileLink = 22
+        FileLink = 22,
+
+        // Names the WinX data provider's content manager (020) creates properties by: Char is the text; Color is a type of its own.
+        Char = String,
+        Color = 23
     }
 }

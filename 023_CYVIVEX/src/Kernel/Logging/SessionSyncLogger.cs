@@ -15,7 +15,11 @@ namespace CYVIVEX.Kernel.Logging
         public enum CommitType
         {
             Content = 0,
-            File = 1
+            File = 1,
+
+            // Names the data provider (020) logs commits by: a content update, and a document's file.
+            Update = Content,
+            MainContent = File
         }
 
         /// <summary>

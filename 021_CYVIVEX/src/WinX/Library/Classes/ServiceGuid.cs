@@ -14,6 +14,14 @@ namespace CYVIVEX.WinX.Library.Classes
             IsDeleted = isDeleted;
         }
 
+        /// <summary>
+        /// A UID that is not deleted, as the data provider (020) builds them for its relation lists.
+        /// </summary>
+        public ServiceGuid(Guid guid)
+            : this(guid, false)
+        {
+        }
+
         public Guid Guid { get; private set; }
         public bool IsDeleted { get; private set; }
 

@@ -10,6 +10,12 @@ namespace CYVIVEX.WinX.Library.Enum
 
         // Names the WinX service proxies (019) use: no error, and a reply the server marks as not OK.
         NoError = Ok,
-        Unknown_ServerError = Failed
+        Unknown_ServerError = Failed,
+
+        // Names the data provider (020) uses: None is no error; a version conflict and an expired
+        // lock are errors of their own.
+        None = Ok,
+        WrongVersion = 2,
+        LockExpired = 3
     }
 }

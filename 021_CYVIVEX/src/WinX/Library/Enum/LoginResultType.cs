@@ -16,6 +16,11 @@ namespace CYVIVEX.WinX.Library.Enum
         OK = Ok,
         Success = Ok,
         INVALID_CREDENTIALS = Failed,
-        CONNECTION_ERROR = Offline
+        CONNECTION_ERROR = Offline,
+
+        // Names the data provider (020) uses: SUCCESS is the successful login; a login that fails
+        // inside the client is an outcome of its own.
+        SUCCESS = Ok,
+        InternalError = 4
     }
 }

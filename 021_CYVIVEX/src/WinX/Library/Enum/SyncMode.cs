@@ -26,6 +26,18 @@ namespace CYVIVEX.WinX.Library.Enum
         PROXY = 7,
         Background = 8,
         BackgroundOnClient = 9,
-        BackgroundOnServer = 10
+        BackgroundOnServer = 10,
+
+        // Names the data provider (020) uses. Full is the online mode and OfflineFull and
+        // ForceOffline (after a failure) the offline mode; uploading data and syncing with the
+        // server (writes, no reads) are the upload mode; the two synchronized modes are modes of
+        // their own.
+        Full = Online,
+        OfflineFull = Offline,
+        ForceOffline = Offline,
+        UploadData = Upload,
+        SyncWithServer = Upload,
+        Synchonized = 11,
+        Synchronized_OLP = 12
     }
 }

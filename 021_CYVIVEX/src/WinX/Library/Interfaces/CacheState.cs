@@ -7,6 +7,11 @@ namespace CYVIVEX.WinX.Library.Interfaces
     {
         NotCached,
         Caching,
-        Cached
+        Cached,
+
+        // Names the data provider (020) uses: an object whose on-demand properties are not loaded
+        // yet, and one whose properties are being loaded.
+        LazyObject = NotCached,
+        Loading = Caching
     }
 }

@@ -8,6 +8,10 @@ namespace CYVIVEX.WinX.Library.Interfaces
         None,
         Offline,
         Online,
-        Protected
+        Protected,
+
+        // Names the data provider (020) uses.
+        PROTECTED = Protected,
+        UNSPECIFIED = None
     }
 }

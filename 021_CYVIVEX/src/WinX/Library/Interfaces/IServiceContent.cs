@@ -52,7 +52,9 @@ namespace CYVIVEX.WinX.Library.Interfaces
         Infrastructure,
         Hierarchy,
 
-        // Name the WinX service proxies (019) give every relation below the root and infrastructure.
-        Content = Hierarchy
+        // Names the WinX service proxies (019) and the data provider (020) give every relation
+        // below the root and infrastructure.
+        Content = Hierarchy,
+        ContentLevel = Hierarchy
     }
 }

@@ -20,7 +20,11 @@ namespace CYVIVEX.WinX.Library.Interfaces
         FINISHED,
 
         // Name the sync handler (023) reports a task by when its execution begins.
-        Processing = STARTED
+        Processing = STARTED,
+
+        // Names the data provider (020) uses: a task queued, and a task done.
+        ADDED = PENDING,
+        COMPLETED = FINISHED
     }
 
     /// <summary>

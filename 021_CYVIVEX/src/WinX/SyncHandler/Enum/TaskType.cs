@@ -19,6 +19,11 @@ namespace CYVIVEX.WinX.SyncHandler.Enum
 
         // Names the sync handler (023) dispatches on.
         GetRootObjectsTask = GetRootObjectTask,
-        GetLiveValuesTask = LiveValueTask
+        GetLiveValuesTask = LiveValueTask,
+
+        // Names the data provider (020) uses: the create task, and the document upload it holds
+        // a place for while a document is copied.
+        CreateNewContentOnServer = CreateTask,
+        UpdateDocument = SaveDocumentTask
     }
 }
