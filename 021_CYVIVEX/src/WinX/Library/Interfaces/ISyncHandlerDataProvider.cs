@@ -70,6 +70,12 @@ namespace CYVIVEX.WinX.Library.Interfaces
         IList<IMetaDefinition> GetMetaDefinitions();
 
         /// <summary>
+        /// Loads the given objects from the service at once, outside the task queue (the data
+        /// provider (020) loads the children of a level it does not hold yet this way).
+        /// </summary>
+        System.Threading.Tasks.Task<CYVIVEX.WinX.Library.Classes.SyncHandlerLoadChildrenResult> LoadOnDemandChildrenAsync(IEnumerable<Guid> childUIDs);
+
+        /// <summary>
         /// Queues a task for the task executor.
         /// </summary>
         void SubmitTask(Classes.TaskInfo task);
