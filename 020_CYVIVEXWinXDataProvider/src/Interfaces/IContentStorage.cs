@@ -43,6 +43,11 @@ namespace CYVIVEX.WinX.DataProvider.Interfaces
         void AddNewContentObjects(IList<IWinXContent> newContents, bool initialLoading = false);
 
         /// <summary>
+        /// Takes new content objects and the objects read from the local database into the collection.
+        /// </summary>
+        void AddNewContentObjects(IList<IWinXContent> newContents, IList<IContentHeader> readContents);
+
+        /// <summary>
         /// Übernimmt ein neues Content-Objekt in die Collection. Ist das Objekt bereits im Storage enthalten, so wird das
         /// vorhandene entfernt und durch das übergebene Objekt ersetzt.
         /// </summary>

@@ -105,6 +105,20 @@ namespace CYVIVEX.WinX.DataProvider.Classes.RamCache
         }
 
         /// <summary>
+        /// Adds the new objects and those read from the local database (either list may be null), like
+        /// AddNewContentObjects.
+        /// </summary>
+        public void AddNewContentObjects(IList<IWinXContent> newContents, IList<IContentHeader> readContents)
+        {
+            var contents = new List<IWinXContent>();
+            if (newContents != null)
+                contents.AddRange(newContents);
+            if (readContents != null)
+                contents.AddRange(readContents);
+            AddNewContentObjects(contents);
+        }
+
+        /// <summary>
         /// Add or replace a single content object to the RAM cache.
         /// </summary>
         /// <param name="newContent">object to add</param>
