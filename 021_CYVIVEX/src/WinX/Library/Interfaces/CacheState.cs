@@ -9,9 +9,9 @@ namespace CYVIVEX.WinX.Library.Interfaces
         Caching,
         Cached,
 
-        // Names the data provider (020) uses: an object whose on-demand properties are not loaded
-        // yet, and one whose properties are being loaded.
-        LazyObject = NotCached,
+        // Names the data provider (020) uses: an object held in the cache (the state its results
+        // and its on-demand loads return objects to), and one whose properties are being loaded.
+        LazyObject = Cached,
         Loading = Caching
     }
 }
