@@ -882,7 +882,10 @@ namespace CYVIVEX.WinX.DataService
 
             // An exception that is already mapped is wrapped again as the same type, so repeated
             // passes through here keep the category.
-            if (e is System.ServiceModel.Security.MessageSecurityException || e is TokenExpiredException)
+            // The service answers an invalid token with HTTP 401: .NET's WCF client raises it as a
+            // MessageSecurityException, Mono's as a WebException carrying the 401 response.
+            if (e is System.ServiceModel.Security.MessageSecurityException || e is TokenExpiredException
+                || ((e as System.Net.WebException)?.Response as System.Net.HttpWebResponse)?.StatusCode == System.Net.HttpStatusCode.Unauthorized)
             {
                 throw new TokenExpiredException("Invalid token.", ex.InnerException);
             }

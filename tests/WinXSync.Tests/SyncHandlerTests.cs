@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using CYVIVEX.Abstract.Content;
+using CYVIVEX.Service.DTO.V260;
+using CYVIVEX.WinX.Library.Classes;
+using CYVIVEX.WinX.Library.Enum;
+using CYVIVEX.WinX.Library.Interfaces;
+using Xunit;
+using static CYVIVEX.Tests.WinXSync.Session;
+using WinXSyncHandler = CYVIVEX.WinX.SyncHandler.SyncHandler;
+
+namespace CYVIVEX.Tests.WinXSync
+{
+    public class SyncHandlerTests
+    {
+        static IList<CredentialInformation> Anna(string password) => new[] { new CredentialInformation { UserName = "anna", Password = password } };
+
+        static Task<SyncHandlerResult> NextUpdate(WinXSyncHandler sync)
+        {
+            var done = new TaskCompletionSource<SyncHandlerResult>();
+            sync.UpdateTaskCompleted += (sender, e) => done.TrySetResult(e);
+            return done.Task;
+        }
+
+        [Fact]
+        public async Task LoginGivesATokenThatIsRenewedWhenTheServiceFindsItExpired()
+        {
+            using (var s = new Session())
+            {
+                var sync = new WinXSyncHandler(s.Settings(), s.Factory);
+                Assert.Equal(LoginResultType.Failed, sync.Login(Anna("wrong"), false).Type);
+                Assert.Equal(LoginResultType.Success, sync.Login(Anna(ServiceSide.Password), false).Type);
+                Assert.Equal(TaskExecutionState.Started, sync.State);
+
+                s.Server.Expire("T1");
+                var update = NextUpdate(sync);
+                sync.SubmitUpdateTask(new List<IContent> { s.Factory.CreateContentInstance(PumpId, 1, s.Factory.GetExistingMetaDefinitionInstance(PumpClass)) });
+
+                Assert.Null((await Within(update)).Error);
+                // The service refused T1 (401); the handler logged in again with T1 as the old token and sent the update with T2.
+                Assert.Equal(new[] { "update:T2" }, s.Server.CallsOf("update"));
+                Assert.Equal(3, s.Server.Logins.Count);
+                Assert.Equal(new[] { "anna", ServiceSide.Password, null, "260", "MRO", "PLANT", "tablet-7" },
+                    new[] { "loginName", "password", "oldToken", "serviceVersion", "appName", "contextName", "deviceName" }.Select(h => s.Server.Logins[1][h]));
+                Assert.Equal("T1", s.Server.Logins[2]["oldToken"]);
+                sync.Deinitialize();
+            }
+        }
+
+        [Fact]
+        public async Task AServiceThatStaysUnavailableStopsTheTaskExecution()
+        {
+            using (var s = new Session())
+            {
+                var sync = new WinXSyncHandler(s.Settings(), s.Factory);
+                var threshold = new TaskCompletionSource<bool>();
+                sync.ConnectionErrorThresholdExceeded += () => threshold.TrySetResult(true);
+                Assert.Equal(LoginResultType.Success, sync.Login(Anna(ServiceSide.Password), false).Type);
+
+                s.Server.Down = true;
+                var update = NextUpdate(sync);
+                sync.SubmitUpdateTask(new List<IContent> { s.Factory.CreateContentInstance(PumpId, 1, s.Factory.GetExistingMetaDefinitionInstance(PumpClass)) });
+
+                // Tried twice (2 s apart), then reported; the second unavailable answer reaches the threshold.
+                Assert.IsType<WebServiceUnavailableException>((await Within(update)).Error.InnerException);
+                Assert.True(await Within(threshold.Task));
+                Assert.Equal(TaskExecutionState.Stopped, sync.State);
+                Assert.Empty(s.Server.CallsOf("update"));
+                sync.Deinitialize();
+            }
+        }
+    }
+}
