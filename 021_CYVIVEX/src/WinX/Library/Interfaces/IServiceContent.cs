@@ -50,6 +50,11 @@ namespace CYVIVEX.WinX.Library.Interfaces
     {
         Root,
         Infrastructure,
-        Hierarchy
+        Hierarchy,
+
+        // Names the WinX service proxies (019) and the data provider (020) give every relation
+        // below the root and infrastructure.
+        Content = Hierarchy,
+        ContentLevel = Hierarchy
     }
 }
