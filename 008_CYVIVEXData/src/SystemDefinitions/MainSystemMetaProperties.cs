@@ -1,6 +1,5 @@
 using System;
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.ExtensionMethods;
 using CYVIVEX.Data.DynamicLiveMode;
 using CYVIVEX.Data.Initialize;
 
@@ -213,24 +212,22 @@ namespace CYVIVEX.Data.SystemDefinitions
         /// </summary>
         /// <param name="environment"></param>
         /// <returns></returns>
-        public static UBIKClassList<MetaProperty> DefineSystemMetaProperties(UBIKEnvironment environment)
+        public static CYVIVEXClassList<MetaProperty> DefineSystemMetaProperties(CYVIVEXEnvironment environment)
         {
 #pragma warning disable 612, 618
 
-            UBIKClassList<CYVIVEX.Kernel.MetaProperty> Properties = new UBIKClassList<MetaProperty>();
+            CYVIVEXClassList<CYVIVEX.Kernel.MetaProperty> Properties = new CYVIVEXClassList<MetaProperty>();
 
 
 
             // System.CTS
             var cts = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.Create, PROPERTY_NAME_CTS, NS_SYSTEM, PROPERTY_UID_CTS, false, 10);
-            // The timestamp pair CTS and UTS uses the parameterless overload. The other
-            // bookkeeping properties below pass true.
-            cts.SetProbablyIrrelevantForUser();
+            cts.SetProbablyIrrelevantForUser(true);
             cts.Description = "Create timestamp";
 
             // System.UTS
             var uts = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.Create, PROPERTY_NAME_UTS, NS_SYSTEM, PROPERTY_UID_UTS, false, 11);
-            uts.SetProbablyIrrelevantForUser();
+            uts.SetProbablyIrrelevantForUser(true);
             uts.Description = "Update timestamp";
 
             // System.VERSION
