@@ -1,14 +1,10 @@
 using System.Collections.Generic;
 using CYVIVEX.Content;
 using CYVIVEX.Kernel;
-using CYVIVEX.UIBase.Controls.Property;
-using CYVIVEX.Kernel.Instance;
 using CYVIVEX.Document;
-using CYVIVEX.Workflow;
 using System.Activities.Tracking;
 using System.Windows;
 using System.Windows.Controls;
-using CYVIVEX.UIBase.UBIKUI_Base;
 using CYVIVEX.UIBase;
 using CYVIVEX.UIBase.MetaProperties;
 

@@ -6,14 +6,10 @@ using CYVIVEX.Content;
 using CYVIVEX.Content.ACM;
 using System.Diagnostics;
 using CYVIVEX.Kernel;
-using CYVIVEX.UIBase.Controls.Property;
-using CYVIVEX.Kernel.Instance;
 using CYVIVEX.Document;
-using CYVIVEX.Workflow;
 using System.Activities.Tracking;
 using System.Windows;
 using System.Windows.Controls;
-using CYVIVEX.UIBase.UBIKUI_Base;
 using CYVIVEX.UIBase;
 using CYVIVEX.Kernel.Classification;
 using System.Threading;
@@ -121,7 +117,7 @@ namespace CYVIVEX.WPF.Controls
                     Header = CYVIVEX.UIBase.Resources.strings.New + "...",
                     ImageSource = new BitmapImage(new Uri(System.Windows.Navigation.BaseUriHelper.GetBaseUri(this), ADDIMAGEURI))
                 };
-                CYVIVEXClassList<VirtualViewItem> vci = this.View.ChildItems((IACMCyvivexContent)(ContentClass)this.CYVIVEXObject, false, false);
+                CYVIVEXClassList<VirtualViewItem> vci = this.View.ChildItems((IACMCyvivexContent)(ContentClass)this.CYVIVEXObject, false);
                 foreach (VirtualViewItem viewItem in vci)
                 {
                     if (viewItem.TargetMetaClass() != null)

@@ -2,12 +2,10 @@ using System;
 using CYVIVEX.Content;
 using System.Diagnostics;
 using CYVIVEX.Kernel;
-using CYVIVEX.UIBase.Controls.Property;
-using CYVIVEX.Kernel.Instance;
 using CYVIVEX.Document;
-using CYVIVEX.Workflow;
 using System.Activities.Tracking;
 using System.Activities;
+using Activity = System.Activities.Activity;
 
 namespace CYVIVEX.WPF.Controls
 {

@@ -184,7 +184,7 @@ namespace CYVIVEX.WPF.Controls
                     // show their child objects, so the two kinds of node alternate level by level.
                     if ((node) is CmpTreeViewItemChild)
                     {
-                        CYVIVEXClassList<VirtualViewItem> virtualChildren = node.View.ChildItems((ContentClass)node.CYVIVEXObject, true, false);
+                        CYVIVEXClassList<VirtualViewItem> virtualChildren = node.View.ChildItems((ContentClass)node.CYVIVEXObject, false);
                         foreach (VirtualViewItem vvi in virtualChildren)
                         {
                             if (!vvi.IsDeleted)

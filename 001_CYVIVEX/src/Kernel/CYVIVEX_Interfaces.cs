@@ -262,7 +262,12 @@ namespace CYVIVEX.Kernel
         pMultiDouble = 109,
         pMultiGuid = 110,
         pMultiInteger = 111,
-        pMultiString = 112
+        pMultiString = 112,
+        /// <summary>
+        /// The database type names the WPF controls (026) use.
+        /// </summary>
+        DBBOOLEAN = Bool, DBCHAR = String, DBINT32 = Int, DBINT = Long, DBREAL = Double, DBDATETIME = DateTime, DBUUID = Guid,
+        DBFILEPATH = FileReference, DBGEOJSON = GeoData, DBTEXT = Text
     }
 
     /// <summary>

@@ -356,6 +356,25 @@ namespace CYVIVEX.Kernel
             return Children(contentObject, false, viewInformation);
         }
 
+        /// <summary>
+        ///   The children of <paramref name="contentObject" /> in view order: sorted items by group and
+        ///   order id first, then by display strings; each entry carries the item's group and order id
+        ///   (0 for items that are not sorted items).
+        /// </summary>
+        public virtual List<ViewSortInformation> SortedChildren(IACMCyvivexContent contentObject)
+        {
+            List<ContentClass> children = Children(contentObject).ToList();
+            children.Sort(new CYVIVEX.Kernel.Comparer.SortedItemComparer());
+
+            List<ViewSortInformation> result = new List<ViewSortInformation>();
+            foreach (ContentClass child in children)
+            {
+                CYVIVEX.Kernel.Classification.ISortedItem sorted = child as CYVIVEX.Kernel.Classification.ISortedItem;
+                result.Add(new ViewSortInformation(child, sorted != null ? sorted.GROUPID : 0, sorted != null ? sorted.ORDERID : 0));
+            }
+            return result;
+        }
+
         /// <inheritdoc />
         public virtual CYVIVEXClassList<ContentClass> ChildrenForBranchSync(IACMCyvivexContent contentObject, IExtendedViewInformation viewInfo)
         {

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 
-using CYVIVEX.WPF.Controls.Builders;
 using CYVIVEX.WPF.Controls.MetaProperties;
 using CYVIVEX.Kernel;
 using CYVIVEX.Content;

@@ -2,7 +2,6 @@ using System.Linq.Expressions;
 using System.Windows.Controls;
 
 using CYVIVEX.Kernel;
-using CYVIVEX.WPF.Controls.Builders;
 using CYVIVEX.UIBase.MetaProperties;
 
 namespace CYVIVEX.WPF.Controls.Controls
