@@ -39,6 +39,14 @@ namespace CYVIVEX.WPF.Gemini.Framework
             }
         }
 
+        /// <summary>
+        /// Whether the shell opens the item again when the studio starts next time.
+        /// </summary>
+        public virtual bool ShouldReopenOnStart
+        {
+            get { return false; }
+        }
+
         protected virtual void OnInitialize()
         {
         }

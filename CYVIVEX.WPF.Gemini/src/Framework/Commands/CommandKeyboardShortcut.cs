@@ -1,17 +1,9 @@
 using System.Windows.Input;
 using Caliburn.Micro;
+using CYVIVEX.WPF.Gemini.Framework.Actions;
 
 namespace CYVIVEX.WPF.Gemini.Framework.Commands
 {
-    /// <summary>
-    /// Where a keyboard shortcut is bound: Shell binds it on the main window, so it works whatever has
-    /// the focus.
-    /// </summary>
-    public enum KeyboardScope
-    {
-        Shell
-    }
-
     /// <summary>
     /// Which shortcuts of a gesture are kept when several commands share it: Default keeps all.
     /// </summary>
