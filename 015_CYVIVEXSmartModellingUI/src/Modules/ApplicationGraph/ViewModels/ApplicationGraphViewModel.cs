@@ -30,7 +30,6 @@ using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.SmartModelling.UI.ViewModel;
 using CYVIVEX.WPF.Gemini.Framework.Commands;
 using CYVIVEX.WPF.Gemini.Framework.Services;
-using CYVIVEX.WPF.Gemini.Framework.ThreadSafeObjects;
 using CYVIVEX.WPF.Gemini.Framework.Threading;
 using CYVIVEX.WPF.Gemini.Modules.Toolbox.Models;
 

@@ -12,7 +12,6 @@ namespace CYVIVEX.SmartModelling.UI.Modules.BehaviorBrowser.ViewModels
     using System.ComponentModel.Composition;
     using CYVIVEX.WPF.Gemini.Framework;
     using CYVIVEX.WPF.Gemini.Framework.Services;
-    using CYVIVEX.WPF.Gemini.Extensions;
     using CYVIVEX.SmartModelling.Common.Models.Code;
 
     /// <summary>

@@ -5,17 +5,14 @@ using System.Windows.Input;
 using CYVIVEX.SmartModelling.UI.Modules.MetaProxyGraph.ViewModels;
 using Caliburn.Micro;
 using CYVIVEX.WPF.Gemini.Framework.Services;
-using CYVIVEX.WPF.Gemini.Services.DockingState.Interfaces;
 using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.WPF.Gemini.Modules.Toolbox.Models;
-using Xceed.Wpf.Toolkit;
 using CYVIVEX.SmartModelling.UI.Modules.Pickers;
 using CYVIVEX.SmartModelling.UI.Common.DragDrop;
 using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Services.Module;
 using CYVIVEX.SmartModelling.UI.ViewModel;
 using CYVIVEX.SmartModelling.Common;
-using CYVIVEX.WPF.Gemini.Framework.Results;
 using CYVIVEX.SmartModelling.UI.Modules.MetaProxyGraph.Services;
 
 namespace CYVIVEX.SmartModelling.UI.Modules.MetaProxyGraph.Views

@@ -8,7 +8,6 @@ namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.Commands
     using CYVIVEX.WPF.Gemini.Framework;
     using CYVIVEX.WPF.Gemini.Framework.Commands;
     using CYVIVEX.WPF.Gemini.Framework.Services;
-    using CYVIVEX.WPF.Gemini.Extensions;
     using System.Windows.Input;
     using Microsoft.Win32;
     using CYVIVEX.SmartModelling.UI.Common;

@@ -3,7 +3,6 @@ namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.Commands
     using System.ComponentModel.Composition;
     using System.Threading.Tasks;
     using CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.ViewModels;
-    using CYVIVEX.WPF.Gemini.Extensions;
     using CYVIVEX.WPF.Gemini.Framework.Commands;
     using CYVIVEX.WPF.Gemini.Framework.Services;
     using CYVIVEX.WPF.Gemini.Framework.Threading;

@@ -5,7 +5,6 @@ using CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.ViewModels;
 using System.Windows;
 using System.Windows.Media;
 using ICSharpCode.AvalonEdit;
-using ICSharpCode.AvalonEdit.Folding;
 
 namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.Controls
 {
