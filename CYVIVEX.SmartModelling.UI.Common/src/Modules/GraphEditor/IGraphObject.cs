@@ -1,0 +1,9 @@
+namespace CYVIVEX.SmartModelling.UI.Common.Modules.GraphEditor
+{
+    /// <summary>
+    /// Marks the view models a graph editor shows: its elements and connections.
+    /// </summary>
+    public interface IGraphObject
+    {
+    }
+}
