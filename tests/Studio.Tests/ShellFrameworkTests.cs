@@ -162,3 +162,46 @@ namespace Studio.Tests
         }
     }
 }
+
+namespace Studio.Tests
+{
+    using System.ComponentModel.Composition.Hosting;
+    using CYVIVEX.WPF.Gemini.Modules.Shell.ViewModels;
+
+    public class SampleTool : Tool { }
+
+    public class ShellTests
+    {
+        [Fact]
+        public void Shell_opens_documents_one_active_at_a_time_shows_tools_once_and_closes_documents()
+        {
+            // Only the shell part: the rest of the framework names WPF input types Mono does not have.
+            var catalog = new TypeCatalog(typeof(ShellViewModel));
+            var container = new CompositionContainer(catalog);
+            var tool = new SampleTool();
+            IoC.GetInstance = (type, key) => type == typeof(SampleTool) ? tool : container.GetExportedValue<object>(System.ComponentModel.Composition.AttributedModelServices.GetContractName(type));
+            var shell = IoC.Get<IShell>();
+            // Shown as the main window, the shell is activated and activates its documents from then on.
+            ((IActivate)shell).ActivateAsync().Wait();
+
+            var first = new SampleDocument();
+            var second = new SampleDocument();
+            shell.OpenDocument(first);
+            shell.OpenDocument(second);
+            Assert.Equal(new IDocument[] { first, second }, shell.Documents);
+            Assert.Same(second, shell.ActiveItem);
+            Assert.True(second.IsActive);
+            Assert.False(first.IsActive);
+
+            shell.ShowTool<SampleTool>();
+            shell.ShowTool(tool);
+            Assert.Single(shell.Tools);
+            Assert.Same(tool, shell.ActiveLayoutItem);
+            Assert.True(tool.IsSelected);
+
+            shell.CloseDocument(second);
+            Assert.Equal(new IDocument[] { first }, shell.Documents);
+            Assert.Same(first, shell.ActiveItem);
+        }
+    }
+}
