@@ -1,7 +1,8 @@
 // Stand-in for the Caliburn.Micro 3.x WPF platform (Caliburn.Micro.Platform, not served by a registry): only
 // the members the studio code calls, handed on to Caliburn.Micro.Core 5 and WPF: the window manager (views found
 // by the ViewModel-to-View naming convention), Message.Attach for XAML event-to-action wiring, the synchronous
-// TryClose and PublishOnUIThread of the 3.x API, and the platform provider that closes a screen's window.
+// TryClose and PublishOnUIThread of the 3.x API, the platform provider that closes a screen's window, and the
+// bootstrapper base a WPF application starts from.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +23,8 @@ namespace Caliburn.Micro
     public interface IWindowManager
     {
         bool? ShowDialog(object rootModel, object context = null, IDictionary<string, object> settings = null);
+
+        void ShowWindow(object rootModel, object context = null, IDictionary<string, object> settings = null);
     }
 
     /// <summary>
@@ -35,6 +38,15 @@ namespace Caliburn.Micro
             XamlPlatformProvider.EnsureCurrent();
             Window window = CreateWindow(rootModel, context, settings);
             return window.ShowDialog();
+        }
+
+        public virtual void ShowWindow(object rootModel, object context = null, IDictionary<string, object> settings = null)
+        {
+            XamlPlatformProvider.EnsureCurrent();
+            Window window = CreateWindow(rootModel, context, settings);
+            if (Application.Current != null && Application.Current.MainWindow == null)
+                Application.Current.MainWindow = window;
+            window.Show();
         }
 
         protected virtual Window CreateWindow(object rootModel, object context, IDictionary<string, object> settings)
@@ -314,6 +326,108 @@ namespace Caliburn.Micro
                 if (results != null)
                     Coroutine.BeginExecute(results.GetEnumerator(), new CoroutineExecutionContext { Source = m_element, Target = target });
             }
+        }
+    }
+
+    /// <summary>
+    /// Starts a WPF application on view models: Initialize hooks the application's start-up, which
+    /// configures the container, hands it to IoC and calls OnStartup (where the root view is shown).
+    /// </summary>
+    public abstract class BootstrapperBase
+    {
+        private bool _isInitialized;
+
+        public void Initialize()
+        {
+            if (_isInitialized)
+                return;
+            _isInitialized = true;
+            XamlPlatformProvider.EnsureCurrent();
+            Application.Current.Startup += (s, e) =>
+            {
+                Configure();
+                IoC.GetInstance = GetInstance;
+                IoC.GetAllInstances = GetAllInstances;
+                IoC.BuildUp = BuildUp;
+                OnStartup(s, e);
+            };
+            Application.Current.Exit += (s, e) => OnExit(s, e);
+        }
+
+        protected virtual void Configure()
+        {
+        }
+
+        protected virtual object GetInstance(Type service, string key)
+        {
+            return Activator.CreateInstance(service);
+        }
+
+        protected virtual IEnumerable<object> GetAllInstances(Type service)
+        {
+            return new[] { Activator.CreateInstance(service) };
+        }
+
+        protected virtual void BuildUp(object instance)
+        {
+        }
+
+        protected virtual void OnStartup(object sender, StartupEventArgs e)
+        {
+        }
+
+        protected virtual void OnExit(object sender, EventArgs e)
+        {
+        }
+
+        protected void DisplayRootViewFor(Type viewModelType, IDictionary<string, object> settings = null)
+        {
+            IoC.Get<IWindowManager>().ShowWindow(IoC.GetInstance(viewModelType, null), null, settings);
+        }
+
+        protected void DisplayRootViewFor<TViewModel>(IDictionary<string, object> settings = null)
+        {
+            DisplayRootViewFor(typeof(TViewModel), settings);
+        }
+    }
+
+    /// <summary>
+    /// View.Model: shows the view of a view model (found by the naming convention) as the content of a
+    /// content control, bound to the view model and attached to it.
+    /// </summary>
+    public static class View
+    {
+        public static readonly DependencyProperty ModelProperty = DependencyProperty.RegisterAttached(
+            "Model", typeof(object), typeof(View), new PropertyMetadata(null, OnModelChanged));
+
+        public static object GetModel(DependencyObject d)
+        {
+            return d.GetValue(ModelProperty);
+        }
+
+        public static void SetModel(DependencyObject d, object value)
+        {
+            d.SetValue(ModelProperty, value);
+        }
+
+        private static void OnModelChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            System.Windows.Controls.ContentControl host = d as System.Windows.Controls.ContentControl;
+            if (host == null)
+                return;
+            if (e.NewValue == null)
+            {
+                host.Content = null;
+                return;
+            }
+            UIElement view = ViewLocator.LocateForModel(e.NewValue, null);
+            FrameworkElement element = view as FrameworkElement;
+            if (element != null)
+                element.DataContext = e.NewValue;
+            IViewAware viewAware = e.NewValue as IViewAware;
+            if (viewAware != null)
+                viewAware.AttachView(view, null);
+            host.Content = view;
         }
     }
 }
