@@ -21,7 +21,6 @@ using MouseButtonEventArgs = System.Windows.Input.MouseButtonEventArgs;
 using MouseEventArgs = System.Windows.Input.MouseEventArgs;
 using MouseWheelEventArgs = System.Windows.Input.MouseWheelEventArgs;
 using Point = System.Windows.Point;
-using CYVIVEX.SmartModelling.UI.Common.Modules.LoadingModule.Controls;
 using CYVIVEX.SmartModelling.UI.Common.DragDrop;
 
 namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.Views
