@@ -71,6 +71,32 @@ namespace CYVIVEX.Service
     }
 
     //----------------------------------------------------------------------------
+    internal CYVIVEXSessionManager SessionManager
+    {
+      get { return sessionManager; }
+    }
+
+    protected virtual ServiceVersions ServiceVersion()
+    {
+      return ServiceVersions.Unknown;
+    }
+
+    /// <summary>
+    /// The processor for a login from the request's headers (login name and password).
+    /// </summary>
+    internal virtual AuthenticationProcessor CreateAuthenticationProcessor(out DTO.V223.AuthenticationErrorCode errorCode)
+    {
+      CYVIVEX.Service.AuthenticationWebHeaderData data;
+      if(CYVIVEX.Service.AuthenticationWebHeaderData.TryInitializeInstance(WebOperationContext.Current.IncomingRequest.Headers, out data))
+      {
+        errorCode = DTO.V223.AuthenticationErrorCode.AUTHENTICATION_SUCCESSFUL;
+        return new WebAuthenticationProcessor(this, data);
+      }
+      errorCode = DTO.V223.AuthenticationErrorCode.MissingCredentials;
+      return null;
+    }
+
+    //----------------------------------------------------------------------------
     internal virtual void ResetSessionManager()
     {
       if(sessionManager != null)
@@ -455,7 +481,7 @@ namespace CYVIVEX.Service
     /// 7  = wrong internal login state (Cyvivex can't evaluate this authentication information, (management service error)
     /// -99= result code is hidden
     /// </summary>
-    protected virtual int DetermineErrorCode(CreateSessionInformation info)
+    protected internal virtual int DetermineErrorCode(CreateSessionInformation info)
     {
       if(HideAuthenticationErrorCode == false || info == null)
       {

@@ -149,7 +149,7 @@ namespace CYVIVEX.Service
         /// <summary>
         /// This is shared by all service instances and is written without a lock.
         /// </summary>
-        private static DateTime? m_lastViewCacheTrigger = null;
+        protected static DateTime? m_lastViewCacheTrigger = null;
 
 
         /// <summary>

@@ -401,8 +401,9 @@ namespace CYVIVEX.Service
         /// <param name="contextName">Context name</param>
         /// <param name="authentication">The result of the login ID.</param>
         /// <param name="version"></param>
-        internal virtual BCMetaDefinitions  GetMetaDefinitions(string appName, string contextName, string authentication, int version)
+        internal virtual BCMetaDefinitions  GetMetaDefinitions(string appName, string contextName, string authentication, int version, out CYVIVEXSession session)
         {
+            session = null;
             BCMetaDefinitions result = new BCMetaDefinitions();
             if (InitializeIfNecessary(result))
             {
@@ -417,7 +418,7 @@ namespace CYVIVEX.Service
                     if (GetApplicationAndContext(appName, contextName, out application, out context, result))
                     {
                         // authentication required
-                        if (Environment.ValidTokenID(authentication, result))
+                        if (Environment.ValidTokenID(authentication, result, out session))
                         {
                             MetaDefinitionSerializedItem serializedTypesInfo = null;
                             string meta = context.MetaDefinitionsXML;
@@ -1113,6 +1114,18 @@ namespace CYVIVEX.Service
                 DocumentContentAbstract tmpDca = CreateDocumentContentAbstract(documentId, result, context);
                 if (tmpDca != null)
                 {
+                    return ProcessUploadFile(tmpDca, stream, result, fileTypeValue, currentSession);
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Stores the uploaded file for the document and saves the document with it.
+        /// </summary>
+        protected virtual ContentClass ProcessUploadFile(DocumentContentAbstract tmpDca, Stream stream, BroadcastEnvelope result, string fileTypeValue, CYVIVEXSession currentSession)
+        {
                     // Set file type is necessary for retrieving the correct file extension.
                     tmpDca.FileTypeValue = fileTypeValue;
 
@@ -1120,7 +1133,7 @@ namespace CYVIVEX.Service
 
                     if (!string.IsNullOrEmpty(extension))
                     {
-                        string fileName = SaveStreamToTemporaryFile(stream, id, extension, result);
+                        string fileName = SaveStreamToTemporaryFile(stream, tmpDca.UID, extension, result);
 
                         if (!string.IsNullOrEmpty(fileName))
                         {
@@ -1138,8 +1151,6 @@ namespace CYVIVEX.Service
                         result.SetErrorCode(BroadcastErrorCodes.ParserFailure, ERROR_UNKNOWN_FILE_EXTENSION);
                         CYVIVEXKernel.LogDebugOutput(MethodBase.GetCurrentMethod(), 0, ERROR_UNKNOWN_FILE_EXTENSION, this);
                     }
-                }
-            }
 
             return null;
         }
@@ -1391,7 +1402,7 @@ namespace CYVIVEX.Service
         /// <param name="createContentResult"></param>
         /// <param name="currentSession"></param>
         /// <returns></returns>
-        protected ContentClass InternalCreateContent(string ownerID, CyvivexContent dataShipment, ErrorContainer result, ref UpdateContentDiagnostics diagnostics, ref CreateContentResult createContentResult, Context context, CYVIVEXSession currentSession)
+        protected virtual ContentClass InternalCreateContent(string ownerID, CyvivexContent dataShipment, ErrorContainer result, ref UpdateContentDiagnostics diagnostics, ref CreateContentResult createContentResult, Context context, CYVIVEXSession currentSession)
         {
             CYVIVEXDataFactory factory = (CYVIVEXDataFactory)Environment.DataFactory;
             ContentClass newCC = null;

@@ -57,9 +57,10 @@ namespace CYVIVEX.Service
                         {
                             List<CyvivexContent> changedContent = null;
                             List<TreeItemRelationBase> changedRelations = null;
+                            List<CyvivexContent> serverContents = null;
                             // When args is valid, both outputs are always non-null lists, possibly
                             // empty. The ToArray calls below rely on that.
-                            this.DetermineChanges(args, out changedContent, out changedRelations, ctx, version, session);
+                            this.DetermineChanges(args, out changedContent, out changedRelations, out serverContents, ctx, version, session);
                             result.ChangedContent = changedContent.ToArray();
                             result.ChangedRelations = changedRelations.ToArray();
                             result.OK = true;
@@ -95,7 +96,7 @@ namespace CYVIVEX.Service
         /// but not built yet and ChildrenDepth negative, nothing is loaded: the client gets an
         /// empty delta while the cache update is scheduled.
         /// </summary>
-        protected void DetermineChanges(HierarchyDeltaArguments args, out List<CyvivexContent> changedContents, out List<TreeItemRelationBase> changedRelations, Context ctx, int version, CYVIVEXSession session)
+        protected virtual void DetermineChanges(HierarchyDeltaArguments args, out List<CyvivexContent> changedContents, out List<TreeItemRelationBase> changedRelations, out List<CyvivexContent> serverContents, Context ctx, int version, CYVIVEXSession session)
         {
             if (args != null && args.StartingPoint != null)
             {
@@ -132,6 +133,8 @@ namespace CYVIVEX.Service
                     }
                 }
 
+                // Everything the server found, before the comparison takes out what the client knows.
+                serverContents = allItems != null ? allItems.Values.ToList() : new List<CyvivexContent>();
                 // The comparison uses the full client list, not the filtered knownContents set.
                 changedContents = GetChangedContents(args.KnownContents, allItems);
                 changedRelations = GetChangedRelations(args.KnownRelations, allRelations);

@@ -53,6 +53,23 @@ namespace CYVIVEX.Service
 			}
 		}
 
+		/// <summary>
+		/// Header login through the processor that fits the request's headers (single sign-on token, or login
+		/// name and password).
+		/// </summary>
+		public override AuthenticationResult Authenticate_V223()
+		{
+			AuthenticationErrorCode errorCode;
+			AuthenticationProcessor processor = CreateAuthenticationProcessor(out errorCode);
+			if (processor != null)
+			{
+				return processor.Authenticate();
+			}
+			AuthenticationResult result = DataFactory.CreateAuthenticationResult(ServiceVersion());
+			result.ErrorCode = (int)errorCode;
+			return result;
+		}
+
 		public LoginDetails LoginDetails(string token, string version)
 		{
 			var resultDto = new LoginDetails();
