@@ -52,7 +52,37 @@ namespace CYVIVEX.Service
         MetaClassNotFoundError = 0x8000,
         UnauthorizedAccess = 0x10000,
         DeviceInActive = 0x20000,
-        SessionCreationError = 0x40000
+        SessionCreationError = 0x40000,
+        UpdateFailure = 0x80000,
+        UnknownProperty = 0x100000,
+        InternalException = 0x200000,
+        InternalError = 0x400000,
+        InternalCustomizingError = 0x800000,
+        NullReference = 0x1000000,
+        UserMessage = 0x2000000,
+        USER_NOT_FOUND = 0x4000000,
+
+        // Names the web service uses for the codes above.
+        OK = noError,
+        SYSTEM_OK = noError,
+        ApplicationContext_NotFound = ApplicationNotFound,
+        Context_NotFound = ContextNotFound,
+        ContentObjectNotFound = ContentNotFound,
+        InvalidUID = ContentNotFound,
+        InvalidContext = NoContentAvailable,
+        ParserFailure = FormatError,
+        InsertFailure = RelationError,
+        ObjectCreationFailed = InstancingError,
+        MetaClassNotFound = MetaClassNotFoundError,
+        NoView = ContextViewError,
+        InvalidDeviceId = InvalidDeviceID,
+        DeviceNotActiveError = DeviceInActive,
+        SessionGenerationError = SessionCreationError,
+        InvalidToken = UnauthorizedAccess,
+        WRONG_TOKEN = UnauthorizedAccess,
+        Exception = InternalException,
+        EXCEPTION_THROWN = InternalException,
+        ServiceInitializationFailed = InternalCustomizingError
     }
 
     /// <summary>
@@ -79,6 +109,18 @@ namespace CYVIVEX.Service
         V260 = 260,
         V262 = 262,
         V263 = 263,
-        V470 = 470
+        V362 = 362,
+        V450 = 450,
+        V470 = 470,
+        V480 = 480,
+
+        // Names the web service uses for the versions above.
+        Minimum = V210,
+        V0213 = V213,
+        V0240 = V240,
+        V0243 = V243,
+        V0244 = V244,
+        V0250 = V250,
+        V0260 = V260
     }
 }

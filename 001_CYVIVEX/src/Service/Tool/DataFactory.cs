@@ -35,6 +35,18 @@ namespace CYVIVEX.Service.Tool
             return new MetaProperty(version);
         }
 
+        /// <summary>
+        /// From V260 on, an authentication result can carry error information; from V480 on, the licence state.
+        /// </summary>
+        public static DTO.V223.AuthenticationResult CreateAuthenticationResult(ServiceVersions version)
+        {
+            if (version >= ServiceVersions.V480)
+                return new CYVIVEX.Service.DTO.V480.AuthenticationResult();
+            if (version >= ServiceVersions.V260)
+                return new CYVIVEX.Service.DTO.V260.AuthenticationResult();
+            return new CYVIVEX.Service.DTO.V223.AuthenticationResult();
+        }
+
         public static SelectiveList CreateSelectiveListInstance(ServiceVersions version)
         {
             return new SelectiveList(version);

@@ -54,7 +54,19 @@ namespace CYVIVEX.Service.DTO.V223
         /// <summary>
         /// Information is missing
         /// </summary>
-        MissingCredentials = 8
+        MissingCredentials = 8,
+
+        /// <summary>
+        /// The single sign-on token names an application or context that does not exist.
+        /// </summary>
+        SSO_WRONG_CONTEXT = 9,
+
+        /// <summary>
+        /// The context has no processor for the single sign-on token.
+        /// </summary>
+        SSO_NO_PROCESSOR = 10,
+
+        AUTHENTICATION_SUCCESSFUL = NoError
 
     }
 }
