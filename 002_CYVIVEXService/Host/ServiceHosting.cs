@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
+
+namespace CYVIVEX.Service.Host
+{
+    /// <summary>
+    /// Hosts the content, USAM and push services under a base address at the paths the clients call. Each service
+    /// answers SOAP 1.2 (text, WS-Addressing) at ".../SOAP", SOAP 1.1 (basicHttp) at ".../SOAP11" and REST/JSON
+    /// (the operations' URI templates) at the service's own address.
+    /// </summary>
+    public class ServiceHosting : IDisposable
+    {
+        public const string ContentService = "ContentService/CYVIVEXContent.svc";
+        public const string UsamService = "Service/USAM.svc";
+        public const string PushService = "PUSH/CYVIVEXPush.svc";
+
+        private readonly List<ServiceHost> m_hosts = new List<ServiceHost>();
+
+        public ServiceHosting(Uri baseAddress)
+        {
+            BaseAddress = baseAddress;
+            m_hosts.Add(CreateHost(typeof(CYVIVEXContent_V480), typeof(IUBIKContent_V480), ContentService));
+            m_hosts.Add(CreateHost(typeof(USAM), typeof(IUSAM_V360), UsamService));
+            m_hosts.Add(CreateHost(typeof(CYVIVEXPush_V230), typeof(IUBIKPush_V230), PushService));
+        }
+
+        public Uri BaseAddress { get; }
+
+        private ServiceHost CreateHost(Type service, Type contract, string path)
+        {
+            ServiceHost host = new ServiceHost(service, new Uri(BaseAddress, path + "/"));
+            // Mono hands a request to the first endpoint whose address starts the request's address: the longer
+            // addresses go first (SOAP11 before SOAP, both before the service's own address).
+            host.AddServiceEndpoint(contract, new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, "SOAP11");
+            host.AddServiceEndpoint(contract, new CustomBinding(new TextMessageEncodingBindingElement(), new HttpTransportBindingElement { MaxReceivedMessageSize = int.MaxValue }), "SOAP");
+            host.AddServiceEndpoint(contract, new WebHttpBinding { MaxReceivedMessageSize = int.MaxValue }, "").Behaviors.Add(new WebHttpBehavior());
+            return host;
+        }
+
+        public void Open()
+        {
+            foreach (ServiceHost host in m_hosts)
+            {
+                host.Open();
+            }
+        }
+
+        public void Dispose()
+        {
+            foreach (ServiceHost host in m_hosts)
+            {
+                if (host.State == CommunicationState.Opened)
+                {
+                    host.Close();
+                }
+                else
+                {
+                    host.Abort();
+                }
+            }
+        }
+    }
+}
