@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 
 using CYVIVEX.Content.ACM;
-using CYVIVEX.Database;
 using CYVIVEX.Display;
 using CYVIVEX.Document;
-using CYVIVEX.Format.TypeConverters;
+using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Injection;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Attributes;
@@ -18,7 +17,7 @@ using CYVIVEX.Utility;
 
 namespace CYVIVEX.Content
 {
-    using CYVIVEX.Kernel._c;
+    using static CYVIVEX.Kernel._c;
     
     /// <summary>
     /// Content object that adds cascade deletion, meta-class fallbacks for display data and

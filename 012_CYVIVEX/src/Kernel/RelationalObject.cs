@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
-using CYVIVEX.Config;
 using CYVIVEX.Content;
 using CYVIVEX.Document;
-using CYVIVEX.Format.TypeConverters;
+using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Kernel.Attributes;
 
 namespace CYVIVEX.Kernel

@@ -10,13 +10,11 @@ using CYVIVEX.Kernel.SystemRule;
 
 namespace CYVIVEX.Kernel
 {
-	using CYVIVEX.Kernel.State;
-	using CYVIVEX.Kernel.State.Rules;
 	
     /// <summary>
 	/// a relationship may define a relation on left or on right side (or both to get many-to-many relation)
 	/// </summary>
-    public class Relationship : Content.ContentClass
+    public class Relationship : CYVIVEX.Content.ContentClass
     {
 
         #region fields

@@ -3,14 +3,15 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using CYVIVEX.Content;
-using CYVIVEX.Format.TypeConverters;
+using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Content.Service;
-using CYVIVEX.Kernel.Filter;
 using CYVIVEX.Service;
 using CYVIVEX.Utility.Inheritance;
 using V240 = CYVIVEX.Service.DTO.V240;
 using V250 = CYVIVEX.Service.DTO.V250;
+using Classification = CYVIVEX.Kernel.Classification;
+using MetaProperty = CYVIVEX.Kernel.MetaProperty;
 
 namespace CYVIVEX.Content.ACM
 {
@@ -673,7 +674,7 @@ namespace CYVIVEX.Content.ACM
         {
             // The index count is looked up through the metaproperty ID, not the mProperty passed
             // to the caller. It is non-zero only for custom min/max composites.
-            CYVIVEXObject uo = Environment.CYVIVEXDataFactory().SystemObject(metaProperty.ID);
+            BaseClass uo = Environment.CYVIVEXDataFactory().SystemObject(metaProperty.ID);
             if (uo is MetaProperty owner)
             { 
                 if ((owner is CustomMetaProperty) && (owner as CustomMetaProperty).IsMinMaxProperty())
@@ -1272,6 +1273,22 @@ namespace CYVIVEX.Content.ACM
             // Direct casts throw for arguments that are not ContentClass or Context. Null passes
             // through.
             return CreateContentAbstract((ContentClass)content, (Context)context);
+        }
+
+        /// <summary>
+        /// create content abstract for a sorted view entry (the abstract takes group and order from its own properties)
+        /// </summary>
+        IScopedContentAbstract IContextScope.CreateContentAbstract(ViewSortInformation content, IContext context)
+        {
+            return content == null ? null : CreateContentAbstract(content.ContentObject as ContentClass, (Context)context);
+        }
+
+        /// <summary>
+        /// create content abstract of a sorted view entry for a meta definition
+        /// </summary>
+        IScopedContentAbstract IContextScope.CreateContentAbstract(ViewSortInformation content, CYVIVEX.Service.MetaDefinition metaDefinition)
+        {
+            return content == null ? null : CreateContentAbstract(content.ContentObject as IContentClass, metaDefinition);
         }
         #endregion
 
