@@ -101,6 +101,80 @@ namespace CYVIVEX.Service
             return new MetaDefinitionSerializedItem(metaDefinitions.ToArray(), selectiveLists.Values.ToArray()) { AdminInfoTag = adminInfo };
         }
 
+        /// <summary>
+        /// The set in the contracts of an older service version: each definition and meta property is copied into the
+        /// contract of that version; selective lists and the administrative information stay as they are.
+        /// </summary>
+        public static MetaDefinitionSerializedItem DownGradeMetaDefinitionToVersion(MetaDefinitionSerializedItem item, ServiceVersions version)
+        {
+            if (item == null)
+            {
+                return null;
+            }
+            List<MetaDefinition> definitions = new List<MetaDefinition>();
+            if (item.MetaDefinitions != null)
+            {
+                foreach (MetaDefinition definition in item.MetaDefinitions)
+                {
+                    MetaDefinition target = CreateMetaDefinitionInstance(version);
+                    definition.Downgrade(target);
+                    List<MetaProperty> properties = new List<MetaProperty>();
+                    foreach (MetaProperty property in definition.MetaProperties)
+                    {
+                        MetaProperty targetProperty = Tool.DataFactory.CreateMetaPropertyInstance(version, (PropertyTypes)property.PropertyType);
+                        property.Downgrade(targetProperty);
+                        properties.Add(targetProperty);
+                    }
+                    target.MetaProperties = properties.ToArray();
+                    definitions.Add(target);
+                }
+            }
+            return new MetaDefinitionSerializedItem(definitions.ToArray(), item.SelectiveLists) { AdminInfoTag = item.AdminInfoTag };
+        }
+
+        /// <summary>
+        /// Each definition's display string in the given language, where its multi-language text has one.
+        /// </summary>
+        public static MetaDefinition[] TranslateInternationalTexts(MetaDefinition[] definitions, MetaDefsMultiLangText[] texts, int language)
+        {
+            if (definitions != null && texts != null)
+            {
+                foreach (MetaDefinition definition in definitions)
+                {
+                    MetaDefsMultiLangText text = texts.FirstOrDefault(t => t != null && t.ID == definition.ID);
+                    string translated = text != null ? text.GetText(language) : null;
+                    if (!string.IsNullOrEmpty(translated))
+                    {
+                        definition.DisplayString = translated;
+                    }
+                }
+            }
+            return definitions;
+        }
+
+        /// <summary>
+        /// Each item's description in the given language, where the description holds a text per language (one
+        /// index per language).
+        /// </summary>
+        public static SelectiveList[] TranslateInternationalTexts(SelectiveList[] lists, int language)
+        {
+            if (lists != null)
+            {
+                foreach (SelectiveList list in lists.Where(l => l != null && l.Items != null))
+                {
+                    foreach (SelectiveItem item in list.Items)
+                    {
+                        string[] texts = item != null && item.Description != null ? item.Description.IndexValues : null;
+                        if (texts != null && language >= 0 && language < texts.Length && !string.IsNullOrEmpty(texts[language]))
+                        {
+                            item.Description.Value = texts[language];
+                        }
+                    }
+                }
+            }
+            return lists;
+        }
+
         private static MetaDefinition CreateMetaDefinitionInstance(ServiceVersions version)
         {
             if (version >= ServiceVersions.V250)

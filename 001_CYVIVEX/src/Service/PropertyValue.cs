@@ -77,6 +77,13 @@ namespace CYVIVEX.Service
 		{
 			// The base holds no value. Subtypes override this, and Equals relies on the override.
 			return null;
+		}
+
+		/// <summary>
+		/// Sets a single value; the base holds none, typed values take one of their type.
+		/// </summary>
+		public virtual void SetValue (object value)
+		{
 		}       
 
         public virtual object[] GetIndexValues()

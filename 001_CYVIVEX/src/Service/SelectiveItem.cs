@@ -59,6 +59,14 @@ namespace CYVIVEX.Service
         internal virtual MetaDefsMultiLangText MultiLanguageItem { get; set; }
 
         /// <summary>
+        /// The item's value; typed items hold one.
+        /// </summary>
+        public virtual object GetValue()
+        {
+            return null;
+        }
+
+        /// <summary>
         /// Value as string. if is index then index is the idx-value
         /// </summary>
         [DataMember]

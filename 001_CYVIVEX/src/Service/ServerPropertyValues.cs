@@ -33,6 +33,21 @@ namespace CYVIVEX.Service
         }
 
         /// <summary>
+        /// A value of the contract's own type is taken, null clears the value; a value of another type is ignored.
+        /// </summary>
+        public override void SetValue(object value)
+        {
+            if (value == null)
+            {
+                Value = default(T);
+            }
+            else if (value is T)
+            {
+                Value = (T)value;
+            }
+        }
+
+        /// <summary>
         /// A kernel value of the contract's own type is taken as it is; any other gives the default.
         /// </summary>
         protected virtual T ToValue(object value, IMetaProperty metaProperty)

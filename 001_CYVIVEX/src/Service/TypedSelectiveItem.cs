@@ -21,6 +21,11 @@ namespace CYVIVEX.Service
         [DataMember]
         public T Value { get; set; }
 
+        public override object GetValue()
+        {
+            return Value;
+        }
+
         public override bool Equals(object obj)
         {
             if (obj is TypedSelectiveItem<T>)

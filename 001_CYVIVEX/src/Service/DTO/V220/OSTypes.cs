@@ -41,7 +41,19 @@ namespace CYVIVEX.Service.DTO.V220
         Unkown = Unknown,
         NullValue = Unknown,
         NONE = Unknown,
-        All = Unknown
+        All = Unknown,
+
+        // Spellings the web service uses for the members above.
+        Windows = Win10,
+        WINDOWS = Win10,
+        iOS = X_IOS,
+        XamarinAndroid = X_Android,
+        XamarinWindows = X_Windows,
+
+        /// <summary>
+        /// HoloLens 2 client (the web service reads it from the code "12")
+        /// </summary>
+        HoloLens2 = 12
 
     }
 }

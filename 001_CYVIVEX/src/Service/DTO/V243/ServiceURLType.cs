@@ -5,6 +5,9 @@ namespace CYVIVEX.Service.DTO.V243
     /// </summary>
     public enum ServiceURLType
     {
-        unknonw, Content, USAM, PUSH
+        unknonw, Content, USAM, PUSH,
+
+        // Names the web service's URL diagnosis uses: its own URL, the session service it expects, the push service.
+        ServiceInternal = Content, ProvidedServiceExpectation = USAM, PushService = PUSH
     }
 }

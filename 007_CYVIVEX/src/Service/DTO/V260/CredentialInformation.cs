@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 namespace CYVIVEX.Service.DTO.V260
 {
 	[DataContract]
-	public class CredentialInformation : ICredentialInformation
+	public partial class CredentialInformation : ICredentialInformation
 	{
 		[DataMember]
 		public string UserName { get; set; }
