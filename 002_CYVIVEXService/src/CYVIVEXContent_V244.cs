@@ -7,9 +7,9 @@ using System.ServiceModel;
 using System.Net;
 
 // DTO (Data Transfer Shipments)
-using BroadcastEnvelope = CYVIVEX.Service.DTO.BroadcastEnvelope;
-using ErrorContainer = CYVIVEX.Service.DTO.ErrorContainer;
-using BroadcastErrorCodes = CYVIVEX.Service.DTO.BroadcastErrorCodes;
+using BroadcastEnvelope = CYVIVEX.Service.BroadcastEnvelope;
+using ErrorContainer = CYVIVEX.Service.ErrorContainer;
+using BroadcastErrorCodes = CYVIVEX.Service.BroadcastErrorCodes;
 
 using OSTypes = CYVIVEX.Service.DTO.V220.OSTypes;
 
@@ -186,7 +186,7 @@ namespace CYVIVEX.Service
         /// <param name="key">combination of meta-properties and content identifier</param>
         /// <param name="propertyValue">output that contains all declared informations</param>
         /// <returns></returns>
-        private bool TryEvaluatePropertyValue(DTO.V244.PropertyKey key, DTO.V244.BCLiveValues errorContainer, out DTO.V244.PropertyValue propertyValue)
+        private bool TryEvaluatePropertyValue(DTO.V244.PropertyKey key, DTO.V244.BCLiveValues errorContainer, out PropertyValue propertyValue)
         {
             // A live value meta-property is resolved through the plugin servers. Any other ID is
             // matched against the object's own meta-properties and returned as a plain value. The
@@ -279,7 +279,7 @@ namespace CYVIVEX.Service
         /// </summary>
         /// <param name="propertyValue">holds the value informations which property to feed with the incoming value</param>
         /// <param name="value">the value to feed into the property</param>
-        private void InternalSetPropertyValue(DTO.V244.PropertyValue propertyValue, object value)
+        private void InternalSetPropertyValue(PropertyValue propertyValue, object value)
         {
             if (propertyValue != null)
             {
@@ -334,13 +334,13 @@ namespace CYVIVEX.Service
         /// <param name="liveValue">the live value to propagate</param>
         /// <param name="metaProperty">the corresponding property class of the value</param>
         /// <returns>outgoing property value, ready to serialize over WCF</returns>
-        private DTO.V244.PropertyValue CreatePropertyValue(ContentClass content, CYVIVEX.Interface.LiveValues.ILiveValueInformation liveValue, Kernel.IMetaProperty metaProperty)
+        private PropertyValue CreatePropertyValue(ContentClass content, CYVIVEX.Interface.LiveValues.ILiveValueInformation liveValue, Kernel.IMetaProperty metaProperty)
         {
             if (liveValue != null && metaProperty != null && content != null)
             {
                 // The property wrapper is always built for the WINDOWS OS type, whatever the
                 // client platform is.
-                DTO.V244.PropertyValue propertyValue = CYVIVEXContentSerializer.CreatePropertyValue(null, metaProperty, OSTypes.WINDOWS);
+                PropertyValue propertyValue = CYVIVEXContentSerializer.CreatePropertyValue(null, metaProperty, OSTypes.WINDOWS);
                 if (propertyValue != null)
                 {
                     // serialize live value into the property wrapper
@@ -407,7 +407,7 @@ namespace CYVIVEX.Service
         public DTO.V244.BCLiveValues GetLiveValues(string appName, string contextName, DTO.V244.PropertyKey[] args, string authentication, string version)
         {
             DTO.V244.BCLiveValues response = new DTO.V244.BCLiveValues();
-            List<DTO.V244.PropertyValue> liveValues = new List<DTO.V244.PropertyValue>();
+            List<PropertyValue> liveValues = new List<PropertyValue>();
 
             try
             {
@@ -429,7 +429,7 @@ namespace CYVIVEX.Service
                             response.OK = true;
                             foreach (DTO.V244.PropertyKey keyRef in args)
                             {
-                                DTO.V244.PropertyValue propertyValue;
+                                PropertyValue propertyValue;
                                 if (TryEvaluatePropertyValue(keyRef, response, out propertyValue))
                                 {
                                     liveValues.Add(propertyValue);
@@ -461,7 +461,7 @@ namespace CYVIVEX.Service
                 // Any exception becomes an InternalError response instead of a fault, and the
                 // values gathered up to that point are lost.
                 CYVIVEX.Kernel.CYVIVEXKernel.LogException(820, this, ex);
-                response.SetErrorCode(DTO.BroadcastErrorCodes.InternalError, ex.Message);
+                response.SetErrorCode(BroadcastErrorCodes.InternalError, ex.Message);
             }
 
             return response;

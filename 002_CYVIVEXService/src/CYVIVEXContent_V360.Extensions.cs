@@ -8,7 +8,6 @@ using CYVIVEX.Kernel;
 using System.ServiceModel.Description;
 using System.Reflection;
 using CYVIVEX.Content.ACM;
-using CYVIVEX.Interface.Authentication;
 using System.ServiceModel.Web;
 using CYVIVEX.Kernel.Classification.SSO;
 using CYVIVEX.Service.Tool;

@@ -10,12 +10,9 @@ using CYVIVEX.Service.Tool;
 using System.Runtime.CompilerServices;
 using System.Reflection;
 using CYVIVEX.Content.ACM;
-using CYVIVEX.Interface.Authentication;
 using System.Net;
 using System.ServiceModel.Web;
 using CYVIVEX.Service.DTO.V240;
-using CYVIVEX.Service.DTO.V362;
-using CYVIVEX.Diagnostics;
 using CYVIVEX.Kernel.ExclusiveAccess;
 using CYVIVEX.DataExchange;
 

@@ -12,8 +12,6 @@ using System.ServiceModel.Web;
 using CYVIVEX.Service.DTO.V360;
 using System.Drawing.Imaging;
 using CYVIVEX.Content.ACM;
-using CYVIVEX.Content.Extensions;
-using CYVIVEX.Kernel.PropertyCarrier;
 
 namespace CYVIVEX.Service
 {

@@ -5,6 +5,7 @@ using CYVIVEX.Data;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Content.Data.Classes;
 using CYVIVEX.Service.DTO.V220;
+using SessionInformation = CYVIVEX.Service.DTO.V220.SessionInformation;
 
 namespace CYVIVEX.Service
 {

@@ -9,7 +9,6 @@ namespace CYVIVEX.Service
     using CYVIVEX.Document;
     using CYVIVEX.Injection;
     using CYVIVEX.Kernel;
-    using CYVIVEX.Kernel.SecurityService;
     using System.Net;
     using System.Reflection;
     using System.ServiceModel.Syndication;
@@ -19,9 +18,7 @@ namespace CYVIVEX.Service
     using System.Xml.Serialization;
     using System.Collections.Generic;
     using CYVIVEX.Kernel.Classification;
-    using CYVIVEX.Data.SecurityService;
     using CYVIVEX.Service.Tool;
-    using CYVIVEX.Service.ServiceInterface.V210;
     using System.ServiceModel;
 
     /// <summary>

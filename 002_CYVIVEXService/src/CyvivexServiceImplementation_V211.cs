@@ -9,7 +9,6 @@ using CYVIVEX.Content.ACM;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Content;
 using CYVIVEX.Kernel.Content.Data.Classes;
-using CYVIVEX.Service.DTO.V210;
 using CYVIVEX.Service.DTO.V211;
 
 namespace CYVIVEX.Service

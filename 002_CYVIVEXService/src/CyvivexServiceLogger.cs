@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Xml.Serialization;
-using CYVIVEX.Content.Serialize.DynamicXML;
 using CYVIVEX.Kernel;
-using CYVIVEX.Service.Datacontracts;
 
 namespace CYVIVEX.Service
 {

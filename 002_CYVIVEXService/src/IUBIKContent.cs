@@ -1,11 +1,8 @@
 using System;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using CYVIVEX.Data.Logic;
 using CYVIVEX.Cloud;
-using CYVIVEX.Kernel.Rule;
 using CYVIVEX.Kernel.Content;
-using CYVIVEX.Data.SelectionLogic;
 using CYVIVEX.Service.DTO.V211;
 
 namespace CYVIVEX.Service

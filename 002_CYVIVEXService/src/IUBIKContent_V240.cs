@@ -2,35 +2,13 @@ using System;
 using System.ServiceModel.Web;
 using System.ServiceModel;
 using System.ServiceModel.Activation;
-using Common.Cache;
-using Common.Utils;
 using CYVIVEX.Cloud;
-using CYVIVEX.Data.Logic;
-using CYVIVEX.Data.DataAccessLayer;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Content;
-using CYVIVEX.Kernel.Rule;
 using CYVIVEX.Service.Classes;
-using CYVIVEX.Service.Classes.UserHandling;
 using CYVIVEX.Service.Classes.Tools;
-using CYVIVEX.Data.Logic.Statistics;
-using CYVIVEX.Data.Logic.SystemStatusTracking;
-using CYVIVEX.Data.Logic.MasterData;
-using CYVIVEX.Service.Classes.StatisticsAndSurvey;
-using CYVIVEX.Service.DTO.V100.Infrastructure;
-using CYVIVEX.Service.DTO.V100.Modules.MasterData;
-using Common.Security;
-using CYVIVEX.Data.Logic.SystemInformation;
 using CYVIVEX.Kernel.Logging;
-using CYVIVEX.Service.Classes.Tools.DeltaApplication;
-using CYVIVEX.Service.Publication;
-using Common.Database;
 using CYVIVEX.Service.DTO.V211;
-using CYVIVEX.Kernel.Content.ViewState;
-using CYVIVEX.Data.ViewStateAdministration;
-using Common.Xml;
-using CYVIVEX.Service.Tools.ModelExtension;
-using CYVIVEX.Kernel.Content.Model;
 
 namespace CYVIVEX.Service
 {

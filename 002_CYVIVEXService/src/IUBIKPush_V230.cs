@@ -1,7 +1,6 @@
 using System;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using CYVIVEX.Log;
 using CYVIVEX.Service.DTO.V223;
 
 namespace CYVIVEX.Service

@@ -3,9 +3,8 @@ using CYVIVEX.Kernel;
 using System.Reflection;
 using CYVIVEX.Service.Tool;
 using CYVIVEX.Service.DTO.V223;
-using CYVIVEX.SSO.Util;
 using CYVIVEX.Service.DTO.V360;
-using CYVIVEX.Kernel.Classification.PasswordManagement;
+using LoginDetails = CYVIVEX.Service.DTO.V360.LoginDetails;
 using CYVIVEX.Content.ACM;
 using System.ServiceModel.Web;
 
