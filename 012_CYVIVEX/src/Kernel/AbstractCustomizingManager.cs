@@ -150,6 +150,25 @@ namespace CYVIVEX.Kernel
             }
         }
 
+        /// <summary>
+        /// Whether a customizing is in use with its assembly loaded.
+        /// </summary>
+        public virtual bool CustomizingIsValid => CurrentCustomizing != null && CustomizingAssembly != null;
+
+        public virtual string CurrentCustomizingVersionText => CurrentCustomizingVersion != null ? VersionToString(CurrentCustomizingVersion) : null;
+
+        public virtual string CurrentCustomizingVersionComment => CurrentCustomizing?.Comment;
+
+        public virtual string CurrentAssemblyFileName => CustomizingAssembly?.Location;
+
+        /// <summary>
+        /// The released customizings for the kernel version.
+        /// </summary>
+        public virtual CYVIVEXClassList<CustomizingClass> GetReleasedCustomizings(KernelVersions kernelVersion)
+        {
+            return GetAvailableCustomizings(kernelVersion, true);
+        }
+
         public virtual CustomizingClass GetCurrentRelease()
         {
             CYVIVEXClassList<CustomizingClass> cusl = this.GetAvailableCustomizings(CyvivexEnvironment.KERNEL_VERSION, true);

@@ -433,6 +433,11 @@ namespace CYVIVEX.Kernel
         /// </summary>
         protected SessionManagement ConfiguredSessionManagement { get;  set; }
 
+        /// <summary>
+        /// How sessions are managed: the type given at creation, else the configured one.
+        /// </summary>
+        public virtual SessionManagementType SessionManagementType => ConfiguredSessionManagement != null ? ConfiguredSessionManagement.SessionType : ConfiguredSessionManagementType;
+
         public virtual bool         IsInitializing()
         {
             return m_initalization;

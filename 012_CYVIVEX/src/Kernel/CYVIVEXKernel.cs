@@ -480,7 +480,7 @@ namespace CYVIVEX.Kernel
         /// <param name="method">The method in which this error occured.</param>
         /// <param name="id">Every debug line gets an unique id starting at 8001.</param>
         /// <param name="text">This is the debug output.</param>
-        public static void LogDebugOutput(MethodBase method, int id, string text, object owner)
+        public static void LogDebugOutput(MethodBase method, int id, string text, object owner = null)
         {
             // Sicherstellen, dass der EventLogHandler aktiv ist, damit eventuelle LogEvents geworfen werden können.
             if (instance == null)  {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using CYVIVEX.Archon;
 using CYVIVEX.Content.ACM;
 using CYVIVEX.Kernel.SSO;
@@ -361,6 +362,128 @@ namespace CYVIVEX.Kernel
                 LoginEvent.Create(Environment, info.PasswordProtectionFailed, !info.LoginOK && login == null, !info.SatelliteOK && satellite == null, info.SatelliteBlocked, information);
             }
             return info;
+        }
+
+        /// <summary>
+        /// A token for a login with password on a device (the form of the session service's header login). A diagnose
+        /// login is checked like any other.
+        /// </summary>
+        public virtual CreateSessionInformation CreateToken(string satelliteName, string loginName, string domainName, string password, string application, string context, GeoInformation geo, bool diagnose)
+        {
+            return CreateToken(new CredentialDetails
+            {
+                SatelliteName = satelliteName,
+                LoginName = loginName,
+                DomainName = domainName,
+                Password = password,
+                Application = application,
+                Context = context,
+                Geo = geo
+            });
+        }
+
+        /// <summary>
+        /// A session for a login on a device without password (registered by a client of the session service).
+        /// </summary>
+        public virtual CreateSessionInformation CreateCyvivexSession(string satelliteName, string loginName, string domainName, Tenant tenant, IClientInformation clientInformation)
+        {
+            return CreateSession(new LoginDetails
+            {
+                SatelliteName = satelliteName,
+                LoginName = loginName,
+                DomainName = domainName,
+                Tenant = tenant,
+                ClientInformation = clientInformation
+            });
+        }
+
+        /// <summary>
+        /// A team session: several logins, each with its password, working on one device. A member that fails its
+        /// check leaves the login not OK and is named in the additional error text.
+        /// </summary>
+        public virtual CreateSessionInformation CreateTeamToken(string satelliteName, List<CYVIVEX.Service.DTO.V260.CredentialInformation> team, string application, string context, GeoInformation geo)
+        {
+            CreateSessionInformation info = new CreateSessionInformation();
+            CredentialDetails details = new CredentialDetails { SatelliteName = satelliteName, Application = application, Context = context, Geo = geo };
+            info.SatelliteOK = CheckSatellite(details, out SatelliteDevice satellite);
+            info.SatelliteBlocked = satellite != null && !satellite.IsActive();
+            info.LoginOK = team != null && team.Count > 0;
+            CYVIVEXClassList<Login> members = new CYVIVEXClassList<Login>();
+            foreach (var member in team ?? new List<CYVIVEX.Service.DTO.V260.CredentialInformation>())
+            {
+                details.LoginName = member.UserName;
+                details.DomainName = member.DomainName;
+                details.Password = member.Password;
+                if (!CheckLogin(details, out Login login) || login == null)
+                {
+                    info.LoginOK = false;
+                    info.PasswordProtectionFailed = login != null;
+                    info.AdditionalErrorText = "Login of team member " + member.UserName + " failed.";
+                    break;
+                }
+                members.AddUnique(login);
+            }
+            if (info.LoginOK && info.SatelliteOK)
+            {
+                SessionKey key = new SessionKey(string.Join(";", members.Select(m => m.UID)), satelliteName);
+                SessionInformation session = CreateAndAddTeamSession(key, details, satellite, members);
+                if (session != null)
+                {
+                    lock (m_lock)
+                    {
+                        info.Token = NewToken(key, session);
+                    }
+                    info.Session = session.Session;
+                }
+            }
+            return info;
+        }
+
+        /// <summary>
+        /// A new token for the team session of an old token when the device and the members (by login name) are the
+        /// same; null otherwise.
+        /// </summary>
+        public virtual CreateSessionInformation RefreshTeamToken(Guid oldToken, string satelliteName, List<CYVIVEX.Service.DTO.V260.CredentialInformation> team)
+        {
+            lock (m_lock)
+            {
+                if (team != null && m_tokens.TryGetValue(oldToken, out SessionKey key) && string.Equals(key.Device, satelliteName, StringComparison.OrdinalIgnoreCase)
+                    && m_sessions.TryGetValue(key, out SessionInformation session) && session.Session is CYVIVEXTeamSession teamSession)
+                {
+                    var members = new HashSet<string>(teamSession.Members.Select(m => m.LoginName), StringComparer.OrdinalIgnoreCase);
+                    if (members.SetEquals(team.Select(m => m.UserName)))
+                    {
+                        return new CreateSessionInformation { SatelliteOK = true, LoginOK = true, Token = RenewToken(key, session), Session = session.Session };
+                    }
+                }
+            }
+            return null;
+        }
+
+        private SessionInformation CreateAndAddTeamSession(SessionKey key, SessionDetails information, SatelliteDevice satellite, CYVIVEXClassList<Login> members)
+        {
+            MetaClass mc = CYVIVEXTeamSession.SystemMetaClass(Environment);
+            CYVIVEXTeamSession session = mc != null ? mc.CreateNewInstance() as CYVIVEXTeamSession : null;
+            if (session == null)
+            {
+                return null;
+            }
+            session.Login = members[0];
+            session.Satellite = satellite;
+            session.StampLoginTime();
+            session.SatelliteID = information.SatelliteName;
+            session.ApplicationName = information.Application;
+            session.ContextName = information.Context;
+            session.GEO = information.Geo;
+            session.LicenseExpireTimeStamp = DateTime.Now.AddHours(DEFAULT_SESSION_DURATION_HOURS);
+            session.SetMembers(members);
+            session.Save();
+            SessionInformation result = new SessionInformation(session, information.ClientInformation);
+            lock (m_lock)
+            {
+                m_sessions[key] = result;
+            }
+            return result;
         }
 
         private Guid NewToken(SessionKey key, SessionInformation session)

@@ -5,6 +5,11 @@ namespace CYVIVEX.Kernel
         NotDeleteable,
         RemoveFromOwner,
         Deleteable,
+
+        // The web service's names for the members above.
+        RejectDeletion = NotDeleteable,
+        AllowLinkDeletion = RemoveFromOwner,
+        AllowHardDeletion = Deleteable,
     }
 
     public enum BinariesDeploymentTypes
@@ -44,6 +49,10 @@ namespace CYVIVEX.Kernel
 
         ImportDocuments,
         ExportDocuments,
+
+        // The web service's names for the temporary files (uploads are stored there before they are saved).
+        Temp = TemporaryFiles,
+        Unknown = TemporaryFiles,
     }
 
     public enum FileSystemTypes

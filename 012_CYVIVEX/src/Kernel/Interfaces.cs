@@ -433,6 +433,10 @@ namespace CYVIVEX.Kernel
 
         CYVIVEXClassList<CYVIVEX.Content.ContentClass> RootObjects();
 
+        System.Collections.Generic.List<ViewSortInformation> SortedChildren(CYVIVEX.Content.ACM.IACMCyvivexContent contentObject);
+
+        System.Collections.Generic.List<ViewSortInformation> SortedRootObjects();
+
         bool AddElement(CYVIVEX.Content.ContentClass owner, CYVIVEX.Content.ContentClass child);
 
         bool RemoveElement(CYVIVEX.Content.ContentClass owner, CYVIVEX.Content.ContentClass child);

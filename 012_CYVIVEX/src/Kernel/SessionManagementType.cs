@@ -6,6 +6,9 @@ namespace CYVIVEX.Kernel
   public enum SessionManagementType
   {
     SingleLocal_Management = 0,
-    LAS_Management = 1
+    LAS_Management = 1,
+
+    // The web service's name for local session management.
+    LocalSessions = SingleLocal_Management
   }
 }

@@ -371,6 +371,9 @@ namespace CYVIVEX.Kernel
     SYSREL_METACLASS_ACTION = 252,
     DISPATCHING = 253,
     OCRSCANQUERY = 254,
-    ICON = 255
+    ICON = 255,
+
+    // The web service's name of the relation whose data (application to context) holds the display settings.
+    Display = RELATION_APPLICATION_CONTEXTS
   }
 }

@@ -814,6 +814,10 @@ namespace CYVIVEX.Kernel
     EXP_MIN_SYSMP_UID = 1221,
     IMP_MAX_SYSMP_UID = 1222,
     EXP_MAX_SYSMP_UID = 1223,
-    VALUE_TYPE = 220
+    VALUE_TYPE = 220,
+
+    // The web service's names of the display object link and the image manager link.
+    DisplayData = DISPLAYOBJECT,
+    SystemImageManager = IMAGEMANAGER
   }
 }

@@ -11,6 +11,7 @@ namespace CYVIVEX.Kernel
     Write = 20,
     RestrictiveRead = 30,
     RestrictiveNoRight = 40,
-    Edit = Write
+    Edit = Write,
+    None = NoRight
   }
 }

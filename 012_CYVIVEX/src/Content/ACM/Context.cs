@@ -251,6 +251,22 @@ namespace CYVIVEX.Content.ACM
             return new CYVIVEXClassList<ContentClass>();
         }
 
+        /// <summary>
+        /// The root objects of the context's view with their place in the view.
+        /// </summary>
+        public virtual List<ViewSortInformation> SortedRootObjects()
+        {
+            return View != null ? View.SortedRootObjects() : new List<ViewSortInformation>();
+        }
+
+        /// <summary>
+        /// The children of the owner in the context's view with their place in the view.
+        /// </summary>
+        public virtual List<ViewSortInformation> NextContentLevelSorted(IACMCyvivexContent owner)
+        {
+            return View != null && owner != null ? View.SortedChildren(owner) : new List<ViewSortInformation>();
+        }
+
         public virtual CYVIVEXClassList<ContentClass> NextContentLevel(IACMCyvivexContent owner, IExtendedViewInformation viewInformation, bool isFullBranchSync = false)
         {
             if (owner == null)

@@ -10,7 +10,13 @@ namespace CYVIVEX.Kernel.Classification.SSO
         READ = 0xA,
         WRITE = 0x14,
         CREATE = 0x28,
-        UPLOAD_FILE = 0x50
+        UPLOAD_FILE = 0x50,
+
+        // The web service's names for the operations above.
+        DeltaQuery = READ,
+        UpdateContent = WRITE,
+        CreateContent = CREATE,
+        UploadFile = UPLOAD_FILE
     }
 
     /// <summary>

@@ -16,6 +16,11 @@ namespace CYVIVEX.Kernel.Content.Data.Classes
     ///	</summary>
     public class ViewProvider
     {
+        /// <summary>
+        /// Whether the view caches are used (the service's setting; new providers start enabled).
+        /// </summary>
+        public bool Enabled { get; set; } = true;
+
         #region interfaces
         /// <summary>
         /// Creates the empty cache, the empty update queue and the three locks. The worker thread
