@@ -261,7 +261,7 @@ namespace CYVIVEX.Service
       {
         // split login name
         string userName, domain;
-        if(Login.DeAssembleLoginNames(login, out userName, out domain) == false)
+        if(DomainLogin.DeAssembleLoginNames(login, out userName, out domain) == false)
         {
           userName = login;
           domain = null;
@@ -298,7 +298,7 @@ namespace CYVIVEX.Service
         foreach(var user in team)
         {
           string userName, domain;
-          if(Login.DeAssembleLoginNames(user.UserName, out userName, out domain))
+          if(DomainLogin.DeAssembleLoginNames(user.UserName, out userName, out domain))
           {
             user.UserName = userName;
             user.DomainName = domain;

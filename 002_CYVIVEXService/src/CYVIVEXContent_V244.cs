@@ -287,7 +287,7 @@ namespace CYVIVEX.Service
 
                 // Doubles pass straight through, and other values are tried as a conversion to
                 // double before the generic setter is used.
-                if ((propertyValue is DTO.V210.TypePropertyValue<double?>) && value != null)
+                if ((propertyValue is TypePropertyValue<double?>) && value != null)
                 {
                     if (value is Double)
                     {
@@ -307,7 +307,7 @@ namespace CYVIVEX.Service
 
                 // Only UInt16 is widened to int for nullable-int properties. Any other type falls
                 // through to the generic SetValue.
-                if (propertyValue is DTO.V210.TypePropertyValue<int?> && value != null)
+                if (propertyValue is TypePropertyValue<int?> && value != null)
                 {
                     if (value is UInt16)
                     {

@@ -156,7 +156,7 @@ namespace CYVIVEX.Service
                 bool allSuccess = true;
 
                 // remove content in all parents
-                foreach (ContentClass parent in context.View.Parents(contentObject, false))
+                foreach (ContentClass parent in context.View.Parents(contentObject, null))
                 {
                     // A failed detach does not stop the loop, so the other parents are still
                     // detached and the result is partial.

@@ -31,10 +31,11 @@ namespace CYVIVEX.Service
         /// receives it. Objects that carry no group rights are open to everyone (write); an unknown object gives no
         /// right and no content.
         /// </summary>
-        protected UserRights GetUserRightForContentObject(Context context, Guid id, CYVIVEXSession session, int version, out CyvivexContent content)
+        protected UserRights GetUserRightForContentObject(Context context, string id, CYVIVEXSession session, int version, out CyvivexContent content)
         {
             content = null;
-            ContentClass contentObject = Environment.CYVIVEXDataFactory().ContentObject(id);
+            Guid uid;
+            ContentClass contentObject = Guid.TryParse(id, out uid) ? Environment.CYVIVEXDataFactory().ContentObject(uid) : null;
             if (contentObject == null)
             {
                 return UserRights.NoRight;

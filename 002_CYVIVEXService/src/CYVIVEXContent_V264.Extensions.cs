@@ -4,6 +4,7 @@ using System.Linq;
 using System.ServiceModel;
 using System.Web;
 using CYVIVEX.Kernel;
+using AccessRight = CYVIVEX.Kernel.UserRights;
 using CYVIVEX.Content;
 using System.ServiceModel.Description;
 using System.Reflection;

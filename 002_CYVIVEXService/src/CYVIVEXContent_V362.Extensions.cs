@@ -5,6 +5,7 @@ using System.ServiceModel;
 using System.Web;
 using CYVIVEX.Content;
 using CYVIVEX.Kernel;
+using AccessRight = CYVIVEX.Kernel.UserRights;
 using System.ServiceModel.Description;
 using CYVIVEX.Service.Tool;
 using System.Runtime.CompilerServices;
@@ -74,7 +75,7 @@ namespace CYVIVEX.Service
 								bool managementSuccess = false;
 								if (tryToCheckOut)
 								{
-									managementSuccess = Environment.GetCheckOutManager().TryToCheckOut((IExclusiveAccessItem)cObject, CreateObjectUpdateInfo(currentSession, uc), ref status);
+									managementSuccess = Environment.GetCheckOutManager().TryToCheckOut((IExclusiveAccessItem)cObject, CreateObjectUpdateInfo(currentSession, uc), out status);
 								}
 								else if (tryToRelease)
 								{

@@ -57,6 +57,17 @@ namespace CYVIVEX.Service
 
         internal bool DeltaPushActivated { get; set; }
 
+        /// <summary>
+        /// The session of the caller whose token was validated last; it is the environment's current session until
+        /// ClearCurrentSession.
+        /// </summary>
+        public CYVIVEXSession ExternalSession { get; set; }
+
+        /// <summary>
+        /// Looks up application contexts and their contexts, keeping the applications once loaded.
+        /// </summary>
+        public ContextProvider ContextProvider { get; private set; }
+
         public ViewProvider ViewProvider { get; protected set; }
 
         internal virtual string PushServiceUrl { get; set; }
@@ -99,6 +110,7 @@ namespace CYVIVEX.Service
             : base(dataFactory, validityPeriode, null, sessionMngType, sessionMngUrl)
         {
             TokenValidityDuration = tokenValidityPeriode;
+            ContextProvider = new ContextProvider(this);
             ViewProvider = new ViewProvider();
             ViewProvider.Enabled = ViewCacheEnabled;
 
@@ -355,6 +367,19 @@ namespace CYVIVEX.Service
                 usamDummy = null;
             }
             base.Terminate();
+        }
+
+        public override CYVIVEXSession CurrentSession()
+        {
+            return ExternalSession ?? base.CurrentSession();
+        }
+
+        /// <summary>
+        /// Ends the caller's session as the current session.
+        /// </summary>
+        public void ClearCurrentSession()
+        {
+            ExternalSession = null;
         }
 
         /// <summary>

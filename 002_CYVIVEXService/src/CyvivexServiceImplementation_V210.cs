@@ -1748,7 +1748,7 @@ namespace CYVIVEX.Service
                         children = context.NextContentLevelSorted(owner);
                     else
                     {
-                        CYVIVEXClassList<ContentClass> parents = context.PreviousContentLevel(owner);
+                        CYVIVEXClassList<ContentClass> parents = context.PreviousContentLevel(owner, null);
                         if (parents != null)
                             children = ConvertToViewSortedList(parents);
                     }
@@ -1823,7 +1823,7 @@ namespace CYVIVEX.Service
 
                     if (nextdepth != 0)
                     {
-                        CYVIVEXClassList<ContentClass> nextChildren = context.NextContentLevel(child, false);
+                        CYVIVEXClassList<ContentClass> nextChildren = context.NextContentLevel(child, null, false);
                         nextTreeItems = GetContentDeltaTrees(context, comparedChildren, nextChildren, nextdepth, child.UID, alreadyCheckedRelations, version);
                     }
 

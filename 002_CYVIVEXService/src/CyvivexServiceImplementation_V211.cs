@@ -121,14 +121,14 @@ namespace CYVIVEX.Service
                 if (cacheState != null && args.ChildrenDepth < 0)
                 {
                     // ViewData requested with a fully populated ViewCache
-                    cacheState.GetViewData(args.StartingPoint, args.ParentDepth, args.ChildrenDepth, out allItems, out allRelations, knownContents, version, session);
+                    cacheState.GetViewData((HierarchyStartingPoint)args.StartingPoint, args.ParentDepth, args.ChildrenDepth, ctx.GetGroupRightsEvaluator(), out allItems, out allRelations, knownContents, version, session);
                 }
                 else
                 {
                     // Load directly when the children depth is limited or the ViewCache is disabled.
                     if (args.ChildrenDepth >= 0 || !this.Environment.ViewCacheEnabled)
                     {
-                        this.Environment.ViewProvider.CollectServerContentAndRelations(args.StartingPoint, knownContents, args.ChildrenDepth, args.ParentDepth, ctx, out allItems, out allRelations, version, session);
+                        this.Environment.ViewProvider.CollectServerContentAndRelations((HierarchyStartingPoint)args.StartingPoint, knownContents, args.ChildrenDepth, args.ParentDepth, ctx, out allItems, out allRelations, version, session);
                     }
                 }
 
@@ -346,7 +346,7 @@ namespace CYVIVEX.Service
                                             // Items the session may not see are updated and
                                             // announced, but they are left out of the returned
                                             // Data.
-                                            if (ViewProvider.EvaluateUserRights(clientContent, session))
+                                            if (ViewProvider.EvaluateUserRights(clientContent, session, localCtx.GetGroupRightsEvaluator()))
                                             {
                                                 // The deleted flag is copied to the returned item
                                                 // only when the deletion request itself succeeded.
@@ -442,7 +442,7 @@ namespace CYVIVEX.Service
                                 clientContent = CYVIVEXContent.ToCyvivexContent(localCtx, changedContent, version);
                                 // If the session may not see the object, Data is null while OK can
                                 // still be true.
-                                if (clientContent != null && !ViewProvider.EvaluateUserRights(clientContent, session))
+                                if (clientContent != null && !ViewProvider.EvaluateUserRights(clientContent, session, localCtx.GetGroupRightsEvaluator()))
                                 {
                                     clientContent = null;
                                 }
@@ -527,7 +527,7 @@ namespace CYVIVEX.Service
                                         CyvivexContent newItem = CYVIVEXContent.ToCyvivexContent(localCtx, internalCreatedObject, version);
                                         // The creation is announced to the ViewProvider only when
                                         // the new item is visible to the session.
-                                        if (newItem != null && ViewProvider.EvaluateUserRights(newItem, session))
+                                        if (newItem != null && ViewProvider.EvaluateUserRights(newItem, session, localCtx.GetGroupRightsEvaluator()))
                                         {
                                             result.Data = newItem;
                                             Environment.ViewProvider.OnObjectCreated(internalCreatedObject, Guid.Parse(ownerID), localCtx);
