@@ -9,6 +9,7 @@ namespace CYVIVEX.Service.DTO.V223
     /// </summary>
     [DataContract]
     [KnownType(typeof(CYVIVEX.Service.DTO.V260.AuthenticationResult))]
+    [KnownType(typeof(CYVIVEX.Service.DTO.V480.AuthenticationResult))]
     public class AuthenticationResult
     {
         /// <summary>
