@@ -31,13 +31,37 @@ namespace CYVIVEX.Service.Host
 
         private ServiceHost CreateHost(Type service, Type contract, string path)
         {
-            ServiceHost host = new ServiceHost(service, new Uri(BaseAddress, path + "/"));
+            ServiceHost host = new ContractServiceHost(service, contract, new Uri(BaseAddress, path + "/"));
             // Mono hands a request to the first endpoint whose address starts the request's address: the longer
             // addresses go first (SOAP11 before SOAP, both before the service's own address).
             host.AddServiceEndpoint(contract, new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, "SOAP11");
             host.AddServiceEndpoint(contract, new CustomBinding(new TextMessageEncodingBindingElement(), new HttpTransportBindingElement { MaxReceivedMessageSize = int.MaxValue }), "SOAP");
             host.AddServiceEndpoint(contract, new WebHttpBinding { MaxReceivedMessageSize = int.MaxValue }, "").Behaviors.Add(new WebHttpBehavior());
             return host;
+        }
+
+        /// <summary>
+        /// A host that describes only the contract its endpoints serve. (Mono describes every contract the service
+        /// class implements; for the content service's chain of contracts that takes close to a minute.)
+        /// </summary>
+        private class ContractServiceHost : ServiceHost
+        {
+            private readonly Type m_service;
+            private readonly Type m_contract;
+
+            public ContractServiceHost(Type service, Type contract, Uri address)
+            {
+                m_service = service;
+                m_contract = contract;
+                InitializeDescription(service, new UriSchemeKeyedCollection(address));
+            }
+
+            protected override ServiceDescription CreateDescription(out IDictionary<string, ContractDescription> implementedContracts)
+            {
+                ContractDescription description = ContractDescription.GetContract(m_contract);
+                implementedContracts = new Dictionary<string, ContractDescription> { { description.ConfigurationName, description } };
+                return ServiceDescription.GetService(m_service);
+            }
         }
 
         public void Open()
