@@ -50,6 +50,13 @@ namespace CYVIVEX.Kernel
         ImportDocuments,
         ExportDocuments,
 
+        // Web content types the cloud file system (004) names; GetDocumentPath has no folder of its own for them.
+        DynamicPages,
+        StyleSheets,
+        Javascript,
+        MiscellaneousData,
+        Media,
+
         // The web service's names for the temporary files (uploads are stored there before they are saved).
         Temp = TemporaryFiles,
         Unknown = TemporaryFiles,

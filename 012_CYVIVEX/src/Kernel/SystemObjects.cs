@@ -372,6 +372,16 @@ namespace CYVIVEX.Kernel
     DISPATCHING = 253,
     OCRSCANQUERY = 254,
     ICON = 255,
+    /// <summary>
+    /// The root system classes the code generator (005) collects, under an older kernel's names:
+    /// SysAny and Instance are the system root and the base class; the others have no object here.
+    /// </summary>
+    SysAny = SYSROOT,
+    Instance = BASECLASS,
+    Right = 500,
+    UsersFolderRoot = 501,
+    LogsFolder = 502,
+    ContentFactory = 503,
 
     // The web service's name of the relation whose data (application to context) holds the display settings.
     Display = RELATION_APPLICATION_CONTEXTS

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using CYVIVEX.Abstract.Content;
+using CYVIVEX.Library;
 using CYVIVEX.Library.Classes;
 using CYVIVEX.Library.Enum;
 using CYVIVEX.Library.Interfaces;
@@ -383,7 +384,7 @@ namespace CYVIVEX.SyncHandler
                 OnConnectionLost();
                 // Polling starts last, after the mode switch and the notifications, so a quick
                 // reconnect cannot restore the mode before it was saved.
-                StartServicePolling(STABLE_CONNECTION_TIME_SECONDS, POLLING_INTERVAL_SECONDS);
+                StartServicePolling(STABLE_CONNECTION_TIME_SECONDS, POLLING_INTERVAL_SECONDS * 1000);
             }
         }
 

@@ -10,7 +10,17 @@ namespace CYVIVEX.Abstract.Content
         NoRight = 0,
         Read = 10,
         Write = 20,
-        Default = Write
+        Default = Write,
+        // Names the classification part (017) uses.
+        Invalid = NoRight,
+        R = Read,
+        Deprecated = Read,
+        W = Write,
+        ReadWrite = Write,
+        // Name the WinX classification part (024) uses.
+        ReadOnly = Read,
+        // Name the data provider's (009) paste check uses; the client knows read and write only.
+        Execute = Write
     }
 
     public static class UserRightsUtil

@@ -12,5 +12,15 @@ namespace CYVIVEX.Abstract.Content
         SystemReadUserWrite = 30,
         LOCKED = Read,
         UNLOCKED = ReadWrite,
+        // Names the classification part (017) uses.
+        Locked = LOCKED,
+        Undefined = Read,
+        In = UNLOCKED,
+        Lock = ReadWrite,
+        // Name the WinX classification part (024) uses.
+        notLocked = UNLOCKED,
+        // Lock kinds the data provider (009) copies values and validation stamps for; the service's codes stop at 30.
+        Security = 40,
+        Validation = 50,
     }
 }
