@@ -13,6 +13,7 @@ namespace CYVIVEX.Service
 
   using CYVIVEX.Service.DTO.V220;  
   using CYVIVEX.Service.Tool;
+  using DataFactory = CYVIVEX.Service.Tool.DataFactory;
   using CYVIVEX.Injection;
   using CYVIVEX.Cloud;
 

@@ -1401,7 +1401,7 @@ namespace CYVIVEX.Service
         /// <returns></returns>
         protected virtual ContentClass InternalCreateContent(string ownerID, CyvivexContent dataShipment, ErrorContainer result, ref UpdateContentDiagnostics diagnostics, ref CreateContentResult createContentResult, Context context, CYVIVEXSession currentSession)
         {
-            CYVIVEXDataFactory factory = (CYVIVEXDataFactory)Environment.DataFactory;
+            IUBIKDataFactory factory = (IUBIKDataFactory)Environment.DataFactory;
             ContentClass newCC = null;
 
             ContentClass owner = null;
