@@ -3,9 +3,8 @@ using CYVIVEX.Kernel;
 using System.Reflection;
 using CYVIVEX.Service.Tool;
 using CYVIVEX.Service.DTO.V223;
-using CYVIVEX.SSO.Util;
 using CYVIVEX.Service.DTO.V360;
-using CYVIVEX.Kernel.Classification.PasswordManagement;
+using LoginDetails = CYVIVEX.Service.DTO.V360.LoginDetails;
 using CYVIVEX.Content.ACM;
 using System.ServiceModel.Web;
 
@@ -51,6 +50,23 @@ namespace CYVIVEX.Service
 			{
 				return base.CreateAuthenticationProcessor(out errorCode);
 			}
+		}
+
+		/// <summary>
+		/// Header login through the processor that fits the request's headers (single sign-on token, or login
+		/// name and password).
+		/// </summary>
+		public override AuthenticationResult Authenticate_V223()
+		{
+			AuthenticationErrorCode errorCode;
+			AuthenticationProcessor processor = CreateAuthenticationProcessor(out errorCode);
+			if (processor != null)
+			{
+				return processor.Authenticate();
+			}
+			AuthenticationResult result = DataFactory.CreateAuthenticationResult(ServiceVersion());
+			result.ErrorCode = (int)errorCode;
+			return result;
 		}
 
 		public LoginDetails LoginDetails(string token, string version)

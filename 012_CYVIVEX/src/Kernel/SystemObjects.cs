@@ -729,6 +729,9 @@ namespace CYVIVEX.Kernel
     Right = 500,
     UsersFolderRoot = 501,
     LogsFolder = 502,
-    ContentFactory = 503
+    ContentFactory = 503,
+
+    // The web service's name of the relation whose data (application to context) holds the display settings.
+    Display = RELATION_APPLICATION_CONTEXTS
   }
 }
