@@ -427,37 +427,6 @@ namespace CYVIVEX.Kernel
         }
 
         /// <summary>
-        /// The children of the object with their place in the view: the group is the position of the view item that
-        /// finds a child, the order its position within that item (sorted by the item's sort criteria, else as found).
-        /// A child found by several items keeps its first place.
-        /// </summary>
-        public virtual List<ViewSortInformation> SortedChildren(IACMCyvivexContent contentObject)
-        {
-            List<ViewSortInformation> result = new List<ViewSortInformation>();
-            HashSet<Guid> added = new HashSet<Guid>();
-            int group = 0;
-            foreach (VirtualViewItem virtualItem in ChildItems(contentObject, false))
-            {
-                List<ContentClass> children = new List<ContentClass>(virtualItem.Children(false));
-                IComparer<BaseClass> comparer = virtualItem.ViewItem is BaseViewItem ? ((BaseViewItem)virtualItem.ViewItem).CreateComparer() : null;
-                if (comparer != null)
-                {
-                    children.Sort(comparer);
-                }
-                int order = 0;
-                foreach (ContentClass child in children)
-                {
-                    if (ValidateSingleChildResult(child) && added.Add(child.UID))
-                    {
-                        result.Add(new ViewSortInformation(child, group, order++));
-                    }
-                }
-                group++;
-            }
-            return result;
-        }
-
-        /// <summary>
         /// The root objects with their place in the view (one group, in the order found).
         /// </summary>
         public virtual List<ViewSortInformation> SortedRootObjects()
