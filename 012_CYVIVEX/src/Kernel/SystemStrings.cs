@@ -950,6 +950,10 @@ namespace CYVIVEX.Kernel
     System_MultilangName = 1363,
     UID_SYS_CONTENT_CONFIGURATION_OBJECT_UID = 1364,
     UserBehavior_TFA_Expires = 1365,
-    index = 1366
+    index = 1366,
+
+    // The web service's names of the display object link and the image manager link.
+    DisplayData = DISPLAYOBJECT,
+    SystemImageManager = IMAGEMANAGER
   }
 }

@@ -356,6 +356,25 @@ namespace CYVIVEX.Kernel
             return Children(contentObject, false, viewInformation);
         }
 
+        /// <summary>
+        ///   The children of <paramref name="contentObject" /> in view order: sorted items by group and
+        ///   order id first, then by display strings; each entry carries the item's group and order id
+        ///   (0 for items that are not sorted items).
+        /// </summary>
+        public virtual List<ViewSortInformation> SortedChildren(IACMCyvivexContent contentObject)
+        {
+            List<ContentClass> children = Children(contentObject).ToList();
+            children.Sort(new CYVIVEX.Kernel.Comparer.SortedItemComparer());
+
+            List<ViewSortInformation> result = new List<ViewSortInformation>();
+            foreach (ContentClass child in children)
+            {
+                CYVIVEX.Kernel.Classification.ISortedItem sorted = child as CYVIVEX.Kernel.Classification.ISortedItem;
+                result.Add(new ViewSortInformation(child, sorted != null ? sorted.GROUPID : 0, sorted != null ? sorted.ORDERID : 0));
+            }
+            return result;
+        }
+
         /// <inheritdoc />
         public virtual CYVIVEXClassList<ContentClass> ChildrenForBranchSync(IACMCyvivexContent contentObject, IExtendedViewInformation viewInfo)
         {
@@ -408,6 +427,19 @@ namespace CYVIVEX.Kernel
         }
 
         /// <summary>
+        /// The root objects with their place in the view (one group, in the order found).
+        /// </summary>
+        public virtual List<ViewSortInformation> SortedRootObjects()
+        {
+            List<ViewSortInformation> result = new List<ViewSortInformation>();
+            foreach (ContentClass root in RootObjects())
+            {
+                result.Add(new ViewSortInformation(root, 0, result.Count));
+            }
+            return result;
+        }
+
+        /// <summary>
         ///   Evaluates all <see cref="ContentClass" />-instances that qualify as root-item for the given view.
         /// </summary>
         public virtual CYVIVEXClassList<ContentClass> RootObjects()
@@ -432,36 +464,6 @@ namespace CYVIVEX.Kernel
                 }
             }
             return rvList;
-        }
-
-        /// <summary>
-        ///   The root objects with their group and order ids (GROUPID/ORDERID of sorted items, else 0), sorted by group, then order.
-        /// </summary>
-        public virtual List<ViewSortInformation> SortedRootObjects()
-        {
-            return ToSortedList(RootObjects());
-        }
-
-        /// <summary>
-        ///   The children of <paramref name="contentObject" /> with their group and order ids, sorted by group, then order.
-        /// </summary>
-        public virtual List<ViewSortInformation> SortedChildren(IACMCyvivexContent contentObject)
-        {
-            return ToSortedList(Children(contentObject));
-        }
-
-        private static List<ViewSortInformation> ToSortedList(CYVIVEXClassList<ContentClass> contents)
-        {
-            List<ViewSortInformation> result = new List<ViewSortInformation>();
-            foreach (ContentClass content in contents)
-            {
-                int groupID, orderID;
-                if (!content.TryGetValue(Classification.SortedItemClassification.GROUPID_PROPERTY_NAME, out groupID)) groupID = 0;
-                if (!content.TryGetValue(Classification.SortedItemClassification.ORDERID_PROPERTY_NAME, out orderID)) orderID = 0;
-                result.Add(new ViewSortInformation(content, groupID, orderID));
-            }
-            // OrderBy is stable: entries with equal ids keep the view's order.
-            return result.OrderBy(i => i.GroupID).ThenBy(i => i.OrderID).ToList();
         }
 
         /// <summary>
