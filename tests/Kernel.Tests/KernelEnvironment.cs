@@ -29,10 +29,10 @@ namespace CYVIVEX.Tests.Kernel
         public KernelEnvironment()
         {
             Environment = new CYVIVEXEnvironment(Factory.Object, 0);
-            foreach (SystemStrings name in new[] { SystemStrings.CTS, SystemStrings.UTS, SystemStrings.VERSION, SystemStrings.DELSTATUS, SystemStrings.CREATESESSION,
-                SystemStrings.UPDATESESSION, SystemStrings.FILTERMETACLASS, SystemStrings.METACLASS, SystemStrings.INHERIT, SystemStrings.RELLEFTUID, SystemStrings.RELRIGHTUID,
-                SystemStrings.TARGETTYPELEFT, SystemStrings.RELATIONDATAMETACLASS, SystemStrings.ACM_VISIBILITY, SystemStrings.LOCKSTATUS, SystemStrings.ACM_DELETE_CONFIGURATION })
-                Environment.AddSystemString(name, name.ToString());
+            // Each system string under its own name (by name: the name of a value that has aliases may be any of them).
+            foreach (string name in new[] { "CTS", "UTS", "VERSION", "DELSTATUS", "CREATESESSION", "UPDATESESSION", "FILTERMETACLASS", "METACLASS", "INHERIT",
+                "RELLEFTUID", "RELRIGHTUID", "TARGETTYPELEFT", "RELATIONDATAMETACLASS", "ACM_VISIBILITY", "LOCKSTATUS", "ACM_DELETE_CONFIGURATION" })
+                Environment.AddSystemString((SystemStrings)Enum.Parse(typeof(SystemStrings), name), name);
             Factory.Setup(f => f.UpdateRecords(It.IsAny<IUpdateRecordItem[]>(), out It.Ref<CYVIVEXClassList<BaseClass>>.IsAny)).Returns((IUpdateRecordItem[] records, CYVIVEXClassList<BaseClass> conflicts) =>
             {
                 Stored.AddRange(records.Select(r => r.DataObject).Except(Stored));

@@ -97,7 +97,7 @@ namespace CYVIVEX.Data.Initialize {
             // Also Thumbnail (16) cannot be addd as property (in later versions we may allow this) (B305)
             ssl1_1.RemoveSelectiveItem((int)PropertyTypes.Thumbnail);
 
-            ssl1_1.Name = SystemObjects.PropertyTypeSelectiveList.ToString();
+            ssl1_1.Name = nameof(SystemObjects.PropertyTypeSelectiveList);
             // The UID comes from the system object, so the same list has the same identity on
             // every start and in every database.
             ssl1_1.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.PropertyTypeSelectiveList));
@@ -108,7 +108,7 @@ namespace CYVIVEX.Data.Initialize {
             // #2 System.SystemObjects
 
             SystemSelectiveList ssl1_2 = new SystemSelectiveList(Environment, typeof(SystemObjects));
-            ssl1_2.Name = SystemObjects.SystemObjectsSelectiveList.ToString();
+            ssl1_2.Name = nameof(SystemObjects.SystemObjectsSelectiveList);
             ssl1_2.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.SystemObjectsSelectiveList));
 
             Environment.AddSystemObject(SystemObjects.SystemObjectsSelectiveList, ssl1_2);
@@ -117,7 +117,7 @@ namespace CYVIVEX.Data.Initialize {
             // #3 System.SystemStrings
 
             SystemSelectiveList ssl1_3 = new SystemSelectiveList(Environment, typeof(SystemStrings));
-            ssl1_3.Name = SystemObjects.SystemStringsSelectiveList.ToString();
+            ssl1_3.Name = nameof(SystemObjects.SystemStringsSelectiveList);
             ssl1_3.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.SystemStringsSelectiveList));
 
             Environment.AddSystemObject(SystemObjects.SystemStringsSelectiveList, ssl1_3);
@@ -126,7 +126,7 @@ namespace CYVIVEX.Data.Initialize {
             // #4 System.SystemSettings
 
             SystemSelectiveList ssl1_4 = new SystemSelectiveList(Environment, typeof(SystemSettings));
-            ssl1_4.Name = SystemObjects.SystemSettingsSelectiveList.ToString();
+            ssl1_4.Name = nameof(SystemObjects.SystemSettingsSelectiveList);
             ssl1_4.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.SystemSettingsSelectiveList));
 
             Environment.AddSystemObject(SystemObjects.SystemSettingsSelectiveList, ssl1_4);
@@ -135,7 +135,7 @@ namespace CYVIVEX.Data.Initialize {
             // #6 System.ConditionalOperator
 
             SystemSelectiveList ssl1_6 = new SystemSelectiveList(Environment, typeof(RuleOperator));
-            ssl1_6.Name = SystemObjects.ConditionalOperatorSelectiveList.ToString();
+            ssl1_6.Name = nameof(SystemObjects.ConditionalOperatorSelectiveList);
             ssl1_6.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.ConditionalOperatorSelectiveList));
 
             Environment.AddSystemObject(SystemObjects.ConditionalOperatorSelectiveList, ssl1_6);
@@ -144,7 +144,7 @@ namespace CYVIVEX.Data.Initialize {
             // #7 ACMSelectiveList
 
             SystemSelectiveList ssl1_7 = new SystemSelectiveList(Environment, typeof(DeviceStatus));
-            ssl1_7.Name = SystemObjects.DeviceStatusSelectiveList.ToString();
+            ssl1_7.Name = nameof(SystemObjects.DeviceStatusSelectiveList);
             ssl1_7.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.DeviceStatusSelectiveList));
 
             Environment.AddSystemObject(SystemObjects.DeviceStatusSelectiveList, ssl1_7);
@@ -152,7 +152,7 @@ namespace CYVIVEX.Data.Initialize {
 
             // Report type
             var rt1_7 = new SystemSelectiveList(Environment, typeof(ReportType));
-            rt1_7.Name = SystemObjects.ReportTypeSelectiveList.ToString();
+            rt1_7.Name = nameof(SystemObjects.ReportTypeSelectiveList);
             rt1_7.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.ReportTypeSelectiveList));
 
             Environment.AddSystemObject(SystemObjects.ReportTypeSelectiveList, rt1_7);
@@ -160,7 +160,7 @@ namespace CYVIVEX.Data.Initialize {
 
             // Data exchange (V2_0)
             var ssl1_8 = new SystemSelectiveList(Environment, typeof(DataExchangeImportStatus));
-            ssl1_8.Name = SystemObjects.DataExchangeStatusSelectiveList.ToString();
+            ssl1_8.Name = nameof(SystemObjects.DataExchangeStatusSelectiveList);
             ssl1_8.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.DataExchangeStatusSelectiveList));
 
             Environment.AddSystemObject(SystemObjects.DataExchangeStatusSelectiveList, ssl1_8);
@@ -180,7 +180,7 @@ namespace CYVIVEX.Data.Initialize {
 
                 // PropertyIndexType (V2_0)
                 var ssl2_1 = new SystemSelectiveList(Environment, typeof(PropertyIndexTypes));
-                ssl2_1.Name = SystemObjects.PropertyIndexTypeSelectiveList.ToString();
+                ssl2_1.Name = nameof(SystemObjects.PropertyIndexTypeSelectiveList);
                 ssl2_1.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.PropertyIndexTypeSelectiveList));
 
                 Environment.AddSystemObject(SystemObjects.PropertyIndexTypeSelectiveList, ssl2_1);
@@ -201,7 +201,7 @@ namespace CYVIVEX.Data.Initialize {
 
                 // Byte stream type (V2_1)
                 list = new SystemSelectiveList(Environment, typeof(ByteStreamTypes));
-                list.Name = SystemObjects.ByteStreamTypeSelectiveList.ToString();
+                list.Name = nameof(SystemObjects.ByteStreamTypeSelectiveList);
                 list.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.ByteStreamTypeSelectiveList));
 
                 Environment.AddSystemObject(SystemObjects.ByteStreamTypeSelectiveList, list);
@@ -215,7 +215,7 @@ namespace CYVIVEX.Data.Initialize {
 
                 // ACM visibility (V2_1)
                  list = new SystemSelectiveList(Environment, typeof(ACMVisibility));
-                 list.Name = SystemObjects.ACMVisibilitySelectiveList.ToString();
+                 list.Name = nameof(SystemObjects.ACMVisibilitySelectiveList);
                  list.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.ACMVisibilitySelectiveList));
 
                  Environment.AddSystemObject(SystemObjects.ACMVisibilitySelectiveList, list);
@@ -223,7 +223,7 @@ namespace CYVIVEX.Data.Initialize {
 
                  // Data proxy type (V2_1)
                  list = new SystemSelectiveList(Environment, typeof(Interface.ProxyType));
-                 list.Name = SystemObjects.DataProxyTypeSelectiveList.ToString();
+                 list.Name = nameof(SystemObjects.DataProxyTypeSelectiveList);
                  list.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.DataProxyTypeSelectiveList));
 
                  Environment.AddSystemObject(SystemObjects.DataProxyTypeSelectiveList, list);
@@ -231,7 +231,7 @@ namespace CYVIVEX.Data.Initialize {
 
                  // Data proxy status (V2_1)
                  list = new SystemSelectiveList(Environment, typeof(Interface.ProxyImportStatus));
-                 list.Name = SystemObjects.DataProxyImportStatusList.ToString();
+                 list.Name = nameof(SystemObjects.DataProxyImportStatusList);
                  list.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.DataProxyImportStatusList));
 
                  Environment.AddSystemObject(SystemObjects.DataProxyImportStatusList, list);
@@ -250,7 +250,7 @@ namespace CYVIVEX.Data.Initialize {
 
                 // Kernel versions (V2_2)
                 list = new SystemSelectiveList(Environment, typeof(KernelVersions));
-                list.Name = SystemObjects.KernelVersionsSelectiveList.ToString();
+                list.Name = nameof(SystemObjects.KernelVersionsSelectiveList);
                 list.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.KernelVersionsSelectiveList));
 
                 Environment.AddSystemObject(SystemObjects.KernelVersionsSelectiveList, list);
@@ -263,7 +263,7 @@ namespace CYVIVEX.Data.Initialize {
 
                 // Value compare modes (V2_2_1)
                 list = new SystemSelectiveList(Environment, typeof(ValueCompareModes));
-                list.Name = SystemObjects.ValueCompareModesSelectiveList.ToString();
+                list.Name = nameof(SystemObjects.ValueCompareModesSelectiveList);
                 list.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.ValueCompareModesSelectiveList));
 
                 Environment.AddSystemObject(SystemObjects.ValueCompareModesSelectiveList, list);
@@ -276,7 +276,7 @@ namespace CYVIVEX.Data.Initialize {
 
                 // DataProxyExport status (V2_2_2)
                 list = new SystemSelectiveList(Environment, typeof(Interface.ProxyExportStatus));
-                list.Name = SystemObjects.DataProxyExportStatusList.ToString();
+                list.Name = nameof(SystemObjects.DataProxyExportStatusList);
                 list.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.DataProxyExportStatusList));
 
                 Environment.AddSystemObject(SystemObjects.DataProxyExportStatusList, list);
@@ -284,7 +284,7 @@ namespace CYVIVEX.Data.Initialize {
 
                 // DataProxyExport update modes (V2_2_2)
                 list = new SystemSelectiveList(Environment, typeof(Interface.ProxyUpdateModes));
-                list.Name = SystemObjects.DataProxyUpdateModesList.ToString();
+                list.Name = nameof(SystemObjects.DataProxyUpdateModesList);
                 list.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.DataProxyUpdateModesList));
 
                 Environment.AddSystemObject(SystemObjects.DataProxyUpdateModesList, list);
@@ -297,7 +297,7 @@ namespace CYVIVEX.Data.Initialize {
 
                 // Interface.HandShakeModes
                 list = new SystemSelectiveList(Environment, typeof(Interface.HandshakeModes));
-                list.Name = SystemObjects.InterfaceHandShakeModesList.ToString();
+                list.Name = nameof(SystemObjects.InterfaceHandShakeModesList);
                 list.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.InterfaceHandShakeModesList));
 
                 Environment.AddSystemObject(SystemObjects.InterfaceHandShakeModesList, list);
@@ -305,7 +305,7 @@ namespace CYVIVEX.Data.Initialize {
 
                 // Interface.InterfaceExecutionStatus
                 list = new SystemSelectiveList(Environment, typeof(Interface.InterfaceExecutionStatus));
-                list.Name = SystemObjects.InterfaceExecutionStatusList.ToString();
+                list.Name = nameof(SystemObjects.InterfaceExecutionStatusList);
                 list.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.InterfaceExecutionStatusList));
 
                 Environment.AddSystemObject(SystemObjects.InterfaceExecutionStatusList, list);
@@ -313,7 +313,7 @@ namespace CYVIVEX.Data.Initialize {
 
                 // Interface.InterfaceUpdateModes
                 list = new SystemSelectiveList(Environment, typeof(Interface.InterfaceUpdateModes));
-                list.Name = SystemObjects.InterfaceUpdateModesList.ToString();
+                list.Name = nameof(SystemObjects.InterfaceUpdateModesList);
                 list.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.InterfaceUpdateModesList));
 
                 Environment.AddSystemObject(SystemObjects.InterfaceUpdateModesList, list);
@@ -333,7 +333,7 @@ namespace CYVIVEX.Data.Initialize {
 
                 // UIActionKey (V2_3_2) SL1_12 (V2.3.2) BDM6
                 list = new SystemSelectiveList(Environment, typeof(Controls.UIActionKey));
-                list.Name = SystemObjects.UIActionKeySelectiveList.ToString();
+                list.Name = nameof(SystemObjects.UIActionKeySelectiveList);
                 list.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.UIActionKeySelectiveList));
 
                 Environment.AddSystemObject(SystemObjects.UIActionKeySelectiveList, list);
@@ -341,7 +341,7 @@ namespace CYVIVEX.Data.Initialize {
 
                 // ParameterKey (V2_3_2) SL1_13 (V2.3.2) BDM6
                 list = new SystemSelectiveList(Environment, typeof(Controls.ParameterKey));
-                list.Name = SystemObjects.ParameterKeySelectiveList.ToString();
+                list.Name = nameof(SystemObjects.ParameterKeySelectiveList);
                 list.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.ParameterKeySelectiveList));
 
                 Environment.AddSystemObject(SystemObjects.ParameterKeySelectiveList, list);
@@ -349,7 +349,7 @@ namespace CYVIVEX.Data.Initialize {
 
                 // ParameterEvaluationType (V2_3_2) SL1_14 (V2.3.2) BDM6
                 list = new SystemSelectiveList(Environment, typeof(Controls.ParameterEvaluationType));
-                list.Name = SystemObjects.ParameterEvaluationTypeSelectiveList.ToString();
+                list.Name = nameof(SystemObjects.ParameterEvaluationTypeSelectiveList);
                 list.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.ParameterEvaluationTypeSelectiveList));
 
                 Environment.AddSystemObject(SystemObjects.ParameterEvaluationTypeSelectiveList, list);
@@ -381,7 +381,7 @@ namespace CYVIVEX.Data.Initialize {
                 // UserRights (V2_4_0)
 
                 ssl2_4 = new SystemSelectiveList(Environment, typeof(UserRights));
-                ssl2_4.Name = SystemObjects.UserRightsSelectiveList.ToString();
+                ssl2_4.Name = nameof(SystemObjects.UserRightsSelectiveList);
                 ssl2_4.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.UserRightsSelectiveList));
 
                 Environment.AddSystemObject(SystemObjects.UserRightsSelectiveList, ssl2_4);

@@ -24,7 +24,7 @@ namespace CYVIVEX.Data.Initialize {
 
             // V2_5_0 - PresetKeys)
             var ssl2_5 = new SystemSelectiveList(Environment, typeof(PresetKeys));
-            ssl2_5.Name = SystemObjects.PresetKeyDisplayNameSelectiveList.ToString();
+            ssl2_5.Name = nameof(SystemObjects.PresetKeyDisplayNameSelectiveList);
             ssl2_5.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.PresetKeyDisplayNameSelectiveList));
 
             Environment.AddSystemObject(SystemObjects.PresetKeyDisplayNameSelectiveList, ssl2_5);
@@ -32,7 +32,7 @@ namespace CYVIVEX.Data.Initialize {
 
             // V2_5_0 - PresetRestrictionLevel)
             ssl2_5 = new SystemSelectiveList(Environment, typeof(PresetRestrictionLevel));
-            ssl2_5.Name = SystemObjects.PresetRestrictionLevelSelectiveList.ToString();
+            ssl2_5.Name = nameof(SystemObjects.PresetRestrictionLevelSelectiveList);
             ssl2_5.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.PresetRestrictionLevelSelectiveList));
 
             Environment.AddSystemObject(SystemObjects.PresetRestrictionLevelSelectiveList, ssl2_5);
@@ -48,7 +48,7 @@ namespace CYVIVEX.Data.Initialize {
 
             // V2.5 Migrate)
             ssl2_5 = new SystemSelectiveList(Environment, typeof(DeleteStatus));
-            ssl2_5.Name = SystemObjects.DeleteStatusSelectiveList.ToString();
+            ssl2_5.Name = nameof(SystemObjects.DeleteStatusSelectiveList);
             ssl2_5.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.DeleteStatusSelectiveList));
 
             Environment.AddSystemObject(SystemObjects.DeleteStatusSelectiveList, ssl2_5);

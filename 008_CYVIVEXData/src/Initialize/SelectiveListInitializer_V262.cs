@@ -22,7 +22,7 @@ namespace CYVIVEX.Data.Initialize
             // Lock-state list. The UID comes from SystemUIDProvider, so it is the same in every
             // installation and references to it keep resolving.
             SystemSelectiveList lockStatus = new SystemSelectiveList(Environment, typeof(LockStatus));
-            lockStatus.Name = SystemObjects.LockStatus.ToString();
+            lockStatus.Name = nameof(SystemObjects.LockStatus);
             lockStatus.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.LockStatus));
             // Registering the list as a system object lets other code look it up by key instead of
             // by UID.
@@ -30,7 +30,7 @@ namespace CYVIVEX.Data.Initialize
             AddSelectiveList(lockStatus);
 
             SystemSelectiveList osTypesList = new SystemSelectiveList(Environment, typeof(OSTypes));
-            osTypesList.Name = SystemObjects.OSTypes.ToString();
+            osTypesList.Name = nameof(SystemObjects.OSTypes);
             osTypesList.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.OSTypes));
             Environment.AddSystemObject(SystemObjects.OSTypes, osTypesList);
             AddSelectiveList(osTypesList);

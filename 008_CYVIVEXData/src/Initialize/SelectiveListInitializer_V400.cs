@@ -54,14 +54,14 @@ namespace CYVIVEX.Data.Initialize
 
 
             SystemSelectiveList propCategory = new SystemSelectiveList(Environment, typeof(PropertyCategory));
-            propCategory.Name = SystemObjects.PropertyCategory.ToString();
+            propCategory.Name = nameof(SystemObjects.PropertyCategory);
             propCategory.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.PropertyCategory));
             Environment.AddSystemObject(SystemObjects.PropertyCategory, propCategory);
             AddSelectiveList(propCategory);
 
 
             SystemSelectiveList workflowCategory = new SystemSelectiveList(Environment, typeof(WorkflowCategory));
-            workflowCategory.Name = SystemObjects.WorkflowCategory.ToString();
+            workflowCategory.Name = nameof(SystemObjects.WorkflowCategory);
             workflowCategory.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.WorkflowCategory));
             Environment.AddSystemObject(SystemObjects.WorkflowCategory, workflowCategory);
             AddSelectiveList(workflowCategory);

@@ -19,7 +19,7 @@ namespace CYVIVEX.Data.Initialize
 
 
             SystemSelectiveList markerTypes = new SystemSelectiveList(Environment, typeof(ScanMarkerType));
-            markerTypes.Name = SystemObjects.ScanMarkerType.ToString();
+            markerTypes.Name = nameof(SystemObjects.ScanMarkerType);
             markerTypes.SetUID(SystemUIDProvider.GetSystemUID(SystemObjects.ScanMarkerType));
             Environment.AddSystemObject(SystemObjects.ScanMarkerType, markerTypes);
             AddSelectiveList(markerTypes);

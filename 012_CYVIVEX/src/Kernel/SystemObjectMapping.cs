@@ -16,9 +16,9 @@ namespace CYVIVEX.Kernel
 		/// </summary>
 		public override String Name
 		{
-			// The name is derived from KEY and the setter ignores assignments. A KEY that is not a
-			// defined SystemObjects value gives null.
-			get { return Enum.GetName(typeof(SystemObjects), KEY); }
+			// The name is derived from KEY (the member first declared with it) and the setter
+			// ignores assignments. A KEY that is not a defined SystemObjects value gives null.
+			get { return Utility.EnumUtility.GetMember((SystemObjects)KEY)?.Name; }
 			set { }
 		}
 

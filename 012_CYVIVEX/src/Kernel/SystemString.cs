@@ -16,9 +16,9 @@ namespace CYVIVEX.Kernel
 		/// </summary>
 		public override String Name
 		{
-			// The name is derived from KEY and the setter ignores assignments. An undefined key
-			// gives null.
-			get { return Enum.GetName(typeof(SystemStrings), KEY); }
+			// The name is derived from KEY (the member first declared with it) and the setter
+			// ignores assignments. An undefined key gives null.
+			get { return Utility.EnumUtility.GetMember((SystemStrings)KEY)?.Name; }
 			set { }
 		}
 

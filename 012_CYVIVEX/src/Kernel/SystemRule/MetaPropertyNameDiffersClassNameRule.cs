@@ -91,7 +91,7 @@ namespace CYVIVEX.Kernel.SystemRule
                 item.Description = descr;
                 // Violations of this rule always point at the name property of the offending
                 // MetaProperty.
-                item.PropertyName = SystemStrings.NAME.ToString();
+                item.PropertyName = nameof(SystemStrings.NAME);
                 return item;
             }
             return null;

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 
 namespace CYVIVEX.Kernel.Utility
 {
@@ -72,9 +73,9 @@ namespace CYVIVEX.Kernel.Utility
                 throw new ArgumentNullException("Item must not be null!");
             }
 
-            // Falls back to ToString when no field has that name, such as a combined flags value,
-            // or when the field has no attributes.
-            var memInfo = item.GetType().GetField(item.ToString());
+            // Falls back to the member's name when it has no attributes, and to ToString when no
+            // member has the value, such as a combined flags value.
+            var memInfo = GetMember(item);
             if (memInfo != null)
             {
                 var attList = memInfo.GetCustomAttributesData();
@@ -86,7 +87,20 @@ namespace CYVIVEX.Kernel.Utility
                     return (string)attList[0].NamedArguments.First().TypedValue.Value;
                 }
             }
-            return item.ToString();
+            return memInfo?.Name ?? item.ToString();
+        }
+
+        /// <summary>
+        /// Gets the member first declared with the value of an enum item, or null when no member
+        /// has it. Enum.GetName and ToString give any one of the names of a value that has several
+        /// (the aliases other parts use), so a name the code relies on is taken from here.
+        /// </summary>
+        /// <param name="item">The enum item.</param>
+        public static FieldInfo GetMember(object item)
+        {
+            object value = Convert.ChangeType(item, Enum.GetUnderlyingType(item.GetType()));
+            return item.GetType().GetFields(BindingFlags.Public | BindingFlags.Static)
+                .Where(field => value.Equals(field.GetRawConstantValue())).OrderBy(field => field.MetadataToken).FirstOrDefault();
         }
     }
 }
