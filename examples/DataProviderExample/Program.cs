@@ -33,7 +33,7 @@ namespace CYVIVEX.Examples.DataProviderExample
         {
             var protocol = Setting("service:ContentProtocol", "http");
             var address = Setting("service:ContentAddress", "127.0.0.1");
-            var port = int.Parse(Setting("service:ContentPort", "8080"));
+            var port = int.Parse(Setting("service:ContentPort", "8733"));
             return new DataProviderSettings
             {
                 Application = Setting("service:Application"), Context = Setting("service:Context"),
