@@ -5,6 +5,7 @@ using CYVIVEX.SmartModelling.UI.Modules.Pickers;
 using CYVIVEX.SmartModelling.Common.Models.Enum;
 using System.Windows.Data;
 using CYVIVEX.SmartModelling.Common.SmartModels;
+using Delta = CYVIVEX.SmartModelling.Common.SmartModels.Delta;
 using Caliburn.Micro;
 using CYVIVEX.SmartModelling.UI.Common.DragDrop;
 using System;
@@ -12,8 +13,7 @@ using CYVIVEX.SmartModelling.Common.Models;
 using System.Linq;
 using System.Collections.Generic;
 using CYVIVEX.SmartModelling.UI.Services;
-using CYVIVEX.SmartModelling.Common.Models.Interfaces;
-using CYVIVEX.SmartModelling.Common.CommonAccess;
+using static CYVIVEX.SmartModelling.Common.CommonAccess;
 
 namespace CYVIVEX.SmartModelling.UI.Inspectors
 {

@@ -5,7 +5,7 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using Caliburn.Micro;
 using CYVIVEX.Interface.Module.OLEDB;
-using CYVIVEX.SmartModelling.Common.CommonAccess;
+using static CYVIVEX.SmartModelling.Common.CommonAccess;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.Common.Models.Enum;
 using CYVIVEX.SmartModelling.Common.SmartModels;

@@ -4,6 +4,7 @@ using CYVIVEX.SmartModelling.Common;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.Common.Models.ACM;
 using CYVIVEX.SmartModelling.Common.SmartModels;
+using Delta = CYVIVEX.SmartModelling.Common.SmartModels.Delta;
 using CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels;
 using CYVIVEX.WPF.Gemini.Modules.UndoRedo;

@@ -10,6 +10,7 @@ using CYVIVEX.SmartModelling.Common;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.Common.Models.ACM;
 using CYVIVEX.SmartModelling.Common.SmartModels;
+using Delta = CYVIVEX.SmartModelling.Common.SmartModels.Delta;
 using CYVIVEX.SmartModelling.Common.Attributes;
 using CYVIVEX.SmartModelling.UI.ViewModel.Misc;
 using CYVIVEX.SmartModelling.UI.Common.Interfaces;

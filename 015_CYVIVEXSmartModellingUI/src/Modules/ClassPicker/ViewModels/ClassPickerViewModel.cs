@@ -19,6 +19,7 @@ using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements;
 
 namespace CYVIVEX.SmartModelling.UI.Modules.ClassPicker.ViewModels
 {
+    using Common = CYVIVEX.SmartModelling.Common;
     /// <summary>
     /// Meta class list with two modes: flat or hierarchical. It also handles the List and Hierarchy
     /// toolbar commands.

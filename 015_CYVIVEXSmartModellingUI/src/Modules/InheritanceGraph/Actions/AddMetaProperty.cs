@@ -1,9 +1,8 @@
 using System;
 using System.Linq;
 using CYVIVEX.SmartModelling.Common;
-using CYVIVEX.SmartModelling.Common.CommonAccess;
+using static CYVIVEX.SmartModelling.Common.CommonAccess;
 using CYVIVEX.SmartModelling.Common.Models;
-using CYVIVEX.SmartModelling.Common.QueryStore;
 using CYVIVEX.SmartModelling.Common.SmartModels;
 using CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels;
 using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using CYVIVEX.Kernel;
-using CYVIVEX.SmartModelling.Common.CommonAccess;
+using CYVIVEX.SmartModelling.Common;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.Common.Models.ACM;
 using CYVIVEX.SmartModelling.Common.Models.Enum;

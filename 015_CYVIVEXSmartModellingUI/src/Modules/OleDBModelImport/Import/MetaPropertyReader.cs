@@ -1,13 +1,13 @@
 namespace CYVIVEX.SmartModelling.UI.Modules.OleDBModelImport.Import
 {
     using Kernel;
-    using Common.CommonAccess;
-    using Common.Models;
+    using CYVIVEX.SmartModelling.Common;
+    using CYVIVEX.SmartModelling.Common.Models;
     using System;
     using System.Collections.Generic;
     using System.Data;
     using System.Linq;
-    using Common.Models.Enum;
+    using CYVIVEX.SmartModelling.Common.Models.Enum;
     using SmartStudio.Modules.OleDBModelImport.Commands.UI.ConfigurationPanel;
     using SmartStudio.Modules.OleDBModelImport.ViewModels;
     /// <summary>

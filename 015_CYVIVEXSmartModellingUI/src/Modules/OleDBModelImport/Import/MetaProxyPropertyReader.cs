@@ -1,15 +1,15 @@
 namespace CYVIVEX.SmartModelling.UI.Modules.OleDBModelImport.Import
 {
     using Kernel;
-    using Common.CommonAccess;
-    using Common.SmartModels.Models.Proxy;
+    using CYVIVEX.SmartModelling.Common;
+    using CYVIVEX.SmartModelling.Common.SmartModels.Models.Proxy;
     using System;
     using System.Collections.Generic;
     using System.Data;
     using System.Linq;
-    using Common.Models.Enum;
+    using CYVIVEX.SmartModelling.Common.Models.Enum;
     using SmartStudio.Modules.OleDBModelImport.Commands.UI.ConfigurationPanel;
-    using Common.Models;
+    using CYVIVEX.SmartModelling.Common.Models;
     using SmartStudio.Modules.OleDBModelImport.ViewModels;
     /// <summary>
     /// Turns each row of the meta proxy property sheet into a definition, then reads the columns

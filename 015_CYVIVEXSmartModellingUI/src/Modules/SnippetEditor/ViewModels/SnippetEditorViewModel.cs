@@ -30,6 +30,7 @@ using CYVIVEX.WPF.Gemini.Framework.Threading;
 
 namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.ViewModels
 {
+	using Common = CYVIVEX.SmartModelling.Common;
 	/// <summary>
 	/// NonShared gives each import its own editor with its own snippet and dirty state.
 	/// </summary>

@@ -8,6 +8,7 @@ using CYVIVEX.SmartModelling.UI.ViewModel;
 
 namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.ViewModels
 {
+	using Common = CYVIVEX.SmartModelling.Common;
 	public class SnippetViewModel : SmartModelViewModel
 	{
 		public SnippetViewModel(ISMCodeSnippet snippet)

@@ -10,7 +10,7 @@ using CYVIVEX.WPF.Gemini.Modules.Toolbox;
 using System.Runtime.Serialization;
 using CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels;
 using CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels.Elements;
-using CYVIVEX.SmartModelling.Common.CommonAccess;
+using static CYVIVEX.SmartModelling.Common.CommonAccess;
 
 namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements
 {

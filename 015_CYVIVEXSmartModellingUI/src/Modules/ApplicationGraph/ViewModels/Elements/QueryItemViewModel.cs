@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using CYVIVEX.SmartModelling.Common.Attributes;
-using CYVIVEX.SmartModelling.Common.CommonAccess;
+using static CYVIVEX.SmartModelling.Common.CommonAccess;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.UI.Common.DragDrop;
 using CYVIVEX.SmartModelling.UI.ViewModel;

@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
 using Caliburn.Micro;
-using CYVIVEX.SmartModelling.Common.CommonAccess;
+using static CYVIVEX.SmartModelling.Common.CommonAccess;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.Common.SmartModels;
 using CYVIVEX.SmartModelling.Common.SmartModels.Delta;
@@ -20,8 +20,6 @@ using CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels;
 using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.SmartModelling.UI.ViewModel;
 using CYVIVEX.WPF.Gemini.Modules.Toolbox;
-using CYVIVEX.SmartModelling.Common.PropertyChange.Model;
-using CYVIVEX.SmartModelling.Common.PropertyChange.Model.Aspect;
 using CYVIVEX.SmartModelling.Common.Models.ACM;
 
 namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements

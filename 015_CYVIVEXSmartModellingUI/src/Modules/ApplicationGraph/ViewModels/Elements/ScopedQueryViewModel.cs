@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
 using Caliburn.Micro;
-using CYVIVEX.SmartModelling.Common.CommonAccess;
+using static CYVIVEX.SmartModelling.Common.CommonAccess;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.Common.Models.ACM;
 using CYVIVEX.SmartModelling.Common.SmartModels;

@@ -7,7 +7,7 @@ using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.Models.Elements;
 using System.ComponentModel;
 using CYVIVEX.SmartModelling.UI.Common.DragDrop;
 using CYVIVEX.WPF.Gemini.Modules.Toolbox;
-using CYVIVEX.SmartModelling.Common.CommonAccess;
+using static CYVIVEX.SmartModelling.Common.CommonAccess;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.Common.Models.Enum;
 using CYVIVEX.SmartModelling.Common.Attributes;

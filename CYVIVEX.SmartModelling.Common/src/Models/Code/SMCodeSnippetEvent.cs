@@ -1,0 +1,12 @@
+using System.Runtime.Serialization;
+
+namespace CYVIVEX.SmartModelling.Common.Models.Code
+{
+    /// <summary>
+    /// A event handler code snippet of a meta class.
+    /// </summary>
+    [DataContract(IsReference = true)]
+    public class SMCodeSnippetEvent : SMCodeSnippet
+    {
+    }
+}
