@@ -267,7 +267,12 @@ namespace CYVIVEX.Kernel
         /// The database type names the WPF controls (026) use.
         /// </summary>
         DBBOOLEAN = Bool, DBCHAR = String, DBINT32 = Int, DBINT = Long, DBREAL = Double, DBDATETIME = DateTime, DBUUID = Guid,
-        DBFILEPATH = FileReference, DBGEOJSON = GeoData, DBTEXT = Text
+        DBFILEPATH = FileReference, DBGEOJSON = GeoData, DBTEXT = Text,
+
+        // The modelling UI's (015) names: no type chosen yet, a link to another (smart) model,
+        // and a value measured in a unit.
+        None = Undefined, SMObject = Reference,
+        UNIT = 113
     }
 
     /// <summary>

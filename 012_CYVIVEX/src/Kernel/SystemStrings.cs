@@ -954,6 +954,12 @@ namespace CYVIVEX.Kernel
 
     // The web service's names of the display object link and the image manager link.
     DisplayData = DISPLAYOBJECT,
-    SystemImageManager = IMAGEMANAGER
+    SystemImageManager = IMAGEMANAGER,
+
+    // The modelling UI's (015) names of the properties its object finder queries models by.
+    PROP_SMobject_namespace = NAMESPACE,
+    PROP_SMobject_name = NAME,
+    PROP_SMobject_description = DESCRIPTION,
+    PROP_SMConObject_uid = SYSOBJECTUID
   }
 }

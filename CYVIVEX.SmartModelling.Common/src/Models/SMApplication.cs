@@ -18,6 +18,7 @@ namespace CYVIVEX.SmartModelling.Common.Models
 
         protected override void CopyLists()
         {
+            base.CopyLists();
             _contexts = new SMCollection<SMContext>(Contexts);
         }
     }

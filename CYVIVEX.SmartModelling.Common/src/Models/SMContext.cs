@@ -53,6 +53,7 @@ namespace CYVIVEX.SmartModelling.Common.Models
 
         protected override void CopyLists()
         {
+            base.CopyLists();
             _rootScopes = new SMCollection<ISMContextScope>(RootScopes);
             _allScopes = new SMCollection<ISMContextScope>(AllScopes);
             _allConnections = new SMCollection<SMScopedConnection>(AllConnections);

@@ -21,6 +21,7 @@ namespace CYVIVEX.SmartModelling.Common.Models
 
         protected override void CopyLists()
         {
+            base.CopyLists();
             _properties = new SMCollection<SMProperty>(Properties);
         }
     }

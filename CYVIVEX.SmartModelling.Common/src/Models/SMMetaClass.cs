@@ -91,8 +91,8 @@ namespace CYVIVEX.SmartModelling.Common.Models
         }
 
         /// <summary>
-        /// The meta properties of the class and of its ancestors, the class's own first; an
-        /// inherited link is one taken from an ancestor (IsInherited).
+        /// The meta property links of the class and of its ancestors, the class's own first; a
+        /// property linked on several levels is listed once, at the nearest.
         /// </summary>
         public List<SMMetaClass2MetaProperty> AllMetaProperties()
         {
@@ -110,13 +110,14 @@ namespace CYVIVEX.SmartModelling.Common.Models
         }
 
         /// <summary>
-        /// Links a copy of the meta property to this class at the given position (-1 or beyond the
-        /// end: last). Refused (false) when the class already has a property of that name.
+        /// Links a copy of the meta property (same UBIKID) to this class at the given position (-1
+        /// or beyond the end: last). Refused (false) when the class, itself or through an ancestor,
+        /// already has that property.
         /// </summary>
         public bool AddCopyOfMetaProperty(SMMetaProperty metaProperty, int index)
         {
             if (metaProperty == null) return false;
-            if (MetaProperties.Any(mp => mp.MetaProperty != null && mp.MetaProperty.Name == metaProperty.Name))
+            if (AllMetaProperties().Any(mp => mp.MetaProperty != null && mp.MetaProperty.SoftEquals(metaProperty)))
                 return false;
 
             var copy = (SMMetaProperty)metaProperty.Clone();
@@ -209,6 +210,7 @@ namespace CYVIVEX.SmartModelling.Common.Models
 
         protected override void CopyLists()
         {
+            base.CopyLists();
             _metaProperties = new SMCollection<SMMetaClass2MetaProperty>(MetaProperties);
             _relations = new SMCollection<SMRelation>(Relations);
             _classifications = new SMCollection<SMClassification>(Classifications);

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Runtime.Serialization;
 using CYVIVEX.SmartModelling.Common.Models.Enum;
 
@@ -13,9 +12,6 @@ namespace CYVIVEX.SmartModelling.Common.Models
     [DataContract(IsReference = true)]
     public class SMMetaProperty : SMObject, IScopable
     {
-        [DataMember]
-        private Dictionary<string, string> _descriptionsByLanguage = new Dictionary<string, string>();
-
         [DataMember]
         public SMPropertyTypes DataType { get; set; }
 
@@ -51,18 +47,5 @@ namespace CYVIVEX.SmartModelling.Common.Models
 
         [DataMember]
         public string ReferenceName { get; set; }
-
-        /// <summary>
-        /// The description per language code.
-        /// </summary>
-        public Dictionary<string, string> DescriptionsByLanguage
-        {
-            get { return _descriptionsByLanguage ?? (_descriptionsByLanguage = new Dictionary<string, string>()); }
-        }
-
-        protected override void CopyLists()
-        {
-            _descriptionsByLanguage = new Dictionary<string, string>(DescriptionsByLanguage);
-        }
     }
 }

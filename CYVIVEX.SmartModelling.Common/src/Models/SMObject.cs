@@ -49,6 +49,9 @@ namespace CYVIVEX.SmartModelling.Common.Models
         [DataMember]
         private Dictionary<string, object> _tags;
 
+        [DataMember]
+        private Dictionary<string, string> _descriptionsByLanguage;
+
         /// <summary>
         /// UID of the kernel object this model stands for.
         /// </summary>
@@ -84,6 +87,14 @@ namespace CYVIVEX.SmartModelling.Common.Models
         public bool AreExtendedDetailsSpecified { get; set; }
 
         /// <summary>
+        /// The description per language code (the project's languages).
+        /// </summary>
+        public Dictionary<string, string> DescriptionsByLanguage
+        {
+            get { return _descriptionsByLanguage ?? (_descriptionsByLanguage = new Dictionary<string, string>()); }
+        }
+
+        /// <summary>
         /// Namespace and name, as the studio shows a model.
         /// </summary>
         public virtual string DisplayText
@@ -112,8 +123,9 @@ namespace CYVIVEX.SmartModelling.Common.Models
         /// True when the other model stands for the same kernel object: the same UBIKID and one of
         /// the two types derived from the other (a classification is a meta class).
         /// </summary>
-        public virtual bool SoftEquals(SMObject other)
+        public virtual bool SoftEquals(object obj)
         {
+            var other = obj as SMObject;
             if (other == null) return false;
             if (ReferenceEquals(this, other)) return true;
             return UBIKID == other.UBIKID
@@ -160,6 +172,7 @@ namespace CYVIVEX.SmartModelling.Common.Models
         /// </summary>
         protected virtual void CopyLists()
         {
+            if (_descriptionsByLanguage != null) _descriptionsByLanguage = new Dictionary<string, string>(_descriptionsByLanguage);
         }
 
         public override string ToString()

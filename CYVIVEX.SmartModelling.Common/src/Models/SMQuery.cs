@@ -27,6 +27,7 @@ namespace CYVIVEX.SmartModelling.Common.Models
 
         protected override void CopyLists()
         {
+            base.CopyLists();
             _queryItems = new SMCollection<SMQueryItem>(QueryItems);
         }
     }

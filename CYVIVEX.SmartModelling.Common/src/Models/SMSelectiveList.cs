@@ -23,6 +23,7 @@ namespace CYVIVEX.SmartModelling.Common.Models
 
         protected override void CopyLists()
         {
+            base.CopyLists();
             _selectiveItems = new SMCollection<SMSelectiveItem>(SelectiveItems);
         }
     }

@@ -21,6 +21,7 @@ namespace CYVIVEX.SmartModelling.Common.Models
 
         protected override void CopyLists()
         {
+            base.CopyLists();
             _unitItems = new SMCollection<SMUnitItem>(UnitItems);
         }
     }

@@ -21,7 +21,7 @@ namespace CYVIVEX.SmartModelling.Common.Models.ACM
             var other = obj as ConnectionScopePair;
             if (other == null) return false;
             bool sameConnection = Connection == null ? other.Connection == null : Connection.SoftEquals(other.Connection);
-            bool sameScope = Scope == null ? other.Scope == null : Scope.SoftEquals(other.Scope as SMObject);
+            bool sameScope = Scope == null ? other.Scope == null : Scope.SoftEquals(other.Scope);
             return sameConnection && sameScope;
         }
 

@@ -1,5 +1,3 @@
-using CYVIVEX.SmartModelling.Common.Models;
-
 namespace CYVIVEX.SmartModelling.Common.Models.ACM
 {
     /// <summary>
@@ -12,6 +10,6 @@ namespace CYVIVEX.SmartModelling.Common.Models.ACM
 
         SMMetaClass TargetMetaClass { get; }
 
-        bool SoftEquals(SMObject other);
+        bool SoftEquals(object other);
     }
 }

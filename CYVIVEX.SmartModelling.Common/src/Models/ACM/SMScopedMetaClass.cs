@@ -68,6 +68,7 @@ namespace CYVIVEX.SmartModelling.Common.Models.ACM
 
         protected override void CopyLists()
         {
+            base.CopyLists();
             _scopedProperties = new SMCollection<SMScopedMetaProperty>(ScopedProperties);
             _scopedClassifications = new SMCollection<SMClassification>(ScopedClassifications);
         }

@@ -48,6 +48,7 @@ namespace CYVIVEX.SmartModelling.Common.Models.ACM
 
         protected override void CopyLists()
         {
+            base.CopyLists();
             _scopedQueryItems = new SMCollection<SMScopedQueryItem>(ScopedQueryItems);
         }
     }
