@@ -46,7 +46,10 @@ namespace CYVIVEX.SmartModelling.Common.Models
     [KnownType(typeof(SMCodeSnippetProperty))]
     public abstract class SMObject
     {
-        [DataMember]
+        /// <summary>
+        /// Run-time notes on the model (e.g. where it was loaded from); not written with it.
+        /// </summary>
+        [IgnoreDataMember]
         private Dictionary<string, object> _tags;
 
         [DataMember]
@@ -163,7 +166,9 @@ namespace CYVIVEX.SmartModelling.Common.Models
             {
                 serializer.WriteObject(stream, this);
                 stream.Position = 0;
-                return (SMObject)serializer.ReadObject(stream);
+                var clone = (SMObject)serializer.ReadObject(stream);
+                if (_tags != null) clone._tags = new Dictionary<string, object>(_tags);
+                return clone;
             }
         }
 

@@ -10,10 +10,5 @@ namespace CYVIVEX.SmartModelling.Common.SmartModels.Delta
         private Added()
         {
         }
-
-        public override string ToString()
-        {
-            return "Added";
-        }
     }
 }

@@ -10,10 +10,5 @@ namespace CYVIVEX.SmartModelling.Common.SmartModels.Delta
         private DependencyAdded()
         {
         }
-
-        public override string ToString()
-        {
-            return "DependencyAdded";
-        }
     }
 }

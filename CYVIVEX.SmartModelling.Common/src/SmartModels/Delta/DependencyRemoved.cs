@@ -10,10 +10,5 @@ namespace CYVIVEX.SmartModelling.Common.SmartModels.Delta
         private DependencyRemoved()
         {
         }
-
-        public override string ToString()
-        {
-            return "DependencyRemoved";
-        }
     }
 }

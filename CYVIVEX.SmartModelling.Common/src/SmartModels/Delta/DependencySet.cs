@@ -10,10 +10,5 @@ namespace CYVIVEX.SmartModelling.Common.SmartModels.Delta
         private DependencySet()
         {
         }
-
-        public override string ToString()
-        {
-            return "DependencySet";
-        }
     }
 }

@@ -10,10 +10,5 @@ namespace CYVIVEX.SmartModelling.Common.SmartModels.Delta
         private PropertyValueSet()
         {
         }
-
-        public override string ToString()
-        {
-            return "PropertyValueSet";
-        }
     }
 }

@@ -10,10 +10,5 @@ namespace CYVIVEX.SmartModelling.Common.SmartModels.Delta
         private Removed()
         {
         }
-
-        public override string ToString()
-        {
-            return "Removed";
-        }
     }
 }

@@ -16,10 +16,5 @@ namespace CYVIVEX.SmartModelling.Common.SmartModels.Delta
         public SMObject SmartModel { get; private set; }
 
         public ISpecificChange Change { get; private set; }
-
-        public override string ToString()
-        {
-            return Change + " " + SmartModel;
-        }
     }
 }
