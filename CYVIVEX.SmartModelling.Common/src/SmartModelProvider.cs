@@ -12,26 +12,26 @@ namespace CYVIVEX.SmartModelling.Common
     /// </summary>
     public class SmartModelProvider
     {
+        private readonly CYVIVEXEnvironment _environment;
+
         public SmartModelProvider(CYVIVEXEnvironment environment)
         {
-            Environment = environment;
+            _environment = environment;
         }
-
-        public CYVIVEXEnvironment Environment { get; private set; }
 
         /// <summary>
         /// The kernel object with the model's UBIKID, read through the environment's data factory
         /// (from its pool or the database); null for no model or when the environment has no such
-        /// object. Meta classes (and proxies) are found among the environment's meta classes; other objects
-        /// through the system class of their kind, instances through their own meta class.
+        /// object. Meta classes (and proxies) are found among the environment's meta classes, other
+        /// objects through the system class of their kind, instances through their own meta class.
         /// </summary>
         public BaseClass FindCYVIVEXObject(SMObject model)
         {
-            if (model == null || Environment?.DataFactory == null) return null;
+            if (model == null || _environment?.DataFactory == null) return null;
 
             if (model is SMMetaClass)
             {
-                var dataFactory = Environment.DataFactory as IUBIKDataFactory;
+                var dataFactory = _environment.DataFactory as IUBIKDataFactory;
                 if (dataFactory != null) return dataFactory.MetaClass(model.UBIKID);
             }
 
@@ -42,12 +42,12 @@ namespace CYVIVEX.SmartModelling.Common
             else
             {
                 var key = SystemObjectOf(model);
-                if (key != SystemObjects.undefined) metaClass = Environment.GetSystemMetaClass(key);
+                if (key != SystemObjects.undefined) metaClass = _environment.GetSystemMetaClass(key);
             }
             if (metaClass == null) return null;
 
             bool outOfDate;
-            return Environment.DataFactory.DeliverObject(metaClass, model.UBIKID, out outOfDate);
+            return _environment.DataFactory.DeliverObject(metaClass, model.UBIKID, out outOfDate);
         }
 
         /// <summary>

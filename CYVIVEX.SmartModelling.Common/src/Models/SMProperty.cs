@@ -3,15 +3,10 @@ using System.Runtime.Serialization;
 namespace CYVIVEX.SmartModelling.Common.Models
 {
     /// <summary>
-    /// One property value of an instance: the meta property it is a value of and the value.
+    /// One property value of an instance (listed in the instance's Properties).
     /// </summary>
     [DataContract(IsReference = true)]
     public class SMProperty : SMObject
     {
-        [DataMember]
-        public SMMetaProperty MetaProperty { get; set; }
-
-        [DataMember]
-        public object Value { get; set; }
     }
 }
