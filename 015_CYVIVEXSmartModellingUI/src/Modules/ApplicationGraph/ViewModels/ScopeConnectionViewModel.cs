@@ -14,7 +14,6 @@ using Delta = CYVIVEX.SmartModelling.Common.SmartModels.Delta;
 using CYVIVEX.SmartModelling.Common.Attributes;
 using CYVIVEX.SmartModelling.UI.ViewModel.Misc;
 using CYVIVEX.SmartModelling.UI.Common.Interfaces;
-using CYVIVEX.SmartModelling.UI.Common.SmartModels;
 using CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels;
 using CYVIVEX.SmartModelling.UI.Services;
