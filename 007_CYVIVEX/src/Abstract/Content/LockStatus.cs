@@ -20,5 +20,8 @@ namespace CYVIVEX.Abstract.Content
         // Lock kinds the data provider (009) copies values and validation stamps for; the service's codes stop at 30.
         Security = 40,
         Validation = 50,
+        // Names the web client (018) uses for a property the user may write (no lock).
+        Write = ReadWrite,
+        lsNone = ReadWrite,
     }
 }

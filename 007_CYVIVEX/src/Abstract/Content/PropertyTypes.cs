@@ -60,6 +60,21 @@ namespace CYVIVEX.Abstract.Content
         PngData = DEVICE,
         PngIcon = ICON21,
         LargePngData = ICON32,
-        ChartData = Chart
+        ChartData = Chart,
+
+        // Names the web client (018) switches on.
+        ptBool = Bool,
+        ptText = String,
+        ptInt = Int,
+        ptDouble = Double,
+        ptDate = DateTime,
+        ptRef = Guid,
+        type_boolean = Bool,
+        type_string = String,
+        type_integer = Int,
+        type_double = Double,
+        type_dateTime = DateTime,
+        type_geoData = GeoData,
+        type_guid = Guid
     }
 }
