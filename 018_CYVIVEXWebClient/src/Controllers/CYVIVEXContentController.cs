@@ -4,14 +4,11 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
 using CYVIVEX.Abstract.Content;
-using CYVIVEX.Contract.MessageObjects;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Library.Classes;
-using CYVIVEX.Library.Extensions;
 using CYVIVEX.Library.Interfaces;
 using CYVIVEX.MRO.Classification;
-using CYVIVEX.MRO.Extensions;
 using CYVIVEX.WebClient.DataProvider;
 using CYVIVEX.WebClient.Models;
 
@@ -143,7 +140,7 @@ namespace CYVIVEX.WebClient.Controllers
             if (metaDef != null)
             {
                 var meta = await sessionDataProvider.GetPossibleChildMetaDefinitionsWinX(metaDef,
-                    sessionDataProvider.GetClassificationManager().GetRedLinedFileDocumentClassification());
+                    new IClassification[] { sessionDataProvider.GetClassificationManager().GetRedLinedFileDocumentClassification() });
                 if (meta != null && meta.Count > 0)
                 {
                     // Only the first possible child meta definition is used. With none,

@@ -1118,7 +1118,7 @@ namespace CYVIVEX.WebClient.Controllers
                                                                 break;
                                                             }
                                                         case PropertyTypes.ptDate: {
-                                                                childContent.SortingAttribute = (sortProp as IProperty<int?>).Value;
+                                                                childContent.SortingAttribute = (sortProp as IProperty<DateTime?>).Value;
                                                                 break;
                                                             }
                                                         case PropertyTypes.ptRef: {
@@ -1332,7 +1332,7 @@ namespace CYVIVEX.WebClient.Controllers
             return model;
         }
 
-        private async Task<IList<CYVIVEXContentViewModel>> ToViewModelList(IList<IWinXContent> winxcontent, Guid? parentUID, IClassification classification = null)
+        private async Task<IList<CYVIVEXContentViewModel>> ToViewModelList(IList<IWinXContent> winxcontent, Guid? parentUID = null, IClassification classification = null)
         {
             IList<CYVIVEXContentViewModel> result = new List<CYVIVEXContentViewModel>();
 

@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
-using CYVIVEX.Common.Communication;
 using CYVIVEX.Contract;
-using CYVIVEX.Contract.MessageObjects;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
+using CYVIVEX.Library;
 using CYVIVEX.Library.Classes;
-using CYVIVEX.Library.Communication;
 using CYVIVEX.Library.Interfaces;
-using CYVIVEX.MRO.Messages;
 using CYVIVEX.WebClient.Config;
 using CYVIVEX.WebClient.DataProvider;
 using CYVIVEX.WebClient.Models;
@@ -142,7 +139,7 @@ namespace CYVIVEX.WebClient.Controllers
                 }
                 else if(session["DataProvider"] == null)
                 {
-                    session["Dataprovider"] = dataProvider;
+                    session["DataProvider"] = dataProvider;
                 }
 
                 return session["DataProvider"] as WebClientDataProvider;

@@ -17,10 +17,7 @@ using CYVIVEX.WebClient.DataProvider;
 using CYVIVEX.WebClient.Models;
 
 using CYVIVEX.Kernel;
-using CYVIVEX.Utility.Extension;
-using CYVIVEX.Utility.DataAccess;
 using CYVIVEX.DataProvider;
-using CYVIVEX.DataProvider.Unity;
 using CYVIVEX.Library;
 using CYVIVEX.Library.Interfaces;
 using CYVIVEX.Abstract;
@@ -28,9 +25,6 @@ using CYVIVEX.Contract;
 using CYVIVEX.Service;
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Kernel.Classification;
-using CYVIVEX.Library.Definitions.Localization;
-using CYVIVEX.Library.Extension;
-using CYVIVEX.WebClient.Library.Localization;
 using CYVIVEX.MRO.Classification;
 
 namespace CYVIVEX.WebClient.Controllers

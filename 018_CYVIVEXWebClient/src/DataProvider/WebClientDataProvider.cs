@@ -31,6 +31,7 @@ namespace CYVIVEX.WebClient.DataProvider
         {
             // override std factory parent
             this.SetObjectFactory(new DataServiceObjectFactory(sessionID));
+            CYVIVEX.Kernel.Kernel.SetDocumentStorage(documentStorage);
         }
         
         public virtual bool IsSignedIn
@@ -453,6 +454,7 @@ namespace CYVIVEX.WebClient.DataProvider
             if (result)
             {
                 this.m_loginName = userName;
+                result = await this.Connect(userName, this.SessionId, password, SyncMode.Online);
             }
 
             return result;
