@@ -5,17 +5,15 @@ using System.ServiceModel;
 using System.Web;
 using CYVIVEX.Content;
 using CYVIVEX.Kernel;
+using AccessRight = CYVIVEX.Kernel.UserRights;
 using System.ServiceModel.Description;
 using CYVIVEX.Service.Tool;
 using System.Runtime.CompilerServices;
 using System.Reflection;
 using CYVIVEX.Content.ACM;
-using CYVIVEX.Interface.Authentication;
 using System.Net;
 using System.ServiceModel.Web;
 using CYVIVEX.Service.DTO.V240;
-using CYVIVEX.Service.DTO.V362;
-using CYVIVEX.Diagnostics;
 using CYVIVEX.Kernel.ExclusiveAccess;
 using CYVIVEX.DataExchange;
 
@@ -77,7 +75,7 @@ namespace CYVIVEX.Service
 								bool managementSuccess = false;
 								if (tryToCheckOut)
 								{
-									managementSuccess = Environment.GetCheckOutManager().TryToCheckOut((IExclusiveAccessItem)cObject, CreateObjectUpdateInfo(currentSession, uc), ref status);
+									managementSuccess = Environment.GetCheckOutManager().TryToCheckOut((IExclusiveAccessItem)cObject, CreateObjectUpdateInfo(currentSession, uc), out status);
 								}
 								else if (tryToRelease)
 								{

@@ -9,7 +9,6 @@ namespace CYVIVEX.Service
     using CYVIVEX.Document;
     using CYVIVEX.Injection;
     using CYVIVEX.Kernel;
-    using CYVIVEX.Kernel.SecurityService;
     using System.Net;
     using System.Reflection;
     using System.ServiceModel.Syndication;
@@ -19,9 +18,7 @@ namespace CYVIVEX.Service
     using System.Xml.Serialization;
     using System.Collections.Generic;
     using CYVIVEX.Kernel.Classification;
-    using CYVIVEX.Data.SecurityService;
     using CYVIVEX.Service.Tool;
-    using CYVIVEX.Service.ServiceInterface.V210;
     using System.ServiceModel;
 
     /// <summary>
@@ -401,8 +398,9 @@ namespace CYVIVEX.Service
         /// <param name="contextName">Context name</param>
         /// <param name="authentication">The result of the login ID.</param>
         /// <param name="version"></param>
-        internal virtual BCMetaDefinitions  GetMetaDefinitions(string appName, string contextName, string authentication, int version)
+        internal virtual BCMetaDefinitions  GetMetaDefinitions(string appName, string contextName, string authentication, int version, out CYVIVEXSession session)
         {
+            session = null;
             BCMetaDefinitions result = new BCMetaDefinitions();
             if (InitializeIfNecessary(result))
             {
@@ -417,7 +415,7 @@ namespace CYVIVEX.Service
                     if (GetApplicationAndContext(appName, contextName, out application, out context, result))
                     {
                         // authentication required
-                        if (Environment.ValidTokenID(authentication, result))
+                        if (Environment.ValidTokenID(authentication, result, out session))
                         {
                             MetaDefinitionSerializedItem serializedTypesInfo = null;
                             string meta = context.MetaDefinitionsXML;
@@ -1113,6 +1111,18 @@ namespace CYVIVEX.Service
                 DocumentContentAbstract tmpDca = CreateDocumentContentAbstract(documentId, result, context);
                 if (tmpDca != null)
                 {
+                    return ProcessUploadFile(tmpDca, stream, result, fileTypeValue, currentSession);
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Stores the uploaded file for the document and saves the document with it.
+        /// </summary>
+        protected virtual ContentClass ProcessUploadFile(DocumentContentAbstract tmpDca, Stream stream, BroadcastEnvelope result, string fileTypeValue, CYVIVEXSession currentSession)
+        {
                     // Set file type is necessary for retrieving the correct file extension.
                     tmpDca.FileTypeValue = fileTypeValue;
 
@@ -1120,7 +1130,7 @@ namespace CYVIVEX.Service
 
                     if (!string.IsNullOrEmpty(extension))
                     {
-                        string fileName = SaveStreamToTemporaryFile(stream, id, extension, result);
+                        string fileName = SaveStreamToTemporaryFile(stream, tmpDca.UID, extension, result);
 
                         if (!string.IsNullOrEmpty(fileName))
                         {
@@ -1138,8 +1148,6 @@ namespace CYVIVEX.Service
                         result.SetErrorCode(BroadcastErrorCodes.ParserFailure, ERROR_UNKNOWN_FILE_EXTENSION);
                         CYVIVEXKernel.LogDebugOutput(MethodBase.GetCurrentMethod(), 0, ERROR_UNKNOWN_FILE_EXTENSION, this);
                     }
-                }
-            }
 
             return null;
         }
@@ -1391,9 +1399,9 @@ namespace CYVIVEX.Service
         /// <param name="createContentResult"></param>
         /// <param name="currentSession"></param>
         /// <returns></returns>
-        protected ContentClass InternalCreateContent(string ownerID, CyvivexContent dataShipment, ErrorContainer result, ref UpdateContentDiagnostics diagnostics, ref CreateContentResult createContentResult, Context context, CYVIVEXSession currentSession)
+        protected virtual ContentClass InternalCreateContent(string ownerID, CyvivexContent dataShipment, ErrorContainer result, ref UpdateContentDiagnostics diagnostics, ref CreateContentResult createContentResult, Context context, CYVIVEXSession currentSession)
         {
-            CYVIVEXDataFactory factory = (CYVIVEXDataFactory)Environment.DataFactory;
+            IUBIKDataFactory factory = (IUBIKDataFactory)Environment.DataFactory;
             ContentClass newCC = null;
 
             ContentClass owner = null;
@@ -1740,7 +1748,7 @@ namespace CYVIVEX.Service
                         children = context.NextContentLevelSorted(owner);
                     else
                     {
-                        CYVIVEXClassList<ContentClass> parents = context.PreviousContentLevel(owner);
+                        CYVIVEXClassList<ContentClass> parents = context.PreviousContentLevel(owner, null);
                         if (parents != null)
                             children = ConvertToViewSortedList(parents);
                     }
@@ -1815,7 +1823,7 @@ namespace CYVIVEX.Service
 
                     if (nextdepth != 0)
                     {
-                        CYVIVEXClassList<ContentClass> nextChildren = context.NextContentLevel(child, false);
+                        CYVIVEXClassList<ContentClass> nextChildren = context.NextContentLevel(child, null, false);
                         nextTreeItems = GetContentDeltaTrees(context, comparedChildren, nextChildren, nextdepth, child.UID, alreadyCheckedRelations, version);
                     }
 

@@ -9,7 +9,6 @@ using CYVIVEX.Content.ACM;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Content;
 using CYVIVEX.Kernel.Content.Data.Classes;
-using CYVIVEX.Service.DTO.V210;
 using CYVIVEX.Service.DTO.V211;
 
 namespace CYVIVEX.Service
@@ -57,9 +56,10 @@ namespace CYVIVEX.Service
                         {
                             List<CyvivexContent> changedContent = null;
                             List<TreeItemRelationBase> changedRelations = null;
+                            List<CyvivexContent> serverContents = null;
                             // When args is valid, both outputs are always non-null lists, possibly
                             // empty. The ToArray calls below rely on that.
-                            this.DetermineChanges(args, out changedContent, out changedRelations, ctx, version, session);
+                            this.DetermineChanges(args, out changedContent, out changedRelations, out serverContents, ctx, version, session);
                             result.ChangedContent = changedContent.ToArray();
                             result.ChangedRelations = changedRelations.ToArray();
                             result.OK = true;
@@ -95,7 +95,7 @@ namespace CYVIVEX.Service
         /// but not built yet and ChildrenDepth negative, nothing is loaded: the client gets an
         /// empty delta while the cache update is scheduled.
         /// </summary>
-        protected void DetermineChanges(HierarchyDeltaArguments args, out List<CyvivexContent> changedContents, out List<TreeItemRelationBase> changedRelations, Context ctx, int version, CYVIVEXSession session)
+        protected virtual void DetermineChanges(HierarchyDeltaArguments args, out List<CyvivexContent> changedContents, out List<TreeItemRelationBase> changedRelations, out List<CyvivexContent> serverContents, Context ctx, int version, CYVIVEXSession session)
         {
             if (args != null && args.StartingPoint != null)
             {
@@ -121,17 +121,19 @@ namespace CYVIVEX.Service
                 if (cacheState != null && args.ChildrenDepth < 0)
                 {
                     // ViewData requested with a fully populated ViewCache
-                    cacheState.GetViewData(args.StartingPoint, args.ParentDepth, args.ChildrenDepth, out allItems, out allRelations, knownContents, version, session);
+                    cacheState.GetViewData((HierarchyStartingPoint)args.StartingPoint, args.ParentDepth, args.ChildrenDepth, ctx.GetGroupRightsEvaluator(), out allItems, out allRelations, knownContents, version, session);
                 }
                 else
                 {
                     // Load directly when the children depth is limited or the ViewCache is disabled.
                     if (args.ChildrenDepth >= 0 || !this.Environment.ViewCacheEnabled)
                     {
-                        this.Environment.ViewProvider.CollectServerContentAndRelations(args.StartingPoint, knownContents, args.ChildrenDepth, args.ParentDepth, ctx, out allItems, out allRelations, version, session);
+                        this.Environment.ViewProvider.CollectServerContentAndRelations((HierarchyStartingPoint)args.StartingPoint, knownContents, args.ChildrenDepth, args.ParentDepth, ctx, out allItems, out allRelations, version, session);
                     }
                 }
 
+                // Everything the server found, before the comparison takes out what the client knows.
+                serverContents = allItems != null ? allItems.Values.ToList() : new List<CyvivexContent>();
                 // The comparison uses the full client list, not the filtered knownContents set.
                 changedContents = GetChangedContents(args.KnownContents, allItems);
                 changedRelations = GetChangedRelations(args.KnownRelations, allRelations);
@@ -344,7 +346,7 @@ namespace CYVIVEX.Service
                                             // Items the session may not see are updated and
                                             // announced, but they are left out of the returned
                                             // Data.
-                                            if (ViewProvider.EvaluateUserRights(clientContent, session))
+                                            if (ViewProvider.EvaluateUserRights(clientContent, session, localCtx.GetGroupRightsEvaluator()))
                                             {
                                                 // The deleted flag is copied to the returned item
                                                 // only when the deletion request itself succeeded.
@@ -440,7 +442,7 @@ namespace CYVIVEX.Service
                                 clientContent = CYVIVEXContent.ToCyvivexContent(localCtx, changedContent, version);
                                 // If the session may not see the object, Data is null while OK can
                                 // still be true.
-                                if (clientContent != null && !ViewProvider.EvaluateUserRights(clientContent, session))
+                                if (clientContent != null && !ViewProvider.EvaluateUserRights(clientContent, session, localCtx.GetGroupRightsEvaluator()))
                                 {
                                     clientContent = null;
                                 }
@@ -525,7 +527,7 @@ namespace CYVIVEX.Service
                                         CyvivexContent newItem = CYVIVEXContent.ToCyvivexContent(localCtx, internalCreatedObject, version);
                                         // The creation is announced to the ViewProvider only when
                                         // the new item is visible to the session.
-                                        if (newItem != null && ViewProvider.EvaluateUserRights(newItem, session))
+                                        if (newItem != null && ViewProvider.EvaluateUserRights(newItem, session, localCtx.GetGroupRightsEvaluator()))
                                         {
                                             result.Data = newItem;
                                             Environment.ViewProvider.OnObjectCreated(internalCreatedObject, Guid.Parse(ownerID), localCtx);

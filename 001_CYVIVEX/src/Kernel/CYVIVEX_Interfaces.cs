@@ -77,7 +77,197 @@ namespace CYVIVEX.Kernel
         /// <summary>
         /// serialized chart information
         /// </summary>
-        Chart = 15
+        Chart = 15,
+        /// <summary>
+        /// 64 bit integer value (the kernel's Long / LongInteger properties)
+        /// </summary>
+        Long = 16,
+        /// <summary>
+        /// Reference to another content object (resolved through the meta property's MetaReference)
+        /// </summary>
+        Reference = 17,
+        /// <summary>
+        /// Value taken from a selective list
+        /// </summary>
+        Selective = 18,
+        /// <summary>
+        /// HTML text, held as a text stream
+        /// </summary>
+        textHTML = 19,
+        /// <summary>
+        /// Image held as base64 text
+        /// </summary>
+        IMAGE_BASE64 = 20,
+        /// <summary>
+        /// Long (unicode) text, as opposed to the length-limited String
+        /// </summary>
+        Text = 21,
+        AudioVideo = 22,
+        complexProperty = 23,
+        Json = 24,
+        Char = 25,
+        /// <summary>
+        /// The proxy types that rules and meta proxies distinguish from the plain value types
+        /// </summary>
+        BaseClass = 26,
+        Query = 27,
+        QueryHost = 28,
+        ReferenceListReference = 29,
+        ReferenceListValue = 30,
+        ReferenceListValueReference = 31,
+        /// <summary>
+        /// Interface framework target types that are synchronised as text
+        /// </summary>
+        IID = 32,
+        Url = 33,
+        Schema = 34,
+        IntArrayProperty = 35,
+        DoubleArrayProperty = 36,
+        DateTimeArrayProperty = 37,
+        cuint = 38,
+        cnumber = 39,
+        ctranslatedString = 40,
+        CompletenessType = 41,
+        ListUserMetaclassType = 42,
+        /// <summary>
+        /// Meta property that stands for a meta proxy (live values)
+        /// </summary>
+        MetaProxy = 43,
+        InheritanceTable = 44,
+        Relation = 45,
+        /// <summary>
+        /// Custom meta property codes of which only MEA, PRI and VEC carry a value type
+        /// </summary>
+        FNR = 46,
+        SND = 47,
+        TMP = 48,
+        RPR = 49,
+        STS = 50,
+        SCT = 51,
+        BVL = 52,
+        SEC = 53,
+        CAL = 54,
+        ACC = 55,
+        MEA = 56,
+        PRI = 57,
+        VEC = 58,
+        /// <summary>
+        /// Data value properties, for which the code generator (005) writes no control
+        /// </summary>
+        DataValue = 59,
+        // The storage-type names the code generator (005) uses.
+        NVarchar = String, Varchar = String, NText = Text, LargeByte = ByteStream,
+
+        // Other spellings the kernel's files use for the members above.
+        undefined = Undefined, UNDEFINED = Undefined, Unknown = Undefined, NONE = Undefined, cnotdefined = Undefined, Void = Undefined,
+        boolean = Bool, Boolean = Bool, BOOLEAN = Bool, BoolProperty = Bool, cbool = Bool, BoolType = Bool, boolType = Bool, BOL = Bool,
+        STRING = String, StringProperty = String, cstring = String, StringType = String, stringType = String, text250CharMax = String, STR = String,
+        integer = Int, Integer = Int, INTEGER = Int, IntegerProperty = Int, cint = Int, IntType = Int, intType = Int, PT_INT = Int, NUM = Int,
+        real = Double, DOUBLE = Double, DoubleProperty = Double, cdouble = Double, DoubleType = Double, doubleType = Double, Decimal = Double,
+        dateTime = DateTime, DATETIME = DateTime, DateTimeProperty = DateTime, cdatetime = DateTime, DateTimeType = DateTime, TYPE_DATETIME = DateTime, Date = DateTime,
+        guid = Guid, GuidProperty = Guid, cguid = Guid, ObjectIdType = Guid,
+        FILE_REFERENCE = FileReference, cfile = FileReference,
+        GeoInformation = GeoData, GEODATA = GeoData, GeoInformationProperty = GeoData, cgeoInformation = GeoData, geoInformation = GeoData, Geo = GeoData, GeoLocation = GeoData,
+        IMAGE_ONLINE = ByteStream, Byte = ByteStream, image = ByteStream, PT_IMAGE = ByteStream,
+        ENCRYPTED_STRING = EncryptedText,
+        geography = Geography, GEOGRAPHY = Geography,
+        CHART = Chart, ChartData = Chart,
+        LONG = Long, LongProperty = Long, LongType = Long, longType = Long, LongInteger = Long,
+        REFERENCE = Reference, ccontentObjectLink = Reference, Link = Reference, LocalObjectReferenceProperty = Reference, MetaReference = Reference, MetaReferenceType = Reference,
+        stringList = Selective, ListType = Selective,
+        HTML_ONLINE = textHTML,
+        textUnicode = Text, TextType = Text, UnicodeTns = Text,
+        baseClass = BaseClass,
+        /// <summary>
+        /// Names the data layer (008) uses: the members above under the names its files use, then
+        /// the types only the data layer uses.
+        /// </summary>
+        AutoCounter = Int,
+        BINARY = ByteStream,
+        BLOB = ByteStream,
+        BOOL = Bool,
+        Binaries = ByteStream,
+        Binary = ByteStream,
+        CONTENT_OBJECT = Reference,
+        CharacterProperty = String,
+        Coordinates = GeoData,
+        Create = DateTime,
+        DATE = DateTime,
+        DBReference = Reference,
+        Datetime = DateTime,
+        Encrypted = EncryptedText,
+        FLOAT = Double,
+        File = FileReference,
+        FloatingPointNumber = Double,
+        GEO = GeoData,
+        GUID = Guid,
+        GeoStream = Geography,
+        HYPERLINK = Url,
+        INT = Int,
+        Image = ByteStream,
+        Index_String = String,
+        Integer64 = Long,
+        Language = Int,
+        Lookup = Selective,
+        MULTI_REF = Reference,
+        MultilanguageString = String,
+        PASSWORD = EncryptedText,
+        Password = EncryptedText,
+        PropertyEnum = Selective,
+        SELECT = Selective,
+        Select = Selective,
+        SelectiveList = Selective,
+        SourceCode = Code,
+        StringValue = String,
+        TEXT = Text,
+        TIME = DateTime,
+        TYPE_BLOB = ByteStream,
+        TYPE_BOOL = Bool,
+        TYPE_DOUBLE = Double,
+        TYPE_INTEGER = Int,
+        TYPE_METAREFERENCETYPE = Reference,
+        TYPE_STRING = String,
+        Tag = String,
+        Thumbnail = ByteStream,
+        TimeStamp = DateTime,
+        TimeStampProperty = DateTime,
+        Timestamp = DateTime,
+        UID = Guid,
+        UTC_TimeStamp = DateTime,
+        Xml = XML,
+        YESNO = Bool,
+        pBlob = Geography,
+        pBoolean = Bool,
+        pDateTime = DateTime,
+        pDouble = Double,
+        pGuid = Guid,
+        pHTML = textHTML,
+        pInteger = Int,
+        pLongInteger = Long,
+        pString = String,
+        pXml = XML,
+        ptGeography = Geography,
+        relation = Reference,
+        string_property = String,
+        xBulkMetaData = XML,
+        ANNOTATION = 100,
+        CLOB = 101,
+        COLORREF_CODE = 102,
+        Collection = 103,
+        EXPRESSION = 104,
+        MultiText = 105,
+        MultiValue = 106,
+        NettoList = 107,
+        Timespan = 108,
+        pMultiDouble = 109,
+        pMultiGuid = 110,
+        pMultiInteger = 111,
+        pMultiString = 112,
+        /// <summary>
+        /// The database type names the WPF controls (026) use.
+        /// </summary>
+        DBBOOLEAN = Bool, DBCHAR = String, DBINT32 = Int, DBINT = Long, DBREAL = Double, DBDATETIME = DateTime, DBUUID = Guid,
+        DBFILEPATH = FileReference, DBGEOJSON = GeoData, DBTEXT = Text
     }
 
     /// <summary>
@@ -102,6 +292,14 @@ namespace CYVIVEX.Kernel
         /// </summary>
         unknownError = 4,
 
+        /// <summary>
+        /// The session is about to disconnect
+        /// </summary>
+        Disconnecting = 1,
+
+        // The kernel's names for the valid and the out-of-date token.
+        Valid = ok,
+        Invalid = expired
     }
 
     /// <summary>
@@ -151,7 +349,29 @@ namespace CYVIVEX.Kernel
         /// Image formats begin at 20, leaving room below for non-image kinds.
         /// </summary>
         Png = 20,
-        Jpeg = 21
+        Jpeg = 21,
+        /// <summary>
+        /// XML text payload
+        /// </summary>
+        XML = 2,
+        /// <summary>
+        /// Raw binary payload
+        /// </summary>
+        BINARY = 3,
+
+        // Other spellings the kernel's files use for the members above.
+        NONE = Unknown, TEXT = String, PNG_IMAGE = Png, PNGIMAGE = Png, JPG_IMAGE = Jpeg, JPGIMAGE = Jpeg,
+        /// <summary>
+        /// Names the data layer (008) uses.
+        /// </summary>
+        NotUsedByteStream = Unknown,
+        Annotation = 30,
+        PNGImage = Png,
+        Image = Png,
+        ImageMediumSize = 22,
+        Compressed = 31,
+        Binary = 32,
+        Folder = 33
     }
 
     /// <summary>

@@ -33,6 +33,21 @@ namespace CYVIVEX.Service
         }
 
         /// <summary>
+        /// A value of the contract's own type is taken, null clears the value; a value of another type is ignored.
+        /// </summary>
+        public override void SetValue(object value)
+        {
+            if (value == null)
+            {
+                Value = default(T);
+            }
+            else if (value is T)
+            {
+                Value = (T)value;
+            }
+        }
+
+        /// <summary>
         /// A kernel value of the contract's own type is taken as it is; any other gives the default.
         /// </summary>
         protected virtual T ToValue(object value, IMetaProperty metaProperty)
@@ -46,6 +61,14 @@ namespace CYVIVEX.Service
         public PngIconPropertyValue() { }
 
         public PngIconPropertyValue(IBaseProperty property, IMetaProperty metaProperty) : base(property, metaProperty) { }
+
+        /// <summary>
+        /// Replaces the icon (e.g. by a computed thumbnail).
+        /// </summary>
+        public virtual void SetValue(PngIconData value)
+        {
+            this.Value = value;
+        }
 
         /// <summary>
         /// The kernel holds byte streams as text: images as Base64, text streams as plain text.

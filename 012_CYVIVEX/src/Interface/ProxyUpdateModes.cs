@@ -10,5 +10,13 @@ namespace CYVIVEX.Interface
         Client,
         BiDirectional,
         BiDirectional_MasterInCaseOfConflict,
+        NotDefined = Undefined,
+        /// <summary>
+        /// Names the data layer (008) uses.
+        /// </summary>
+        EXPORT_AND_IMPORT = BiDirectional,
+        TimeStampOnly = 10,
+        LinkOnly = 11,
+        ValueOnly = 12
     }
 }

@@ -12,11 +12,7 @@ using CYVIVEX.Interface;
 using CYVIVEX.Kernel.Classes.DataObjects.Kernel;
 using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Kernel.ExclusiveAccess;
-using CYVIVEX.Kernel.Queries;
-using CYVIVEX.Kernel.Rules;
-using CYVIVEX.Kernel.SchemaProperties;
 using CYVIVEX.Kernel.Transactions;
-using CYVIVEX.Locks;
 using CYVIVEX.Push;
 using CYVIVEX.Service;
 using CYVIVEX.Service.DTO.V220;
@@ -437,6 +433,11 @@ namespace CYVIVEX.Kernel
         /// </summary>
         protected SessionManagement ConfiguredSessionManagement { get;  set; }
 
+        /// <summary>
+        /// How sessions are managed: the type given at creation, else the configured one.
+        /// </summary>
+        public virtual SessionManagementType SessionManagementType => ConfiguredSessionManagement != null ? ConfiguredSessionManagement.SessionType : ConfiguredSessionManagementType;
+
         public virtual bool         IsInitializing()
         {
             return m_initalization;
@@ -606,7 +607,7 @@ namespace CYVIVEX.Kernel
         /// <summary>
         /// Returns the (localized) description for the given id (database resource key) or the default description if the database is not initialized.
         /// </summary>
-        public virtual string       GetDescription(string id, string defaultDescription, int idx = -1)
+        public virtual string       GetDescription(string id, string defaultDescription = null, int idx = -1)
         {
             if (!m_initalization)
             {
@@ -1260,7 +1261,7 @@ namespace CYVIVEX.Kernel
         /// overload registers only the mapping, with no object, so the object is loaded lazily on
         /// first lookup.
         /// </summary>
-        public virtual bool         AddSystemObject(Int32 key, Guid uid, Guid metaClassUID, Guid? customUID, Guid? customMetaUID)
+        public virtual bool         AddSystemObject(Int32 key, Guid uid, Guid metaClassUID, Guid? customUID = null, Guid? customMetaUID = null)
         {
             try
             {
@@ -1276,6 +1277,15 @@ namespace CYVIVEX.Kernel
                 CYVIVEXKernel.LogException(10, this, ex);
             }
             return false;
+        }
+
+        /// <summary>
+        /// Registers the mapping of a system object (and of its customizable counterpart) under
+        /// the key, without the object itself.
+        /// </summary>
+        public virtual bool         AddSystemObject(SystemObjects key, Guid uid, Guid metaClassUID, Guid? customUID = null, Guid? customMetaUID = null)
+        {
+            return AddSystemObject((int)key, uid, metaClassUID, customUID, customMetaUID);
         }
 
         public virtual bool         AddSystemObject(SystemObjects key, BaseClass systemObject)
@@ -1824,8 +1834,8 @@ namespace CYVIVEX.Kernel
             // If there is no session (e.g. USAM Service not started) a session should be created to manage the login locally
             m_currentSession = this.CreateNewSession(
                 string.IsNullOrEmpty(loginName) ? Environment.UserName : loginName,
-                string.IsNullOrEmpty(satelliteName) ? Environment.MachineName : satelliteName,
                 string.IsNullOrEmpty(domainName) ? Environment.UserDomainName : domainName,
+                string.IsNullOrEmpty(satelliteName) ? Environment.MachineName : satelliteName,
                 ignoreSessionFail,
                 tenant);
 
@@ -2258,7 +2268,7 @@ namespace CYVIVEX.Kernel
         {
         }
 
-        public void                 CheckIfProxyPropertyIdsAreUnique(Guid?[] ids)
+        public void                 CheckIfProxyPropertyIdsAreUnique(params Guid?[] ids)
         {
         }
 

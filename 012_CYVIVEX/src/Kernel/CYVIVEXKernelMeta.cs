@@ -4,22 +4,10 @@ using System.ComponentModel;
 using CYVIVEX.Kernel.Attributes;
 using CYVIVEX.Injection;
 using System.Reflection;
-using CYVIVEX.Configuration;
-using CYVIVEX.Kernel.Configuration;
-using CYVIVEX.Kernel.Types;
-using CYVIVEX.Format.TypeConverters;
-using CYVIVEX.Kernel.Security;
-using CYVIVEX.Statistics;
-using Microsoft.Practices.EnterpriseLibrary.Logging;
-using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
+using static CYVIVEX.Format.TypeConverters;
 using CYVIVEX.Utility;
-using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling.Logging;
-using CYVIVEX.Localization;
 using CYVIVEX.Kernel;
-using CYVIVEX.Format.TypeConverters.Localization;
-using CYVIVEX.Format.TypeConverters.PropertyTypeEditors.Localization;
 using CYVIVEX.Kernel.SystemRule;
-using CYVIVEX.Format.TypeConverters.RuleItems;
 
 namespace CYVIVEX.Kernel
 {
@@ -289,7 +277,7 @@ namespace CYVIVEX.Kernel
         {
             get
             {
-                if (Environment.TryGetSystemSetting(SystemSettings.MetaPropertyName, out var sMetaPropertyName))
+                if (Environment.TryGetSystemSetting(SystemSettings.MetaPropertyName, out string sMetaPropertyName))
                 {
                     return this.Name.Equals(sMetaPropertyName);
                 }
@@ -301,7 +289,7 @@ namespace CYVIVEX.Kernel
         {
             get
             {
-                if (Environment.TryGetSystemSetting(SystemSettings.MetaTableName, out var metaClassName))
+                if (Environment.TryGetSystemSetting(SystemSettings.MetaTableName, out string metaClassName))
                 {
                     return this.Name.Equals(metaClassName);
                 }

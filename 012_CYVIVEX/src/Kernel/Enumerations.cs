@@ -5,6 +5,11 @@ namespace CYVIVEX.Kernel
         NotDeleteable,
         RemoveFromOwner,
         Deleteable,
+
+        // The web service's names for the members above.
+        RejectDeletion = NotDeleteable,
+        AllowLinkDeletion = RemoveFromOwner,
+        AllowHardDeletion = Deleteable,
     }
 
     public enum BinariesDeploymentTypes
@@ -44,6 +49,17 @@ namespace CYVIVEX.Kernel
 
         ImportDocuments,
         ExportDocuments,
+
+        // Web content types the cloud file system (004) names; GetDocumentPath has no folder of its own for them.
+        DynamicPages,
+        StyleSheets,
+        Javascript,
+        MiscellaneousData,
+        Media,
+
+        // The web service's names for the temporary files (uploads are stored there before they are saved).
+        Temp = TemporaryFiles,
+        Unknown = TemporaryFiles,
     }
 
     public enum FileSystemTypes
@@ -77,5 +93,10 @@ namespace CYVIVEX.Kernel
         Version_3_6_0_0,
         Version_3_7_0_0,
         Version_4_0_0_0,
+        /// <summary>
+        /// Names the data layer (008) uses.
+        /// </summary>
+        Version400 = Version_4_0_0_0,
+        V400 = Version_4_0_0_0
     }
 }

@@ -87,6 +87,12 @@ namespace CYVIVEX.Kernel {
     [Display(Name = "EnableChangeNotificationPolling", Description = "Enable change detection", Order = 106)]
     EnableChangeNotificationPolling = 56,
 
+    [Display(Name = "MetaTableName", Description = "Meta Class Name", Order = 107)]
+    MetaTableName = 57,
+
+    [Display(Name = "MetaPropertyName", Description = "Meta Property Name", Order = 108)]
+    MetaPropertyName = 58,
+
     /// <summary>
     /// Custom keys run from 1001 to 1020 with Order 201 to 220, so setting n has key 1000 + n and
     /// order 200 + n; Custom 20 is 1020 and 220.
@@ -149,6 +155,61 @@ namespace CYVIVEX.Kernel {
     Custom119 = 1019,
 
     [Display(Name = "Custom120", Description = "Custom 20", Order = 220)]
-    Custom120 = 1020
+    Custom120 = 1020,
+    /// <summary>
+    /// Names the data layer (008) uses: the members above under the names its files use, then
+    /// the ones only the data layer uses.
+    /// </summary>
+    CYVIVEXDataVersion = DatabaseVersion,
+    DEPOT_PATH = FilePath,
+    DateFormatString = DateTimeFormatString,
+    Language = RefLanguage,
+    LanguageCount = Languages,
+    LicenseKey = ArchonKey,
+    MEMORY_SYNCHRONIZING_ENABLED = EnableChangeNotificationPolling,
+    Timezone = DatabaseTimeZone,
+    VIEW_CREATION_READ_DATABASE = ViewCreationTargetInstance,
+    VIEW_CREATION_READ_PASSWORD = ViewCreationDBPwd,
+    VIEW_CREATION_READ_USER = ViewCreationDBLogin,
+    VIEW_CREATION_READ_WINDOWS_AUTHENTICATION = ViewCreationDBUseWindowsAuth,
+    VIEW_CREATION_SCHEMA_PREFIX = ViewCreationPrefix,
+    VIEW_CREATION_STATE = ViewCreationStatus,
+    AllowChangesToDatabase = 100,
+    AuthenticationHandlerSettings = 101,
+    CYVIVEXContentVersion = 102,
+    CYVIVEXKernelVersion = 103,
+    CYVIVEXMigratorVersion = 104,
+    CipherSettings = 105,
+    EFriendRetryCount = 106,
+    EFriendRetryWaitTime = 107,
+    EntriesPerPage = 108,
+    FileExtensions = 109,
+    JumpConfigurations = 110,
+    MaxNumberClassificationProperties = 111,
+    MaximumLogSize = 112,
+    MinimumLogLevel = 113,
+    PLACEHOLDER_DATEANDTIME = 114,
+    RTSHostName = 115,
+    SessionSetting = 116,
+    WebserverAuthenticationMode = 117,
+    WebserverCertificateThumbprint = 118,
+    WebserverCompressionEnabled = 119,
+    WebserverCorsOrigins = 120,
+    WebserverHubServerCompleteUrl = 121,
+    WebserverHubServerUrl = 122,
+    WebserverListenerUrl = 123,
+    WebserverLogPath = 124,
+    WebserverMaxRequestSize = 125,
+    WebserverNotificationListenerPort = 126,
+    WebserverNotificationListenerSecurityPath = 127,
+    WebserverPageRenderBasePath = 128,
+    WebserverSessionTimeout = 129,
+    WebserverSignalRCore = 130,
+    WebserverSignalRCoreJsFile = 131,
+    WebserverSignalRCoreJsFileDebug = 132,
+    WebserverSignalRImplementation = 133,
+    WebserverSignalRImplementationJsFile = 134,
+    WebserverSignalRImplementationJsFileDebug = 135,
+    WebserverStaticFilesPath = 136
   }
 }

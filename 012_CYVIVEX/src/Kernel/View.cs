@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CYVIVEX.Content;
 using CYVIVEX.Content.ACM;
-using CYVIVEX.Content.Relation;
-using CYVIVEX.Environment.Security;
 using CYVIVEX.Injection;
-using CYVIVEX.LDAP;
 using CYVIVEX.Utility.Inheritance;
 
 namespace CYVIVEX.Kernel
@@ -359,6 +356,25 @@ namespace CYVIVEX.Kernel
             return Children(contentObject, false, viewInformation);
         }
 
+        /// <summary>
+        ///   The children of <paramref name="contentObject" /> in view order: sorted items by group and
+        ///   order id first, then by display strings; each entry carries the item's group and order id
+        ///   (0 for items that are not sorted items).
+        /// </summary>
+        public virtual List<ViewSortInformation> SortedChildren(IACMCyvivexContent contentObject)
+        {
+            List<ContentClass> children = Children(contentObject).ToList();
+            children.Sort(new CYVIVEX.Kernel.Comparer.SortedItemComparer());
+
+            List<ViewSortInformation> result = new List<ViewSortInformation>();
+            foreach (ContentClass child in children)
+            {
+                CYVIVEX.Kernel.Classification.ISortedItem sorted = child as CYVIVEX.Kernel.Classification.ISortedItem;
+                result.Add(new ViewSortInformation(child, sorted != null ? sorted.GROUPID : 0, sorted != null ? sorted.ORDERID : 0));
+            }
+            return result;
+        }
+
         /// <inheritdoc />
         public virtual CYVIVEXClassList<ContentClass> ChildrenForBranchSync(IACMCyvivexContent contentObject, IExtendedViewInformation viewInfo)
         {
@@ -408,6 +424,19 @@ namespace CYVIVEX.Kernel
                 }
             }
             return rvList;
+        }
+
+        /// <summary>
+        /// The root objects with their place in the view (one group, in the order found).
+        /// </summary>
+        public virtual List<ViewSortInformation> SortedRootObjects()
+        {
+            List<ViewSortInformation> result = new List<ViewSortInformation>();
+            foreach (ContentClass root in RootObjects())
+            {
+                result.Add(new ViewSortInformation(root, 0, result.Count));
+            }
+            return result;
         }
 
         /// <summary>

@@ -12,6 +12,8 @@ namespace CYVIVEX.Kernel.Geography
     {
         public const string POLYGON = "POLYGON";
         public const string LINESTRING = "LINESTRING";
+        public const string MULTILINESTRING = "MULTILINESTRING";
+        public const string POINT = "POINT";
         public const string OPEN_TAG = "(";
         public const string CLOSE_TAG = ")";
         public const char DELIMITER = ',';
@@ -95,6 +97,58 @@ namespace CYVIVEX.Kernel.Geography
         }
 
         /// <summary>
+        /// Reads "MULTILINESTRING ((x y, x y), (x y, x y))": one line per parenthesised point
+        /// list. False when the keyword is missing, a list is empty or a point cannot be read.
+        /// </summary>
+        public bool TryParseMultiLine(string wkt, out GeoMultiLine multiLine)
+        {
+            multiLine = null;
+            if (string.IsNullOrEmpty(wkt) || !wkt.Trim().StartsWith(MULTILINESTRING))
+            {
+                return false;
+            }
+
+            string text = wkt.Trim().Substring(MULTILINESTRING.Length).Trim();
+            if (!text.StartsWith(OPEN_TAG) || !text.EndsWith(CLOSE_TAG))
+            {
+                return false;
+            }
+            // Drop the outer parentheses; what remains is "(...), (...)".
+            text = text.Substring(1, text.Length - 2);
+
+            var result = new GeoMultiLine();
+            int position = 0;
+            while (true)
+            {
+                int open = text.IndexOf(OPEN_TAG, position, StringComparison.Ordinal);
+                if (open < 0)
+                {
+                    break;
+                }
+                int close = text.IndexOf(CLOSE_TAG, open, StringComparison.Ordinal);
+                if (close < 0)
+                {
+                    return false;
+                }
+                string points = text.Substring(open + 1, close - open - 1);
+                var line = new GeoLine();
+                if (string.IsNullOrWhiteSpace(points) || !AddPoints(line, points.Split(DELIMITER)))
+                {
+                    return false;
+                }
+                result.AddLine(line);
+                position = close + 1;
+            }
+
+            if (result.Lines().Length == 0)
+            {
+                return false;
+            }
+            multiLine = result;
+            return true;
+        }
+
+        /// <summary>
         /// Returns the comma-split text between the last opening tag and the next close tag, or
         /// null. For example, "POLYGON ((1 2, 3 4))" gives "1 2" and " 3 4". Empty wkt or suffix
         /// throws.
@@ -148,6 +202,30 @@ namespace CYVIVEX.Kernel.Geography
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// Reads a POINT ("POINT (x y [z])", x the longitude); false for anything else.
+        /// </summary>
+        public bool TryParseGeoInformation(string wkt, out GeoInformation geoInformation)
+        {
+            geoInformation = null;
+            if (!string.IsNullOrEmpty(wkt) && wkt.Trim().StartsWith(POINT))
+            {
+                string text = wkt.Trim();
+                int open = text.IndexOf(OPEN_TAG, StringComparison.Ordinal);
+                int close = text.IndexOf(CLOSE_TAG, StringComparison.Ordinal);
+                if (open >= 0 && close > open)
+                {
+                    GeoLine point = new GeoLine();
+                    if (AddPoints(point, new string[] { text.Substring(open + 1, close - open - 1) }))
+                    {
+                        geoInformation = point.Points()[0];
+                        return true;
+                    }
+                }
+            }
+            return false;
         }
 
         private bool AddPoints(GeoFigure figure, string[] points)

@@ -50,6 +50,9 @@ namespace CYVIVEX.Abstract.Content
         Document = FileReference,
         Test = Double,
 
+        // Name the WinX classification part (024) gives lists of floating-point values.
+        TFloat = Double,
+
         // Names the service proxies (010) switch on: Geo is the geo point; the file kinds are types of their own.
         Geo = GeoData,
         File = 17,
@@ -61,6 +64,17 @@ namespace CYVIVEX.Abstract.Content
         PngIcon = ICON21,
         LargePngData = ICON32,
         ChartData = Chart,
+
+        // Names the WinX service proxies (019) switch on: the bool and the png icon; the link-like kinds are types of their own.
+        Boolean = Bool,
+        PNGIcon = PngIcon,
+        Reference = 20,
+        Link = 21,
+        FileLink = 22,
+
+        // Names the WinX data provider's content manager (020) creates properties by: Char is the text; Color is a type of its own.
+        Char = String,
+        Color = 23,
 
         // Names the web client (018) switches on.
         ptBool = Bool,

@@ -9,15 +9,11 @@ using CYVIVEX.Injection;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Attributes;
 using CYVIVEX.Kernel.Classes.Format;
-using CYVIVEX.Kernel.EventArgs;
 using CYVIVEX.Kernel.SSO;
-using CYVIVEX.Kernel.Validation;
 using CYVIVEX.Utility.Inheritance;
 using CYVIVEX.Service;
-using CYVIVEX.Service.Tool;
 using CYVIVEX.Service.DTO.V240;
 using CYVIVEX.Kernel.Classes;
-using CYVIVEX.Content.Classes;
 
 namespace CYVIVEX.Content.ACM
 {
@@ -255,6 +251,22 @@ namespace CYVIVEX.Content.ACM
             return new CYVIVEXClassList<ContentClass>();
         }
 
+        /// <summary>
+        /// The root objects of the context's view with their place in the view.
+        /// </summary>
+        public virtual List<ViewSortInformation> SortedRootObjects()
+        {
+            return View != null ? View.SortedRootObjects() : new List<ViewSortInformation>();
+        }
+
+        /// <summary>
+        /// The children of the owner in the context's view with their place in the view.
+        /// </summary>
+        public virtual List<ViewSortInformation> NextContentLevelSorted(IACMCyvivexContent owner)
+        {
+            return View != null && owner != null ? View.SortedChildren(owner) : new List<ViewSortInformation>();
+        }
+
         public virtual CYVIVEXClassList<ContentClass> NextContentLevel(IACMCyvivexContent owner, IExtendedViewInformation viewInformation, bool isFullBranchSync = false)
         {
             if (owner == null)
@@ -343,7 +355,7 @@ namespace CYVIVEX.Content.ACM
 
         public virtual IContextScope FindSuitableScope(IMetaClass mc)
         {
-            return InternalFindSuitableScope(mc);
+            return InternalFindSuitableScope(mc as IBaseClass);
         }
 
         public virtual string FormatString(PropertyTypes pType)

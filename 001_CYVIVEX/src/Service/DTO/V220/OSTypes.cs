@@ -35,7 +35,25 @@ namespace CYVIVEX.Service.DTO.V220
         /// <summary>
         /// Native Windows client (i.e. WPF or UWP)
         /// </summary>
-        X_Windows = 6
+        X_Windows = 6,
+
+        // Spellings the kernel uses for "no OS given / no OS restriction".
+        Unkown = Unknown,
+        NullValue = Unknown,
+        NONE = Unknown,
+        All = Unknown,
+
+        // Spellings the web service uses for the members above.
+        Windows = Win10,
+        WINDOWS = Win10,
+        iOS = X_IOS,
+        XamarinAndroid = X_Android,
+        XamarinWindows = X_Windows,
+
+        /// <summary>
+        /// HoloLens 2 client (the web service reads it from the code "12")
+        /// </summary>
+        HoloLens2 = 12
 
     }
 }

@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using CYVIVEX.Kernel.Classes.ValueType;
 using CYVIVEX.Service;
 
 namespace CYVIVEX.Kernel.Classes.Format
 {
+    using SelectiveItem = CYVIVEX.Service.SelectiveItem;
+
     /// <summary>
     /// Lists a choice-entry array as indexed children and hands each one the parent descriptor's
     /// environment.

@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using CYVIVEX.Kernel.Classes.ValueType;
 using CYVIVEX.Service;
 
 namespace CYVIVEX.Kernel.Classes.Format
 {
+    using SelectiveItem = CYVIVEX.Service.SelectiveItem;
+
     /// <summary>
     /// Shows one choice entry by its description text and lists its plain properties with nothing
     /// filtered out.

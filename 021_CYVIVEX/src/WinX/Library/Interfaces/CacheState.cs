@@ -7,6 +7,11 @@ namespace CYVIVEX.WinX.Library.Interfaces
     {
         NotCached,
         Caching,
-        Cached
+        Cached,
+
+        // Names the data provider (020) uses: an object held in the cache (the state its results
+        // and its on-demand loads return objects to), and one whose properties are being loaded.
+        LazyObject = Cached,
+        Loading = Caching
     }
 }
