@@ -74,6 +74,21 @@ namespace CYVIVEX.Abstract.Content
 
         // Names the WinX data provider's content manager (020) creates properties by: Char is the text; Color is a type of its own.
         Char = String,
-        Color = 23
+        Color = 23,
+
+        // Names the web client (018) switches on.
+        ptBool = Bool,
+        ptText = String,
+        ptInt = Int,
+        ptDouble = Double,
+        ptDate = DateTime,
+        ptRef = Guid,
+        type_boolean = Bool,
+        type_string = String,
+        type_integer = Int,
+        type_double = Double,
+        type_dateTime = DateTime,
+        type_geoData = GeoData,
+        type_guid = Guid
     }
 }
