@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using CYVIVEX.Kernel;
+using CYVIVEX.Kernel.Geography;
 
 namespace CYVIVEX.Data
 
@@ -54,6 +55,70 @@ namespace CYVIVEX.Data
 
 
         public virtual IDataProvider DataProvider { get; set; }
+
+        /// <summary>
+        /// Converts Base CYVIVEX Type (PropertyTypes) to DBType.
+        /// LOBs are saved as xBulkMetaData and the actual Bulk Data is saved in the db so users can query them without the data access layer
+        /// </summary>
+        /// <param name="pType">CYVIVEX Type</param>
+        /// <returns></returns>
+        public Type ConvertToDbType(PropertyTypes pType)
+        {
+            Type type = null;
+            switch (pType)
+            {
+                case PropertyTypes.Bool:
+                    type = typeof(bool);
+                    break;
+                case PropertyTypes.Url:
+                case PropertyTypes.Tag:
+                case PropertyTypes.Text:
+                case PropertyTypes.MultiText:
+                case PropertyTypes.xBulkMetaData:
+                case PropertyTypes.NettoList:
+                case PropertyTypes.CLOB:
+                    type = typeof(string);
+                    break;
+                case PropertyTypes.Int:
+                    // Int, Decimal and DateTime map to CLR types directly, so readings hold
+                    // unboxed-compatible values without a conversion step.
+                    type = typeof(int); //No type conversion here to prevet overly costly conversions (unboxing) within the DBPropertyReadings
+                    break;
+                case PropertyTypes.Long:
+                    type = typeof(long);
+                    break;
+                case PropertyTypes.Decimal:
+                    type = typeof(double); //No type conversion here to prevet overly costly conversions (unboxing) within the DBPropertyReadings
+                    break;
+                case PropertyTypes.DateTime:
+                    type = typeof(DateTime); //No type conversion here to prevet overly costly conversions (unboxing) within the DBPropertyReadings
+                    break;
+                case PropertyTypes.UID:
+                    type = typeof(Guid);
+                    break;
+                case PropertyTypes.File:
+                    // File maps to double.
+                    type = typeof(double);
+                    break;
+                case PropertyTypes.Timespan:
+                    type = typeof(string);
+                    break;
+                case PropertyTypes.Geography:
+                    type = typeof(string);
+                    break;
+                default:
+                    type = typeof(object);
+                    break;
+            }
+            return type;
+        }
+
+        public object ConvertToDatabaseGeographyObject(Geography geography)
+        {
+            return GeographyConverter.ConvertToDBGeography(geography);
+        }
+
+        public virtual TimeZoneInfo DatabaseTimeZone { get; internal set; }
 
         /// <summary>
         /// Retrieve a BaseClass item from the shared object pool using its Id and the Id of the Classification

@@ -12,6 +12,23 @@ namespace CYVIVEX.Data
          DatabaseCleanup,
          ConvertProxyDataToAttribute,
          RemoveDeletedRecords,
-         RebuildTableIndices
+         RebuildTableIndices,
+
+         /// <summary>
+         /// Names the classic data factory (008) uses for the members above.
+         /// </summary>
+         dbmNotValid = undefined,
+         dbmLanguageFix = LanguageFix,
+         dbmCleanupDatabase = DatabaseCleanup,
+         dbmTransferContentProperties = ConvertValidationTSToAttribute,
+         dbmTransferProxyProperties = ConvertProxyDataToAttribute,
+         dbmRemoveDeletedRecords = RemoveDeletedRecords,
+         dbmRecreateDBIndices = RebuildTableIndices,
+
+         /// <summary>
+         /// A new kind after the others: the classic factory's delete of live mode classes, which it
+         /// reports done without work.
+         /// </summary>
+         dbmDeleteLiveModeClasses = RebuildTableIndices + 1
     }
 }

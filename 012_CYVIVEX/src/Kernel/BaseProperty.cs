@@ -842,6 +842,33 @@ namespace CYVIVEX.Kernel
         /// </summary>
         internal virtual DateTime? InternalUpdateTimeStamp { get; set; } = null;
 
+        /// <summary>
+        /// The columns the property is stored in (those of its meta property) with what the data layer
+        /// writes into them: the value to store, the value last loaded, and the change-log and
+        /// validation stamps.
+        /// </summary>
+        public virtual IBasePropertyDescriptor[] BasePropertyDescriptors()
+        {
+            IBasePropertyDescriptor[] columns = MetaProperty.BasePropertyDescriptors();
+            var descriptors = new IBasePropertyDescriptor[columns.Length];
+            for (int i = 0; i < columns.Length; i++)
+            {
+                IBasePropertyDescriptor column = columns[i];
+                bool indexed = column.Index >= 0;
+                object value = indexed ? GetDatabaseValue(column.Index) : GetDatabaseValue();
+                descriptors[i] = new BasePropertyDescriptor(Name, column.Index, column.Description, value, value == null, PropertyType, column.IndexType)
+                {
+                    MaxStringLength = column.MaxStringLength,
+                    LogChangedValue = ValueChangeLogActive,
+                    PreviousValue = indexed ? GetOriginValue(column.Index) : GetOriginValue(),
+                    ChangeLogTS = InternalUpdateTimeStamp,
+                    ChangeLogValidationTS = ValidationTimeStamp,
+                    ChangeLogValidationLogin = ValidationLoginUID
+                };
+            }
+            return descriptors;
+        }
+
         public virtual bool TryGetAttributeValue<T>(string attributeName, out T value)
         {
             value = default(T);

@@ -18,6 +18,14 @@ namespace CYVIVEX.Kernel
     public static class ErrorCodes
     {
         public const int ConvertToUnitValueFailed = 10088;
+
+        // Log ids of the classic data layer's initializers and maintenance (008).
+        public const int ERROR_CYVIVEX_SYSTEMSETTINGSINITIALIZE_INITIALIZESYSTEMSETTINGS = 5231;
+        public const int ERROR_CYVIVEX_SYSTEMSETTINGSINITIALIZE_INITIALIZESYSTEMSTRINGS = 5232;
+        public const int ERROR_CYVIVEX_SYSTEMSETTINGSINITIALIZE_INITIALIZEDATETIMEFORMAT = 5233;
+        public const int ERROR_CYVIVEX_SYSTEMSETTINGSINITIALIZE_INITIALIZEFILEPATH = 5234;
+        public const int ERROR_CYVIVEX_SYSTEMOBJECTSINITIALIZER_GETSYSTEMOBJECTS = 5235;
+        public const int ERROR_CYVIVEX_DBMAINTENANCEMANAGER_PERFORMDATABASECLEANUP = 5236;
     }
 
     /// <summary>

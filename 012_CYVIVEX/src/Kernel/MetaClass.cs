@@ -1201,6 +1201,19 @@ namespace CYVIVEX.Kernel
                 return false;
             }
         }
+
+        /// <summary>
+        /// Sets the RELEASEDTOLIVEMODE value, once the data layer has moved the class's data into or out
+        /// of the live mode.
+        /// </summary>
+        internal virtual void SetReleasedToLiveMode(bool released)
+        {
+            BaseProperty prop = null;
+            if (this.TryGetSystemProperty(SystemStrings.RELEASEDTOLIVEMODE, typeof(Property<bool>), out prop))
+            {
+                ((Property<bool>)prop).Value = released;
+            }
+        }
         #endregion
 
         #region relations, reverseRelations, allRelations, allReverseRelations

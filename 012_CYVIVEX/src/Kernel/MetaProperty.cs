@@ -859,6 +859,32 @@ namespace CYVIVEX.Kernel
             return property;
         }
 
+        /// <summary>
+        /// The columns the property is stored in, as the data layer names them: one per index when the
+        /// property is indexed (IndexCount, e.g. one per language), otherwise a single unindexed one.
+        /// </summary>
+        public virtual IBasePropertyDescriptor[] BasePropertyDescriptors()
+        {
+            var descriptors = new List<IBasePropertyDescriptor>();
+            int indexCount = IndexCount;
+            if (indexCount > 0)
+            {
+                for (int i = 0; i < indexCount; i++)
+                {
+                    descriptors.Add(CreatePropertyDescriptorInstance(Name, i, Description));
+                }
+            }
+            else
+            {
+                descriptors.Add(CreatePropertyDescriptorInstance(Name, MainPropertyDescriptor.NO_INDEX, Description));
+            }
+            foreach (BasePropertyDescriptor descriptor in descriptors.OfType<BasePropertyDescriptor>())
+            {
+                descriptor.MaxStringLength = StringLen;
+            }
+            return descriptors.ToArray();
+        }
+
         protected virtual IBasePropertyDescriptor CreatePropertyDescriptorInstance(string name, int index, string description)
         {
             if (index < 0)

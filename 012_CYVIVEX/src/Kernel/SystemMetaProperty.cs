@@ -498,6 +498,21 @@ namespace CYVIVEX.Kernel
 			return (changeLog != null) ? (bool)changeLog : false;
 		}
 
+		/// <summary>
+		/// The columns of the property as held by the given owner: those of BasePropertyDescriptors()
+		/// with the owner's description and index type, which system properties keep per meta class.
+		/// </summary>
+		public virtual IBasePropertyDescriptor[] BasePropertyDescriptors(MetaClass owner)
+		{
+			IBasePropertyDescriptor[] descriptors = BasePropertyDescriptors();
+			foreach (BasePropertyDescriptor descriptor in descriptors.OfType<BasePropertyDescriptor>())
+			{
+				descriptor.Description = PoolDescription(owner);
+				descriptor.IndexType = PoolIndexType(owner);
+			}
+			return descriptors;
+		}
+
 		#endregion
 
 		#region protected Methods
