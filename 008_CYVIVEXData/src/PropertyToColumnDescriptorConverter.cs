@@ -32,12 +32,12 @@ namespace CYVIVEX.Data
             DBColumnDescriptor cd = null;
             // The descriptor is cast to IPropertyDescriptor, so every input must implement it.
             var columnName = Factory.ColumnNameManager.CreateName((IPropertyDescriptor)propColumn);
-            var type = DBColumnDescriptor.TranlatetoDataBaseType(propColumn.PropertyType);
+            var type = DBColumnDescriptor.TranslateToDataBaseType(propColumn.PropertyType);
 
             // Geography values get their own descriptor, and IsNull is not checked for them.
             if(propColumn.PropertyType == PropertyTypes.Geography)
             {
-                cd = new GeographyColumnDescriptor(columnName, (Geography.Geography)propColumn.Value);
+                cd = new GeographyColumnDescriptor(columnName, (Kernel.Geography.Geography)propColumn.Value, Factory.DatabaseTimeZone);
             }
             else if (propColumn.IsNull)
             {

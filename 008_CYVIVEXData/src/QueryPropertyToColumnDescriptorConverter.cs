@@ -74,7 +74,8 @@ namespace CYVIVEX.Data
                 return new LogicalColumnDescriptor(
                      Factory.ColumnNameManager.CreateName((IPropertyDescriptor)colDescriptor), 
                      Factory.ColumnNameManager.CreateName(colDescriptor.CompareProperty),
-                     ((IBasePropertyDescriptor)colDescriptor).PropertyType);
+                     ((IBasePropertyDescriptor)colDescriptor).PropertyType,
+                     Factory.DatabaseTimeZone);
             return null;
         }
 
@@ -89,7 +90,8 @@ namespace CYVIVEX.Data
                 var descriptor =  new SingleJoinColumnDescriptor(
                     Factory.ColumnNameManager.CreateName((IPropertyDescriptor)colDescriptor), 
                     Factory.ColumnNameManager.CreateName(((ILogicalQueryPropertyDescriptor)colDescriptor).CompareProperty),
-                    ((IBasePropertyDescriptor)colDescriptor).PropertyType);
+                    ((IBasePropertyDescriptor)colDescriptor).PropertyType,
+                    Factory.DatabaseTimeZone);
                 descriptor.Query = colDescriptor.SingleJoin;
                 return descriptor;
             }

@@ -25,7 +25,7 @@ namespace CYVIVEX.Data
 		protected DBColumnDescriptor m_delInfoCol = null;
 		protected string m_dateTimeFormat = @"YYYY-MM-DD hh:mm:ss.F";
 		protected string m_filePath = "";
-		private IDBMaintenanceManager m_DBMaintenanceManager = null;
+		private IDbMaintenanceManager_V262 m_DBMaintenanceManager = null;
 		private IPropertyToColumnDescriptorConverter m_propConverter = null;
 		private IPropertyToColumnDescriptorConverter m_queryPropConverter = null;
 		private HashSet<Guid> m_validTenantGuids = new HashSet<Guid>();
@@ -64,6 +64,14 @@ namespace CYVIVEX.Data
 		public abstract CYVIVEXClassList<MetaClass> MetaClasses();
 
 		public abstract MetaClass MetaClass(Guid id);
+
+		// Number sequences and hard deletes have no classic form; a concrete classic factory supplies
+		// them.
+		public abstract int CreateSequence(string numberGroup);
+
+		public abstract bool HardDeleteRecords(MetaClass mc, DateTime? markedBefore = null);
+
+		public abstract bool HardDeleteRecords(MetaClass mc, List<Guid> idsToDelete);
 		#endregion
 
 		#region Properties
@@ -89,6 +97,7 @@ namespace CYVIVEX.Data
 				else
 				{
 					base.DataProvider=frame;
+					frame.ClassicFactory=this;
 				}
 			}
 		}
@@ -299,7 +308,7 @@ namespace CYVIVEX.Data
 
 									if (objectItem != null)
 									{
-										if (objectItem.Initialized())
+										if (objectItem.Initialized)
 										{
 											UpdateObjectItem(objectItem, reader, outOfDate);
 										}
@@ -313,7 +322,7 @@ namespace CYVIVEX.Data
 										}
 
 										// Without delete information?? This should not happen!
-										if (objectItem.Initialized() && !objectItem.IsDeleted)
+										if (objectItem.Initialized && !objectItem.IsDeleted)
 										{
 											retList.Add(objectItem);
 										}
@@ -846,7 +855,7 @@ namespace CYVIVEX.Data
 						DBColumnDescriptor colDesc = PropertyToColumnDescriptorConverter.ConvertToColumnDescriptor(basePropDescrs[i]);
 						colDesc.IsPrimary = mClass.MetaProperties.Contains(mProp);
 
-						if(basePropDescrs[i].IndexType != DBIndexType.None)
+						if(basePropDescrs[i].IndexType != PropertyIndexTypes.None)
 						{
 							colDesc.SetIndexType(basePropDescrs[i].IndexType);
 						}
@@ -1081,7 +1090,7 @@ namespace CYVIVEX.Data
 									}
 								}
 								// now find all system named meta classes with the current meta prop as attribute
-								foreach (RelationalObject relMClass in (List<RelationalObject>)metaProp.RelatesFrom(relMetaClass))
+								foreach (RelationalObject relMClass in metaProp.RelatesFrom(relMetaClass))
 								{
 									if (relMClass is MetaClass && relMClass.UID != new Guid(ATTRIBUTE_OLD_UID))
 									{
@@ -1169,7 +1178,7 @@ namespace CYVIVEX.Data
 		}
 		#endregion
 
-		protected virtual IDBMaintenanceManager DBMaintenanceManager
+		protected virtual IDbMaintenanceManager_V262 DBMaintenanceManager
 		{
 			get
 			{
@@ -1182,7 +1191,7 @@ namespace CYVIVEX.Data
 			}
 		}
         
-		protected virtual IDBMaintenanceManager CreateMaintenanceManagerInstance()
+		protected virtual IDbMaintenanceManager_V262 CreateMaintenanceManagerInstance()
 		{
 			return new DBMaintenanceManager(this);
 		}
@@ -1223,7 +1232,7 @@ namespace CYVIVEX.Data
 			}
 		}
 
-		protected virtual List<IBasePropertyDescriptor> ColumnDescriptors(List<BaseProperty> properties)
+		protected virtual List<IBasePropertyDescriptor> ColumnDescriptors(IEnumerable<BaseProperty> properties)
 		{
 			List<IBasePropertyDescriptor> result = new List<IBasePropertyDescriptor>();
 			foreach (BaseProperty baseProp in properties)
@@ -1428,6 +1437,16 @@ namespace CYVIVEX.Data
 
 
 		/// <summary>
+		/// The classic generation writes without comparing versions, so it reports no record as
+		/// conflicting.
+		/// </summary>
+		public virtual bool UpdateRecords(IUpdateRecordItem[] records, out CYVIVEXClassList<BaseClass> conflictedItems)
+		{
+			conflictedItems = new CYVIVEXClassList<BaseClass>();
+			return UpdateRecords(records);
+		}
+
+		/// <summary>
 		/// Builds the commands for all records and runs them in one ExecuteDBCommands call. Items
 		/// with a null DataObject are skipped. Returns false when nothing was built or nothing was
 		/// affected.
@@ -1481,7 +1500,7 @@ namespace CYVIVEX.Data
 			return false;
 		}
 
-		public virtual bool ReloadRecord(BaseClass dataObject)
+		public virtual bool ReloadRecord(BaseClass dataObject, bool preserveChanges = false)
 		{
 			if (dataObject == null)
 			{
@@ -1504,6 +1523,15 @@ namespace CYVIVEX.Data
 					new DBColumnDescriptor("ID", dataObject.UID, DbType.Guid)
 				};
 
+			// With preserveChanges the unsaved values are taken before the reload and set again on the
+			// reloaded object, as ConvertToValidContent carries them over.
+			var unsavedValues = new List<KeyValuePair<string, object>>();
+			if (preserveChanges)
+			{
+				foreach (BaseProperty property in dataObject.Properties.UnsavedProperties())
+					unsavedValues.Add(new KeyValuePair<string, object>(property.Name, property.GetValue()));
+			}
+
 			SQLStatement select=SQLStatement.CreateSelectStatement(ViewNameManager.CreateName(dataObject.MetaClass),
 				null, SQLStatement.CreateWherePart(cols), null);	
 
@@ -1515,6 +1543,12 @@ namespace CYVIVEX.Data
 					ok=InitializeDataObject(dataObject, dataObject.MetaClass, reader);
 
 				reader.Close();
+			}
+
+			if (ok)
+			{
+				foreach (KeyValuePair<string, object> unsaved in unsavedValues)
+					dataObject.TrySetValue(unsaved.Key, unsaved.Value);
 			}
 			
 			return ok;
@@ -1538,7 +1572,7 @@ namespace CYVIVEX.Data
 			bool outOfDate = false;
 
 			// if the data object is already initialized, it does not need to be read again
-			if (TryGetItemFromPool(metaClass, id, out obj, out outOfDate))
+			if (TryGetItemFromPool(id, out obj, out outOfDate))
 			{
 				// Do not prolong the validity of outdated items
 				if (!outOfDate || !obj.RecordUpdateAllowed)
@@ -1584,7 +1618,7 @@ namespace CYVIVEX.Data
 				bool outOfDate = false;
 
 				// check if item has been already read
-				if (TryGetItemFromPool(metaClass, id, out obj, out outOfDate ))
+				if (TryGetItemFromPool(id, out obj, out outOfDate ))
 				{
 					// Do not prolong the validity of outdated items
 					if (!outOfDate || !obj.RecordUpdateAllowed)

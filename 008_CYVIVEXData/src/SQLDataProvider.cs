@@ -26,7 +26,7 @@ namespace CYVIVEX.Data
     /// <summary>
     /// can handle the communication between the CYVIVEX runtime and the database for CYVIVEX
     /// </summary>
-    public abstract class SQLDataProvider : IDataProvider
+    public abstract partial class SQLDataProvider : IDataProvider
     {
         /// <summary>
         /// Base ADO.NET database object

@@ -118,12 +118,12 @@ namespace CYVIVEX.Data.DBMaintenance
                     if (item.ValueIsFilled())
                     {
                         BaseClass instance = DataFactory.GetBaseObject(metaClass, item.Instance);
-                        // Only relational objects get attributes. When TryCreateAttribute fails,
+                        // Only relational objects get attributes. When TryGetOrCreateAttribute fails,
                         // the instance is skipped without any message.
                         if (instance != null && instance is RelationalObject)
                         {
                             CYVIVEXAttribute newAttributeInstance;
-                            if (instance.TryCreateAttribute(propertyName, out newAttributeInstance))
+                            if (instance.TryGetOrCreateAttribute(propertyName, out newAttributeInstance))
                             {
                                 TransferDataToAttributeInstance(newAttributeInstance, item);
                                 attributeInstanceList.Add(newAttributeInstance);

@@ -352,7 +352,7 @@ namespace CYVIVEX.Data.DBMaintenance
                                         CYVIVEXAttribute attribute;
                                         // Nothing is added when the attribute cannot be created
                                         // for this name.
-                                        if (baseObject.TryCreateAttribute(valuePropertyName, out attribute))
+                                        if (baseObject.TryGetOrCreateAttribute(valuePropertyName, out attribute))
                                         {
                                             if (attribute is ProxyAttribute)
                                             {
@@ -369,7 +369,7 @@ namespace CYVIVEX.Data.DBMaintenance
                                         // look for export value
                                         string valuePropertyName = ProxyPropertyDescriptor.AssemblePropertyName(MetaProperty.Name, false, false);
                                         CYVIVEXAttribute attribute;
-                                        if (baseObject.TryCreateAttribute(valuePropertyName, out attribute))
+                                        if (baseObject.TryGetOrCreateAttribute(valuePropertyName, out attribute))
                                         {
                                             if (attribute is ProxyAttribute)
                                             {

@@ -15,7 +15,7 @@ namespace CYVIVEX.Data.SQLServer
 		/// Builds a WHERE grouping from column descriptors. A null or empty array yields an empty
 		/// grouping, and null entries are skipped without leaving a dangling operator.
 		/// </summary>
-		public static SQLGrouping CreateWherePart(DBColumnDescriptor[] columns)
+		public static SQLGrouping CreateWherePart(params DBColumnDescriptor[] columns)
 		{
 			SQLGrouping where = new SQLLogicalGrouping();
 
@@ -46,7 +46,7 @@ namespace CYVIVEX.Data.SQLServer
 		/// Appends extra statements after the column conditions, joined by the same default
 		/// operator. With no valid columns, the first extra part gets no leading operator.
 		/// </summary>
-		public static SQLGrouping CreateWherePart(DBColumnDescriptor[] columns, SQLStatement[] additionalParts)
+		public static SQLGrouping CreateWherePart(DBColumnDescriptor[] columns, params SQLStatement[] additionalParts)
 		{
 			var where = SQLStatement.CreateWherePart(columns);
 
@@ -104,7 +104,7 @@ namespace CYVIVEX.Data.SQLServer
 			return select;
 		}
 
-		public static SQLGrouping CreateSelectPart(String[] columns)
+		public static SQLGrouping CreateSelectPart(params String[] columns)
 		{
 			SQLGrouping select = new SQLGrouping();
 			if (columns.Length > 0)

@@ -245,5 +245,52 @@ namespace CYVIVEX.Data.SQLServer
             return resultCommands;
         }
 
+        /// <summary>
+        /// The sandbox form of the proxy selection: the rows of the given properties (content ID,
+        /// property name, time stamp and reference value) of the objects the view lists as not
+        /// deleted, like BuildSelectValidationInstances for several properties at once. Without
+        /// property names there is nothing to select.
+        /// </summary>
+        public override List<DbCommand> BuildSelecProxyInstances(string tableName, string viewName, string[] propertyNames)
+        {
+            List<DbCommand> resultCommands = new List<DbCommand>();
+            if (propertyNames.Length == 0)
+            {
+                return resultCommands;
+            }
+
+            DBColumnDescriptor delColumn = new DBColumnDescriptor(this.DataFactory.ColumnNameManager.DeleteInfoName, 0, DbType.Int32);
+            SQLStatement select = SQLStatement.CreateSelectStatement(viewName, SQLStatement.CreateSelectPart(IDColumnName), SQLStatement.CreateWherePart(delColumn));
+            SQLInStruct inStruct = new SQLInStruct(IDColumnName, select);
+
+            // One condition per property name, joined with OR, each name a parameter.
+            List<DBColumnDescriptor> columns = new List<DBColumnDescriptor>();
+            SQLLogicalGrouping names = new SQLLogicalGrouping();
+            foreach (string propertyName in propertyNames)
+            {
+                DBColumnDescriptor colName = new DBColumnDescriptor(SandboxPropertyNameColumnName, propertyName, DbType.String);
+                if (names.Items.Length > 0)
+                {
+                    names.AddItem(new SQLOperator("OR"));
+                }
+                names.AddItem(new SQLStruct(colName));
+                columns.Add(colName);
+            }
+            columns.Add(delColumn);
+
+            SQLStatement sandSt = SQLStatement.CreateSelectPart(
+                SandboxContentIDColumnName, SandboxPropertyNameColumnName, BuildValueColumnName(DbType.DateTime), BuildValueColumnName(DbType.Guid));
+
+            DbCommand command = CreateSelectCommand(SQLStatement.CreateSelectStatement(
+                SandboxPropertyTableName, sandSt, SQLStatement.CreateWherePart(null, names, inStruct)), columns.ToArray());
+
+            if (command != null)
+            {
+                resultCommands.Add(command);
+            }
+
+            return resultCommands;
+        }
+
     }
 }

@@ -70,7 +70,7 @@ namespace CYVIVEX.Data.SQLServer
             // Geography descriptors are rebuilt with their own column type. An Object value that
             // is not a Geography becomes null through "as".
             if (column is GeographyColumnDescriptor)
-                return new GeographyColumnDescriptor(BuildValueColumnName(column.DataBaseType), column.ColumnValue as Geography);
+                return new GeographyColumnDescriptor(BuildValueColumnName(column.DataBaseType), column.ColumnValue as Geography, DataFactory.DatabaseTimeZone);
             else
                 return base.BuildUpdateColumnDescriptor(column, insert);
         }

@@ -13,7 +13,7 @@ namespace CYVIVEX.Data.SQLServer
     /// Sandbox mode stores every property as its own row in one shared table, keyed by content ID,
     /// property name and index, instead of one row per object in a per-class table.
     /// </summary>
-    internal class SandboxSQLDatabaseManager : SQLDatabaseManager
+    internal abstract class SandboxSQLDatabaseManager : SQLDatabaseManager
     {
         /// <summary>
         /// Constructor
