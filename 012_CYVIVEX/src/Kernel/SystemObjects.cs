@@ -461,6 +461,7 @@ namespace CYVIVEX.Kernel
     META_META_PROPERTY = METAPROPERTY,
     META_META_PROPERTY_ROOT = METAPROPERTYROOT,
     META_SELECTIVELIST = SELECTIVELIST,
+    METACLASS_WORKFLOW = WORKFLOW,
     MODULE_METACLASS = MODULE,
     MetaClass = METACLASS,
     MetaClass2Property = RELATION_METACLASS_METAPROPERTIES,
@@ -729,6 +730,9 @@ namespace CYVIVEX.Kernel
     Right = 500,
     UsersFolderRoot = 501,
     LogsFolder = 502,
-    ContentFactory = 503
+    ContentFactory = 503,
+
+    // The web service's name of the relation whose data (application to context) holds the display settings.
+    Display = RELATION_APPLICATION_CONTEXTS
   }
 }

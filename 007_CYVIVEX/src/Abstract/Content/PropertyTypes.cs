@@ -63,6 +63,17 @@ namespace CYVIVEX.Abstract.Content
         PngData = DEVICE,
         PngIcon = ICON21,
         LargePngData = ICON32,
-        ChartData = Chart
+        ChartData = Chart,
+
+        // Names the WinX service proxies (019) switch on: the bool and the png icon; the link-like kinds are types of their own.
+        Boolean = Bool,
+        PNGIcon = PngIcon,
+        Reference = 20,
+        Link = 21,
+        FileLink = 22,
+
+        // Names the WinX data provider's content manager (020) creates properties by: Char is the text; Color is a type of its own.
+        Char = String,
+        Color = 23
     }
 }

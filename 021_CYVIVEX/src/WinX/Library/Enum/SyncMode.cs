@@ -11,6 +11,9 @@ namespace CYVIVEX.WinX.Library.Enum
         Upload,
         ReadOnly,
 
+        // Name the sync handler's settings (023) give their initial mode: online with content and infrastructure.
+        ContentAndInfrastructure = Online,
+
         // Names the search and MRO managers (024) use. Full sync and "all" are the online mode,
         // local and off (the server is never asked) the offline mode; the others are modes of their own.
         FULL = Online,
@@ -23,6 +26,18 @@ namespace CYVIVEX.WinX.Library.Enum
         PROXY = 7,
         Background = 8,
         BackgroundOnClient = 9,
-        BackgroundOnServer = 10
+        BackgroundOnServer = 10,
+
+        // Names the data provider (020) uses. Full is the online mode and OfflineFull and
+        // ForceOffline (after a failure) the offline mode; uploading data and syncing with the
+        // server (writes, no reads) are the upload mode; the two synchronized modes are modes of
+        // their own.
+        Full = Online,
+        OfflineFull = Offline,
+        ForceOffline = Offline,
+        UploadData = Upload,
+        SyncWithServer = Upload,
+        Synchonized = 11,
+        Synchronized_OLP = 12
     }
 }

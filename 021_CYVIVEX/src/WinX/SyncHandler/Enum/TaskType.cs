@@ -15,6 +15,15 @@ namespace CYVIVEX.WinX.SyncHandler.Enum
         CreateTask,
         LoadDocumentTask,
         SaveDocumentTask,
-        LiveValueTask
+        LiveValueTask,
+
+        // Names the sync handler (023) dispatches on.
+        GetRootObjectsTask = GetRootObjectTask,
+        GetLiveValuesTask = LiveValueTask,
+
+        // Names the data provider (020) uses: the create task, and the document upload it holds
+        // a place for while a document is copied.
+        CreateNewContentOnServer = CreateTask,
+        UpdateDocument = SaveDocumentTask
     }
 }
