@@ -844,12 +844,13 @@ namespace CYVIVEX.Kernel
 
         /// <summary>
         /// The columns the property is stored in (those of its meta property) with what the data layer
-        /// writes into them: the value to store, the value last loaded, and the change-log and
-        /// validation stamps.
+        /// writes into them: the value to store, the value last loaded, and the change-log stamp and,
+        /// for a property that needs validation, its validation stamp and login.
         /// </summary>
         public virtual IBasePropertyDescriptor[] BasePropertyDescriptors()
         {
             IBasePropertyDescriptor[] columns = MetaProperty.BasePropertyDescriptors();
+            bool validated = MetaProperty.NeedsValidation;
             var descriptors = new IBasePropertyDescriptor[columns.Length];
             for (int i = 0; i < columns.Length; i++)
             {
@@ -862,8 +863,8 @@ namespace CYVIVEX.Kernel
                     LogChangedValue = ValueChangeLogActive,
                     PreviousValue = indexed ? GetOriginValue(column.Index) : GetOriginValue(),
                     ChangeLogTS = InternalUpdateTimeStamp,
-                    ChangeLogValidationTS = ValidationTimeStamp,
-                    ChangeLogValidationLogin = ValidationLoginUID
+                    ChangeLogValidationTS = validated ? ValidationTimeStamp : null,
+                    ChangeLogValidationLogin = validated ? ValidationLoginUID : null
                 };
             }
             return descriptors;
