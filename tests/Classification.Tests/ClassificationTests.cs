@@ -139,6 +139,44 @@ namespace CYVIVEX.Tests.Classification
         }
 
         [Fact]
+        public void ScannedLocationMarkerMovesTheLocationManagerOnce()
+        {
+            // The profile's location settings tell their listeners when SelectedLLA is set.
+            var settings = new Mock<ILocationSettings>();
+            settings.SetupAllProperties();
+            settings.Object.LocationMode = LocationMode.MarkerOnly;
+            LLAMarker selected = null;
+            settings.SetupGet(s => s.SelectedLLA).Returns(() => selected);
+            settings.SetupSet(s => s.SelectedLLA = It.IsAny<LLAMarker>()).Callback<LLAMarker>(m =>
+            {
+                selected = m;
+                settings.Raise(s => s.SettingsChanged += null, settings.Object, nameof(ILocationSettings.SelectedLLA));
+            });
+            var profile = new Mock<IProfile>();
+            profile.SetupGet(p => p.LocationSettings).Returns(settings.Object);
+            Kernel.Kernel.ApplicationSettings = Mock.Of<IApplicationSettings>(a => a.CurrentProfile == profile.Object);
+            Kernel.Kernel.SearchManager = null;
+            var receiver = new Mock<IMarkerScanResultReceiver>();
+            var handler = new ScanResultHandler(null);
+            var code = new LLAMarker("Gate", 47, 15, 350).ToString(true);
+
+            // Location markers are ignored for the first three seconds of the handler.
+            handler.HandleScanResult(new ScanEventArgs(code, SearchType.QRCode), receiver.Object);
+            Assert.Null(selected);
+            System.Threading.Thread.Sleep(3100);
+            handler.HandleScanResult(new ScanEventArgs(code, SearchType.QRCode) { Forced = true }, receiver.Object);
+            var position = Positioning.LocationManager.GetInstance(settings.Object).CurrentPosition;
+            Assert.Equal((47.0, 15.0, 350.0), (position.Latitude, position.Longitude, position.Altitude));
+            receiver.Verify(r => r.PlayBeamSound(), Times.Once());
+
+            System.Threading.Thread.Sleep(3100);
+            receiver.Invocations.Clear();
+            handler.HandleScanResult(new ScanEventArgs(code, SearchType.QRCode) { Forced = true }, receiver.Object);
+            receiver.Verify(r => r.ShowToastMessage("Already been scanned"), Times.Once());
+            receiver.VerifyNoOtherCalls();
+        }
+
+        [Fact]
         public void MroStatusRollsUpAndLocksRollDown()
         {
             var session = new Session();
