@@ -61,6 +61,24 @@ namespace CYVIVEX.Tests.ClientLibrary
             Assert.Equal("A1", ((IdMarker)markers.Single()).ID);
         }
 
+        [Fact]
+        public void LocationMarkerCodeReadsBackOnADecimalCommaDevice()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var code = new LLAMarker("Gate", 47.5, 15.25, 350.5).ToString(true);
+
+                Assert.True(MarkerManager.TryTextIsSmartMarker(code, out var markers));
+                Assert.Equal(new LLAMarker("", 47.5, 15.25, 350.5), markers.Single());
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         [Theory]
         [InlineData("P-101")]
         [InlineData("<cyvivex><ID>P-101</ID></cyvivex>")]

@@ -67,13 +67,13 @@ namespace CYVIVEX.Kernel.Scanning.Marker
 
         /// <summary>
         /// With markup, writes "&lt;CYVIVEX&gt;&lt;LLA
-        /// Name="n"&gt;lat;lon;alt&lt;/LLA&gt;&lt;/CYVIVEX&gt;" for the parser; the name and the
-        /// current-culture numbers are not escaped, and the parser reads invariant culture.
+        /// Name="n"&gt;lat;lon;alt&lt;/LLA&gt;&lt;/CYVIVEX&gt;" for the parser; the name is not
+        /// escaped, and the numbers are written in the invariant culture the parser reads.
         /// </summary>
         public string ToString(bool markup)
         {
             if (markup)
-                return string.Format("<{0}><{1} Name=\"{2}\">{3};{4};{5}</{1}></{0}>", MarkerManager.MARKER_TAG_RAW, MarkerManager.MARKER_LLA_TAG, mName, Latitude, Longitude, Altitude);
+                return string.Format(System.Globalization.CultureInfo.InvariantCulture, "<{0}><{1} Name=\"{2}\">{3};{4};{5}</{1}></{0}>", MarkerManager.MARKER_TAG_RAW, MarkerManager.MARKER_LLA_TAG, mName, Latitude, Longitude, Altitude);
 
             return ToString();
         }
