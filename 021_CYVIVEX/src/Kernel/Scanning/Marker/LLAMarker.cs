@@ -103,7 +103,7 @@ namespace CYVIVEX.Kernel.Scanning.Marker
             {
                 // A null name appears as Name="" because String.Format writes null arguments as
                 // empty text.
-                string str = String.Format("<CYVIVEX><LLA Name=\"{0}\">{1};{2};{3}</LLA></CYVIVEX>", mName, Latitude, Longitude, Altitude);
+                string str = String.Format(System.Globalization.CultureInfo.InvariantCulture, "<CYVIVEX><LLA Name=\"{0}\">{1};{2};{3}</LLA></CYVIVEX>", mName, Latitude, Longitude, Altitude);
                 return str;
             }
             else
