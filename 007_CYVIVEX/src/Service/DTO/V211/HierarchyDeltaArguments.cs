@@ -8,7 +8,7 @@ namespace CYVIVEX.Service.DTO.V211
     /// <summary>
     /// Provide all needed starting information for a bidirectional hierarchy query.
     /// </summary>
-    [DataContract]
+    [DataContract(Name = "HierarchyDeltaArguments", Namespace = "http://tempuri.org/CYVIVEX.Service.DTO.V211.xsd")]
     public class HierarchyDeltaArguments
     {
         /// <summary>
@@ -21,7 +21,7 @@ namespace CYVIVEX.Service.DTO.V211
         /// Using these constructs will not return own content besides for visible child content.
         /// </summary>
         /// <value>Element HierarchyStartingPointBase</value>
-        [DataMember]
+        [DataMember(Order = 5)]
         public HierarchyStartingPointBase StartingPoint
         {
             // Serialized polymorphically, so the runtime type must be listed as a KnownType on
@@ -32,7 +32,7 @@ namespace CYVIVEX.Service.DTO.V211
         /// <summary>
         /// The amount of parent levels provided beginning with the starting point.
         /// </summary>
-        [DataMember]
+        [DataMember(Order = 10)]
         public int ParentDepth
         {
             get; set;
@@ -45,7 +45,7 @@ namespace CYVIVEX.Service.DTO.V211
         /// point a full recursive loading of all folder content is to be performed.
         /// </summary>
         /// <value>The amount of children levels required.</value>
-        [DataMember]
+        [DataMember(Order = 15)]
         public int ChildrenDepth
         {
             // This is plain storage. The -1 rule and the other documented limits are not checked
@@ -56,7 +56,7 @@ namespace CYVIVEX.Service.DTO.V211
         /// <summary>
         /// Optimization information, all specified pairs will not be added.
         /// </summary>
-        [DataMember]
+        [DataMember(Order = 20)]
         public TreeItemRelationBase[] KnownRelations
         {
             get; set;
@@ -65,7 +65,7 @@ namespace CYVIVEX.Service.DTO.V211
         /// <summary>
         /// Optimization information, all contents with same UID and same Version will not be added.
         /// </summary>
-        [DataMember]
+        [DataMember(Order = 25)]
         public CyvivexContent[] KnownContents
         {
             get; set;

@@ -5,7 +5,7 @@ namespace CYVIVEX.Service.DTO.V211
     /// <summary>
     /// Subtypes must be listed here to travel as a StartingPoint.
     /// </summary>
-    [DataContract]
+    [DataContract(Name = "HierarchyStartingPointBase", Namespace = "http://tempuri.org/CYVIVEX.Service.DTO.V211.xsd")]
     [KnownType(typeof(HierarchyStartingPoint))]
     [KnownType(typeof(HierarchyRoot))]
     [KnownType(typeof(HierarchyInfrastructure))]

@@ -6,7 +6,7 @@ namespace CYVIVEX.Service.DTO.V211
     /// <summary>
     /// Subtypes listed here may appear in ChangedRelations and KnownRelations.
     /// </summary>
-    [DataContract]
+    [DataContract(Name = "TreeItemRelationBase", Namespace = "http://tempuri.org/CYVIVEX.Service.DTO.V211.xsd")]
     [KnownType(typeof(TreeItemRelation))]
     [KnownType(typeof(RootTreeItemRelation))]
     [KnownType(typeof(InfrastructureTreeItemRelation))]
