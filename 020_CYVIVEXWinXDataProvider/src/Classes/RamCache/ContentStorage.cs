@@ -11,7 +11,7 @@ namespace CYVIVEX.WinX.DataProvider.Classes.RamCache
     /// <summary>
     /// Container Object to store Content Objects in RAM
     /// </summary>
-    public class ContentStorage : IContentStorage
+    public partial class ContentStorage : IContentStorage
     {
         /// <summary>
         /// Raised outside the lock, only for items that were actually stored.
@@ -102,20 +102,6 @@ namespace CYVIVEX.WinX.DataProvider.Classes.RamCache
                 OnContentAdded(this, newItems, initialLoading);
 
           
-        }
-
-        /// <summary>
-        /// Adds the new objects and those read from the local database (either list may be null), like
-        /// AddNewContentObjects.
-        /// </summary>
-        public void AddNewContentObjects(IList<IWinXContent> newContents, IList<IContentHeader> readContents)
-        {
-            var contents = new List<IWinXContent>();
-            if (newContents != null)
-                contents.AddRange(newContents);
-            if (readContents != null)
-                contents.AddRange(readContents);
-            AddNewContentObjects(contents);
         }
 
         /// <summary>
