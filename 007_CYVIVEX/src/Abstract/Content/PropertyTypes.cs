@@ -26,6 +26,7 @@ namespace CYVIVEX.Abstract.Content
         Chart = 15,
 
         // Names of the content model's earlier revision (006); DEVICE is a type of its own.
+        // Types only the clients know take codes from 200 up, clear of the codes the service sends (001: 16 and up).
         UNDEFINED = Undefined,
         YESNO = Bool,
         TEXT = String,
@@ -40,7 +41,7 @@ namespace CYVIVEX.Abstract.Content
         ICON32 = Signature,
         GEOGRAPHY = Geography,
         CHART = Chart,
-        DEVICE = 16,
+        DEVICE = 200,
 
         // Name of the client library (013) for the icon type.
         Icon = ICON21,
@@ -55,9 +56,9 @@ namespace CYVIVEX.Abstract.Content
 
         // Names the service proxies (010) switch on: Geo is the geo point; the file kinds are types of their own.
         Geo = GeoData,
-        File = 17,
-        Image = 18,
-        FileWithThumbnail = 19,
+        File = 201,
+        Image = 202,
+        FileWithThumbnail = 203,
 
         // Names the data provider (009) creates and copies properties by: the three png kinds and the chart.
         PngData = DEVICE,
@@ -68,13 +69,13 @@ namespace CYVIVEX.Abstract.Content
         // Names the WinX service proxies (019) switch on: the bool and the png icon; the link-like kinds are types of their own.
         Boolean = Bool,
         PNGIcon = PngIcon,
-        Reference = 20,
-        Link = 21,
-        FileLink = 22,
+        Reference = 17,
+        Link = 204,
+        FileLink = 205,
 
         // Names the WinX data provider's content manager (020) creates properties by: Char is the text; Color is a type of its own.
         Char = String,
-        Color = 23,
+        Color = 206,
 
         // Names the web client (018) switches on.
         ptBool = Bool,
