@@ -590,11 +590,6 @@ namespace CYVIVEX.Service
         }
 
         /// <summary>
-        /// Adds additional empty property values for each missing meta-property of the list.
-        /// </summary>
-        /// <param name="content">The content that should be extended.</param>
-        /// <param name="properties">The list of meta-properties that should be added to the content.</param>
-        /// <summary>
         /// Adds empty values for the properties the content lacks; the content's service version
         /// was chosen when it was created, so the version adds nothing here.
         /// </summary>
@@ -603,6 +598,11 @@ namespace CYVIVEX.Service
             AddAdditionalProperties(content, properties);
         }
 
+        /// <summary>
+        /// Adds additional empty property values for each missing meta-property of the list.
+        /// </summary>
+        /// <param name="content">The content that should be extended.</param>
+        /// <param name="properties">The list of meta-properties that should be added to the content.</param>
         public static void AddAdditionalProperties(CyvivexContent content, List<CYVIVEX.Kernel.IMetaProperty> properties)
         {
             if (content != null && properties != null)

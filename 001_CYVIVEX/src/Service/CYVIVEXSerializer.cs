@@ -19,11 +19,6 @@ namespace CYVIVEX.Service
     public static class CYVIVEXSerializer
     {
         /// <summary>
-        /// Serializes- or Converts the given 'MetaDefinitionSerializedItem' object to XML
-        /// </summary>
-        /// <param name="xmlItem">the MetaDefinitionSerializedItem</param>
-        /// <returns>the Xml as a string</returns>
-        /// <summary>
         /// Prepares a number text for invariant parsing: white space is removed and the decimal
         /// separator becomes '.'. With both '.' and ',' present the later one is the decimal
         /// separator and the other one is dropped as group separator ("1.234,5" and "1,234.5" give
@@ -49,6 +44,11 @@ namespace CYVIVEX.Service
             return text;
         }
 
+        /// <summary>
+        /// Serializes- or Converts the given 'MetaDefinitionSerializedItem' object to XML
+        /// </summary>
+        /// <param name="xmlItem">the MetaDefinitionSerializedItem</param>
+        /// <returns>the Xml as a string</returns>
         public static string SerializeMetaDefinitionXMLItem(MetaDefinitionSerializedItem xmlItem)
         {
 
