@@ -67,6 +67,9 @@ namespace CYVIVEX.Kernel
         Undefined,
         UNC,
         Cloud,
+
+        // The cloud file system's initializer (004) names the local (UNC) file system File.
+        File = UNC,
     }
 
     /// <summary>

@@ -210,6 +210,13 @@ namespace CYVIVEX.Kernel {
     WebserverSignalRImplementation = 133,
     WebserverSignalRImplementationJsFile = 134,
     WebserverSignalRImplementationJsFileDebug = 135,
-    WebserverStaticFilesPath = 136
+    WebserverStaticFilesPath = 136,
+
+    // Names the cloud file system's initializer (004) uses for the members above.
+    CYVIVEX_FS_TYPE = FileStorageMode,
+    CYVIVEX_AZURE_ACCOUNT_NAME = CloudStorageAccount,
+    CYVIVEX_AZURE_ACCOUNT_KEY = CloudStorageKey,
+    CYVIVEX_AZURE_CONTAINER_NAME = CloudStorageContainer,
+    CYVIVEX_FILE_STORAGE_PATH = FilePath
   }
 }

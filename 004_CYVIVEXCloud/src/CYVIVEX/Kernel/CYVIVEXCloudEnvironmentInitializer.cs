@@ -14,11 +14,11 @@ namespace CYVIVEX.Kernel
         {
             string systemFsTypeStr;
 
-            // Without a FileStorageMode setting the UNC type is assumed, so only an explicit Cloud
+            // Without a CYVIVEX_FS_TYPE setting the File type is assumed, so only an explicit Cloud
             // value switches storage to Azure.
-            if (!Environment.TryGetSystemSetting(SystemSettings.FileStorageMode, out systemFsTypeStr))
+            if (!Environment.TryGetSystemSetting(SystemSettings.CYVIVEX_FS_TYPE, out systemFsTypeStr))
             {
-                systemFsTypeStr = FileSystemTypes.UNC.ToString();
+                systemFsTypeStr = FileSystemTypes.File.ToString();
             }
             if (systemFsTypeStr == FileSystemTypes.Cloud.ToString())
             {
@@ -37,10 +37,10 @@ namespace CYVIVEX.Kernel
 
                 // Each setting is read even after an earlier one fails. That way succeeded reports
                 // any missing value, while the factory below is still created.
-                succeeded &= Environment.TryGetSystemSetting(SystemSettings.CloudStorageAccount, out accName);
-                succeeded &= Environment.TryGetSystemSetting(SystemSettings.CloudStorageKey, out accountKey);
-                succeeded &= Environment.TryGetSystemSetting(SystemSettings.CloudStorageContainer, out containerNameWithPath);
-                succeeded &= Environment.TryGetSystemSetting(SystemSettings.FilePath, out fileStoragePath);
+                succeeded &= Environment.TryGetSystemSetting(SystemSettings.CYVIVEX_AZURE_ACCOUNT_NAME, out accName);
+                succeeded &= Environment.TryGetSystemSetting(SystemSettings.CYVIVEX_AZURE_ACCOUNT_KEY, out accountKey);
+                succeeded &= Environment.TryGetSystemSetting(SystemSettings.CYVIVEX_AZURE_CONTAINER_NAME, out containerNameWithPath);
+                succeeded &= Environment.TryGetSystemSetting(SystemSettings.CYVIVEX_FILE_STORAGE_PATH, out fileStoragePath);
                 try
                 {
                     // The container setting is split on '/': the first segment is the container
