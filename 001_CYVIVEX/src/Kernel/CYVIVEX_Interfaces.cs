@@ -156,7 +156,7 @@ namespace CYVIVEX.Kernel
         /// </summary>
         DataValue = 59,
         // The storage-type names the code generator (005) uses.
-        NVarchar = String, Varchar = String, NText = Text, LargeByte = ByteStream,
+        NVarchar = String,
 
         // Other spellings the kernel's files use for the members above.
         undefined = Undefined, UNDEFINED = Undefined, Unknown = Undefined, NONE = Undefined, cnotdefined = Undefined, Void = Undefined,
