@@ -7,13 +7,12 @@ namespace CYVIVEX.Kernel
     {
         /// <summary>
         /// Index of the seeded system languages in the environment's language list (and so in
-        /// multi-language values): English, German, Portuguese.
+        /// multi-language values): English, German.
         /// </summary>
         public enum LanguageCode
         {
             English = 0,
-            German = 1,
-            Portuguese = 2
+            German = 1
         }
 
         public static MetaClass SystemMetaClass(CYVIVEXEnvironment environment)
