@@ -29,6 +29,14 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ClassPicker.ViewModels
         ICommandHandler<ViewTreeCommandDefinition>
     {
         #region Constructors
+        public ClassPickerViewModel()
+        {
+        }
+
+        public ClassPickerViewModel(IEventAggregator eventAggregator, CYVIVEX.SmartModelling.UI.Interfaces.ISmartModelCommand[] externalCommands)
+            : base(eventAggregator, externalCommands)
+        {
+        }
         #endregion
 
         #region Fields

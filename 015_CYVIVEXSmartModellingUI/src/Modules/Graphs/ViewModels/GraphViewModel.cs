@@ -1092,6 +1092,12 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 			OnNavigateToElementRequested( message.UID );
 		}
 
+		// Caliburn.Micro 4+ delivers events through HandleAsync.
+		Task IHandle<NavigationEvent>.HandleAsync( NavigationEvent message, CancellationToken cancellationToken ) {
+			Handle( message );
+			return TaskUtility.Completed;
+		}
+
 		#endregion
 
 		#region traversal

@@ -88,6 +88,13 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InstancePicker.ViewModels
                 RefreshContext();
             }
         }
+
+        // Caliburn.Micro 4+ delivers events through HandleAsync.
+        System.Threading.Tasks.Task IHandle<SelectionEvent>.HandleAsync(SelectionEvent message, System.Threading.CancellationToken cancellationToken)
+        {
+            Handle(message);
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
         #endregion
 
         public override void RefreshContext()

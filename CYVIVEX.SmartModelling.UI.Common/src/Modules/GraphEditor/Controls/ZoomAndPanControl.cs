@@ -106,6 +106,58 @@ namespace CYVIVEX.SmartModelling.UI.Common.Modules.GraphEditor.Controls
             ContentScale = Math.Min(ActualWidth / content.ActualWidth, ActualHeight / content.ActualHeight);
         }
 
+        /// <summary>
+        /// ScaleToFit, moved there over a short animation.
+        /// </summary>
+        public void AnimatedScaleToFit()
+        {
+            FrameworkElement content = Content as FrameworkElement;
+            if (content == null || content.ActualWidth <= 0 || content.ActualHeight <= 0)
+                return;
+            AnimateTo(Math.Min(ActualWidth / content.ActualWidth, ActualHeight / content.ActualHeight), 0, 0);
+        }
+
+        /// <summary>
+        /// Moves the view (keeping the scale) so that the content point is in the viewport's centre.
+        /// </summary>
+        public void AnimatedSnapTo(Point contentPoint)
+        {
+            double scale = ContentScale;
+            AnimateTo(scale, contentPoint.X - ActualWidth / scale / 2, contentPoint.Y - ActualHeight / scale / 2);
+        }
+
+        /// <summary>
+        /// Scales and moves the view so that the content rectangle fills the viewport.
+        /// </summary>
+        public void AnimatedZoomTo(Rect contentRect)
+        {
+            if (contentRect.Width <= 0 || contentRect.Height <= 0)
+                return;
+            double scale = Math.Max(MinContentScale, Math.Min(MaxContentScale, Math.Min(ActualWidth / contentRect.Width, ActualHeight / contentRect.Height)));
+            AnimateTo(scale, contentRect.X, contentRect.Y);
+        }
+
+        private void AnimateTo(double scale, double offsetX, double offsetY)
+        {
+            Animate(ContentScaleProperty, scale);
+            Animate(ContentOffsetXProperty, offsetX);
+            Animate(ContentOffsetYProperty, offsetY);
+        }
+
+        /// <summary>
+        /// The animation stops holding the property when it ends and the end value is set then, so
+        /// later direct changes of the property take effect.
+        /// </summary>
+        private void Animate(DependencyProperty property, double toValue)
+        {
+            var animation = new System.Windows.Media.Animation.DoubleAnimation((double)GetValue(property), toValue, new Duration(TimeSpan.FromMilliseconds(500)))
+            {
+                FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop
+            };
+            animation.Completed += (s, e) => SetValue(property, toValue);
+            BeginAnimation(property, animation);
+        }
+
         private static object CoerceContentScale(DependencyObject d, object value)
         {
             var control = (ZoomAndPanControl)d;

@@ -1,0 +1,28 @@
+namespace CYVIVEX.SmartModelling.UI.Properties {
+    
+    
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "15.8.0.0")]
+    internal sealed partial class InheritanceGraph : global::System.Configuration.ApplicationSettingsBase {
+        
+        private static InheritanceGraph defaultInstance = ((InheritanceGraph)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new InheritanceGraph())));
+        
+        public static InheritanceGraph Default {
+            get {
+                return defaultInstance;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("100")]
+        public double ClassificationOffset {
+            get {
+                return ((double)(this["ClassificationOffset"]));
+            }
+            set {
+                this["ClassificationOffset"] = value;
+            }
+        }
+    }
+}
