@@ -1,5 +1,6 @@
 namespace CYVIVEX.SmartModelling.UI.Components
 {
+    using System.ComponentModel;
     using System.Windows.Data;
 
     /// <summary>

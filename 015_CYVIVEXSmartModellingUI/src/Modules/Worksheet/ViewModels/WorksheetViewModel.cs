@@ -1,0 +1,438 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Caliburn.Micro;
+using CYVIVEX.SmartModelling.Common.Models;
+using CYVIVEX.SmartModelling.Common.SmartModels;
+using CYVIVEX.SmartModelling.Common.SmartModels.Delta;
+using CYVIVEX.SmartModelling.UI.Commands;
+using CYVIVEX.SmartModelling.UI.Interfaces;
+using CYVIVEX.SmartModelling.UI.Menu;
+using CYVIVEX.SmartModelling.UI.Modules.Pickers;
+using CYVIVEX.SmartModelling.UI.Services;
+using CYVIVEX.SmartModelling.UI.ViewModel;
+using CYVIVEX.WPF.Gemini.Framework;
+using CYVIVEX.WPF.Gemini.Framework.Commands;
+
+namespace CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels
+{
+    /// <summary>
+    /// A worksheet of the current project: a document that shows a situation (a set of smart
+    /// models) through its elements. Edits are queued as changes (GlobalChangeLog) and reach the
+    /// project when they are confirmed (Confirm command, MergeChanges of the project). Long-running
+    /// work takes a busy token; when the last token is returned the worksheet is not busy anymore
+    /// (OnNotBusyAnymore).
+    /// </summary>
+    public abstract class WorksheetViewModel : Document, IProjectDependency, IHasContextMenu,
+        ICommandHandler<ConfirmCommandDefinition>, ICommandHandler<ShowSettingsCommandDefinition>
+    {
+        private readonly object _busyLock = new object();
+        private readonly Dictionary<Guid, string> _busyTokens = new Dictionary<Guid, string>();
+        private readonly ISmartModelCommand[] _externalCommands;
+        private CancellationTokenSource _cancellation = new CancellationTokenSource();
+        private SmartModelChangeLog _globalChangeLog = new SmartModelChangeLog(true);
+        private Situation _situation;
+        private string _worksheetName;
+        private string _worksheetInfo;
+        private bool _isDirty;
+        private BindableCollection<ContextMenuViewModel> _commandList;
+
+        protected WorksheetViewModel(string name, ISmartModelCommand[] externalCommands = null)
+        {
+            _externalCommands = externalCommands;
+            WorksheetName = name;
+        }
+
+        #region Naming
+
+        /// <summary>
+        /// Name of new worksheets of this kind, e.g. "Application".
+        /// </summary>
+        protected virtual string DefaultName
+        {
+            get { return "Worksheet"; }
+        }
+
+        /// <summary>
+        /// File extension of the worksheet kind, e.g. ".smapp".
+        /// </summary>
+        protected virtual string Extension
+        {
+            get { return string.Empty; }
+        }
+
+        /// <summary>
+        /// The worksheet's name in the project, shown as the document title; without a name the
+        /// kind's default name and extension are used.
+        /// </summary>
+        public string WorksheetName
+        {
+            get { return _worksheetName; }
+            set
+            {
+                _worksheetName = string.IsNullOrWhiteSpace(value) ? DefaultName + Extension : value;
+                UpdateDisplayName();
+                NotifyOfPropertyChange(() => WorksheetName);
+            }
+        }
+
+        /// <summary>
+        /// Where the worksheet's content came from (e.g. the import that produced it).
+        /// </summary>
+        public string WorksheetInfo
+        {
+            get { return _worksheetInfo; }
+            set
+            {
+                _worksheetInfo = value;
+                NotifyOfPropertyChange(() => WorksheetInfo);
+            }
+        }
+
+        private void UpdateDisplayName()
+        {
+            DisplayName = IsDirty ? _worksheetName + "*" : _worksheetName;
+        }
+
+        #endregion
+
+        #region IProjectDependency
+
+        public bool CloseWithoutAsking { get; set; }
+
+        public bool IsDirty
+        {
+            get { return _isDirty; }
+            set
+            {
+                if (_isDirty == value)
+                    return;
+                _isDirty = value;
+                NotifyOfPropertyChange(() => IsDirty);
+                UpdateDisplayName();
+            }
+        }
+
+        #endregion
+
+        #region Busy tokens and cancellation
+
+        public bool IsBusy
+        {
+            get
+            {
+                lock (_busyLock)
+                    return _busyTokens.Count > 0;
+            }
+        }
+
+        /// <summary>
+        /// Marks the start of a task; the studio's progress shows its description until the token
+        /// is removed.
+        /// </summary>
+        public Guid AddBusyToken(string description)
+        {
+            var token = Guid.NewGuid();
+            lock (_busyLock)
+                _busyTokens.Add(token, description);
+            SmartModelerUIService.PostBusyToken(token, description);
+            NotifyOfPropertyChange(() => IsBusy);
+            return token;
+        }
+
+        public void RemoveBusyToken(Guid token)
+        {
+            bool notBusyAnymore;
+            lock (_busyLock)
+                notBusyAnymore = _busyTokens.Remove(token) && _busyTokens.Count == 0;
+            SmartModelerUIService.RemoveBusyToken(token);
+            NotifyOfPropertyChange(() => IsBusy);
+            if (notBusyAnymore)
+                OnNotBusyAnymore();
+        }
+
+        /// <summary>
+        /// Called when the last busy token was removed.
+        /// </summary>
+        protected virtual void OnNotBusyAnymore()
+        {
+        }
+
+        /// <summary>
+        /// The token the worksheet's running tasks watch; it is cancelled when the worksheet
+        /// closes.
+        /// </summary>
+        public CancellationToken FetchCancellationToken()
+        {
+            return _cancellation.Token;
+        }
+
+        /// <summary>
+        /// Reports a failed background task to the user.
+        /// </summary>
+        protected void HandleException(Exception ex, string taskName)
+        {
+            if (ex is OperationCanceledException)
+                SmartModelerUIService.PostOutputMessage(this, string.Format("{0} cancelled", taskName));
+            else
+                SmartModelerUIService.PostSmartMessage(this, string.Format("{0}: {1}", taskName, ex.Message), SmartModelerUIService.SmartMessageItemType.Error, ex);
+        }
+
+        protected override void OnDeactivate(bool close)
+        {
+            base.OnDeactivate(close);
+            if (close)
+            {
+                _cancellation.Cancel();
+                _cancellation = new CancellationTokenSource();
+            }
+        }
+
+        #endregion
+
+        #region Situation and changes
+
+        /// <summary>
+        /// The models the worksheet shows.
+        /// </summary>
+        public Situation Situation
+        {
+            get { return _situation ?? (_situation = new Situation()); }
+            set
+            {
+                _situation = value;
+                NotifyOfPropertyChange(() => Situation);
+            }
+        }
+
+        /// <summary>
+        /// The changes made in the worksheet since they were last confirmed.
+        /// </summary>
+        public SmartModelChangeLog GlobalChangeLog
+        {
+            get { return _globalChangeLog; }
+        }
+
+        /// <summary>
+        /// Shows the models of the situation in the worksheet.
+        /// </summary>
+        public abstract Task ShowSituation(Situation situation, Source primarySource, CancellationToken? cancelToken, string situationInfo = null);
+
+        /// <summary>
+        /// Another document changed models this worksheet may show.
+        /// </summary>
+        public virtual Task OnSituationUpdate(WPF.Gemini.Framework.Document sender, Situation s, CancellationToken? cancelToken)
+        {
+            return Task.FromResult(0);
+        }
+
+        /// <summary>
+        /// The model already held by the worksheet's situation that stands for the same object as
+        /// the descriptor, or null.
+        /// </summary>
+        public SMObject TryGetAlreadyLoadedModelFromSituation(SMObject descriptor)
+        {
+            if (descriptor == null)
+                return null;
+            return Situation.AllModels.ThreadsafeCopy().FirstOrDefault(m => m.SoftEquals(descriptor));
+        }
+
+        /// <summary>
+        /// Puts a model (new to the worksheet) into its situation.
+        /// </summary>
+        public void AddSmartModel(SMObject model)
+        {
+            QueueChange(model, Added.Instance, true);
+        }
+
+        /// <summary>
+        /// Takes the model out of the worksheet's situation; the model itself is not deleted.
+        /// </summary>
+        public void ShallowRemoveSmartModel(SMObject model)
+        {
+            if (model == null)
+                return;
+            lock (Situation.AllModels.SyncRoot)
+                Situation.AllModels.RemoveAll(m => m.SoftEquals(model));
+            GlobalChangeLog.Add(model, Removed.Instance);
+            IsDirty = true;
+        }
+
+        /// <summary>
+        /// A model shown in the worksheet changed.
+        /// </summary>
+        public void OnSmartModelChanged(SMObject model, ISpecificChange change)
+        {
+            QueueChange(model, change, true);
+        }
+
+        public void QueueChange(SMObject model, ISpecificChange change, bool mergeLocal)
+        {
+            QueueChanges(new SmartModelChangeLog(true) { new SmartModelChange(model, change) }, mergeLocal);
+        }
+
+        /// <summary>
+        /// Records the changes for the next confirmation. With mergeLocal the worksheet's own
+        /// situation takes them over at once: added models are put in (once per object), removed
+        /// ones taken out.
+        /// </summary>
+        public void QueueChanges(SmartModelChangeLog changes, bool mergeLocal)
+        {
+            if (changes == null || changes.Count == 0)
+                return;
+            lock (GlobalChangeLog)
+                GlobalChangeLog.AddRange(changes);
+            if (mergeLocal)
+            {
+                var models = Situation.AllModels;
+                lock (models.SyncRoot)
+                {
+                    foreach (var change in changes.Where(c => c.SmartModel != null))
+                    {
+                        if (change.Change is Added)
+                        {
+                            if (!models.Any(m => m.SoftEquals(change.SmartModel)))
+                                models.Add(change.SmartModel);
+                        }
+                        else if (change.Change is Removed)
+                            models.RemoveAll(m => m.SoftEquals(change.SmartModel));
+                    }
+                }
+            }
+            IsDirty = true;
+        }
+
+        /// <summary>
+        /// Which models the worksheet kind takes from a situation.
+        /// </summary>
+        public virtual Predicate<SMObject> GetFilterPredicate()
+        {
+            return model => model != null;
+        }
+
+        #endregion
+
+        #region Elements
+
+        /// <summary>
+        /// Replaces the worksheet's elements (e.g. read back from the project).
+        /// </summary>
+        public abstract Task SetElements(ICollection<ViewModelBase> value);
+
+        /// <summary>
+        /// The worksheet's elements, as the project keeps them.
+        /// </summary>
+        public abstract List<ViewModelBase> GetElements();
+
+        /// <summary>
+        /// A new empty worksheet of the same kind with the given title.
+        /// </summary>
+        protected virtual WorksheetViewModel GetNewWorksheetInstance(string title)
+        {
+            return null;
+        }
+
+        #endregion
+
+        #region Project
+
+        /// <summary>
+        /// Saves the worksheet into the current project.
+        /// </summary>
+        public async Task Save()
+        {
+            var project = SmartModelerUIService.CurrentProject;
+            if (project == null)
+                return;
+            await project.AddAsync(this);
+            IsDirty = false;
+        }
+
+        /// <summary>
+        /// Called after the worksheet's changes were merged into the project.
+        /// </summary>
+        public virtual void OnConfirmed()
+        {
+            lock (GlobalChangeLog)
+                GlobalChangeLog.Clear();
+        }
+
+        void ICommandHandler<ConfirmCommandDefinition>.Update(Command command)
+        {
+            command.Enabled = SmartModelerUIService.CurrentProject != null && !IsBusy && GlobalChangeLog.Count > 0;
+        }
+
+        async Task ICommandHandler<ConfirmCommandDefinition>.Run(Command command)
+        {
+            var project = SmartModelerUIService.CurrentProject;
+            if (project == null)
+                return;
+            var token = AddBusyToken("Confirm");
+            try
+            {
+                await project.MergeChanges(FetchCancellationToken(), this);
+                OnConfirmed();
+            }
+            catch (Exception ex)
+            {
+                HandleException(ex, "Confirm");
+            }
+            finally
+            {
+                RemoveBusyToken(token);
+            }
+        }
+
+        #endregion
+
+        #region Settings
+
+        /// <summary>
+        /// Opens the settings page of the worksheet kind.
+        /// </summary>
+        protected virtual void OnSettingsRequested()
+        {
+            SmartModelerUIService.NavigateToSettings(null);
+        }
+
+        void ICommandHandler<ShowSettingsCommandDefinition>.Update(Command command)
+        {
+            command.Enabled = true;
+        }
+
+        Task ICommandHandler<ShowSettingsCommandDefinition>.Run(Command command)
+        {
+            OnSettingsRequested();
+            return Task.FromResult(0);
+        }
+
+        #endregion
+
+        #region IHasContextMenu
+
+        /// <summary>
+        /// The worksheet's commands (its command handlers and the external commands it was given).
+        /// </summary>
+        public BindableCollection<ContextMenuViewModel> CommandList
+        {
+            get { return _commandList ?? (_commandList = SmartModelerUIService.GetContextCommands(GetType(), _externalCommands)); }
+            set
+            {
+                _commandList = value;
+                NotifyOfPropertyChange(() => CommandList);
+            }
+        }
+
+        #endregion
+
+        public override void CanClose(Action<bool> callback)
+        {
+            if (CloseWithoutAsking)
+                callback(true);
+            else
+                Coroutine.BeginExecute(new List<IResult> { new DocumentCloseResult(IsDirty, DisplayName) }.GetEnumerator(), null, (o, e) => callback(!e.WasCancelled));
+        }
+    }
+}
