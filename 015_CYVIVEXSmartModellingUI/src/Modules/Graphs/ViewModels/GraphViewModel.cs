@@ -771,7 +771,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 			}
 		}
 
-		public ElementViewModel OnElementDropped( ElementViewModel element, bool userTriggered, System.Nullable<CancellationToken> cancelToken = default ) {
+		public ElementViewModel OnElementDropped( ElementViewModel element, bool userTriggered = false, System.Nullable<CancellationToken> cancelToken = default ) {
 			return OnElementDropped( element, out var dummy, userTriggered, cancelToken );
 		}
 		/// <summary>
@@ -1244,7 +1244,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 		}
 
 		#region IHAndleAll<Situation> (situation changes)
-		public override async Task OnSituationUpdate( Document sender, Situation s, System.Nullable<CancellationToken> cancelToken ) {
+		public override async Task OnSituationUpdate( WPF.Gemini.Framework.Document sender, Situation s, System.Nullable<CancellationToken> cancelToken ) {
 			await UpdateModels( sender, s, cancelToken ).ConfigureAwait( false );
 		}
 
@@ -1266,7 +1266,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 		/// </summary>
 		/// <param name="sender">The document that triggers the update.</param>
 		/// <param name="s">The situation with probably updated models</param>
-		protected virtual async Task UpdateModels( Document sender, Situation s, System.Nullable<CancellationToken> cancelToken ) {
+		protected virtual async Task UpdateModels( WPF.Gemini.Framework.Document sender, Situation s, System.Nullable<CancellationToken> cancelToken ) {
 			var token=AddBusyToken("Situation Update");
 			try {
 
