@@ -1,0 +1,39 @@
+using System;
+using System.Collections.Generic;
+using CYVIVEX.SmartModelling.UI.ViewModel;
+
+namespace CYVIVEX.SmartModelling.UI.Modules.Debugable.ViewModels
+{
+    /// <summary>
+    /// The input parameters of the code to run, as read from its signature.
+    /// </summary>
+    public class ParameterInfoViewModel : ViewModelBase
+    {
+        private List<InputParameter> _input = new List<InputParameter>();
+
+        public List<InputParameter> Input
+        {
+            get { return _input; }
+            set
+            {
+                _input = value ?? new List<InputParameter>();
+                RaisePropertyChanged(() => Input);
+            }
+        }
+    }
+
+    /// <summary>
+    /// One parameter: its name (Key) and type.
+    /// </summary>
+    public class InputParameter
+    {
+        public Type Type { get; set; }
+
+        public string Key { get; set; }
+
+        public override string ToString()
+        {
+            return string.Format("{0} {1}", Type != null ? Type.Name : "?", Key);
+        }
+    }
+}
