@@ -1,7 +1,7 @@
 // Stand-in for the Caliburn.Micro 3.x WPF platform (Caliburn.Micro.Platform, not served by a registry): only
 // the members the studio code calls, handed on to Caliburn.Micro.Core 5 and WPF: the window manager (views found
 // by the ViewModel-to-View naming convention), Message.Attach for XAML event-to-action wiring, the synchronous
-// TryClose, PublishOnUIThread and Subscribe of the 3.x API, the platform provider that closes a screen's window, and the
+// TryClose and PublishOnUIThread of the 3.x API, the platform provider that closes a screen's window, and the
 // bootstrapper base a WPF application starts from.
 using System;
 using System.Collections.Generic;
@@ -243,18 +243,6 @@ namespace Caliburn.Micro
         {
             XamlPlatformProvider.EnsureCurrent();
             eventAggregator.PublishOnUIThreadAsync(message);
-        }
-    }
-
-    /// <summary>
-    /// The subscribe call of the 3.x API: the subscriber's handlers run on the thread the message is
-    /// published on (PublishOnUIThread publishes on the UI thread).
-    /// </summary>
-    public static class SubscribeExtensions
-    {
-        public static void Subscribe(this IEventAggregator eventAggregator, object subscriber)
-        {
-            eventAggregator.SubscribeOnPublishedThread(subscriber);
         }
     }
 

@@ -388,6 +388,7 @@ namespace CYVIVEX.Kernel
     BaseClassMetaClass = BASECLASS,
     ByteStreamTypeSelectiveList = SYSLIST_BYTESTREAM_TYPES,
     BytestreamTypeSelectiveList = SYSLIST_BYTESTREAM_TYPES,
+    CLASS = METACLASS,
     CUSTOMMETAPROPERTY = CUSTOM_METAPROPERTY,
     CYVIVEXClass = METACLASS,
     CYVIVEXMetaClass = METACLASS,

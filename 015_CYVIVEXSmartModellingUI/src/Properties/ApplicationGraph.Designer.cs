@@ -16,9 +16,9 @@ namespace CYVIVEX.SmartModelling.UI.Properties {
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("200")]
-        public double ScopeOffset {
+        public int ScopeOffset {
             get {
-                return ((double)(this["ScopeOffset"]));
+                return ((int)(this["ScopeOffset"]));
             }
             set {
                 this["ScopeOffset"] = value;

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Caliburn.Micro;
+using CYVIVEX.Content;
 using CYVIVEX.Kernel;
 using CYVIVEX.SmartModelling.Common;
 using CYVIVEX.SmartModelling.Common.Models;
@@ -214,11 +215,12 @@ namespace CYVIVEX.SmartModelling.UI.Services
         /// <summary>
         /// Adds a picker item for each model (from the given source) to the list.
         /// </summary>
-        public static void ConvertToPickerItems<T>(IEnumerable<T> models, List<PickerItemViewModel> pickerItems, Source source) where T : SMObject
+        public static void ConvertToPickerItems<T>(IEnumerable<T> models, IList<PickerItemViewModel> pickerItems, Source source) where T : SMObject
         {
             if (models == null)
                 return;
-            pickerItems.AddRange(models.Where(m => m != null).Select(m => new PickerItemViewModel(m, source)));
+            foreach (var model in models.Where(m => m != null))
+                pickerItems.Add(new PickerItemViewModel(model, source));
         }
 
         private static BindableCollection<PickerItemViewModel> GetList(string name, Func<SMObject, bool> kind, params SystemObjects[] kernelKinds)
@@ -423,6 +425,14 @@ namespace CYVIVEX.SmartModelling.UI.Services
                 lock (s_newObjectSettings)
                     return s_newObjectSettings.Values.ToList();
             }
+        }
+
+        /// <summary>
+        /// The property types a meta property can have.
+        /// </summary>
+        public static List<SMPropertyTypes> MetaPropertyTypes
+        {
+            get { return Enum.GetValues(typeof(PropertyTypes)).Cast<PropertyTypes>().Distinct().Select(SMPropertyTypes.GetInstance).ToList(); }
         }
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.MetaProxyGraph
                 return IoC.Get<MetaProxyGraphViewModel>();
 
             // The name of the only file type labels the message. The action opens the start page.
-            SmartModelerUIService.PostSmartMessage(this, "Please open or create a project first!", SmartModelerUIService.SmartMessageItemType.Message, this.FileTypes.FirstOrDefault()?.Name, actionItemText: "Click here to open the start page...", actionItemAction: () => IoC.Get<IShell>().OpenDocument(IoC.Get<IStartModule>()));
+            SmartModelerUIService.PostSmartMessage(this, "Please open or create a project first!", SmartModelerUIService.SmartMessageItemType.Message, this.FileTypes.FirstOrDefault()?.Name, 0, 0, () => IoC.Get<IShell>().OpenDocument(IoC.Get<IStartModule>()));
             return null;
         }
 

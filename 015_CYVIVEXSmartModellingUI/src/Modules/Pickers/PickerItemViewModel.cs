@@ -22,7 +22,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Pickers
             Source = source;
         }
 
-        public SMObject SmartModel { get; private set; }
+        public SMObject SmartModel { get; set; }
 
         public Source Source { get; private set; }
 

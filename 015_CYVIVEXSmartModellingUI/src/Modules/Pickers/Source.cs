@@ -8,6 +8,8 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Pickers
         CYVIVEX_ENVIRONMENT,
         PROJECT,
         CLIPBOARD,
-        UNKNOWN
+        UNKNOWN,
+        // Loaded in a worksheet only (not from the environment or the project).
+        LOCAL
     }
 }

@@ -12,7 +12,6 @@ namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor
     using System.Threading.Tasks;
     using CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.ViewModels;
 
-    using CYVIVEX.SmartModelling.UI.Notifications;
     using System.IO;
     using CYVIVEX.SmartModelling.UI.Properties;
     using System.Resources;

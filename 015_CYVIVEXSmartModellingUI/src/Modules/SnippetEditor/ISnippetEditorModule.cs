@@ -24,4 +24,12 @@ namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor
     {
         SnippetViewModel Snippet { get; set; }
     }
+
+    /// <summary>
+    /// The snippet editor that runs snippets in the debugger (chosen when the behavior browser's
+    /// UseRoslyn setting is on).
+    /// </summary>
+    public interface ISnippetDebuggerModule : ISnippetEditorModule
+    {
+    }
 }

@@ -58,7 +58,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.Inspectors
         private void Context_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // A new model or relation flag makes both the candidate list and the selection stale.
-            if (e?.PropertyName == nameof(ScopeConnectionViewModel.SmartModel) || e?.PropertyName == nameof(ScopeConnectionViewModel.UsesRelation))
+            if (e?.PropertyName == nameof(ScopeConnectionViewModel.ScopedConnectionSmartModel) || e?.PropertyName == nameof(ScopeConnectionViewModel.UsesRelation))
             {
                 Clear();
             }
@@ -106,7 +106,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.Inspectors
             // Logs the connection model and queues it synchronously as a definite change.
             changeLog.Add(Context.ScopedConnectionSmartModel, DependencySet.Instance);
 
-            Context.From.Element.Worksheet.QueueChanges(changeLog, synch: true, definite: true);
+            Context.From.Element.Worksheet.QueueChanges(changeLog, true, true);
         }
         #endregion
 

@@ -33,7 +33,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels
         /// </summary>
         protected override Color GetColor()
         {
-            return Graphs.Default.InheritanceColor;
+            return Properties.Graphs.Default.InheritanceColor;
         }
 
         /// <summary>

@@ -1208,9 +1208,9 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels
                 {
                     elementVM = new ScopedMetaClassViewModel(Source.UNKNOWN, this, x, y);
                 }
-                else if (item.ItemType == typeof (RemarkViewModel))
+                else if (item.ItemType == typeof (Elements.RemarkViewModel))
                 {
-                    elementVM = new RemarkViewModel(this, x, y);
+                    elementVM = new Elements.RemarkViewModel(this, x, y);
                 }
                 else if (item.ItemType == typeof (QueryViewModel))
                 {

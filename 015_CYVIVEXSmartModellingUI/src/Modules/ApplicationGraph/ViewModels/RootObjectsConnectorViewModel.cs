@@ -4,7 +4,6 @@ using CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels;
 using System.Runtime.Serialization;
 using CYVIVEX.SmartModelling.Common.Models;
 using System.Windows.Media;
-using CYVIVEX.SmartModelling.UI.Modules.ResourceEditor.ViewModels;
 
 
 namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels

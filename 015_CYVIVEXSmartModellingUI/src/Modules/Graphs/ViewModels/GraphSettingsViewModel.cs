@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using CYVIVEX.SmartModelling.UI.ViewModel;
-using CYVIVEX.SmartModelling.UI.Views;
 using CYVIVEX.WPF.Gemini.Modules.Settings;
 
 namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels

@@ -19,7 +19,6 @@ using CYVIVEX.SmartModelling.UI.Common.Modules.Output;
 using CYVIVEX.SmartModelling.UI.Common.Modules.GraphEditor.Controls;
 using CYVIVEX.SmartModelling.UI.Events;
 using CYVIVEX.SmartModelling.UI.Interfaces;
-using CYVIVEX.SmartModelling.UI.Interfaces.Commands;
 using CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Modules.Graphs.Actions;
 using CYVIVEX.SmartModelling.UI.Modules.Graphs.Utils;

@@ -10,10 +10,8 @@ using CYVIVEX.WPF.Gemini.Modules.Toolbox.Models;
 using CYVIVEX.SmartModelling.UI.Modules.Pickers;
 using CYVIVEX.SmartModelling.UI.Common.DragDrop;
 using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements;
-using CYVIVEX.SmartModelling.UI.Services.Module;
 using CYVIVEX.SmartModelling.UI.ViewModel;
 using CYVIVEX.SmartModelling.Common;
-using CYVIVEX.SmartModelling.UI.Modules.MetaProxyGraph.Services;
 
 namespace CYVIVEX.SmartModelling.UI.Modules.MetaProxyGraph.Views
 {

@@ -8,7 +8,6 @@ namespace CYVIVEX.SmartModelling.UI.Modules.OleDBModelImport.Import
     using System.Data;
     using System.Linq;
     using CYVIVEX.SmartModelling.Common.Models.Enum;
-    using SmartStudio.Modules.OleDBModelImport.Commands.UI.ConfigurationPanel;
     using CYVIVEX.SmartModelling.Common.Models;
     using SmartStudio.Modules.OleDBModelImport.ViewModels;
     /// <summary>

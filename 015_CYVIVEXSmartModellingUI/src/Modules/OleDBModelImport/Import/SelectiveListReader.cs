@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Windows;
-using CYVIVEX.SmartModelling.UI.Modules.OleDBModelImport.ContentProvider;
 using CYVIVEX.SmartStudio.Modules.OleDBModelImport.ViewModels;
 using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.Kernel;

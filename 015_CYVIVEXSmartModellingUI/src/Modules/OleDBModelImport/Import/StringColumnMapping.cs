@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
-using CYVIVEX.SmartModelling.Interface.Module.Reader;
 using CYVIVEX.Kernel;
 using CYVIVEX.SmartStudio.Modules.OleDBModelImport.ViewModels;
-using CYVIVEX.SmartModelling.UI.Modules.OleDBModelImport.ContentProvider;
 
 namespace CYVIVEX.SmartModelling.UI.Modules.OleDBModelImport.Import
 {

@@ -1,6 +1,5 @@
 using System;
 using CYVIVEX.WPF.Gemini.Framework.Commands;
-using CYVIVEX.SmartModelling.UI.Resources;
 using CYVIVEX.WPF.Gemini.Framework.Services;
 using CYVIVEX.WPF.Gemini.Framework.Threading;
 using System.ComponentModel.Composition;

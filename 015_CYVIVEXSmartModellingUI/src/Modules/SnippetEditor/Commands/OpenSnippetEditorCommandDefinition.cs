@@ -13,7 +13,6 @@ namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.Commands
     using CYVIVEX.SmartModelling.UI.Common;
     using CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.ViewModels;
 
-    using CYVIVEX.SmartModelling.UI.Notifications;
 
 
     [CommandDefinition]

@@ -16,10 +16,8 @@ using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.UI.Commands;
 using CYVIVEX.SmartModelling.UI.Modules.Debugable.Commands;
 using CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.Commands;
-using CYVIVEX.SmartModelling.UI.Modules.Debugable.Services;
 using CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.Controls;
 using CYVIVEX.SmartModelling.UI.Modules.Debugable.ViewModels;
-using CYVIVEX.SmartModelling.UI.Property;
 using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.WPF.Gemini.Framework;
 using CYVIVEX.WPF.Gemini.Framework.Services;
@@ -319,7 +317,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.ViewModels
                 }
                 if (SmartModelerObjectService.CYVIVEXEnvironment.CustomizingManager != null)
                 {
-                    var customizingPath = Path.Combine(SmartModelerObjectService.CYVIVEXEnvironment.CustomizingManager.LocalVersionsFolderPath, SmartModelerObjectService.CYVIVEXEnvironment.CustomizingManager.CurrentCustomizingVersionText, SmartModelerObjectService.CYVIVEXEnvironment.CustomizingManager.AssemblyShortName);
+                    var customizingPath = Path.Combine(SmartModelerObjectService.CYVIVEXEnvironment.CustomizingManager.LocalVersionsFolderPath, SmartModelerObjectService.CYVIVEXEnvironment.CustomizingManager.CurrentCustomizingVersionText, SmartModelerObjectService.CYVIVEXEnvironment.FileSystem.AssemblyShortName);
                     var isCustomizingExist = File.Exists(customizingPath);
                     if (isCustomizingExist)
                         compiler.Assemblies.Add(customizingPath);

@@ -25,7 +25,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels
     /// work takes a busy token; when the last token is returned the worksheet is not busy anymore
     /// (OnNotBusyAnymore).
     /// </summary>
-    public abstract class WorksheetViewModel : Document, IProjectDependency, IHasContextMenu,
+    public abstract class WorksheetViewModel : WPF.Gemini.Framework.Document, IProjectDependency, IHasContextMenu,
         ICommandHandler<ConfirmCommandDefinition>, ICommandHandler<ShowSettingsCommandDefinition>
     {
         private readonly object _busyLock = new object();
@@ -268,23 +268,23 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels
             QueueChange(model, change, true);
         }
 
-        public void QueueChange(SMObject model, ISpecificChange change, bool mergeLocal)
+        public void QueueChange(SMObject model, ISpecificChange change, bool forceEvent)
         {
-            QueueChanges(new SmartModelChangeLog(true) { new SmartModelChange(model, change) }, mergeLocal);
+            QueueChanges(new SmartModelChangeLog(true) { new SmartModelChange(model, change) }, forceEvent);
         }
 
         /// <summary>
-        /// Records the changes for the next confirmation. With mergeLocal the worksheet's own
-        /// situation takes them over at once: added models are put in (once per object), removed
-        /// ones taken out.
+        /// Records the changes for the next confirmation. With forceEvent or applyToModel the
+        /// worksheet's own situation takes them over at once (added models are put in, once per
+        /// object, removed ones taken out); forceEvent also announces the changed log at once.
         /// </summary>
-        public void QueueChanges(SmartModelChangeLog changes, bool mergeLocal)
+        public void QueueChanges(SmartModelChangeLog changes, bool forceEvent = false, bool applyToModel = false)
         {
             if (changes == null || changes.Count == 0)
                 return;
             lock (GlobalChangeLog)
                 GlobalChangeLog.AddRange(changes);
-            if (mergeLocal)
+            if (forceEvent || applyToModel)
             {
                 var models = Situation.AllModels;
                 lock (models.SyncRoot)
@@ -302,6 +302,8 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels
                 }
             }
             IsDirty = true;
+            if (forceEvent)
+                NotifyOfPropertyChange(() => GlobalChangeLog);
         }
 
         /// <summary>

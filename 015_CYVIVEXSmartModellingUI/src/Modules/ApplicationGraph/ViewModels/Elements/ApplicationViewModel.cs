@@ -26,7 +26,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements
             SmartModel = SmartModelFactory.CreateApplicationSmartModel(Guid.NewGuid(), "", "", "");
         }
 
-        public ApplicationViewModel(Source source, SMApplication application, ApplicationGraphViewModel relationGraph, double x, double y)
+        public ApplicationViewModel(Source source, SMApplication application, ApplicationGraphViewModel relationGraph, double x = 0, double y = 0)
             : base(source, relationGraph, x, y)
         {
             SmartModel = application;

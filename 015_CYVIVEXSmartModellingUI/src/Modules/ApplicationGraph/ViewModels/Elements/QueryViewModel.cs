@@ -10,12 +10,9 @@ using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.Common.SmartModels;
 using CYVIVEX.SmartModelling.Common.SmartModels.Delta;
 using CYVIVEX.SmartModelling.UI.Common.DragDrop;
-using CYVIVEX.SmartModelling.UI.Common.Services;
 using CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels;
-using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.Services;
 using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Modules.Pickers;
-using CYVIVEX.SmartModelling.UI.Modules.Properties.ViewModels.Fields;
 using CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels;
 using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.SmartModelling.UI.ViewModel;
@@ -50,7 +47,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements
 			SmartModel = SmartModelFactory.CreateQuerySmartModel(Guid.NewGuid(), "", "", "", null);
 		}
 		
-		public QueryViewModel(Source source, SMQuery query, WorksheetViewModel relationGraph, double x, double y)
+		public QueryViewModel(Source source, SMQuery query, WorksheetViewModel relationGraph, double x = 0, double y = 0)
 			:base(source, relationGraph, x, y)
 		{
 			SmartModel = query;

@@ -16,7 +16,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements
     /// onto scopes.
     /// </summary>
     [DataContract(IsReference = true)]
-    [ToolboxItem(typeof(ApplicationGraphViewModel), "Scoped MetaProperty", "Others", @"pack://application:,,,/CYVIVEX.SmartModelling.UI;component/Modules/InheritanceGraph/Resources/action_add_16xLG.png")]
+    [CYVIVEX.WPF.Gemini.Modules.Toolbox.ToolboxItem(typeof(ApplicationGraphViewModel), "Scoped MetaProperty", "Others", @"pack://application:,,,/CYVIVEX.SmartModelling.UI;component/Modules/InheritanceGraph/Resources/action_add_16xLG.png")]
     public class ScopedMetaPropertyViewModel : SmartModelViewModel, IDragable
     {
         public ScopedMetaPropertyViewModel()

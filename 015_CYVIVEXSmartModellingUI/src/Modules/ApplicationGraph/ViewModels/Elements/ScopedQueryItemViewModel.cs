@@ -17,7 +17,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements
 	/// Toolbox entry that lets this item be placed on the application graph from the "Others"
 	/// group.
 	/// </summary>
-	[ToolboxItem(typeof(ApplicationGraphViewModel), "QueryItem", "Others", @"pack://application:,,,/CYVIVEX.SmartModelling.UI;component/Modules/InheritanceGraph/Resources/action_add_16xLG.png")]
+	[CYVIVEX.WPF.Gemini.Modules.Toolbox.ToolboxItem(typeof(ApplicationGraphViewModel), "QueryItem", "Others", @"pack://application:,,,/CYVIVEX.SmartModelling.UI;component/Modules/InheritanceGraph/Resources/action_add_16xLG.png")]
 	public class ScopedQueryItemViewModel : SmartModelViewModel, IDragable
 	{
 		/// <summary>

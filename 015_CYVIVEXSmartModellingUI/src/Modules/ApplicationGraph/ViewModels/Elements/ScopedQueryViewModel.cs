@@ -10,12 +10,9 @@ using CYVIVEX.SmartModelling.Common.Models.ACM;
 using CYVIVEX.SmartModelling.Common.SmartModels;
 using CYVIVEX.SmartModelling.Common.SmartModels.Delta;
 using CYVIVEX.SmartModelling.UI.Common.DragDrop;
-using CYVIVEX.SmartModelling.UI.Common.Services;
 using CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels;
-using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.Services;
 using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Modules.Pickers;
-using CYVIVEX.SmartModelling.UI.Modules.Properties.ViewModels.Fields;
 using CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels;
 using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.SmartModelling.UI.ViewModel;
@@ -39,7 +36,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements
 			SmartModel = SmartModelFactory.CreateScopedQuerySmartModel(SmartModelFactory.CreateQuerySmartModel(Guid.NewGuid(), "", "", "", null), null);
 		}
 		
-		public ScopedQueryViewModel(Source source, SMScopedQuery query, ApplicationGraphViewModel relationGraph, double x, double y)
+		public ScopedQueryViewModel(Source source, SMScopedQuery query, ApplicationGraphViewModel relationGraph, double x = 0, double y = 0)
 			:base(source, relationGraph, x, y)
 		{
 			SmartModel = query;

@@ -11,7 +11,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements
     /// A property of a meta proxy: which property of the target class it maps to and how.
     /// </summary>
     [DataContract(IsReference = true)]
-    [ToolboxItem(typeof(MetaProxyGraphViewModel), "MetaProxyProperty", "Others", @"pack://application:,,,/CYVIVEX.SmartModelling.UI;component/Modules/InheritanceGraph/Resources/action_add_16xLG.png")]
+    [CYVIVEX.WPF.Gemini.Modules.Toolbox.ToolboxItem(typeof(MetaProxyGraphViewModel), "MetaProxyProperty", "Others", @"pack://application:,,,/CYVIVEX.SmartModelling.UI;component/Modules/InheritanceGraph/Resources/action_add_16xLG.png")]
     public class MetaProxyPropertyViewModel : MetaPropertyViewModel
     {
         public new SMMetaProxyProperty SmartModel

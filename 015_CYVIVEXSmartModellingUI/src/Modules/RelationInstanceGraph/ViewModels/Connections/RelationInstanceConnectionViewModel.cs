@@ -84,9 +84,9 @@ namespace CYVIVEX.SmartModelling.UI.Modules.RelationInstanceGraph.ViewModels.Con
         /// <summary>
         /// A relation instance has no details of its own to load.
         /// </summary>
-        public System.Threading.Tasks.Task LoadDetails(System.Action<ISmartModelViewModel, Common.SmartModels.SmartModelChangeLog, System.Threading.CancellationToken?> postLoadAction, System.Threading.CancellationToken? cancelToken, bool loadExtendedDetails = false, bool forceLoad = false)
+        public System.Threading.Tasks.Task LoadDetails(System.Action<ISmartModelViewModel, CYVIVEX.SmartModelling.Common.SmartModels.SmartModelChangeLog, System.Threading.CancellationToken?> postLoadAction, System.Threading.CancellationToken? cancelToken, bool loadExtendedDetails = false, bool forceLoad = false)
         {
-            postLoadAction?.Invoke(this, new Common.SmartModels.SmartModelChangeLog(true), cancelToken);
+            postLoadAction?.Invoke(this, new CYVIVEX.SmartModelling.Common.SmartModels.SmartModelChangeLog(true), cancelToken);
             return System.Threading.Tasks.Task.FromResult(0);
         }
     }
