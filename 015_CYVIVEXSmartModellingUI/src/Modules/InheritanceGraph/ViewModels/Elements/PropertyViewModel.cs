@@ -1,13 +1,11 @@
 using System.Runtime.Serialization;
 using CYVIVEX.SmartModelling.Common.Models;
-using CYVIVEX.SmartModelling.Common.SmartModels.Delta;
 using CYVIVEX.SmartModelling.UI.ViewModel;
 
 namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements
 {
     /// <summary>
-    /// One property value of an instance; a changed value is reported to the instance's
-    /// worksheet.
+    /// One property of an instance, as the instance lists it.
     /// </summary>
     [DataContract(IsReference = true)]
     public class PropertyViewModel : ViewModelBase
@@ -24,27 +22,9 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements
         [DataMember]
         public InstanceViewModel Owner { get; private set; }
 
-        public string Name
-        {
-            get { return SmartModel?.MetaProperty?.Name ?? SmartModel?.Name; }
-        }
-
-        public object Value
-        {
-            get { return SmartModel?.Value; }
-            set
-            {
-                if (SmartModel == null)
-                    return;
-                SmartModel.Value = value;
-                RaisePropertyChanged(() => Value);
-                Owner?.Worksheet?.OnSmartModelChanged(SmartModel, PropertyValueSet.Instance);
-            }
-        }
-
         public override string DisplayText
         {
-            get { return Name; }
+            get { return SmartModel?.DisplayText; }
         }
     }
 }
