@@ -12,7 +12,6 @@ using CYVIVEX.SmartModelling.Common.Models.ACM;
 using CYVIVEX.SmartModelling.Common.SmartModels;
 using Delta = CYVIVEX.SmartModelling.Common.SmartModels.Delta;
 using CYVIVEX.SmartModelling.Common.Attributes;
-using CYVIVEX.SmartModelling.UI.ViewModel.Misc;
 using CYVIVEX.SmartModelling.UI.Common.Interfaces;
 using CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels;

@@ -19,7 +19,6 @@ using CYVIVEX.SmartModelling.UI.Common.Modules.Output;
 using CYVIVEX.SmartModelling.UI.Common.Modules.GraphEditor.Controls;
 using CYVIVEX.SmartModelling.UI.Events;
 using CYVIVEX.SmartModelling.UI.Interfaces;
-using CYVIVEX.SmartModelling.UI.Interfaces.Commands;
 using CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Modules.Graphs.Actions;
 using CYVIVEX.SmartModelling.UI.Modules.Graphs.Utils;
@@ -771,7 +770,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 			}
 		}
 
-		public ElementViewModel OnElementDropped( ElementViewModel element, bool userTriggered, System.Nullable<CancellationToken> cancelToken = default ) {
+		public ElementViewModel OnElementDropped( ElementViewModel element, bool userTriggered = false, System.Nullable<CancellationToken> cancelToken = default ) {
 			return OnElementDropped( element, out var dummy, userTriggered, cancelToken );
 		}
 		/// <summary>
@@ -1092,6 +1091,12 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 			OnNavigateToElementRequested( message.UID );
 		}
 
+		// Caliburn.Micro 4+ delivers events through HandleAsync.
+		Task IHandle<NavigationEvent>.HandleAsync( NavigationEvent message, CancellationToken cancellationToken ) {
+			Handle( message );
+			return TaskUtility.Completed;
+		}
+
 		#endregion
 
 		#region traversal
@@ -1238,7 +1243,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 		}
 
 		#region IHAndleAll<Situation> (situation changes)
-		public override async Task OnSituationUpdate( Document sender, Situation s, System.Nullable<CancellationToken> cancelToken ) {
+		public override async Task OnSituationUpdate( WPF.Gemini.Framework.Document sender, Situation s, System.Nullable<CancellationToken> cancelToken ) {
 			await UpdateModels( sender, s, cancelToken ).ConfigureAwait( false );
 		}
 
@@ -1260,7 +1265,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 		/// </summary>
 		/// <param name="sender">The document that triggers the update.</param>
 		/// <param name="s">The situation with probably updated models</param>
-		protected virtual async Task UpdateModels( Document sender, Situation s, System.Nullable<CancellationToken> cancelToken ) {
+		protected virtual async Task UpdateModels( WPF.Gemini.Framework.Document sender, Situation s, System.Nullable<CancellationToken> cancelToken ) {
 			var token=AddBusyToken("Situation Update");
 			try {
 
