@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using CYVIVEX.WPF.Gemini.Framework;
 
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.CYVIVEXEnvironment;
 
 using CYVIVEX.SmartStudio.Modules.EnvironmentView.Inspectors;
 

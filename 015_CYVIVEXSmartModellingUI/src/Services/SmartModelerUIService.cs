@@ -41,7 +41,8 @@ namespace CYVIVEX.SmartModelling.UI.Services
     {
       Error,
       Warning,
-      Message
+      Message,
+      Information = Message
     }
     public delegate void UIServiceSmartMessageEventHandler(object sender, UIServiceSmartMessageEventArgs e);
 

@@ -10,7 +10,7 @@ namespace CYVIVEX.SmartStudio.Modules.Browser.ViewModels
     /// </summary>
     [Export(typeof(BrowserViewModel))]
     [PartCreationPolicy(CreationPolicy.NonShared)]
-    public class BrowserViewModel : Document
+    public class BrowserViewModel : WPF.Gemini.Framework.Document
     {
         private Uri _uri;
 

@@ -5,9 +5,6 @@ using System.Windows.Input;
 using CYVIVEX.WPF.Gemini.Framework.Menus;
 using CYVIVEX.WPF.Gemini.Framework.Services;
 using CYVIVEX.WPF.Gemini.Framework.Threading;
-using CYVIVEX.SmartStudio.Modules.WebServices.Views;
-using CYVIVEX.SmartStudio.Modules.WebServices.Interfaces;
-using CYVIVEX.SmartStudio.Tools;
 using CYVIVEX.WPF.Gemini.Framework.Actions;
 
 namespace CYVIVEX.SmartStudio.Modules.EnvironmentEditor.Commands

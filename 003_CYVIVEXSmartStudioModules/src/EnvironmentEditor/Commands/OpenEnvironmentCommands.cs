@@ -10,7 +10,6 @@ using CYVIVEX.WPF.Gemini.Framework.Threading;
 using CYVIVEX.WPF.Gemini.Framework;
 using Caliburn.Micro;
 using CYVIVEX.SmartModelling.UI.Interfaces;
-using CYVIVEX.SmartModelling.UI.ViewModels;
 using CYVIVEX.SmartModelling.UI.Services;
 
 namespace CYVIVEX.SmartStudio.Modules.EnvironmentEditor.Commands

@@ -6,7 +6,6 @@ using CYVIVEX.WPF.Gemini.Framework;
 using CYVIVEX.WPF.Gemini.Framework.Commands;
 
 using CYVIVEX.SmartModelling.UI.Services;
-using CYVIVEX.SmartModelling.UI.Models;
 using CYVIVEX.SmartModelling.UI.Commands;
 using CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels;
 

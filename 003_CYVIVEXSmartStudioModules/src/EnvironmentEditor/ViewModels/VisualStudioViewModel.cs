@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CYVIVEX.SmartStudio.Modules.WebServices.Interfaces;
 using CYVIVEX.SmartStudio.Modules.WebServices.ViewModels;
 using System.Xml.Linq;
 using System.Xml.XPath;

@@ -1,6 +1,7 @@
 using CYVIVEX.Content.ACM;
 using CYVIVEX.Kernel;
 using CYVIVEX.Service;
+using MetaDefinitionSerializedItem = CYVIVEX.Service.MetaDefinitionSerializedItem;
 using CYVIVEX.SmartStudio.Modules.EnvironmentView.ACM.Event;
 
 namespace CYVIVEX.SmartStudio.Modules.EnvironmentView.ACM

@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using Caliburn.Micro;
 using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.CYVIVEXEnvironment;
 using CYVIVEX.SmartModelling.UI;
 using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Conventions;
 using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Inspectors;

@@ -10,12 +10,10 @@ using CYVIVEX.WPF.Gemini.Modules.Settings;
 using Caliburn.Micro;
 
 using CYVIVEX.SmartModelling.Common.Models;
-using CYVIVEX.SmartModelling.Common.Models.Atom;
 using CYVIVEX.SmartModelling.Common.Models.Enum;
 
 using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.SmartModelling.UI.ViewModel;
-using CYVIVEX.SmartModelling.UI.ViewModel.Atom;
 
 namespace CYVIVEX.SmartStudio.Modules.ProjectView.ViewModels
 {

@@ -10,7 +10,6 @@ using Microsoft.Win32;
 
 using CYVIVEX.Kernel;
 using CYVIVEX.SmartModelling.Common.Models;
-using CYVIVEX.SmartModelling.Common.Models.Info;
 using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.SmartModelling.UI.Common.Modules.Output;
 using CYVIVEX.SmartModelling.DataExchange;

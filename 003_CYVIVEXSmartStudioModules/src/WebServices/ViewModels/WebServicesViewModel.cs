@@ -21,7 +21,7 @@ namespace CYVIVEX.SmartStudio.Modules.WebServices.ViewModels
 	/// services in WebServices.
 	/// </summary>
 	[Export(typeof(WebServicesViewModel))]
-	public class WebServicesViewModel : Document
+	public class WebServicesViewModel : WPF.Gemini.Framework.Document
 	{
 		#region ctors
 
