@@ -7,9 +7,11 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Pickers
     {
         CYVIVEX_ENVIRONMENT,
         PROJECT,
+        Project = PROJECT,
         CLIPBOARD,
         UNKNOWN,
         // Loaded in a worksheet only (not from the environment or the project).
-        LOCAL
+        LOCAL,
+        Document = LOCAL
     }
 }
