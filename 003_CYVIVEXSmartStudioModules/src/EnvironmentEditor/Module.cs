@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using CYVIVEX.WPF.Gemini.Framework;
 
 using CYVIVEX.Kernel;
+using static CYVIVEX.Kernel.CYVIVEXEnvironment;
 
 using CYVIVEX.SmartStudio.Modules.EnvironmentView.Inspectors;
 

@@ -70,6 +70,9 @@ namespace CYVIVEX.Kernel
 
         // The cloud file system's initializer (004) names the local (UNC) file system File.
         File = UNC,
+
+        // The studio (003) names the cloud file system Azure.
+        Azure = Cloud,
     }
 
     /// <summary>

@@ -217,6 +217,13 @@ namespace CYVIVEX.Kernel {
     CYVIVEX_AZURE_ACCOUNT_NAME = CloudStorageAccount,
     CYVIVEX_AZURE_ACCOUNT_KEY = CloudStorageKey,
     CYVIVEX_AZURE_CONTAINER_NAME = CloudStorageContainer,
-    CYVIVEX_FILE_STORAGE_PATH = FilePath
+    CYVIVEX_FILE_STORAGE_PATH = FilePath,
+
+    // Names the studio (003) uses for the file system members above (URL: CLOUD or UNC).
+    FileSystemURL = FileStorageMode,
+    FileSystemLocation = CloudStorageAccount,
+    FileSystemAuthentication = CloudStorageKey,
+    FileSystemRootPath = CloudStorageContainer,
+    FileSystemServerRootPath = FilePath
   }
 }

@@ -42,7 +42,11 @@ namespace CYVIVEX.SmartModelling.UI.Services
       Error,
       Warning,
       Message,
-      Information = Message
+      Information = Message,
+      Info = Message,
+      INFO = Message,
+      OK = Message,
+      ERR = Error
     }
     public delegate void UIServiceSmartMessageEventHandler(object sender, UIServiceSmartMessageEventArgs e);
 

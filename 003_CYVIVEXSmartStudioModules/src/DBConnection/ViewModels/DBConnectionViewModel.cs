@@ -14,6 +14,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using CYVIVEX.Injection;
 using CYVIVEX.Kernel;
+using CYVIVEX.SmartModelling.UI.Commands;
 using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector;
 using CYVIVEX.SmartModelling.UI.Events;
 using CYVIVEX.SmartModelling.UI.Interfaces;
@@ -72,7 +73,7 @@ namespace CYVIVEX.SmartStudio.Modules.DBConnection.ViewModels
         }
         IEnumerable<IResult> CanClose()
         {
-            yield return new DocumentCloseResult();
+            yield return new DocumentCloseResult(IsDirty, DisplayName);
         }
         #endregion
 
@@ -697,9 +698,6 @@ namespace CYVIVEX.SmartStudio.Modules.DBConnection.ViewModels
                 SmartModelerUIService.SmartMessageItemType.Info, fileName);
 
             connection.IsBusy = true;
-            // Reads the environment loaded by Connect. The Export command is enabled only while
-            // the current connection is connected, so it is set here.
-            Uri baseUri = SmartModelerObjectService.CYVIVEXEnvironment.FileSystem.GetUri();
             // The connection name with spaces replaced becomes the temp folder for the downloaded
             // blobs. For example, "My DB" becomes <temp>\My_DB. GetTempPath ends with a separator,
             // so plain concatenation gives a valid path.
@@ -707,6 +705,9 @@ namespace CYVIVEX.SmartStudio.Modules.DBConnection.ViewModels
             string target = null;
             if (SmartModelerObjectService.CYVIVEXEnvironment.FileSystem.Type == FileSystemTypes.Azure)
             {
+                // Reads the environment loaded by Connect. The Export command is enabled only while
+                // the current connection is connected, so it is set here.
+                Uri baseUri = SmartModelerObjectService.CYVIVEXEnvironment.FileSystem.GetUri(string.Empty);
                 if (await FileSystemHelper.CopyAzureFileSystem(baseUri, SmartModelerObjectService.CYVIVEXEnvironment.DatabaseSettings[SystemSettings.FileSystemAuthentication].Value, Path.GetTempPath() + targetName))
                     target = Path.GetTempPath() + targetName;
             }

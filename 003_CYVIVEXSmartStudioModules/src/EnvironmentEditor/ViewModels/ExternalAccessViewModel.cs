@@ -5,7 +5,6 @@ using CYVIVEX.SmartStudio.Modules.WebServices.ViewModels;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using CYVIVEX.SmartStudio.Tools;
-using CYVIVEX.SmartStudio.Services;
 using CYVIVEX.SmartStudio.Properties;
 using Caliburn.Micro;
 using CYVIVEX.SmartModelling.UI.Services;

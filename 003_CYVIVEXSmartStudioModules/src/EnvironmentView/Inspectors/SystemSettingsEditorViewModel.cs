@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using Caliburn.Micro;
 using CYVIVEX.Kernel;
+using static CYVIVEX.Kernel.CYVIVEXEnvironment;
 using CYVIVEX.SmartModelling.UI;
 using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Conventions;
 using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Inspectors;
