@@ -1,8 +1,10 @@
 using System;
 using System.Windows;
 using Caliburn.Micro;
+using CYVIVEX.SmartModelling.UI.Interfaces;
 using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.WPF.Gemini;
+using CYVIVEX.WPF.Gemini.Framework.Services;
 
 namespace CYVIVEX.SmartStudio.Startup
 {
@@ -22,7 +24,8 @@ namespace CYVIVEX.SmartStudio.Startup
     }
 
     /// <summary>
-    /// Hands the event aggregator to SmartModelerUIService (its messages are published through it).
+    /// Hands the event aggregator to SmartModelerUIService (its messages are published through it)
+    /// and opens the start page (the IStartModule export) once the shell is up.
     /// </summary>
     public class StudioBootstrapper : AppBootstrapper
     {
@@ -30,6 +33,7 @@ namespace CYVIVEX.SmartStudio.Startup
         {
             SmartModelerUIService.EventAggregator = IoC.Get<IEventAggregator>();
             base.OnStartup(sender, e);
+            IoC.Get<IShell>().OpenDocument(IoC.Get<IStartModule>());
         }
     }
 }
