@@ -87,6 +87,9 @@ namespace CYVIVEX.SmartStudio.Modules.DBConnection
             }
         }
 
+        /// <summary>
+        /// A connection to an Azure SQL server (its data source is a *.database.windows.net host).
+        /// </summary>
         public bool IsCloudConnection
         {
             get { return DataSource != null && DataSource.Contains(".database.windows.net"); }
