@@ -84,6 +84,31 @@ namespace CYVIVEX.Tests.SyncHandler
         }
 
         [Fact]
+        public async Task EveryCallerOfMergedCommitsGetsTheMergedResult()
+        {
+            using (var s = new Session())
+            {
+                await s.Start();
+                await Within(LevelOf(s, PumpId));
+                var impeller = s.Provider.GetLocalContentObject(ImpellerId);
+                var seal = s.Provider.GetLocalContentObject(SealId);
+                Name(impeller).Value = "Impeller 3";
+                impeller.Save();
+                Name(seal).Value = "Seal 3";
+                seal.Save();
+
+                s.Sync.StopTaskExecution();
+                var first = s.Sync.SyncHandler.Commit(new[] { ImpellerId });
+                var second = s.Sync.SyncHandler.Commit(new[] { SealId });
+                s.Sync.StartTaskExecution();
+
+                var merged = await Within(second);
+                Assert.Same(merged, await Within(first));
+                Assert.Equal(new[] { ImpellerId, SealId }.OrderBy(u => u), merged.Select(r => r.Content.UID).OrderBy(u => u));
+            }
+        }
+
+        [Fact]
         public async Task AFailingServerSwitchesToOfflineAndBackOnceTheConnectionIsStable()
         {
             using (var s = new Session())

@@ -72,8 +72,9 @@ namespace CYVIVEX.SyncHandler.Classes.TaskManagement
                 {
                     if (task is CommitChangesSyncTask)
                     {
-                        // Pending commit tasks are merged into one new task carrying the distinct
-                        // union of their ids, so the same content is not sent twice.
+                        // Pending commit tasks are merged into the new task, which takes the distinct
+                        // union of their ids, so the same content is not sent twice. The pending ones
+                        // are dequeued and, once it has run, complete with its result.
                         IEnumerable<CommitChangesSyncTask> otherCommitTasks = m_openCommitTasks.OfType<CommitChangesSyncTask>();
 
                         if (otherCommitTasks.Count() > 0)
@@ -82,10 +83,12 @@ namespace CYVIVEX.SyncHandler.Classes.TaskManagement
                             foreach (CommitChangesSyncTask otherTask in otherCommitTasks)
                             {
                                 taskContent.AddRange(otherTask.ContentToCommit);
+                                otherTask.MergedInto = (CommitChangesSyncTask)task;
+                                otherTask.WebServiceClient = m_dataService;
+                                otherTask.AuthServiceClient = m_authService;
+                                task.Task.ContinueWith(merged => otherTask.Task.RunSynchronously());
                             }
-                            taskContent = new List<Guid>(taskContent.Distinct());
-
-                            task = new CommitChangesSyncTask(taskContent);
+                            ((CommitChangesSyncTask)task).ContentToCommit = new List<Guid>(taskContent.Distinct());
 
                             // otherCommitTasks is a lazy query over the list; RemoveAll tests each
                             // item against that query as it runs.

@@ -43,7 +43,13 @@ namespace CYVIVEX.SyncHandler.Classes.TaskManagement.Tasks
     /// </summary>
     public class CommitChangesSyncTask : SyncTask<IList<IResponseContent>>
     {
-        public IList<Guid> ContentToCommit { get; private set; }
+        public IList<Guid> ContentToCommit { get; internal set; }
+
+        /// <summary>
+        /// Set when this task was merged into a newer one; it then sends nothing and returns that
+        /// task's result.
+        /// </summary>
+        public CommitChangesSyncTask MergedInto { get; set; }
 
         public CommitChangesSyncTask(IList<Guid> content)
         {
@@ -53,6 +59,8 @@ namespace CYVIVEX.SyncHandler.Classes.TaskManagement.Tasks
         
         protected override IList<IResponseContent> InternalExecute()
         {
+            if (MergedInto != null)
+                return MergedInto.TypedTask.GetAwaiter().GetResult();
             List<IContent> objectsToCommit = new List<IContent>();
             // Ids that no longer resolve locally, or that have no pending changes, are skipped.
             foreach(Guid contentId in ContentToCommit)
