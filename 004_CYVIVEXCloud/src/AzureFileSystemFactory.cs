@@ -17,10 +17,11 @@ namespace CYVIVEX.Cloud
                 }
                 else
                 {
-                    // Fields are read by position: 0 protocol, 1 account name, 2 key, then 4 and
-                    // 3. Known prefixes are cut by length, e.g. "AccountName=" is 12 characters,
-                    // so "AccountName=x" gives "x".
-                    base.FileSystem = new AzureFileSystem(strArray[4], ((IDataFactory) base.CyvivexEnvironment.CYVIVEXDataFactory()).DataProvider.DatabaseName, strArray[1].StartsWith("AccountName=") ? strArray[1].Substring(12) : strArray[1], strArray[2].StartsWith("AccountKey=") ? strArray[2].Substring(11) : strArray[2], strArray[3], strArray[0].StartsWith("DefaultEndpointsProtocol=") ? strArray[0].Substring(25) : strArray[0]);
+                    // The last two fields are the container name and its path; the fields before
+                    // them, without the "azure://" prefix, are the storage connection string, e.g.
+                    // "azure://AccountName=x;AccountKey=y;BlobEndpoint=z;data;files".
+                    string storage = String.Join(";", strArray, 0, strArray.Length - 2);
+                    base.FileSystem = new AzureFileSystem(strArray[strArray.Length - 1], ((IDataFactory) base.CyvivexEnvironment.CYVIVEXDataFactory()).DataProvider.DatabaseName, storage.StartsWith("azure://") ? storage.Substring(8) : storage, strArray[strArray.Length - 2]);
                 }
             }
             catch

@@ -212,14 +212,16 @@ namespace CYVIVEX.Kernel {
     WebserverSignalRImplementationJsFileDebug = 135,
     WebserverStaticFilesPath = 136,
 
-    // Names the cloud file system's initializer (004) uses for the members above.
+    // Names the cloud file system's initializer (004) uses for the members above, then its own: the
+    // path inside the container (not the local FilePath) and an own blob endpoint (e.g. an emulator).
     CYVIVEX_FS_TYPE = FileStorageMode,
     CYVIVEX_AZURE_ACCOUNT_NAME = CloudStorageAccount,
     CYVIVEX_AZURE_ACCOUNT_KEY = CloudStorageKey,
     CYVIVEX_AZURE_CONTAINER_NAME = CloudStorageContainer,
-    CYVIVEX_FILE_STORAGE_PATH = FilePath,
+    CYVIVEX_FILE_STORAGE_PATH = 137,
+    CYVIVEX_AZURE_BLOB_ENDPOINT = 138,
 
-    // Names the studio (003) uses for the file system members above (URL: CLOUD or UNC).
+    // Names the studio (003) uses for the file system members above (URL: Cloud or UNC).
     FileSystemURL = FileStorageMode,
     FileSystemLocation = CloudStorageAccount,
     FileSystemAuthentication = CloudStorageKey,

@@ -24,6 +24,7 @@ namespace CYVIVEX.Kernel
             {
                 string accName;
                 string accountKey;
+                string blobEndpoint;
                 String containerNameWithPath;
 
 
@@ -36,11 +37,13 @@ namespace CYVIVEX.Kernel
                 Boolean succeeded = true;
 
                 // Each setting is read even after an earlier one fails. That way succeeded reports
-                // any missing value, while the factory below is still created.
+                // any missing value, while the factory below is still created. The storage path and
+                // an own blob endpoint (an emulator or own storage service) may be missing.
                 succeeded &= Environment.TryGetSystemSetting(SystemSettings.CYVIVEX_AZURE_ACCOUNT_NAME, out accName);
                 succeeded &= Environment.TryGetSystemSetting(SystemSettings.CYVIVEX_AZURE_ACCOUNT_KEY, out accountKey);
                 succeeded &= Environment.TryGetSystemSetting(SystemSettings.CYVIVEX_AZURE_CONTAINER_NAME, out containerNameWithPath);
-                succeeded &= Environment.TryGetSystemSetting(SystemSettings.CYVIVEX_FILE_STORAGE_PATH, out fileStoragePath);
+                Environment.TryGetSystemSetting(SystemSettings.CYVIVEX_FILE_STORAGE_PATH, out fileStoragePath);
+                Environment.TryGetSystemSetting(SystemSettings.CYVIVEX_AZURE_BLOB_ENDPOINT, out blobEndpoint);
                 try
                 {
                     // The container setting is split on '/': the first segment is the container
@@ -65,11 +68,11 @@ namespace CYVIVEX.Kernel
 
                 Environment.InitFileSystem(
                     new CYVIVEX.Cloud.AzureFileSystemFactory(Environment,
-                    BuildConnectString(accName, accountKey, containerName, containerPath)));
+                    BuildConnectString(accName, accountKey, blobEndpoint, containerName, containerPath)));
 
-                // Returns false if any setting was missing, even though the file system has
-                // already been initialised.
-                return succeeded;
+                // Returns false if any setting was missing or the storage is not connected, even
+                // though the file system has already been initialised.
+                return succeeded && Environment.FileSystem is CYVIVEX.Cloud.CloudFileSystem cloud && cloud.Connected;
             }
             else
             {
@@ -77,12 +80,12 @@ namespace CYVIVEX.Kernel
             }
         }
 
-        private static String BuildConnectString(String accountName, String accountKey, String containerName, String containerPath)
+        private static String BuildConnectString(String accountName, String accountKey, String blobEndpoint, String containerName, String containerPath)
         {
             // Container name and path become the last two semicolon-separated fields; the protocol
-            // is always https.
-            return String.Format("azure://DefaultEndpointsProtocol=https;AccountName={0};AccountKey={1};{2};{3}",
-                accountName, accountKey, containerName, containerPath);
+            // is https unless an own blob endpoint names its own.
+            return String.Format("azure://DefaultEndpointsProtocol=https;AccountName={0};AccountKey={1}{2};{3};{4}",
+                accountName, accountKey, String.IsNullOrWhiteSpace(blobEndpoint) ? "" : ";BlobEndpoint=" + blobEndpoint, containerName, containerPath);
         }
     }
 }
