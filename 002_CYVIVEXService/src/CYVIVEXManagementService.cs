@@ -163,8 +163,9 @@ namespace CYVIVEX.Service
             CyvivexServiceLogger.LogWebServiceExecution = ReadBool(settings, "LogWebServiceExecution", false);
             CyvivexServiceLogger.LogWebServiceResult = ReadBool(settings, "LogWebServiceResult", false);
 
+            // The configured local folder stands in for the database's file path, unless the database's storage mode chose Azure.
             string filePath = settings["FilePath"];
-            if (!string.IsNullOrEmpty(filePath))
+            if (!string.IsNullOrEmpty(filePath) && !(environment.FileSystem is CYVIVEX.Cloud.CloudFileSystem))
             {
                 environment.InitFileSystem(new ServiceFileSystemFactory { FileSystem = new FileSystem(filePath, provider.DatabaseName) });
             }
@@ -186,7 +187,8 @@ namespace CYVIVEX.Service
         }
 
         /// <summary>
-        /// The runtime connection provider, creating the service environment with the session settings.
+        /// The runtime connection provider, creating the service environment with the session settings; its file storage
+        /// is chosen from the database's storage mode (Azure blob storage or the local file system).
         /// </summary>
         private class ServiceDataProvider : CYVIVEXConnectionDataProvider
         {
@@ -205,6 +207,11 @@ namespace CYVIVEX.Service
                     sessionType = SessionManagementType.LocalSessions;
                 }
                 return new CYVIVEXServiceEnvironment(factory, validityDuration, ReadInt(m_settings, "TokenValidity", 300), sessionType, m_settings["SessionManagementUrl"]);
+            }
+
+            public override IEnvironmentInitializer EnvironmentInitializer(CYVIVEXEnvironment environment)
+            {
+                return new CYVIVEXCloudEnvironmentInitializer(environment);
             }
         }
 

@@ -7,7 +7,8 @@ namespace CYVIVEX.SmartStudio.Startup
     /// <summary>
     /// Opens the CYVIVEX environment of a database for the studio: connects with the settings'
     /// connect string and lets the data layer create and initialize the environment (with its
-    /// customizing), as the user of this machine.
+    /// customizing), as the user of this machine. The file storage is chosen from the database's
+    /// storage mode (Azure blob storage or the local file system).
     /// </summary>
     public class CYVIVEXConnection
     {
@@ -18,7 +19,7 @@ namespace CYVIVEX.SmartStudio.Startup
         /// </summary>
         public bool InitDatabase(IDBSettings settings)
         {
-            var provider = new CYVIVEXConnectionDataProvider { ConnectString = settings.ConnectString };
+            var provider = new StudioDataProvider { ConnectString = settings.ConnectString };
             if (!provider.OpenConnection())
                 return false;
 
@@ -37,6 +38,14 @@ namespace CYVIVEX.SmartStudio.Startup
 
             CYVIVEXEnvironment = info.Environment;
             return true;
+        }
+
+        private class StudioDataProvider : CYVIVEXConnectionDataProvider
+        {
+            public override IEnvironmentInitializer EnvironmentInitializer(CYVIVEXEnvironment environment)
+            {
+                return new CYVIVEXCloudEnvironmentInitializer(environment);
+            }
         }
     }
 }

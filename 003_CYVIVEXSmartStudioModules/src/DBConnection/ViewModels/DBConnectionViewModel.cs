@@ -822,7 +822,7 @@ namespace CYVIVEX.SmartStudio.Modules.DBConnection.ViewModels
                 // key only for a cloud copy and otherwise uses the null defaults.
                 if (containerKey != null)
                 {
-                    SmartModelerObjectService.CYVIVEXEnvironment.UpdateSystemSettingInDatabase(SystemSettings.FileSystemURL, "CLOUD");
+                    SmartModelerObjectService.CYVIVEXEnvironment.UpdateSystemSettingInDatabase(SystemSettings.FileSystemURL, FileSystemTypes.Cloud.ToString());
                     SmartModelerObjectService.CYVIVEXEnvironment.UpdateSystemSettingInDatabase(SystemSettings.FileSystemRootPath, destinationPath);
                     SmartModelerObjectService.CYVIVEXEnvironment.UpdateSystemSettingInDatabase(SystemSettings.FileSystemLocation, containerAccount);
                     SmartModelerObjectService.CYVIVEXEnvironment.UpdateSystemSettingInDatabase(SystemSettings.FileSystemAuthentication, containerKey);
