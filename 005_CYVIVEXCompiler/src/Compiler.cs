@@ -2,6 +2,7 @@ namespace CYVIVEX.Compiler
 {
     using System;
     using System.Collections.Generic;
+    using System.IO;
     using Microsoft.CSharp;
     using System.CodeDom.Compiler;
     using System.Reflection;
@@ -215,6 +216,7 @@ namespace CYVIVEX.Compiler
                 invoker.NameSpace = namespc;
                 invoker.ClassName = classname;
                 invoker.MethodName = methodname;
+                invoker.Environment = m_environment;
                 invoker.MethodParameters.AddRange(parameters.Values);
                 output = invoker.InvokeMethod(m_CompilerParameters.OutputAssembly);
             }
@@ -238,7 +240,9 @@ namespace CYVIVEX.Compiler
             output.Add("System.Xaml.dll");
             output.Add("System.Core.dll");
             output.Add("System.Activities.dll");
-            return output;
+            // A bare name is looked for in the working directory: those beside the program are named by their path there.
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            return output.ConvertAll(name => File.Exists(Path.Combine(folder, name)) ? Path.Combine(folder, name) : name);
         }
 
         private List<String> GetPluginAssemblies(CYVIVEXEnvironment environment)

@@ -8,7 +8,9 @@ namespace CYVIVEX.Compiler
     /// Calls NameSpace.ClassName.MethodName of a compiled assembly with MethodParameters; an
     /// instance method is called on a new instance of its class. Parameters beyond a trailing
     /// params array are packed into it, so an empty list fits a method such as
-    /// TestObject(params BaseClass[] InVariables).
+    /// TestObject(params BaseClass[] InVariables). A new instance whose class has a settable
+    /// Environment property gets the Environment, so code run in it (e.g. a workflow call) reaches
+    /// the caller's environment.
     /// </summary>
     public class Invoker
     {
@@ -21,6 +23,8 @@ namespace CYVIVEX.Compiler
         public string ClassName { get; set; }
 
         public string MethodName { get; set; }
+
+        public CYVIVEX.Kernel.CYVIVEXEnvironment Environment { get; set; }
 
         public List<object> MethodParameters
         {
@@ -54,6 +58,8 @@ namespace CYVIVEX.Compiler
             }
 
             object target = method.IsStatic ? null : Activator.CreateInstance(type);
+            PropertyInfo environment = target == null ? null : type.GetProperty("Environment", typeof(CYVIVEX.Kernel.CYVIVEXEnvironment));
+            if (environment != null && environment.CanWrite) environment.SetValue(target, Environment);
             return method.Invoke(target, args);
         }
     }

@@ -23,13 +23,15 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Debugable.ViewModels
     }
 
     /// <summary>
-    /// One parameter: its name (Key) and type.
+    /// One parameter: its name (Key), type and the value a run passes for it (as entered).
     /// </summary>
     public class InputParameter
     {
         public Type Type { get; set; }
 
         public string Key { get; set; }
+
+        public object Value { get; set; }
 
         public override string ToString()
         {

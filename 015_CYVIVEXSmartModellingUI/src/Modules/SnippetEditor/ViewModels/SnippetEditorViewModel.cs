@@ -145,7 +145,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.ViewModels
 			// The model is written before parameters are re-extracted and the dirty flag is
 			// cleared, because both read the stored code. The save callback runs only when one is
 			// set.
-			_snippet.CustomCode = _codeEditor.Text;
+			EditedCode = _codeEditor.Text;
 			_originalCode = _snippet.CustomCode;
             ExtractInputParameters();
 			IsDirty = false;
@@ -228,6 +228,16 @@ namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.ViewModels
 			}
 		}
 
+		/// <summary>
+		/// The snippet's code as this editor shows it (its custom code once overridden, else its
+		/// default code) and as Confirm stores it.
+		/// </summary>
+		protected virtual string EditedCode
+		{
+			get { return _snippet.IsOverridden ? _snippet.CustomCode : _snippet.DefaultCode; }
+			set { _snippet.CustomCode = value; }
+		}
+
 		private void InitUI()
 		{
 			//Bind the UI
@@ -237,12 +247,11 @@ namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.ViewModels
 				_codeEditor.SyntaxHighlighting = HighlightingManager.Instance.GetDefinition("C#");
 				if (_snippet != null)
 				{
-					if (_snippet.IsOverridden)
-						_originalCode = _snippet.CustomCode;
-					else
-						_originalCode = _snippet.DefaultCode;
+					_originalCode = EditedCode;
 
 					_codeEditor.Text = _originalCode;
+					if (_snippet.IsOverridden)
+						ExtractInputParameters();
 				}
 
 				// The handler is attached after the initial text is set, so loading does not mark
@@ -301,7 +310,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.ViewModels
 		/// <summary>
 		/// Compiles the snippet with the environment's assemblies and calls the test method
 		/// </summary>
-		private void RunCode()
+		protected virtual void RunCode()
 		{
 		    try
 		    {
@@ -356,11 +365,14 @@ namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.ViewModels
 		}
 
 	    /// <summary>
-	    /// This returns an empty dictionary on every call.
+	    /// The values entered for the parameters read from the code, in their order, converted to
+	    /// their types where known.
 	    /// </summary>
 	    private Dictionary<string, object> GetParameters()
 	    {
 		    var _params = new Dictionary<string, object>();
+		    foreach (InputParameter parameter in Parameters.Input)
+			    _params[parameter.Key] = parameter.Type != null && parameter.Value != null ? Convert.ChangeType(parameter.Value, parameter.Type) : parameter.Value;
 		    return _params;
 	    }
 
@@ -408,6 +420,9 @@ namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.ViewModels
 			code.AppendLine("{");
 			code.AppendLine("\tpublic class ObjectTest");
 			code.AppendLine("\t{");
+			code.AppendLine("\t\t//The environment of the run, which a workflow call dropped in here uses");
+			code.AppendLine("\t\tpublic CYVIVEXEnvironment Environment { get; set; }");
+			code.AppendLine("");
 			code.AppendLine("\t\tpublic void TestObject (params BaseClass[] InVariables)");
 			code.AppendLine("\t\t{");
 			code.AppendLine("\t\t\t//Example using static class debugger");
