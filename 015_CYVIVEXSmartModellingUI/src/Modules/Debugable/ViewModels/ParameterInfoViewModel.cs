@@ -20,6 +20,21 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Debugable.ViewModels
                 RaisePropertyChanged(() => Input);
             }
         }
+
+        /// <summary>
+        /// The entered values by parameter name, in the parameters' order (the order a run passes
+        /// them in), each converted to its parameter's type where that is known.
+        /// </summary>
+        public Dictionary<string, object> Values
+        {
+            get
+            {
+                Dictionary<string, object> values = new Dictionary<string, object>();
+                foreach (InputParameter parameter in _input)
+                    values[parameter.Key] = parameter.Type != null && parameter.Value != null ? Convert.ChangeType(parameter.Value, parameter.Type) : parameter.Value;
+                return values;
+            }
+        }
     }
 
     /// <summary>

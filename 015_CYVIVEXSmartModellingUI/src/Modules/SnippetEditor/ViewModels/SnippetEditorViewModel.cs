@@ -365,14 +365,11 @@ namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.ViewModels
 		}
 
 	    /// <summary>
-	    /// The values entered for the parameters read from the code, in their order, converted to
-	    /// their types where known.
+	    /// The values entered for the parameters read from the code.
 	    /// </summary>
 	    private Dictionary<string, object> GetParameters()
 	    {
-		    var _params = new Dictionary<string, object>();
-		    foreach (InputParameter parameter in Parameters.Input)
-			    _params[parameter.Key] = parameter.Type != null && parameter.Value != null ? Convert.ChangeType(parameter.Value, parameter.Type) : parameter.Value;
+		    var _params = Parameters.Values;
 		    return _params;
 	    }
 
