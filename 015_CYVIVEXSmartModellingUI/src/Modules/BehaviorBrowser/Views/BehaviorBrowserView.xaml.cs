@@ -3,6 +3,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.BehaviorBrowser.Views
     using CYVIVEX.SmartModelling.UI.Modules.BehaviorBrowser.ViewModels;
     using System.Windows;
     using System.Windows.Controls;
+    using System.Windows.Input;
 
     /// <summary>
     /// Interaction logic for BehaviorBrowserView
@@ -30,6 +31,14 @@ namespace CYVIVEX.SmartModelling.UI.Modules.BehaviorBrowser.Views
             get { return (BehaviorBrowserViewModel)this.DataContext; }
         }
         #endregion
+
+        /// <summary>
+        /// A double-clicked snippet or workflow opens in its editor.
+        /// </summary>
+        private void OnItemDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            ViewModel.RequestNavigate(((TreeView)sender).SelectedItem);
+        }
 
     }
 }
