@@ -187,7 +187,7 @@ namespace CYVIVEX.Service
 
         protected virtual DTO.V243.CustomizingDiagnosisResult CustomizingDiagnosis()
         {
-            Classes.Tools.CustomizingDiagnosisAnalyser analyser = new Classes.Tools.CustomizingDiagnosisAnalyser(Environment.CustomizingManager as CustomizingManager, Environment.KERNEL_VERSION);
+            Classes.Tools.CustomizingDiagnosisAnalyser analyser = new Classes.Tools.CustomizingDiagnosisAnalyser(Environment.CustomizingManager, Environment.KERNEL_VERSION);
             return analyser.Analyze();
         }
 

@@ -4,10 +4,10 @@ namespace CYVIVEX.Service.Classes.Tools
 {
     class CustomizingDiagnosisAnalyser
     {
-        protected CYVIVEX.Kernel.CustomizingManager CustomizingManager { get; set; }
+        protected CYVIVEX.Kernel.AbstractCustomizingManager CustomizingManager { get; set; }
         protected CYVIVEX.Kernel.KernelVersions KernelVersion { get; set; }
 
-        public CustomizingDiagnosisAnalyser(CYVIVEX.Kernel.CustomizingManager customizingManager, CYVIVEX.Kernel.KernelVersions kernelVersion)
+        public CustomizingDiagnosisAnalyser(CYVIVEX.Kernel.AbstractCustomizingManager customizingManager, CYVIVEX.Kernel.KernelVersions kernelVersion)
         {
             // kernelVersion is not checked.
             if (customizingManager == null)
