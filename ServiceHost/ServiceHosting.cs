@@ -7,15 +7,17 @@ using System.ServiceModel.Description;
 namespace CYVIVEX.Service.Host
 {
     /// <summary>
-    /// Hosts the content, USAM and push services under a base address at the paths the clients call. Each service
-    /// answers SOAP 1.2 (text, WS-Addressing) at ".../SOAP", SOAP 1.1 (basicHttp) at ".../SOAP11" and REST/JSON
-    /// (the operations' URI templates) at the service's own address.
+    /// Hosts the content, USAM and push services under a base address at the paths the clients call, and the content
+    /// service's web contract (IUBIKWebContent_V264) beside them. Each service answers SOAP 1.2 (text, WS-Addressing) at
+    /// ".../SOAP", SOAP 1.1 (basicHttp) at ".../SOAP11" and REST/JSON (the operations' URI templates) at the service's
+    /// own address.
     /// </summary>
     public class ServiceHosting : IDisposable
     {
         public const string ContentService = "ContentService/CYVIVEXContent.svc";
         public const string UsamService = "Service/USAM.svc";
         public const string PushService = "PUSH/CYVIVEXPush.svc";
+        public const string WebContentService = "ContentService/CYVIVEXWebContent.svc";
 
         private readonly List<ServiceHost> m_hosts = new List<ServiceHost>();
 
@@ -23,8 +25,9 @@ namespace CYVIVEX.Service.Host
         {
             BaseAddress = baseAddress;
             m_hosts.Add(CreateHost(typeof(CYVIVEXContent_V480), typeof(IUBIKContent_V480), ContentService));
-            m_hosts.Add(CreateHost(typeof(USAM), typeof(IUSAM_V360), UsamService));
+            m_hosts.Add(CreateHost(typeof(USAM), typeof(IUSAM_V480), UsamService));
             m_hosts.Add(CreateHost(typeof(CYVIVEXPush_V230), typeof(IUBIKPush_V230), PushService));
+            m_hosts.Add(CreateHost(typeof(CYVIVEXContent_V480), typeof(IUBIKWebContent_V264), WebContentService));
         }
 
         public Uri BaseAddress { get; }

@@ -7,6 +7,8 @@ namespace CYVIVEX.Service
   using System.ServiceModel.Activation;
   using System.ServiceModel.Web;
   using System.Collections.Generic;
+  using System.Configuration;
+  using CYVIVEX.Archon;
   using CYVIVEX.Kernel;
   using CYVIVEX.Service.DTO.V220;  
   using SessionInformation = CYVIVEX.Service.DTO.V220.SessionInformation;
@@ -27,6 +29,9 @@ namespace CYVIVEX.Service
     public const string VERSION_CODE_HEADER = "versioncode";
     public const string Model_HEADER = "model";
     public const string MANUFACTURER_HEADER = "manufacturer";
+
+    /// <summary>The service setting holding the licence server's address.</summary>
+    public const string ARCHON_SERVER_URL_SETTING = "ArchonServerUrl";
 
     //************************************************************************
     // Authentication constants
@@ -90,10 +95,26 @@ namespace CYVIVEX.Service
       if(CYVIVEX.Service.AuthenticationWebHeaderData.TryInitializeInstance(WebOperationContext.Current.IncomingRequest.Headers, out data))
       {
         errorCode = DTO.V223.AuthenticationErrorCode.AUTHENTICATION_SUCCESSFUL;
-        return new WebAuthenticationProcessor(this, data);
+        return new WebAuthenticationProcessor(this, data) { ArchonHandler = CreateArchonHandler() };
       }
       errorCode = DTO.V223.AuthenticationErrorCode.MissingCredentials;
       return null;
+    }
+
+    /// <summary>
+    /// The licence client of the authentication processors: the licence server at the service's ArchonServerUrl
+    /// setting, asked with the environment's ArchonKey system setting; null without an address or environment.
+    /// </summary>
+    internal ArchonHandler CreateArchonHandler()
+    {
+      string url = ConfigurationManager.AppSettings[ARCHON_SERVER_URL_SETTING];
+      if(string.IsNullOrEmpty(url) || Environment == null)
+      {
+        return null;
+      }
+      string key;
+      Environment.TryGetSystemSetting(SystemSettings.ArchonKey, out key);
+      return new ArchonHandler(url, key);
     }
 
     //----------------------------------------------------------------------------

@@ -33,7 +33,7 @@ namespace CYVIVEX.Service
 					if (processor != null)
 					{
 						errorCode = AuthenticationErrorCode.AUTHENTICATION_SUCCESSFUL;
-						return new SSOAuthenticationProcessor(this, ssoAuthData, processor);
+						return new SSOAuthenticationProcessor(this, ssoAuthData, processor) { ArchonHandler = CreateArchonHandler() };
 					}
 					else
 					{

@@ -5,6 +5,7 @@ using CYVIVEX.Archon;
 using CYVIVEX.Content.ACM;
 using CYVIVEX.Kernel.SSO;
 using CYVIVEX.Service.DTO.V220;
+using CYVIVEX.Service.DTO.V480;
 
 namespace CYVIVEX.Kernel
 {
@@ -42,14 +43,14 @@ namespace CYVIVEX.Kernel
         {
             if (info == null) { throw new ArgumentNullException(nameof(info)); }
             satellite = SatelliteDevice.GetSatelliteInstance(info.SatelliteName, Environment);
-            return satellite != null ? satellite.IsActive() || !DeviceRestrictive : !DeviceRestrictive;
+            return (satellite != null ? satellite.IsActive() || !DeviceRestrictive : !DeviceRestrictive) || info is DiagnoseCredentialDetails;
         }
 
         protected virtual bool CheckLogin(CredentialDetails info, out Login login)
         {
             if (info == null) { throw new ArgumentNullException(nameof(info)); }
             login = LoginFinder.Instance.GetLoginInstance(info.LoginName, info.DomainName, Environment, info.OsType);
-            return login != null ? login.ValidatePassword(info.Password) || !LoginRestrictive : !LoginRestrictive;
+            return (login != null ? login.ValidatePassword(info.Password) || !LoginRestrictive : !LoginRestrictive) || info is DiagnoseCredentialDetails;
         }
 
         protected virtual bool CheckLogin(LoginDetails info, out Login login)
@@ -93,6 +94,37 @@ namespace CYVIVEX.Kernel
             List<SessionInformation> sessions = new List<SessionInformation>();
             sessions.AddRange(m_sessions.Values);
             return sessions;
+        }
+
+        /// <summary>
+        /// Daily figures of the mobile sessions logged in from the first day to the last (whole days): distinct
+        /// logins, sessions, the most sessions open at once and the average duration in minutes (open sessions count
+        /// until now).
+        /// </summary>
+        public virtual List<ConcurrentSessionInformation> SessionDetails(DateTime dayFrom, DateTime dayTo)
+        {
+            List<ConcurrentSessionInformation> result = new List<ConcurrentSessionInformation>();
+            MetaClass mc = CYVIVEXMobileSession.SystemMetaClass(Environment);
+            if (mc == null || !Environment.TryGetSystemString(SystemStrings.LOGINTS, out string loginTS))
+            {
+                return result;
+            }
+            Query query = Query.CreateTemporaryInstance(Environment, mc);
+            query.AddSearchCriterion<DateTime>(loginTS, -1, dayFrom.Date, QuerySearchItemOperator.GreaterAndEqualThan, true);
+            query.AddSearchCriterion<DateTime>(loginTS, -1, dayTo.Date.AddDays(1), QuerySearchItemOperator.LowerThan, true);
+            List<CYVIVEXMobileSession> sessions = query.Evaluate().OfType<CYVIVEXMobileSession>().Where(s => s.LoginTimeStamp != null).ToList();
+            foreach (var day in sessions.GroupBy(s => s.LoginTimeStamp.Value.Date).OrderBy(d => d.Key))
+            {
+                result.Add(new ConcurrentSessionInformation
+                {
+                    Day = day.Key,
+                    Logins = day.Select(s => s.LoginID).Distinct().Count(),
+                    Sessions = day.Count(),
+                    Concurrent = day.Max(s => sessions.Count(o => o.LoginTimeStamp <= s.LoginTimeStamp && (o.LogoutTimeStamp ?? DateTime.Now) > s.LoginTimeStamp)),
+                    AverageSessionDuration = day.Average(s => ((s.LogoutTimeStamp ?? DateTime.Now) - s.LoginTimeStamp.Value).TotalMinutes)
+                });
+            }
+            return result;
         }
 
         public virtual bool ForceDisconnectionOfSession(Guid token)
@@ -365,21 +397,27 @@ namespace CYVIVEX.Kernel
         }
 
         /// <summary>
-        /// A token for a login with password on a device (the form of the session service's header login). A diagnose
-        /// login is checked like any other.
+        /// A token for a login with password on a device (the form of the session service's header login). The
+        /// service's diagnose login (its DiagnoseLoginEnabled setting) passes the device and login checks.
         /// </summary>
         public virtual CreateSessionInformation CreateToken(string satelliteName, string loginName, string domainName, string password, string application, string context, GeoInformation geo, bool diagnose)
         {
-            return CreateToken(new CredentialDetails
-            {
-                SatelliteName = satelliteName,
-                LoginName = loginName,
-                DomainName = domainName,
-                Password = password,
-                Application = application,
-                Context = context,
-                Geo = geo
-            });
+            CredentialDetails details = diagnose ? new DiagnoseCredentialDetails() : new CredentialDetails();
+            details.SatelliteName = satelliteName;
+            details.LoginName = loginName;
+            details.DomainName = domainName;
+            details.Password = password;
+            details.Application = application;
+            details.Context = context;
+            details.Geo = geo;
+            return CreateToken(details);
+        }
+
+        /// <summary>
+        /// The credentials of the service's diagnose login.
+        /// </summary>
+        private class DiagnoseCredentialDetails : CredentialDetails
+        {
         }
 
         /// <summary>

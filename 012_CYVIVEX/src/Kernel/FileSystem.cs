@@ -118,9 +118,9 @@ namespace CYVIVEX.Kernel
         public virtual FileSystemTypes Type { get { return FileSystemTypes.UNC; } }
 
         /// <summary>
-        /// Creates only absolute paths, either UNC ("\\server\...") or drive-rooted ("C:\..."), and
-        /// skips anything else. The first exception ends the loop and is only logged, so any later
-        /// folders stay uncreated.
+        /// Creates only absolute paths: UNC ("\\server\..."), drive-rooted ("C:\...") or rooted on this
+        /// machine (e.g. "/var/lib/..."), and skips anything else. The first exception ends the loop and is
+        /// only logged, so any later folders stay uncreated.
         /// </summary>
         internal virtual void CheckServerDirectories()
         {
@@ -130,7 +130,7 @@ namespace CYVIVEX.Kernel
                 {
                     if (!string.IsNullOrWhiteSpace(dir))
                         if (dir.Length > 2)
-                            if (dir.StartsWith(@"\\") || dir.Substring(1).StartsWith(@":\"))
+                            if (dir.StartsWith(@"\\") || dir.Substring(1).StartsWith(@":\") || Path.IsPathRooted(dir))
                                 if (!Directory.Exists(dir))
                                     Directory.CreateDirectory(dir);
                 }
