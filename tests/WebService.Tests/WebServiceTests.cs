@@ -41,6 +41,14 @@ namespace CYVIVEX.Tests.WebService
         }
 
         [Fact]
+        public void Web_contract_and_licence_key_registration_are_hosted()
+        {
+            // A metaclass that is no UID creates nothing; without the environment no key is registered.
+            Assert.Equal("\"" + Guid.Empty + "\"", hosting.Rest(ServiceHosting.WebContentService, "WebCreateContent/MRO/PLANT/none/none/token/480"));
+            Assert.Equal("false", hosting.Rest(ServiceHosting.UsamService, "register/secret"));
+        }
+
+        [Fact]
         public void Header_login_without_credentials_is_answered_with_invalid_input()
         {
             var result = hosting.Soap<IUsamClient>(ServiceHosting.UsamService, "SOAP11").Authenticate_V223();
@@ -111,11 +119,12 @@ namespace CYVIVEX.Tests.WebService
                 Assert.Null(license);
                 Assert.False(archon.TryGetSessionDetails("login", "device", out license, out expires));
                 Assert.Equal(ArchonHandler.DEFAUL_SYNC_THRESHOLD, archon.GetSyncThreshold());
-                Assert.Equal(3, requests);
+                Assert.False(archon.RegisterUsamKey("usam-key", "secret"));
+                Assert.Equal(4, requests);
 
                 // Without a key nothing is asked and nothing granted.
                 Assert.False(new ArchonHandler("http://127.0.0.1:" + port, null).TryPostSession("login", "device", out license, out expires));
-                Assert.Equal(3, requests);
+                Assert.Equal(4, requests);
             }
             finally
             {
