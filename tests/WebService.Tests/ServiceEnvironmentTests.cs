@@ -27,7 +27,7 @@ namespace CYVIVEX.Tests.WebService
         {
             environment = new CYVIVEXServiceEnvironment(factory.Object, 0, 300, SessionManagementType.LocalSessions, null);
             foreach (string name in new[] { "CTS", "UTS", "VERSION", "DELSTATUS", "CREATESESSION", "UPDATESESSION", "FILTERMETACLASS", "LOGINNAME", "PASSWORD",
-                "VERSIONMAJOR", "VERSIONMINOR", "VERSIONREVISION", "COMMENT", "RELEASED", "KERNEL_VERSION" })
+                "VERSIONMAJOR", "VERSIONMINOR", "VERSIONREVISION", "COMMENT", "RELEASED", "KERNEL_VERSION", "LOGINTS", "LOGOUTTS" })
                 environment.AddSystemString((SystemStrings)Enum.Parse(typeof(SystemStrings), name), name);
             factory.Setup(f => f.UpdateRecords(It.IsAny<IUpdateRecordItem[]>(), out It.Ref<CYVIVEXClassList<BaseClass>>.IsAny)).Returns((IUpdateRecordItem[] records, CYVIVEXClassList<BaseClass> conflicts) =>
             {
@@ -118,6 +118,25 @@ namespace CYVIVEX.Tests.WebService
 
             Assert.False(sessions.CreateToken("test_satellite", "test_login", null, "pw", "MRO", "PLANT", null, false).OK);
             Assert.True(sessions.CreateToken("test_satellite", "test_login", null, "pw", "MRO", "PLANT", null, true).OK);
+        }
+
+        [Fact]
+        public void Session_details_give_the_figures_of_a_day()
+        {
+            var mobile = Define(SystemObjects.CYVIVEX_MOBILE_SESSION, () => new CYVIVEXMobileSession(), ("LOGINTS", PropertyTypes.DateTime), ("LOGOUTTS", PropertyTypes.DateTime), ("LOGINNAME", PropertyTypes.String));
+            var day = new DateTime(2026, 3, 2);
+            foreach (var (login, from, to) in new[] { ("anna", 8, 10), ("ben", 9, 11), ("anna", 12, 13) })
+            {
+                var session = mobile.CreateTemporaryInstance();
+                session.TrySetValue("LOGINTS", day.AddHours(from));
+                session.TrySetValue("LOGOUTTS", day.AddHours(to));
+                session.TrySetValue("LOGINNAME", login);
+                stored.Add(session);
+            }
+
+            var figures = Assert.Single(new CYVIVEXSessionManager(environment, false).SessionDetails(day, day));
+
+            Assert.Equal((day, 2, 3, 2, 100.0), (figures.Day, figures.Logins, figures.Sessions, figures.Concurrent, figures.AverageSessionDuration));
         }
 
         [Fact]
