@@ -24,7 +24,14 @@ namespace CYVIVEX.WPF.Gemini.Framework.Menus
 
         public abstract Uri IconSource { get; }
 
-        public abstract KeyGesture KeyGesture { get; }
+        /// <summary>
+        /// The primary gesture of the entry's command (none for menus and text items); not virtual, so the
+        /// definitions load where no WPF input types exist.
+        /// </summary>
+        public KeyGesture KeyGesture
+        {
+            get { return CommandDefinition != null ? IoC.Get<ICommandKeyGestureService>().GetPrimaryKeyGesture(CommandDefinition) : null; }
+        }
 
         public abstract CommandDefinitionBase CommandDefinition { get; }
     }
@@ -61,11 +68,6 @@ namespace CYVIVEX.WPF.Gemini.Framework.Menus
         }
 
         public override Uri IconSource
-        {
-            get { return null; }
-        }
-
-        public override KeyGesture KeyGesture
         {
             get { return null; }
         }
@@ -151,11 +153,6 @@ namespace CYVIVEX.WPF.Gemini.Framework.Menus
         {
             get { return CommandDefinition.IconSource; }
         }
-
-        public override KeyGesture KeyGesture
-        {
-            get { return IoC.Get<ICommandKeyGestureService>().GetPrimaryKeyGesture(CommandDefinition); }
-        }
     }
 
     /// <summary>
@@ -181,11 +178,6 @@ namespace CYVIVEX.WPF.Gemini.Framework.Menus
         public override Uri IconSource
         {
             get { return _iconSource; }
-        }
-
-        public override KeyGesture KeyGesture
-        {
-            get { return null; }
         }
 
         public override CommandDefinitionBase CommandDefinition

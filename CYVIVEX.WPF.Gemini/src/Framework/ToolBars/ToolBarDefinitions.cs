@@ -102,7 +102,14 @@ namespace CYVIVEX.WPF.Gemini.Framework.ToolBars
 
         public abstract Uri IconSource { get; }
 
-        public abstract KeyGesture KeyGesture { get; }
+        /// <summary>
+        /// The primary gesture of the item's command; not virtual, so the definitions load where no WPF input
+        /// types exist.
+        /// </summary>
+        public KeyGesture KeyGesture
+        {
+            get { return IoC.Get<ICommandKeyGestureService>().GetPrimaryKeyGesture(CommandDefinition); }
+        }
 
         public abstract CommandDefinitionBase CommandDefinition { get; }
     }
@@ -131,11 +138,6 @@ namespace CYVIVEX.WPF.Gemini.Framework.ToolBars
         public override Uri IconSource
         {
             get { return CommandDefinition.IconSource; }
-        }
-
-        public override KeyGesture KeyGesture
-        {
-            get { return IoC.Get<ICommandKeyGestureService>().GetPrimaryKeyGesture(CommandDefinition); }
         }
     }
 }

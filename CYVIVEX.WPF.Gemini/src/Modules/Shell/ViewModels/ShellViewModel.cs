@@ -1,20 +1,45 @@
+using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Threading;
 using Caliburn.Micro;
 using CYVIVEX.WPF.Gemini.Framework;
+using CYVIVEX.WPF.Gemini.Framework.Menus;
 using CYVIVEX.WPF.Gemini.Framework.Services;
+using CYVIVEX.WPF.Gemini.Framework.ToolBars;
+using MainMenuDefinitions = CYVIVEX.WPF.Gemini.Modules.MainMenu.MenuDefinitions;
 
 namespace CYVIVEX.WPF.Gemini.Modules.Shell.ViewModels
 {
     /// <summary>
     /// The studio's main window: conducts the open documents (one active at a time) and keeps the tool
-    /// panels; the active layout item is the document or tool last activated.
+    /// panels; the active layout item is the document or tool last activated. Its main menu and toolbars
+    /// are built from the exported menu and toolbar definitions.
     /// </summary>
     [Export(typeof(IShell))]
     public class ShellViewModel : Conductor<IDocument>.Collection.OneActive, IShell
     {
         private readonly BindableCollection<ITool> _tools = new BindableCollection<ITool>();
         private ILayoutItem _activeLayoutItem;
+        private IList<MenuItemViewModel> _mainMenu;
+        private IList<ToolBarViewModel> _toolBars;
+
+        [ImportMany]
+        private MenuDefinition[] _menus;
+
+        [ImportMany]
+        private MenuItemGroupDefinition[] _menuItemGroups;
+
+        [ImportMany]
+        private MenuItemDefinition[] _menuItems;
+
+        [ImportMany]
+        private ToolBarDefinition[] _toolBarDefinitions;
+
+        [ImportMany]
+        private ToolBarItemGroupDefinition[] _toolBarItemGroups;
+
+        [ImportMany]
+        private ToolBarItemDefinition[] _toolBarItems;
 
         public ShellViewModel()
         {
@@ -31,6 +56,16 @@ namespace CYVIVEX.WPF.Gemini.Modules.Shell.ViewModels
             get { return _tools; }
         }
 
+        public IList<MenuItemViewModel> MainMenu
+        {
+            get { return _mainMenu ?? (_mainMenu = MenuItemViewModel.BuildMenuBar(MainMenuDefinitions.MainMenuBar, _menus, _menuItemGroups, _menuItems)); }
+        }
+
+        public IList<ToolBarViewModel> ToolBars
+        {
+            get { return _toolBars ?? (_toolBars = ToolBarViewModel.BuildToolBars(_toolBarDefinitions, _toolBarItemGroups, _toolBarItems)); }
+        }
+
         public ILayoutItem ActiveLayoutItem
         {
             get { return _activeLayoutItem; }
@@ -44,6 +79,16 @@ namespace CYVIVEX.WPF.Gemini.Modules.Shell.ViewModels
                     ActivateItemAsync(document, CancellationToken.None);
                 NotifyOfPropertyChange(() => ActiveLayoutItem);
             }
+        }
+
+        /// <summary>
+        /// The document the conductor activates (also by its tab) becomes the active layout item.
+        /// </summary>
+        protected override void OnActivationProcessed(IDocument item, bool success)
+        {
+            base.OnActivationProcessed(item, success);
+            if (success)
+                ActiveLayoutItem = item;
         }
 
         public void ShowTool<TTool>() where TTool : ITool
