@@ -1,16 +1,19 @@
 using System;
+using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Reflection;
 using Caliburn.Micro;
 using CYVIVEX.WPF.Gemini.Framework;
+using CYVIVEX.WPF.Gemini.Framework.Services;
 using CYVIVEX.WPF.Gemini.Modules.Toolbox.Models;
 
 namespace CYVIVEX.WPF.Gemini.Modules.Toolbox
 {
     /// <summary>
     /// The toolbox: lists the element types marked with ToolboxItemAttribute for the active document's
-    /// type (or a base of it), ordered by category and name.
+    /// type (or a base of it), ordered by category and name; the shell's toolbox follows the shell's
+    /// active document.
     /// </summary>
     [Export(typeof(IToolbox))]
     public class ToolboxViewModel : Tool, IToolbox
@@ -20,6 +23,18 @@ namespace CYVIVEX.WPF.Gemini.Modules.Toolbox
         public ToolboxViewModel()
         {
             DisplayName = "Toolbox";
+        }
+
+        [ImportingConstructor]
+        public ToolboxViewModel(IShell shell)
+            : this()
+        {
+            ((INotifyPropertyChanged)shell).PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == "ActiveItem")
+                    RefreshItems(shell.ActiveItem);
+            };
+            RefreshItems(shell.ActiveItem);
         }
 
         public IObservableCollection<ToolboxItem> Items
