@@ -29,7 +29,8 @@ namespace Caliburn.Micro
 
     /// <summary>
     /// Shows a view model in a modal window: its view is found by convention, bound to it, the model is
-    /// activated while shown and deactivated when the window closes.
+    /// activated while shown, asked whether it can close when the window is closing (a refusal keeps the
+    /// window open) and deactivated when the window closes.
     /// </summary>
     public class WindowManager : IWindowManager
     {
@@ -87,6 +88,27 @@ namespace Caliburn.Micro
             IDeactivate deactivatable = rootModel as IDeactivate;
             if (deactivatable != null)
                 window.Closed += (s, e) => deactivatable.DeactivateAsync(true, CancellationToken.None);
+
+            IGuardClose guard = rootModel as IGuardClose;
+            if (guard != null)
+            {
+                bool closing = false;
+                window.Closing += async (s, e) =>
+                {
+                    if (e.Cancel || closing)
+                        return;
+                    bool? dialogResult = window.DialogResult;
+                    e.Cancel = true;
+                    await Task.Yield();
+                    if (!await guard.CanCloseAsync(CancellationToken.None))
+                        return;
+                    closing = true;
+                    if (dialogResult == null || window.DialogResult == dialogResult)
+                        window.Close();
+                    else
+                        window.DialogResult = dialogResult;
+                };
+            }
 
             return window;
         }
@@ -198,8 +220,8 @@ namespace Caliburn.Micro
         }
 
         /// <summary>
-        /// Closes the window that shows one of the screen's views, setting its dialog result when it is a
-        /// dialog.
+        /// Closes the screen's view that is a window (a view inside another window, e.g. a document in the
+        /// shell, is closed by its conductor), setting its dialog result when it is a dialog.
         /// </summary>
         public Func<CancellationToken, Task> GetViewCloseAction(object viewModel, ICollection<object> views, bool? dialogResult)
         {
@@ -207,7 +229,7 @@ namespace Caliburn.Micro
             {
                 foreach (object view in views)
                 {
-                    Window window = view as Window ?? Window.GetWindow(view as DependencyObject);
+                    Window window = view as Window;
                     if (window != null)
                     {
                         if (dialogResult != null && System.Windows.Interop.ComponentDispatcher.IsThreadModal)
