@@ -23,6 +23,7 @@ namespace CYVIVEX.WPF.Gemini.Modules.Shell.ViewModels
         private IList<MenuItemViewModel> _mainMenu;
         private IList<ToolBarViewModel> _toolBars;
 
+#pragma warning disable 649
         [ImportMany]
         private MenuDefinition[] _menus;
 
@@ -40,6 +41,7 @@ namespace CYVIVEX.WPF.Gemini.Modules.Shell.ViewModels
 
         [ImportMany]
         private ToolBarItemDefinition[] _toolBarItems;
+#pragma warning restore 649
 
         public ShellViewModel()
         {
