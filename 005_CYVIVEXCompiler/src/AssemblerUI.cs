@@ -132,8 +132,8 @@ namespace CYVIVEX.Compiler
         }
 
         /// <summary>
-        /// Each control is declared as a local with the same name as the field, so it shadows the
-        /// field; it gets its property name and is then added to MetaPropertyControls.
+        /// Each control is created into its field (the field the generated accessors read); it gets
+        /// its property name and is then added to MetaPropertyControls.
         /// </summary>
         private string GetInstantiationSnippet(CYVIVEX.Kernel.MetaClass mc)
         {
@@ -142,7 +142,7 @@ namespace CYVIVEX.Compiler
             {
                 if (CreateCustomPropertyCode(mp))
                 {
-                    sb.AppendLine("             " + GetMetaPropertyDisplayType(mp) + " m_" + mp.Name + " = new " + GetMetaPropertyDisplayType(mp) + "();");
+                    sb.AppendLine("             m_" + mp.Name + " = new " + GetMetaPropertyDisplayType(mp) + "();");
                     sb.AppendLine("             m_" + mp.Name + ".PropertyName = \"" + mp.Name + "\";");
                     sb.AppendLine("             this.MetaPropertyControls.Add(m_" + mp.Name + ");");
                 }                

@@ -2,7 +2,8 @@ namespace CYVIVEX.SmartStudio.Properties
 {
     /// <summary>
     /// User settings of the database page: the SqlPackage.exe and AzCopy.exe the bacpac and file
-    /// system export/import run, and the blob address format ({0} account, {1} container).
+    /// system export/import run, and the blob address format ({0} account, {1} container; by
+    /// default the Azure blob endpoint of the account, as the cloud file system reaches it).
     /// </summary>
     internal sealed class DBConnection : global::System.Configuration.ApplicationSettingsBase
     {
@@ -30,7 +31,7 @@ namespace CYVIVEX.SmartStudio.Properties
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:10000/{0}/{1}")]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://{0}.blob.core.windows.net/{1}")]
         public string AzureBlobBaseUrl
         {
             get { return ((string)(this["AzureBlobBaseUrl"])); }

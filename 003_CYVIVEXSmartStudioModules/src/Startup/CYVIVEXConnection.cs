@@ -5,9 +5,10 @@ using CYVIVEX.Kernel;
 namespace CYVIVEX.SmartStudio.Startup
 {
     /// <summary>
-    /// Opens the CYVIVEX environment of a database for the studio: connects with the settings'
-    /// connect string and lets the data layer create and initialize the environment (with its
-    /// customizing), as the user of this machine.
+    /// Opens the CYVIVEX environment of a database for the studio: the data layer's environment
+    /// helper connects with the settings' connect string and creates and initializes the
+    /// environment (with its customizing) as the user of this machine, asking the user through the
+    /// studio's UIContext when the database's schema is to be set up or upgraded.
     /// </summary>
     public class CYVIVEXConnection
     {
@@ -18,24 +19,16 @@ namespace CYVIVEX.SmartStudio.Startup
         /// </summary>
         public bool InitDatabase(IDBSettings settings)
         {
-            var provider = new CYVIVEXConnectionDataProvider { ConnectString = settings.ConnectString };
-            if (!provider.OpenConnection())
-                return false;
-
-            var parameter = new EnvironmentParamter()
+            var helper = new CYVIVEXEnvironmentHelper(settings.ConnectString)
             {
-                ValidityDuration = settings.RecordLifeTime,
-                Language = settings.Language,
-                InitCustomizing = true,
-                LoginName = Environment.UserName,
-                DomainName = Environment.UserDomainName,
-                SatelliteName = Environment.MachineName
+                RecordLifeTime = settings.RecordLifeTime,
+                UIContext = new StudioUIContext(),
+                EnableDatabaseAdaptation = true
             };
-            IEnvironmentInitInfo info = provider.CreateEnvironment(parameter).Result;
-            if (info == null || !info.OK)
+            if (!helper.Initialize().Result)
                 return false;
 
-            CYVIVEXEnvironment = info.Environment;
+            CYVIVEXEnvironment = helper.Environment;
             return true;
         }
     }

@@ -11,11 +11,29 @@ namespace CYVIVEX.SmartStudio.Modules.EnvironmentView.Inspectors
     public partial class SystemSettingsEditorView : UserControl
     {
         /// <summary>
-        /// Code-behind only loads the XAML and holds no logic of its own.
+        /// Code-behind loads the XAML and hands loading and saving to the view model.
         /// </summary>
         public SystemSettingsEditorView()
         {
             InitializeComponent();
+        }
+
+        private SystemSettingsEditorViewModel ViewModel
+        {
+            get { return (SystemSettingsEditorViewModel)DataContext; }
+        }
+
+        /// <summary>
+        /// The rows are built from the edited settings when the view is shown.
+        /// </summary>
+        private void View_Loaded(object sender, RoutedEventArgs e)
+        {
+            ViewModel.Initialize();
+        }
+
+        private void Commit_Click(object sender, RoutedEventArgs e)
+        {
+            ViewModel.Commit();
         }
     }
     public partial class InjectionMetaDataEditorView : UserControl

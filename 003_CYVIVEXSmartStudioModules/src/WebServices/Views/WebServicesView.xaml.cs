@@ -1,3 +1,4 @@
+using System.Windows;
 using System.Windows.Controls;
 using CYVIVEX.SmartStudio.Modules.WebServices.ViewModels;
 
@@ -24,6 +25,29 @@ namespace CYVIVEX.SmartStudio.Modules.WebServices.Views
 
         private void ListView_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+        }
+
+        /// <summary>
+        /// The service of the clicked entry (its DataContext).
+        /// </summary>
+        private static DeployableViewModel Service(object sender)
+        {
+            return (DeployableViewModel)((FrameworkElement)sender).DataContext;
+        }
+
+        private void Run_Click(object sender, RoutedEventArgs e)
+        {
+            ViewModel.Run(Service(sender));
+        }
+
+        private void Stop_Click(object sender, RoutedEventArgs e)
+        {
+            ViewModel.Stop(Service(sender));
+        }
+
+        private void Navigate_Click(object sender, RoutedEventArgs e)
+        {
+            ViewModel.RequestNavigate((WebViewModel)Service(sender));
         }
     }
 }
