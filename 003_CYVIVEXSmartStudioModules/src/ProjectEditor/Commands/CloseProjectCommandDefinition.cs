@@ -4,6 +4,7 @@ namespace CYVIVEX.SmartStudio.Modules.ProjectEditor.Commands
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using System.Threading.Tasks;
     using System.Windows;
     using CYVIVEX.SmartModelling.Common.Models;
     using CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels;
@@ -12,7 +13,49 @@ namespace CYVIVEX.SmartStudio.Modules.ProjectEditor.Commands
     using CYVIVEX.SmartStudio.Modules.ProjectEditor.ViewModels;
     using CYVIVEX.SmartStudio.Modules.ProjectView;
     using CYVIVEX.WPF.Gemini.Framework;
+    using CYVIVEX.WPF.Gemini.Framework.Commands;
     using CYVIVEX.WPF.Gemini.Framework.Services;
+    using CYVIVEX.WPF.Gemini.Framework.Threading;
+
+    /// <summary>
+    /// Closes the current project: its document settles unsaved worksheets and changes first
+    /// (ProjectCloseResult).
+    /// </summary>
+    [CommandDefinition]
+    public class CloseProjectCommandDefinition : CommandDefinition
+    {
+        public const string CommandName = "Project.CloseProject";
+
+        public override string Name
+        {
+            get { return CommandName; }
+        }
+
+        public override string Text
+        {
+            get { return "Close Project"; }
+        }
+
+        public override string ToolTip
+        {
+            get { return "Close the current project"; }
+        }
+    }
+
+    [CommandHandler]
+    public class CloseProjectCommandHandler : CommandHandlerBase<CloseProjectCommandDefinition>
+    {
+        public override void Update(Command command)
+        {
+            command.Enabled = SmartModelerUIService.CurrentProject != null;
+        }
+
+        public override Task Run(Command command)
+        {
+            ((ProjectViewModel)SmartModelerUIService.CurrentProject).TryClose();
+            return TaskUtility.Completed;
+        }
+    }
 
     /// <summary>
     /// Coroutine step that confirms removing a worksheet. Any answer but Yes marks the result as

@@ -10,11 +10,13 @@ using Caliburn.Micro;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.Common.Models.Services;
 using CYVIVEX.SmartModelling.UI.Interfaces;
+using CYVIVEX.SmartModelling.UI.Modules.Worksheet;
 using CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels;
 using CYVIVEX.SmartModelling.UI.Organization;
 using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.SmartStudio.Modules.ProjectEditor.Commands;
 using CYVIVEX.WPF.Gemini.Framework;
+using CYVIVEX.WPF.Gemini.Framework.Commands;
 using CYVIVEX.WPF.Gemini.Framework.Services;
 using CYVIVEX.WPF.Gemini.Framework.Threading;
 
@@ -26,7 +28,7 @@ namespace CYVIVEX.SmartStudio.Modules.ProjectEditor.ViewModels
 	/// and SmartModelerUIService; worksheets are saved into it (AddAsync) and their confirmed
 	/// changes merged into its situation (MergeChanges).
 	/// </summary>
-	public class ProjectViewModel : PersistedDocument, IProjectViewModule
+	public class ProjectViewModel : PersistedDocument, IProjectViewModule, ICommandHandler<MergeAndReleaseCommandDefinition>
 	{
 		private Project _project;
 		private readonly BindableCollection<IWorksheet> _worksheets = new BindableCollection<IWorksheet>();
@@ -114,7 +116,7 @@ namespace CYVIVEX.SmartStudio.Modules.ProjectEditor.ViewModels
 
 		/// <summary>
 		/// Stores the worksheet's content (its elements and situation) in the project, in place of
-		/// an earlier copy of the same worksheet.
+		/// an earlier copy of the same worksheet, and writes the project file.
 		/// </summary>
 		public Task AddAsync(WorksheetViewModel worksheetViewModel)
 		{
@@ -129,8 +131,26 @@ namespace CYVIVEX.SmartStudio.Modules.ProjectEditor.ViewModels
 			_project.AllWorksheets.Remove(worksheet);
 			_worksheets.Add(worksheet);
 			_project.AllWorksheets.Add(worksheet);
-			IsDirty = true;
-			return TaskUtility.Completed;
+			return Save(FilePath);
+		}
+
+		/// <summary>
+		/// Opens the worksheet's document (a new one of its kind, given its stored content, when
+		/// none is open).
+		/// </summary>
+		public async Task OpenWorksheet(IWorksheet worksheet)
+		{
+			WorksheetViewModel viewModel = GetViewModelFromWorksheet(worksheet);
+			if (viewModel == null)
+			{
+				Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(worksheet.Type)).First(t => t != null);
+				viewModel = (WorksheetViewModel)IoC.GetInstance(type, null);
+				WorksheetContent content = worksheet.GetWorksheetContent();
+				viewModel.WorksheetName = worksheet.Name;
+				viewModel.Situation = content.Situation;
+				await viewModel.SetElements(content.ViewModels);
+			}
+			IoC.Get<IShell>().OpenDocument(viewModel);
 		}
 
 		public Task RemoveAsync(string name, Type type)
@@ -186,6 +206,38 @@ namespace CYVIVEX.SmartStudio.Modules.ProjectEditor.ViewModels
 		{
 			return new SMCollection<SMMetaClass>(_project.Situation.AllModels.ThreadsafeCopy().OfType<SMMetaClass>()
 				.Where(c => c.Parent != null && c.Parent.SoftEquals(smartModel)));
+		}
+
+		#endregion
+
+		#region Merge and release
+
+		void ICommandHandler<MergeAndReleaseCommandDefinition>.Update(Command command)
+		{
+			command.Enabled = SmartModelerObjectService.CYVIVEXEnvironment != null;
+		}
+
+		/// <summary>
+		/// After the user confirms (ReleaseResult), every open worksheet's changes are merged into the
+		/// project and the worksheet is released to the environment through its own Release handler.
+		/// </summary>
+		Task ICommandHandler<MergeAndReleaseCommandDefinition>.Run(Command command)
+		{
+			Coroutine.BeginExecute(new List<IResult> { new ReleaseResult(this, true) }.GetEnumerator(), null, async (o, e) =>
+			{
+				if (e.WasCancelled)
+					return;
+				var release = IoC.Get<ICommandService>().GetCommand(IoC.Get<ICommandService>().GetCommandDefinition(typeof(ReleaseCommandDefinition)));
+				foreach (WorksheetViewModel worksheet in IoC.Get<IShell>().Documents.OfType<WorksheetViewModel>().ToList())
+				{
+					await MergeChanges(null, worksheet);
+					worksheet.OnConfirmed();
+					var handler = worksheet as ICommandHandler<ReleaseCommandDefinition>;
+					if (handler != null)
+						await handler.Run(release);
+				}
+			});
+			return TaskUtility.Completed;
 		}
 
 		#endregion

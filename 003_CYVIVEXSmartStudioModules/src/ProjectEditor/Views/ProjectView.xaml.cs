@@ -1,4 +1,6 @@
+using CYVIVEX.SmartModelling.UI.Organization;
 using CYVIVEX.SmartStudio.Modules.ProjectEditor.ViewModels;
+using System.Windows;
 using System.Windows.Controls;
 
 namespace CYVIVEX.SmartStudio.Modules.ProjectEditor.Views
@@ -25,5 +27,13 @@ namespace CYVIVEX.SmartStudio.Modules.ProjectEditor.Views
 			InitializeComponent();
 		}
 		#endregion
+
+		/// <summary>
+		/// Opens the clicked worksheet of the project.
+		/// </summary>
+		void Worksheet_Click(object sender, RoutedEventArgs e)
+		{
+			ViewModel.OpenWorksheet((IWorksheet)((FrameworkElement)sender).DataContext);
+		}
 	}
 }
