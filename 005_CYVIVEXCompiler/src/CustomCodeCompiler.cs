@@ -76,7 +76,7 @@ namespace CYVIVEX.Compiler
             IFileSystem fileSystem = m_environment.FileSystem;
             Directory.CreateDirectory(fileSystem.LocalCompilePath);
             string source = string.Join(Environment.NewLine, code);
-            LastSourceFile = Path.Combine(fileSystem.LocalCompilePath, fileSystem.AssemblyShortName + ".cs");
+            LastSourceFile = Path.Combine(fileSystem.LocalCompilePath, Path.ChangeExtension(fileSystem.AssemblyShortName, ".cs"));
             File.WriteAllText(LastSourceFile, source);
             string assembly = CompileFile(source, Path.Combine(fileSystem.LocalCompilePath, fileSystem.AssemblyShortName), debug);
             if (assembly == null)
@@ -87,7 +87,7 @@ namespace CYVIVEX.Compiler
             string uiSource = string.Join(Environment.NewLine, AssemblerClass.SystemRootMetaClasses(m_environment)
                 .SelectMany(root => new[] { root }.Concat(root.AllDerivates())).Distinct()
                 .Select(mc => assemblerUI.AssembleMetaClassUI(mc)));
-            LastUISourceFile = Path.Combine(fileSystem.LocalCompilePath, fileSystem.AssemblyUIShortName + ".cs");
+            LastUISourceFile = Path.Combine(fileSystem.LocalCompilePath, Path.ChangeExtension(fileSystem.AssemblyUIShortName, ".cs"));
             File.WriteAllText(LastUISourceFile, uiSource);
             string uiAssembly = CompileFile(uiSource, Path.Combine(fileSystem.LocalCompilePath, fileSystem.AssemblyUIShortName), debug,
                 assembly, "CYVIVEX.WPF.Controls.dll", "PresentationFramework.dll", "PresentationCore.dll", "WindowsBase.dll");
