@@ -7,8 +7,9 @@ namespace CYVIVEX.SmartStudio.Startup
     /// <summary>
     /// Opens the CYVIVEX environment of a database for the studio: connects with the settings'
     /// connect string and lets the data layer create and initialize the environment (with its
-    /// customizing), as the user of this machine. The file storage is chosen from the database's
-    /// storage mode (Azure blob storage or the local file system).
+    /// customizing), as the user of this machine, asking the user through the studio's UIContext
+    /// when the database's schema is to be set up or upgraded. The file storage is chosen from the
+    /// database's storage mode (Azure blob storage or the local file system).
     /// </summary>
     public class CYVIVEXConnection
     {
@@ -30,7 +31,8 @@ namespace CYVIVEX.SmartStudio.Startup
                 InitCustomizing = true,
                 LoginName = Environment.UserName,
                 DomainName = Environment.UserDomainName,
-                SatelliteName = Environment.MachineName
+                SatelliteName = Environment.MachineName,
+                UIContext = new StudioUIContext()
             };
             IEnvironmentInitInfo info = provider.CreateEnvironment(parameter).Result;
             if (info == null || !info.OK)

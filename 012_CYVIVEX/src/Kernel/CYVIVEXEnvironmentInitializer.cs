@@ -36,6 +36,7 @@ namespace CYVIVEX.Kernel
             try
             {
                 Environment.BeginInit();
+                Environment.UIContext = parameter.UIContext;
 
                 bool ok = await Environment.CYVIVEXDataFactory().TryInitializeSystemDefinitions(parameter);
                 if (!ok)
