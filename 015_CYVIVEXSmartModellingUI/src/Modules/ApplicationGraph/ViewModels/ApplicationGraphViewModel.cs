@@ -54,6 +54,8 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels
 
         #endregion
 
+        protected override IInspectorTool Inspector => _inspectorTool;
+
         #region ctor
 
         [ImportingConstructor]

@@ -1,4 +1,5 @@
 using System.Windows;
+using CYVIVEX.SmartModelling.UI.Modules.Pickers;
 using System.Windows.Controls;
 
 using CYVIVEX.SmartModelling.UI.Modules.ClassPicker.ViewModels;
@@ -29,5 +30,14 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ClassPicker.Views
                 ViewModel.RefreshView();
         }
 
+
+        /// <summary>
+        /// The tree's selected item is the picker's selected object.
+        /// </summary>
+        private void OnSelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            if (ViewModel != null)
+                ViewModel.SelectedObject = e.NewValue as PickerItemViewModel;
+        }
     }
 }

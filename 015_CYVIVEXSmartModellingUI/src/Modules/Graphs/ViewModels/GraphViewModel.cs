@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using Microsoft.Win32;
 using CYVIVEX.SmartModelling.Common;
+using CYVIVEX.SmartModelling.Common.Attributes;
 using static CYVIVEX.SmartModelling.Common.CommonAccess;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.Common.Models.ACM;
@@ -78,8 +79,47 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 			foreach( ConnectionViewModel conn in Connections ) {
 				conn.RequestPositionUpdate( this );
 			}
-
+			if( Inspector != null ) {
+				SmartModelerUIService.SelectionChanged -= OnStudioSelectionChanged;
+				SmartModelerUIService.SelectionChanged += OnStudioSelectionChanged;
+				SmartModelerUIService.SelectedDocumentChanged -= OnStudioSelectedDocumentChanged;
+				SmartModelerUIService.SelectedDocumentChanged += OnStudioSelectedDocumentChanged;
+			}
 		}
+
+		protected override void OnDeactivate( bool close ) {
+			SmartModelerUIService.SelectionChanged -= OnStudioSelectionChanged;
+			SmartModelerUIService.SelectedDocumentChanged -= OnStudioSelectedDocumentChanged;
+			base.OnDeactivate( close );
+		}
+
+		#region inspector
+		/// <summary>
+		/// The inspector the graph shows the studio's selection in while it is the active document (the
+		/// graphs made with one give it); null shows nothing.
+		/// </summary>
+		protected virtual IInspectorTool Inspector {
+			get { return null; }
+		}
+
+		/// <summary>
+		/// The inspector shows the first selected object's inspectable object, nothing when the
+		/// selection is cleared.
+		/// </summary>
+		private void OnStudioSelectionChanged( object sender, UIServiceSelectionEventArgs e ) {
+			Inspector.SelectedObject = e.CurrentSelection?.FirstOrDefault()?.InspectableObject;
+		}
+
+		/// <summary>
+		/// This graph selected as a document: the inspector shows its inspectable properties (its
+		/// situation and its changes).
+		/// </summary>
+		private void OnStudioSelectedDocumentChanged( object sender, UIServiceDocumentEventArgs e ) {
+			if( e.Document == this ) {
+				Inspector.SelectedObject = new InspectableObjectBuilder().WithObjectProperties( this, InspectableAttribute.IsInspectableProperty ).ToInspectableObject();
+			}
+		}
+		#endregion
 
 		#region properties
 		public object ConnectionLock {

@@ -46,6 +46,8 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels
             _inspectorTool = inspectorTool;
         }
 
+        protected override IInspectorTool Inspector => _inspectorTool;
+
         protected override string DefaultName => "Inheritance";
 
         protected override string Extension => ".smmeta";

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Caliburn.Micro;
+using CYVIVEX.SmartModelling.Common.Attributes;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.Common.SmartModels;
 using CYVIVEX.SmartModelling.Common.SmartModels.Delta;
@@ -197,6 +198,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels
         /// <summary>
         /// The models the worksheet shows.
         /// </summary>
+        [Inspectable(InspectableAttribute.AccessLevel.READ)]
         public Situation Situation
         {
             get { return _situation ?? (_situation = new Situation()); }
@@ -210,6 +212,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels
         /// <summary>
         /// The changes made in the worksheet since they were last confirmed.
         /// </summary>
+        [Inspectable(InspectableAttribute.AccessLevel.READ)]
         public SmartModelChangeLog GlobalChangeLog
         {
             get { return _globalChangeLog; }

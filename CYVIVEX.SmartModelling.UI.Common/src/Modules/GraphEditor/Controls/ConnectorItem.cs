@@ -1,16 +1,22 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media;
 
 namespace CYVIVEX.SmartModelling.UI.Common.Modules.GraphEditor.Controls
 {
     /// <summary>
     /// A connector of a graph element (its data context is the connector's view model): pressing the left
     /// button on it starts dragging a connection, moving drags it, releasing completes it; each step is
-    /// raised as a bubbling event the graph control handles.
+    /// raised as a bubbling event the graph control handles. After each layout it reports its centre in the
+    /// graph control's coordinates as Position (bound to the connector's view model).
     /// </summary>
     public class ConnectorItem : ContentControl
     {
+        public static readonly DependencyProperty PositionProperty = DependencyProperty.Register(
+            "Position", typeof(Point), typeof(ConnectorItem), new FrameworkPropertyMetadata(new Point(), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
         public static readonly RoutedEvent ConnectionDragStartedEvent = EventManager.RegisterRoutedEvent(
             "ConnectionDragStarted", RoutingStrategy.Bubble, typeof(ConnectionDragStartedEventHandler), typeof(ConnectorItem));
 
@@ -22,6 +28,26 @@ namespace CYVIVEX.SmartModelling.UI.Common.Modules.GraphEditor.Controls
 
         private object _draggedConnection;
         private bool _isDragging;
+
+        public ConnectorItem()
+        {
+            LayoutUpdated += OnLayoutUpdated;
+        }
+
+        public Point Position
+        {
+            get { return (Point)GetValue(PositionProperty); }
+            set { SetValue(PositionProperty, value); }
+        }
+
+        private void OnLayoutUpdated(object sender, EventArgs e)
+        {
+            DependencyObject parent = VisualTreeHelper.GetParent(this);
+            while (parent != null && !(parent is GraphControl))
+                parent = VisualTreeHelper.GetParent(parent);
+            if (parent != null)
+                Position = TransformToAncestor((Visual)parent).Transform(new Point(ActualWidth / 2, ActualHeight / 2));
+        }
 
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
         {

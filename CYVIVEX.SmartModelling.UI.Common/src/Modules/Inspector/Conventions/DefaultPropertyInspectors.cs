@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Inspectors;
@@ -6,7 +7,8 @@ namespace CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Conventions
 {
     /// <summary>
     /// The editor builders every inspected object uses (modules add theirs when they initialize); the
-    /// first builder that applies to a property builds its editor.
+    /// first builder that applies to a property builds its editor. Strings, numbers, booleans and enums
+    /// no builder takes get the plain editors.
     /// </summary>
     public static class DefaultPropertyInspectors
     {
@@ -18,7 +20,8 @@ namespace CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Conventions
         }
 
         /// <summary>
-        /// The editor of the first applicable builder, null when none applies.
+        /// The editor of the first applicable builder, else the plain editor of the property's type; null
+        /// for other types.
         /// </summary>
         public static IEditor CreateEditor(PropertyDescriptor propertyDescriptor)
         {
@@ -27,6 +30,19 @@ namespace CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Conventions
                 if (builder.IsApplicable(propertyDescriptor))
                     return builder.BuildEditor(propertyDescriptor);
             }
+            return CreatePlainEditor(propertyDescriptor.PropertyType);
+        }
+
+        private static IEditor CreatePlainEditor(Type type)
+        {
+            Type valueType = Nullable.GetUnderlyingType(type) ?? type;
+            if (type == typeof(bool))
+                return new CheckBoxEditorViewModel();
+            if (valueType.IsEnum)
+                return new EnumEditorViewModel();
+            TypeCode code = Type.GetTypeCode(valueType);
+            if (type == typeof(string) || (code >= TypeCode.SByte && code <= TypeCode.Decimal))
+                return new TextBoxEditorViewModel();
             return null;
         }
     }

@@ -1,0 +1,9 @@
+namespace CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Inspectors
+{
+    /// <summary>
+    /// Edits a boolean.
+    /// </summary>
+    public class CheckBoxEditorViewModel : EditorBase<bool>, ILabelledInspector
+    {
+    }
+}
