@@ -27,6 +27,7 @@ using CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Modules.Pickers;
 using CYVIVEX.SmartModelling.UI.Services;
+using CYVIVEX.SmartModelling.UI.Services.ObjectFinder;
 using CYVIVEX.SmartModelling.UI.ViewModel;
 using CYVIVEX.WPF.Gemini.Framework;
 using CYVIVEX.WPF.Gemini.Framework.Commands;
@@ -46,7 +47,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 	/// </summary>
 	public abstract class GraphViewModel : WorksheetViewModel, IFilterable, ICanImportFile,
 	ICommandHandler<RemoveSelectedCommandDefinition>, ICommandHandler<DeleteSelectedCommandDefinition>, ICommandHandler<PrintGraphCommandDefinition>,
-	ICommandHandler<ScaleToFitCommandDefinition>, ICommandHandler<AutoArrangeCommandDefinition>, ICommandHandler<ImportCommandDefinition>, IHandle<NavigationEvent> {
+	ICommandHandler<ScaleToFitCommandDefinition>, ICommandHandler<AutoArrangeCommandDefinition>, ICommandHandler<ImportCommandDefinition>, ICommandHandler<FindMetaClassCommandDefinition>, IHandle<NavigationEvent> {
 		private const int AUTOARRANGE_DELAY_MS = 300;
 		private object _connectionLock = new object();
 		private double _contentHeight = 0;
@@ -1106,6 +1107,19 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 		void ICommandHandler<ImportCommandDefinition>.Update( Command command ) {
 			// Import is blocked while the worksheet is busy.
 			command.Enabled = !IsBusy;
+		}
+
+		void ICommandHandler<FindMetaClassCommandDefinition>.Update( Command command ) {
+			command.Enabled = !IsBusy && ( SmartModelerObjectService.CYVIVEXEnvironment != null || SmartModelerObjectService.CurrentProject != null );
+		}
+
+		/// <summary>
+		/// Opens the object finder on the meta classes; the classes found are dragged from its result
+		/// list onto the graph.
+		/// </summary>
+		Task ICommandHandler<FindMetaClassCommandDefinition>.Run( Command command ) {
+			new SearchDialogView( typeof( SMMetaClass ), Source.UNKNOWN, null, string.Empty, string.Empty, null ).Show();
+			return TaskUtility.Completed;
 		}
 
 		private void SelectImportFile() {

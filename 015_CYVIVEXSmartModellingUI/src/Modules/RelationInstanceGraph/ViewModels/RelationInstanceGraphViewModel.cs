@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
 using CYVIVEX.SmartModelling.Common.Models;
+using CYVIVEX.SmartModelling.UI.Common.DragDrop;
 using CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels;
 using CYVIVEX.SmartModelling.UI.Modules.Pickers;
 using CYVIVEX.SmartModelling.UI.Modules.RelationInstanceGraph.ViewModels.Connections;
@@ -19,7 +20,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.RelationInstanceGraph.ViewModels
     [DataContract(IsReference = true)]
     [Export(typeof(RelationInstanceGraphViewModel))]
     [PartCreationPolicy(CreationPolicy.NonShared)]
-    public class RelationInstanceGraphViewModel : GraphViewModel
+    public class RelationInstanceGraphViewModel : GraphViewModel, IDropable
     {
         public RelationInstanceGraphViewModel()
             : base(null)
@@ -70,5 +71,37 @@ namespace CYVIVEX.SmartModelling.UI.Modules.RelationInstanceGraph.ViewModels
                 elements[i].Y = (i / 5) * 200;
             }
         }
+
+        #region drag and drop
+
+        public Type DataType => typeof(IDragable);
+
+        public string DataFormat => null;
+
+        public bool PostCheckData(object data)
+        {
+            return (data as PickerItemViewModel)?.SmartModel is SMInstance;
+        }
+
+        public void TargetLeft()
+        {
+        }
+
+        /// <summary>
+        /// A picker item of an instance becomes an element of a copy of its instance at the drop
+        /// position.
+        /// </summary>
+        public void Drop(object sender, object data, int index = -1, double x = 0.0, double y = 0.0)
+        {
+            var pickerItem = data as PickerItemViewModel;
+            var element = pickerItem?.SmartModel != null ? CreateViewModel(pickerItem.SmartModel.Clone(), pickerItem.Source) : null;
+            if (element == null)
+                return;
+            element.X = x;
+            element.Y = y;
+            OnElementDropped(element, true);
+        }
+
+        #endregion
     }
 }

@@ -4,6 +4,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Caliburn.Micro;
+using CYVIVEX.Kernel;
+using CYVIVEX.SmartModelling.Common;
 using CYVIVEX.SmartModelling.Common.Attributes;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.Common.SmartModels;
@@ -16,6 +18,7 @@ using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.SmartModelling.UI.ViewModel;
 using CYVIVEX.WPF.Gemini.Framework;
 using CYVIVEX.WPF.Gemini.Framework.Commands;
+using CYVIVEX.WPF.Gemini.Framework.Threading;
 
 namespace CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels
 {
@@ -27,7 +30,8 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels
     /// (OnNotBusyAnymore).
     /// </summary>
     public abstract class WorksheetViewModel : WPF.Gemini.Framework.Document, IProjectDependency, IHasContextMenu,
-        ICommandHandler<ConfirmCommandDefinition>, ICommandHandler<ShowSettingsCommandDefinition>
+        ICommandHandler<ConfirmCommandDefinition>, ICommandHandler<ShowSettingsCommandDefinition>, ICommandHandler<AbortCommandDefinition>,
+        ICommandHandler<ReleaseCommandDefinition>, ICommandHandler<ValidateReleaseCommandDefinition>
     {
         private readonly object _busyLock = new object();
         private readonly Dictionary<Guid, string> _busyTokens = new Dictionary<Guid, string>();
@@ -189,6 +193,137 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels
                 _cancellation.Cancel();
                 _cancellation = new CancellationTokenSource();
             }
+        }
+
+        void ICommandHandler<AbortCommandDefinition>.Update(Command command)
+        {
+            command.Enabled = IsBusy;
+        }
+
+        /// <summary>
+        /// Asks to cancel the running tasks (the busy tokens' descriptions); when accepted, the token
+        /// they watch is cancelled and a new one handed out.
+        /// </summary>
+        Task ICommandHandler<AbortCommandDefinition>.Run(Command command)
+        {
+            List<string> tasks;
+            lock (_busyLock)
+                tasks = _busyTokens.Values.ToList();
+            Coroutine.BeginExecute(new List<IResult> { new CancelCriticalTasksResult(tasks) }.GetEnumerator(), null, (o, e) =>
+            {
+                if (!e.WasCancelled)
+                {
+                    _cancellation.Cancel();
+                    _cancellation = new CancellationTokenSource();
+                }
+            });
+            return TaskUtility.Completed;
+        }
+
+        #endregion
+
+        #region Release
+
+        /// <summary>
+        /// The worksheet's models with the environment's objects they stand for (null for a model
+        /// the environment has not).
+        /// </summary>
+        private List<KeyValuePair<SMObject, BaseClass>> FindReleaseTargets()
+        {
+            var provider = CommonAccess.GetSmartModelProvider(SmartModelerObjectService.CYVIVEXEnvironment);
+            return Situation.AllModels.ThreadsafeCopy().Concat(Situation.Deleted.ThreadsafeCopy())
+                .Select(m => new KeyValuePair<SMObject, BaseClass>(m, provider.FindCYVIVEXObject(m))).ToList();
+        }
+
+        private static bool IsChangedAgainst(SMObject model, BaseClass target)
+        {
+            return model.Deleted || model.Name != target.Name || model.Description != target.Description || model.Namespace != target.Namespace;
+        }
+
+        private void UpdateRelease(Command command)
+        {
+            command.Enabled = SmartModelerObjectService.CYVIVEXEnvironment != null && !IsBusy && Situation.AllModels.Count + Situation.Deleted.Count > 0;
+        }
+
+        void ICommandHandler<ValidateReleaseCommandDefinition>.Update(Command command)
+        {
+            UpdateRelease(command);
+        }
+
+        /// <summary>
+        /// Writes to the output what a release would do with each model: delete or update the
+        /// environment's object, or nothing for a model the environment has not.
+        /// </summary>
+        Task ICommandHandler<ValidateReleaseCommandDefinition>.Run(Command command)
+        {
+            return Task.Run(() =>
+            {
+                var token = AddBusyToken("Preview Release");
+                try
+                {
+                    foreach (var target in FindReleaseTargets())
+                    {
+                        if (target.Value == null)
+                            SmartModelerUIService.PostOutputMessage(this, string.Format("{0}: not in the environment, not released", target.Key.DisplayText));
+                        else if (IsChangedAgainst(target.Key, target.Value))
+                            SmartModelerUIService.PostOutputMessage(this, string.Format("{0}: {1}", target.Key.DisplayText, target.Key.Deleted ? "delete" : "update"));
+                    }
+                }
+                catch (Exception ex)
+                {
+                    HandleException(ex, "Preview Release");
+                }
+                finally
+                {
+                    RemoveBusyToken(token);
+                }
+            });
+        }
+
+        void ICommandHandler<ReleaseCommandDefinition>.Update(Command command)
+        {
+            UpdateRelease(command);
+        }
+
+        /// <summary>
+        /// Releases the worksheet's models to the environment: the objects of deleted models are
+        /// deleted, the others take the models' names, descriptions and namespaces and are saved.
+        /// Each result is written to the output.
+        /// </summary>
+        Task ICommandHandler<ReleaseCommandDefinition>.Run(Command command)
+        {
+            return Task.Run(() =>
+            {
+                var token = AddBusyToken("Release");
+                try
+                {
+                    foreach (var target in FindReleaseTargets().Where(t => t.Value != null && IsChangedAgainst(t.Key, t.Value)))
+                    {
+                        FetchCancellationToken().ThrowIfCancellationRequested();
+                        SMObject model = target.Key;
+                        BaseClass kernelObject = target.Value;
+                        bool released;
+                        if (model.Deleted)
+                            released = kernelObject.Delete();
+                        else
+                        {
+                            kernelObject.Name = model.Name;
+                            kernelObject.Description = model.Description;
+                            kernelObject.Namespace = model.Namespace;
+                            released = kernelObject.Save();
+                        }
+                        SmartModelerUIService.PostOutputMessage(this, string.Format("{0}: {1}", model.DisplayText, released ? "released" : "release failed"));
+                    }
+                }
+                catch (Exception ex)
+                {
+                    HandleException(ex, "Release");
+                }
+                finally
+                {
+                    RemoveBusyToken(token);
+                }
+            });
         }
 
         #endregion
