@@ -386,10 +386,18 @@ namespace CYVIVEX.SmartStudio.Modules.OleDBModelImport.ViewModels
 
         Task ICommandHandler<PickFileCommandDefinition>.Run(Command command)
         {
+            PickFile();
+            return Task.FromResult(0);
+        }
+
+        /// <summary>
+        /// Lets the user pick the workbook (from the toolbar or the worksheet's view).
+        /// </summary>
+        public void PickFile()
+        {
             var dialog = new OpenFileDialog { Filter = "Excel workbooks (*.xls;*.xlsx)|*.xls;*.xlsx" };
             if (dialog.ShowDialog() == true)
                 FileName = dialog.FileName;
-            return Task.FromResult(0);
         }
 
         void ICommandHandler<AnalyzeFileCommandDefinition>.Update(Command command)

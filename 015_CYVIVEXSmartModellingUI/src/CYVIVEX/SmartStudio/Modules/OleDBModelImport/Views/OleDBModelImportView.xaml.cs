@@ -10,7 +10,6 @@ namespace CYVIVEX.SmartStudio.Modules.OleDBModelImport.Views
     {
         public OleDBModelImportView()
         {
-            // Builds the controls declared in XAML; the markup declares no content.
             InitializeComponent();
         }
     }
