@@ -58,7 +58,7 @@ namespace Studio.Tests
                 var element = new SampleElement { Name = "first", Count = 3 };
                 var editors = element.InspectableObject.Inspectors.ToList();
 
-                Assert.Equal(new[] { "Title", "Name" }, editors.Select(e => e.Name));
+                Assert.Equal(new[] { "Title", "Name", "Count" }, editors.Select(e => e.Name));
                 Assert.IsType<NumberEditorViewModel>(editors[0]);
 
                 var name = Assert.IsType<TextEditorViewModel>(editors[1]);

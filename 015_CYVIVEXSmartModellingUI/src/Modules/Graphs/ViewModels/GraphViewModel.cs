@@ -59,7 +59,8 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 		private object _autoArrangeLock = new object();
 		private string _draggedFileName;
 		private string _filter;
-		private ZoomAndPanControl _zoomAndPan = null;
+		// Held as object: a field of a WPF control's type keeps the class from loading where WPF is absent.
+		private object _zoomAndPan = null;
 
 		public abstract void ResolveAndShowDependencies( ElementViewModel element, System.Nullable<CancellationToken> cancelToken );
 		protected abstract ElementViewModel CreateViewModel( SMObject model, Source source );
@@ -73,18 +74,18 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 
 		protected override void OnActivate() {
 			base.OnActivate();
+			if( Inspector != null ) {
+				SmartModelerUIService.SelectionChanged -= OnStudioSelectionChanged;
+				SmartModelerUIService.SelectionChanged += OnStudioSelectionChanged;
+				SmartModelerUIService.SelectedDocumentChanged -= OnStudioSelectedDocumentChanged;
+				SmartModelerUIService.SelectedDocumentChanged += OnStudioSelectedDocumentChanged;
+			}
 			// request refresh of ues of the main graph elements and their connections
 			foreach( ElementViewModel element in Elements ) { // this is an update of GUI and i must not be performed in a thread.
 				element.RequestPositionUpdate( this );
 			}
 			foreach( ConnectionViewModel conn in Connections ) {
 				conn.RequestPositionUpdate( this );
-			}
-			if( Inspector != null ) {
-				SmartModelerUIService.SelectionChanged -= OnStudioSelectionChanged;
-				SmartModelerUIService.SelectionChanged += OnStudioSelectionChanged;
-				SmartModelerUIService.SelectedDocumentChanged -= OnStudioSelectedDocumentChanged;
-				SmartModelerUIService.SelectedDocumentChanged += OnStudioSelectedDocumentChanged;
 			}
 		}
 
@@ -1208,7 +1209,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 				var view = GetView() as FrameworkElement;
 				_zoomAndPan = view.FindControl<ZoomAndPanControl>( "ZoomAndPanControl" );
 			}
-			return _zoomAndPan;
+			return (ZoomAndPanControl) _zoomAndPan;
 		}
 
 		/// <summary>

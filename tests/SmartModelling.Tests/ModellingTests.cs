@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Threading.Tasks;
+using Caliburn.Micro;
+using CYVIVEX.SmartModelling.Common.Models;
+using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector;
+using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Inspectors;
+using CYVIVEX.SmartModelling.UI.Interfaces;
+using CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels;
+using CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels;
+using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels;
+using CYVIVEX.SmartModelling.UI.Modules.Pickers;
+using CYVIVEX.SmartModelling.UI.Modules.Progress;
+using CYVIVEX.SmartModelling.UI.Modules.RelationInstanceGraph.ViewModels;
+using CYVIVEX.SmartModelling.UI.Modules.RelationInstanceGraph.ViewModels.Elements;
+using CYVIVEX.SmartModelling.UI.Services;
+using CYVIVEX.WPF.Gemini.Framework;
+using CYVIVEX.WPF.Gemini.Framework.Services;
+using CYVIVEX.WPF.Gemini.Modules.Shell.ViewModels;
+using Xunit;
+
+namespace SmartModelling.Tests
+{
+    /// <summary>
+    /// Graphs opened in the studio's shell, with its progress and inspector tools.
+    /// </summary>
+    public class ModellingTests
+    {
+        /// <summary>
+        /// The studio's platform with its UI-thread work done at once (no WPF dispatcher here).
+        /// </summary>
+        private class InlinePlatform : XamlPlatformProvider, IPlatformProvider
+        {
+            void IPlatformProvider.BeginOnUIThread(System.Action action) => action();
+            void IPlatformProvider.OnUIThread(System.Action action) => action();
+            Task IPlatformProvider.OnUIThreadAsync(Func<Task> action) => action();
+        }
+
+        private readonly ProgressViewModel _progress = new ProgressViewModel();
+        private readonly InspectorViewModel _inspector = new InspectorViewModel();
+        private readonly ShellViewModel _shell = new ShellViewModel();
+
+        static ModellingTests()
+        {
+            // Mono, without WPF, fails the first graph class it sets up on GraphViewModel.PrintGraph's
+            // WPF parameter; the graph classes set up after it load. (Activating a graph stops after its
+            // subscriptions, at its connections' WPF colour; the shell does not wait for it.)
+            try { FormatterServices.GetUninitializedObject(typeof(ApplicationGraphViewModel)); } catch (TypeLoadException) { }
+        }
+
+        public ModellingTests()
+        {
+            PlatformProvider.Current = new InlinePlatform();
+            SmartModelerUIService.EventAggregator = new EventAggregator();
+            IoC.GetInstance = (type, key) => type == typeof(IProgress) ? _progress : type == typeof(IShell) ? _shell : type == typeof(IInspectorTool) ? (object)_inspector : null;
+            ((IActivate)_shell).ActivateAsync().Wait();
+        }
+
+        private static SMInstance Pump()
+        {
+            return new SMInstance { UBIKID = Guid.NewGuid(), Name = "P-101", Description = "Feed pump" };
+        }
+
+        [Fact]
+        public void Instance_dropped_on_a_graph_is_shown_and_put_in_its_situation_while_a_busy_token_is_posted()
+        {
+            var graph = new RelationInstanceGraphViewModel();
+            _shell.OpenDocument(graph);
+            var busy = new List<bool>();
+            _progress.PropertyChanged += (s, e) => { if (e.PropertyName == "IsBusy") busy.Add(_progress.IsBusy); };
+            SMInstance pump = Pump();
+
+            graph.Drop(this, new PickerItemViewModel(pump, Source.PROJECT), -1, 40, 60);
+
+            var element = Assert.IsType<RelationalInstanceViewModel>(Assert.Single(graph.Elements));
+            Assert.True(element.SmartModel.SoftEquals(pump));
+            Assert.Equal(new[] { 40.0, 60.0 }, new[] { element.X, element.Y });
+            Assert.Contains(graph.Situation.AllModels, m => m.SoftEquals(pump));
+            Assert.Equal(new[] { true, false }, busy.Distinct());
+            Assert.False(graph.IsBusy);
+            graph.CloseWithoutAsking = true;
+            _shell.CloseDocument(graph);
+        }
+
+        [Fact]
+        public void Selected_object_reaches_the_inspector_of_the_active_graph_with_plain_editors_for_its_properties()
+        {
+            var graph = new InheritanceGraphViewModel(_inspector, new ISmartModelCommand<SMMetaClass>[0]);
+            _shell.OpenDocument(graph);
+            var element = new RelationalInstanceViewModel(Source.PROJECT, Pump(), graph) { IsSelected = true };
+
+            SmartModelerUIService.SelectedObject = element;
+
+            Assert.Same(element.InspectableObject, _inspector.SelectedObject);
+            var name = Assert.IsType<TextBoxEditorViewModel>(_inspector.SelectedObject.Inspectors.Single(i => i.Name == "Name"));
+            name.Text = "P-102";
+            Assert.Equal("P-102", element.SmartModel.Name);
+
+            SmartModelerUIService.SelectedObject = null;
+            Assert.Null(_inspector.SelectedObject);
+
+            graph.CloseWithoutAsking = true;
+            _shell.CloseDocument(graph);
+            SmartModelerUIService.SelectedObject = element;
+            Assert.Null(_inspector.SelectedObject);
+        }
+    }
+}
