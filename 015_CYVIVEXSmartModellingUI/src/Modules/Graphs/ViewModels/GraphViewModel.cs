@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using Microsoft.Win32;
 using CYVIVEX.SmartModelling.Common;
+using CYVIVEX.SmartModelling.Common.Attributes;
 using static CYVIVEX.SmartModelling.Common.CommonAccess;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.Common.Models.ACM;
@@ -26,6 +27,7 @@ using CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Modules.Pickers;
 using CYVIVEX.SmartModelling.UI.Services;
+using CYVIVEX.SmartModelling.UI.Services.ObjectFinder;
 using CYVIVEX.SmartModelling.UI.ViewModel;
 using CYVIVEX.WPF.Gemini.Framework;
 using CYVIVEX.WPF.Gemini.Framework.Commands;
@@ -45,7 +47,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 	/// </summary>
 	public abstract class GraphViewModel : WorksheetViewModel, IFilterable, ICanImportFile,
 	ICommandHandler<RemoveSelectedCommandDefinition>, ICommandHandler<DeleteSelectedCommandDefinition>, ICommandHandler<PrintGraphCommandDefinition>,
-	ICommandHandler<ScaleToFitCommandDefinition>, ICommandHandler<AutoArrangeCommandDefinition>, ICommandHandler<ImportCommandDefinition>, IHandle<NavigationEvent> {
+	ICommandHandler<ScaleToFitCommandDefinition>, ICommandHandler<AutoArrangeCommandDefinition>, ICommandHandler<ImportCommandDefinition>, ICommandHandler<FindMetaClassCommandDefinition>, IHandle<NavigationEvent> {
 		private const int AUTOARRANGE_DELAY_MS = 300;
 		private object _connectionLock = new object();
 		private double _contentHeight = 0;
@@ -57,7 +59,8 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 		private object _autoArrangeLock = new object();
 		private string _draggedFileName;
 		private string _filter;
-		private ZoomAndPanControl _zoomAndPan = null;
+		// Held as object: a field of a WPF control's type keeps the class from loading where WPF is absent.
+		private object _zoomAndPan = null;
 
 		public abstract void ResolveAndShowDependencies( ElementViewModel element, System.Nullable<CancellationToken> cancelToken );
 		protected abstract ElementViewModel CreateViewModel( SMObject model, Source source );
@@ -71,6 +74,12 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 
 		protected override void OnActivate() {
 			base.OnActivate();
+			if( Inspector != null ) {
+				SmartModelerUIService.SelectionChanged -= OnStudioSelectionChanged;
+				SmartModelerUIService.SelectionChanged += OnStudioSelectionChanged;
+				SmartModelerUIService.SelectedDocumentChanged -= OnStudioSelectedDocumentChanged;
+				SmartModelerUIService.SelectedDocumentChanged += OnStudioSelectedDocumentChanged;
+			}
 			// request refresh of ues of the main graph elements and their connections
 			foreach( ElementViewModel element in Elements ) { // this is an update of GUI and i must not be performed in a thread.
 				element.RequestPositionUpdate( this );
@@ -78,8 +87,41 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 			foreach( ConnectionViewModel conn in Connections ) {
 				conn.RequestPositionUpdate( this );
 			}
-
 		}
+
+		protected override void OnDeactivate( bool close ) {
+			SmartModelerUIService.SelectionChanged -= OnStudioSelectionChanged;
+			SmartModelerUIService.SelectedDocumentChanged -= OnStudioSelectedDocumentChanged;
+			base.OnDeactivate( close );
+		}
+
+		#region inspector
+		/// <summary>
+		/// The inspector the graph shows the studio's selection in while it is the active document (the
+		/// graphs made with one give it); null shows nothing.
+		/// </summary>
+		protected virtual IInspectorTool Inspector {
+			get { return null; }
+		}
+
+		/// <summary>
+		/// The inspector shows the first selected object's inspectable object, nothing when the
+		/// selection is cleared.
+		/// </summary>
+		private void OnStudioSelectionChanged( object sender, UIServiceSelectionEventArgs e ) {
+			Inspector.SelectedObject = e.CurrentSelection?.FirstOrDefault()?.InspectableObject;
+		}
+
+		/// <summary>
+		/// This graph selected as a document: the inspector shows its inspectable properties (its
+		/// situation and its changes).
+		/// </summary>
+		private void OnStudioSelectedDocumentChanged( object sender, UIServiceDocumentEventArgs e ) {
+			if( e.Document == this ) {
+				Inspector.SelectedObject = new InspectableObjectBuilder().WithObjectProperties( this, InspectableAttribute.IsInspectableProperty ).ToInspectableObject();
+			}
+		}
+		#endregion
 
 		#region properties
 		public object ConnectionLock {
@@ -1068,6 +1110,19 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 			command.Enabled = !IsBusy;
 		}
 
+		void ICommandHandler<FindMetaClassCommandDefinition>.Update( Command command ) {
+			command.Enabled = !IsBusy && ( SmartModelerObjectService.CYVIVEXEnvironment != null || SmartModelerObjectService.CurrentProject != null );
+		}
+
+		/// <summary>
+		/// Opens the object finder on the meta classes; the classes found are dragged from its result
+		/// list onto the graph.
+		/// </summary>
+		Task ICommandHandler<FindMetaClassCommandDefinition>.Run( Command command ) {
+			new SearchDialogView( typeof( SMMetaClass ), Source.UNKNOWN, null, string.Empty, string.Empty, null ).Show();
+			return TaskUtility.Completed;
+		}
+
 		private void SelectImportFile() {
 			OpenFileDialog ofd = new OpenFileDialog();
 			ofd.Filter = GetImportFilters();
@@ -1154,7 +1209,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 				var view = GetView() as FrameworkElement;
 				_zoomAndPan = view.FindControl<ZoomAndPanControl>( "ZoomAndPanControl" );
 			}
-			return _zoomAndPan;
+			return (ZoomAndPanControl) _zoomAndPan;
 		}
 
 		/// <summary>
