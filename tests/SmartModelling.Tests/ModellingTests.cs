@@ -10,13 +10,16 @@ using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Inspectors;
 using CYVIVEX.SmartModelling.UI.Interfaces;
 using CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels;
 using CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels;
+using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.Commands;
 using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels;
+using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Modules.Pickers;
 using CYVIVEX.SmartModelling.UI.Modules.Progress;
 using CYVIVEX.SmartModelling.UI.Modules.RelationInstanceGraph.ViewModels;
 using CYVIVEX.SmartModelling.UI.Modules.RelationInstanceGraph.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.WPF.Gemini.Framework;
+using CYVIVEX.WPF.Gemini.Framework.Commands;
 using CYVIVEX.WPF.Gemini.Framework.Services;
 using CYVIVEX.WPF.Gemini.Modules.Shell.ViewModels;
 using Xunit;
@@ -105,6 +108,44 @@ namespace SmartModelling.Tests
             _shell.CloseDocument(graph);
             SmartModelerUIService.SelectedObject = element;
             Assert.Null(_inspector.SelectedObject);
+        }
+
+        /// <summary>
+        /// A class element without its connectors (their colours need WPF).
+        /// </summary>
+        private class ClassElement : MetaClassViewModel
+        {
+            public ClassElement(SMMetaClass metaClass, InheritanceGraphViewModel graph) : base(Source.PROJECT, metaClass, graph) { }
+            public override void Initialize() { }
+        }
+
+        [Fact]
+        public void Select_owning_meta_class_selects_the_class_element_an_inherited_property_comes_from()
+        {
+            var graph = new InheritanceGraphViewModel(_inspector, new ISmartModelCommand<SMMetaClass>[0]);
+            _shell.OpenDocument(graph);
+            var equipment = new SMMetaClass { UBIKID = Guid.NewGuid(), Name = "Equipment" };
+            equipment.AddCopyOfMetaProperty(new SMMetaProperty { UBIKID = Guid.NewGuid(), Name = "Tag" }, -1);
+            var parent = new ClassElement(equipment, graph);
+            var child = new ClassElement(new SMMetaClass { UBIKID = Guid.NewGuid(), Name = "Pump", Parent = equipment }, graph);
+            graph.Elements.AddRange(new[] { parent, child });
+            var handler = (ICommandHandler<SelectOwningMetaClassCommandDefinition>)graph;
+            if (!UriParser.IsKnownScheme("pack")) // the definition's icon URI (WPF registers the scheme)
+                UriParser.Register(new GenericUriParser(GenericUriParserOptions.GenericAuthority), "pack", -1);
+            var command = new Command(new SelectOwningMetaClassCommandDefinition());
+
+            SmartModelerUIService.SelectedObject = child;
+            handler.Update(command);
+            Assert.False(command.Enabled);
+
+            SmartModelerUIService.SelectedObject = child.MetaProperties.Single();
+            handler.Update(command);
+            Assert.True(command.Enabled);
+            handler.Run(command);
+            Assert.Equal(new ElementViewModel[] { parent }, graph.SelectedElements);
+
+            graph.CloseWithoutAsking = true;
+            _shell.CloseDocument(graph);
         }
     }
 }

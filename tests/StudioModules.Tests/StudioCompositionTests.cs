@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using Caliburn.Micro;
+using Mono.Cecil;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Inspectors;
 using CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels;
@@ -37,56 +38,69 @@ namespace StudioModules.Tests
     {
         /// <summary>
         /// The studio's catalog as its bootstrapper (AppBootstrapper.SelectAssemblies) composes it: the
-        /// program, the shell and every CYVIVEX assembly beside it. (The bootstrapper itself can't be
-        /// loaded here: its start-up signature needs WPF.)
+        /// program, the shell and every CYVIVEX assembly beside it, read from their metadata (Mono.Cecil), so
+        /// that types Mono can't load (they need WPF: views, and classes with a field of a WPF type) count too.
         /// </summary>
-        private static List<Assembly> Catalog()
+        private static List<TypeDefinition> Catalog()
         {
             Assembly program = typeof(CYVIVEXConnection).Assembly;
-            var assemblies = new List<Assembly> { program, typeof(ILayoutItem).Assembly };
-            foreach (string file in Directory.GetFiles(Path.GetDirectoryName(new Uri(program.CodeBase).LocalPath), "CYVIVEX*.dll"))
-                assemblies.Add(Assembly.Load(AssemblyName.GetAssemblyName(file)));
-            return assemblies.Distinct().ToList();
+            string folder = Path.GetDirectoryName(new Uri(program.CodeBase).LocalPath);
+            var resolver = new DefaultAssemblyResolver();
+            resolver.AddSearchDirectory(folder);
+            var files = new[] { program.Location, typeof(ILayoutItem).Assembly.Location }.Concat(Directory.GetFiles(folder, "CYVIVEX*.dll"));
+            return files.Select(Path.GetFullPath).Distinct()
+                .SelectMany(f => AssemblyDefinition.ReadAssembly(f, new ReaderParameters { AssemblyResolver = resolver }).MainModule.GetTypes()).ToList();
         }
 
-        private static IEnumerable<Type> Types(Assembly assembly)
+        private static TypeDefinition Resolve(TypeReference type)
         {
-            try { return assembly.GetTypes(); }
-            catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); }
+            try { return type.Resolve(); }
+            catch (AssemblyResolutionException) { return null; } // WPF's assemblies are not here
         }
 
         /// <summary>
-        /// Mono has no WPF: a type that needs it (a view) can't be inspected and counts as no match.
+        /// The full names of the type, its base types and every interface they implement, with the
+        /// generic arguments of the type filled in (CommandHandlerBase&lt;T&gt; : ICommandHandler&lt;T&gt;).
         /// </summary>
-        private static bool Is(Type type, Func<Type, bool> test)
+        private static IEnumerable<string> Supertypes(TypeReference type)
         {
-            try { return test(type); }
-            catch (Exception) { return false; }
+            var names = new List<string> { type.FullName };
+            TypeDefinition definition = Resolve(type);
+            if (definition == null)
+                return names;
+            foreach (TypeReference parent in definition.Interfaces.Select(i => i.InterfaceType).Concat(new[] { definition.BaseType }).Where(t => t != null))
+                names.AddRange(Supertypes(Close(parent, type as GenericInstanceType)));
+            return names;
+        }
+
+        private static TypeReference Close(TypeReference type, GenericInstanceType instance)
+        {
+            if (instance != null && type is GenericParameter parameter)
+                return instance.GenericArguments[parameter.Position];
+            if (instance == null || !(type is GenericInstanceType generic))
+                return type;
+            var closed = new GenericInstanceType(generic.ElementType);
+            foreach (TypeReference argument in generic.GenericArguments)
+                closed.GenericArguments.Add(Close(argument, instance));
+            return closed;
+        }
+
+        private static bool Has(TypeDefinition type, Type attribute)
+        {
+            return type.CustomAttributes.Any(a => Supertypes(a.AttributeType).Contains(attribute.FullName));
         }
 
         /// <summary>
         /// The shell's convention (ViewLocator): "ViewModel" in the full name of the type or a base
-        /// type becomes "View". A view found in the metadata but not loadable (it needs WPF) counts.
+        /// type becomes "View".
         /// </summary>
-        private static bool HasView(Type type, List<Assembly> assemblies)
+        private static bool HasView(TypeDefinition type, HashSet<string> names)
         {
-            for (Type t = type; t != null && t != typeof(object) && !t.IsGenericType; t = t.BaseType)
+            for (TypeReference t = type; t != null && !(t is GenericInstanceType) && t.FullName != "System.Object"; t = Resolve(t)?.BaseType)
             {
                 string viewName = t.FullName.Replace("ViewModel", "View");
-                if (viewName == t.FullName || viewName.EndsWith("ViewModel"))
-                    continue;
-                foreach (Assembly assembly in assemblies)
-                {
-                    try
-                    {
-                        if (assembly.GetType(viewName, false) != null)
-                            return true;
-                    }
-                    catch (FileNotFoundException)
-                    {
-                        return true;
-                    }
-                }
+                if (viewName != t.FullName && !viewName.EndsWith("ViewModel") && names.Contains(viewName))
+                    return true;
             }
             return false;
         }
@@ -94,17 +108,18 @@ namespace StudioModules.Tests
         [Fact]
         public void Every_command_has_a_handler_and_every_screen_a_view()
         {
-            List<Assembly> assemblies = Catalog();
-            List<Type> types = assemblies.SelectMany(Types).Where(t => Is(t, x => x.IsClass && !x.IsAbstract && !x.ContainsGenericParameters)).ToList();
+            List<TypeDefinition> catalog = Catalog();
+            var names = new HashSet<string>(catalog.Select(t => t.FullName));
+            var types = catalog.Where(t => t.IsClass && !t.IsAbstract && !t.HasGenericParameters).Select(t => new { Type = t, Supertypes = new HashSet<string>(Supertypes(t)) }).ToList();
 
-            var definitions = types.Where(t => Is(t, x => x.IsDefined(typeof(CommandDefinitionAttribute), false)));
-            var unhandled = definitions.Where(d => !types.Any(h => Is(h, x => typeof(ICommandHandler<>).MakeGenericType(d).IsAssignableFrom(x)
-                && (x.IsDefined(typeof(CommandHandlerAttribute), false) || typeof(ILayoutItem).IsAssignableFrom(x) || typeof(IShell).IsAssignableFrom(x)))));
+            var definitions = types.Where(t => Has(t.Type, typeof(CommandDefinitionAttribute)));
+            var unhandled = definitions.Where(d => !types.Any(h => h.Supertypes.Contains(typeof(ICommandHandler<>).FullName + "<" + d.Type.FullName + ">")
+                && (Has(h.Type, typeof(CommandHandlerAttribute)) || h.Supertypes.Contains(typeof(ILayoutItem).FullName) || h.Supertypes.Contains(typeof(IShell).FullName))));
 
-            var screens = types.Where(t => Is(t, x => typeof(IScreen).IsAssignableFrom(x) || typeof(ISettingsEditor).IsAssignableFrom(x) || typeof(IEditor).IsAssignableFrom(x)));
-            var withoutView = screens.Where(s => !HasView(s, assemblies));
+            var screens = types.Where(t => new[] { typeof(IScreen), typeof(ISettingsEditor), typeof(IEditor) }.Any(s => t.Supertypes.Contains(s.FullName)));
+            var withoutView = screens.Where(s => !HasView(s.Type, names));
 
-            string missing = string.Join(Environment.NewLine, unhandled.Select(d => "no handler: " + d.FullName).Concat(withoutView.Select(s => "no view: " + s.FullName)).OrderBy(m => m));
+            string missing = string.Join(Environment.NewLine, unhandled.Select(d => "no handler: " + d.Type.FullName).Concat(withoutView.Select(s => "no view: " + s.Type.FullName)).OrderBy(m => m));
             Assert.True(missing.Length == 0, missing);
         }
 

@@ -12,11 +12,14 @@ using CYVIVEX.SmartModelling.UI.Common.DragDrop;
 using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector;
 using CYVIVEX.SmartModelling.UI.Interfaces;
 using CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels;
+using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.Commands;
 using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Modules.Pickers;
 using CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels;
 using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.SmartModelling.UI.ViewModel;
+using CYVIVEX.WPF.Gemini.Framework.Commands;
+using CYVIVEX.WPF.Gemini.Framework.Threading;
 using CYVIVEX.WPF.Gemini.Modules.Toolbox.Models;
 
 namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels
@@ -29,7 +32,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels
     [DataContract(IsReference = true)]
     [Export(typeof(InheritanceGraphViewModel))]
     [PartCreationPolicy(CreationPolicy.NonShared)]
-    public class InheritanceGraphViewModel : GraphViewModel, IDropable
+    public class InheritanceGraphViewModel : GraphViewModel, IDropable, ICommandHandler<SelectOwningMetaClassCommandDefinition>
     {
         private readonly IInspectorTool _inspectorTool;
         private double _autoArrangeYOffset;
@@ -248,6 +251,36 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels
                     childIndex++;
                 }
             }
+        }
+
+        #endregion
+
+        #region commands
+
+        /// <summary>
+        /// The element of the class the selected meta property is linked on (its link's MetaClass), when the
+        /// property is one of a class element's on this graph and that class is on it too.
+        /// </summary>
+        private MetaClassViewModel OwningMetaClassElement()
+        {
+            var property = SmartModelerUIService.SelectedObject as MetaPropertyViewModel;
+            var owner = property?.MC2MP?.MetaClass;
+            if (owner == null || !ThreadSafeElementsCopy.Contains(property.ParentViewModel))
+                return null;
+            return ThreadSafeElementsCopy.OfType<MetaClassViewModel>().FirstOrDefault(e => e.SmartModel != null && e.SmartModel.SoftEquals(owner));
+        }
+
+        void ICommandHandler<SelectOwningMetaClassCommandDefinition>.Update(Command command)
+        {
+            command.Enabled = OwningMetaClassElement() != null;
+        }
+
+        Task ICommandHandler<SelectOwningMetaClassCommandDefinition>.Run(Command command)
+        {
+            var owner = OwningMetaClassElement();
+            if (owner != null)
+                SelectSingleElement(owner);
+            return TaskUtility.Completed;
         }
 
         #endregion
