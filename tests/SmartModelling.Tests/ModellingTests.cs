@@ -9,6 +9,8 @@ using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector;
 using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Inspectors;
 using CYVIVEX.SmartModelling.UI.Interfaces;
 using CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels;
+using CYVIVEX.SmartModelling.UI.Modules.BehaviorBrowser;
+using CYVIVEX.SmartModelling.UI.Modules.BehaviorBrowser.ViewModels;
 using CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels;
 using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.Commands;
 using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels;
@@ -44,6 +46,7 @@ namespace SmartModelling.Tests
         private readonly ProgressViewModel _progress = new ProgressViewModel();
         private readonly InspectorViewModel _inspector = new InspectorViewModel();
         private readonly ShellViewModel _shell = new ShellViewModel();
+        private readonly BehaviorBrowserViewModel _browser = new BehaviorBrowserViewModel();
 
         static ModellingTests()
         {
@@ -57,7 +60,7 @@ namespace SmartModelling.Tests
         {
             PlatformProvider.Current = new InlinePlatform();
             SmartModelerUIService.EventAggregator = new EventAggregator();
-            IoC.GetInstance = (type, key) => type == typeof(IProgress) ? _progress : type == typeof(IShell) ? _shell : type == typeof(IInspectorTool) ? (object)_inspector : null;
+            IoC.GetInstance = (type, key) => type == typeof(IProgress) ? _progress : type == typeof(IShell) ? _shell : type == typeof(IInspectorTool) ? (object)_inspector : type == typeof(IBehaviorBrowser) ? _browser : null;
             ((IActivate)_shell).ActivateAsync().Wait();
         }
 
@@ -146,6 +149,19 @@ namespace SmartModelling.Tests
 
             graph.CloseWithoutAsking = true;
             _shell.CloseDocument(graph);
+        }
+
+        [Fact]
+        public void Selected_meta_class_reaches_the_behavior_browser()
+        {
+            new CYVIVEX.SmartModelling.UI.Modules.BehaviorBrowser.Module().Initialize();
+            var equipment = new SMMetaClass { UBIKID = Guid.NewGuid(), Name = "Equipment" };
+
+            SmartModelerUIService.SelectedObject = new ClassElement(equipment, new InheritanceGraphViewModel(_inspector, new ISmartModelCommand<SMMetaClass>[0])) { IsSelected = true };
+            Assert.Same(equipment, _browser.SelectedObject);
+
+            SmartModelerUIService.SelectedObject = null;
+            Assert.Null(_browser.SelectedObject);
         }
     }
 }
