@@ -24,6 +24,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements
     /// <summary>
     /// Registers the element in the inheritance graph toolbox under "Others".
     /// </summary>
+    [System.Runtime.Serialization.DataContract(IsReference = true)]
     [CYVIVEX.WPF.Gemini.Modules.Toolbox.ToolboxItem(typeof(InheritanceGraphViewModel), "MetaProperty", "Others", @"pack://application:,,,/CYVIVEX.SmartModelling.UI;component/Modules/InheritanceGraph/Resources/action_add_16xLG.png")]
     public class MetaPropertyViewModel : SmartModelViewModel, IDragable
     {
