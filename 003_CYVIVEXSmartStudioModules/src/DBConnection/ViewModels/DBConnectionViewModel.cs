@@ -64,6 +64,17 @@ namespace CYVIVEX.SmartStudio.Modules.DBConnection.ViewModels
             LoadRecentVideos();
         }
 
+        /// <summary>
+        /// The start page opened as the studio starts: a recent connection marked AutoConnect is connected.
+        /// </summary>
+        protected override void OnInitialize()
+        {
+            base.OnInitialize();
+            var autoConnect = Connections.OfType<DBSettings>().FirstOrDefault(c => c.AutoConnect);
+            if (autoConnect != null)
+                Connect(autoConnect);
+        }
+
         public override void CanClose(Action<bool> callback)
         {
 
