@@ -68,10 +68,10 @@ namespace CYVIVEX.WinX.DataProvider
 			if (result2.Type == LoginResultType.SUCCESS)
 				result3 = await Connect(userName, "WEBCLIENT_PROFILE", password, settings.InitialSyncMode, null);
 
-			// With TimeOut at zero or below, -1 makes WaitOne block with no limit. If the login
-			// fails, no ConnectionEstablished event is expected, so this returns only after
-			// TimeOut, or never when TimeOut is 0.
-			ConnectionEstablishedWaitHandle.WaitOne(TimeOut > 0 ? TimeOut : -1);
+			// Only a successful login and connect bring a ConnectionEstablished event, so a failed
+			// one returns at once. With TimeOut at zero or below, -1 makes WaitOne block with no limit.
+			if (result3)
+				ConnectionEstablishedWaitHandle.WaitOne(TimeOut > 0 ? TimeOut : -1);
 			ConnectionEstablished -= new ConnectionEstablishedHandler(DataProviderAwaitable_ConnectionEstablished);
 			return result3;
 		}

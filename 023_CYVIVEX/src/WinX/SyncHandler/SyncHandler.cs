@@ -63,6 +63,14 @@ namespace CYVIVEX.WinX.SyncHandler
         /// <param name="suspendOnOffline"><code>true</code>, wenn die Verarbeitung bei fehlender Verbindung angehalten werden soll</param>
         public void Initialize(ISyncHandlerSettings settings, CYVIVEX.Abstract.Content.IDataFactory factory, bool suspendOnOffline = true)
         {
+            // Initialized again after a login (the data provider's connect does so), the handler keeps the login's
+            // session: its authentication service with the token, and its task execution running on the new services.
+            var login = State == TaskExecutionState.Started ? m_authService : null;
+            if (login != null)
+            {
+                DetachTaskExecutionEvents();
+                m_taskexecution.StopTaskExecution();
+            }
             SuspendOnOffline = suspendOnOffline;
             // Stays Undefined until StartTaskExecution or StopTaskExecution runs. Deinitialize
             // sets Idle, so Idle marks a handler that is not initialized.
@@ -89,7 +97,7 @@ namespace CYVIVEX.WinX.SyncHandler
                 ConnectionTimeOut = settings.ConnectionTimeOut,
                 ContentServiceConfig = settings.ContentServiceConfig
             });
-            m_authService = new CYVIVEX.WinX.DataService.AuthenticationServiceSyncHandler();
+            m_authService = login ?? new CYVIVEX.WinX.DataService.AuthenticationServiceSyncHandler();
 
             // Polling checks reachability through the same data service instance the tasks use,
             // including the token set at login.
@@ -111,6 +119,11 @@ namespace CYVIVEX.WinX.SyncHandler
             // Every handler attached here must also be removed in DetachTaskExecutionEvents, or
             // the TaskExecution keeps this handler reachable.
             AttachTaskExecutionEvents();
+            if (login != null)
+            {
+                m_dataService.SetToken(login.Token);
+                StartTaskExecution();
+            }
         }
 
         private void AttachTaskExecutionEvents()
