@@ -92,7 +92,7 @@ namespace CYVIVEX.WebClient.Controllers
                         int stringIndex = WebConfigHelper.GetInteger("client:DisplayStringIndex", 0);
                         NavigationMemory.AddBackRoute(TemporaryContent.UID, TemporaryContent.DisplayStrings[stringIndex], parentModel.OwnerUID, null, false); // new route as element of backRouteItem (with title etc.) from parentModel
 
-                        return RedirectToAction("Edit", "CYVIVEXPropertyList", new { uid = TemporaryContent.UID, createPressed = true, parentUid = parentModel.OwnerUID });
+                        return RedirectToAction("Edit", "CYVIVEXPropertyList", new { uid = TemporaryContent.UID, isNewContent = true, parentUid = parentModel.OwnerUID });
                     }
                 }
 
@@ -170,7 +170,7 @@ namespace CYVIVEX.WebClient.Controllers
                         int stringIndex = CYVIVEX.WebClient.Config.WebConfigHelper.GetInteger("client:DisplayStringIndex", 0);
                         NavigationMemory.AddBackRoute(TemporaryContent.UID, TemporaryContent.DisplayStrings[stringIndex], parentUid, null, false); // new route as element of backRouteItem (with title etc.)
 
-                        return RedirectToAction("Edit", "CYVIVEXPropertyList", new { uid = TemporaryContent.UID, createPressed = true, parentUid = parentUid });
+                        return RedirectToAction("Edit", "CYVIVEXPropertyList", new { uid = TemporaryContent.UID, isNewContent = true, parentUid = parentUid });
                     }
                 }
             }
@@ -296,7 +296,7 @@ namespace CYVIVEX.WebClient.Controllers
                         using (MemoryStream ms = new MemoryStream())
                         {
                             @file.InputStream.CopyTo(ms);
-                            data = ms.GetBuffer();
+                            data = ms.ToArray();
                         }
                     }
 
@@ -316,7 +316,10 @@ namespace CYVIVEX.WebClient.Controllers
                                 SessionDataProvider.SetPropertyValue<string>(cont, "FILETYPE", fileType);
                                 SessionDataProvider.SetPropertyValue<string>(cont, "DESCR", description);
                             }
+                            // The file goes into the session's document storage, where the upload reads it.
+                            await SessionDataProvider.WriteFile(cont.UID, data);
                             await this.SyncManager.CreateChild(cont.UID, ownerId.Value, false);
+                            await this.SyncManager.UploadFile(cont.UID);
                         }
                     }
                 }
@@ -373,7 +376,7 @@ namespace CYVIVEX.WebClient.Controllers
                     if (queryEval == null || (queryEval != null && queryEval == false)) {
                         if(DirectEditGuids.Contains(uid.Value))
                         {
-                            return RedirectToAction("../CYVIVEXPropertyList/Edit", new { uid = (System.Guid?)uid, createPressed = false, parentUid = (System.Guid?)uid });
+                            return RedirectToAction("../CYVIVEXPropertyList/Edit", new { uid = (System.Guid?)uid, isNewContent = false, parentUid = (System.Guid?)uid });
                         }
 
                     }
@@ -399,7 +402,7 @@ namespace CYVIVEX.WebClient.Controllers
                     if (queryEval == null || (queryEval != null && queryEval == false)) {
                         if (model != null && model.Owner != null && ((IClassification)SessionDataProvider.GetClassificationManager().GetShowPropertiesClassification()).FullfilledBy(model.Owner))
                         {
-                            return RedirectToAction("../CYVIVEXPropertyList/Edit", new { uid = (System.Guid?)uid, createPressed = false, parentUid = (System.Guid?)uid });
+                            return RedirectToAction("../CYVIVEXPropertyList/Edit", new { uid = (System.Guid?)uid, isNewContent = false, parentUid = (System.Guid?)uid });
                         }
                     }
                 }
@@ -683,7 +686,7 @@ namespace CYVIVEX.WebClient.Controllers
 
                     int stringIndex = WebConfigHelper.GetInteger("client:DisplayStringIndex", 0);
                     NavigationMemory.AddBackRoute(TemporaryContent.UID, TemporaryContent.DisplayStrings[stringIndex], model.OwnerUID, null, false); // new route as element of backRouteItem (with title etc.)
-                    return RedirectToAction("Edit", "CYVIVEXPropertyList", new { uid = TemporaryContent.UID, createPressed = true, parentUid = model.OwnerUID });
+                    return RedirectToAction("Edit", "CYVIVEXPropertyList", new { uid = TemporaryContent.UID, isNewContent = true, parentUid = model.OwnerUID });
                 }
             }
             return await Root();
@@ -811,7 +814,7 @@ namespace CYVIVEX.WebClient.Controllers
         {
             if (uid.HasValue)
             {
-                return RedirectToAction(@"..\CYVIVEXPropertyList\EditTask", new { uid = (System.Guid?)uid, createPressed = false, parentUid = (System.Guid?)parentUid });
+                return RedirectToAction(@"..\CYVIVEXPropertyList\EditTask", new { uid = (System.Guid?)uid, isNewContent = false, parentUid = (System.Guid?)parentUid });
             }
 
             //No OwnerUID given use root View.

@@ -255,10 +255,7 @@ namespace CYVIVEX.WebClient.Controllers
                                 using (var ms = new System.IO.MemoryStream())
                                 {
                                     file.InputStream.CopyTo(ms);
-                                    // GetBuffer returns the whole internal array, which can be
-                                    // longer than the bytes copied; here it only serves as a
-                                    // non-null marker that the upload held data.
-                                    fileBuffer = ms.GetBuffer();
+                                    fileBuffer = ms.ToArray();
                                 }
                             }
 
@@ -297,10 +294,13 @@ namespace CYVIVEX.WebClient.Controllers
                                         }
 
                                         await SyncManager.Commit(new List<IWinXContent>() { content }, false);
+                                        // The upload reads the file from the session's document storage.
+                                        await SessionDataProvider.WriteFile(content.UID, fileBuffer);
                                         await SyncManager.UploadFile(content.UID);
                                     }
                                     else
                                     {
+                                        await SessionDataProvider.WriteFile(content.UID, fileBuffer);
                                         await SyncManager.UploadFile(content.UID);
                                     }
                                 }

@@ -445,11 +445,16 @@ namespace CYVIVEX.WebClient.DataProvider
             return result;
         }
 
+        /// <summary>
+        /// The answer to the last login of ConnectAwaitable, which the login page shows when it failed.
+        /// </summary>
+        public LoginResult LastLoginResult { get; private set; }
+
         public async Task<bool> ConnectAwaitable(string userName, string password, ISyncHandlerSettings settings)
         {
             bool result = this.Connect(settings);
             // Login is attempted even when Connect fails; the result is true only if both succeed.
-            var res = base.TryOnlineLogin(userName, password);
+            var res = this.LastLoginResult = base.TryOnlineLogin(userName, password);
             result &= res.Type == LoginResultType.Success;
             if (result)
             {
