@@ -40,20 +40,24 @@ namespace CYVIVEX.Tests.WebClient
 
         [OperationContract(Action = "http://tempuri.org/IUBIKContent_V212/DownloadDocumentV212", ReplyAction = "http://tempuri.org/IUBIKContent_V212/DownloadDocumentV212Response")]
         byte[] DownloadDocumentV212(string appName, string contextName, string documentId, string authentication, string version);
+
+        [OperationContract(Action = "http://tempuri.org/IUBIKContent_V211/UploadFile", ReplyAction = "http://tempuri.org/IUBIKContent_V211/UploadFileResponse")]
+        BCDataShipment UploadFile(byte[] stream);
     }
 
     /// <summary>
     /// The web service's side: USAM's header login and the content operations the web client's session calls, at the
     /// SOAP endpoints (the bindings the web client picks from its settings) on 127.0.0.1 at the port and paths of the
-    /// test's App.config (the USAM path as the web client derives it). Holds a pump (with a seal and a gasket) and a manual (a file
-    /// document) as root objects; Calls lists what reached it.
+    /// test's App.config (the USAM path as the web client derives it). Holds a pump (with a seal, a gasket and a valve carrying
+    /// marker 42) and a manual (a file document) as root objects; Calls lists what reached it, Uploads the files.
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
     public class ServiceSide : IUsamSide, IContentSide, IDisposable
     {
         public const string Password = "secret";
         public static readonly Guid PumpClass = Guid.NewGuid(), ManualClass = Guid.NewGuid(), NameId = Guid.NewGuid(), FileTypeId = Guid.NewGuid(),
-            PumpId = Guid.NewGuid(), ManualId = Guid.NewGuid(), SealId = Guid.NewGuid(), GasketId = Guid.NewGuid();
+            PumpId = Guid.NewGuid(), ManualId = Guid.NewGuid(), SealId = Guid.NewGuid(), GasketId = Guid.NewGuid(),
+            ValveClass = Guid.NewGuid(), MarkerId = Guid.NewGuid(), ValveId = Guid.NewGuid();
         public static readonly byte[] ManualFile = { 37, 80, 68, 70 };
 
         readonly ServiceHost host;
@@ -62,6 +66,7 @@ namespace CYVIVEX.Tests.WebClient
 
         public List<string> Calls { get; } = new List<string>();
         public Dictionary<Guid, CyvivexContent> Contents { get; } = new Dictionary<Guid, CyvivexContent>();
+        public Dictionary<Guid, byte[]> Uploads { get; } = new Dictionary<Guid, byte[]>();
         readonly Service.MetaDefinition[] definitions;
         readonly Dictionary<Guid, List<Guid>> children = new Dictionary<Guid, List<Guid>>();
 
@@ -70,13 +75,17 @@ namespace CYVIVEX.Tests.WebClient
             definitions = new Service.MetaDefinition[]
             {
                 Definition(PumpClass, "Pump", new Guid[0], new[] { PumpClass, ManualClass }, Text(NameId, "Name")),
-                Definition(ManualClass, "Manual", new[] { FileDocumentClassification.GUID }, new Guid[0], Text(NameId, "Name"), Text(FileTypeId, FileDocumentClassification.FILETYPE_PROPERTY_NAME))
+                Definition(ManualClass, "Manual", new[] { FileDocumentClassification.GUID }, new Guid[0], Text(NameId, "Name"), Text(FileTypeId, FileDocumentClassification.FILETYPE_PROPERTY_NAME)),
+                Definition(ValveClass, "Valve", new[] { ARMarkerClassification.ARMARKER_UID }, new Guid[0], Text(NameId, "Name"),
+                    new Service.DTO.V262.MetaProperty { ID = MarkerId, Name = ARMarkerClassification.ARMARKER_ID_PROPERTY, PropertyType = (int)PropertyTypes.Integer })
             };
             Add(PumpId, PumpClass, "P-1");
             Add(ManualId, ManualClass, "Manual", "*.pdf");
             Add(SealId, PumpClass, "Seal");
             Add(GasketId, PumpClass, "Gasket");
-            children[PumpId] = new List<Guid> { SealId, GasketId };
+            Add(ValveId, ValveClass, "V-42");
+            Contents[ValveId].PropertyValues = Contents[ValveId].PropertyValues.Append(new TypePropertyValue<int?> { MetaPropertyID = MarkerId, Value = 42 }).ToArray();
+            children[PumpId] = new List<Guid> { SealId, GasketId, ValveId };
 
             var settings = ConfigurationManager.AppSettings;
             string content = settings["service:ContentServicePath"];
@@ -206,6 +215,18 @@ namespace CYVIVEX.Tests.WebClient
             if (!Admitted(authentication)) return null;
             Log("download:" + documentId);
             return new Guid(documentId) == ManualId ? ManualFile : null;
+        }
+
+        public BCDataShipment UploadFile(byte[] stream)
+        {
+            var headers = ((HttpRequestMessageProperty)OperationContext.Current.IncomingMessageProperties[HttpRequestMessageProperty.Name]).Headers;
+            if (!Admitted(headers["authentication"])) return null;
+            var id = new Guid(headers["documentId"]);
+            lock (Contents)
+            {
+                Uploads[id] = stream;
+                return new BCDataShipment { OK = true, Data = Contents[id] };
+            }
         }
 
         public void Dispose()

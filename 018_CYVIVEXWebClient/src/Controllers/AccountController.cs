@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using System.Web.Mvc;
+using CYVIVEX.Library.Interfaces;
 using CYVIVEX.WebClient.Config;
 
 namespace CYVIVEX.WebClient.Controllers
@@ -16,14 +17,26 @@ namespace CYVIVEX.WebClient.Controllers
         }
 
         /// <summary>
-        /// Goes to the content root once signed in; otherwise shows the page again with the provider's answer.
+        /// Goes to the content root once signed in and the provider has the root objects (it loads them after the
+        /// connect); otherwise shows the page again with the provider's answer.
         /// </summary>
         [HttpPost, ValidateAntiForgeryToken]
         public async Task<ActionResult> Login(string login, string password)
         {
-            if (await SessionDataProvider.ConnectAwaitable(login, password, WebConfigHelper.GetDataProviderSettings()))
+            var available = new TaskCompletionSource<bool>();
+            InfrastructureAndRootObjectsAvailableHandler handler = sender => available.TrySetResult(true);
+            SessionDataProvider.InfrastructureAndRootObjectsAvailable += handler;
+            try
             {
-                return RedirectToAction("Root", "CYVIVEXContentList");
+                if (await SessionDataProvider.ConnectAwaitable(login, password, WebConfigHelper.GetDataProviderSettings()))
+                {
+                    await available.Task;
+                    return RedirectToAction("Root", "CYVIVEXContentList");
+                }
+            }
+            finally
+            {
+                SessionDataProvider.InfrastructureAndRootObjectsAvailable -= handler;
             }
 
             var answer = SessionDataProvider.LastLoginResult;
