@@ -156,10 +156,23 @@ namespace CYVIVEX.Tests.WebClient
             await browser.Submit("Create", ("ContentList.NewChildMetaDefinition", ManualClass));
             byte[] file = { 37, 80, 68, 70, 45, 49 };
             await browser.Submit("Save", (Value(browser.Page, "Name"), "Drawing"), (Value(browser.Page, "FILETYPE"), "*.pdf"), ("file", file));
+            CreatedUnderThePumpWith(file);
+        }
 
-            var created = new Guid(site.Server.CallsOf("create:").Single().Substring(7, 36));
-            Assert.Contains("create:" + created + " under " + PumpId, site.Server.Calls);
-            Assert.Equal(file, site.Server.Uploads[created]);
+        [Fact]
+        public async Task AnUploadedFileBecomesADocumentWithTheFile()
+        {
+            var browser = await SignIn(Password);
+            await browser.Get("CYVIVEXContentList/Index?uid=" + PumpId);
+            byte[] file = { 37, 80, 68, 70, 45, 50 };
+            await browser.Submit("Upload", ("file", file), ("description", "Plan"));
+            CreatedUnderThePumpWith(file);
+        }
+
+        void CreatedUnderThePumpWith(byte[] file)
+        {
+            lock (site.Server.Contents)
+                Assert.Contains(site.Server.Uploads, u => u.Value.SequenceEqual(file) && site.Server.Calls.Contains("create:" + u.Key + " under " + PumpId));
         }
 
         [Fact]
