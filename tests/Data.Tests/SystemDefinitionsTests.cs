@@ -24,6 +24,8 @@ namespace CYVIVEX.Tests.Data
         {
             var factory = new Mock<IUBIKDataFactory>() { DefaultValue = DefaultValue.Mock };
             environment = new CYVIVEXEnvironment(factory.Object, 0);
+            // No stored record behind the registered system object assignments.
+            factory.Setup(f => f.GetBaseObject(It.IsAny<MetaClass>(), It.IsAny<Guid>())).Returns((BaseClass)null);
             // As the system objects initializer defines and registers them at start.
             definitions.DefineDefaultSystemStrings(environment);
             var classifications = definitions.DefineSystemClassifications(environment);

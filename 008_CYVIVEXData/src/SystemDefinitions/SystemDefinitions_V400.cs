@@ -29,12 +29,15 @@ namespace CYVIVEX.Data.SystemDefinitions
 
         /// <summary>
         /// Registers the default system strings for this version by passing the environment
-        /// straight on to the shared helper. The override itself adds no strings and performs no
-        /// checks of its own.
+        /// straight on to the shared helper, then the default system object assignments (system
+        /// relations and references, and the meta classes with their customizable counterparts),
+        /// which the meta classes, relations and references defined later are bound to.
         /// </summary>
         public override void DefineDefaultSystemStrings(CYVIVEXEnvironment environment)
         {
             AddDefaultSystemStrings(environment);
+            AddDefaultSystemObjectAssignments(environment);
+            AddDefaultCustomSystemObjectAssignments(environment);
         }
 
         #endregion
