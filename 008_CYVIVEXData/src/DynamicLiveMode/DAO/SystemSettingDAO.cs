@@ -8,15 +8,15 @@ using CYVIVEX.Data.SQLServer;
 namespace CYVIVEX.Data.DynamicLiveMode.DAO
 {
     /// <summary>
-    /// Data access object for the table UST_SYSTEM_SETTING, which holds one text value per
-    /// SystemSettings key.
+    /// Data access object for the table UST_SYSTEMSETTINGS, which holds one text value per
+    /// SystemSettings key in the property columns PR_KEY and PR_VALUE.
     /// </summary>
     public class SystemSettingDAO : ISystemSettingDAO
     {
-        public const string SYSTEM_SETTING_TABLE_NAME = "UST_SYSTEM_SETTING";
-        /// <summary>KEY is a reserved word in T-SQL, so the column is written in brackets.</summary>
-        public const string KEY_COLUMN_NAME = Constants.SYSTEMSETTING_KEY_PROPERTY_NAME;
-        public const string VALUE_COLUMN_NAME = Constants.SYSTEMSETTING_VALUE_PROPERTY_NAME;
+        public const string SYSTEM_SETTING_TABLE_NAME = "UST_SYSTEMSETTINGS";
+        /// <summary>Property columns carry the PR_ prefix of the column name manager.</summary>
+        public const string KEY_COLUMN_NAME = "PR_" + Constants.SYSTEMSETTING_KEY_PROPERTY_NAME;
+        public const string VALUE_COLUMN_NAME = "PR_" + Constants.SYSTEMSETTING_VALUE_PROPERTY_NAME;
 
         private const string SELECT_ALL_COMMAND = "SELECT [" + KEY_COLUMN_NAME + "], [" + VALUE_COLUMN_NAME + "] FROM " + SYSTEM_SETTING_TABLE_NAME;
         private const string SELECT_COMMAND = SELECT_ALL_COMMAND + " WHERE [" + KEY_COLUMN_NAME + "] = @" + KEY_COLUMN_NAME;
@@ -29,7 +29,7 @@ namespace CYVIVEX.Data.DynamicLiveMode.DAO
         public SystemSettingDAO(SQLDataProvider dataProvider)
         {
             // Nothing is created or checked here; every method expects an open connection on which
-            // UST_SYSTEM_SETTING exists.
+            // UST_SYSTEMSETTINGS exists.
             DataProvider = dataProvider;
         }
 
