@@ -222,6 +222,9 @@ namespace CYVIVEX.Data
 
                 InitStrings( NAME, NAMESPACE, DESCRIPTION );
 
+                // Registered as the LDAP service system object, the parent of the LDAP groups.
+                SetSystemObject( SystemObjects.META_LDAP_SERVICE );
+
                 // Holds the connection data of an LDAP service: search base, principal,
                 // credentials and the base provider URL.
                 DefineMetaProperties( new List<Guid>() { 

@@ -28,8 +28,8 @@ namespace CYVIVEX.Data.SystemDefinitions
             this.InitUidAndEnvironment(UID, environment);
             this.InitStrings(NAME, NAMESPACE, DESCRIPTION);
 
-            // This registers the class under the MetaProperty system object key, so a lookup of
-            // that key resolves here rather than to a dedicated pool key.
+            // This registers the class under the MetaProperty system object key, the kernel's
+            // pool meta property key.
             this.SetSystemObject(SystemObjects.MetaProperty);
 
             // A single property is defined here, and it must be in the list before its index can
