@@ -15,17 +15,38 @@ namespace CYVIVEX.Tests.Data
     // system object assignments the definitions register.
     public class SystemObjectAssignmentTests
     {
-        [Fact]
-        public void AnApplicationFindsItsContextsThroughTheRegisteredSystemObjects()
+        readonly Mock<IUBIKDataFactory> factory = new Mock<IUBIKDataFactory>() { DefaultValue = DefaultValue.Mock };
+        readonly CYVIVEXEnvironment environment;
+        readonly CYVIVEXClassList<MetaClass> classes;
+
+        public SystemObjectAssignmentTests()
         {
-            var factory = new Mock<IUBIKDataFactory>() { DefaultValue = DefaultValue.Mock };
-            var environment = new CYVIVEXEnvironment(factory.Object, 0);
+            environment = new CYVIVEXEnvironment(factory.Object, 0);
             var definitions = new SystemDefinitions_V480a();
             definitions.DefineDefaultSystemStrings(environment);
-            var classes = definitions.DefineSystemMetaClasses(environment);
+            classes = definitions.DefineSystemMetaClasses(environment);
             var lists = definitions.DefineSystemSelectiveLists(environment);
             foreach (BaseClass systemObject in classes.Cast<BaseClass>().Union(definitions.DefineSystemMetaProperties(environment)).Union(lists))
                 environment.AddSystemObject(systemObject);
+            factory.Setup(f => f.GetBaseObject(It.IsAny<MetaClass>(), It.IsAny<Guid>())).Returns((BaseClass)null);
+        }
+
+        // The keys the kernel reads give the classes of those names, and their parents are registered.
+        [Fact]
+        public void TheKernelsKeysFindTheClassesTheDefinitionsRegister()
+        {
+            var names = new[] { SystemObjects.METAPROPERTY, SystemObjects.POOL_METAPROPERTY, SystemObjects.CONTEXT, SystemObjects.SYSROOT,
+                SystemObjects.SYSTEMOBJECT, SystemObjects.CUSTOMIZINGVERSION, SystemObjects.USER_PRESET_SETTING, SystemObjects.ICON }
+                .Select(key => environment.GetSystemMetaClass(key)?.Name);
+
+            Assert.Equal(new[] { "METAPROPERTY", "POOLMETAPROPERTY", "CONTEXT", "SYSROOT", "SYSTEMOBJECT", "CUSTOMIZING", "USERPRESET_SETTING", "ICON" }, names);
+            Assert.Equal("BASECLASS", environment.GetSystemMetaClass(SystemObjects.CONTEXT).Inheritance?.Name);
+            Assert.Equal("MOBILESESSION", classes.OfType<TeamSessionMetaClass>().Single().Inheritance?.Name);
+        }
+
+        [Fact]
+        public void AnApplicationFindsItsContextsThroughTheRegisteredSystemObjects()
+        {
             var stored = new Dictionary<Guid, BaseClass>();
             // The kernel types the data layer makes the stored records of these classes into.
             var types = new Dictionary<Guid, Type> { [ApplicationMetaClass.UID] = typeof(ApplicationContext), [ContextMetaClass.UID] = typeof(Context) };
