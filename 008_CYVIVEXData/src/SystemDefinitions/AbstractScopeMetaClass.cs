@@ -64,7 +64,9 @@ namespace CYVIVEX.Data.SystemDefinitions
         {
             get
             {
-                return MetaClassTypes.BaseClass | MetaClassTypes.Abstract | MetaClassTypes.Storable;
+                // The kernel names AbstractScope (for this class's derivates too) only for a System
+                // class of this UID; combined with Abstract the value is no class type at all.
+                return MetaClassTypes.System;
             }
             // The setter accepts a value and throws it away, so the class type stays fixed while
             // callers that assign it don't fail.

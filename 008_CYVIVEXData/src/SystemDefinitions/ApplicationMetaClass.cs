@@ -69,7 +69,8 @@ namespace CYVIVEX.Data.SystemDefinitions
         {
             get
             {
-                return MetaClassTypes.Connector | MetaClassTypes.Persantent | MetaClassTypes.Storable;
+                // The kernel makes ApplicationContext objects for the Application class type only.
+                return MetaClassTypes.Application;
             }
             set
             {

@@ -450,8 +450,7 @@ namespace CYVIVEX.Data.SystemDefinitions
         }
 
         /// <summary>
-        /// Returns DYNSELLIST rather than DOCUMENT, even though the parent class is the document
-        /// class.
+        /// DYNSELLIST takes the class type of the parent, so file documents are made as documents.
         /// </summary>
         public override MetaClassTypes ClassType
         {

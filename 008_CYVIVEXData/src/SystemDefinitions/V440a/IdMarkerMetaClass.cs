@@ -47,8 +47,9 @@ namespace CYVIVEX.Data.SystemDefinitions.V440a
 		{
 			get
 			{
-				// Fixed as a metaclass that is also a query; assigned values are discarded.
-				return MetaClassTypes.METACLASS | MetaClassTypes.QUERY;
+				// The kernel makes IdMarker objects only for a System class of this UID; assigned
+				// values are discarded.
+				return MetaClassTypes.System;
 			}
 			set
 			{
