@@ -48,13 +48,11 @@ namespace CYVIVEX.Tests.Data
         public void AnApplicationFindsItsContextsThroughTheRegisteredSystemObjects()
         {
             var stored = new Dictionary<Guid, BaseClass>();
-            // The kernel types the data layer makes the stored records of these classes into.
-            var types = new Dictionary<Guid, Type> { [ApplicationMetaClass.UID] = typeof(ApplicationContext), [ContextMetaClass.UID] = typeof(Context) };
             factory.Setup(f => f.MetaClass(It.IsAny<Guid>())).Returns((Guid id) => classes.FirstOrDefault(mc => mc.UID == id));
             factory.Setup(f => f.GetBaseObject(It.IsAny<MetaClass>(), It.IsAny<Guid>())).Returns((MetaClass mc, Guid id) => stored.TryGetValue(id, out var o) ? o : null);
             factory.Setup(f => f.CreateInstance(It.IsAny<MetaClass>(), It.IsAny<Guid?>())).Returns((MetaClass mc, Guid? id) =>
             {
-                var o = (BaseClass)Activator.CreateInstance(types.TryGetValue(mc.UID, out var type) ? type : mc.GetRuntimeType());
+                var o = (BaseClass)Activator.CreateInstance(mc.GetRuntimeType());
                 if (id != null) typeof(BaseClass).GetMethod("SetUID", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { id.Value });
                 return o;
             });
