@@ -40,7 +40,7 @@ namespace CYVIVEX.Tests.Data
                 .Select(key => environment.GetSystemMetaClass(key)?.Name);
 
             Assert.Equal(new[] { "METAPROPERTY", "POOLMETAPROPERTY", "CONTEXT", "SYSROOT", "SYSTEMOBJECT", "CUSTOMIZING", "USERPRESET_SETTING", "ICON" }, names);
-            Assert.Equal("BASECLASS", environment.GetSystemMetaClass(SystemObjects.CONTEXT).Inheritance?.Name);
+            Assert.Equal("NAMEDBASECLASS", environment.GetSystemMetaClass(SystemObjects.CONTEXT).Inheritance?.Name);
             Assert.Equal("MOBILESESSION", classes.OfType<TeamSessionMetaClass>().Single().Inheritance?.Name);
         }
 
