@@ -44,6 +44,16 @@ namespace CYVIVEX.Tests.Data
             Assert.Equal("MOBILESESSION", classes.OfType<TeamSessionMetaClass>().Single().Inheritance?.Name);
         }
 
+        // Every class the definitions create finds the parent it names; only the roots have none.
+        // Dispatching objects are read as interface executions, so they derive from the execution class.
+        [Fact]
+        public void EveryClassTheDefinitionsCreateFindsItsParent()
+        {
+            Assert.Equal(new[] { "SYSROOT", "UBIKSESSION", "RELATIONDATA", "ATTRIBUTE", "BASECLASS", "DOCUMENT", "PROXYROOT", "NUMERIC_SEQUENCE", "EXCLUSIVE_ACCESS" },
+                classes.Where(mc => mc.Inheritance == null).Select(mc => mc.Name));
+            Assert.Equal("INTERFACE_ADMIN_ROOT", classes.OfType<DispatchingMetaClass>().Single().Inheritance.Name);
+        }
+
         [Fact]
         public void AnApplicationFindsItsContextsThroughTheRegisteredSystemObjects()
         {
