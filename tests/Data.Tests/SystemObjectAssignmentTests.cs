@@ -54,6 +54,17 @@ namespace CYVIVEX.Tests.Data
             Assert.Equal("INTERFACE_ADMIN_ROOT", classes.OfType<DispatchingMetaClass>().Single().Inheritance.Name);
         }
 
+        // The offline sync configuration's list key is the offline configuration state list the definitions register.
+        [Fact]
+        public void TheOfflineSyncConfigurationReadsTheRegisteredList()
+        {
+            Assert.True(environment.TryGetSystemObject(SystemObjects.OfflineConfigurationState, out var list));
+            environment.SystemEnabled = true;
+            factory.Setup(f => f.GetBaseObject(It.IsAny<MetaClass>(), list.UID)).Returns(list);
+            var configuration = MainSystemMetaProperties.DefineSystemMetaProperties(environment).Single(p => p.UID == MainSystemMetaProperties.PROPERTY_UID_CONFIGURATION);
+            Assert.Same(list, configuration.SelectiveList);
+        }
+
         [Fact]
         public void AnApplicationFindsItsContextsThroughTheRegisteredSystemObjects()
         {
