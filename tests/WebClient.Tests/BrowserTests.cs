@@ -187,12 +187,13 @@ namespace CYVIVEX.Tests.WebClient
         }
 
         [Fact]
-        public async Task AMarkerSearchFindsTheObjectCarryingTheMarker()
+        public async Task AMarkerSearchFindsTheObjectCarryingTheIDMarkerOnly()
         {
             var browser = await SignIn(Password);
             await browser.Get("CYVIVEXContentList/Index?uid=" + PumpId);
             await browser.Submit("Search", ("criterion", "42"));
-            Assert.Contains("<h1>V-42</h1>", browser.Page);
+            Assert.Contains("<h1>T-42</h1>", browser.Page);
+            Assert.DoesNotContain("V-42", browser.Page);
         }
     }
 }

@@ -48,8 +48,8 @@ namespace CYVIVEX.Tests.WebClient
     /// <summary>
     /// The web service's side: USAM's header login and the content operations the web client's session calls, at the
     /// SOAP endpoints (the bindings the web client picks from its settings) on 127.0.0.1 at the port and paths of the
-    /// test's App.config (the USAM path as the web client derives it). Holds a pump (with a seal, a gasket and a valve carrying
-    /// marker 42) and a manual (a file document) as root objects; Calls lists what reached it, Uploads the files.
+    /// test's App.config (the USAM path as the web client derives it). Holds a pump (with a seal, a gasket, a tag carrying ID
+    /// marker 42 and a valve carrying AR marker 42) and a manual (a file document) as root objects; Calls lists what reached it, Uploads the files.
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
     public class ServiceSide : IUsamSide, IContentSide, IDisposable
@@ -57,7 +57,8 @@ namespace CYVIVEX.Tests.WebClient
         public const string Password = "secret";
         public static readonly Guid PumpClass = Guid.NewGuid(), ManualClass = Guid.NewGuid(), NameId = Guid.NewGuid(), FileTypeId = Guid.NewGuid(),
             PumpId = Guid.NewGuid(), ManualId = Guid.NewGuid(), SealId = Guid.NewGuid(), GasketId = Guid.NewGuid(),
-            ValveClass = Guid.NewGuid(), MarkerId = Guid.NewGuid(), ValveId = Guid.NewGuid();
+            ValveClass = Guid.NewGuid(), MarkerId = Guid.NewGuid(), ValveId = Guid.NewGuid(),
+            TagClass = Guid.NewGuid(), IdMarkerId = Guid.NewGuid(), TagId = Guid.NewGuid();
         public static readonly byte[] ManualFile = { 37, 80, 68, 70 };
 
         readonly ServiceHost host;
@@ -77,7 +78,9 @@ namespace CYVIVEX.Tests.WebClient
                 Definition(PumpClass, "Pump", new Guid[0], new[] { PumpClass, ManualClass }, Text(NameId, "Name")),
                 Definition(ManualClass, "Manual", new[] { FileDocumentClassification.GUID }, new Guid[0], Text(NameId, "Name"), Text(FileTypeId, FileDocumentClassification.FILETYPE_PROPERTY_NAME)),
                 Definition(ValveClass, "Valve", new[] { ARMarkerClassification.ARMARKER_UID }, new Guid[0], Text(NameId, "Name"),
-                    new Service.DTO.V262.MetaProperty { ID = MarkerId, Name = ARMarkerClassification.ARMARKER_ID_PROPERTY, PropertyType = (int)PropertyTypes.Integer })
+                    new Service.DTO.V262.MetaProperty { ID = MarkerId, Name = ARMarkerClassification.ARMARKER_ID_PROPERTY, PropertyType = (int)PropertyTypes.Integer }),
+                Definition(TagClass, "Tag", new[] { ObjectWithOpticalCodeClassification.GUID }, new Guid[0], Text(NameId, "Name"),
+                    new Service.DTO.V262.MetaProperty { ID = IdMarkerId, Name = ObjectWithOpticalCodeClassification.MARKERID_PROPERTY_NAME, PropertyType = (int)PropertyTypes.Integer })
             };
             Add(PumpId, PumpClass, "P-1");
             Add(ManualId, ManualClass, "Manual", "*.pdf");
@@ -85,7 +88,9 @@ namespace CYVIVEX.Tests.WebClient
             Add(GasketId, PumpClass, "Gasket");
             Add(ValveId, ValveClass, "V-42");
             Contents[ValveId].PropertyValues = Contents[ValveId].PropertyValues.Append(new TypePropertyValue<int?> { MetaPropertyID = MarkerId, Value = 42 }).ToArray();
-            children[PumpId] = new List<Guid> { SealId, GasketId, ValveId };
+            Add(TagId, TagClass, "T-42");
+            Contents[TagId].PropertyValues = Contents[TagId].PropertyValues.Append(new TypePropertyValue<int?> { MetaPropertyID = IdMarkerId, Value = 42 }).ToArray();
+            children[PumpId] = new List<Guid> { SealId, GasketId, ValveId, TagId };
 
             var settings = ConfigurationManager.AppSettings;
             string content = settings["service:ContentServicePath"];

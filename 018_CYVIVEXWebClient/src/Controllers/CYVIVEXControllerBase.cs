@@ -6,7 +6,6 @@ using System.Web.Mvc;
 using CYVIVEX.Contract;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
-using CYVIVEX.Kernel.Search;
 using CYVIVEX.Library;
 using CYVIVEX.Library.Classes;
 using CYVIVEX.Library.Interfaces;
@@ -136,10 +135,6 @@ namespace CYVIVEX.WebClient.Controllers
                     m_classificationHandler = null;
                     dataProvider = new WebClientDataProvider(session.SessionID, new DocumentMemoryStorage(session.SessionID));
                     session["DataProvider"] = dataProvider;
-                    // The session's search manager, with the manager of the ID marker search.
-                    var searchManager = new SearchManager();
-                    searchManager.RegisterManager(SearchType.ARMarker, new ARMarkerSearchManager(dataProvider));
-                    session["SearchManager"] = searchManager;
                     CYVIVEX.Kernel.Kernel.SetDataProvider(dataProvider);
                 }
                 else if(session["DataProvider"] == null)
@@ -220,9 +215,8 @@ namespace CYVIVEX.WebClient.Controllers
         {
             get
             {
-                // Reading the session's provider first creates it, with the session's search manager, when there is none.
-                if (m_scanManager == null && SessionDataProvider != null)
-                    m_scanManager = new ScanManagerAwaitable((Session ?? m_tempSession)["SearchManager"] as ISearchManager);
+                if (m_scanManager == null)
+                    m_scanManager = new ScanManagerAwaitable(SessionDataProvider);
                 return m_scanManager;
             }
             set { m_scanManager = value; }

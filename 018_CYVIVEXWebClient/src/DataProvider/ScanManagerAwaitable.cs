@@ -4,70 +4,64 @@ namespace CYVIVEX.WebClient.DataProvider
     using System.Linq;
     using System.Threading.Tasks;
 
-    using CYVIVEX.Kernel.Search;
     using CYVIVEX.Library.Interfaces;
 
     /// <summary>
-    /// The scan searches of the web client as awaitable calls on the session's search manager.
+    /// The scan searches of the web client as awaitable calls on the session's data provider.
     /// </summary>
     public class ScanManagerAwaitable
     {
-        private readonly ISearchManager m_searchManager;
+        private readonly WebClientDataProvider m_dataProvider;
 
-        public ScanManagerAwaitable(ISearchManager searchManager)
+        public ScanManagerAwaitable(WebClientDataProvider dataProvider)
         {
-            this.m_searchManager = searchManager;
+            this.m_dataProvider = dataProvider;
         }
 
         /// <summary>
-        /// The objects carrying the ID marker given as text, as the session's marker search finds them (those the
-        /// session knows, then what the service's marker query finds). Completes on the search's final result; empty
-        /// for an empty text.
+        /// The objects carrying the ID marker given as text: first those the session knows (the optical code
+        /// classification's MARKERID), else what the service's optical code scan query (an infrastructure object) finds
+        /// for it. Empty for a text that is no marker number.
         /// </summary>
-        public Task<IList<IWinXContent>> SearchObjectsByIDMarkerAwaitable(string criterion)
+        public async Task<IList<IWinXContent>> SearchObjectsByIDMarkerAwaitable(string criterion)
         {
-            if (this.m_searchManager == null || string.IsNullOrEmpty(criterion))
+            var result = new List<IWinXContent>();
+            int markerId;
+            if (this.m_dataProvider == null || !int.TryParse(criterion?.Trim(), out markerId))
             {
-                return Task.FromResult<IList<IWinXContent>>(new List<IWinXContent>());
+                return result;
             }
 
-            var callback = new Callback();
-            this.m_searchManager.Search(new SearchParameter { Type = SearchType.ARMarker, Value = criterion }, callback);
-            return callback.Found.Task;
-        }
-
-        /// <summary>
-        /// Gathers the matches of each finished part of a search (offline, then online) and hands them on with the
-        /// final one.
-        /// </summary>
-        private class Callback : ISearchCallback
-        {
-            private readonly List<IWinXContent> m_matches = new List<IWinXContent>();
-
-            public readonly TaskCompletionSource<IList<IWinXContent>> Found = new TaskCompletionSource<IList<IWinXContent>>();
-
-            public void OnSearchStarted(SearchResult result)
+            var manager = this.m_dataProvider.GetClassificationManager();
+            var withCode = manager.GetObjectWithOpticalCodeClassification();
+            var known = withCode != null ? this.m_dataProvider.GetContentObjects(withCode) : null;
+            foreach (var content in known ?? new List<IWinXContent>())
             {
-            }
-
-            public void OnSearchFinished(SearchResult result)
-            {
-                lock (this.m_matches)
+                int id;
+                if (withCode.TryGetMarkerID(content, out id) && id == markerId)
                 {
-                    foreach (var match in result.Matches ?? new List<SearchMatch>())
-                    {
-                        if (!this.m_matches.Any(m => m.UID == match.Object.UID))
-                        {
-                            this.m_matches.Add(match.Object);
-                        }
-                    }
-                }
-
-                if (result.IsFinal)
-                {
-                    this.Found.TrySetResult(this.m_matches);
+                    result.Add(content);
                 }
             }
+
+            if (result.Count > 0)
+            {
+                return result;
+            }
+
+            var queryClassification = manager.GetOpticalCodeScanQueryClassification();
+            var query = queryClassification == null ? null : this.m_dataProvider.GetInfrastructureObjects()?.FirstOrDefault(q => queryClassification.FullfilledBy(q));
+            var syncManager = CYVIVEX.Kernel.Kernel.GetSyncManager(this.m_dataProvider.SessionId);
+            if (query != null && syncManager != null)
+            {
+                queryClassification.SetBarcode(query, null);
+                queryClassification.SetQRCode(query, null);
+                queryClassification.SetMarkerID(query, markerId);
+                await syncManager.Update(query.UID, 1, 0, null, false);
+                result.AddRange(this.m_dataProvider.GetLocalChildren(query.UID, false) ?? new List<IWinXContent>());
+            }
+
+            return result;
         }
     }
 }
