@@ -89,8 +89,9 @@ namespace CYVIVEX.Compiler
                 .Select(mc => assemblerUI.AssembleMetaClassUI(mc)));
             LastUISourceFile = Path.Combine(fileSystem.LocalCompilePath, Path.ChangeExtension(fileSystem.AssemblyUIShortName, ".cs"));
             File.WriteAllText(LastUISourceFile, uiSource);
+            // The editing classes add their controls to MetaPropertyControls, a list of UIBase's IUBIKMetaProperty.
             string uiAssembly = CompileFile(uiSource, Path.Combine(fileSystem.LocalCompilePath, fileSystem.AssemblyUIShortName), debug,
-                assembly, "CYVIVEX.WPF.Controls.dll", "PresentationFramework.dll", "PresentationCore.dll", "WindowsBase.dll");
+                assembly, "CYVIVEX.WPF.Controls.dll", "CYVIVEX.UIBase.dll", "PresentationFramework.dll", "PresentationCore.dll", "WindowsBase.dll");
             if (uiAssembly == null)
                 return false;
 
@@ -106,7 +107,9 @@ namespace CYVIVEX.Compiler
         private string CompileFile(string source, string outputFile, bool debug, params string[] references)
         {
             Compiler compiler = new Compiler(m_environment) { Code = source, OutputFile = outputFile, JobDescription = Path.GetFileName(outputFile) };
-            compiler.Assemblies.AddRange(references);
+            // As the default references: those beside the program are named by their path there.
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            compiler.Assemblies.AddRange(references.Select(name => File.Exists(Path.Combine(folder, name)) ? Path.Combine(folder, name) : name));
             compiler.Output += (sender, e) => Output?.Invoke(this, e);
             return compiler.CompileWithoutLoading(debug);
         }
