@@ -445,7 +445,8 @@ namespace CYVIVEX.SmartStudio.Modules.DBConnection.ViewModels
         protected static void CloseAllEnvironmentDependencies()
         {
             IShell shell = IoC.Get<IShell>();
-            foreach (IDocument doc in shell.Documents)
+            // Copies: closing removes from the shell's lists.
+            foreach (IDocument doc in shell.Documents.ToList())
             {
                 var env = doc as IEnvironmentDependency;
                 if (env != null)
@@ -454,7 +455,7 @@ namespace CYVIVEX.SmartStudio.Modules.DBConnection.ViewModels
                     shell.CloseDocument(doc);
                 }
             }
-            foreach (ITool doc in shell.Tools)
+            foreach (ITool doc in shell.Tools.ToList())
             {
                 var env = doc as IEnvironmentDependency;
                 if (env != null)
