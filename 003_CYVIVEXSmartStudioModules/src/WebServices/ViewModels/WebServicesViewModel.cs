@@ -12,6 +12,13 @@ using System.ComponentModel;
 using CYVIVEX.SmartStudio.Tools;
 using CYVIVEX.WPF.Gemini.Framework.Services;
 using CYVIVEX.SmartStudio.Modules.Browser.ViewModels;
+using CYVIVEX.SmartStudio.Modules.EnvironmentEditor.ViewModels;
+using System.Collections.Generic;
+using System.IO.Compression;
+using System.Net;
+using System.Net.Sockets;
+using CYVIVEX.Content.ACM;
+using CYVIVEX.Kernel;
 
 
 namespace CYVIVEX.SmartStudio.Modules.WebServices.ViewModels
@@ -63,8 +70,8 @@ namespace CYVIVEX.SmartStudio.Modules.WebServices.ViewModels
 				return _dbConnection;
 
 			}
-			// Pushes the new connect string into every WebServiceViewModel in WebServices. A null
-			// value throws once the list holds one.
+			// Pushes the new connect string into every WebServiceViewModel in WebServices (none
+			// without a connection).
 			set
 			{
 				_dbConnection = value;
@@ -79,13 +86,56 @@ namespace CYVIVEX.SmartStudio.Modules.WebServices.ViewModels
 			// Other DeployableViewModel kinds in the list keep their own connection settings.
 			foreach (WebServiceViewModel ws in WebServices.OfType<WebServiceViewModel>())
 			{
-				ws.DBConnectString = _dbConnection.Proxy.ConnectString;
+				ws.DBConnectString = _dbConnection?.Proxy.ConnectString;
 			}
 		}
 
 		public void StopLocalTestServices()
 		{
 
+		}
+
+		protected override void OnInitialize()
+		{
+			base.OnInitialize();
+			LoadWebServices();
+		}
+
+		/// <summary>
+		/// The deployables of the active version's package (chosen in WebServicesSettingsViewModel), each deployed
+		/// into its own folder beside the packages: the USAM and content services (at the paths the web service's
+		/// start hosts them, the connection's connect string), their external access and the Visual Studio debug
+		/// project, which references the package's plug-ins and the environment's customizing code.
+		/// </summary>
+		private void LoadWebServices()
+		{
+			VersionViewModel version = new WebServicesSettingsViewModel().AvailableVersions.FirstOrDefault(v => v.Active);
+			if (version == null)
+				return;
+			string deploy = System.Environment.CurrentDirectory + @"\Modules\WebServices\Deploy\";
+			string package = deploy + @"Binaries\CONTENT_" + version.Text + ".zip";
+			string connectString = _dbConnection?.Proxy.ConnectString;
+			var usam = new WebServiceViewModel("USAM", "localhost", connectString, package, null, deploy + "LOCAL_USAM", 8732, "Service/USAM.svc");
+			var content = new ContentWebServiceViewModel("Content", "localhost", connectString, package, null, deploy + "LOCAL_CONTENT", 8733,
+				"ContentService/CYVIVEXContent.svc", usam);
+			List<string> ips = Dns.GetHostAddresses(Dns.GetHostName()).Where(a => a.AddressFamily == AddressFamily.InterNetwork)
+				.Select(a => a.ToString()).ToList();
+			CYVIVEXEnvironment environment = SmartModelerObjectService.CYVIVEXEnvironment;
+			ApplicationContext application = environment == null ? null
+				: Query.CreateTemporaryInstance(environment, ApplicationContext.SystemMetaClass(environment)).Evaluate()
+					.OfType<ApplicationContext>().FirstOrDefault();
+			var externalAccess = new ExternalAccessViewModel(content, "External access", ips, package, deploy + "LOCAL_PROFILE",
+				application?.Name ?? "", application?.Contexts().FirstOrDefault()?.Name ?? "");
+			List<string> plugIns;
+			using (ZipArchive archive = ZipFile.OpenRead(package))
+				plugIns = archive.Entries.Where(e => e.FullName.StartsWith("Injection/") && e.Name.EndsWith(".dll"))
+					.Select(e => e.Name).ToList();
+			IFileSystem fileSystem = environment?.FileSystem;
+			List<string> code = fileSystem == null ? new List<string>()
+				: new List<string> { Path.Combine(fileSystem.LocalCompilePath, Path.ChangeExtension(fileSystem.AssemblyShortName, ".cs")) };
+			var visualStudio = new VisualStudioViewModel("Visual Studio", package, deploy + "LOCAL_DEBUG", code, plugIns);
+			WebServices.Clear();
+			WebServices.AddRange(new DeployableViewModel[] { usam, content, externalAccess, visualStudio });
 		}
 
 		public BindableCollection<DeployableViewModel> WebServices
