@@ -1,18 +1,22 @@
+using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Threading.Tasks;
+using Caliburn.Micro;
 using CYVIVEX.Compiler;
 using CYVIVEX.Content.ACM;
+using CYVIVEX.Injection;
 using CYVIVEX.Kernel;
-using MetaDefinitionSerializedItem = CYVIVEX.Service.MetaDefinitionSerializedItem;
 using CYVIVEX.SmartStudio.Modules.EnvironmentEditor.Commands;
 using CYVIVEX.SmartStudio.Modules.EnvironmentView.ACM;
 using CYVIVEX.SmartStudio.Startup;
+using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector;
 using CYVIVEX.SmartModelling.UI.Interfaces;
 using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.WPF.Gemini.Framework;
 using CYVIVEX.WPF.Gemini.Framework.Commands;
 using CYVIVEX.WPF.Gemini.Framework.Threading;
+using MetaDefinitionSerializedItem = CYVIVEX.Service.MetaDefinitionSerializedItem;
 
 namespace CYVIVEX.SmartStudio.Modules.EnvironmentEditor.ViewModels
 {
@@ -63,7 +67,37 @@ namespace CYVIVEX.SmartStudio.Modules.EnvironmentEditor.ViewModels
             get { return Environment?.KernelVersion?.ToString(); }
         }
 
+        /// <summary>
+        /// The database's system settings, edited in the inspector (SystemSettingsEditorViewModel).
+        /// </summary>
+        public Dictionary<SystemSettings, CYVIVEXEnvironment.SystemSetting> Settings
+        {
+            get { return Environment?.DatabaseSettings; }
+        }
+
+        /// <summary>
+        /// The injection metadata of the environment's plug-ins (those fitting its kernel), shown in the inspector.
+        /// </summary>
+        public List<ICyvivexInjectionMetaData> PlugIns
+        {
+            get
+            {
+                var manager = Environment?.GetInjectionManager() as CyvivexInjectionManager;
+                return manager?.Plugins<ICyvivexPlugin>().Select(manager.GetDetails).ToList();
+            }
+        }
+
         public bool CloseWithoutAsking { get; set; }
+
+        /// <summary>
+        /// The inspector shows the settings and plug-ins while the document is active.
+        /// </summary>
+        protected override void OnActivate()
+        {
+            base.OnActivate();
+            IoC.Get<IInspectorTool>().SelectedObject = new InspectableObjectBuilder()
+                .WithObjectProperties(this, p => p.Name == nameof(Settings) || p.Name == nameof(PlugIns)).ToInspectableObject();
+        }
 
         #region Code
 
@@ -72,30 +106,53 @@ namespace CYVIVEX.SmartStudio.Modules.EnvironmentEditor.ViewModels
         /// </summary>
         private CustomizingClass Candidate
         {
-            get { return Environment.CustomizingManager.GetLastStagedCustomizing(Environment.KERNEL_VERSION) ?? Environment.CustomizingManager.CurrentCustomizing; }
+            get
+            {
+                return Environment.CustomizingManager.GetLastStagedCustomizing(Environment.KERNEL_VERSION)
+                    ?? Environment.CustomizingManager.CurrentCustomizing;
+            }
         }
 
         private ICustomCodeCompiler CreateCompiler()
         {
             var compiler = new CustomCodeCompiler(Environment);
             compiler.Progress += (s, e) => SmartModelerUIService.PostOutputMessage(this, e.Type.ToString());
-            compiler.Output += (s, e) => SmartModelerUIService.PostOutputMessage(this, e.LineNumber >= 0 ? string.Format("({0},{1}) {2} {3}", e.LineNumber, e.ColumnNumber, e.ErrorNumber, e.Message) : e.Message);
+            compiler.Output += (s, e) => SmartModelerUIService.PostOutputMessage(this,
+                e.LineNumber >= 0 ? string.Format("({0},{1}) {2} {3}", e.LineNumber, e.ColumnNumber, e.ErrorNumber, e.Message) : e.Message);
             return compiler;
         }
 
         private bool Compile(ICustomCodeCompiler compiler, bool asDeploymentCandidate, bool debug = false)
         {
             CustomizingClass candidate = Candidate;
-            return candidate != null && compiler.Compile(compiler.GetCustomCode(candidate.VersionMajor, candidate.VersionMinor, candidate.VersionRevision), asDeploymentCandidate, debug);
+            return candidate != null && compiler.Compile(compiler.GetCustomCode(candidate.VersionMajor, candidate.VersionMinor, candidate.VersionRevision),
+                asDeploymentCandidate, debug);
         }
 
-        private bool Deploy(ICustomCodeCompiler compiler, bool onServer, bool debug = false)
+        private bool Deploy(ICustomCodeCompiler compiler, CustomizingClass candidate, bool onServer, bool debug = false)
         {
             CustomizingClass deployed;
-            bool result = compiler.DeployCurrentCandidate(Candidate, out deployed, onServer, debug);
-            SmartModelerUIService.PostSmartMessage(this, result ? string.Format("Customizing {0} deployed", AbstractCustomizingManager.VersionToString(AbstractCustomizingManager.CustomizingToVersion(deployed)))
-                : "Deployment failed", result ? SmartModelerUIService.SmartMessageItemType.Info : SmartModelerUIService.SmartMessageItemType.Error);
+            bool result = compiler.DeployCurrentCandidate(candidate, out deployed, onServer, debug);
+            string version = result ? AbstractCustomizingManager.VersionToString(AbstractCustomizingManager.CustomizingToVersion(deployed)) : null;
+            SmartModelerUIService.PostSmartMessage(this, result ? string.Format("Customizing {0} deployed", version) : "Deployment failed",
+                result ? SmartModelerUIService.SmartMessageItemType.Info : SmartModelerUIService.SmartMessageItemType.Error);
             return result;
+        }
+
+        /// <summary>
+        /// Quick publish: the compiled candidate takes the next revision of its version
+        /// (GetNextVersionNumber) and is deployed on the server under it.
+        /// </summary>
+        private bool PublishNewVersion(ICustomCodeCompiler compiler)
+        {
+            CustomizingClass candidate = Candidate;
+            if (!Compile(compiler, true))
+                return false;
+            System.Version next = AbstractCustomizingManager.StringToVersion(
+                Environment.CustomizingManager.GetNextVersionNumber(candidate.VersionMajor, candidate.VersionMinor, false));
+            candidate.VersionMinor = next.Minor;
+            candidate.VersionRevision = next.Revision;
+            return Deploy(compiler, candidate, true);
         }
 
         /// <summary>
@@ -110,24 +167,65 @@ namespace CYVIVEX.SmartStudio.Modules.EnvironmentEditor.ViewModels
             return Task.Run(() => job(compiler));
         }
 
+        void ICommandHandler<AssembleCommandDefinition>.Update(Command command)
+        {
+            command.Enabled = Environment != null;
+        }
 
-        void ICommandHandler<AssembleCommandDefinition>.Update(Command command) { command.Enabled = Environment != null; }
-        Task ICommandHandler<AssembleCommandDefinition>.Run(Command command) { return RunCode(c => Compile(c, true)); }
+        Task ICommandHandler<AssembleCommandDefinition>.Run(Command command)
+        {
+            return RunCode(c => Compile(c, true));
+        }
 
-        void ICommandHandler<CheckSyntaxCommandDefinition>.Update(Command command) { command.Enabled = Environment != null; }
-        Task ICommandHandler<CheckSyntaxCommandDefinition>.Run(Command command) { return RunCode(c => Compile(c, false)); }
+        void ICommandHandler<CheckSyntaxCommandDefinition>.Update(Command command)
+        {
+            command.Enabled = Environment != null;
+        }
 
-        void ICommandHandler<StageLocalCommandDefinition>.Update(Command command) { command.Enabled = Environment != null && _compiler != null; }
-        Task ICommandHandler<StageLocalCommandDefinition>.Run(Command command) { return RunCode(c => Deploy(c, false), false); }
+        Task ICommandHandler<CheckSyntaxCommandDefinition>.Run(Command command)
+        {
+            return RunCode(c => Compile(c, false));
+        }
 
-        void ICommandHandler<DeployCommandDefinition>.Update(Command command) { command.Enabled = Environment != null && _compiler != null; }
-        Task ICommandHandler<DeployCommandDefinition>.Run(Command command) { return RunCode(c => Deploy(c, true), false); }
+        void ICommandHandler<StageLocalCommandDefinition>.Update(Command command)
+        {
+            command.Enabled = Environment != null && _compiler != null;
+        }
 
-        void ICommandHandler<TestLocalCommandDefinition>.Update(Command command) { command.Enabled = Environment != null; }
-        Task ICommandHandler<TestLocalCommandDefinition>.Run(Command command) { return RunCode(c => Compile(c, true, true) && Deploy(c, false, true)); }
+        Task ICommandHandler<StageLocalCommandDefinition>.Run(Command command)
+        {
+            return RunCode(c => Deploy(c, Candidate, false), false);
+        }
 
-        void ICommandHandler<PublishNewVersionCommandDefinition>.Update(Command command) { command.Enabled = Environment != null; }
-        Task ICommandHandler<PublishNewVersionCommandDefinition>.Run(Command command) { return RunCode(c => Compile(c, true) && Deploy(c, true)); }
+        void ICommandHandler<DeployCommandDefinition>.Update(Command command)
+        {
+            command.Enabled = Environment != null && _compiler != null;
+        }
+
+        Task ICommandHandler<DeployCommandDefinition>.Run(Command command)
+        {
+            return RunCode(c => Deploy(c, Candidate, true), false);
+        }
+
+        void ICommandHandler<TestLocalCommandDefinition>.Update(Command command)
+        {
+            command.Enabled = Environment != null;
+        }
+
+        Task ICommandHandler<TestLocalCommandDefinition>.Run(Command command)
+        {
+            return RunCode(c => Compile(c, true, true) && Deploy(c, Candidate, false, true));
+        }
+
+        void ICommandHandler<PublishNewVersionCommandDefinition>.Update(Command command)
+        {
+            command.Enabled = Environment != null;
+        }
+
+        Task ICommandHandler<PublishNewVersionCommandDefinition>.Run(Command command)
+        {
+            return RunCode(PublishNewVersion);
+        }
 
         #endregion
 
@@ -146,7 +244,11 @@ namespace CYVIVEX.SmartStudio.Modules.EnvironmentEditor.ViewModels
             return _context;
         }
 
-        void ICommandHandler<AssembleACMCommandDefinition>.Update(Command command) { command.Enabled = Environment != null; }
+        void ICommandHandler<AssembleACMCommandDefinition>.Update(Command command)
+        {
+            command.Enabled = Environment != null;
+        }
+
         Task ICommandHandler<AssembleACMCommandDefinition>.Run(Command command)
         {
             Context context = ChooseContext();
@@ -158,14 +260,23 @@ namespace CYVIVEX.SmartStudio.Modules.EnvironmentEditor.ViewModels
             return TaskUtility.Completed;
         }
 
-        void ICommandHandler<DeployACMCommandDefinition>.Update(Command command) { command.Enabled = _context != null && _metaDefinitions.GetCurrentACMStatus(_context) == ACMStatus.PREVIEW; }
+        void ICommandHandler<DeployACMCommandDefinition>.Update(Command command)
+        {
+            command.Enabled = _context != null && _metaDefinitions.GetCurrentACMStatus(_context) == ACMStatus.PREVIEW;
+        }
+
         Task ICommandHandler<DeployACMCommandDefinition>.Run(Command command)
         {
-            SmartModelerUIService.PostOutputMessage(this, _metaDefinitions.ReleasePreviewedMetaDefinitions(_context) ? "Meta-definitions released" : "Release of meta-definitions failed");
+            SmartModelerUIService.PostOutputMessage(this,
+                _metaDefinitions.ReleasePreviewedMetaDefinitions(_context) ? "Meta-definitions released" : "Release of meta-definitions failed");
             return TaskUtility.Completed;
         }
 
-        void ICommandHandler<DeleteACMCommandDefinition>.Update(Command command) { command.Enabled = _context != null; }
+        void ICommandHandler<DeleteACMCommandDefinition>.Update(Command command)
+        {
+            command.Enabled = _context != null;
+        }
+
         Task ICommandHandler<DeleteACMCommandDefinition>.Run(Command command)
         {
             _metaDefinitions.ClearMetaDefinitions(_context);
