@@ -5,10 +5,12 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using Caliburn.Micro;
+using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector;
 using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.SmartStudio.Modules.DBConnection;
 using CYVIVEX.SmartStudio.Modules.DBConnection.ViewModels;
 using CYVIVEX.SmartStudio.Modules.EnvironmentEditor.ViewModels;
+using CYVIVEX.SmartStudio.Modules.EnvironmentView.Inspectors;
 using CYVIVEX.SmartStudio.Modules.WebServices.ViewModels;
 using CYVIVEX.WPF.Gemini.Framework;
 using CYVIVEX.WPF.Gemini.Framework.Services;
@@ -59,6 +61,19 @@ namespace StudioModules.Tests
 
             Assert.Empty(shell.Documents);
             Assert.True(environment.CloseWithoutAsking);
+        }
+
+        [Fact]
+        public async Task Activated_environment_document_gives_its_settings_and_plug_ins_to_the_inspector()
+        {
+            var inspector = new InspectorViewModel();
+            IoC.GetInstance = (type, key) => type == typeof(IInspectorTool) ? inspector : null;
+            new CYVIVEX.SmartStudio.Modules.EnvironmentEditor.Module().Initialize();
+
+            await ((IActivate)new EnvironmentViewModel()).ActivateAsync();
+
+            Assert.Collection(inspector.SelectedObject.Inspectors.OrderBy(i => i.GetType().Name), i => Assert.IsType<InjectionMetaDataEditorViewModel>(i),
+                i => Assert.IsType<SystemSettingsEditorViewModel>(i));
         }
 
         [Fact]
