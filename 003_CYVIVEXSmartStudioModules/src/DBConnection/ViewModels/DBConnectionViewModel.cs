@@ -423,9 +423,19 @@ namespace CYVIVEX.SmartStudio.Modules.DBConnection.ViewModels
 
         protected override Task DoSave(string filePath)
         {
-            // Without a selected connection nothing is written, and an info message is shown.
+            // Without a selected connection nothing is written, and an info message is shown. The
+            // database behind the connection is copied beside its file (a .bacpac export) if the
+            // user wants (CopyDatabaseResult).
             if (CurrentConnection != null)
+            {
                 SerializeDC(filePath);
+                DBSettings connection = CurrentConnection as DBSettings;
+                Coroutine.BeginExecute(new List<IResult> { new CopyDatabaseResult(connection) }.GetEnumerator(), null, (s, e) =>
+                {
+                    if (!e.WasCancelled)
+                        ExportBacpac(connection, Path.ChangeExtension(filePath, ".bacpac"));
+                });
+            }
             else
                 SmartModelerUIService.PostSmartMessage(this, "No connection selected", SmartModelerUIService.SmartMessageItemType.Info);
 

@@ -153,6 +153,21 @@ namespace CYVIVEX.SmartStudio.Modules.ProjectEditor.ViewModels
 			IoC.Get<IShell>().OpenDocument(viewModel);
 		}
 
+		/// <summary>
+		/// Removes the worksheet from the project once the user confirms (RemoveWorksheetResult), as an action
+		/// of the project document's undo/redo manager.
+		/// </summary>
+		public void RemoveWorksheet(IWorksheet worksheet)
+		{
+			Coroutine.BeginExecute(new List<IResult> { new RemoveWorksheetResult(worksheet) }.GetEnumerator(), null, (o, e) =>
+			{
+				if (e.WasCancelled)
+					return;
+				UndoRedoManager.ExecuteAction(new Actions.RemoveWorksheet(this, worksheet));
+				IsDirty = true;
+			});
+		}
+
 		public Task RemoveAsync(string name, Type type)
 		{
 			var worksheet = _worksheets.FirstOrDefault(w => w.Name == name && w.Type == type.FullName);

@@ -35,5 +35,13 @@ namespace CYVIVEX.SmartStudio.Modules.ProjectEditor.Views
 		{
 			ViewModel.OpenWorksheet((IWorksheet)((FrameworkElement)sender).DataContext);
 		}
+
+		/// <summary>
+		/// Removes the worksheet from the project (undoable).
+		/// </summary>
+		void RemoveWorksheet_Click(object sender, RoutedEventArgs e)
+		{
+			ViewModel.RemoveWorksheet((IWorksheet)((FrameworkElement)sender).DataContext);
+		}
 	}
 }
