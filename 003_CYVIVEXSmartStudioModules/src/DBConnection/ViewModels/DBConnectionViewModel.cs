@@ -423,9 +423,19 @@ namespace CYVIVEX.SmartStudio.Modules.DBConnection.ViewModels
 
         protected override Task DoSave(string filePath)
         {
-            // Without a selected connection nothing is written, and an info message is shown.
+            // Without a selected connection nothing is written, and an info message is shown. The
+            // database behind the connection is copied beside its file (a .bacpac export) if the
+            // user wants (CopyDatabaseResult).
             if (CurrentConnection != null)
+            {
                 SerializeDC(filePath);
+                DBSettings connection = CurrentConnection as DBSettings;
+                Coroutine.BeginExecute(new List<IResult> { new CopyDatabaseResult(connection) }.GetEnumerator(), null, (s, e) =>
+                {
+                    if (!e.WasCancelled)
+                        ExportBacpac(connection, Path.ChangeExtension(filePath, ".bacpac"));
+                });
+            }
             else
                 SmartModelerUIService.PostSmartMessage(this, "No connection selected", SmartModelerUIService.SmartMessageItemType.Info);
 
@@ -445,7 +455,8 @@ namespace CYVIVEX.SmartStudio.Modules.DBConnection.ViewModels
         protected static void CloseAllEnvironmentDependencies()
         {
             IShell shell = IoC.Get<IShell>();
-            foreach (IDocument doc in shell.Documents)
+            // Copies: closing removes from the shell's lists.
+            foreach (IDocument doc in shell.Documents.ToList())
             {
                 var env = doc as IEnvironmentDependency;
                 if (env != null)
@@ -454,7 +465,7 @@ namespace CYVIVEX.SmartStudio.Modules.DBConnection.ViewModels
                     shell.CloseDocument(doc);
                 }
             }
-            foreach (ITool doc in shell.Tools)
+            foreach (ITool doc in shell.Tools.ToList())
             {
                 var env = doc as IEnvironmentDependency;
                 if (env != null)
