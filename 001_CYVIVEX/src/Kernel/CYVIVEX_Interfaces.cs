@@ -213,7 +213,7 @@ namespace CYVIVEX.Kernel
         MultilanguageString = String,
         PASSWORD = EncryptedText,
         Password = EncryptedText,
-        PropertyEnum = Selective,
+        PropertyEnum = Int,
         SELECT = Selective,
         Select = Selective,
         SelectiveList = Selective,
