@@ -10,6 +10,7 @@ using CYVIVEX.SmartModelling.Common.Attributes;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.Common.SmartModels;
 using CYVIVEX.SmartModelling.Common.SmartModels.Delta;
+using CYVIVEX.SmartModelling.Common.SmartModels.Models.Proxy;
 using CYVIVEX.SmartModelling.UI.Commands;
 using CYVIVEX.SmartModelling.UI.Interfaces;
 using CYVIVEX.SmartModelling.UI.Menu;
@@ -224,20 +225,92 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels
 
         #region Release
 
+        private const string NotReleased = "not in the environment, not released";
+
+        private static SmartModelProvider Provider
+        {
+            get { return CommonAccess.GetSmartModelProvider(SmartModelerObjectService.CYVIVEXEnvironment); }
+        }
+
         /// <summary>
-        /// The worksheet's models with the environment's objects they stand for (null for a model
-        /// the environment has not).
+        /// The worksheet's models (with their classes' own property links and the links' properties)
+        /// and the environment's objects they stand for (null for a model the environment has not),
+        /// in release order: classes before their derived classes, the links last.
         /// </summary>
         private List<KeyValuePair<SMObject, BaseClass>> FindReleaseTargets()
         {
-            var provider = CommonAccess.GetSmartModelProvider(SmartModelerObjectService.CYVIVEXEnvironment);
-            return Situation.AllModels.ThreadsafeCopy().Concat(Situation.Deleted.ThreadsafeCopy())
-                .Select(m => new KeyValuePair<SMObject, BaseClass>(m, provider.FindCYVIVEXObject(m))).ToList();
+            var models = Situation.AllModels.ThreadsafeCopy();
+            var links = models.OfType<SMMetaClass>().SelectMany(mc => mc.MetaProperties.ThreadsafeCopy()).Where(l => !l.IsInherited).ToList();
+            return models.Concat(links).Concat(links.Select(l => l.MetaProperty)).Where(m => m != null).GroupBy(m => m.UBIKID).Select(g => g.First())
+                .Concat(Situation.Deleted.ThreadsafeCopy()).OrderBy(ReleaseOrder)
+                .Select(m => new KeyValuePair<SMObject, BaseClass>(m, Provider.FindCYVIVEXObject(m))).ToList();
+        }
+
+        private static int ReleaseOrder(SMObject model)
+        {
+            if (model is SMMetaClass2MetaProperty)
+                return int.MaxValue;
+            int depth = 0;
+            for (var parent = (model as SMMetaClass)?.Parent; parent != null && depth < short.MaxValue; parent = parent.Parent)
+                depth++;
+            return depth;
         }
 
         private static bool IsChangedAgainst(SMObject model, BaseClass target)
         {
             return model.Deleted || model.Name != target.Name || model.Description != target.Description || model.Namespace != target.Namespace;
+        }
+
+        /// <summary>
+        /// What a release does with the model: delete or update the environment's object, create a
+        /// new meta class (under its parent) or meta property, assign a property to a class; null
+        /// for nothing to do.
+        /// </summary>
+        private static string ReleaseActionOf(SMObject model, BaseClass target)
+        {
+            if (target != null)
+                return IsChangedAgainst(model, target) ? (model.Deleted ? "delete" : "update") : null;
+            var link = model as SMMetaClass2MetaProperty;
+            if (model.Deleted || link != null && (link.MetaClass == null || link.MetaProperty == null))
+                return null;
+            if (link != null)
+            {
+                var metaClass = Provider.FindCYVIVEXObject(link.MetaClass) as MetaClass;
+                bool assigned = metaClass != null && metaClass.AllMetaProperties.Any(mp => mp.UID == link.MetaProperty.UBIKID);
+                return assigned ? null : "assign to " + link.MetaClass.DisplayText;
+            }
+            var newClass = model as SMMetaClass;
+            if (newClass != null ? newClass.Parent != null && !(newClass is SMMetaProxy) : model is SMMetaProperty && !(model is SMMetaProxyProperty))
+                return "create";
+            return NotReleased;
+        }
+
+        /// <summary>
+        /// Creates the model's object: a meta class as a derivate of its parent's object, a meta
+        /// property from the environment's customized meta property class, typed as the model.
+        /// </summary>
+        private static BaseClass CreateKernelObject(SMObject model)
+        {
+            var newClass = model as SMMetaClass;
+            if (newClass != null)
+                return (Provider.FindCYVIVEXObject(newClass.Parent) as MetaClass)?.CreateNewDerivate(model.UBIKID);
+            MetaClass metaPropertyClass;
+            if (!SmartModelerObjectService.CYVIVEXEnvironment.TryGetCustomizedSystemObject(SystemObjects.CUSTOM_METAPROPERTY, out metaPropertyClass))
+                return null;
+            var metaProperty = metaPropertyClass.CreateNewInstance(model.UBIKID, true) as MetaProperty;
+            if (metaProperty != null && ((SMMetaProperty)model).DataType != null)
+                metaProperty.TrySetValue(SystemStrings.TYPE, (int)((SMMetaProperty)model).DataType.CYVIVEXValue);
+            return metaProperty;
+        }
+
+        /// <summary>
+        /// Assigns the link's property to its class and saves the class.
+        /// </summary>
+        private static bool Assign(SMMetaClass2MetaProperty link)
+        {
+            var metaClass = Provider.FindCYVIVEXObject(link.MetaClass) as MetaClass;
+            var metaProperty = Provider.FindCYVIVEXObject(link.MetaProperty) as MetaProperty;
+            return metaClass != null && metaProperty != null && metaClass.AddMetaProperty(metaProperty) && metaClass.Save();
         }
 
         private void UpdateRelease(Command command)
@@ -251,8 +324,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels
         }
 
         /// <summary>
-        /// Writes to the output what a release would do with each model: delete or update the
-        /// environment's object, or nothing for a model the environment has not.
+        /// Writes to the output what a release would do with each model (see ReleaseActionOf).
         /// </summary>
         Task ICommandHandler<ValidateReleaseCommandDefinition>.Run(Command command)
         {
@@ -263,10 +335,9 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels
                 {
                     foreach (var target in FindReleaseTargets())
                     {
-                        if (target.Value == null)
-                            SmartModelerUIService.PostOutputMessage(this, string.Format("{0}: not in the environment, not released", target.Key.DisplayText));
-                        else if (IsChangedAgainst(target.Key, target.Value))
-                            SmartModelerUIService.PostOutputMessage(this, string.Format("{0}: {1}", target.Key.DisplayText, target.Key.Deleted ? "delete" : "update"));
+                        string action = ReleaseActionOf(target.Key, target.Value);
+                        if (action != null)
+                            SmartModelerUIService.PostOutputMessage(this, string.Format("{0}: {1}", target.Key.DisplayText, action));
                     }
                 }
                 catch (Exception ex)
@@ -287,8 +358,9 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels
 
         /// <summary>
         /// Releases the worksheet's models to the environment: the objects of deleted models are
-        /// deleted, the others take the models' names, descriptions and namespaces and are saved.
-        /// Each result is written to the output.
+        /// deleted, new meta classes and meta properties created, the others take the models' names,
+        /// descriptions and namespaces and are saved; then the classes' new property links are
+        /// assigned. Each result is written to the output.
         /// </summary>
         Task ICommandHandler<ReleaseCommandDefinition>.Run(Command command)
         {
@@ -297,14 +369,23 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels
                 var token = AddBusyToken("Release");
                 try
                 {
-                    foreach (var target in FindReleaseTargets().Where(t => t.Value != null && IsChangedAgainst(t.Key, t.Value)))
+                    foreach (var target in FindReleaseTargets())
                     {
                         FetchCancellationToken().ThrowIfCancellationRequested();
                         SMObject model = target.Key;
                         BaseClass kernelObject = target.Value;
+                        string action = ReleaseActionOf(model, kernelObject);
+                        if (action == NotReleased)
+                            SmartModelerUIService.PostOutputMessage(this, string.Format("{0}: {1}", model.DisplayText, action));
+                        if (action == null || action == NotReleased)
+                            continue;
                         bool released;
-                        if (model.Deleted)
+                        if (model is SMMetaClass2MetaProperty)
+                            released = Assign((SMMetaClass2MetaProperty)model);
+                        else if (model.Deleted)
                             released = kernelObject.Delete();
+                        else if ((kernelObject = kernelObject ?? CreateKernelObject(model)) == null)
+                            released = false;
                         else
                         {
                             kernelObject.Name = model.Name;
@@ -312,7 +393,8 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels
                             kernelObject.Namespace = model.Namespace;
                             released = kernelObject.Save();
                         }
-                        SmartModelerUIService.PostOutputMessage(this, string.Format("{0}: {1}", model.DisplayText, released ? "released" : "release failed"));
+                        string result = released ? "released" : "release failed";
+                        SmartModelerUIService.PostOutputMessage(this, string.Format("{0}: {1} ({2})", model.DisplayText, result, action));
                     }
                 }
                 catch (Exception ex)
