@@ -84,7 +84,9 @@ namespace CYVIVEX.SmartModelling.UI.Modules.WorkflowDesigner.ViewModels
         }
 
         /// <summary>
-        /// A new designer with the workflow's XAML (an empty workflow when it has none).
+        /// A new designer with the workflow's XAML; a workflow without XAML starts empty, with the
+        /// argument its generated call passes (CYVIVEXObject, the calling object) and the
+        /// activities read.
         /// </summary>
         private void LoadDesigner()
         {
@@ -100,7 +102,10 @@ namespace CYVIVEX.SmartModelling.UI.Modules.WorkflowDesigner.ViewModels
                 _designer.Load();
             }
             else
-                _designer.Load(new ActivityBuilder());
+                _designer.Load(new ActivityBuilder
+                {
+                    Properties = { new DynamicActivityProperty { Name = "CYVIVEXObject", Type = typeof(InArgument<Kernel.BaseClass>) } }
+                });
             _designer.ModelChanged += (sender, e) => _isDirty = true;
             _isDirty = false;
         }
