@@ -1,11 +1,15 @@
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
 
 namespace CYVIVEX.SmartModelling.UI.Common.DragDrop
 {
     /// <summary>
     /// Set on an element (DropTarget.IsEnabled="True") whose data context is IDropable: dragged data of the
     /// target's DataFormat (or, without one, its DataType) that passes PostCheckData is dropped on it at the
-    /// mouse position; leaving the element tells the target so.
+    /// mouse position (and at the index of the item of a list inside it that it is dropped on); leaving the
+    /// element tells the target so. Data it refuses inside surroundings that take drops (a graph around its
+    /// elements) is left to them.
     /// </summary>
     public static class DropTarget
     {
@@ -54,7 +58,11 @@ namespace CYVIVEX.SmartModelling.UI.Common.DragDrop
         {
             IDropable target;
             if (GetData(sender, e, out target) == null)
+            {
+                if ((VisualTreeHelper.GetParent((DependencyObject)sender) as UIElement)?.AllowDrop == true)
+                    return;
                 e.Effects = DragDropEffects.None;
+            }
             e.Handled = true;
         }
 
@@ -70,8 +78,20 @@ namespace CYVIVEX.SmartModelling.UI.Common.DragDrop
             if (data == null)
                 return;
             Point position = e.GetPosition((IInputElement)sender);
-            target.Drop(sender, data, -1, position.X, position.Y);
+            target.Drop(sender, data, DropIndex(sender, e), position.X, position.Y);
             e.Handled = true;
+        }
+
+        private static int DropIndex(object sender, DragEventArgs e)
+        {
+            var element = e.OriginalSource as DependencyObject;
+            for (; element is Visual && element != sender; element = VisualTreeHelper.GetParent(element))
+            {
+                ItemsControl items = ItemsControl.ItemsControlFromItemContainer(element);
+                if (items != null)
+                    return items.ItemContainerGenerator.IndexFromContainer(element);
+            }
+            return -1;
         }
     }
 }

@@ -50,6 +50,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.Actions
                 if (changes.Count == 0)
                     undoNecessary = false;
                 else this._graph.QueueChanges(changes, true);
+                if (_postAction != null) _postAction();
             }
         }
 
@@ -62,6 +63,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.Actions
                     var changes = _metaClass.SmartModel.ImplementClassification(_classification);
                     // Only a non-empty change log is queued.
                     if (changes.Count > 0) this._graph.QueueChanges(changes, true);
+                    if (_postAction != null) _postAction();
                 }
             }
         }

@@ -52,6 +52,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.Actions
                 if (changes.Count == 0)
                     undoNecessary = false;
                 else _graph.QueueChanges(changes, true);
+                if (_postAction != null) _postAction();
             }
         }
 
@@ -64,6 +65,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.Actions
                     // Undo queues changes only when exempting actually changed the class.
                     var changes = _metaClass.SmartModel.ExemptClassification(_classification);
                     if (changes.Count > 0) this._graph.QueueChanges(changes, true);
+                    if (_postAction != null) _postAction();
                 }
             }
         }

@@ -4,14 +4,17 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
+using Caliburn.Micro;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.Common.Models.ACM;
 using CYVIVEX.SmartModelling.Common.SmartModels;
 using CYVIVEX.SmartModelling.Common.SmartModels.Delta;
 using CYVIVEX.SmartModelling.UI.Common.DragDrop;
+using CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.Actions;
 using CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels;
 using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Modules.Pickers;
+using CYVIVEX.WPF.Gemini.Framework.Services;
 using CYVIVEX.WPF.Gemini.Modules.Toolbox;
 using static CYVIVEX.SmartModelling.Common.CommonAccess;
 using CYVIVEX.SmartModelling.UI.Services;
@@ -21,12 +24,12 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements
     /// <summary>
     /// A scope of a meta class in a context: hangs off its context or parent scope (input), takes
     /// classifications (input) and leads to its child scopes (output). It lists the scoped forms of
-    /// its class's properties.
+    /// its class's properties; meta properties dropped on it are scoped there.
     /// </summary>
     [DataContract(IsReference = true)]
     [ToolboxItem(typeof(ApplicationGraphViewModel), "Scoped MetaClass"
         , "ACM", "pack://application:,,,/CYVIVEX.SmartModelling.UI;component/Modules/InheritanceGraph/Resources/action_add_16xLG.png")]
-    public class ScopedMetaClassViewModel : ScopedElementViewModel<SMScopedMetaClass, SMMetaClass>, IDragable
+    public class ScopedMetaClassViewModel : ScopedElementViewModel<SMScopedMetaClass, SMMetaClass>, IDragable, IDropable
     {
         private bool _hasRecursiveConnection;
 
@@ -141,6 +144,56 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements
         public void Remove(object i)
         {
         }
+
+        #region IDropable
+
+        Type IDropable.DataType
+        {
+            get { return typeof(IDragable); }
+        }
+
+        string IDropable.DataFormat
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Meta properties from the property picker, scoped meta properties from the toolbox.
+        /// </summary>
+        public bool PostCheckData(object data)
+        {
+            return data is ScopedMetaPropertyViewModel || (data as PickerItemViewModel)?.SmartModel is SMMetaProperty;
+        }
+
+        public void TargetLeft()
+        {
+        }
+
+        /// <summary>
+        /// Scopes the dropped meta property here (a new one from the toolbox), undoable.
+        /// </summary>
+        public void Drop(object sender, object data, int index = -1, double x = 0, double y = 0)
+        {
+            if (PostCheckData(data))
+                IoC.Get<IShell>().ActiveItem.UndoRedoManager.ExecuteAction(new AddScopedMetaProperty(Worksheet as GraphViewModel, this,
+                    (data as PickerItemViewModel)?.SmartModel as SMMetaProperty, index, RefreshElement));
+        }
+
+        /// <summary>
+        /// Takes the scoped property out of this scope, undoable.
+        /// </summary>
+        public void RemoveScopedProperty(ScopedMetaPropertyViewModel property)
+        {
+            IoC.Get<IShell>().ActiveItem.UndoRedoManager.ExecuteAction(new RemoveScopedMetaProperty(Worksheet as GraphViewModel, this, property.SmartModel,
+                SmartModel.ScopedProperties.IndexOf(property.SmartModel), RefreshElement));
+        }
+
+        private static void RefreshElement(ElementViewModel element, ElementViewModel parent, int index)
+        {
+            element.Refresh();
+        }
+
+        #endregion
 
         public override string TypeDescription
         {

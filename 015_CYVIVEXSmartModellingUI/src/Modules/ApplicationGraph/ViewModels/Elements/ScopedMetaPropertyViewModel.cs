@@ -62,5 +62,13 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements
         public void Remove(object i)
         {
         }
+
+        /// <summary>
+        /// Takes the property out of its scope, undoable.
+        /// </summary>
+        public void RemoveFromClass()
+        {
+            ParentViewModel?.RemoveScopedProperty(this);
+        }
     }
 }

@@ -10,10 +10,12 @@ using CYVIVEX.SmartModelling.Common.SmartModels;
 using CYVIVEX.SmartModelling.Common.SmartModels.Delta;
 using CYVIVEX.SmartModelling.UI.Common.DragDrop;
 using CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels;
+using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.Actions;
 using CYVIVEX.SmartModelling.UI.Modules.Pickers;
 using CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels;
 using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.SmartModelling.UI.ViewModel;
+using CYVIVEX.WPF.Gemini.Framework.Services;
 using CYVIVEX.WPF.Gemini.Modules.Toolbox;
 using static CYVIVEX.SmartModelling.Common.CommonAccess;
 
@@ -22,11 +24,12 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements
     /// <summary>
     /// A meta class in the inheritance graph: hangs off its parent class (input), takes
     /// classifications (input) and leads to its derived classes (output). It lists its meta
-    /// properties (own and inherited), and its instances.
+    /// properties (own and inherited), its classifications and its instances; meta properties and
+    /// classifications dropped on it are added to its class.
     /// </summary>
     [DataContract(IsReference = true)]
     [ToolboxItem(typeof(InheritanceGraphViewModel), "MetaClass", "Classes", "pack://application:,,,/CYVIVEX.SmartModelling.UI;component/Modules/InheritanceGraph/Resources/action_add_16xLG.png")]
-    public class MetaClassViewModel : SmartModelViewModel, IInstancesViewModel, IDragable
+    public class MetaClassViewModel : SmartModelViewModel, IInstancesViewModel, IDragable, IDropable
     {
         private BindableCollection<InstanceViewModel> _instances;
 
@@ -82,6 +85,20 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements
                     }
                 }
                 return result.OrderBy(p => p.OrderID).ToList();
+            }
+        }
+
+        /// <summary>
+        /// The classifications the class implements itself.
+        /// </summary>
+        public List<ClassificationItemViewModel> Classifications
+        {
+            get
+            {
+                var result = new List<ClassificationItemViewModel>();
+                if (SmartModel != null)
+                    result.AddRange(SmartModel.Classifications.ThreadsafeCopy().Select(c => new ClassificationItemViewModel(c, this)));
+                return result;
             }
         }
 
@@ -176,6 +193,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements
         {
             base.Refresh();
             NotifyOfPropertyChange(() => MetaProperties);
+            NotifyOfPropertyChange(() => Classifications);
         }
 
         public List<Type> DataType
@@ -186,6 +204,78 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements
         public void Remove(object i)
         {
         }
+
+        #region IDropable
+
+        Type IDropable.DataType
+        {
+            get { return typeof(IDragable); }
+        }
+
+        string IDropable.DataFormat
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Meta properties from the property picker or the toolbox; classifications from the picker
+        /// on a class (not on a classification).
+        /// </summary>
+        public bool PostCheckData(object data)
+        {
+            var model = DroppedModel(data);
+            return data is MetaPropertyViewModel || model is SMMetaProperty || (model is SMClassification && !(this is ClassificationViewModel));
+        }
+
+        public void TargetLeft()
+        {
+        }
+
+        /// <summary>
+        /// Adds the dropped meta property at the index or implements the dropped classification,
+        /// each as an undoable action of the active document.
+        /// </summary>
+        public void Drop(object sender, object data, int index = -1, double x = 0, double y = 0)
+        {
+            if (!PostCheckData(data))
+                return;
+            var model = DroppedModel(data);
+            var undoRedo = IoC.Get<IShell>().ActiveItem.UndoRedoManager;
+            if (model is SMClassification)
+                undoRedo.ExecuteAction(new ImplementClassification(Worksheet as GraphViewModel, this, (SMClassification)model, Refresh));
+            else
+                undoRedo.ExecuteAction(new AddMetaProperty(Worksheet as GraphViewModel, this, (SMMetaProperty)model, index, Refresh));
+        }
+
+        private static SMObject DroppedModel(object data)
+        {
+            return (data as PickerItemViewModel)?.SmartModel ?? (data as MetaPropertyViewModel)?.SmartModel;
+        }
+
+        /// <summary>
+        /// Takes the class's own meta property off it (delete: marks its link deleted), undoable.
+        /// </summary>
+        public void RemoveOwnMetaProperty(MetaPropertyViewModel property, bool delete)
+        {
+            if (property.IsInherited || SmartModel == null)
+                return;
+            var index = SmartModel.MetaProperties.IndexOf(property.MC2MP);
+            var undoRedo = IoC.Get<IShell>().ActiveItem.UndoRedoManager;
+            if (delete)
+                undoRedo.ExecuteAction(new DeleteMetaProperty(Worksheet as GraphViewModel, this, property.SmartModel, index, Refresh));
+            else
+                undoRedo.ExecuteAction(new RemoveMetaProperty(Worksheet as GraphViewModel, this, property.SmartModel, index, Refresh));
+        }
+
+        /// <summary>
+        /// Exempts the class from the classification, undoable.
+        /// </summary>
+        public void Exempt(SMClassification classification)
+        {
+            IoC.Get<IShell>().ActiveItem.UndoRedoManager.ExecuteAction(new ExemptClassification(Worksheet as GraphViewModel, this, classification, Refresh));
+        }
+
+        #endregion
 
         public override string TypeDescription
         {

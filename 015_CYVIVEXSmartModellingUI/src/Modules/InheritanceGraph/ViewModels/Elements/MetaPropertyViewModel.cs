@@ -468,6 +468,22 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements
         }
 
         /// <summary>
+        /// Takes the property off its class element, undoable.
+        /// </summary>
+        public void RemoveFromClass()
+        {
+            ParentViewModel?.RemoveOwnMetaProperty(this, false);
+        }
+
+        /// <summary>
+        /// Marks the property's link on its class element deleted, undoable.
+        /// </summary>
+        public void DeleteFromClass()
+        {
+            ParentViewModel?.RemoveOwnMetaProperty(this, true);
+        }
+
+        /// <summary>
         /// The base loading runs first. Unit, selective list and connector are then appended to the
         /// same change log.
         /// </summary>
