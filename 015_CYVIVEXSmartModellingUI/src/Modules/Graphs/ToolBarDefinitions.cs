@@ -22,6 +22,8 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs
 		public static readonly ToolBarItemDefinition ArrangeGraphToolBarItem = new CommandToolBarItemDefinition <AutoArrangeCommandDefinition>(GraphToolBarGroup, 1);
 		[Export]
 		public static readonly ToolBarItemDefinition FindMetaClassToolBarItem = new CommandToolBarItemDefinition <FindMetaClassCommandDefinition>(GraphToolBarGroup, 2);
+		[Export]
+		public static readonly ToolBarItemDefinition ImportGraphToolBarItem = new CommandToolBarItemDefinition <ImportCommandDefinition>(GraphToolBarGroup, 3);
 		/// <summary>
 		/// Print joins the shell's open/save group instead of the graph group.
 		/// </summary>
