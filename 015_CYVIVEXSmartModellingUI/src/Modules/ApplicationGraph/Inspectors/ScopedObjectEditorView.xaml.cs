@@ -1,3 +1,4 @@
+using System.Windows;
 using System.Windows.Controls;
 
 namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.Inspectors
@@ -13,6 +14,12 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.Inspectors
         public ScopedObjectEditorView()
         {
             InitializeComponent();
+        }
+
+        private void OnNavigateClick(object sender, RoutedEventArgs e)
+        {
+            var editor = (ScopedObjectEditorViewModel)DataContext;
+            editor.RequestNavigate(editor);
         }
     }
 }

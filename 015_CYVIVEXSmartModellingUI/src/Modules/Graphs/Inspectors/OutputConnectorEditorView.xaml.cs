@@ -1,3 +1,4 @@
+using System.Windows;
 using System.Windows.Controls;
 
 namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.Inspectors
@@ -13,6 +14,12 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.Inspectors
         public OutputConnectorEditorView()
         {
             InitializeComponent();
+        }
+
+        private void OnNavigateClick(object sender, RoutedEventArgs e)
+        {
+            var editor = (OutputConnectorEditorViewModel)DataContext;
+            editor.RequestNavigate(editor);
         }
     }
 }

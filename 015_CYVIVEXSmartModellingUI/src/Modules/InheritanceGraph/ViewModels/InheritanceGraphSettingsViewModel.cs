@@ -13,6 +13,15 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels
     [PartCreationPolicy(System.ComponentModel.Composition.CreationPolicy.NonShared)]
     public class InheritanceGraphSettingsViewModel : CYVIVEX.SmartModelling.UI.ViewModel.ViewModelBase, ISettingsEditor
     {
+        /// <summary>
+        /// How far left of their classes auto-arrange puts the classifications.
+        /// </summary>
+        public double ClassificationOffset
+        {
+            get { return CYVIVEX.SmartModelling.UI.Properties.InheritanceGraph.Default.ClassificationOffset; }
+            set { CYVIVEX.SmartModelling.UI.Properties.InheritanceGraph.Default.ClassificationOffset = value; }
+        }
+
         #region ISettingsEditor Members
 
         /// <summary>

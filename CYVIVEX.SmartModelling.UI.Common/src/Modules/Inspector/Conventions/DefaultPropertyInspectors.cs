@@ -36,7 +36,7 @@ namespace CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Conventions
         private static IEditor CreatePlainEditor(Type type)
         {
             Type valueType = Nullable.GetUnderlyingType(type) ?? type;
-            if (type == typeof(bool))
+            if (valueType == typeof(bool))
                 return new CheckBoxEditorViewModel();
             if (valueType.IsEnum)
                 return new EnumEditorViewModel();

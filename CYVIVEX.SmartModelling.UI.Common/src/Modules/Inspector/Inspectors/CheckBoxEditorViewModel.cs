@@ -1,9 +1,9 @@
 namespace CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Inspectors
 {
     /// <summary>
-    /// Edits a boolean.
+    /// Edits a boolean (or a boolean that may be unset).
     /// </summary>
-    public class CheckBoxEditorViewModel : EditorBase<bool>, ILabelledInspector
+    public class CheckBoxEditorViewModel : EditorBase<bool?>, ILabelledInspector
     {
     }
 }

@@ -20,6 +20,7 @@ namespace CYVIVEX.WPF.Gemini.Modules.Shell.ViewModels
     {
         private readonly BindableCollection<ITool> _tools = new BindableCollection<ITool>();
         private ILayoutItem _activeLayoutItem;
+        private ITool _activeTool;
         private IList<MenuItemViewModel> _mainMenu;
         private IList<ToolBarViewModel> _toolBars;
 
@@ -84,6 +85,24 @@ namespace CYVIVEX.WPF.Gemini.Modules.Shell.ViewModels
         }
 
         /// <summary>
+        /// The tool the tool panel shows: the one last shown (or picked by its tab, which makes it the active
+        /// layout item), whichever document is active.
+        /// </summary>
+        public ITool ActiveTool
+        {
+            get { return _activeTool; }
+            set
+            {
+                if (ReferenceEquals(_activeTool, value))
+                    return;
+                _activeTool = value;
+                NotifyOfPropertyChange(() => ActiveTool);
+                if (value != null)
+                    ActiveLayoutItem = value;
+            }
+        }
+
+        /// <summary>
         /// The document the conductor activates (also by its tab) becomes the active layout item.
         /// </summary>
         protected override void OnActivationProcessed(IDocument item, bool success)
@@ -99,7 +118,7 @@ namespace CYVIVEX.WPF.Gemini.Modules.Shell.ViewModels
         }
 
         /// <summary>
-        /// Adds the tool once, makes it visible and selected, and makes it the active layout item.
+        /// Adds the tool once, makes it visible and selected, the tool panel's tool and the active layout item.
         /// </summary>
         public void ShowTool(ITool model)
         {
@@ -107,6 +126,7 @@ namespace CYVIVEX.WPF.Gemini.Modules.Shell.ViewModels
                 _tools.Add(model);
             model.IsVisible = true;
             model.IsSelected = true;
+            ActiveTool = model;
             ActiveLayoutItem = model;
         }
 
