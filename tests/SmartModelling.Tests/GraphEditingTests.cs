@@ -1,13 +1,12 @@
 using System;
 using System.Linq;
-using System.Runtime.Serialization;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.UI.Common.DragDrop;
 using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector;
 using CYVIVEX.SmartModelling.UI.Interfaces;
-using CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels;
 using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels;
 using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Modules.Pickers;
@@ -46,8 +45,8 @@ namespace SmartModelling.Tests
 
         static GraphEditingTests()
         {
-            // As in ModellingTests: Mono fails the first graph class it sets up on a WPF parameter.
-            try { FormatterServices.GetUninitializedObject(typeof(ApplicationGraphViewModel)); } catch (TypeLoadException) { }
+            // ModellingTests' set-up: Mono fails the first graph class it sets up on a WPF parameter.
+            RuntimeHelpers.RunClassConstructor(typeof(ModellingTests).TypeHandle);
         }
 
         public GraphEditingTests()
