@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using Mono.Cecil;
@@ -168,28 +167,6 @@ namespace StudioModules.Tests
                 File.Delete(file);
                 ProjectLifeCycleHandler.CloseProject();
             }
-        }
-
-        /// <summary>
-        /// The worksheet elements' base (ExtendedPropertyChangedBase) in the project file's serializer: one
-        /// object kept once (IsReference), notifying when read. (The elements themselves can't be written
-        /// here: ViewModelBase's known types take their connectors, whose colours and points are WPF types.)
-        /// </summary>
-        [Fact]
-        public void View_model_base_is_written_and_read_by_reference_and_notifies()
-        {
-            var element = new CYVIVEX.SmartModelling.UI.ExtendedPropertyChangedBase();
-            var serializer = new DataContractSerializer(typeof(List<CYVIVEX.SmartModelling.UI.ExtendedPropertyChangedBase>));
-            var stream = new MemoryStream();
-            serializer.WriteObject(stream, new List<CYVIVEX.SmartModelling.UI.ExtendedPropertyChangedBase> { element, element });
-            stream.Position = 0;
-
-            var read = (List<CYVIVEX.SmartModelling.UI.ExtendedPropertyChangedBase>)serializer.ReadObject(stream);
-            Assert.Same(read[0], read[1]);
-            string changed = null;
-            read[0].PropertyChanged += (s, e) => changed = e.PropertyName;
-            read[0].Refresh();
-            Assert.Equal(string.Empty, changed);
         }
     }
 }

@@ -5,8 +5,9 @@ namespace CYVIVEX.SmartModelling.UI.Common.DragDrop
 {
     /// <summary>
     /// Set on a list or tree (DragSource.IsEnabled="True"), pressing the left button on one of its items and
-    /// moving starts dragging the item (the data context of what was pressed) when it is IDragable: the item is put in the drag data under each of its
-    /// DataType types, as the drop targets ask for it. Dropped as a move, it is removed from its source.
+    /// moving starts dragging the item (the data context of what was pressed) when it is IDragable: the item
+    /// is put in the drag data under each of its DataType types, as the drop targets ask for it. Dropped as a
+    /// move, it is removed from its source.
     /// </summary>
     public static class DragSource
     {
@@ -53,11 +54,13 @@ namespace CYVIVEX.SmartModelling.UI.Common.DragDrop
             if (e.LeftButton != MouseButtonState.Pressed || start == null)
                 return;
             Vector moved = e.GetPosition(list) - start.Value;
-            if (System.Math.Abs(moved.X) < SystemParameters.MinimumHorizontalDragDistance && System.Math.Abs(moved.Y) < SystemParameters.MinimumVerticalDragDistance)
+            if (System.Math.Abs(moved.X) < SystemParameters.MinimumHorizontalDragDistance
+                && System.Math.Abs(moved.Y) < SystemParameters.MinimumVerticalDragDistance)
                 return;
             list.SetValue(StartPointProperty, null);
 
-            var dragable = ((e.OriginalSource as FrameworkElement)?.DataContext ?? (e.OriginalSource as FrameworkContentElement)?.DataContext) as IDragable;
+            var dragable = ((e.OriginalSource as FrameworkElement)?.DataContext
+                ?? (e.OriginalSource as FrameworkContentElement)?.DataContext) as IDragable;
             if (dragable == null)
                 return;
             var data = new DataObject();

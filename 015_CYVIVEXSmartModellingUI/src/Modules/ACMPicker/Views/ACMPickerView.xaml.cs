@@ -1,8 +1,8 @@
 using System.Windows;
-using CYVIVEX.SmartModelling.UI.Modules.Pickers;
 using System.Windows.Controls;
 
 using CYVIVEX.SmartModelling.UI.Modules.ACMPicker.ViewModels;
+using CYVIVEX.SmartModelling.UI.Modules.Pickers;
 
 namespace CYVIVEX.SmartModelling.UI.Modules.ACMPicker.Views
 {
