@@ -53,7 +53,8 @@ namespace SmartModelling.Tests
         {
             PlatformProvider.Current = new InlinePlatform();
             SmartModelerUIService.EventAggregator = new EventAggregator();
-            IoC.GetInstance = (type, key) => type == typeof(IProgress) ? _progress : type == typeof(IShell) ? _shell : type == typeof(IInspectorTool) ? (object)_inspector : null;
+            IoC.GetInstance = (type, key) =>
+                type == typeof(IProgress) ? _progress : type == typeof(IShell) ? _shell : type == typeof(IInspectorTool) ? (object)_inspector : null;
             ((IActivate)_shell).ActivateAsync().Wait();
         }
 

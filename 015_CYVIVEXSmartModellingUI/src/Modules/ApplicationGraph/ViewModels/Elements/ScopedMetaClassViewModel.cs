@@ -184,8 +184,9 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements
         /// </summary>
         public void RemoveScopedProperty(ScopedMetaPropertyViewModel property)
         {
-            IoC.Get<IShell>().ActiveItem.UndoRedoManager.ExecuteAction(new RemoveScopedMetaProperty(Worksheet as GraphViewModel, this, property.SmartModel,
-                SmartModel.ScopedProperties.IndexOf(property.SmartModel), RefreshElement));
+            var index = SmartModel.ScopedProperties.IndexOf(property.SmartModel);
+            IoC.Get<IShell>().ActiveItem.UndoRedoManager.ExecuteAction(
+                new RemoveScopedMetaProperty(Worksheet as GraphViewModel, this, property.SmartModel, index, RefreshElement));
         }
 
         private static void RefreshElement(ElementViewModel element, ElementViewModel parent, int index)

@@ -272,7 +272,8 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements
         /// </summary>
         public void Exempt(SMClassification classification)
         {
-            IoC.Get<IShell>().ActiveItem.UndoRedoManager.ExecuteAction(new ExemptClassification(Worksheet as GraphViewModel, this, classification, Refresh));
+            IoC.Get<IShell>().ActiveItem.UndoRedoManager.ExecuteAction(
+                new ExemptClassification(Worksheet as GraphViewModel, this, classification, Refresh));
         }
 
         #endregion
