@@ -14,9 +14,11 @@ namespace CYVIVEX.Tests.Data
     // The class types the definitions give decide the kernel type the data layer makes their objects of.
     public class MetaClassTypeTests
     {
-        // Exposes the definitions' own step that makes the default view, context and application.
+        // Exposes the definitions' own steps that store the system relations and make the default view, context and
+        // application, as UpdateSystemContent runs them.
         class Definitions : SystemDefinitions_V480a
         {
+            public void Relations(CYVIVEXEnvironment environment) => DefineSystemRelations(environment);
             public void Defaults(CYVIVEXEnvironment environment) => DefineCustomDefaultObjects(environment);
         }
 
@@ -38,11 +40,13 @@ namespace CYVIVEX.Tests.Data
             factory.Setup(f => f.CreateInstance(It.IsAny<MetaClass>(), It.IsAny<Guid?>())).Returns((MetaClass mc, Guid? id) => stored[id ?? Guid.NewGuid()] = dataLayer.CreateInstance(mc, id));
             environment.BeginInit();
             environment.EndInit(true);
-            var relation = (Relationship)environment.GetSystemMetaClass(SystemObjects.RelationshipMetaClass).CreateNewInstance(SystemDefinitions_V400.SYSREL_A2CT_GUID);
-            relation.SetLinkedObject(SystemStrings.CTX_SOURCECLASS, environment.GetSystemMetaClass(SystemObjects.ApplicationMetaClass));
-            relation.SetLinkedObject(SystemStrings.CTX_DESTINATIONCLASS, environment.GetSystemMetaClass(SystemObjects.ContextMetaClass));
-            relation.SetLinkedObject(SystemStrings.CTX_RELATIONDATACLASS, classes.OfType<ApplicationContextRelationDataMetaClass>().Single());
-            factory.Setup(f => f.RelationsByMetaClass(It.IsAny<MetaClass>())).Returns(new CYVIVEXClassList<Relationship> { relation });
+            definitions.Relations(environment);
+            factory.Setup(f => f.RelationsByMetaClass(It.IsAny<MetaClass>())).Returns((MetaClass mc) =>
+            {
+                var relations = new CYVIVEXClassList<Relationship>();
+                relations.AddRange(stored.Values.OfType<Relationship>().Where(r => r.TargetTypeLeft == mc));
+                return relations;
+            });
 
             definitions.Defaults(environment);
 

@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using CYVIVEX.Content.ACM;
 using CYVIVEX.Data;
 using CYVIVEX.Data.SystemDefinitions;
 using CYVIVEX.Kernel;
@@ -11,8 +8,8 @@ using Xunit;
 
 namespace CYVIVEX.Tests.Data
 {
-    // A start that adapts nothing: the system relations are stored records, found only through the
-    // system object assignments the definitions register.
+    // A start that adapts nothing: the system objects are found only through the system object
+    // assignments the definitions register.
     public class SystemObjectAssignmentTests
     {
         readonly Mock<IUBIKDataFactory> factory = new Mock<IUBIKDataFactory>() { DefaultValue = DefaultValue.Mock };
@@ -63,37 +60,6 @@ namespace CYVIVEX.Tests.Data
             factory.Setup(f => f.GetBaseObject(It.IsAny<MetaClass>(), list.UID)).Returns(list);
             var configuration = MainSystemMetaProperties.DefineSystemMetaProperties(environment).Single(p => p.UID == MainSystemMetaProperties.PROPERTY_UID_CONFIGURATION);
             Assert.Same(list, configuration.SelectiveList);
-        }
-
-        [Fact]
-        public void AnApplicationFindsItsContextsThroughTheRegisteredSystemObjects()
-        {
-            var stored = new Dictionary<Guid, BaseClass>();
-            factory.Setup(f => f.MetaClass(It.IsAny<Guid>())).Returns((Guid id) => classes.FirstOrDefault(mc => mc.UID == id));
-            factory.Setup(f => f.GetBaseObject(It.IsAny<MetaClass>(), It.IsAny<Guid>())).Returns((MetaClass mc, Guid id) => stored.TryGetValue(id, out var o) ? o : null);
-            factory.Setup(f => f.CreateInstance(It.IsAny<MetaClass>(), It.IsAny<Guid?>())).Returns((MetaClass mc, Guid? id) =>
-            {
-                var o = (BaseClass)Activator.CreateInstance(mc.GetRuntimeType());
-                if (id != null) typeof(BaseClass).GetMethod("SetUID", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { id.Value });
-                return o;
-            });
-            environment.BeginInit();
-            environment.EndInit(true);
-
-            // The application-context relation as the definitions store it.
-            var relation = (Relationship)environment.GetSystemMetaClass(SystemObjects.RelationshipMetaClass).CreateNewInstance(SystemDefinitions_V400.SYSREL_A2CT_GUID);
-            relation.SetLinkedObject(SystemStrings.CTX_SOURCECLASS, environment.GetSystemMetaClass(SystemObjects.ApplicationMetaClass));
-            relation.SetLinkedObject(SystemStrings.CTX_DESTINATIONCLASS, environment.GetSystemMetaClass(SystemObjects.ContextMetaClass));
-            relation.SetLinkedObject(SystemStrings.CTX_RELATIONDATACLASS, classes.OfType<ApplicationContextRelationDataMetaClass>().Single());
-            stored.Add(relation.UID, relation);
-            factory.Setup(f => f.RelationsByMetaClass(It.IsAny<MetaClass>())).Returns(new CYVIVEXClassList<Relationship> { relation });
-
-            var application = (ApplicationContext)environment.GetSystemMetaClass(SystemObjects.APPLICATION).CreateNewInstance();
-            var context = (Context)environment.GetSystemMetaClass(SystemObjects.CONTEXT).CreateNewInstance();
-            application.AddRelation(environment.GetSystemRelation(SystemObjects.RESOLVE), context);
-
-            Assert.Same(context, Assert.Single(application.Contexts()));
-            Assert.Same(context, application.Context(context.UID));
         }
     }
 }

@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CYVIVEX.Data;
+using CYVIVEX.Data.DynamicLiveMode;
+using CYVIVEX.Data.SystemDefinitions;
+using CYVIVEX.Kernel;
+using Moq;
+using Xunit;
+
+namespace CYVIVEX.Tests.Data
+{
+    // A new database as the data layer sets it up: the system classes the definitions register, objects made by
+    // the data layer's own CreateInstance and saved records kept as a database would keep them.
+    public class SetUpRelationsAndPreloadTests
+    {
+        // Exposes the definitions' relation step, as UpdateSystemContent runs it.
+        class Definitions : SystemDefinitions_V480a
+        {
+            public void Relations(CYVIVEXEnvironment environment) => DefineSystemRelations(environment);
+        }
+
+        readonly Mock<IUBIKDataFactory> factory = new Mock<IUBIKDataFactory>() { DefaultValue = DefaultValue.Mock };
+        readonly CYVIVEXEnvironment environment;
+        readonly Definitions definitions = new Definitions();
+        readonly CYVIVEXClassList<MetaClass> classes;
+        readonly Dictionary<Guid, BaseClass> stored = new Dictionary<Guid, BaseClass>();
+        readonly List<BaseClass> saved = new List<BaseClass>();
+
+        public SetUpRelationsAndPreloadTests()
+        {
+            environment = new CYVIVEXEnvironment(factory.Object, 0);
+            definitions.DefineDefaultSystemStrings(environment);
+            classes = definitions.DefineSystemMetaClasses(environment);
+            var properties = definitions.DefineSystemMetaProperties(environment);
+            foreach (BaseClass systemObject in classes.Cast<BaseClass>().Union(properties).Union(definitions.DefineSystemSelectiveLists(environment)))
+                environment.AddSystemObject(systemObject);
+            var dataLayer = new DLMUBIKDataFactory();
+            factory.Setup(f => f.Environment).Returns(environment);
+            factory.Setup(f => f.MetaClass(It.IsAny<Guid>())).Returns((Guid id) => classes.FirstOrDefault(mc => mc.UID == id));
+            factory.Setup(f => f.GetBaseObject(It.IsAny<MetaClass>(), It.IsAny<Guid>()))
+                .Returns((MetaClass mc, Guid id) => stored.TryGetValue(id, out var o) ? o : null);
+            factory.Setup(f => f.CreateInstance(It.IsAny<MetaClass>(), It.IsAny<Guid?>()))
+                .Returns((MetaClass mc, Guid? id) => stored[id ?? Guid.NewGuid()] = dataLayer.CreateInstance(mc, id));
+            factory.Setup(f => f.UpdateRecords(It.IsAny<IUpdateRecordItem[]>(), out It.Ref<CYVIVEXClassList<BaseClass>>.IsAny))
+                .Returns((IUpdateRecordItem[] records, CYVIVEXClassList<BaseClass> conflicts) =>
+            {
+                saved.AddRange(records.Select(r => r.DataObject));
+                return true;
+            });
+            environment.BeginInit();
+            environment.EndInit(true);
+        }
+
+        // The relation step runs through (the query relation's template slot is the relation class's RELATIONDATA) and
+        // stores the later relations too; the meta class to action relation of V460a gets its data class as the others do.
+        [Fact]
+        public void TheRelationStepStoresTheRelationsWithTheirDataTemplateClasses()
+        {
+            definitions.Relations(environment);
+
+            var query = environment.GetSystemRelation(SystemObjects.Query_to_QueryItem_Relation);
+            Assert.Contains(query, saved);
+            Assert.Same(classes.OfType<QueryItemRelationDataMetaClass>().Single().Inheritance, query.DataMetaClassType);
+            Assert.Same(classes.OfType<ScopeMetaPropertyRelationDataTemplateMetaClass>().Single(),
+                environment.GetSystemRelation(SystemObjects.ScopeMetaPropertyList).DataMetaClassType);
+            Assert.Contains(environment.GetSystemRelation(SystemObjects.ApplicationContext), saved);
+            var action = environment.GetSystemRelation(SystemObjects.RelationMetaClassMC2RU_LeftRightToMETAACTION);
+            Assert.Contains(action, saved);
+            Assert.Same(classes.OfType<MetaClassActionRelationDataMetaClass>().Single(), action.DataMetaClass);
+        }
+    }
+}
