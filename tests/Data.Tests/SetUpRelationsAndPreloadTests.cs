@@ -5,6 +5,7 @@ using CYVIVEX.Data;
 using CYVIVEX.Data.DynamicLiveMode;
 using CYVIVEX.Data.SystemDefinitions;
 using CYVIVEX.Kernel;
+using CYVIVEX.Kernel.Attributes;
 using Moq;
 using Xunit;
 
@@ -68,6 +69,43 @@ namespace CYVIVEX.Tests.Data
             var action = environment.GetSystemRelation(SystemObjects.RelationMetaClassMC2RU_LeftRightToMETAACTION);
             Assert.Contains(action, saved);
             Assert.Same(classes.OfType<MetaClassActionRelationDataMetaClass>().Single(), action.DataMetaClass);
+        }
+
+        // A read of three document proxies: the data layer's preload reads their proxy attributes and their other
+        // attributes under the attribute classes the definitions register, and each proxy keeps its own.
+        [Fact]
+        public void AReadOfThreeObjectsKeepsTheirAttributes()
+        {
+            var proxyClass = classes.OfType<DocumentProxyMetaClass>().Single();
+            var proxies = Enumerable.Range(0, 3).Select(i => (RelationalObject)proxyClass.CreateNewInstance()).ToList();
+            var attributes = new List<CYVIVEXAttribute>();
+            foreach (var (proxy, day) in proxies.Select((p, i) => (p, new DateTime(2026, 3, 2 + i))))
+            {
+                attributes.Add(Attribute(SystemObjects.PROXYATTRIBUTE, proxy, "IMP_KEY", day));
+                attributes.Add(Attribute(SystemObjects.ATTRIBUTE, proxy, "IMPORT_FILE_HASH", day.AddHours(1)));
+            }
+            // A database answers the attributes of the class asked for and of the classes derived from it.
+            factory.Setup(f => f.AttributesByOwner(It.IsAny<MetaClass>(), It.IsAny<RelationalObject[]>()))
+                .Returns((MetaClass mc, RelationalObject[] owners) =>
+            {
+                var list = new CYVIVEXClassList<CYVIVEXAttribute>();
+                list.AddRange(attributes.Where(a => (a.MetaClass == mc || a.MetaClass.Inheritance == mc) && owners.Contains(a.Owner)));
+                return list;
+            });
+
+            new DataPreloadManager_V250(factory.Object).PreLoadDataForNewInstances(proxies);
+
+            var kept = proxies.SelectMany(p => new[] { p["IMP_KEY"], p["IMPORT_FILE_HASH"] })
+                .Select(p => p.TryGetAttributeValue("VTS", out DateTime? validated) ? validated : null);
+            Assert.Equal(attributes.Select(a => a.ValidationTimestamp), kept);
+        }
+
+        CYVIVEXAttribute Attribute(SystemObjects attributeClass, RelationalObject owner, string property, DateTime validated)
+        {
+            var attribute = (CYVIVEXAttribute)environment.GetSystemMetaClass(attributeClass).CreateNewInstance();
+            attribute.Initialize(owner, owner.MetaClass.GetMetaProperty(property), 0);
+            attribute.ValidationTimestamp = validated;
+            return attribute;
         }
     }
 }
