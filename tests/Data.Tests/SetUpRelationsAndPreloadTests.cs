@@ -71,6 +71,22 @@ namespace CYVIVEX.Tests.Data
             Assert.Same(classes.OfType<MetaClassActionRelationDataMetaClass>().Single(), action.DataMetaClass);
         }
 
+        // A relation made with a data template class (as the studio makes one) gets its per-link data class when saved, made
+        // by the class the definitions register for new meta classes and derived from the template.
+        [Fact]
+        public void ANewRelationGetsItsDataClassDerivedFromItsTemplate()
+        {
+            var template = environment.GetSystemMetaClass(SystemObjects.RelationDataMetaClass);
+            var relation = (Relationship)environment.GetSystemMetaClass(SystemObjects.RelationMetaClass).CreateNewInstance();
+            relation.Name = "REL_PUMP_MOTOR";
+            relation.DataMetaClassType = template;
+
+            relation.Save();
+
+            Assert.Same(template, relation.DataMetaClass.Inheritance);
+            Assert.Equal("REL_PUMP_MOTOR", relation.DataMetaClass.Name);
+        }
+
         // A read of three document proxies: the data layer's preload reads their proxy attributes and their other
         // attributes under the attribute classes the definitions register, and each proxy keeps its own.
         [Fact]
