@@ -1,7 +1,9 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using CYVIVEX.Content;
 using CYVIVEX.Data;
 using CYVIVEX.Kernel;
@@ -120,23 +122,37 @@ namespace CYVIVEX.Tests.WebService
             Assert.True(sessions.CreateToken("test_satellite", "test_login", null, "pw", "MRO", "PLANT", null, true).OK);
         }
 
+        // Each day's figures are the session analyser's: the sessions licensed on that day (one licensed over midnight counts on
+        // both), their logins, the most open at once and the average time to the licence expiry.
         [Fact]
-        public void Session_details_give_the_figures_of_a_day()
+        public void Session_details_give_the_analysers_figures_of_each_day()
         {
-            var mobile = Define(SystemObjects.CYVIVEX_MOBILE_SESSION, () => new CYVIVEXMobileSession(), ("LOGINTS", PropertyTypes.DateTime), ("LOGOUTTS", PropertyTypes.DateTime), ("LOGINNAME", PropertyTypes.String));
+            var mobile = Define(SystemObjects.CYVIVEX_MOBILE_SESSION, () => new CYVIVEXMobileSession(), ("LOGINTS", PropertyTypes.DateTime),
+                ("LICENSE_EXPIRE_TS", PropertyTypes.DateTime), ("LOGINNAME", PropertyTypes.String));
             var day = new DateTime(2026, 3, 2);
-            foreach (var (login, from, to) in new[] { ("anna", 8, 10), ("ben", 9, 11), ("anna", 12, 13) })
+            foreach (var (login, from, to) in new[] { ("anna", 8, 10), ("ben", 9, 11), ("ben", 22, 26), ("anna", 36, 37) })
             {
                 var session = mobile.CreateTemporaryInstance();
                 session.TrySetValue("LOGINTS", day.AddHours(from));
-                session.TrySetValue("LOGOUTTS", day.AddHours(to));
+                session.TrySetValue("LICENSE_EXPIRE_TS", day.AddHours(to));
                 session.TrySetValue("LOGINNAME", login);
                 stored.Add(session);
             }
+            // The database answers the sessions that meet the query's time criteria.
+            factory.Setup(f => f.ExecuteContentQuery(It.Is<Query>(q => q.FilterClass == mobile))).Returns((Query query) =>
+            {
+                var criteria = ((IEnumerable)typeof(Query).GetMethod("PropertySearchDescritors", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(query, null)).Cast<IQueryPropertyDescriptor>().ToList();
+                var list = new CYVIVEXClassList<BaseClass>();
+                list.AddRange(stored.Where(r => r.MetaClass == mobile && criteria.All(c => r.TryGetValue(c.Name, out object value)
+                    && Math.Sign(Comparer.Default.Compare(value, c.Value)) == (c.SearchOperator == QuerySearchItemOperator.LowerThan ? -1 : 1))));
+                return list;
+            });
 
-            var figures = Assert.Single(new CYVIVEXSessionManager(environment, false).SessionDetails(day, day));
+            var figures = new CYVIVEXSessionManager(environment, false).SessionDetails(day, day.AddDays(1))
+                .Select(d => (d.Day, d.Logins, d.Sessions, d.Concurrent, d.AverageSessionDuration));
 
-            Assert.Equal((day, 2, 3, 2, 100.0), (figures.Day, figures.Logins, figures.Sessions, figures.Concurrent, figures.AverageSessionDuration));
+            Assert.Equal(new[] { (day, 2, 3, 2, 160.0), (day.AddDays(1), 2, 2, 1, 150.0) }, figures);
         }
 
         [Fact]

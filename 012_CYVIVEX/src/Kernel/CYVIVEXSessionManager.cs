@@ -97,32 +97,18 @@ namespace CYVIVEX.Kernel
         }
 
         /// <summary>
-        /// Daily figures of the mobile sessions logged in from the first day to the last (whole days): distinct
-        /// logins, sessions, the most sessions open at once and the average duration in minutes (open sessions count
-        /// until now).
+        /// Daily figures of the mobile sessions from the first day to the last (whole days), each day's from the session
+        /// analyser: distinct logins, sessions, the most sessions open at once and the average duration in minutes (to the
+        /// licence expiry).
         /// </summary>
         public virtual List<ConcurrentSessionInformation> SessionDetails(DateTime dayFrom, DateTime dayTo)
         {
             List<ConcurrentSessionInformation> result = new List<ConcurrentSessionInformation>();
-            MetaClass mc = CYVIVEXMobileSession.SystemMetaClass(Environment);
-            if (mc == null || !Environment.TryGetSystemString(SystemStrings.LOGINTS, out string loginTS))
+            for (DateTime day = dayFrom.Date; day <= dayTo.Date; day = day.AddDays(1))
             {
-                return result;
-            }
-            Query query = Query.CreateTemporaryInstance(Environment, mc);
-            query.AddSearchCriterion<DateTime>(loginTS, -1, dayFrom.Date, QuerySearchItemOperator.GreaterAndEqualThan, true);
-            query.AddSearchCriterion<DateTime>(loginTS, -1, dayTo.Date.AddDays(1), QuerySearchItemOperator.LowerThan, true);
-            List<CYVIVEXMobileSession> sessions = query.Evaluate().OfType<CYVIVEXMobileSession>().Where(s => s.LoginTimeStamp != null).ToList();
-            foreach (var day in sessions.GroupBy(s => s.LoginTimeStamp.Value.Date).OrderBy(d => d.Key))
-            {
-                result.Add(new ConcurrentSessionInformation
-                {
-                    Day = day.Key,
-                    Logins = day.Select(s => s.LoginID).Distinct().Count(),
-                    Sessions = day.Count(),
-                    Concurrent = day.Max(s => sessions.Count(o => o.LoginTimeStamp <= s.LoginTimeStamp && (o.LogoutTimeStamp ?? DateTime.Now) > s.LoginTimeStamp)),
-                    AverageSessionDuration = day.Average(s => ((s.LogoutTimeStamp ?? DateTime.Now) - s.LoginTimeStamp.Value).TotalMinutes)
-                });
+                SessionStats stats = MobileSessionAnalyzer.Analyze(Environment, day);
+                result.Add(new ConcurrentSessionInformation { Day = day, Logins = stats.TotalUsers, Sessions = stats.TotalSessions,
+                    Concurrent = stats.MaxParallelSessions, AverageSessionDuration = stats.AverageSessionDuration.TotalMinutes });
             }
             return result;
         }
