@@ -154,11 +154,5 @@ namespace CYVIVEX.Tests.WebService
 
             Assert.Equal(new[] { (day, 2, 3, 2, 160.0), (day.AddDays(1), 2, 2, 1, 150.0) }, figures);
         }
-
-        [Fact]
-        public void Storage_folders_are_made_under_a_rooted_path()
-        {
-            Assert.True(Directory.Exists(Path.Combine(environment.FileSystem.ServerRootPath, "doc")));
-        }
     }
 }

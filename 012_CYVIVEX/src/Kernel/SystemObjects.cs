@@ -373,8 +373,9 @@ namespace CYVIVEX.Kernel
     OCRSCANQUERY = 254,
     ICON = 255,
     /// <summary>
-    /// Names the data layer (008) uses: the members above under the names its files use, then
-    /// the ones only the data layer uses.
+    /// Names the data layer (008) uses, most of them aliases of the members above (by their use,
+    /// under the names its files use); those with numbers of their own (from 300) are values only
+    /// the data layer has.
     /// </summary>
     ACMVisibilitySelectiveList = SYSLIST_ACM_VISIBILITY,
     AbstractScopeMetaClass = ABSTRACT_SCOPE,

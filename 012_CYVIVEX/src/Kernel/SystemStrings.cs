@@ -816,8 +816,9 @@ namespace CYVIVEX.Kernel
     EXP_MAX_SYSMP_UID = 1223,
     VALUE_TYPE = 220,
     /// <summary>
-    /// Names the data layer (008) uses: the members above under the names its files use, then
-    /// the ones only the data layer uses.
+    /// Names the data layer (008) uses, most of them aliases of the members above (by their use,
+    /// under the names its files use); those with numbers of their own (from 1300) are values only
+    /// the data layer has.
     /// </summary>
     ACMVISIBILITY = ACM_VISIBILITY,
     ATT_ATTRIBUT_OBJECTID = OWNER,
