@@ -816,8 +816,9 @@ namespace CYVIVEX.Kernel
     EXP_MAX_SYSMP_UID = 1223,
     VALUE_TYPE = 220,
     /// <summary>
-    /// Names the data layer (008) uses: the members above under the names its files use, then
-    /// the ones only the data layer uses.
+    /// Names the data layer (008) uses, most of them aliases of the members above (by their use,
+    /// under the names its files use); those with numbers of their own (from 1300) are values only
+    /// the data layer has.
     /// </summary>
     ACMVISIBILITY = ACM_VISIBILITY,
     ATT_ATTRIBUT_OBJECTID = OWNER,
@@ -838,7 +839,7 @@ namespace CYVIVEX.Kernel
     CUSTOMIZED_METACLASS_UID = CUSTOM_SYSOBJECT_METAUID,
     CUSTOMIZED_UID = CUSTOM_SYSOBJECTUID,
     DELETE_CONFIG = ACM_DELETE_CONFIGURATION,
-    Data = RELATIONDATA,
+    Data = RELATIONDATAMETACLASS,
     Description = DESCRIPTION,
     EXPORT_DELETE_STATUS = PROXY_EXPORT_DELETE_STATUS,
     EXPORT_HASH = PROXY_EXPORT_HASH,
@@ -895,7 +896,7 @@ namespace CYVIVEX.Kernel
     CTX_DESTINATIONCLASS = TARGETTYPERIGHT,
     CTX_RELATIONDATACLASS = RELATIONDATAMETACLASS,
     CTX_SOURCECLASS = TARGETTYPELEFT,
-    CTX_TARGETDATACLASS = 1311,
+    CTX_TARGETDATACLASS = RELATIONDATA,
     Component = 1312,
     Copies = 1313,
     DeviceToken = 1314,
@@ -904,7 +905,7 @@ namespace CYVIVEX.Kernel
     DisplayObject_OperatingSystem = 1317,
     DisplayObject_SortOrder = 1318,
     Email = 1319,
-    FILTEROBJECT = 1320,
+    FILTEROBJECT = FILTERMETACLASS,
     FULLPATH = 1321,
     FileDate = 1322,
     FileSize = 1323,
@@ -934,7 +935,7 @@ namespace CYVIVEX.Kernel
     ProcessId = 1347,
     REFERENCED_METACLASS = 1348,
     Relation_FirstRole = TARGETTYPELEFT,
-    Relation_RelationInheritanceMetaClass = 1350,
+    Relation_RelationInheritanceMetaClass = RELATIONDATA,
     Relation_SecondRole = TARGETTYPERIGHT,
     SESSION = 1352,
     ScheduleTime = 1353,

@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CYVIVEX.Data;
+using CYVIVEX.Data.DynamicLiveMode;
+using CYVIVEX.Data.SystemDefinitions;
+using CYVIVEX.Kernel;
+using CYVIVEX.Kernel.Attributes;
+using Moq;
+using Xunit;
+
+namespace CYVIVEX.Tests.Data
+{
+    // A new database as the data layer sets it up: the system classes the definitions register, objects made by
+    // the data layer's own CreateInstance and saved records kept as a database would keep them.
+    public class SetUpRelationsAndPreloadTests
+    {
+        // Exposes the definitions' relation step, as UpdateSystemContent runs it.
+        class Definitions : SystemDefinitions_V480a
+        {
+            public void Relations(CYVIVEXEnvironment environment) => DefineSystemRelations(environment);
+        }
+
+        readonly Mock<IUBIKDataFactory> factory = new Mock<IUBIKDataFactory>() { DefaultValue = DefaultValue.Mock };
+        readonly CYVIVEXEnvironment environment;
+        readonly Definitions definitions = new Definitions();
+        readonly CYVIVEXClassList<MetaClass> classes;
+        readonly Dictionary<Guid, BaseClass> stored = new Dictionary<Guid, BaseClass>();
+        readonly List<BaseClass> saved = new List<BaseClass>();
+
+        public SetUpRelationsAndPreloadTests()
+        {
+            environment = new CYVIVEXEnvironment(factory.Object, 0);
+            definitions.DefineDefaultSystemStrings(environment);
+            classes = definitions.DefineSystemMetaClasses(environment);
+            var properties = definitions.DefineSystemMetaProperties(environment);
+            foreach (BaseClass systemObject in classes.Cast<BaseClass>().Union(properties).Union(definitions.DefineSystemSelectiveLists(environment)))
+                environment.AddSystemObject(systemObject);
+            var dataLayer = new DLMUBIKDataFactory();
+            factory.Setup(f => f.Environment).Returns(environment);
+            factory.Setup(f => f.MetaClass(It.IsAny<Guid>())).Returns((Guid id) => classes.FirstOrDefault(mc => mc.UID == id));
+            factory.Setup(f => f.GetBaseObject(It.IsAny<MetaClass>(), It.IsAny<Guid>()))
+                .Returns((MetaClass mc, Guid id) => stored.TryGetValue(id, out var o) ? o : null);
+            factory.Setup(f => f.CreateInstance(It.IsAny<MetaClass>(), It.IsAny<Guid?>()))
+                .Returns((MetaClass mc, Guid? id) => stored[id ?? Guid.NewGuid()] = dataLayer.CreateInstance(mc, id));
+            factory.Setup(f => f.UpdateRecords(It.IsAny<IUpdateRecordItem[]>(), out It.Ref<CYVIVEXClassList<BaseClass>>.IsAny))
+                .Returns((IUpdateRecordItem[] records, CYVIVEXClassList<BaseClass> conflicts) =>
+            {
+                saved.AddRange(records.Select(r => r.DataObject));
+                return true;
+            });
+            environment.BeginInit();
+            environment.EndInit(true);
+        }
+
+        // The relation step runs through (the query relation's template slot is the relation class's RELATIONDATA) and
+        // stores the later relations too; the meta class to action relation of V460a gets its data class as the others do.
+        [Fact]
+        public void TheRelationStepStoresTheRelationsWithTheirDataTemplateClasses()
+        {
+            definitions.Relations(environment);
+
+            var query = environment.GetSystemRelation(SystemObjects.Query_to_QueryItem_Relation);
+            Assert.Contains(query, saved);
+            Assert.Same(classes.OfType<QueryItemRelationDataMetaClass>().Single().Inheritance, query.DataMetaClassType);
+            Assert.Same(classes.OfType<ScopeMetaPropertyRelationDataTemplateMetaClass>().Single(),
+                environment.GetSystemRelation(SystemObjects.ScopeMetaPropertyList).DataMetaClassType);
+            Assert.Contains(environment.GetSystemRelation(SystemObjects.ApplicationContext), saved);
+            var action = environment.GetSystemRelation(SystemObjects.RelationMetaClassMC2RU_LeftRightToMETAACTION);
+            Assert.Contains(action, saved);
+            Assert.Same(classes.OfType<MetaClassActionRelationDataMetaClass>().Single(), action.DataMetaClass);
+        }
+
+        // A relation made with a data template class (as the studio makes one) gets its per-link data class when saved, made
+        // by the class the definitions register for new meta classes and derived from the template.
+        [Fact]
+        public void ANewRelationGetsItsDataClassDerivedFromItsTemplate()
+        {
+            var template = environment.GetSystemMetaClass(SystemObjects.RelationDataMetaClass);
+            var relation = (Relationship)environment.GetSystemMetaClass(SystemObjects.RelationMetaClass).CreateNewInstance();
+            relation.Name = "REL_PUMP_MOTOR";
+            relation.DataMetaClassType = template;
+
+            relation.Save();
+
+            Assert.Same(template, relation.DataMetaClass.Inheritance);
+            Assert.Equal("REL_PUMP_MOTOR", relation.DataMetaClass.Name);
+        }
+
+        // A read of three document proxies: the data layer's preload reads their proxy attributes and their other
+        // attributes under the attribute classes the definitions register, and each proxy keeps its own.
+        [Fact]
+        public void AReadOfThreeObjectsKeepsTheirAttributes()
+        {
+            var proxyClass = classes.OfType<DocumentProxyMetaClass>().Single();
+            var proxies = Enumerable.Range(0, 3).Select(i => (RelationalObject)proxyClass.CreateNewInstance()).ToList();
+            var attributes = new List<CYVIVEXAttribute>();
+            foreach (var (proxy, day) in proxies.Select((p, i) => (p, new DateTime(2026, 3, 2 + i))))
+            {
+                attributes.Add(Attribute(SystemObjects.PROXYATTRIBUTE, proxy, "IMP_KEY", day));
+                attributes.Add(Attribute(SystemObjects.ATTRIBUTE, proxy, "IMPORT_FILE_HASH", day.AddHours(1)));
+            }
+            // A database answers the attributes of the class asked for and of the classes derived from it.
+            factory.Setup(f => f.AttributesByOwner(It.IsAny<MetaClass>(), It.IsAny<RelationalObject[]>()))
+                .Returns((MetaClass mc, RelationalObject[] owners) =>
+            {
+                var list = new CYVIVEXClassList<CYVIVEXAttribute>();
+                list.AddRange(attributes.Where(a => (a.MetaClass == mc || a.MetaClass.Inheritance == mc) && owners.Contains(a.Owner)));
+                return list;
+            });
+
+            new DataPreloadManager_V250(factory.Object).PreLoadDataForNewInstances(proxies);
+
+            var kept = proxies.SelectMany(p => new[] { p["IMP_KEY"], p["IMPORT_FILE_HASH"] })
+                .Select(p => p.TryGetAttributeValue("VTS", out DateTime? validated) ? validated : null);
+            Assert.Equal(attributes.Select(a => a.ValidationTimestamp), kept);
+        }
+
+        CYVIVEXAttribute Attribute(SystemObjects attributeClass, RelationalObject owner, string property, DateTime validated)
+        {
+            var attribute = (CYVIVEXAttribute)environment.GetSystemMetaClass(attributeClass).CreateNewInstance();
+            attribute.Initialize(owner, owner.MetaClass.GetMetaProperty(property), 0);
+            attribute.ValidationTimestamp = validated;
+            return attribute;
+        }
+    }
+}
