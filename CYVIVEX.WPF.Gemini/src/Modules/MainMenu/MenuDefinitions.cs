@@ -18,6 +18,12 @@ namespace CYVIVEX.WPF.Gemini.Modules.MainMenu
         public static MenuItemGroupDefinition FileNewOpenMenuGroup = new MenuItemGroupDefinition(FileMenu, 0);
 
         [Export]
+        public static MenuDefinition EditMenu = new MenuDefinition(MainMenuBar, 1, "_Edit");
+
+        [Export]
+        public static MenuItemGroupDefinition EditUndoRedoMenuGroup = new MenuItemGroupDefinition(EditMenu, 0);
+
+        [Export]
         public static MenuDefinition ToolsMenu = new MenuDefinition(MainMenuBar, 10, "_Tools");
     }
 }

@@ -1,10 +1,11 @@
 using System.ComponentModel.Composition;
 using CYVIVEX.WPF.Gemini.Framework.ToolBars;
+using CYVIVEX.WPF.Gemini.Modules.Shell.Commands;
 
 namespace CYVIVEX.WPF.Gemini.Modules.Shell
 {
     /// <summary>
-    /// The shell's standard toolbar and its open/save group.
+    /// The shell's standard toolbar and its open/save group with the Save button.
     /// </summary>
     public static class ToolBarDefinitions
     {
@@ -13,5 +14,8 @@ namespace CYVIVEX.WPF.Gemini.Modules.Shell
 
         [Export]
         public static ToolBarItemGroupDefinition StandardOpenSaveToolBarGroup = new ToolBarItemGroupDefinition(StandardToolBar, 8);
+
+        [Export]
+        public static ToolBarItemDefinition SaveFileToolBarItem = new CommandToolBarItemDefinition<SaveFileCommandDefinition>(StandardOpenSaveToolBarGroup, 2);
     }
 }
