@@ -23,22 +23,6 @@ namespace SmartModelling.Tests
     /// </summary>
     public class GraphEditingTests
     {
-        private class InlinePlatform : XamlPlatformProvider, IPlatformProvider
-        {
-            void IPlatformProvider.BeginOnUIThread(System.Action action) => action();
-            void IPlatformProvider.OnUIThread(System.Action action) => action();
-            Task IPlatformProvider.OnUIThreadAsync(Func<Task> action) => action();
-        }
-
-        /// <summary>
-        /// A class element without its connectors (their colours need WPF).
-        /// </summary>
-        private class ClassElement : MetaClassViewModel
-        {
-            public ClassElement(SMMetaClass metaClass, InheritanceGraphViewModel graph) : base(Source.PROJECT, metaClass, graph) { }
-            public override void Initialize() { }
-        }
-
         private readonly ProgressViewModel _progress = new ProgressViewModel();
         private readonly InspectorViewModel _inspector = new InspectorViewModel();
         private readonly ShellViewModel _shell = new ShellViewModel();
@@ -51,7 +35,7 @@ namespace SmartModelling.Tests
 
         public GraphEditingTests()
         {
-            PlatformProvider.Current = new InlinePlatform();
+            PlatformProvider.Current = new ModellingTests.InlinePlatform();
             SmartModelerUIService.EventAggregator = new EventAggregator();
             IoC.GetInstance = (type, key) =>
                 type == typeof(IProgress) ? _progress : type == typeof(IShell) ? _shell : type == typeof(IInspectorTool) ? (object)_inspector : null;
@@ -65,7 +49,7 @@ namespace SmartModelling.Tests
             _shell.OpenDocument(graph);
             var pump = new SMMetaClass { UBIKID = Guid.NewGuid(), Name = "Pump" };
             pump.AddCopyOfMetaProperty(new SMMetaProperty { UBIKID = Guid.NewGuid(), Name = "Tag" }, -1);
-            var element = new ClassElement(pump, graph);
+            var element = new ModellingTests.ClassElement(pump, graph);
             graph.Elements.Add(element);
             var picked = new PickerItemViewModel(new SMMetaProperty { UBIKID = Guid.NewGuid(), Name = "Flow" }, Source.PROJECT);
 

@@ -36,7 +36,7 @@ namespace SmartModelling.Tests
         /// <summary>
         /// The studio's platform with its UI-thread work done at once (no WPF dispatcher here).
         /// </summary>
-        private class InlinePlatform : XamlPlatformProvider, IPlatformProvider
+        internal class InlinePlatform : XamlPlatformProvider, IPlatformProvider
         {
             void IPlatformProvider.BeginOnUIThread(System.Action action) => action();
             void IPlatformProvider.OnUIThread(System.Action action) => action();
@@ -116,7 +116,7 @@ namespace SmartModelling.Tests
         /// <summary>
         /// A class element without its connectors (their colours need WPF).
         /// </summary>
-        private class ClassElement : MetaClassViewModel
+        internal class ClassElement : MetaClassViewModel
         {
             public ClassElement(SMMetaClass metaClass, InheritanceGraphViewModel graph) : base(Source.PROJECT, metaClass, graph) { }
             public override void Initialize() { }

@@ -39,19 +39,6 @@ namespace SmartModelling.Tests
         private readonly ShellViewModel _shell = new ShellViewModel();
         private readonly InspectorViewModel _inspector = new InspectorViewModel();
 
-        private class InlinePlatform : XamlPlatformProvider, IPlatformProvider
-        {
-            void IPlatformProvider.BeginOnUIThread(System.Action action) => action();
-            void IPlatformProvider.OnUIThread(System.Action action) => action();
-            Task IPlatformProvider.OnUIThreadAsync(Func<Task> action) => action();
-        }
-
-        private class ClassElement : MetaClassViewModel
-        {
-            public ClassElement(SMMetaClass metaClass, InheritanceGraphViewModel graph) : base(Source.PROJECT, metaClass, graph) { }
-            public override void Initialize() { }
-        }
-
         static ReleaseTests()
         {
             // ModellingTests' type initializer sets up the graph classes as Mono without WPF allows.
@@ -100,7 +87,7 @@ namespace SmartModelling.Tests
             _environment.AddSystemObject(SystemObjects.MetaClass_to_MetaProperty_Relation, relation);
             _factory.Setup(f => f.RelationsByMetaClass(It.IsAny<MetaClass>())).Returns(new CYVIVEXClassList<Relationship> { relation });
 
-            PlatformProvider.Current = new InlinePlatform();
+            PlatformProvider.Current = new ModellingTests.InlinePlatform();
             SmartModelerUIService.EventAggregator = new EventAggregator();
             IoC.GetInstance = (type, key) => type == typeof(IProgress) ? new ProgressViewModel() : type == typeof(IShell) ? (object)_shell : null;
             ((IActivate)_shell).ActivateAsync().Wait();
@@ -121,7 +108,7 @@ namespace SmartModelling.Tests
             _shell.OpenDocument(graph);
             var parent = SmartModelFactory.CreateMetaClassSmartModel(baseClass);
             var pump = SmartModelFactory.CreateMetaClassSmartModel(Guid.NewGuid(), "Custom.Plant", "PUMP", "Pump", parent);
-            var element = new ClassElement(pump, graph);
+            var element = new ModellingTests.ClassElement(pump, graph);
             graph.AddSmartModel(pump);
             new AddMetaProperty(graph, element, null, -1, null).Execute();
             var property = pump.MetaProperties.Single().MetaProperty;
