@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CYVIVEX.Data;
 using CYVIVEX.Data.DynamicLiveMode;
+using CYVIVEX.Data.DynamicLiveMode.DAO.DTO;
 using CYVIVEX.Data.SystemDefinitions;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Attributes;
@@ -114,6 +115,38 @@ namespace CYVIVEX.Tests.Data
             var kept = proxies.SelectMany(p => new[] { p["IMP_KEY"], p["IMPORT_FILE_HASH"] })
                 .Select(p => p.TryGetAttributeValue("VTS", out DateTime? validated) ? validated : null);
             Assert.Equal(attributes.Select(a => a.ValidationTimestamp), kept);
+        }
+
+        // The server's data factory without SQL Server: its start (the DLM provider's DAOs) is left out, and the
+        // attribute reads are only recorded.
+        class DataLayer : DLMUBIKDataFactory
+        {
+            public readonly List<RelationalObject[]> AttributeOwners = new List<RelationalObject[]>();
+            protected override void Initialize() { }
+            public CYVIVEXClassList<BaseClass> Read(MetaClass metaClass, Dictionary<Guid, DBPropertyReadings> rows) => ExtractObjects<BaseClass>(metaClass, rows);
+            public override CYVIVEXClassList<CYVIVEXAttribute> AttributesByOwner(MetaClass attributeMetaClass, RelationalObject[] owners)
+            {
+                AttributeOwners.Add(owners);
+                return new CYVIVEXClassList<CYVIVEXAttribute>();
+            }
+        }
+
+        // A read of 503 document proxies through the server's data factory, extracted in tasks of 500 and 3: the new
+        // objects of both tasks go to the preload together, which asks for their attributes once per attribute class.
+        [Fact]
+        public void AReadThroughTheServersDataFactoryPreloadsTheAttributesOfAllNewObjects()
+        {
+            var dataLayer = new DataLayer { Environment = environment };
+            MetaClass proxyClass = classes.OfType<DocumentProxyMetaClass>().Single();
+            var rows = Enumerable.Range(0, 503).ToDictionary(i => Guid.NewGuid(), i => new DBPropertyReadings());
+            foreach (var row in rows.Values)
+                row.Add(new DBPropertyInfo("METAID") { IsDBNull = false, Value = proxyClass.UID });
+
+            var read = dataLayer.Read(proxyClass, rows);
+
+            var ids = rows.Keys.OrderBy(id => id).ToList();
+            Assert.Equal(ids, read.Select(o => o.UID).OrderBy(id => id));
+            Assert.Equal(new[] { ids, ids }, dataLayer.AttributeOwners.Select(owners => owners.Select(o => o.UID).OrderBy(id => id).ToList()));
         }
 
         CYVIVEXAttribute Attribute(SystemObjects attributeClass, RelationalObject owner, string property, DateTime validated)

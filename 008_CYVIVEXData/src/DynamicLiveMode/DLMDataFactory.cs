@@ -337,6 +337,7 @@ namespace CYVIVEX.Data.DynamicLiveMode
             else
             {
                 List<Task> pendingTasks = new List<Task>(); //wrap each task, so we can later continue only if all tasks are done
+                List<List<BaseClass>> chunkInstances = new List<List<BaseClass>>();
                 // Each chunk is built as a multicast delegate: one lambda per id, chained with +=,
                 // run as one task.
                 Action myAction = null; //needs to be declared outside of loop
@@ -355,8 +356,9 @@ namespace CYVIVEX.Data.DynamicLiveMode
                         }
                         myAction = null; //reset to null so myAction ..with "+=" ..works again
                         // Each chunk gets its own newInstances list so parallel tasks never add to
-                        // the same list; the per-chunk lists are not merged back.
+                        // the same list; the per-chunk lists are joined once all tasks are done.
                         newInstances = new List<BaseClass>();
+                        chunkInstances.Add(newInstances);
                     }
 
                     // The enumerator is advanced exactly once per i, keeping ids in step with the
@@ -386,7 +388,12 @@ namespace CYVIVEX.Data.DynamicLiveMode
 
                 //All actions are now wrapped in Tasks, so wait until all are finished
                 Task.WaitAll(pendingTasks.ToArray());
+                newInstances = chunkInstances.SelectMany(l => l).ToList();
             }
+
+            // As the classic factory does: on the calling thread, not inside a chunk task (see Note2), since the
+            // preload reads through ExtractObjects again.
+            PreLoadDataForNewInstances(newInstances);
 
             CYVIVEXClassList<T> result = new CYVIVEXClassList<T>();
             result.AddRange(resultList);
