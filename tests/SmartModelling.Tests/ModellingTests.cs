@@ -75,17 +75,19 @@ namespace SmartModelling.Tests
             var graph = new RelationInstanceGraphViewModel();
             _shell.OpenDocument(graph);
             var busy = new List<bool>();
-            _progress.PropertyChanged += (s, e) => { if (e.PropertyName == "IsBusy") busy.Add(_progress.IsBusy); };
+            _progress.PropertyChanged += (s, e) => { if (e.PropertyName == "IsBusy") lock (busy) busy.Add(_progress.IsBusy); };
             SMInstance pump = Pump();
 
             graph.Drop(this, new PickerItemViewModel(pump, Source.PROJECT), -1, 40, 60);
+            // The element's details load in the background, under a busy token of their own.
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (busy) return !graph.IsBusy && busy.Count > 0 && !busy.Last(); }, 10000));
 
             var element = Assert.IsType<RelationalInstanceViewModel>(Assert.Single(graph.Elements));
             Assert.True(element.SmartModel.SoftEquals(pump));
             Assert.Equal(new[] { 40.0, 60.0 }, new[] { element.X, element.Y });
             Assert.Contains(graph.Situation.AllModels, m => m.SoftEquals(pump));
-            Assert.Equal(new[] { true, false }, busy.Distinct());
-            Assert.False(graph.IsBusy);
+            lock (busy)
+                Assert.Equal(new[] { true, false }, busy.Distinct());
             graph.CloseWithoutAsking = true;
             _shell.CloseDocument(graph);
         }
