@@ -10,6 +10,7 @@ using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Xml.Linq;
+using CYVIVEX.Service;
 using Xunit;
 using static CYVIVEX.Tests.WebClient.ServiceSide;
 
@@ -60,7 +61,7 @@ namespace CYVIVEX.Tests.WebClient
 
     /// <summary>
     /// A browser session on the site: its cookies, redirects followed, and the forms of the last page sent as a browser
-    /// sends them (the form holding the pressed button, to the button's formaction if it has one).
+    /// sends them (the form holding the pressed button, to the button's formaction if it has one; a GET form as a query).
     /// </summary>
     sealed class Browser
     {
@@ -93,7 +94,9 @@ namespace CYVIVEX.Tests.WebClient
                 }
             }
             fields = fields.Where(f => f.Name != "" && !values.Any(v => v.Name == f.Name)).Concat(values).ToList();
-            HttpContent content;
+            HttpContent content = new FormUrlEncodedContent(fields.Select(f => new KeyValuePair<string, string>(f.Name, f.Value.ToString())));
+            if (form.Value.Substring(0, form.Value.IndexOf('>')).Contains("method=\"get\""))
+                return await Get(WebUtility.HtmlDecode(action) + "?" + await content.ReadAsStringAsync());
             if (form.Value.Contains("multipart/form-data"))
             {
                 var parts = new MultipartFormDataContent();
@@ -102,8 +105,6 @@ namespace CYVIVEX.Tests.WebClient
                     else parts.Add(new StringContent(f.Value.ToString()), $"\"{f.Name}\"");
                 content = parts;
             }
-            else
-                content = new FormUrlEncodedContent(fields.Select(f => new KeyValuePair<string, string>(f.Name, f.Value.ToString())));
             return await Read(client.PostAsync(WebUtility.HtmlDecode(action), content));
         }
 
@@ -184,6 +185,45 @@ namespace CYVIVEX.Tests.WebClient
 
             await browser.Submit("Cancel", (Value(browser.Page, "Name"), "P-2"));
             Assert.Equal(updates, site.Server.CallsOf("update:").Length);
+        }
+
+        [Fact]
+        public async Task AnOpenTaskLinksFinishWhichFinishesTheTaskAtTheService()
+        {
+            var browser = await SignIn(Password);
+            await browser.Get("CYVIVEXContentList/Index?uid=" + PumpId);
+            await browser.Get(Regex.Match(browser.Page, $"href=\"/(CYVIVEXContentList/TaskFinish\\?uid={TaskId}[^\"]*)\">Finish<").Groups[1].Value);
+            await browser.Submit("Save", (Value(browser.Page, "VALUE"), "done"));
+
+            CyvivexContent task;
+            lock (site.Server.Contents) task = site.Server.Updates[TaskId];
+            var answer = task.PropertyValues.OfType<TypePropertyValue<string>>().Single(p => p.MetaPropertyID == AnswerId);
+            Assert.Equal("done", answer.Value);
+            Assert.NotNull(answer.ValidationTS);
+            Assert.Contains("TaskReOpen?uid=" + TaskId, browser.Page);
+        }
+
+        [Fact]
+        public async Task AReportedValueReachesTheService()
+        {
+            var browser = await SignIn(Password);
+            await browser.Get("CYVIVEXContentList/Index?uid=" + PumpId);
+            await browser.Submit("Report", ("reportedValue", 50));
+
+            CyvivexContent painting;
+            lock (site.Server.Contents) painting = site.Server.Updates[PaintingId];
+            Assert.Equal(50, painting.PropertyValues.OfType<TypePropertyValue<double?>>().Single(p => p.MetaPropertyID == ProgressId).Value);
+            Assert.Contains("50 %", browser.Page);
+        }
+
+        [Fact]
+        public async Task TheFilterFormNarrowsTheList()
+        {
+            var browser = await SignIn(Password);
+            await browser.Get("CYVIVEXContentList/Index?uid=" + PumpId);
+            await browser.Submit("Filter", ("filterText", "Se"));
+            Assert.Contains(">Seal</a>", browser.Page);
+            Assert.DoesNotContain(">Gasket</a>", browser.Page);
         }
 
         [Fact]

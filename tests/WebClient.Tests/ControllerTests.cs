@@ -151,7 +151,7 @@ namespace CYVIVEX.Tests.WebClient
             var invalid = s.Session.Controller<CYVIVEXPropertyListController>();
             invalid.ModelState.AddModelError("EditModels[0].Value", "invalid");
             var again = (ViewResult)await invalid.Save(posted, null);
-            Assert.Equal("Edit", again.ViewName);
+            Assert.Equal("../CYVIVEXPropertyList/Edit", again.ViewName);
             Assert.Equal("Name", posted.EditModels.Single().Property.ID);
 
             Assert.Equal(calls, s.Server.Calls.Count);

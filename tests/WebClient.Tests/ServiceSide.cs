@@ -7,6 +7,7 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Kernel.Classification;
+using CYVIVEX.MRO.Classification;
 using CYVIVEX.Service;
 using CYVIVEX.Service.DTO.V211;
 using AuthenticationResult = CYVIVEX.Service.DTO.V223.AuthenticationResult;
@@ -49,7 +50,8 @@ namespace CYVIVEX.Tests.WebClient
     /// The web service's side: USAM's header login and the content operations the web client's session calls, at the
     /// SOAP endpoints (the bindings the web client picks from its settings) on 127.0.0.1 at the port and paths of the
     /// test's App.config (the USAM path as the web client derives it). Holds a pump (with a seal, a gasket, a tag carrying ID
-    /// marker 42 and a valve carrying AR marker 42) and a manual (a file document) as root objects; Calls lists what reached it, Uploads the files.
+    /// marker 42, a valve carrying AR marker 42, an open task and a painting that reports its progress in %) and a manual
+    /// (a file document) as root objects; Calls lists what reached it, Updates the last shipment of each object, Uploads the files.
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
     public class ServiceSide : IUsamSide, IContentSide, IDisposable
@@ -58,7 +60,11 @@ namespace CYVIVEX.Tests.WebClient
         public static readonly Guid PumpClass = Guid.NewGuid(), ManualClass = Guid.NewGuid(), NameId = Guid.NewGuid(), FileTypeId = Guid.NewGuid(),
             PumpId = Guid.NewGuid(), ManualId = Guid.NewGuid(), SealId = Guid.NewGuid(), GasketId = Guid.NewGuid(),
             ValveClass = Guid.NewGuid(), MarkerId = Guid.NewGuid(), ValveId = Guid.NewGuid(),
-            TagClass = Guid.NewGuid(), IdMarkerId = Guid.NewGuid(), TagId = Guid.NewGuid();
+            TagClass = Guid.NewGuid(), IdMarkerId = Guid.NewGuid(), TagId = Guid.NewGuid(),
+            TaskClass = Guid.NewGuid(), AnswerId = Guid.NewGuid(), TaskId = Guid.NewGuid(),
+            PaintingClass = Guid.NewGuid(), ProgressId = Guid.NewGuid(), PaintingId = Guid.NewGuid();
+        /// <summary>017's ProgressReportingClassification (internal there).</summary>
+        static readonly Guid ProgressReporting = new Guid("C8A53169-BAD2-436A-AC5D-563DCF15DA61");
         public static readonly byte[] ManualFile = { 37, 80, 68, 70 };
 
         readonly ServiceHost host;
@@ -68,6 +74,7 @@ namespace CYVIVEX.Tests.WebClient
         public List<string> Calls { get; } = new List<string>();
         public Dictionary<Guid, CyvivexContent> Contents { get; } = new Dictionary<Guid, CyvivexContent>();
         public Dictionary<Guid, byte[]> Uploads { get; } = new Dictionary<Guid, byte[]>();
+        public Dictionary<Guid, CyvivexContent> Updates { get; } = new Dictionary<Guid, CyvivexContent>();
         readonly Service.MetaDefinition[] definitions;
         readonly Dictionary<Guid, List<Guid>> children = new Dictionary<Guid, List<Guid>>();
 
@@ -80,7 +87,10 @@ namespace CYVIVEX.Tests.WebClient
                 Definition(ValveClass, "Valve", new[] { ARMarkerClassification.ARMARKER_UID }, new Guid[0], Text(NameId, "Name"),
                     new Service.DTO.V262.MetaProperty { ID = MarkerId, Name = ARMarkerClassification.ARMARKER_ID_PROPERTY, PropertyType = (int)PropertyTypes.Integer }),
                 Definition(TagClass, "Tag", new[] { ObjectWithOpticalCodeClassification.GUID }, new Guid[0], Text(NameId, "Name"),
-                    new Service.DTO.V262.MetaProperty { ID = IdMarkerId, Name = ObjectWithOpticalCodeClassification.MARKERID_PROPERTY_NAME, PropertyType = (int)PropertyTypes.Integer })
+                    new Service.DTO.V262.MetaProperty { ID = IdMarkerId, Name = ObjectWithOpticalCodeClassification.MARKERID_PROPERTY_NAME, PropertyType = (int)PropertyTypes.Integer }),
+                Definition(TaskClass, "Check", new[] { TaskClassification.GUID_V2MRO }, new Guid[0], Text(NameId, "Name"), Text(AnswerId, TaskClassification.VALUE_PROPERTY_NAME)),
+                Definition(PaintingClass, "Painting", new[] { ProgressReporting }, new Guid[0], Text(NameId, "Name"),
+                    new Service.DTO.V262.MetaProperty { ID = ProgressId, Name = TaskClassification.VALUE_PROPERTY_NAME, PropertyType = (int)PropertyTypes.Double, Unit = "%" })
             };
             Add(PumpId, PumpClass, "P-1");
             Add(ManualId, ManualClass, "Manual", "*.pdf");
@@ -90,7 +100,11 @@ namespace CYVIVEX.Tests.WebClient
             Contents[ValveId].PropertyValues = Contents[ValveId].PropertyValues.Append(new TypePropertyValue<int?> { MetaPropertyID = MarkerId, Value = 42 }).ToArray();
             Add(TagId, TagClass, "T-42");
             Contents[TagId].PropertyValues = Contents[TagId].PropertyValues.Append(new TypePropertyValue<int?> { MetaPropertyID = IdMarkerId, Value = 42 }).ToArray();
-            children[PumpId] = new List<Guid> { SealId, GasketId, ValveId, TagId };
+            Add(TaskId, TaskClass, "Check seal");
+            Contents[TaskId].PropertyValues = Contents[TaskId].PropertyValues.Append(new TypePropertyValue<string> { MetaPropertyID = AnswerId }).ToArray();
+            Add(PaintingId, PaintingClass, "Paint casing");
+            Contents[PaintingId].PropertyValues = Contents[PaintingId].PropertyValues.Append(new TypePropertyValue<double?> { MetaPropertyID = ProgressId }).ToArray();
+            children[PumpId] = new List<Guid> { SealId, GasketId, ValveId, TagId, TaskId, PaintingId };
 
             var settings = ConfigurationManager.AppSettings;
             string content = settings["service:ContentServicePath"];
@@ -204,6 +218,7 @@ namespace CYVIVEX.Tests.WebClient
                 var name = d.PropertyValues.OfType<TypePropertyValue<string>>().FirstOrDefault(p => p.MetaPropertyID == NameId);
                 Log("update:" + d.UID + (d.IsDeleted ? " deleted" : " " + name?.Value));
                 Stamp(d);
+                lock (Contents) Updates[d.UID] = d;
             }
             return new BCDataShipments { OK = true, Data = dataShipments };
         }

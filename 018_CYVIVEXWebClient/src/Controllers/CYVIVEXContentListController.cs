@@ -814,7 +814,7 @@ namespace CYVIVEX.WebClient.Controllers
         {
             if (uid.HasValue)
             {
-                return RedirectToAction(@"..\CYVIVEXPropertyList\EditTask", new { uid = (System.Guid?)uid, isNewContent = false, parentUid = (System.Guid?)parentUid });
+                return RedirectToAction("EditTask", "CYVIVEXPropertyList", new { uid = (System.Guid?)uid, isNewContent = false, parentUid = (System.Guid?)parentUid });
             }
 
             //No OwnerUID given use root View.

@@ -392,7 +392,8 @@ namespace CYVIVEX.WebClient.Controllers
                     editModel.Property = prop;
                 }
             }
-            return View("Edit", savedModel);
+            // Also reached through the content list's Save, whose views folder has no Edit.
+            return View("../CYVIVEXPropertyList/Edit", savedModel);
         }
 
         private async Task<IUBIKPropertyListViewModel> GenerateModel(Guid uid)
