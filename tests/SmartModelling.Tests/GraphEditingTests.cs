@@ -4,11 +4,13 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using CYVIVEX.SmartModelling.Common.Models;
+using CYVIVEX.SmartModelling.Common.SmartModels.Models.Proxy;
 using CYVIVEX.SmartModelling.UI.Common.DragDrop;
 using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector;
 using CYVIVEX.SmartModelling.UI.Interfaces;
 using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels;
 using CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements;
+using CYVIVEX.SmartModelling.UI.Modules.MetaProxyGraph.ViewModels;
 using CYVIVEX.SmartModelling.UI.Modules.Pickers;
 using CYVIVEX.SmartModelling.UI.Modules.Progress;
 using CYVIVEX.SmartModelling.UI.Services;
@@ -66,6 +68,50 @@ namespace SmartModelling.Tests
 
             Assert.Equal(new[] { "Tag" }, pump.MetaProperties.Select(mp => mp.MetaProperty.Name));
             Assert.DoesNotContain(element.MetaProperties, p => p.Name == "Flow");
+            graph.CloseWithoutAsking = true;
+            _shell.CloseDocument(graph);
+        }
+
+        /// <summary>
+        /// A meta proxy element without its connectors (their colours need WPF).
+        /// </summary>
+        private class ProxyElement : MetaProxyViewModel
+        {
+            public ProxyElement(SMMetaProxy proxy, MetaProxyGraphViewModel graph) : base(Source.PROJECT, proxy, graph) { }
+            public override void Initialize() { }
+        }
+
+        [Fact]
+        public void Meta_proxy_property_dropped_on_a_meta_proxy_is_added_as_its_proxy_property_and_undone()
+        {
+            var graph = new MetaProxyGraphViewModel(_inspector, new ISmartModelCommand<SMMetaProxy>[0]);
+            _shell.OpenDocument(graph);
+            var proxy = new SMMetaProxy { UBIKID = Guid.NewGuid(), Name = "ErpPump" };
+            proxy.AddCopyOfMetaProxyProperty(new SMMetaProxyProperty { UBIKID = Guid.NewGuid(), Name = "Tag" });
+            var element = new ProxyElement(proxy, graph);
+            graph.Elements.Add(element);
+
+            // The toolbox's proxy property (the graph view makes it without a model) dropped on the first row.
+            IDropable target = element;
+            var dropped = new MetaProxyPropertyViewModel();
+            Assert.True(target.PostCheckData(dropped));
+            target.Drop(this, dropped, 0, 10, 20);
+
+            Assert.Equal(2, proxy.MetaProxyProperties.Count);
+            Assert.Equal("Tag", proxy.MetaProxyProperties[1].Name);
+            Assert.Empty(proxy.MetaProperties);
+            Assert.Equal(proxy.MetaProxyProperties, element.MetaProperties.Select(p => p.SmartModel));
+
+            graph.UndoRedoManager.Undo(1);
+
+            Assert.Equal(new[] { "Tag" }, proxy.MetaProxyProperties.Select(p => p.Name));
+            Assert.Equal(new[] { "Tag" }, element.MetaProperties.Select(p => p.Name));
+
+            // The row's Remove takes it off the proxy, undoably.
+            element.MetaProperties.Single().RemoveFromClass();
+            Assert.Empty(proxy.MetaProxyProperties);
+            graph.UndoRedoManager.Undo(1);
+            Assert.Equal(new[] { "Tag" }, proxy.MetaProxyProperties.Select(p => p.Name));
             graph.CloseWithoutAsking = true;
             _shell.CloseDocument(graph);
         }

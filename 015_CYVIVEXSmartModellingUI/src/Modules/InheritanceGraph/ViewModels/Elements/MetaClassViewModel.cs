@@ -70,7 +70,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements
         /// <summary>
         /// The class's meta properties (inherited ones included), in their order.
         /// </summary>
-        public List<MetaPropertyViewModel> MetaProperties
+        public virtual List<MetaPropertyViewModel> MetaProperties
         {
             get
             {
@@ -221,7 +221,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements
         /// Meta properties from the property picker or the toolbox; classifications from the picker
         /// on a class (not on a classification).
         /// </summary>
-        public bool PostCheckData(object data)
+        public virtual bool PostCheckData(object data)
         {
             var model = DroppedModel(data);
             return data is MetaPropertyViewModel || model is SMMetaProperty || (model is SMClassification && !(this is ClassificationViewModel));
@@ -235,7 +235,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements
         /// Adds the dropped meta property at the index or implements the dropped classification,
         /// each as an undoable action of the active document.
         /// </summary>
-        public void Drop(object sender, object data, int index = -1, double x = 0, double y = 0)
+        public virtual void Drop(object sender, object data, int index = -1, double x = 0, double y = 0)
         {
             if (!PostCheckData(data))
                 return;
@@ -255,7 +255,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.ViewModels.Elements
         /// <summary>
         /// Takes the class's own meta property off it (delete: marks its link deleted), undoable.
         /// </summary>
-        public void RemoveOwnMetaProperty(MetaPropertyViewModel property, bool delete)
+        public virtual void RemoveOwnMetaProperty(MetaPropertyViewModel property, bool delete)
         {
             if (property.IsInherited || SmartModel == null)
                 return;
