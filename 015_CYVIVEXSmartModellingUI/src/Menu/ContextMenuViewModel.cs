@@ -50,8 +50,8 @@ namespace CYVIVEX.SmartModelling.UI.Menu
         public bool RequiresSelection { get; set; }
 
         /// <summary>
-        /// The icon is rebuilt each time Command is set. A null command, an empty IconSource or one
-        /// that cannot be loaded leaves the previous Icon in place.
+        /// The icon is rebuilt each time Command is set. A null command or an empty IconSource
+        /// leaves the previous Icon in place.
         /// </summary>
         public Image Icon { get; set; }
 
@@ -77,10 +77,9 @@ namespace CYVIVEX.SmartModelling.UI.Menu
                 // blocks until the icon exists, and it needs a running WPF Application.
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
-                    // An IconSource that cannot be loaded (the studio's images are not in the tree)
-                    // leaves the item without an icon.
-                    try { Icon = new Image() { Source = new BitmapImage(_command.IconSource) }; }
-                    catch (System.IO.IOException) { }
+                    // If IconSource cannot be loaded, BitmapImage throws, and the error reaches
+                    // whoever set Command.
+                    Icon = new Image() { Source = new BitmapImage(_command.IconSource) };
                 }));
             }                        
         }
