@@ -14,8 +14,10 @@ using CYVIVEX.SmartModelling.UI.Modules.MetaProxyGraph.ViewModels;
 using CYVIVEX.SmartModelling.UI.Modules.Pickers;
 using CYVIVEX.SmartModelling.UI.Modules.Progress;
 using CYVIVEX.SmartModelling.UI.Services;
+using CYVIVEX.WPF.Gemini.Framework.Commands;
 using CYVIVEX.WPF.Gemini.Framework.Services;
 using CYVIVEX.WPF.Gemini.Modules.Shell.ViewModels;
+using CYVIVEX.WPF.Gemini.Modules.UndoRedo.Commands;
 using Xunit;
 
 namespace SmartModelling.Tests
@@ -28,6 +30,8 @@ namespace SmartModelling.Tests
         private readonly ProgressViewModel _progress = new ProgressViewModel();
         private readonly InspectorViewModel _inspector = new InspectorViewModel();
         private readonly ShellViewModel _shell = new ShellViewModel();
+        private readonly CommandService _commands = new CommandService(new CommandDefinitionBase[] { new UndoCommandDefinition(), new RedoCommandDefinition() });
+        private readonly CommandRouter _router;
 
         static GraphEditingTests()
         {
@@ -39,13 +43,23 @@ namespace SmartModelling.Tests
         {
             PlatformProvider.Current = new ModellingTests.InlinePlatform();
             SmartModelerUIService.EventAggregator = new EventAggregator();
+            _router = new CommandRouter(new ICommandHandler[] { new UndoCommandHandler(_shell), new RedoCommandHandler(_shell) });
             IoC.GetInstance = (type, key) =>
-                type == typeof(IProgress) ? _progress : type == typeof(IShell) ? _shell : type == typeof(IInspectorTool) ? (object)_inspector : null;
+                type == typeof(IProgress) ? _progress : type == typeof(IShell) ? _shell : type == typeof(IInspectorTool) ? _inspector
+                : type == typeof(CommandRouter) ? (object)_router : null;
             ((IActivate)_shell).ActivateAsync().Wait();
         }
 
+        /// <summary>
+        /// Runs Edit > Undo or Redo as its menu item does: on the shell's active document.
+        /// </summary>
+        private void Run<TDefinition>() where TDefinition : CommandDefinition
+        {
+            _commands.GetTargetableCommand(_commands.GetCommand(_commands.GetCommandDefinition(typeof(TDefinition)))).Execute(null);
+        }
+
         [Fact]
-        public void Meta_property_dropped_on_a_class_element_is_added_at_the_drop_index_and_undone()
+        public void Meta_property_dropped_on_a_class_element_is_added_at_the_drop_index_undone_and_redone_from_the_edit_menu()
         {
             var graph = new InheritanceGraphViewModel(_inspector, new ISmartModelCommand<SMMetaClass>[0]);
             _shell.OpenDocument(graph);
@@ -64,10 +78,14 @@ namespace SmartModelling.Tests
             Assert.Contains(element.MetaProperties, p => p.Name == "Flow");
             Assert.True(graph.UndoRedoManager.CanUndo);
 
-            graph.UndoRedoManager.Undo(1);
+            Run<UndoCommandDefinition>();
 
             Assert.Equal(new[] { "Tag" }, pump.MetaProperties.Select(mp => mp.MetaProperty.Name));
             Assert.DoesNotContain(element.MetaProperties, p => p.Name == "Flow");
+
+            Run<RedoCommandDefinition>();
+            Assert.Equal(new[] { "Flow", "Tag" }, pump.MetaProperties.Select(mp => mp.MetaProperty.Name));
+            Assert.False(graph.UndoRedoManager.CanRedo);
             graph.CloseWithoutAsking = true;
             _shell.CloseDocument(graph);
         }
@@ -102,7 +120,7 @@ namespace SmartModelling.Tests
             Assert.Empty(proxy.MetaProperties);
             Assert.Equal(proxy.MetaProxyProperties, element.MetaProperties.Select(p => p.SmartModel));
 
-            graph.UndoRedoManager.Undo(1);
+            Run<UndoCommandDefinition>();
 
             Assert.Equal(new[] { "Tag" }, proxy.MetaProxyProperties.Select(p => p.Name));
             Assert.Equal(new[] { "Tag" }, element.MetaProperties.Select(p => p.Name));
@@ -110,7 +128,7 @@ namespace SmartModelling.Tests
             // The row's Remove takes it off the proxy, undoably.
             element.MetaProperties.Single().RemoveFromClass();
             Assert.Empty(proxy.MetaProxyProperties);
-            graph.UndoRedoManager.Undo(1);
+            Run<UndoCommandDefinition>();
             Assert.Equal(new[] { "Tag" }, proxy.MetaProxyProperties.Select(p => p.Name));
             graph.CloseWithoutAsking = true;
             _shell.CloseDocument(graph);

@@ -93,6 +93,19 @@ namespace SmartModelling.Tests
         }
 
         [Fact]
+        public void Tool_panel_keeps_the_tool_last_shown_while_a_graph_becomes_active()
+        {
+            _shell.ShowTool(_progress);
+            var graph = new InheritanceGraphViewModel(_inspector, new ISmartModelCommand<SMMetaClass>[0]);
+            _shell.OpenDocument(graph);
+
+            Assert.Same(graph, _shell.ActiveLayoutItem);
+            Assert.Same(_progress, _shell.ActiveTool);
+            graph.CloseWithoutAsking = true;
+            _shell.CloseDocument(graph);
+        }
+
+        [Fact]
         public void Selected_object_reaches_the_inspector_of_the_active_graph_with_plain_editors_for_its_properties()
         {
             var graph = new InheritanceGraphViewModel(_inspector, new ISmartModelCommand<SMMetaClass>[0]);

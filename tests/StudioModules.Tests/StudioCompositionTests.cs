@@ -19,6 +19,8 @@ using CYVIVEX.WPF.Gemini.Framework.Commands;
 using CYVIVEX.WPF.Gemini.Framework.Services;
 using CYVIVEX.WPF.Gemini.Framework.Threading;
 using CYVIVEX.WPF.Gemini.Modules.Settings;
+using CYVIVEX.WPF.Gemini.Modules.Shell.Commands;
+using CYVIVEX.WPF.Gemini.Modules.Shell.ViewModels;
 using Xunit;
 
 namespace StudioModules.Tests
@@ -161,6 +163,39 @@ namespace StudioModules.Tests
                 var opened = Assert.IsType<SampleWorksheetViewModel>(shell.ActiveItem);
                 Assert.Equal("Plant", opened.WorksheetName);
                 Assert.NotNull(opened.Situation);
+            }
+            finally
+            {
+                File.Delete(file);
+                ProjectLifeCycleHandler.CloseProject();
+            }
+        }
+
+        [Fact]
+        public async Task File_save_writes_the_active_project_document_to_its_file()
+        {
+            var shell = new ShellViewModel();
+            var definition = new SaveFileCommandDefinition();
+            var service = new CommandService(new CommandDefinitionBase[] { definition });
+            var router = new CommandRouter(new ICommandHandler[] { new SaveFileCommandHandler(shell, new IEditorProvider[0]) });
+            IoC.GetInstance = (type, key) => type == typeof(IShell) ? shell : type == typeof(CommandRouter) ? (object)router : null;
+            await ((IActivate)shell).ActivateAsync();
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".smp");
+            try
+            {
+                var project = new ProjectViewModel();
+                await project.New(file);
+                await project.Save(file);
+                project.Project.Name = "Plant";
+                project.IsDirty = true;
+                shell.OpenDocument(project);
+
+                service.GetTargetableCommand(service.GetCommand(definition)).Execute(null);
+
+                Assert.False(project.IsDirty);
+                var reopened = new ProjectViewModel();
+                await reopened.Load(file);
+                Assert.Equal("Plant", reopened.ProjectName);
             }
             finally
             {
