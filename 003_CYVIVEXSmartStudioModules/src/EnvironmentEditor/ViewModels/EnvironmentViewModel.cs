@@ -125,8 +125,8 @@ namespace CYVIVEX.SmartStudio.Modules.EnvironmentEditor.ViewModels
         private bool Compile(ICustomCodeCompiler compiler, bool asDeploymentCandidate, bool debug = false)
         {
             CustomizingClass candidate = Candidate;
-            return candidate != null && compiler.Compile(compiler.GetCustomCode(candidate.VersionMajor, candidate.VersionMinor, candidate.VersionRevision),
-                asDeploymentCandidate, debug);
+            return candidate != null && compiler.Compile(compiler.GetCustomCode(candidate.VersionMajor, candidate.VersionMinor,
+                candidate.VersionRevision), asDeploymentCandidate, debug);
         }
 
         private bool Deploy(ICustomCodeCompiler compiler, CustomizingClass candidate, bool onServer, bool debug = false)

@@ -11,6 +11,7 @@ namespace CYVIVEX.WPF.Gemini.Modules.Shell
     public static class MenuDefinitions
     {
         [Export]
-        public static MenuItemDefinition SaveFileMenuItem = new CommandMenuItemDefinition<SaveFileCommandDefinition>(MainMenuDefinitions.FileNewOpenMenuGroup, 6);
+        public static MenuItemDefinition SaveFileMenuItem = new CommandMenuItemDefinition<SaveFileCommandDefinition>(
+            MainMenuDefinitions.FileNewOpenMenuGroup, 6);
     }
 }

@@ -16,6 +16,7 @@ namespace CYVIVEX.WPF.Gemini.Modules.Shell
         public static ToolBarItemGroupDefinition StandardOpenSaveToolBarGroup = new ToolBarItemGroupDefinition(StandardToolBar, 8);
 
         [Export]
-        public static ToolBarItemDefinition SaveFileToolBarItem = new CommandToolBarItemDefinition<SaveFileCommandDefinition>(StandardOpenSaveToolBarGroup, 2);
+        public static ToolBarItemDefinition SaveFileToolBarItem =
+            new CommandToolBarItemDefinition<SaveFileCommandDefinition>(StandardOpenSaveToolBarGroup, 2);
     }
 }

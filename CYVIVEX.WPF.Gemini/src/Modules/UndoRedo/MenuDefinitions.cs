@@ -11,9 +11,11 @@ namespace CYVIVEX.WPF.Gemini.Modules.UndoRedo
     public static class MenuDefinitions
     {
         [Export]
-        public static MenuItemDefinition UndoMenuItem = new CommandMenuItemDefinition<UndoCommandDefinition>(MainMenuDefinitions.EditUndoRedoMenuGroup, 0);
+        public static MenuItemDefinition UndoMenuItem = new CommandMenuItemDefinition<UndoCommandDefinition>(
+            MainMenuDefinitions.EditUndoRedoMenuGroup, 0);
 
         [Export]
-        public static MenuItemDefinition RedoMenuItem = new CommandMenuItemDefinition<RedoCommandDefinition>(MainMenuDefinitions.EditUndoRedoMenuGroup, 1);
+        public static MenuItemDefinition RedoMenuItem = new CommandMenuItemDefinition<RedoCommandDefinition>(
+            MainMenuDefinitions.EditUndoRedoMenuGroup, 1);
     }
 }

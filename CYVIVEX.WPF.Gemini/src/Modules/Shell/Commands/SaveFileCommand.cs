@@ -38,7 +38,8 @@ namespace CYVIVEX.WPF.Gemini.Modules.Shell.Commands
     public static class SaveFileKeyboardShortcut
     {
         [Export]
-        public static CommandKeyboardShortcut KeyGesture = new CommandKeyboardShortcut<SaveFileCommandDefinition>(new KeyGesture(Key.S, ModifierKeys.Control));
+        public static CommandKeyboardShortcut KeyGesture = new CommandKeyboardShortcut<SaveFileCommandDefinition>(
+            new KeyGesture(Key.S, ModifierKeys.Control));
     }
 
     /// <summary>

@@ -37,7 +37,8 @@ namespace CYVIVEX.WPF.Gemini.Modules.UndoRedo.Commands
     public static class RedoKeyboardShortcut
     {
         [Export]
-        public static CommandKeyboardShortcut KeyGesture = new CommandKeyboardShortcut<RedoCommandDefinition>(new KeyGesture(Key.Y, ModifierKeys.Control));
+        public static CommandKeyboardShortcut KeyGesture = new CommandKeyboardShortcut<RedoCommandDefinition>(
+            new KeyGesture(Key.Y, ModifierKeys.Control));
     }
 
     /// <summary>

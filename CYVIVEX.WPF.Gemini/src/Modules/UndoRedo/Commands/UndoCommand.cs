@@ -37,7 +37,8 @@ namespace CYVIVEX.WPF.Gemini.Modules.UndoRedo.Commands
     public static class UndoKeyboardShortcut
     {
         [Export]
-        public static CommandKeyboardShortcut KeyGesture = new CommandKeyboardShortcut<UndoCommandDefinition>(new KeyGesture(Key.Z, ModifierKeys.Control));
+        public static CommandKeyboardShortcut KeyGesture = new CommandKeyboardShortcut<UndoCommandDefinition>(
+            new KeyGesture(Key.Z, ModifierKeys.Control));
     }
 
     /// <summary>
