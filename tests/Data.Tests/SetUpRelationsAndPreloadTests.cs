@@ -1,25 +1,37 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using CYVIVEX.Data;
 using CYVIVEX.Data.DynamicLiveMode;
+using CYVIVEX.Data.DynamicLiveMode.DAO;
 using CYVIVEX.Data.DynamicLiveMode.DAO.DTO;
 using CYVIVEX.Data.SystemDefinitions;
+using CYVIVEX.Data.SystemDefinitions.V440a;
+using CYVIVEX.Document;
+using CYVIVEX.Interface;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Attributes;
+using CYVIVEX.Kernel.Code;
 using Moq;
 using Xunit;
 
 namespace CYVIVEX.Tests.Data
 {
     // A new database as the data layer sets it up: the system classes the definitions register, objects made by
-    // the data layer's own CreateInstance and saved records kept as a database would keep them.
-    public class SetUpRelationsAndPreloadTests
+    // the data layer's own CreateInstance and saved records kept as a database would keep them (the server's file store
+    // in a temporary folder).
+    public class SetUpRelationsAndPreloadTests : IDisposable
     {
-        // Exposes the definitions' relation step, as UpdateSystemContent runs it.
+        // Exposes the definitions' relation and unit steps, as UpdateSystemContent runs them, and the language step that
+        // runs before them.
         class Definitions : SystemDefinitions_V480a
         {
             public void Relations(CYVIVEXEnvironment environment) => DefineSystemRelations(environment);
+            public void Languages(CYVIVEXEnvironment environment) => InitializeSystemLanguages(LanguageMetaClass, environment);
+            public void Units(CYVIVEXEnvironment environment) => DefineUnits(environment, UnitMetaClass, UnitItemMetaClass);
         }
 
         readonly Mock<IUBIKDataFactory> factory = new Mock<IUBIKDataFactory>() { DefaultValue = DefaultValue.Mock };
@@ -28,6 +40,7 @@ namespace CYVIVEX.Tests.Data
         readonly CYVIVEXClassList<MetaClass> classes;
         readonly Dictionary<Guid, BaseClass> stored = new Dictionary<Guid, BaseClass>();
         readonly List<BaseClass> saved = new List<BaseClass>();
+        readonly string fileStore = Path.Combine(Path.GetTempPath(), "CYVIVEX.Data.Tests." + Guid.NewGuid().ToString("N"));
 
         public SetUpRelationsAndPreloadTests()
         {
@@ -39,6 +52,7 @@ namespace CYVIVEX.Tests.Data
                 environment.AddSystemObject(systemObject);
             var dataLayer = new DLMUBIKDataFactory();
             factory.Setup(f => f.Environment).Returns(environment);
+            factory.Setup(f => f.FilePath).Returns(fileStore);
             factory.Setup(f => f.MetaClass(It.IsAny<Guid>())).Returns((Guid id) => classes.FirstOrDefault(mc => mc.UID == id));
             factory.Setup(f => f.GetBaseObject(It.IsAny<MetaClass>(), It.IsAny<Guid>()))
                 .Returns((MetaClass mc, Guid id) => stored.TryGetValue(id, out var o) ? o : null);
@@ -52,6 +66,12 @@ namespace CYVIVEX.Tests.Data
             });
             environment.BeginInit();
             environment.EndInit(true);
+        }
+
+        public void Dispose()
+        {
+            if (Directory.Exists(fileStore))
+                Directory.Delete(fileStore, true);
         }
 
         // The relation step runs through (the query relation's template slot is the relation class's RELATIONDATA) and
@@ -147,6 +167,91 @@ namespace CYVIVEX.Tests.Data
             var ids = rows.Keys.OrderBy(id => id).ToList();
             Assert.Equal(ids, read.Select(o => o.UID).OrderBy(id => id));
             Assert.Equal(new[] { ids, ids }, dataLayer.AttributeOwners.Select(owners => owners.Select(o => o.UID).OrderBy(id => id).ToList()));
+        }
+
+        // The row a saved object leaves in its table: its class and the column of the given property, with the value the
+        // data layer's table access writes.
+        class Rows : BaseClassDAO
+        {
+            Rows() : base(null, Guid.Empty) { }
+            public static DBPropertyReadings Of(BaseClass saved, string property)
+            {
+                var row = new DBPropertyReadings();
+                row.Add(new DBPropertyInfo("METAID") { IsDBNull = false, Value = saved.MetaClass.UID });
+                object value = GetDatabaseValue(saved, new PropertyColumnDetails(property, saved.MetaClass.GetMetaProperty(property).PropertyType));
+                row.Add(new DBPropertyInfo(property) { IsDBNull = value == null, Value = value });
+                return row;
+            }
+        }
+
+        // Long text (a code snippet's code, a document's file type, a customizing release's assembly file) is kept when set
+        // and saved, and the server's data factory reads it back from the rows.
+        [Fact]
+        public void LongTextIsSavedAndReadBack()
+        {
+            var snippet = (CodeSnippet)CodeSnippet.SystemMetaClass(environment).CreateNewInstance();
+            snippet.Snippet = "return 42;";
+            var document = (DocumentClass)environment.GetSystemMetaClass(SystemObjects.FILEDOCUMENT).CreateNewInstance();
+            document.FileType = "*.pdf";
+            var release = (CustomizingClass)CustomizingClass.SystemMetaClass(environment).CreateNewInstance();
+            release.AssemblyFile = "Plant.Customizing.dll";
+            var objects = new (BaseClass Saved, string Property)[] { (snippet, "SNIPPET"), (document, "FILETYPE"), (release, "ASSEMBLYFILE") };
+            foreach (var o in objects)
+                o.Saved.Save();
+
+            var dataLayer = new DataLayer { Environment = environment };
+            var read = objects.Select(o => dataLayer.Read(o.Saved.MetaClass,
+                new Dictionary<Guid, DBPropertyReadings> { { o.Saved.UID, Rows.Of(o.Saved, o.Property) } }).Single()).ToList();
+
+            Assert.Subset(new HashSet<BaseClass>(saved), new HashSet<BaseClass>(objects.Select(o => o.Saved)));
+            Assert.Equal("return 42;", ((CodeSnippet)read[0]).Snippet);
+            Assert.Equal("*.pdf", ((DocumentClass)read[1]).FileType);
+            Assert.Equal("Plant.Customizing.dll", ((CustomizingClass)read[2]).AssemblyFile);
+        }
+
+        // Properties typed SelectiveList get their holder: a proxy's import status (an interfacing property) keeps the
+        // status set, and an ID marker's type keeps its marker type and has its list.
+        [Fact]
+        public void SelectiveListPropertiesGetTheirHolders()
+        {
+            var proxy = (Proxy)environment.GetSystemMetaClass(SystemObjects.PROXYROOT).CreateNewInstance();
+            proxy.ImportStatus = ProxyImportStatus.Conflict;
+            // As the data factory, once it has set up the system definitions and read the lists.
+            environment.SystemEnabled = true;
+            Assert.True(environment.TryGetSystemObject(SystemObjects.ScanMarkerType, out BaseClass list));
+            stored[list.UID] = list;
+            var marker = (IdMarker)classes.OfType<IdMarkerMetaClass>().Single().CreateNewInstance();
+            marker.ScanMarkerType = ScanMarkerType.QRCode;
+
+            Assert.Equal(ProxyImportStatus.Conflict, proxy.ImportStatus);
+            Assert.Equal(ScanMarkerType.QRCode, marker.ScanMarkerType);
+            Assert.Same(list, marker["MARKER_TYPE"].SelectiveList);
+        }
+
+        // The set-up's unit step (after its language step) links each unit item to its SI unit, and a unit lists its items
+        // (the records that link to it, as a database answers the query).
+        [Fact]
+        public void TheUnitStepLinksEachUnitItemToItsSIUnit()
+        {
+            factory.Setup(f => f.ExecuteContentQuery(It.IsAny<Query>())).Returns((Query query) =>
+            {
+                var criteria = ((IEnumerable)typeof(Query).GetMethod("PropertySearchDescritors", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(query, null)).Cast<IBasePropertyDescriptor>().ToList();
+                var list = new CYVIVEXClassList<BaseClass>();
+                list.AddRange(saved.Distinct().Where(o => o.MetaClass == query.FilterClass && criteria.Any(c =>
+                    o.TryGetValue(c.Name, out object value) && Equals(value is BaseClass linked ? linked.UID : value, c.Value))));
+                return list;
+            });
+
+            definitions.Languages(environment);
+            definitions.Units(environment);
+
+            var items = saved.OfType<UnitItem>().Distinct().ToList();
+            Assert.NotEmpty(items);
+            Assert.All(items, item => Assert.NotNull(item.SIUnit));
+            var ampere = items.Single(item => item.Name == "AMPERE");
+            Assert.Equal("AMPERE", ampere.SIUnit.Name);
+            Assert.Contains(ampere, ampere.SIUnit.UnitItems);
         }
 
         CYVIVEXAttribute Attribute(SystemObjects attributeClass, RelationalObject owner, string property, DateTime validated)

@@ -81,6 +81,7 @@ namespace CYVIVEX.Tests.Data
         [InlineData(PropertyTypes.Geography, DbType.Object)]
         [InlineData(PropertyTypes.pMultiInteger, DbType.String)]
         [InlineData(PropertyTypes.Text, DbType.String)]
+        [InlineData(PropertyTypes.Selective, DbType.Int32)]
         public void PropertyTypesMapToColumnTypes(PropertyTypes type, DbType expected)
         {
             Assert.Equal(expected, DBColumnDescriptor.TranslateToDataBaseType(type));

@@ -174,6 +174,8 @@ namespace CYVIVEX.Data.SQLServer
                     res = DbType.Boolean;
                     break;
                 case PropertyTypes.pInteger:
+                // A selective value is its item's number (a lookup column converts to a number).
+                case PropertyTypes.Selective:
                     res = DbType.Int32;
                     break;
                 case PropertyTypes.pDouble:

@@ -753,10 +753,18 @@ namespace CYVIVEX.Kernel
                     if (this.UnitItem != null) property = new UnitProperty();
                     else property = new Property<double>();
                     break;
+                // A value picked from a selective list is the item's number, as the kernel reads the
+                // interfacing types, statuses, versions and the marker type.
+                case PropertyTypes.Selective:
                 case PropertyTypes.INTEGER: property = new Property<int>(); break;
                 case PropertyTypes.LONG: property = new Property<long>(); break;
 
+                // Long text, source code and a list of values are held as strings too (as the
+                // change log reads them).
                 case PropertyTypes.STRING:
+                case PropertyTypes.Text:
+                case PropertyTypes.Code:
+                case PropertyTypes.MultiValue:
                     if (MultiLanguage)
                     {
                         // One slot per configured language, matching IndexCount for multi-language
@@ -771,6 +779,7 @@ namespace CYVIVEX.Kernel
                     break;
 
                 case PropertyTypes.REFERENCE:
+                case PropertyTypes.Guid:
                     {
                         Guid? metaReferenceId = MetaReferenceId;
                         // A reference whose target meta class is known gets a resolving holder.
@@ -806,15 +815,17 @@ namespace CYVIVEX.Kernel
                     break;
 
                 case PropertyTypes.IMAGE_ONLINE:
-                    // Stream types other than TEXT, BINARY, JPG and PNG leave the property null
-                    // here.
-                    if ((byteStreamType == ByteStreamTypes.TEXT) || (byteStreamType == ByteStreamTypes.BINARY))
-                    {
-                        property = new ByteStreamProperty<string>();
-                    }
-                    if ((byteStreamType == ByteStreamTypes.JPG_IMAGE) || (byteStreamType == ByteStreamTypes.PNG_IMAGE))
+                    // Images (the document's thumbnail is of medium size) are read as images, every
+                    // other stream type (text, binary, XML, a blob such as a context's meta definition)
+                    // as a string.
+                    if ((byteStreamType == ByteStreamTypes.JPG_IMAGE) || (byteStreamType == ByteStreamTypes.PNG_IMAGE)
+                        || (byteStreamType == ByteStreamTypes.ImageMediumSize))
                     {
                         property = new ByteStreamProperty<System.Drawing.Image>();
+                    }
+                    else
+                    {
+                        property = new ByteStreamProperty<string>();
                     }
 
                     break;

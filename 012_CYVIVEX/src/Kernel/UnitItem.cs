@@ -37,11 +37,11 @@ namespace CYVIVEX.Kernel
         {
             get
             {
-                return GetLinkedObject(SystemStrings.SIUNIT) as Unit;
+                return GetLinkedObject(SystemStrings.SIBASEREFERENCE) as Unit;
             }
             set
             {
-                SetLinkedObject(SystemStrings.SIUNIT, value);
+                SetLinkedObject(SystemStrings.SIBASEREFERENCE, value);
             }
         }
 
