@@ -177,7 +177,7 @@ namespace CYVIVEX.Kernel
         stringList = Selective, ListType = Selective,
         HTML_ONLINE = textHTML,
         textUnicode = Text, TextType = Text, UnicodeTns = Text,
-        baseClass = BaseClass,
+        baseClass = Reference,
         /// <summary>
         /// Names the data layer (008) uses: the members above under the names its files use, then
         /// the types only the data layer uses.
