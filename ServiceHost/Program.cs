@@ -22,7 +22,7 @@ namespace CYVIVEX.Service.Host
                     stopped.Set();
                 };
                 hosting.Open();
-                Console.WriteLine("CYVIVEX web service running at {0}{1}, {0}{2}, {0}{3}, {0}{4} (Ctrl+C stops).", baseAddress, ServiceHosting.ContentService, ServiceHosting.UsamService, ServiceHosting.PushService, ServiceHosting.WebContentService);
+                Console.WriteLine("CYVIVEX web service running at {0}{1}, {0}{2}, {0}{3}, {0}{4}, {0}{5} (Ctrl+C stops).", baseAddress, ServiceHosting.ContentService, ServiceHosting.UsamService, ServiceHosting.PushService, ServiceHosting.WebContentService, ServiceHosting.PresetService);
                 stopped.WaitOne();
             }
         }

@@ -7,7 +7,7 @@ using System.ServiceModel.Description;
 namespace CYVIVEX.Service.Host
 {
     /// <summary>
-    /// Hosts the content, USAM and push services under a base address at the paths the clients call, and the content
+    /// Hosts the content, USAM, push and preset services under a base address at the paths the clients call, and the content
     /// service's web contract (IUBIKWebContent_V264) beside them. Each service answers SOAP 1.2 (text, WS-Addressing) at
     /// ".../SOAP", SOAP 1.1 (basicHttp) at ".../SOAP11" and REST/JSON (the operations' URI templates) at the service's
     /// own address.
@@ -18,6 +18,7 @@ namespace CYVIVEX.Service.Host
         public const string UsamService = "Service/USAM.svc";
         public const string PushService = "PUSH/CYVIVEXPush.svc";
         public const string WebContentService = "ContentService/CYVIVEXWebContent.svc";
+        public const string PresetService = "PRESET/CYVIVEXPreset.svc";
 
         private readonly List<ServiceHost> m_hosts = new List<ServiceHost>();
 
@@ -28,6 +29,7 @@ namespace CYVIVEX.Service.Host
             m_hosts.Add(CreateHost(typeof(USAM), typeof(IUSAM_V480), UsamService));
             m_hosts.Add(CreateHost(typeof(CYVIVEXPush_V230), typeof(IUBIKPush_V230), PushService));
             m_hosts.Add(CreateHost(typeof(CYVIVEXContent_V480), typeof(IUBIKWebContent_V264), WebContentService));
+            m_hosts.Add(CreateHost(typeof(CYVIVEXPreset_V250), typeof(IUBIKPreset_V250), PresetService));
         }
 
         public Uri BaseAddress { get; }

@@ -1,4 +1,6 @@
 using System;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
 using System.Web;
 using CYVIVEX.Archon;
 using CYVIVEX.Kernel;
@@ -24,6 +26,14 @@ namespace CYVIVEX.Service
         public virtual AuthenticationResult Authenticate()
         {
             AuthenticationResult result = DataFactory.CreateAuthenticationResult(ServiceVersion());
+
+            // The sign-in watchdog of the client's address: refused after too many failed sign-ins, else let through after
+            // a delay that grows with its failures.
+            if (!SecurityMeasures.Instance.PerformSecurityMeasures(ClientAddress()))
+            {
+                result.ErrorCode = (Int32)AuthenticationErrorCode.ServiceUnavailable;
+                return result;
+            }
 
             var sessionInfo = CreateSessionInformation();
             if (sessionInfo != null)
@@ -88,7 +98,22 @@ namespace CYVIVEX.Service
                 // list: {2} is SatelliteBlocked, shown as satelliteactive.
                 string message = string.Format("GetAuthenticationToken - ERROR: info.ok == false, satelliteok = {0}, satelliteactive = {2}, loginok = {1}, PasswordProtectionFailed = {3}", info.SatelliteOK, info.LoginOK, info.SatelliteBlocked, info.PasswordProtectionFailed);
                 CYVIVEXKernel.LogDebugOutput(System.Reflection.MethodBase.GetCurrentMethod(), (Int32)MSGS.MSG_300_AUTH_NO_TOKEN_WARN, message, null);
+                SecurityMeasures.Instance.HandleFailedAuthenticationAttempt(ClientAddress());
             }
+        }
+
+        /// <summary>
+        /// The address of the client whose request is answered (the operation's remote endpoint); null outside a request.
+        /// </summary>
+        private static string ClientAddress()
+        {
+            object endpoint = null;
+            OperationContext context = OperationContext.Current;
+            if (context != null && context.IncomingMessageProperties != null)
+            {
+                context.IncomingMessageProperties.TryGetValue(RemoteEndpointMessageProperty.Name, out endpoint);
+            }
+            return (endpoint as RemoteEndpointMessageProperty)?.Address;
         }
 
         protected abstract ServiceVersions ServiceVersion();

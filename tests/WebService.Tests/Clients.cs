@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.Text;
 using CYVIVEX.Service;
 using CYVIVEX.Service.DTO.V244;
 using CYVIVEX.Service.Host;
@@ -11,7 +12,7 @@ using AuthenticationResult = CYVIVEX.Service.DTO.V223.AuthenticationResult;
 
 namespace CYVIVEX.Tests.WebService
 {
-    // The clients' view of the three services (SOAP actions as the proxies in 010 call them).
+    // The clients' view of the services (SOAP actions as the proxies in 010 call them).
     [ServiceContract(Namespace = "http://tempuri.org/", Name = "IUBIKContent")]
     public interface IContentClient
     {
@@ -40,6 +41,13 @@ namespace CYVIVEX.Tests.WebService
     {
         [OperationContract(Action = "http://tempuri.org/IUBIKPush_V230/DebugInfo", ReplyAction = "*")]
         string DebugInfo(string token);
+    }
+
+    [ServiceContract(Namespace = "http://tempuri.org/", Name = "IUBIKPreset")]
+    public interface IPresetClient
+    {
+        [OperationContract(Action = "http://tempuri.org/IUBIKPreset_V250/GetVersion", ReplyAction = "*")]
+        int GetVersion();
     }
 
     /// <summary>
@@ -77,6 +85,30 @@ namespace CYVIVEX.Tests.WebService
             using (StreamReader reader = new StreamReader(response.GetResponseStream()))
             {
                 return reader.ReadToEnd();
+            }
+        }
+
+        /// <summary>
+        /// A SOAP 1.1 call of an operation without parameters from the given address of this machine, with the given HTTP
+        /// headers ("name: value"); the answer's body.
+        /// </summary>
+        public string Soap11From(IPAddress client, string service, string action, params string[] headers)
+        {
+            string operation = action.Substring(action.LastIndexOf('/') + 1);
+            byte[] body = Encoding.UTF8.GetBytes("<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><" + operation
+                + " xmlns=\"http://tempuri.org/\"/></s:Body></s:Envelope>");
+            string head = "POST " + new Uri(Address(service) + "/SOAP11").AbsolutePath + " HTTP/1.1\r\nHost: " + Services.BaseAddress.Authority
+                + "\r\nContent-Type: text/xml; charset=utf-8\r\nSOAPAction: \"" + action + "\"\r\nContent-Length: " + body.Length
+                + "\r\nConnection: close\r\n" + string.Concat(Array.ConvertAll(headers, h => h + "\r\n")) + "\r\n";
+            using (TcpClient tcp = new TcpClient(new IPEndPoint(client, 0)))
+            {
+                tcp.Connect(IPAddress.Loopback, Services.BaseAddress.Port);
+                NetworkStream stream = tcp.GetStream();
+                byte[] request = Encoding.ASCII.GetBytes(head);
+                stream.Write(request, 0, request.Length);
+                stream.Write(body, 0, body.Length);
+                string answer = new StreamReader(stream).ReadToEnd();
+                return answer.Substring(answer.IndexOf("\r\n\r\n") + 4);
             }
         }
 

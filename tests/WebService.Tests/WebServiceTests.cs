@@ -30,6 +30,8 @@ namespace CYVIVEX.Tests.WebService
             Assert.Equal(250, hosting.Soap<IUsamClient>(ServiceHosting.UsamService, binding).GetVersion());
             // The push service needs the environment for every operation; without the database it says so.
             Assert.Equal(NoDatabase, hosting.Soap<IPushClient>(ServiceHosting.PushService, binding).DebugInfo("token"));
+            // Without the database there are no presets to take a version of.
+            Assert.Equal(0, hosting.Soap<IPresetClient>(ServiceHosting.PresetService, binding).GetVersion());
         }
 
         [Fact]
@@ -38,6 +40,7 @@ namespace CYVIVEX.Tests.WebService
             Assert.Equal("480", hosting.Rest(ServiceHosting.ContentService, "GetVersion"));
             Assert.Equal("250", hosting.Rest(ServiceHosting.UsamService, "GetVersion"));
             Assert.Equal("\"" + NoDatabase + "\"", hosting.Rest(ServiceHosting.PushService, "DebugInfo/token"));
+            Assert.Equal("0", hosting.Rest(ServiceHosting.PresetService, "GetVersion"));
         }
 
         [Fact]
