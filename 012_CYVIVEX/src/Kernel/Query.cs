@@ -792,8 +792,6 @@ namespace CYVIVEX.Kernel
                             }
                             break;
                         }
-                    // A link to another object (the kernel's reference type) is filtered on its UID.
-                    case (PropertyTypes.Reference):
                     case (PropertyTypes.baseClass):
                         {
                             try
