@@ -46,6 +46,11 @@ namespace Studio.Tests
         public Type PropertyEditorBuilderProviderContractType => typeof(IGenericPropertyEditorBuilderProvider<SampleGraph>);
     }
 
+    public class SwitchElement
+    {
+        public bool? Released { get; set; }
+    }
+
     public class InspectorTests
     {
         [Fact]
@@ -71,6 +76,20 @@ namespace Studio.Tests
             {
                 DefaultPropertyInspectors.InspectorBuilders.Clear();
             }
+        }
+
+        [Fact]
+        public void Boolean_that_may_be_unset_gets_the_check_box_editor()
+        {
+            IoC.GetInstance = (type, key) => null;
+            var element = new SwitchElement();
+
+            var editor = Assert.IsType<CheckBoxEditorViewModel>(
+                new InspectableObjectBuilder().WithObjectProperties(element, p => true).ToInspectableObject().Inspectors.Single());
+
+            Assert.Null(editor.Value);
+            editor.Value = true;
+            Assert.Equal(true, element.Released);
         }
     }
 }
