@@ -1,7 +1,9 @@
 using System;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using CYVIVEX.Content.ACM;
+using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.ACM;
 using CYVIVEX.Service.DTO.V250;
 
@@ -10,8 +12,8 @@ namespace CYVIVEX.Service
     /// <summary>
     /// The preset service (CYVIVEXPreset.svc): the client configuration of an application as the kernel's preset agent
     /// evaluates its presets, with the service's account restriction and setting restriction level (the settings
-    /// PresetRestrictAccounts and PresetSettingRestrictionLevel). The version is a hash of the presets of all
-    /// applications, so it changes with each preset update.
+    /// PresetRestrictAccounts and PresetSettingRestrictionLevel). The version is a hash of the envelopes of every
+    /// application (as GetPresets answers them in full), so it changes with each preset update.
     /// </summary>
     public class CYVIVEXPreset_V250 : CYVIVEXManagementService, IUBIKPreset_V250
     {
@@ -49,7 +51,8 @@ namespace CYVIVEX.Service
         }
 
         /// <summary>
-        /// The presets' version: a hash of the envelope of all applications (never negative); 0 without the environment.
+        /// The presets' version: a hash of the envelopes of every application, each with its setting configuration
+        /// (the agent's envelope for no application has none), never negative; 0 without the environment.
         /// </summary>
         public int GetVersion()
         {
@@ -58,15 +61,18 @@ namespace CYVIVEX.Service
                 return 0;
             }
 
+            MetaClass applications = ApplicationContext.SystemMetaClass(Environment);
+            BCClientConfigurationEnvelope[] envelopes = applications == null ? new BCClientConfigurationEnvelope[0]
+                : applications.Instances().OfType<ApplicationContext>().Select(Evaluate).ToArray();
             using (MD5 md5 = MD5.Create())
             {
-                byte[] digest = md5.ComputeHash(Encoding.UTF8.GetBytes(CYVIVEXSerializer.SerializeObject(Evaluate(null))));
+                byte[] digest = md5.ComputeHash(Encoding.UTF8.GetBytes(CYVIVEXSerializer.SerializeObject(envelopes)));
                 return BitConverter.ToInt32(digest, 0) & int.MaxValue;
             }
         }
 
         /// <summary>
-        /// The preset agent's envelope for the application (all applications for null) with the service's restrictions.
+        /// The preset agent's envelope for the application with the service's restrictions.
         /// </summary>
         private BCClientConfigurationEnvelope Evaluate(ApplicationContext application)
         {

@@ -210,6 +210,7 @@ namespace CYVIVEX.Tests.WebService
             var context = (Context)Define(SystemObjects.CONTEXT, () => new Context()).CreateNewInstance();
             application.AddRelation(applicationContexts, context);
             factory.Setup(f => f.GetContentObjects(applications, "MRO")).Returns(new CYVIVEXClassList<ContentClass> { application });
+            factory.Setup(f => f.GetBaseObjects(applications)).Returns(new CYVIVEXClassList<BaseClass> { application });
             var preset = (Preset)Define(SystemObjects.PRESET, () => new Preset(), ("NAME", PropertyTypes.String), ("APPLICATION_CONTEXT", PropertyTypes.Reference)).CreateNewInstance();
             preset.Name = "Field";
             preset.SetLinkedObject("APPLICATION_CONTEXT", application.GetRelationDataObject(applicationContexts, context));
@@ -235,6 +236,12 @@ namespace CYVIVEX.Tests.WebService
             Assert.Null(presets.GetPresets("MRO", "tablet-7", presets.GetVersion().ToString()).SettingConfiguration);
             Assert.NotNull(presets.GetPresets("MRO", "tablet-7", "1").SettingConfiguration);
             Assert.Null(presets.GetPresets("CRM", "tablet-7", "0"));
+            // Changing the preset's setting changes the version, so a client with the old version gets the changed setting.
+            string version = presets.GetVersion().ToString();
+            setting.Value = "cyvivex-backup";
+            Assert.NotEqual(version, presets.GetVersion().ToString());
+            serverName = (SettingValue<string>)Assert.Single(presets.GetPresets("MRO", "tablet-7", version).SettingConfiguration.Settings);
+            Assert.Equal("cyvivex-backup", serverName.Value);
         }
 
         // Header sign-ins at the start's USAM service from two addresses of this machine; the shared environment's session
