@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -207,6 +209,42 @@ namespace CYVIVEX.Tests.Data
             Assert.Equal("return 42;", ((CodeSnippet)read[0]).Snippet);
             Assert.Equal("*.pdf", ((DocumentClass)read[1]).FileType);
             Assert.Equal("Plant.Customizing.dll", ((CustomizingClass)read[2]).AssemblyFile);
+        }
+
+        // A file document whose file in the server's store is a small image keeps the PNG thumbnail its save makes, and the
+        // server's data factory reads it back from the row; a later save of a change keeps it and builds none (one built
+        // from the then missing file would be empty).
+        [Fact]
+        public void AnImageDocumentKeepsItsThumbnail()
+        {
+            var document = (DocumentClass)environment.GetSystemMetaClass(SystemObjects.FILEDOCUMENT).CreateNewInstance();
+            document.FileType = "*.png";
+            document.IsLocalDoc = true;
+            Directory.CreateDirectory(environment.FileSystem.DocumentPath);
+            using (var bitmap = new Bitmap(40, 20))
+            using (var content = new MemoryStream())
+            {
+                bitmap.Save(content, ImageFormat.Png);
+                Assert.True(document.SetContent(content));
+            }
+
+            document.Save();
+            var thumbnail = document.ThumbnailImage;
+            File.Delete(document.LocalFullPath);
+            document.OFFLINE_AVAILABLE = true;
+            document.Save();
+
+            var read = (DocumentClass)new DataLayer { Environment = environment }.Read(document.MetaClass,
+                new Dictionary<Guid, DBPropertyReadings> { { document.UID, Rows.Of(document, "THUMBNAIL") } }).Single();
+            Assert.Equal(2, saved.Count(o => o == document));
+            Assert.NotEmpty(thumbnail);
+            Assert.Equal(thumbnail, document.ThumbnailImage);
+            Assert.Equal(thumbnail, read.ThumbnailImage);
+            using (var png = Image.FromStream(new MemoryStream(Convert.FromBase64String(thumbnail))))
+            {
+                Assert.Equal(ImageFormat.Png.Guid, png.RawFormat.Guid);
+                Assert.Equal(new Size(128, 64), png.Size);
+            }
         }
 
         // Properties typed SelectiveList get their holder: a proxy's import status (an interfacing property) keeps the

@@ -179,8 +179,8 @@ namespace CYVIVEX.Content
 
         #region reused by FileReferenceProperty
         /// <summary>
-        /// Only PNG and JPEG are written. Other types, or a failure while encoding, give null, and
-        /// the failure is logged.
+        /// Only PNG (also the medium-size image of a document's thumbnail) and JPEG are written.
+        /// Other types, or a failure while encoding, give null, and the failure is logged.
         /// </summary>
         public static String SerializeImage(System.Drawing.Image image, ByteStreamTypes byteStreamType)
         {
@@ -191,7 +191,7 @@ namespace CYVIVEX.Content
                     using (MemoryStream memStream = new MemoryStream())
                     {
                         System.Drawing.Imaging.ImageFormat fmt = null;
-                        if (byteStreamType == ByteStreamTypes.PNGIMAGE)
+                        if (byteStreamType == ByteStreamTypes.PNGIMAGE || byteStreamType == ByteStreamTypes.ImageMediumSize)
                         {
                             fmt = System.Drawing.Imaging.ImageFormat.Png;
                         }
