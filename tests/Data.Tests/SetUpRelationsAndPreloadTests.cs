@@ -211,6 +211,22 @@ namespace CYVIVEX.Tests.Data
             Assert.Equal("Plant.Customizing.dll", ((CustomizingClass)read[2]).AssemblyFile);
         }
 
+        // A file document's path (FULLPATH, the kernel's FILEPATH) is kept as text: a published document takes its local
+        // name from the path's extension, and the server's data factory reads the path back from the row.
+        [Fact]
+        public void AFileDocumentKeepsItsPath()
+        {
+            var document = (DocumentClass)environment.GetSystemMetaClass(SystemObjects.FILEDOCUMENT).CreateNewInstance();
+            document.IsLocalDoc = true;
+            document.FullPath = Path.Combine(fileStore, "plans", "site.png");
+            document.Save();
+
+            var read = (DocumentClass)new DataLayer { Environment = environment }.Read(document.MetaClass,
+                new Dictionary<Guid, DBPropertyReadings> { { document.UID, Rows.Of(document, "FULLPATH") } }).Single();
+            Assert.Equal(document.ID + ".png", document.LocalPath);
+            Assert.Equal(Path.Combine(fileStore, "plans", "site.png"), read.FullPath);
+        }
+
         // A file document whose file in the server's store is a small image keeps the PNG thumbnail its save makes, and the
         // server's data factory reads it back from the row; a later save of a change keeps it and builds none (one built
         // from the then missing file would be empty).

@@ -86,7 +86,7 @@ namespace CYVIVEX.Data.SystemDefinitions
 
             SystemDesignMetaProperty PROPERTY_FULLPATH = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(
                 environment,
-                PropertyTypes.Reference,
+                PropertyTypes.String,
                 PROPERTY_NAME_FULLPATH,
                 NS_SYSTEM,
                 PROPERTY_UID_FULLPATH,

@@ -906,7 +906,7 @@ namespace CYVIVEX.Kernel
     DisplayObject_SortOrder = 1318,
     Email = 1319,
     FILTEROBJECT = FILTERMETACLASS,
-    FULLPATH = 1321,
+    FULLPATH = FILEPATH,
     FileDate = 1322,
     FileSize = 1323,
     FileTime = 1324,
