@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Xml.Linq;
@@ -126,7 +127,9 @@ namespace CYVIVEX.Tests.WebClient
             this.site = site;
         }
 
-        async Task<Browser> SignIn(string password)
+        async Task<Browser> SignIn(string password) => await SignIn(site, password);
+
+        internal static async Task<Browser> SignIn(HostedSite site, string password)
         {
             var browser = new Browser(site.Address);
             await browser.Get("");
@@ -136,7 +139,7 @@ namespace CYVIVEX.Tests.WebClient
         }
 
         /// <summary>The field of the property list's form that holds the value of the property.</summary>
-        static string Value(string page, string property) => Regex.Match(page, $"name=\"(EditModels\\[\\d+\\])\\.ID\" value=\"{property}\"").Groups[1].Value + ".Value";
+        internal static string Value(string page, string property) => Regex.Match(page, $"name=\"(EditModels\\[\\d+\\])\\.ID\" value=\"{property}\"").Groups[1].Value + ".Value";
 
         [Fact]
         public async Task ALoginWithAWrongPasswordShowsTheAnswerAndTheRightOneListsTheRoot()
@@ -217,6 +220,15 @@ namespace CYVIVEX.Tests.WebClient
         }
 
         [Fact]
+        public async Task ShowDocumentOnAnItemAnswersItsDocument()
+        {
+            var browser = await SignIn(Password);
+            await browser.Get("CYVIVEXContentList/Index?uid=" + PumpId);
+            string document = await browser.Get(Regex.Match(browser.Page, "href=\"/(CYVIVEXContentList/ShowDocument[^\"]*)\">Show document<").Groups[1].Value);
+            Assert.Equal(ManualFile, Encoding.ASCII.GetBytes(document));
+        }
+
+        [Fact]
         public async Task TheFilterFormNarrowsTheList()
         {
             var browser = await SignIn(Password);
@@ -234,6 +246,30 @@ namespace CYVIVEX.Tests.WebClient
             await browser.Submit("Search", ("criterion", "42"));
             Assert.Contains("<h1>T-42</h1>", browser.Page);
             Assert.DoesNotContain("V-42", browser.Page);
+        }
+    }
+
+    /// <summary>On a site of its own: the test stops the service side.</summary>
+    public class RefusedCommitTests : IClassFixture<HostedSite>
+    {
+        readonly HostedSite site;
+
+        public RefusedCommitTests(HostedSite site)
+        {
+            this.site = site;
+        }
+
+        [Fact]
+        public async Task SaveOnTheDynamicFormOfACommitTheServiceSideRefusesShowsTheFormAgain()
+        {
+            var browser = await BrowserTests.SignIn(site, Password);
+            await browser.Get("CYVIVEXContentList/Index?uid=" + PumpId);
+            await browser.Get("CYVIVEXContentList/DynamicIndex?uid=" + SealId);
+            // Stopped, the service side refuses the commit's connection.
+            site.Server.Dispose();
+            await browser.Submit("Save", (BrowserTests.Value(browser.Page, "Name"), "Seal (worn)"));
+            Assert.Contains("action=\"/CYVIVEXPropertyList/Save\"", browser.Page);
+            Assert.Contains("value=\"Seal (worn)\"", browser.Page);
         }
     }
 }

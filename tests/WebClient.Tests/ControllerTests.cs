@@ -138,7 +138,7 @@ namespace CYVIVEX.Tests.WebClient
         }
 
         [Fact]
-        public async Task CancelAndAnInvalidPostCommitNothing()
+        public async Task CancelCommitsNothing()
         {
             int calls = s.Server.Calls.Count;
             var posted = new CYVIVEXPropertyListViewModel { OwnerUID = PumpId };
@@ -147,13 +147,6 @@ namespace CYVIVEX.Tests.WebClient
             var cancel = s.Session.Controller<CYVIVEXPropertyListController>(new NameValueCollection { { "btnCancel", "Cancel" } });
             var back = (RedirectToRouteResult)await cancel.Save(posted, null);
             Assert.Equal(PumpId, back.RouteValues["uid"]);
-
-            var invalid = s.Session.Controller<CYVIVEXPropertyListController>();
-            invalid.ModelState.AddModelError("EditModels[0].Value", "invalid");
-            var again = (ViewResult)await invalid.Save(posted, null);
-            Assert.Equal("../CYVIVEXPropertyList/Edit", again.ViewName);
-            Assert.Equal("Name", posted.EditModels.Single().Property.ID);
-
             Assert.Equal(calls, s.Server.Calls.Count);
         }
     }

@@ -50,8 +50,10 @@ namespace CYVIVEX.Tests.WebClient
     /// The web service's side: USAM's header login and the content operations the web client's session calls, at the
     /// SOAP endpoints (the bindings the web client picks from its settings) on 127.0.0.1 at the port and paths of the
     /// test's App.config (the USAM path as the web client derives it). Holds a pump (with a seal, a gasket, a tag carrying ID
-    /// marker 42, a valve carrying AR marker 42, an open task and a painting that reports its progress in %) and a manual
-    /// (a file document) as root objects; Calls lists what reached it, Updates the last shipment of each object, Uploads the files.
+    /// marker 42, a valve carrying AR marker 42, an open task, a painting that reports its progress in % and a binder that
+    /// counts its documents, holding the manual) and a manual (a file document, so also a document, as the service gives a
+    /// class the classifications they derive from) as root objects; Calls lists what reached it, Updates the last shipment
+    /// of each object, Uploads the files.
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
     public class ServiceSide : IUsamSide, IContentSide, IDisposable
@@ -62,9 +64,10 @@ namespace CYVIVEX.Tests.WebClient
             ValveClass = Guid.NewGuid(), MarkerId = Guid.NewGuid(), ValveId = Guid.NewGuid(),
             TagClass = Guid.NewGuid(), IdMarkerId = Guid.NewGuid(), TagId = Guid.NewGuid(),
             TaskClass = Guid.NewGuid(), AnswerId = Guid.NewGuid(), TaskId = Guid.NewGuid(),
-            PaintingClass = Guid.NewGuid(), ProgressId = Guid.NewGuid(), PaintingId = Guid.NewGuid();
-        /// <summary>017's ProgressReportingClassification (internal there).</summary>
-        static readonly Guid ProgressReporting = new Guid("C8A53169-BAD2-436A-AC5D-563DCF15DA61");
+            PaintingClass = Guid.NewGuid(), ProgressId = Guid.NewGuid(), PaintingId = Guid.NewGuid(),
+            BinderClass = Guid.NewGuid(), DocCountId = Guid.NewGuid(), BinderId = Guid.NewGuid();
+        /// <summary>017's ProgressReportingClassification and ChildInformationProviderClassification (internal there).</summary>
+        static readonly Guid ProgressReporting = new Guid("C8A53169-BAD2-436A-AC5D-563DCF15DA61"), ChildInformation = new Guid("AABAF5E1-28D8-4CCC-86FC-C3CC1FA633E2");
         public static readonly byte[] ManualFile = { 37, 80, 68, 70 };
 
         readonly ServiceHost host;
@@ -83,14 +86,16 @@ namespace CYVIVEX.Tests.WebClient
             definitions = new Service.MetaDefinition[]
             {
                 Definition(PumpClass, "Pump", new Guid[0], new[] { PumpClass, ManualClass }, Text(NameId, "Name")),
-                Definition(ManualClass, "Manual", new[] { FileDocumentClassification.GUID }, new Guid[0], Text(NameId, "Name"), Text(FileTypeId, FileDocumentClassification.FILETYPE_PROPERTY_NAME)),
+                Definition(ManualClass, "Manual", new[] { FileDocumentClassification.GUID, DocumentClassification.GUID }, new Guid[0], Text(NameId, "Name"), Text(FileTypeId, FileDocumentClassification.FILETYPE_PROPERTY_NAME)),
                 Definition(ValveClass, "Valve", new[] { ARMarkerClassification.ARMARKER_UID }, new Guid[0], Text(NameId, "Name"),
                     new Service.DTO.V262.MetaProperty { ID = MarkerId, Name = ARMarkerClassification.ARMARKER_ID_PROPERTY, PropertyType = (int)PropertyTypes.Integer }),
                 Definition(TagClass, "Tag", new[] { ObjectWithOpticalCodeClassification.GUID }, new Guid[0], Text(NameId, "Name"),
                     new Service.DTO.V262.MetaProperty { ID = IdMarkerId, Name = ObjectWithOpticalCodeClassification.MARKERID_PROPERTY_NAME, PropertyType = (int)PropertyTypes.Integer }),
                 Definition(TaskClass, "Check", new[] { TaskClassification.GUID_V2MRO }, new Guid[0], Text(NameId, "Name"), Text(AnswerId, TaskClassification.VALUE_PROPERTY_NAME)),
                 Definition(PaintingClass, "Painting", new[] { ProgressReporting }, new Guid[0], Text(NameId, "Name"),
-                    new Service.DTO.V262.MetaProperty { ID = ProgressId, Name = TaskClassification.VALUE_PROPERTY_NAME, PropertyType = (int)PropertyTypes.Double, Unit = "%" })
+                    new Service.DTO.V262.MetaProperty { ID = ProgressId, Name = TaskClassification.VALUE_PROPERTY_NAME, PropertyType = (int)PropertyTypes.Double, Unit = "%" }),
+                Definition(BinderClass, "Binder", new[] { ChildInformation }, new[] { ManualClass }, Text(NameId, "Name"),
+                    new Service.DTO.V262.MetaProperty { ID = DocCountId, Name = "DOCCOUNT", PropertyType = (int)PropertyTypes.Integer })
             };
             Add(PumpId, PumpClass, "P-1");
             Add(ManualId, ManualClass, "Manual", "*.pdf");
@@ -104,7 +109,10 @@ namespace CYVIVEX.Tests.WebClient
             Contents[TaskId].PropertyValues = Contents[TaskId].PropertyValues.Append(new TypePropertyValue<string> { MetaPropertyID = AnswerId }).ToArray();
             Add(PaintingId, PaintingClass, "Paint casing");
             Contents[PaintingId].PropertyValues = Contents[PaintingId].PropertyValues.Append(new TypePropertyValue<double?> { MetaPropertyID = ProgressId }).ToArray();
-            children[PumpId] = new List<Guid> { SealId, GasketId, ValveId, TagId, TaskId, PaintingId };
+            Add(BinderId, BinderClass, "Binder");
+            Contents[BinderId].PropertyValues = Contents[BinderId].PropertyValues.Append(new TypePropertyValue<int?> { MetaPropertyID = DocCountId, Value = 1 }).ToArray();
+            children[PumpId] = new List<Guid> { SealId, GasketId, ValveId, TagId, TaskId, PaintingId, BinderId };
+            children[BinderId] = new List<Guid> { ManualId };
 
             var settings = ConfigurationManager.AppSettings;
             string content = settings["service:ContentServicePath"];

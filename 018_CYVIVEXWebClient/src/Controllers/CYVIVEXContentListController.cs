@@ -904,11 +904,12 @@ namespace CYVIVEX.WebClient.Controllers
                 if (childInfoClassification != null) {
                     System.Threading.Tasks.Task taskContent;
                     IList<IWinXContent> docContents = SessionDataProvider.GetNextContentLevel(uid.Value, out taskContent, null, true);
-                    if (taskContent != null) { docContents = await (System.Threading.Tasks.Task<IList<IWinXContent>>)taskContent; }
+                    if (taskContent != null) { await taskContent; docContents = SessionDataProvider.GetNextContentLevel(uid.Value, null, true); }
                     if (docContents != null) {
                         foreach (IWinXContent docContent in docContents) {
                             if (docContent != null && docCls != null && ((IClassification)docCls).FullfilledBy(docContent)) {
                                 await SendDocumentResponse(docContent, true);
+                                return null;
                             }
                         }
                     }
