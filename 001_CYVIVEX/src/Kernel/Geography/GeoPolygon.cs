@@ -30,12 +30,16 @@ namespace CYVIVEX.Kernel.Geography
             // polygonPts preprocessing for Longitude
             polygonPts = NormalizeGeoPolygon(polygonPts);
 
+            double testLongitude = ptTest.Longitude;
+            ptTest = new GeoInformation(ptTest.Latitude, ptTest.Longitude, 0);
+
             // loop through all edges of the polygon
             for (int i = 0; i < polygonPts.Length; i++)
             {   // edge from V[i] to V[i+1]
                 var ptI = polygonPts[i];
                 // point after, unless we are at the last point, then wrap around to start over
                 var ptIp = polygonPts[(i < polygonPts.Length - 1 ? i + 1 : 0)];
+                ptTest.Longitude = testLongitude;
 
                 // Early fix for the numerical correctness of point in polygon under large latitude/longitude values.
                 // This only work if points are limited to the normal range: +- 90/180
@@ -129,7 +133,7 @@ namespace CYVIVEX.Kernel.Geography
                 }
             }
 
-            return polygonPts;
+            return newPointList.ToArray();
         }
 
         /// <summary>
