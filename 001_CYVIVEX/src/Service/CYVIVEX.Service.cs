@@ -12,6 +12,7 @@ namespace CYVIVEX.Service {
     [System.Runtime.Serialization.KnownTypeAttribute(typeof(CYVIVEX.Service.TypeDefaultValues<System.DateTime?>))]
     [System.Runtime.Serialization.KnownTypeAttribute(typeof(CYVIVEX.Service.TypeDefaultValues<double?>))]
     [System.Runtime.Serialization.KnownTypeAttribute(typeof(CYVIVEX.Service.GuidDefaultValues))]
+    [System.Runtime.Serialization.KnownTypeAttribute(typeof(CYVIVEX.Service.TypeDefaultValues<PngIconData>))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(CYVIVEX.Service.GeoDefaultValues))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(CYVIVEX.Service.TypeDefaultValues<int?>))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(CYVIVEX.Service.TypeDefaultValues<string>))]
