@@ -109,7 +109,7 @@ namespace CYVIVEX.Service
                     {
                         // Clients older than service version 211 get no PNG icon values; the
                         // property is skipped rather than sent empty.
-                        if (prop is PngIconPropertyValue && (int)version < 211)
+                        if (prop.MetaProperty != null && (prop.MetaProperty.PropertyType == CYVIVEX.Kernel.PropertyTypes.ByteStream || prop.MetaProperty.PropertyType == CYVIVEX.Kernel.PropertyTypes.Signature) && (int)version < 211)
                         {
                             continue;
                         }
