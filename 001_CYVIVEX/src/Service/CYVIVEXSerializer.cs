@@ -627,12 +627,13 @@ namespace CYVIVEX.Service
         {
             get
             {
-                // The setter ignores incoming values, so the timestamp always reflects the local
-                // construction time, formatted without a time zone.
+                // The timestamp reflects the local construction time, or the received value after
+                // deserialization, formatted without a time zone.
                 return m_start.ToString("yyyy.MM.dd HH:mm:ss");
             }
             set
             {
+                DateTime.TryParseExact(value, "yyyy.MM.dd HH:mm:ss", null, System.Globalization.DateTimeStyles.None, out m_start);
             }
         }
 
@@ -883,10 +884,10 @@ namespace CYVIVEX.Service
         }
 
         /// <summary>
-        /// This hides rather than overrides object.Equals, so calls through an object or base
-        /// reference use the base implementation.
+        /// This overrides object.Equals, so calls through an object or base reference also
+        /// compare the Created flag.
         /// </summary>
-        public new bool Equals(object obj)
+        public override bool Equals(object obj)
         {
             if (obj is CreateContentResult) return Equals((CreateContentResult)obj);
             else return false;
