@@ -399,7 +399,7 @@ namespace CYVIVEX.Service
 		/// <param name="response">The response.</param>
 		/// <param name="error">The error.</param>
 		/// <returns><c>true</c> if XXXX, <c>false</c> otherwise.</returns>
-		private bool CreateRequestReceiveResponse<T>(ServiceMethodParameter method, T body, MethodType type, string contentType, out string response, out string error)
+		private bool CreateRequestReceiveResponse<T>(ServiceMethodParameter method, T body, MethodType type, string contentType, out string response, out string error, bool bodyAsIs = false)
 		{
 			var startTS = DateTime.Now;
 			var stopwatch = Stopwatch.StartNew();
@@ -418,13 +418,14 @@ namespace CYVIVEX.Service
 					byte[] rawBody = null;
 
 					// JSON and multipart form-data bodies are serialized with
-					// DataContractJsonSerializer. Other content types send the body only when it
-					// is an array.
-					if (contentType == GetDisplayValue(ContentType.json) || contentType.Contains(GetDisplayValue(ContentType.form_data)))
+					// DataContractJsonSerializer, unless the body goes as is (a posted file). Other
+					// content types send an array body as is and any other body as its UTF-8 text.
+					if (!bodyAsIs && (contentType == GetDisplayValue(ContentType.json) || contentType.Contains(GetDisplayValue(ContentType.form_data))))
 					{
 						request.ContentType = contentType;
 						// Overwrites the Accept-Encoding header for serialized bodies.
 						request.Headers["Accept-Encoding"] = "gzip, deflate"; //iOS only supports these two formats, not sure about Android and Windows
+						request.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
 
 						var serializer = new DataContractJsonSerializer(typeof(T));
 						var stream1 = new MemoryStream();
@@ -439,6 +440,10 @@ namespace CYVIVEX.Service
 						if (body.GetType().IsArray)
 						{
 							rawBody = (byte[])Convert.ChangeType(body, typeof(T));
+						}
+						else
+						{
+							rawBody = Encoding.UTF8.GetBytes(body.ToString());
 						}
 					}
 
@@ -575,9 +580,9 @@ namespace CYVIVEX.Service
 		/// <returns></returns>
 		public bool PostFile(ServiceMethodParameter method, byte[] stream, Enum contentType, out string response, out string error)
 		{
-			// Passes the enum's type name, not a value's display string, as the content type. It
-			// therefore never matches the JSON or form-data branch.
-			return CreateRequestReceiveResponse(method, stream, MethodType.POST, contentType.GetType().Name, out response, out error);
+			// Passes a ContentType value's display string as the content type; other enums pass
+			// their type name. The file's bytes are sent as they are, whatever the content type.
+			return CreateRequestReceiveResponse(method, stream, MethodType.POST, contentType is ContentType ? GetDisplayValue((ContentType)contentType) : contentType.GetType().Name, out response, out error, true);
 		}
 
 		/// <summary>
@@ -665,6 +670,8 @@ namespace CYVIVEX.Service
 			{
 				if (Credentials != null)
 				{
+					try
+					{
 					HttpClientHandler handler = new HttpClientHandler();
 					// The multipart path uses HttpClient rather than HttpWebRequest. It posts only
 					// when Credentials is set, and reports success only on 201 Created.
@@ -686,7 +693,11 @@ namespace CYVIVEX.Service
 
 					// The content is read again as the error text, even after a success.
 					error = result.Content.ReadAsStringAsync().Result;
-
+					}
+					catch (Exception ex)
+					{
+						error = (ex.InnerException ?? ex).Message;
+					}
 				}
 			}
 			else
