@@ -13,10 +13,10 @@ namespace CYVIVEX.Service.DTO.V211
         [DataMember(IsRequired = true, Order = 5, EmitDefaultValue = false)]
         public HierarchyStartingPointBase StartingPoint { get; set; }
 
-        [DataMember(IsRequired = true, Order = 10, EmitDefaultValue = false)]
+        [DataMember(IsRequired = true, Order = 10, EmitDefaultValue = true)]
         public int ParentDepth { get; set; }
 
-        [DataMember(IsRequired = true, Order = 15, EmitDefaultValue = false)]
+        [DataMember(IsRequired = true, Order = 15, EmitDefaultValue = true)]
         public int ChildrenDepth { get; set; }
 
         [DataMember(IsRequired = false, Order = 20, EmitDefaultValue = false)]
