@@ -167,7 +167,7 @@ namespace CYVIVEX.Service.DTO.V212
         public override bool Equals(CYVIVEX.Service.DTO.V212.ValueValidityBorder obj)
         {
             if ( obj is CYVIVEX.Service.DTO.V212.ValueValidityBorder<T> ) { return Equals( ( CYVIVEX.Service.DTO.V212.ValueValidityBorder<T> )obj ); }
-            else return base.Equals(obj);
+            else return false;
         }
 
         /// <summary>
