@@ -16,8 +16,10 @@ namespace CYVIVEX.Service.DTO.V223
     [DataContract]
     [KnownType(typeof(TypedPushParameter<String>))]
     [KnownType(typeof(TypedPushParameter<GeoData>))]
+    [KnownType(typeof(TypedPushParameter<Guid>))]
     [XmlInclude(typeof(TypedPushParameter<String>))]
     [XmlInclude(typeof(TypedPushParameter<GeoData>))]
+    [XmlInclude(typeof(TypedPushParameter<Guid>))]
     public abstract class PushParameter
     {
         /// <summary>
