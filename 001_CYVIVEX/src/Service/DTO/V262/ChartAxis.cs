@@ -10,13 +10,13 @@ namespace CYVIVEX.Service.DTO.V262
 #endif
     public class ChartAxis
     {
-        [DataMember(IsRequired = true, Order = 5, EmitDefaultValue = false)]
+        [DataMember(IsRequired = true, Order = 5, EmitDefaultValue = true)]
         public string Header { get; set; }
 
-        [DataMember(IsRequired = true, Order = 10, EmitDefaultValue = false)]
+        [DataMember(IsRequired = true, Order = 10, EmitDefaultValue = true)]
         public double Interval { get; set; }
 
-        [DataMember(IsRequired = true, Order = 15, EmitDefaultValue = false)]
+        [DataMember(IsRequired = true, Order = 15, EmitDefaultValue = true)]
         public int DateTimeIntervalType { get; set; }
 
         [DataMember(IsRequired = false, Order = 20, EmitDefaultValue = false)]
