@@ -257,11 +257,10 @@ namespace CYVIVEX.Service
                         return false;
                 }
 
-                // Only nullness of DisplayString is compared here; two different non-null strings
-                // still count as equal.
+                // DisplayString is compared by value here.
                 if (this.DisplayString != null)
                 {
-                    if (toCompare.DisplayString == null)
+                    if (!this.DisplayString.Equals(toCompare.DisplayString))
                         return false;
                 }
                 else
@@ -270,19 +269,18 @@ namespace CYVIVEX.Service
                         return false;
                 }
 
-                // These two results are not used, so SystemIdentifier and ClassType do not affect
-                // equality.
-                SystemIdentifier.Equals(toCompare.SystemIdentifier);
-                ClassType.Equals(toCompare.ClassType);
+                // SystemIdentifier and ClassType must match.
+                if (!SystemIdentifier.Equals(toCompare.SystemIdentifier)) return false;
+                if (!ClassType.Equals(toCompare.ClassType)) return false;
 
                 if (!DataComparationUtil.CompareList(this.MetaProperties, toCompare.MetaProperties)) return false;
                 if (!DataComparationUtil.CompareList(this.ChildDefinitions, toCompare.ChildDefinitions)) return false;
 
-                // Arrays compare by reference here, so two separate arrays with the same bytes are
-                // not equal.
+                // Image arrays are compared by content, so two separate arrays with the same bytes
+                // are equal.
                 if (this.Image != null)
                 {
-                    if (!Image.Equals(toCompare.Image))
+                    if (toCompare.Image == null || !Image.SequenceEqual(toCompare.Image))
                     {
                         return false;
                     }
