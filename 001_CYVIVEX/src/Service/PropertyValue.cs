@@ -29,6 +29,7 @@ namespace CYVIVEX.Service
 	[KnownType(typeof(PngIconPropertyValue))]
     [XmlInclude(typeof(TypePropertyValue<CYVIVEX.Service.DTO.V262.ChartData>))]
     [XmlInclude(typeof(GeoPropertyValue))]
+    [XmlInclude(typeof(GeographyPropertyValue))]
     [XmlInclude(typeof(FileReferencePropertyValue))]
     [XmlInclude(typeof(TypePropertyValue<int?>))]
     [XmlInclude(typeof(TypePropertyValue<string>))]

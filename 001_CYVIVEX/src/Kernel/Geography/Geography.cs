@@ -4,9 +4,11 @@ namespace CYVIVEX.Kernel.Geography
 
     /// <summary>
     /// Base of the geographic shapes (and of the service's GeoData point). Coordinates are plain
-    /// degrees with longitude as x and latitude as y.
+    /// degrees with longitude as x and latitude as y. Its XML type name differs from the service's
+    /// V252 Geography, so the XmlSerializer can take both (GeoData and GeographyPropertyValue).
     /// </summary>
     [DataContract]
+    [System.Xml.Serialization.XmlType("KernelGeography")]
     public class Geography
     {
         /// <summary>
