@@ -76,8 +76,8 @@ namespace CYVIVEX.Service
           result.Token = info.Token.ToString();
         }
                
-        result.ErrorCode = DetermineErrorCode(info);
-        if(result is DTO.V260.AuthenticationResult && string.IsNullOrEmpty(info.AdditionalErrorText)==false)
+        result.ErrorCode = info != null ? DetermineErrorCode(info) : (int)ServiceDataErrorCode.Authentication_ERROR_InternalError;
+        if(info != null && result is DTO.V260.AuthenticationResult && string.IsNullOrEmpty(info.AdditionalErrorText)==false)
         {
           ((DTO.V260.AuthenticationResult)result).ErrorInformation = info.AdditionalErrorText;
         }
