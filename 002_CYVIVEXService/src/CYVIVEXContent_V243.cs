@@ -247,7 +247,7 @@ namespace CYVIVEX.Service
         public Stream DownloadDocumentDiagnosis(string fileExtension, string authentication, string version)
         {
             ErrorContainer errorContainer = new BCDataShipment();
-            if (Environment.ValidTokenID(authentication, errorContainer))
+            if (InitializeIfNecessary(errorContainer) && Environment.ValidTokenID(authentication, errorContainer))
             {
                 // The extension is normalised in the same way as in the upload, so the download
                 // reaches the file the upload wrote.
