@@ -56,9 +56,13 @@ namespace CYVIVEX.Service
         {
             application = null;
 
-            // Runs without the lock and assumes Initialize has already run; called straight from
-            // outside first, it fails on the null cache.
-            if (m_appChache.TryGetValue(appName, out application)) return true;
+            // Reads under the lock and loads the cache first if it has not been loaded yet.
+            lock (cacheLock)
+            {
+                if (!Initialized)
+                    Initialize();
+                if (m_appChache.TryGetValue(appName, out application)) return true;
+            }
 
             var apps = LoadApplications(appName);
             if (apps != null && apps.Count > 0 && apps[0] is ApplicationContext)
