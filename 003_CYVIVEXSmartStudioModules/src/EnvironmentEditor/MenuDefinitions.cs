@@ -17,6 +17,7 @@ namespace CYVIVEX.SmartStudio.Modules.EnvironmentEditor
     /// </summary>
     static class ToolBarDefinitions
     {
+        [Export]
         public static ToolBarDefinition EnvironmentToolBar = new ToolBarDefinition(12, "Environment");
 
         /// <summary>
