@@ -126,9 +126,8 @@ namespace CYVIVEX.SmartStudio.Modules.EnvironmentEditor.ViewModels
 
             string arg_ctx = string.Format("http add urlacl url=http://*:{0}/ user=everyone", this._content.USAM.Port);
             string arg_content = string.Format("http add urlacl url=http://*:{0}/ user=everyone", this._content.Port);
-            // The rule opens every port in the inclusive range between the two ports. For example,
-            // 8080-8082 also opens 8081.
-            string arg_firewall = string.Format("advfirewall firewall add rule name=\"{0}\" protocol=TCP dir=in localport={1}-{2} action=allow", RULE_NAME, this._content.USAM.Port, this._content.Port);
+            // The rule opens only the two listed ports. For example, 8080,8082 does not open 8081.
+            string arg_firewall = string.Format("advfirewall firewall add rule name=\"{0}\" protocol=TCP dir=in localport={1},{2} action=allow", RULE_NAME, this._content.USAM.Port, this._content.Port);
 
             CommandLineHelper.ExecuteProcess(COMMAND_NAME, arg_ctx, false);
             CommandLineHelper.ExecuteProcess(COMMAND_NAME, arg_content, false);
