@@ -19,6 +19,7 @@ namespace CYVIVEX.SmartStudio.Modules.ProjectEditor.ViewModels
 	public class ProjectSettingsViewModel : ViewModelBase, ISettingsEditor
 	{
 		ObservableCollection<LanguageViewModel> _currentLanguages = new ObservableCollection<LanguageViewModel>();
+		bool _languagesLoaded;
 		
 		public ProjectSettingsViewModel()
 		{
@@ -75,7 +76,11 @@ namespace CYVIVEX.SmartStudio.Modules.ProjectEditor.ViewModels
 		{
 			get
 			{
-				LoadLanguages();
+				if (!_languagesLoaded)
+				{
+					LoadLanguages();
+					_languagesLoaded = true;
+				}
 				// Uses the shared default view of AllCountryCodes, so the filter and sort apply to
 				// every binding on that collection.
 				var view = CollectionViewSource.GetDefaultView(SmartModelerObjectService.AllCountryCodes);
