@@ -72,7 +72,9 @@ namespace CYVIVEX.SmartStudio.Modules.ProjectView
         {
             var pvm = document as ProjectViewModel;
 
-            ProjectLifeCycleHandler.LoadProject(pvm, path);
+            // The kept project is returned by Create when the user declines to close it; it is not reloaded.
+            if (!ReferenceEquals(SmartModelerUIService.CurrentProject, pvm))
+                ProjectLifeCycleHandler.LoadProject(pvm, path);
             
             
             return TaskUtility.Completed;
