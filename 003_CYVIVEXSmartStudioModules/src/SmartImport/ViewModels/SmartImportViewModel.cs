@@ -118,6 +118,8 @@ namespace CYVIVEX.SmartStudio.Modules.SmartImport.ViewModels
 
                 // The import runs on a thread-pool thread, so Progress and CurrentSituation change
                 // notifications are raised from that thread.
+                try
+                {
                 await Task.Run(() =>
                 {
                     SmartModelImporter imp = null;
@@ -142,6 +144,8 @@ namespace CYVIVEX.SmartStudio.Modules.SmartImport.ViewModels
                             Progress = 50;
 
 
+                            Execute.OnUIThread(() =>
+                            {
                             var tvm = IoC.Get<ApplicationGraphViewModel>();
 
                             // The graph is named after the file with a ".smapp" extension, e.g.
@@ -150,6 +154,7 @@ namespace CYVIVEX.SmartStudio.Modules.SmartImport.ViewModels
                             tvm.ShowSituation(newSituation, Source.Document);
 
                             IoC.Get<IShell>().OpenDocument(tvm);
+                            });
 
                         }
                         if (extension.ToLower() == ".xml")
@@ -166,6 +171,8 @@ namespace CYVIVEX.SmartStudio.Modules.SmartImport.ViewModels
 
                             Progress = 50;
 
+                            Execute.OnUIThread(() =>
+                            {
                             var tvm = IoC.Get<InheritanceGraphViewModel>();
 
                             // The graph is named after the file with a ".smmeta" extension, e.g.
@@ -174,6 +181,7 @@ namespace CYVIVEX.SmartStudio.Modules.SmartImport.ViewModels
                             tvm.ShowSituation(newSituation, Source.Document);
 
                             IoC.Get<IShell>().OpenDocument(tvm);
+                            });
                         }
                     }
 
@@ -181,6 +189,11 @@ namespace CYVIVEX.SmartStudio.Modules.SmartImport.ViewModels
 
                     IsBusy = false;
                 });
+                }
+                finally
+                {
+                    IsBusy = false;
+                }
             }
         }
 
