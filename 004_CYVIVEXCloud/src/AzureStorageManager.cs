@@ -133,17 +133,18 @@ namespace CYVIVEX.Cloud
                             return false;
                     }
 
-                    // The container name is used as given here, not lower-cased as in
-                    // GetBlobContainer, and the container is not created if missing.
-                    CloudBlobContainer cloudBlobContainer = BlobClient.GetContainerReference(container.Name);
+                    // The container name is lower-cased as in GetBlobContainer, but the container
+                    // is not created if missing.
+                    CloudBlobContainer cloudBlobContainer = BlobClient.GetContainerReference(container.Name.ToLower());
                     if (cloudBlobContainer != null && cloudBlobContainer.Exists())
                     {
                         CloudBlockBlob blob = cloudBlobContainer.GetBlockBlobReference(sourceFilePath);
-                        // File.Create truncates the target before the transfer, so a failed
-                        // download leaves an empty or partial file while still returning false.
-                        using (FileStream stream = File.Create(localFilePath))
+                        // The blob is read fully into memory first, so a failed download leaves
+                        // any existing local file untouched.
+                        using (MemoryStream stream = new MemoryStream())
                         {
                             blob.DownloadToStream(stream);
+                            File.WriteAllBytes(localFilePath, stream.ToArray());
                         }
                         return true;
                     }
@@ -312,7 +313,7 @@ namespace CYVIVEX.Cloud
 
         private IEnumerable<IListBlobItem> GetContainerItems(ICloudContainerDescriptor container, string directoryPath = null)
         {
-            CloudBlobContainer cloudBlobContainer = BlobClient.GetContainerReference(container.Name);
+            CloudBlobContainer cloudBlobContainer = BlobClient.GetContainerReference(container.Name.ToLower());
             // With no directory path, the whole container is listed at its top level; otherwise
             // only that virtual directory is listed.
             CloudBlobDirectory parentBlobDirectory = string.IsNullOrEmpty(directoryPath) ? null : cloudBlobContainer.GetDirectoryReference(directoryPath);
