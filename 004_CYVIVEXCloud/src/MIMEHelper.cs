@@ -30,7 +30,7 @@ namespace CYVIVEX.Cloud
                         // The leading dot is dropped because entries hold no dot.
                         extension = extension.TrimStart('.').ToLower();
                         // Several extensions appear under more than one type ("bin", "js", "xml",
-                        // "rtf", "htm", "wrl", "mif", "me", "troff"). The first matching entry in
+                        // "rtf", "wrl", "mif", "me", "troff"). The first matching entry in
                         // dictionary enumeration order wins, so reordering entries can change
                         // results; "js" currently resolves to "application/javascript". An empty
                         // extension matches no entry, and the default pair then gives a null key.
@@ -76,7 +76,7 @@ namespace CYVIVEX.Cloud
             {"application/toolbook", new string[]{"tbk"}},
             {"application/vocaltec-media-desc", new string[]{"vmd"}},
             {"application/vocaltec-media-file", new string[]{"vmf"}},
-            {"application/xhtml+xml", new string[]{"htm", "html", "shtml", "xhtml"}},
+            {"application/xhtml+xml", new string[]{"xhtml"}},
             {"application/xml", new string[]{"xml"}},
             {"application/x-bcpio", new string[]{"bcpio"}},
             {"application/x-compress", new string[]{"z"}},
