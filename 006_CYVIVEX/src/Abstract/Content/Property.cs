@@ -525,11 +525,12 @@ namespace CYVIVEX.Abstract.Content
 				return values;
 			}
 			set{ 
-				// A count differing from the stored entry count drops all entries, the single
-				// value included.
-				if (value == null || (m_values != null && value!= null && m_values.Count != value.Count)) 
+				// A count differing from the stored index entry count drops the index entries; the
+				// single value at key 0 stays.
+				if (m_values != null && (value == null || (m_values.Count - (m_values.ContainsKey(0) ? 1 : 0)) != value.Count)) 
 				{
-					m_values = null;
+					foreach (var key in m_values.Keys.Where(k => k != 0).ToList())
+						m_values.Remove(key);
 				}
 
 				if(value != null)
