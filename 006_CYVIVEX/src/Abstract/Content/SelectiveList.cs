@@ -33,7 +33,7 @@ namespace CYVIVEX.Abstract.Content
 			if(newItem != null && newItem is ISelectiveItem<T>)
 			{
 				var newItemCast = (ISelectiveItem<T>) newItem;
-				if (!m_items.ContainsKey (newItemCast.Value)) 
+				if (newItemCast.Value != null && !m_items.ContainsKey (newItemCast.Value)) 
 				{
 					m_items.Add(newItemCast.Value, newItemCast);
 					return true;
