@@ -52,11 +52,13 @@ namespace CYVIVEX.Kernel
             // Rounds to whole seconds. E.g. 47.5 gives 171000 s, which becomes 47° 30' 0". For
             // -47.5 only the degrees carry the sign: -47° 30' 0".
             var seconds = (int)Math.Round(coord * 3600);
+            var sign = seconds < 0 ? "-" : "";
+            seconds = Math.Abs(seconds);
             var deg = seconds / 3600;
-            seconds = Math.Abs(seconds % 3600);
+            seconds %= 3600;
             var min = seconds / 60;
             seconds %= 60;
-            return string.Format("{0}° {1}' {2}\"", deg, min, seconds);
+            return string.Format("{0}{1}° {2}' {3}\"", sign, deg, min, seconds);
         }
 
         /// <summary>
