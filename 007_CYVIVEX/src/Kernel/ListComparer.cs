@@ -17,7 +17,7 @@ namespace CYVIVEX.Kernel
             var hashCode = 1;
             // Only the first five elements count. E.g. [1, 2] hashes to 37*(37*1+1)+2 = 1408.
             foreach (var element in obj.Take(5))
-                hashCode = magicNumber*hashCode + element.GetHashCode();
+                hashCode = magicNumber*hashCode + (element == null ? 0 : element.GetHashCode());
 
             return hashCode;
         }
