@@ -24,7 +24,7 @@ namespace CYVIVEX.Service
 		/// <returns></returns>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return this.UID.GetHashCode();
 		}
 		#endregion overrides
 
@@ -1010,7 +1010,7 @@ namespace CYVIVEX.Service
 					return false;
 				if (this.DisplayString != null)
 				{
-					if (toCompare.DisplayString == null)
+					if (!this.DisplayString.Equals(toCompare.DisplayString))
 						return false;
 				}
 				else if (toCompare.DisplayString != null)
@@ -1021,7 +1021,7 @@ namespace CYVIVEX.Service
 					return false;
 				if (this.Image != null)
 				{
-					if (!this.Image.Equals(toCompare.Image))
+					if (toCompare.Image == null || !this.Image.SequenceEqual(toCompare.Image))
 						return false;
 				}
 				else
