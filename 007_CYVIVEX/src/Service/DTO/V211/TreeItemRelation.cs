@@ -62,7 +62,7 @@ namespace CYVIVEX.Service.DTO.V211
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked { return (Parent.GetHashCode() * 397) ^ Child.GetHashCode(); }
         }
     }
 }
