@@ -32,7 +32,7 @@ namespace CYVIVEX.Service.DTO.V212
                 if (toCompare.ValueValidityBorder != null)
                     return false;
 
-            } else if (!this.ValueValidityBorder.Equals(toCompare.ValueValidityBorder))
+            } else if (toCompare.ValueValidityBorder == null || !this.ValueValidityBorder.Equals(toCompare.ValueValidityBorder))
             {
                 return false;
             }
