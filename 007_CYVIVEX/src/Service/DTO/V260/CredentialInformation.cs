@@ -32,10 +32,10 @@ namespace CYVIVEX.Service.DTO.V260
 				int code = init;
 
 				code *= prime;
-				code += UserName.GetHashCode ();
+				code += (UserName != null ? UserName.GetHashCode () : 0);
 
 				code *= prime;
-				code += Password.GetHashCode ();
+				code += (Password != null ? Password.GetHashCode () : 0);
 
 				return code;
 			}
