@@ -43,7 +43,13 @@ namespace CYVIVEX.Service.DTO.V260
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = Timestamp.GetHashCode();
+                hash = hash * 31 + (User != null ? User.GetHashCode() : 0);
+                hash = hash * 31 + (Device != null ? Device.GetHashCode() : 0);
+                return hash;
+            }
         }
 
         public override bool Equals(object obj)
