@@ -25,6 +25,7 @@ namespace CYVIVEX.Service
 	[KnownType(typeof(TypeDefaultValues<DateTime?>))]
 	[KnownType(typeof(TypeDefaultValues<double?>))]
 	[KnownType(typeof(GuidDefaultValues))]
+	[KnownType(typeof(TypeDefaultValues<PngIconData>))]
 	[DataContract]
 	public abstract class DefaultValues
 	{
