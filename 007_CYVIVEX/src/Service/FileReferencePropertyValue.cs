@@ -26,7 +26,13 @@ namespace CYVIVEX.Service
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (FileName == null ? 0 : FileName.GetHashCode());
+                hash = hash * 31 + (Serialized == null ? 0 : Serialized.GetHashCode());
+                return hash;
+            }
         }
 
         public bool Equals(FileReferenceData toCompare)
@@ -97,7 +103,7 @@ namespace CYVIVEX.Service
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Value == null ? 0 : Value.GetHashCode();
         }
     }
 }
