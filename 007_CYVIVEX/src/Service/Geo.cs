@@ -69,7 +69,14 @@ namespace CYVIVEX.Service
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + Lat.GetHashCode();
+                hash = hash * 31 + Lon.GetHashCode();
+                hash = hash * 31 + Alt.GetHashCode();
+                return hash;
+            }
         }
 
         /// <summary>
