@@ -35,11 +35,11 @@ namespace CYVIVEX.Service
             return false;
         }
         /// <summary>
-        /// Reference hash while Equals is value based.
+        /// Hash taken from Value, matching Equals.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Value != null ? Value.GetHashCode() : 0;
         }
     }
 }
