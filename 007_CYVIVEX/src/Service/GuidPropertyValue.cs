@@ -17,7 +17,7 @@ namespace CYVIVEX.Service
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Value.GetHashCode();
         }
 
         [DataMember]
