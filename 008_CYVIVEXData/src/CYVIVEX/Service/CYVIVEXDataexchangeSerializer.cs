@@ -16,11 +16,11 @@ namespace CYVIVEX.Service
             {
                 CYVIVEXExchange exchange = new CYVIVEXExchange(dataExchange);
 
-                CYVIVEXFileSerializer.TrySerializeToFile(targetFullPath, exchange);
+                bool serialized = CYVIVEXFileSerializer.TrySerializeToFile(targetFullPath, exchange);
 
-                // The result is whether the target file exists after the write attempt. The
-                // boolean returned by TrySerializeToFile is not used.
-                return System.IO.File.Exists(targetFullPath);
+                // The result is whether the write succeeded and the target file exists after the
+                // write attempt.
+                return serialized && System.IO.File.Exists(targetFullPath);
             }
             return false;
         }
