@@ -57,7 +57,8 @@ namespace CYVIVEX.Data.DBMaintenance
             bool result = true;
             try
             {
-                result = Factory.SqlProvider.ExecuteDBCommands(commandList.ToArray()) > 0;
+                Factory.SqlProvider.ExecuteDBCommands(commandList.ToArray());
+                result = true;
             }
             catch (Exception e)
             {
