@@ -37,9 +37,9 @@ namespace CYVIVEX.Data.DBMaintenance
 
             public override bool ValueIsFilled()
             {
-                // An export link alone also makes the import value count as filled, so such an
-                // object is handled on the import side too.
-                return base.ValueIsFilled() || ExportLinkedObject.HasValue;
+                // Only the import timestamp and link count here; the export side is checked by
+                // ExportValueIsFilled.
+                return base.ValueIsFilled() || LinkedObject.HasValue;
             }
 
             /// <summary>
@@ -176,6 +176,7 @@ namespace CYVIVEX.Data.DBMaintenance
 
                 catch (Exception)
                 {
+                    throw;
                 }
             }
 
