@@ -455,9 +455,15 @@ namespace CYVIVEX.Data
 
         public virtual Dictionary<Guid, int> PoolSize()
         {
-            // Reads m_dataPool without the lock and without a null check, so this throws after
-            // ClearPool(false).
-            return m_dataPool.PoolSize();
+            DataPool dataPool;
+            lock (poolLock)
+            {
+                dataPool = m_dataPool;
+            }
+            // An empty result is returned when the pool has been removed by ClearPool(false).
+            if (dataPool != null)
+                return dataPool.PoolSize();
+            return new Dictionary<Guid, int>();
         }
 
         public virtual CYVIVEXClassList<BaseClass> UnsavedItemsInPool(MetaClass mClass)
