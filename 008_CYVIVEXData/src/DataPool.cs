@@ -182,7 +182,7 @@ namespace CYVIVEX.Data
                     if (m_pool.TryGetValue(obj.ClassID, out structureItem))
                         structureItem.Remove(obj.UID, true);
 
-                    if (m_hashTable.ContainsKey(obj.UID))
+                    if (m_hashTable.ContainsKey(obj.UID) && (structureItem == null || structureItem.ContainsID(obj.UID, true) == false))
                         m_hashTable.Remove(obj.UID);
                 }
             }
@@ -221,12 +221,13 @@ namespace CYVIVEX.Data
                 {
                     // Only items held directly by this class are dropped; derived classes keep
                     // theirs. Clear also drops the child links of this class.
-                    foreach (DataPoolItem dpItem in structureItem.Items())
+                    List<DataPoolItem> clearedItems = structureItem.Items();
+                    structureItem.Clear();
+                    foreach (DataPoolItem dpItem in clearedItems)
                     {
-                        if (m_hashTable.ContainsKey(dpItem.ItemObject.UID))
+                        if (m_hashTable.ContainsKey(dpItem.ItemObject.UID) && structureItem.ContainsID(dpItem.ItemObject.UID, false) == false)
                             m_hashTable.Remove(dpItem.ItemObject.UID);
                     }
-                    structureItem.Clear();
                 }
             }
         }
@@ -335,9 +336,12 @@ namespace CYVIVEX.Data
         public virtual Dictionary<Guid, int> PoolSize()
         {
             Dictionary<Guid, int> result = new Dictionary<Guid, int>();
-            // Iterates m_pool without dataPoolLock.
-            foreach (KeyValuePair<Guid, DataPoolStructureItem> kvp in m_pool)
-                result.Add(kvp.Key, kvp.Value != null ? kvp.Value.Items().Count : 0);
+            // Iterates m_pool under dataPoolLock.
+            lock (dataPoolLock)
+            {
+                foreach (KeyValuePair<Guid, DataPoolStructureItem> kvp in m_pool)
+                    result.Add(kvp.Key, kvp.Value != null ? kvp.Value.Items().Count : 0);
+            }
             return result;
         }
 
@@ -347,7 +351,15 @@ namespace CYVIVEX.Data
             lock (dataPoolLock)
             {
                 if (m_pool.TryGetValue(classID, out structureItem))
+                {
+                    List<DataPoolItem> clearedItems = structureItem.Items();
                     structureItem.Clear();
+                    foreach (DataPoolItem dpItem in clearedItems)
+                    {
+                        if (m_hashTable.ContainsKey(dpItem.ItemObject.UID) && structureItem.ContainsID(dpItem.ItemObject.UID, false) == false)
+                            m_hashTable.Remove(dpItem.ItemObject.UID);
+                    }
+                }
             }
         }
 
@@ -357,9 +369,10 @@ namespace CYVIVEX.Data
             {
                 foreach (DataPoolStructureItem structureItem in m_pool.Values)
                     structureItem.Clear();
-                // Clearing the node map releases the structure nodes; the id table is not cleared
-                // here.
+                // Clearing the node map releases the structure nodes; the id table is cleared
+                // with it.
                 m_pool.Clear(); //important because otherwise memory cannot be reclaimed by GC!!!
+                m_hashTable.Clear();
             }
         }
 
@@ -387,14 +400,15 @@ namespace CYVIVEX.Data
                     }
                     foreach (DataPoolItem item in itemsToRemove)
                     {
-                        // A system object refused by Remove is still taken out of the id table and
+                        // A system object refused by Remove stays in the id table and is not
                         // disposed.
-                        structureItem.Remove(item.ItemObject.UID, false);
+                        if (structureItem.Remove(item.ItemObject.UID, false) == false)
+                            continue;
                         if (m_hashTable.ContainsKey(item.ItemObject.UID))
                             m_hashTable.Remove(item.ItemObject.UID);
                         item.ItemObject.Dispose();
+                        removedObjects++;
                     }
-                    removedObjects = itemsToRemove.Count;
                 }
             }
             return removedObjects;
@@ -456,10 +470,12 @@ namespace CYVIVEX.Data
         public virtual CYVIVEXClassList<BaseClass> UnsavedObjects()
         {
             CYVIVEXClassList<BaseClass> result = new CYVIVEXClassList<BaseClass>();
-            // Iterates m_pool.Keys without the lock; a concurrent change to the pool can throw
-            // here.
-            foreach (Guid key in m_pool.Keys)
-                result.AddRange(UnsavedObjects(key));
+            // Iterates m_pool.Keys under the lock, which is reentrant for the per-class overload.
+            lock (dataPoolLock)
+            {
+                foreach (Guid key in m_pool.Keys)
+                    result.AddRange(UnsavedObjects(key));
+            }
             return result;
         }
 
