@@ -85,6 +85,9 @@ namespace CYVIVEX.Data.DynamicLiveMode.DAO
 							if (!propertyDefinitions.TryGetValue(propAssign.PropertyDefinitionId, out pd))
 							{
 								var propDefTuple = AdaptionManager.PropertyDefinitionDAO.GetPropertyDefinition(propAssign.PropertyDefinitionId, connection);
+								// Unknown property ids are skipped, as on the direct property path.
+								if (propDefTuple == null)
+									continue;
 								pd = new PropertyDefinition(propDefTuple.PropertyDefinitionId, propDefTuple.PropertyDefinitionName)
 								{
 									IsDeleted = propDefTuple.IsDeleted
