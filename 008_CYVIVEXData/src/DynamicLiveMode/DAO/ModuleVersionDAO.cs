@@ -60,7 +60,10 @@ namespace CYVIVEX.Data.DynamicLiveMode.DAO
 						else if (MODULE_VERSION_COLUMN_NAME == name)
 						{
 							Version version;
-							if (Version.TryParse(reader.GetString(i), out version))
+							var text = reader.GetString(i);
+							if (text.Length == 0)
+								tuple.Version = null;
+							else if (Version.TryParse(text, out version))
 								tuple.Version = version;
 							else
 							{
@@ -98,7 +101,10 @@ namespace CYVIVEX.Data.DynamicLiveMode.DAO
 						else if (MODULE_VERSION_COLUMN_NAME == name)
 						{
 							Version version;
-							if (Version.TryParse(reader.GetString(i), out version))
+							var text = reader.GetString(i);
+							if (text.Length == 0)
+								tuple.Version = null;
+							else if (Version.TryParse(text, out version))
 								tuple.Version = version;
 							else
 							{
