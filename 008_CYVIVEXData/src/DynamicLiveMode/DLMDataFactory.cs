@@ -198,12 +198,17 @@ namespace CYVIVEX.Data.DynamicLiveMode
 
             DBPropertyReadings propertyReading = null;
             Guid connId = Guid.NewGuid();
-            // The connection is released right after the select; an exception in Select skips the
-            // release, since there is no finally here.
-            SqlConnection connection = DataProvider.GetConnection(connId);
-            MetaClass metaClass = dataObject.MetaClass;
-            propertyReading = DynamicLiveModeProvider.GetInstance(Environment).GetBaseClassDAO(metaClass.UID).Select(dataObject.UID, connection, true);
-            DataProvider.ReleaseConnection(connId);
+            // The connection is released right after the select, also when Select throws.
+            try
+            {
+                SqlConnection connection = DataProvider.GetConnection(connId);
+                MetaClass metaClass = dataObject.MetaClass;
+                propertyReading = DynamicLiveModeProvider.GetInstance(Environment).GetBaseClassDAO(metaClass.UID).Select(dataObject.UID, connection, true);
+            }
+            finally
+            {
+                DataProvider.ReleaseConnection(connId);
+            }
 
             bool result = false;
             // An empty reading means the row was not found; the object is left as it is and false
@@ -261,27 +266,32 @@ namespace CYVIVEX.Data.DynamicLiveMode
             }
             Dictionary<Guid, DBPropertyReadings> allPropertyInfos;
             Guid connId = Guid.NewGuid();
-            SqlConnection connection = DataProvider.GetConnection(connId);
-            IBaseClassDAO dao = DynamicLiveModeProvider.GetInstance(Environment).GetBaseClassDAO(metaClass.UID);
-
-            // A single uid uses the per-row Select; a missing row gives an empty dictionary rather
-            // than null.
-            if (uids != null && uids.Count() == 1)
+            try
             {
-                Guid singleUid = uids.First();
-                DBPropertyReadings propertyReading = dao.Select(singleUid, connection, false);
-                allPropertyInfos = new Dictionary<Guid, DBPropertyReadings>();
-                if (propertyReading != null && propertyReading.Keys.Count > 0)
+                SqlConnection connection = DataProvider.GetConnection(connId);
+                IBaseClassDAO dao = DynamicLiveModeProvider.GetInstance(Environment).GetBaseClassDAO(metaClass.UID);
+
+                // A single uid uses the per-row Select; a missing row gives an empty dictionary rather
+                // than null.
+                if (uids != null && uids.Count() == 1)
                 {
-                    allPropertyInfos.Add(singleUid, propertyReading);
+                    Guid singleUid = uids.First();
+                    DBPropertyReadings propertyReading = dao.Select(singleUid, connection, false);
+                    allPropertyInfos = new Dictionary<Guid, DBPropertyReadings>();
+                    if (propertyReading != null && propertyReading.Keys.Count > 0)
+                    {
+                        allPropertyInfos.Add(singleUid, propertyReading);
+                    }
+                }
+                else
+                {
+                    allPropertyInfos = dao.Select(uids, connection);
                 }
             }
-            else
+            finally
             {
-                allPropertyInfos = dao.Select(uids, connection);
+                DataProvider.ReleaseConnection(connId);
             }
-
-            DataProvider.ReleaseConnection(connId);
 
             return ExtractObjects<T>(metaClass, allPropertyInfos);
         }
@@ -295,15 +305,20 @@ namespace CYVIVEX.Data.DynamicLiveMode
             }
             Dictionary<Guid, DBPropertyReadings> allPropertyInfos;
             Guid connId = Guid.NewGuid();
-            SqlConnection connection = DataProvider.GetConnection(connId);
+            try
+            {
+                SqlConnection connection = DataProvider.GetConnection(connId);
 
-            IBaseClassDAO dao = DynamicLiveModeProvider.GetInstance(Environment).GetBaseClassDAO(metaClass.UID);
-            CYVIVEX.Kernel.Query metaClassQuery = CYVIVEX.Kernel.Query.CreateTemporaryInstance(Environment, metaClass);
-            // Name match is equality, case-insensitive, on the NAME column at index -1.
-            metaClassQuery.AddSearchCriterion("NAME", -1, name, QuerySearchItemOperator.Equal, true); //case Insensitive
-            allPropertyInfos = dao.PerformQuery(metaClassQuery, connection);
-
-            DataProvider.ReleaseConnection(connId);
+                IBaseClassDAO dao = DynamicLiveModeProvider.GetInstance(Environment).GetBaseClassDAO(metaClass.UID);
+                CYVIVEX.Kernel.Query metaClassQuery = CYVIVEX.Kernel.Query.CreateTemporaryInstance(Environment, metaClass);
+                // Name match is equality, case-insensitive, on the NAME column at index -1.
+                metaClassQuery.AddSearchCriterion("NAME", -1, name, QuerySearchItemOperator.Equal, true); //case Insensitive
+                allPropertyInfos = dao.PerformQuery(metaClassQuery, connection);
+            }
+            finally
+            {
+                DataProvider.ReleaseConnection(connId);
+            }
 
             return ExtractObjects<BaseClass>(metaClass, allPropertyInfos);
         }
