@@ -585,7 +585,7 @@ namespace CYVIVEX.Data.DynamicLiveMode
 			        add = !(mClass is CYVIVEX.Kernel.Classification.SystemClassification);
 			    }
 			    
-			    if(scanParameter.ScanForName) {
+			    if(add && scanParameter.ScanForName) {
 			        add = !string.IsNullOrEmpty(mClass.Name) && mClass.Name.Contains(scanParameter.Name);
 			    }
 			    
