@@ -311,7 +311,7 @@ namespace CYVIVEX.Data.DynamicLiveMode
 			}
 			else if (type == System.Data.DbType.Double || transformedValue is Double)
 			{
-				result = "'" + ((Double)transformedValue).ToString(CultureInfo.InvariantCulture) + "'";
+				result = "'" + Convert.ToString(transformedValue, CultureInfo.InvariantCulture) + "'";
 			}
 			else
 			{
