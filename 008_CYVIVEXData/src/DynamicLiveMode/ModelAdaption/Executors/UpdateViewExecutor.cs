@@ -43,8 +43,8 @@ namespace CYVIVEX.Data.DynamicLiveMode.ModelAdaption.Executors
             bool t_result = false;
             try
             {
-                // The drop uses the given name as a fallback, but the create passes null. Without
-                // a MetaClass, the create name then ends in "_UCV_".
+                // The drop and the create both use the given name as a fallback when there is
+                // no MetaClass.
                 t_result = AdaptionManager.TableManipulator.DropView(CreateViewName(entityID, prefix, name, connection), entityID,
                     AdaptionManager.DynamicLiveModeProvider.ViewCreationProvider.TargetConnection);
             }
@@ -65,7 +65,7 @@ namespace CYVIVEX.Data.DynamicLiveMode.ModelAdaption.Executors
                 List<System.Guid> t_inheritance = new List<System.Guid>();
                 AddPropertyDetails(entityID, t_inheritance, t_details, connection);
 
-                t_result = AdaptionManager.TableManipulator.CreateView(CreateViewName(entityID, prefix, null, connection), connection.Database, "dbo",
+                t_result = AdaptionManager.TableManipulator.CreateView(CreateViewName(entityID, prefix, name, connection), connection.Database, "dbo",
                     entityID, t_inheritance, t_details, AdaptionManager.DynamicLiveModeProvider.ViewCreationProvider.TargetConnection);
             }
             catch (System.Exception t_ex)
