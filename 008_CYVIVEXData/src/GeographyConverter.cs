@@ -217,10 +217,11 @@ namespace CYVIVEX.Data
             GeoPolygon poly = new GeoPolygon();
             
             // Ring
-            for (int j = 0; j < sqlGeoObject.STNumPoints(); j++)
+            SqlGeography ring = sqlGeoObject.NumRings().Value > 0 ? sqlGeoObject.RingN(1) : sqlGeoObject;
+            for (int j = 0; j < ring.STNumPoints(); j++)
             {
                 // STPointN is 1-based, so index j maps to point j + 1.
-                GeoInformation point = ConvertToGeoInformation(sqlGeoObject.STPointN(j + 1));
+                GeoInformation point = ConvertToGeoInformation(ring.STPointN(j + 1));
                 if (point != null)
                 {
                     poly.AddPoint(point);
