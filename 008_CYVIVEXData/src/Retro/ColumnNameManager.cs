@@ -88,14 +88,14 @@ namespace CYVIVEX.Data.Retro
 			// A negative index means the column is not indexed.
 			if (index < 0)
 			{
-				ret = $"{PropertyPrefix}{name}";
+				ret = CleanColumnName($"{PropertyPrefix}{name}");
 
 				int len = IndexSuffix.Length + 1;
 
 				// This matches names whose last three characters are the index suffix plus any one
 				// character, for example PR_Size_L2.
 				if (ret.Length > len && ret.Substring(ret.Length - len).StartsWith(IndexSuffix) && ret.Contains(IndexSuffix))
-					ret += SuffixDeMaskingSuffix;
+					return ret + SuffixDeMaskingSuffix;
 			}
 			else
 				ret = $"{PropertyPrefix}{name}{IndexSuffix}{index.ToString()}";
