@@ -77,7 +77,7 @@ namespace CYVIVEX.Data.SQLServer
             get
             {
                 //Hack: SQL cannot compare "0" (01.01.0001 00:00:00) to DateTime therefore index is not used correctly.
-                if (this.DataBaseType == DbType.DateTime && (Convert.ToDateTime(m_colValue).Equals(new DateTime(0))))
+                if (this.DataBaseType == DbType.DateTime && !(m_colValue is DBNull) && (Convert.ToDateTime(m_colValue).Equals(new DateTime(0))))
                 {
                     return null;
                 }
@@ -100,7 +100,7 @@ namespace CYVIVEX.Data.SQLServer
                 {
                     // Only non-default DateTimes are converted from UTC to the database time zone.
                     // The default value is stored as it is.
-                    if (this.DataBaseType == DbType.DateTime && !value.Equals(new DateTime(0)))
+                    if (this.DataBaseType == DbType.DateTime && value is DateTime && !value.Equals(new DateTime(0)))
                     {
                         m_colValue = TimeZoneFix.ConvertFromUTCToSQLDateTime((DateTime)value, this.DatabaseTimeZoneInfo);
                     }
@@ -481,7 +481,7 @@ namespace CYVIVEX.Data.SQLServer
         {
             // The subquery is inlined in place of a parameter. It returns the current maximum plus
             // one, or 1 when no rows match.
-            return string.Format("{0} {1} {2}", ColumnName, this.Operator, this.ParameterName);
+            return string.Format("{0} {1} {2}", ColumnName, this.m_operator, this.ParameterName);
         }
 
         public override string ParameterName
