@@ -28,7 +28,10 @@ namespace CYVIVEX.Data.SQL_Server
                 // logged or shown but cannot be used to connect.
                 string sPassword = (hidePassword) ? "*****" : settings.Password;
                 // No trailing semicolon here, unlike the SSPI branch.
-                sDataSource += string.Format("User ID={0};Password={1}", settings.User, sPassword);
+                SqlConnectionStringBuilder credentials = new SqlConnectionStringBuilder();
+                credentials.UserID = settings.User ?? string.Empty;
+                credentials.Password = sPassword ?? string.Empty;
+                sDataSource += credentials.ConnectionString;
             }
             return sDataSource;
         }
