@@ -185,9 +185,9 @@ namespace CYVIVEX.Data.SystemDefinitions
                 interfaceupdatetype.SetSelectiveList(Initialize.SystemUIDProvider.GetSystemUID(SystemObjects.INTERFACE_UPDATE_TYPE));
                 ret.Add(interfaceupdatetype);
 
-                // The group argument here is taken from PROPERTY_NAME_INTERFACE_UPDATETYPE, not
-                // from one of the NS_ constants.
-                SystemDesignMetaProperty handshakemode = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.SelectiveList, InterfacingMetaProperties.PROPERTY_NAME_HANDSHAKE_MODE, InterfacingMetaProperties.PROPERTY_NAME_INTERFACE_UPDATETYPE, InterfacingMetaProperties.PROPERTY_UID_HANDSHAKE_MODE, false, 0);
+                // The group argument here is NS_SYSTEM_INTERFACE, like the other interface
+                // definitions.
+                SystemDesignMetaProperty handshakemode = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.SelectiveList, InterfacingMetaProperties.PROPERTY_NAME_HANDSHAKE_MODE, InterfacingMetaProperties.NS_SYSTEM_INTERFACE, InterfacingMetaProperties.PROPERTY_UID_HANDSHAKE_MODE, false, 0);
                 handshakemode.Description = "Handshake Mode";
                 handshakemode.SetSelectiveList(Initialize.SystemUIDProvider.GetSystemUID(SystemObjects.INTERFACE_HANDSHAKE_MODE));
                 ret.Add(handshakemode);
