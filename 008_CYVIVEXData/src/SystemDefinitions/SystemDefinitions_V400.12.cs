@@ -237,11 +237,13 @@ namespace CYVIVEX.Data.SystemDefinitions
             // The template is saved here by the caller and not by the Create method, so that
             // overrides of the Create method can still change it before it is stored.
             Query rfid = CreateRFIDScanQuery(environment);
-            ((BaseClass)rfid).Save();
+            if (rfid != null)
+                ((BaseClass)rfid).Save();
 
-            // A null from the Create method would fail at this Save call.
+            // A null from the Create method means no template was created, so nothing is saved.
             Query idm = CreateIDMarkerScanQuery(environment);
-            ((BaseClass)idm).Save();
+            if (idm != null)
+                ((BaseClass)idm).Save();
         }
 
         /// <summary>
