@@ -433,8 +433,8 @@ namespace CYVIVEX.Data.SystemDefinitions
             instUnitLitremin.TrySetValue<string>(SystemStrings.DESCRIPTION, indexDe, "Liter pro Minute");
             instUnitLitremin.SIUnit = instCubicmetrepersecond;
             // One litre per minute is 0.001 m³ over 60 seconds, about 0.0000166667 m³/s, here
-            // rounded to 0.0000167. Example: 60 l/min × 0.0000167 = 0.001002 m³/s.
-            instUnitLitremin.SIFactor = 0.0000167;
+            // computed as 0.001 / 60. Example: 60 l/min × 0.001 / 60 = 0.001 m³/s.
+            instUnitLitremin.SIFactor = 0.001 / 60.0;
             instUnitLitremin.SIOffset = 0.0;
             instUnitLitremin.Save();
 
