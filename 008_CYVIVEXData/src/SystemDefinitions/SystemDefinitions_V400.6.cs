@@ -304,7 +304,7 @@ namespace CYVIVEX.Data.SystemDefinitions
         /// </summary>
         protected static void DefineLux(UnitMetaClass unitMetaClass, UnitItemMetaClass unitItemMetaClass, int indexEn, int indexDe)
         {
-            var unit = unitMetaClass.GetOrCreateInstance(new Guid("30ebcefc-f498-464b-aea0-7acc50691f4b")) as Unit;
+            var unit = unitMetaClass.GetOrCreateInstance(new Guid("c7d2e4a1-5b3f-4e86-9a0d-2f61b8c93e57")) as Unit;
             unit.Name = "LUX";
             unit.Namespace = "SI.Derived";
             unit.IsSIUnit = false;
