@@ -58,7 +58,7 @@ namespace CYVIVEX.Data.SystemDefinitions
             unitItemKilometrePerHour.TrySetValue(SystemStrings.Description, indexEn, "Kilometre per hour");
             unitItemKilometrePerHour.TrySetValue(SystemStrings.Description, indexDe, "Kilometer pro Stunde");
             unitItemKilometrePerHour.SIUnit = unit;
-            unitItemKilometrePerHour.SIFactor = 3.6;
+            unitItemKilometrePerHour.SIFactor = 1 / 3.6;
             unitItemKilometrePerHour.SIOffset = 0;
             unitItemKilometrePerHour.Save();
         }
@@ -290,7 +290,7 @@ namespace CYVIVEX.Data.SystemDefinitions
             unitItemRevolutionPerMinute.TrySetValue(SystemStrings.Description, indexEn, "Revolution per minute");
             unitItemRevolutionPerMinute.TrySetValue(SystemStrings.Description, indexDe, "Umdrehungen pro Minute");
             unitItemRevolutionPerMinute.SIUnit = unit;
-            unitItemRevolutionPerMinute.SIFactor = 60;
+            unitItemRevolutionPerMinute.SIFactor = 1.0 / 60;
             unitItemRevolutionPerMinute.SIOffset = 0;
             unitItemRevolutionPerMinute.Save();
         }
