@@ -32,7 +32,7 @@ namespace CYVIVEX.Data.SystemDefinitions
             // QSYMBOL holds the quantity symbol, DSYMBOL the dimension in base-quantity exponents,
             // and SYMBOL the unit symbol shown to users.
             siemens.TrySetValue("QSYMBOL", "G");
-            siemens.TrySetValue("DSYMBOL", "M^-1 L^-1 T^3 I^2");
+            siemens.TrySetValue("DSYMBOL", "M^-1 L^-2 T^3 I^2");
             siemens.TrySetValue("SYMBOL", "S");
             // The call without an index sets the default value. The two indexed calls then set the
             // English and German texts at the language slots the caller passes in.
