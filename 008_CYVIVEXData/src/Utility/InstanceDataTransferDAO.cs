@@ -257,6 +257,20 @@ namespace CYVIVEX.Data.Utility
 				// The error is logged and not rethrown, so callers only see false.
 				CYVIVEXKernel.LogException(6001, this, ex);
             }
+            finally
+            {
+                if (!success)
+                {
+                    try
+                    {
+                        DbCommand resetCmd = new SqlCommand("SET ANSI_WARNINGS ON", conn);
+                        resetCmd.ExecuteNonQuery();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+            }
             return success;
         }
 
