@@ -503,7 +503,7 @@ namespace CYVIVEX.Data.Utility
 
         /// <summary>
         /// A negative read count from the copy step signals failure, and then no conversion runs.
-        /// The connection taken here is never released in this method.
+        /// The connection taken here is released when the method ends.
         /// </summary>
         public bool TransferChangeLogEntries(out int nbrOfReadChangeLogs, out int nbrOfWrittenChangeLogs)
         {
@@ -513,12 +513,19 @@ namespace CYVIVEX.Data.Utility
             SqlConnection conn = environment.CYVIVEXDataFactory().DataProvider.GetConnection(tempTransactionId);
 
             InstanceDataTransferDAO DAO = InstanceDataTransferDAO.Instance;
-            nbrOfReadChangeLogs = DAO.TransferChangeLogEntries(m_sourceDBName, conn);
-
-            if (nbrOfReadChangeLogs >=0)
+            try
             {
-                returnValue = true;
-                nbrOfWrittenChangeLogs = ConvertAllChangeLogsToV4(conn);
+                nbrOfReadChangeLogs = DAO.TransferChangeLogEntries(m_sourceDBName, conn);
+
+                if (nbrOfReadChangeLogs >=0)
+                {
+                    returnValue = true;
+                    nbrOfWrittenChangeLogs = ConvertAllChangeLogsToV4(conn);
+                }
+            }
+            finally
+            {
+                environment.CYVIVEXDataFactory().DataProvider.ReleaseConnection(tempTransactionId);
             }
             return returnValue;
         }
