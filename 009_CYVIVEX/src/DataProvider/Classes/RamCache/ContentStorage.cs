@@ -46,15 +46,18 @@ namespace CYVIVEX.DataProvider.Classes.RamCache
         /// </summary>
         public IList<IWinXContent> AllItems
         {
-            // Reads without the lock and returns a snapshot list, not a live view.
+            // Reads under the lock and returns a snapshot list, not a live view.
             get
             {
-                if ((m_contentStorage == null) || (m_contentStorage.Values == null))
+                lock (locker)
                 {
-                    return null;
-                }
+                    if ((m_contentStorage == null) || (m_contentStorage.Values == null))
+                    {
+                        return null;
+                    }
 
-                return m_contentStorage.Values.ToList();
+                    return m_contentStorage.Values.ToList();
+                }
             }
         }
 
