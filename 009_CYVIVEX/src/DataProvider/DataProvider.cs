@@ -885,15 +885,22 @@ namespace CYVIVEX.DataProvider
                         // definitions.
                         OnMetaDefinitionsUpdated(this, MetaDefsUpdateStatus.RequestError, e);
                     }
-                    if (UseLocalContentDatabase)
+                    try
                     {
-                        await LoadFullDataFromLocalDB();
-                    }
+                        if (UseLocalContentDatabase)
+                        {
+                            await LoadFullDataFromLocalDB();
+                        }
 
-                    if (UseDocumentStorage)
+                        if (UseDocumentStorage)
+                        {
+                            await DocumentStorage.CheckForChangedDocuments();
+                            await DocumentStorage.CheckForCreatedDocuments();
+                        }
+                    }
+                    catch (Exception)
                     {
-                        await DocumentStorage.CheckForChangedDocuments();
-                        await DocumentStorage.CheckForCreatedDocuments();
+                        // A failed local load or document check does not stop initialization.
                     }
 
                     // OnInitialized is queued as a separate task, so the outer task ends before
