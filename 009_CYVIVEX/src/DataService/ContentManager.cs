@@ -221,7 +221,7 @@ namespace CYVIVEX.DataService
 
 					// The on-demand properties of the whole branch are loaded now, so the copies
 					// made at paste time can read them.
-					this.DataProvider.LoadOnDemandPropertiesAsync(objects);
+					PrePasteTasks.Add(this.DataProvider.LoadOnDemandPropertiesAsync(objects));
 
 					IFileDocumentClassification fileDocumentClassification = FileDocumentClassification;
 					if (fileDocumentClassification != null && SyncManager != null)
@@ -347,9 +347,8 @@ namespace CYVIVEX.DataService
 			foreach (var uid in rootUids)
 			{
 				root = this.DataProvider.GetLocalContentObject(uid);
-				if (IsValidForCopy(root))
+				if (IsValidForCopy(root) && results.Add(root))
 				{
-					results.Add(root);
 					CollectLocalBranchObjects(root.ChildUIDs, results);
 				}
 			}
@@ -532,7 +531,7 @@ namespace CYVIVEX.DataService
 				var security = original.MetaProperty.Lockstatus == LockStatus.Security || original.MetaProperty.Lockstatus == LockStatus.Validation;
 				// Values, original values and per-index values are cloned through ICloneable where
 				// supported, so the copy doesn't share mutable instances with the source.
-				if (originalCast != null && security)
+				if (originalCast != null)
 				{
 					copy.Value = CreateCopy<T>(originalCast.Value);
 					copy.OriginalValue = CreateCopy<T>(originalCast.OriginalValue);
@@ -545,20 +544,22 @@ namespace CYVIVEX.DataService
 				}
 
 				// Only Security and Validation lock states get this branch; for other lock states
-				// the new property keeps the factory's values and gets no validation stamp or
-				// value definition.
-				if (security)
+				// the new property gets no validation stamp or value definition.
+				if (originalCast != null && security)
 				{
 					copy.ValidationTS = originalCast.ValidationTS;
 					copy.ValidationLogin = originalCast.ValidationLogin;
 					copy.ValueDefinition = originalCast.ValueDefinition;
 				}
 
-				copy.IsPreloadProperty = originalCast.IsPreloadProperty;
-				copy.Right = originalCast.Right;
+				if (originalCast != null)
+				{
+					copy.IsPreloadProperty = originalCast.IsPreloadProperty;
+					copy.Right = originalCast.Right;
 
-				copy.ValueRecords = originalCast.ValueRecords == null ? null : originalCast.ValueRecords.Clone().ToList();
-				copy.FilterQuery = originalCast.FilterQuery;
+					copy.ValueRecords = originalCast.ValueRecords == null ? null : originalCast.ValueRecords.Clone().ToList();
+					copy.FilterQuery = originalCast.FilterQuery;
+				}
 				copy.CloseInitMode();
 			}
 
