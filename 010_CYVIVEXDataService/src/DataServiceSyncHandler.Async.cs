@@ -186,10 +186,15 @@ namespace CYVIVEX.DataService
         {
             var tcs = CreateSource<GetMetaDefinitionsV212CompletedEventArgs>();
 
-            client.GetMetaDefinitionsV212Completed += (sender, e) =>
-                    TaskCompletion(tcs, e,
-                                   () => { return e; },
-                                   null);
+            EventHandler<GetMetaDefinitionsV212CompletedEventArgs> handler = null;
+            handler = (sender, e) =>
+            {
+                client.GetMetaDefinitionsV212Completed -= handler;
+                TaskCompletion(tcs, e,
+                               () => { return e; },
+                               null);
+            };
+            client.GetMetaDefinitionsV212Completed += handler;
 
             GetMetaDefinitionsV212Request request = new GetMetaDefinitionsV212Request(app, context, token, version);
             client.GetMetaDefinitionsV212Async(request);
@@ -342,13 +347,23 @@ namespace CYVIVEX.DataService
         {
             var tcs = CreateSource<GetLiveValuesCompletedEventArgs>();
 
-            client.GetLiveValuesCompleted += (sender, e) =>
-                    TaskCompletion(tcs, e,
-                                   () => { return e; },
-                                   null);
+            object callState = new object();
+            EventHandler<GetLiveValuesCompletedEventArgs> handler = null;
+            handler = (sender, e) =>
+            {
+                if (!object.ReferenceEquals(e.UserState, callState))
+                {
+                    return;
+                }
+                client.GetLiveValuesCompleted -= handler;
+                TaskCompletion(tcs, e,
+                               () => { return e; },
+                               null);
+            };
+            client.GetLiveValuesCompleted += handler;
 
             GetLiveValuesRequest request = new GetLiveValuesRequest(app, context, args, token, version);
-            client.GetLiveValuesAsync(request);
+            client.GetLiveValuesAsync(request, callState);
             return tcs.Task;
         }
 
