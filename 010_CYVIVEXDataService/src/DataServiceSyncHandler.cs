@@ -462,12 +462,12 @@ namespace CYVIVEX.DataService
                     {
                         ResponseContent shipResponse = new ResponseContent();
 
-                        // Every returned item is reported as NoError. The shipment's own OK flag
-                        // is not checked here.
+                        // Every returned item carries the error state of the shipment's own OK
+                        // flag.
                         responses.Add(new ResponseContent()
                         {
                             Content = this.ContentDeSerializer.Deserialize(shipContent),
-                            ServiceError = DataServiceError.NoError
+                            ServiceError = dataShipments.OK ? DataServiceError.NoError : DataServiceError.ServiceError
                         });
                     }
                 }
