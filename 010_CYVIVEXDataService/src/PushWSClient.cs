@@ -94,6 +94,7 @@ namespace CYVIVEX.DataService
         public async Task<PushEnvelope> GetPushData(Guid? lastKnownPushSequenceId, PushDataArguments arguments, string authToken)
         {
             CYVIVEXPushServiceReference.GetPushDataCompletedEventArgs eventArgs = null;
+            EventHandler<CYVIVEXPushServiceReference.GetPushDataCompletedEventArgs> handler = null;
 
             if (this.WebserviceClient != null)
             {
@@ -102,14 +103,20 @@ namespace CYVIVEX.DataService
                     CYVIVEXPushServiceReference.GetPushDataCompletedEventArgs completed = null;
                     var tcs = CreateSource<CYVIVEXPushServiceReference.GetPushDataCompletedEventArgs>();
 
-                    // A new handler is attached on every call and never removed, so earlier
-                    // handlers stay subscribed on the shared client.
-                    this.WebserviceClient.GetPushDataCompleted += (object sender, CYVIVEXPushServiceReference.GetPushDataCompletedEventArgs e) => TaskCompletion(tcs, e, () => e, null);
+                    // A new handler is attached on every call and removed again once the call ends;
+                    // it settles only on the completion of its own call.
+                    object callState = new object();
+                    handler = (object sender, CYVIVEXPushServiceReference.GetPushDataCompletedEventArgs e) =>
+                    {
+                        if (object.ReferenceEquals(e.UserState, callState))
+                            TaskCompletion(tcs, e, () => e, null);
+                    };
+                    this.WebserviceClient.GetPushDataCompleted += handler;
 
                     // Only a present sequence id is sent as text; null asks without a last known
                     // position.
                     var request = new CYVIVEXPushServiceReference.GetPushDataRequest(authToken, lastKnownPushSequenceId.HasValue ? lastKnownPushSequenceId.ToString() : null, arguments);
-                    this.WebserviceClient.GetPushDataAsync(request);
+                    this.WebserviceClient.GetPushDataAsync(request, callState);
 
                     completed = await tcs.Task;
 
@@ -120,6 +127,13 @@ namespace CYVIVEX.DataService
                     // Every failure is rethrown as one of three service exceptions, so callers
                     // never see the raw fault.
                     this.ThrowServiceException(ex);
+                }
+                finally
+                {
+                    if (handler != null)
+                    {
+                        this.WebserviceClient.GetPushDataCompleted -= handler;
+                    }
                 }
             }
 
