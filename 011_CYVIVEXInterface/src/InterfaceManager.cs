@@ -136,8 +136,7 @@ public class InterfaceManager
 					// the Direction value selects entries.
 					if(reader.GetAttribute(IF_ATTR_DIRECTION) == IF_DIRECTION_IMPORT)
 					{
-						// Only XmlException is caught here, so a missing or moved library file
-						// throws to the caller.
+						// A missing or moved library file is reported through ExceptionEvent.
 						Assembly myAssmbly	= Assembly.LoadFrom( reader.GetAttribute(IF_ATTR_FILE));
 						// GetType returns null for an unknown class name, leaving a component
 						// whose InterfaceClass is null.
@@ -149,6 +148,10 @@ public class InterfaceManager
 				OnActionEvent(new InterfaceManagerActionEventArgs(CurrentConfigFile, interfaces.Count.ToString() + " import(s) configured"));
 			}
 			catch (XmlException e)
+			{
+				OnExceptionEvent(new InterfaceManagerExceptionEventArgs(e));
+			}
+			catch (Exception e)
 			{
 				OnExceptionEvent(new InterfaceManagerExceptionEventArgs(e));
 			}
@@ -185,6 +188,10 @@ public class InterfaceManager
 				OnActionEvent(new InterfaceManagerActionEventArgs(CurrentConfigFile, interfaces.Count.ToString() + " export(s) configured"));
 			}
 			catch (XmlException e)
+			{
+				OnExceptionEvent(new InterfaceManagerExceptionEventArgs(e));
+			}
+			catch (Exception e)
 			{
 				OnExceptionEvent(new InterfaceManagerExceptionEventArgs(e));
 			}
@@ -329,8 +336,8 @@ public class InterfaceManager
 			// Write workflows
 			foreach(InterfaceComponentWorkflow wl in workflows)
 			{
-				// Name is not written here, so GetWorkflows reads an empty Name back.
 				writer.WriteStartElement(IF_ELEMENT_WORKFLOW);
+				writer.WriteAttributeString(IF_ATTR_NAME,  wl.Name);
 				writer.WriteAttributeString(IF_ATTR_UID,   wl.UID.ToString());
 				writer.WriteAttributeString(IF_ATTR_ASYNC, wl.RunAsync.ToString());
 				writer.WriteEndElement();			

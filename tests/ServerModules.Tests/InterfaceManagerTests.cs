@@ -104,8 +104,7 @@ namespace Connectors
             InterfaceComponentWorkflow readWorkflow = reader.GetWorkflows().Single();
             Assert.Equal(workflow, readWorkflow.UID);
             Assert.True(readWorkflow.RunAsync);
-            // The name is not saved.
-            Assert.Equal("", readWorkflow.Name);
+            Assert.Equal("Nightly", readWorkflow.Name);
             Assert.Equal(new[] { "/data/in", "/data/out" }, reader.GetConfiguredFolders());
             Assert.Empty(m_exceptions);
         }
