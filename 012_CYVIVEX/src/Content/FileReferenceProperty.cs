@@ -178,7 +178,18 @@ namespace CYVIVEX.Content
                 T loadedItem;
                 if (LoadFromFile(fileName, out loadedItem))
                 {
-                    ReadFromObject(0, loadedItem);
+                    try
+                    {
+                        ReadFromObject(0, loadedItem);
+                    }
+                    finally
+                    {
+                        IDisposable disposable = loadedItem as IDisposable;
+                        if (disposable != null)
+                        {
+                            disposable.Dispose();
+                        }
+                    }
                 }
             }
             catch (Exception ex)
