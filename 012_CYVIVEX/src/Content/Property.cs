@@ -177,7 +177,7 @@ namespace CYVIVEX.Content
             lock (propertyLock)
             {
                 // check index range
-                if ((translatedIndex > m_values.Length) || (translatedIndex < 0))
+                if ((translatedIndex >= m_values.Length) || (translatedIndex < 0))
                 {
                     CYVIVEXKernel.ThrowAssertion(MethodBase.GetCurrentMethod(), 10079, this);
                     return false;
