@@ -40,9 +40,12 @@ namespace CYVIVEX.Controls
                 {
                     AddMissingPropertiesToScope(sourceMetaClass, targetScope);
                 }
-                // The scope is saved even when no properties were added. It is dereferenced
-                // without a null check, so a drop target that is not a MetaClassScope throws here.
-                targetScope.Save();
+                // The scope is saved even when no properties were added. A drop target that is
+                // not a MetaClassScope is not saved.
+                if (targetScope != null)
+                {
+                    targetScope.Save();
+                }
             }
         }
 
