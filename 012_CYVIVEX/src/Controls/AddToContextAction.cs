@@ -116,6 +116,10 @@ namespace CYVIVEX.Controls
             {
                 var targetContext = dropTarget.Parameter as Context;
                 var sourceMetaClass = dragSource.Parameter as MetaClass;
+                if (targetContext == null || sourceMetaClass == null)
+                {
+                    return false;
+                }
                 // Resolves the context-scope relation by its UID to find the scope of the class; a
                 // null result from FirstOrDefault makes the existence check decide.
                 Relationship scopesRelationship = sourceMetaClass.Environment.CYVIVEXDataFactory().Relation(CONTEXTSCOPE_REL_UID);
