@@ -69,7 +69,7 @@ namespace CYVIVEX.Controls
                 IUIActionParameter dragSource;
                 IUIActionParameter dropTarget;
                 GetDragDropParameters(parameters, out dragSource, out dropTarget);
-                if ((dragSource.Parameter is MetaClass && dropTarget.Parameter is MetaClass))
+                if (dragSource != null && dropTarget != null && (dragSource.Parameter is MetaClass && dropTarget.Parameter is MetaClass))
                 {
 
                     var sourceMetaClass = dragSource.Parameter as MetaClass;
