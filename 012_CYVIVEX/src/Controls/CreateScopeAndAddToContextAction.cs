@@ -37,8 +37,8 @@ namespace CYVIVEX.Controls
 
         public override void Apply(UIActionKey key, IEnumerable<IUIActionParameter> parameters)
         {
-            // Throws ArgumentException when either drag-drop parameter is missing or carries a
-            // null object, so the null checks below are only reached with both present.
+            // Both come back null when either drag-drop parameter is missing or carries a null
+            // object, so the null checks below decide.
             GetDragDropParameters(parameters, out IUIActionParameter dDragSource, out IUIActionParameter dDropTarget);
 
             if (dDropTarget != null && dDragSource != null)
@@ -79,8 +79,8 @@ namespace CYVIVEX.Controls
         {
             if (key == UIActionKey.DragAndDrop)
             {
-                // Also throws on missing parameters, so callers cannot rely on a plain false for
-                // an incomplete drop.
+                // Missing parameters come back as nulls, so an incomplete drop gives a plain
+                // false.
                 GetDragDropParameters(parameters, out IUIActionParameter dDragSource, out IUIActionParameter dDropTarget);
 
                 if (dDragSource != null && dDropTarget != null)
@@ -116,8 +116,10 @@ namespace CYVIVEX.Controls
             {
                 var context = dDropTarget.Parameter as Context;
                 var metaClass = dDragSource.Parameter as MetaClass;
-                // metaClass is dereferenced here before the null test below, so a drag source that
-                // is not a meta class throws instead of returning false.
+                // A drag source that is not a meta class, or a drop target that is not a context,
+                // returns false before either is dereferenced.
+                if (metaClass == null || context == null)
+                    return false;
                 var relationshipOfInterest = metaClass.Environment.CYVIVEXDataFactory().Relation(CONTEXTSCOPE_REL_UID);
 
                 Relationship existingRel = null;
