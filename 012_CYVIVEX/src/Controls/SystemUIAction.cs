@@ -115,10 +115,13 @@ namespace CYVIVEX.Controls
                         dropTarget = param;
                 }
             }
-            // Throws rather than returning nulls, so every action's null checks on these outputs
-            // are only reached when both objects are present.
+            // Returns nulls for both unless both objects are present, so every action's null checks
+            // on these outputs decide applicability.
             if (dragSource?.Parameter == null || dropTarget?.Parameter == null)
-                throw new ArgumentException("DragSource?.Parameter or DropSource?.Parameter should not be null or missing.");
+            {
+                dragSource = null;
+                dropTarget = null;
+            }
         }
         #endregion Protected Methods
     }
