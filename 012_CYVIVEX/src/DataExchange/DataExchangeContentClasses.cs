@@ -916,11 +916,11 @@ namespace CYVIVEX.DataExchange
                     ans.AddRangeUnique(FullSingleMetaClassRange(item.MetaClass));
                 }
             }
-            foreach (RelationalObject item in ExportMetaClassInstances)
+            foreach (MetaClass item in ExportMetaClassInstances)
             {
-                if (item.MetaClass !=null && !item.MetaClass.IsSystemObject)
+                if (item != null && !item.IsSystemObject)
                 {
-                    ans.AddRangeUnique(FullSingleMetaClassRange(item.MetaClass));
+                    ans.AddRangeUnique(FullSingleMetaClassRange(item));
                 }
             }
             return ans;
