@@ -41,8 +41,9 @@ namespace CYVIVEX.Document
                     {
                         fi.CopyTo(fileBmp, true);
                         using (FileStream stream = new FileStream(fileBmp, FileMode.Open))
+                        using (Bitmap loaded = new Bitmap(stream))
                         {
-                            bitmap = new Bitmap(stream);
+                            bitmap = new Bitmap(loaded);
                         }
                         File.Delete(fileBmp);
                     }
@@ -54,8 +55,9 @@ namespace CYVIVEX.Document
                     {
                         File.WriteAllBytes(fileBmp, bdata);
                         using (FileStream stream = new FileStream(fileBmp, FileMode.Open))
+                        using (Bitmap loaded = new Bitmap(stream))
                         {
-                            bitmap = new Bitmap(stream);
+                            bitmap = new Bitmap(loaded);
                         }
                         File.Delete(fileBmp);
                     }
