@@ -289,11 +289,11 @@ namespace CYVIVEX.Injection
 
 
                         // A filter or plugin target of None matches any application. This
-                        // assignment overwrites the database result, so a plugin that failed the
-                        // database check still passes when the targets match.
+                        // check keeps the database result, so a plugin that failed the
+                        // database check stays excluded even when the targets match.
                         if (application != TargetApplication.None && foundPlugin.Metadata.TargetApplication != TargetApplication.None)
                         {
-                            valid = application == foundPlugin.Metadata.TargetApplication;
+                            valid = valid && application == foundPlugin.Metadata.TargetApplication;
                         }
 
                         if (valid)
