@@ -633,12 +633,13 @@ namespace CYVIVEX.Interface
         }
 
         /// <summary>
-        /// The cancel flag computed here is not copied into e, so what subscribers of this object
-        /// decide does not cancel the execution.
+        /// The cancel flag computed here is copied into e, so what subscribers of this object
+        /// decide can cancel the execution.
         /// </summary>
         private void interfaceExecution_BeforeInterfaceStarted(InterfaceExecution sender, System.ComponentModel.CancelEventArgs e)
         {
-            InternalOnBeforeInterfaceStarted();
+            if (InternalOnBeforeInterfaceStarted())
+                e.Cancel = true;
         }
 
         /// <summary>
