@@ -241,6 +241,7 @@ namespace CYVIVEX.Interface
                 catch (Exception e)
                 {
                     CYVIVEXKernel.LogException(5200, this, e);
+                    error = true;
                 }
 
                 if (result != null)
