@@ -339,6 +339,7 @@ namespace CYVIVEX.Interface
 
 		protected override void ReloadTemporaryData()
 		{
+			ResetVirtualMetaProperties();
 			base.ReloadTemporaryData();
 		}
 
