@@ -110,7 +110,7 @@ namespace CYVIVEX.Interface
             // An existing proxy is looked up including unsaved pool items. It is switched to the
             // requested meta proxy only when its class differs and the proxy permits the type
             // change; otherwise it is returned with its current class.
-            if (TryLoadProxyExt(metaProxy, primaryKeys, false, out var proxy))
+            if (TryLoadProxyExt(metaProxy, primaryKeys, true, out var proxy))
             {
                 if(!proxy.MetaClass.Equals(metaProxy) && proxy.AllowTypeChage(metaProxy))
                 {
@@ -811,11 +811,25 @@ namespace CYVIVEX.Interface
                                     //copy only if content has changed
                                     if (fileCode != docProxy.ExportFileHashcode)
                                     {
+                                        // The export copy is named after the new hash, so the hash
+                                        // is set first; an existing copy is overwritten, and the old
+                                        // hash comes back when the copy fails. Copy errors are
+                                        // caught and logged, and the method returns false.
+                                        var oldFileCode = docProxy.ExportFileHashcode;
                                         docProxy.ExportFileHashcode = fileCode;
-                                        // FileInfo.CopyTo throws if the destination exists. The
-                                        // exception is caught and logged, and the method returns
-                                        // false.
-                                        return fileInfo.CopyTo(docProxy.GetPathToExportCopy()).Exists;
+                                        var copied = false;
+                                        try
+                                        {
+                                            copied = fileInfo.CopyTo(docProxy.GetPathToExportCopy(), true).Exists;
+                                        }
+                                        finally
+                                        {
+                                            if (!copied)
+                                            {
+                                                docProxy.ExportFileHashcode = oldFileCode;
+                                            }
+                                        }
+                                        return copied;
                                     }
                                     //hash didn't change
                                     return true;                                    
@@ -1011,9 +1025,10 @@ namespace CYVIVEX.Interface
 
         public virtual bool WriteCyvivexReferencesToProxy(Proxy proxy, MetaProxy metaProxy)
         {
-            // The flag is reset to true for every reference that resolves to content, so the
-            // returned value reflects the last such reference rather than all of them.
+            // The flag is reset to true for every reference that resolves to content, and the
+            // returned value combines the results of all such references.
             bool isSream = true;
+            bool allReferencesSet = true;
 
             if (proxy != null && metaProxy != null && proxy.Target != null)
             {
@@ -1027,6 +1042,7 @@ namespace CYVIVEX.Interface
                         {
                             var metaProxyTargetType = (MetaProxy)referencingInfo.MetaProperty.MetaReference.TargetMetaClass;
                             //try to load corresponding proxyRepresentation
+                            allReferencesSet &= isSream;
                             isSream = true;
                             Proxy refProxy = null;
                             // When no proxy exists yet for the linked content, the reference is
@@ -1078,7 +1094,7 @@ namespace CYVIVEX.Interface
                 }
             }
 
-            return isSream;                    
+            return allReferencesSet && isSream;
         }
 
         #region proxies referring to proxy
