@@ -79,14 +79,16 @@ namespace CYVIVEX.Interface.Scanner
 
                     string tmpStatus;
                     // The export status system string is required here even for the import
-                    // scanner; when it is missing, false is returned although QueryInstance was
-                    // already created.
+                    // scanner; when it is missing, QueryInstance is discarded again and false is
+                    // returned.
                     if (env.TryGetSystemString(SystemStrings.PROXY_EXPORT_STATUS, out tmpStatus))
                     {
                         QueryInstance.AddSearchCriterion<int>(statusPropertyName, -1, StatusValue, QuerySearchItemOperator.Equals, true);
 
                         return true;
                     }
+
+                    QueryInstance = null;
                 }
             }
 
