@@ -124,9 +124,8 @@ namespace CYVIVEX.Kernel
 				var nw = DateTime.Now;
 				var now = nw.ToUniversalTime();
 				var diff = now.Subtract(dt);
-				// A token older than 5 minutes is rejected; a time in the future gives a negative
-				// difference and passes.
-				if (diff.TotalMinutes <= MAX_VALID_IN_MINUTES)
+				// A token more than 5 minutes older or newer than now is rejected.
+				if (Math.Abs(diff.TotalMinutes) <= MAX_VALID_IN_MINUTES)
 				{
 					return true;
 				}
