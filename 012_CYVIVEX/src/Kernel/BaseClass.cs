@@ -3451,14 +3451,13 @@ namespace CYVIVEX.Kernel
             set
             {
                 // Locking is one-way. Unlocking a locked object raises an assertion and throws.
-                // Assigning false to an unlocked object still locks it, because the setter always
-                // writes true.
+                // Assigning false to an unlocked object leaves it unlocked.
                 if ((value == false) && (m_writeProtected == true))
                 {
                     CYVIVEXKernel.ThrowAssertion(MethodBase.GetCurrentMethod() , 10014 , this);
                     throw new System.InvalidOperationException();
                 }
-                m_writeProtected = true;
+                m_writeProtected = value;
             }
         }
 
