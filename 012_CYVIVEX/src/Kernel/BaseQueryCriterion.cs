@@ -67,8 +67,8 @@ namespace CYVIVEX.Kernel
         /// <returns>QueryCriterion</returns>
         public virtual BaseQueryCriterion Clone()
         {
-            // Only the name and index are copied; ExtraOrdinaryProperty falls back to false.
-            return new BaseQueryCriterion(this.PropertyName, this.Index);
+            // The name, index and ExtraOrdinaryProperty flag are copied.
+            return new BaseQueryCriterion(this.PropertyName, this.Index) { ExtraOrdinaryProperty = this.ExtraOrdinaryProperty };
         }
         #endregion
 
