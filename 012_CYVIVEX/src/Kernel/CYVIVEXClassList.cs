@@ -198,7 +198,7 @@ namespace CYVIVEX.Kernel
             {
                 if (!this[i].Save(updateInfo))
                 {
-                    state = this[i].IsSaved();
+                    state &= this[i].IsSaved();
                 }
             }
             return state;
