@@ -29,7 +29,7 @@ namespace CYVIVEX.Kernel
                 {
                     // A failed Save only counts as failure if the item is still unsaved, and a
                     // later success never resets state to true.
-                    state = item.IsSaved();
+                    state = state && item.IsSaved();
                 }
             }
             return state;
