@@ -119,7 +119,7 @@ namespace CYVIVEX.Kernel
         /// <returns></returns>
         public virtual List<GenType> GetRange(int index, int count)
         {
-            return content.GetRange(index, count);
+            return content.GetRange(index, Math.Min(count, content.Count - index));
         }
 
         public virtual void Sort()
