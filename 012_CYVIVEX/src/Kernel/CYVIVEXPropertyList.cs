@@ -99,12 +99,10 @@ namespace CYVIVEX.Kernel
             {
                 BaseProperty actProp = this[i];
                 actProp.InitSetValue(null);
-                // The loop stops at IndexCount - 1, so with IndexCount 3 indexes 0 and 1 are
-                // reset; init mode is closed inside the loop, only when IndexCount is at least 2.
-                for (int j = 0; j < actProp.MetaProperty.IndexCount - 1; j++)
+                // Every index is reset; init mode stays open, the caller closes it afterwards.
+                for (int j = 0; j < actProp.MetaProperty.IndexCount; j++)
                 {
                     actProp.InitSetIndexValue(j, null);
-                    actProp.CloseInitMode();
                 }
             }
         }
