@@ -48,9 +48,14 @@ namespace CYVIVEX.Kernel.ChangeLog
               PropertyValueChangeLog<T> ownerPred = (PropertyValueChangeLog<T>)(Owner.Predecessor);
               if (ownerPred.ChangedIndexedValues != null)
               {
-                // Throws if Index is outside the predecessor's array, and NullReferenceException
-                // if the predecessor has no entry at that index.
-                return ownerPred.ChangedIndexedValues[Index].ChangedTo;
+                // Throws if Index is outside the predecessor's array; if the predecessor has no entry
+                // at that index, the value it started from is used.
+                var predValue = ownerPred.ChangedIndexedValues[Index];
+                if (predValue != null)
+                {
+                  return predValue.ChangedTo;
+                }
+                return new ChangedValue<T>(ownerPred) { Index = Index }.ChangedFrom;
               }
             }
           }
