@@ -18,6 +18,11 @@ namespace CYVIVEX.Kernel.Classes.DataObjects.Consumer.LoginValidator
             bool result = false;
             bool administratorCredentail = false;
 
+            if (string.IsNullOrEmpty(password))
+            {
+                return result;
+            }
+
             try
             {
                 var service = Service;
