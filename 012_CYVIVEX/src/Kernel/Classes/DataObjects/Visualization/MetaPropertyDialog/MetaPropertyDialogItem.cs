@@ -43,7 +43,7 @@ namespace CYVIVEX.Kernel.Classes.DataObjects.Visualization.MetaPropertyDialog
                 return 1;
             }
 
-            return String.Compare(MetaProperty.Name, other.MetaProperty.Name, StringComparison.Ordinal);
+            return String.Compare(MetaProperty?.Name, other.MetaProperty?.Name, StringComparison.Ordinal);
         }
     }
 }
