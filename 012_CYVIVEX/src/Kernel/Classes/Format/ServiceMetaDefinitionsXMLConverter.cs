@@ -61,9 +61,14 @@ namespace CYVIVEX.Kernel.Classes.Format
             if (value is string)
             {
                 string item = value as string;
-                // Unlike ConvertTo, this call has no try/catch, so a parse exception goes up to
-                // the grid.
-                CYVIVEX.Service.MetaDefinitionSerializedItem metaItem = CYVIVEXSerializer.DeSerializeMetaDefinitionXMLItem(item);
+                // As in ConvertTo, parse failures are swallowed here, so an unparsable string
+                // shows only the raw text child.
+                CYVIVEX.Service.MetaDefinitionSerializedItem metaItem = null;
+                try
+                {
+                    metaItem = CYVIVEXSerializer.DeSerializeMetaDefinitionXMLItem(item);
+                }
+                catch (System.Exception) { }
 
                 if (metaItem != null)
                 {
