@@ -18,7 +18,11 @@ namespace CYVIVEX.Kernel.Classes.Format
         {
             if (destType == typeof(string) && value is SelectiveItem)
             {
-                // A null Description throws here rather than showing an empty entry.
+                // A null Description is shown as an empty entry.
+                if ((value as SelectiveItem).Description == null)
+                {
+                    return string.Empty;
+                }
                 return (value as SelectiveItem).Description.Value;
             }
             return base.ConvertTo(context, culture, value, destType);
