@@ -240,8 +240,8 @@ namespace CYVIVEX.Kernel.Code
         }
 
         /// <summary>
-        /// VS Code expects an object keyed by the snippet name. The short text is inserted raw as
-        /// that key, so quotes or backslashes in it produce invalid JSON.
+        /// VS Code expects an object keyed by the snippet name. The short text is escaped and used
+        /// as that key.
         /// </summary>
         public virtual string ExportToJson()
         {
@@ -259,10 +259,35 @@ namespace CYVIVEX.Kernel.Code
 
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("{");
-            sb.AppendLine("\"" + this.ShortText + "\":");
+            sb.AppendLine("\"" + EscapeJsonString(this.ShortText) + "\":");
             sb.AppendLine(json);
             sb.AppendLine("}");
 
+            return sb.ToString();
+        }
+
+        private static string EscapeJsonString(string text)
+        {
+            if (text == null)
+            {
+                return "";
+            }
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in text)
+            {
+                if (c == '"' || c == '\\')
+                {
+                    sb.Append('\\').Append(c);
+                }
+                else if (c < ' ')
+                {
+                    sb.Append("\\u").Append(((int)c).ToString("x4"));
+                }
+                else
+                {
+                    sb.Append(c);
+                }
+            }
             return sb.ToString();
         }
 
