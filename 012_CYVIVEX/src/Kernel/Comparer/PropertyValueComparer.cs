@@ -120,9 +120,9 @@ namespace CYVIVEX.Kernel.Comparer
         bool foundProp2;
         foundProp2 = TryGetSortIdForViewItem(y, SortPropertyName, out y_sortValue);
 
-        // A Guid on one side only counts as equal, because comparing a Guid with another type
-        // would throw from CompareTo.
-        if ((x_sortValue is Guid) != (y_sortValue is Guid))
+        // When both sides have a value, a Guid on one side only counts as equal, because comparing
+        // a Guid with another type would throw from CompareTo.
+        if (foundProp && foundProp2 && (x_sortValue is Guid) != (y_sortValue is Guid))
         {
           retVal = 0;
         }
