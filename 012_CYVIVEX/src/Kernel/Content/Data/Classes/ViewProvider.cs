@@ -582,7 +582,7 @@ namespace CYVIVEX.Kernel.Content.Data.Classes
                 if (propValueRights == null || propValueRights.Length == 0)
                 {
                     CYVIVEX.Kernel.BaseClass content = (serviceContent.OriginContent as BaseClass);
-                    if (content == null)
+                    if (content == null && session != null)
                     {
                         // Uses the session's data factory when the origin content is not a
                         // BaseClass. This path needs a non-null session.
@@ -634,10 +634,10 @@ namespace CYVIVEX.Kernel.Content.Data.Classes
             if (queryContents != null && queryContents.Count > 0)
             {
                 // A query content with the same UID replaces the serialized content.
-                // serviceContent is null if SerializeContent failed, and the next line
-                // dereferences it.
+                // serviceContent is null if SerializeContent failed, and then nothing is
+                // replaced.
                 var matchingQueryContent = queryContents.FirstOrDefault(item => item.UID == hierarchyStartingPoint.UID.Value);
-                if (matchingQueryContent != null)
+                if (matchingQueryContent != null && serviceContent != null)
                 {
                     matchingQueryContent.OriginContent = serviceContent.OriginContent;
                     // This replacement is never stored in serverContent. Only the local variable
