@@ -288,8 +288,12 @@ namespace CYVIVEX.Kernel.ExclusiveAccess
             CheckOutStatus retVal;
             // Reads only the cache and never queries the database, so it can lag behind other
             // servers until the next reload.
-            if (content != null && m_cache.TryGetValue(content.UID, out retVal))
-                return retVal;
+            if (content != null)
+                lock (cacheLock)
+                {
+                    if (m_cache.TryGetValue(content.UID, out retVal))
+                        return retVal;
+                }
             return null;
         }
 		/// <summary>
