@@ -220,7 +220,7 @@ namespace CYVIVEX.Kernel.Logging
         /// </summary>
         public void LogException(Exception ex, params object[] args)
         {
-            LogError(ex.ToString(), true, false, args);
+            LogError(ex.ToString().Replace("{", "{{").Replace("}", "}}"), true, false, args);
         }
 
         public void LogError(string message, params object[] args)
