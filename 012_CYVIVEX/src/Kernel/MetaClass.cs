@@ -1559,7 +1559,7 @@ namespace CYVIVEX.Kernel
                 }
                 return null;
             }
-            // The order matters. The link is written and InheritanceChanged is raised before the
+            // The order matters. The link is written and, for a non-null value, InheritanceChanged is raised before the
             // old parent learns of the removal and the new parent of the addition. The data
             // factory's inheritance index is updated last, per side, and only when an Environment
             // and DataFactory exist.
@@ -1572,7 +1572,10 @@ namespace CYVIVEX.Kernel
                     if(InheritanceAllowed(value))
                     {
                         SetLinkedObject(SystemStrings.INHERIT, value);
-                        this.InternalOnInheritanceChanged(value);
+                        if (value != null)
+                        {
+                            this.InternalOnInheritanceChanged(value);
+                        }
                         if(oldInheritance != null && oldInheritance is MetaClass)
                         {
                             ((MetaClass)oldInheritance).InternalOnDerivateRemoved(this);
@@ -2074,7 +2077,7 @@ namespace CYVIVEX.Kernel
             MetaClass mMeta = DeliverMetaMetaClassInstance();
             if (mMeta != null)
             {
-                BaseClass nObj = mMeta.CreateTemporaryDerivate();
+                BaseClass nObj = mMeta.CreateTemporaryInstance();
                 if (nObj != null)
                 {
                     MetaClass newMetaObj = (MetaClass)nObj;
