@@ -47,9 +47,10 @@ namespace CYVIVEX.Kernel
             }
             set
             {
-                // Only the link is written here; a template already cached keeps being returned
-                // until the instance is recreated.
+                // The link is written here and the cached template is dropped, so the next read
+                // looks it up again.
                 SetLinkedObject(SystemStrings.METAPROPERTYTEMPLATE, value);
+                m_template = null;
             }
         }
 
