@@ -271,10 +271,11 @@ namespace CYVIVEX.Kernel
                 if (parser.TryParseGeoInformation(value as string, out geoInfo))
                 {
                     convertedValue = (TargetType)(Object)geoInfo;
+                    return true;
                 }
-                // Returns true even when WKT parsing fails; convertedValue is then left at
+                // Returns false when WKT parsing fails; convertedValue is then left at
                 // default, which is null for GeoInformation.
-                return true;
+                return false;
             }
 
             //  GeoInformation  in WKT String umwandeln
