@@ -211,9 +211,8 @@ namespace CYVIVEX.Kernel
                     if ( (object) limitValue == null )
                         limitValue = default(T);
 
-                    // Without the null handling above, Equals would throw on a null reference-type
-                    // limit.
-                    return !limitValue.Equals(default(T));
+                    // The static Equals also handles a null reference-type limit.
+                    return !Object.Equals(limitValue, default(T));
                 }
             }
 
