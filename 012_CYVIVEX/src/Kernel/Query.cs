@@ -405,8 +405,8 @@ namespace CYVIVEX.Kernel
             {
                 foreach (KeyValuePair<Guid, QuerySearchCriterion> criterion in m_searchCriteria)
                 {
-                    // Id criteria may have no property name, in which case this call would throw.
-                    if (criterion.Value.PropertyName.Equals(propertyName))
+                    // Id criteria may have no property name; they are skipped here.
+                    if (criterion.Value.PropertyName != null && criterion.Value.PropertyName.Equals(propertyName))
                     {
                         if (criterion.Value is TypedQuerySearchCriterion<T>)
                         {
