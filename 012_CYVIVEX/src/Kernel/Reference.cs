@@ -130,11 +130,11 @@ namespace CYVIVEX.Kernel
         /// <summary>
         /// Fills the direct metaproperty cache and, on request, the pool cache. The direct cache is
         /// rebuilt only when empty or while metadata editing is enabled, but the pool cache is
-        /// always rebuilt from it.
+        /// always rebuilt from it when requested and cleared otherwise.
         /// </summary>
         bool EvaluateUsedByMetaProperties(bool includePoolMetaProperties)
         {
-            m_poolMetaPropertyCache = new List<MetaProperty>();
+            m_poolMetaPropertyCache = includePoolMetaProperties ? new List<MetaProperty>() : null;
             if ((m_metaPropertyCache == null) || Environment.MetaDataEditingEnabled())
             {
                 m_metaPropertyCache = new List<MetaProperty>();
