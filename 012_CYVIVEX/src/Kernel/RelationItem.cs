@@ -286,8 +286,20 @@ namespace CYVIVEX.Kernel
                 {
                     if (m_childs != null)
                     {
+                        var restoredChilds = m_deltaRemovedChilds.FindAll(new Predicate<RelationData>(new ChildPredicate(delta).Match));
                         if (m_deltaRemovedChilds.RemoveAll(new Predicate<RelationData>(new ChildPredicate(delta).Match)) > 0)
                         {
+                            foreach (RelationData restored in restoredChilds)
+                            {
+                                if (restored.IsNewInstance || restored.TemporaryInstance)
+                                {
+                                    m_deltaAddedChilds.Add(restored);
+                                }
+                                else
+                                {
+                                    m_childs.Add(restored);
+                                }
+                            }
                             added = true;
                         }
                         else
