@@ -135,10 +135,14 @@ namespace CYVIVEX.Kernel.Replication
             if (source != null && target != null)
             {
                 string sourcePath = source.DocumentFullPath();
-                // Only local documents with a resolved path are handled. Anything else makes this
-                // return false, which also clears OK.
-                if (source.IsLocalDoc && !String.IsNullOrEmpty(sourcePath) && this.DocumentReplicationEnabled(source))
+                // Only local documents with a resolved path are handled. Non-local documents and
+                // disabled copies need no content copy; a local document without a path fails.
+                if (!source.IsLocalDoc)
+                    return true;
+                if (!String.IsNullOrEmpty(sourcePath))
                 {
+                    if (!this.DocumentReplicationEnabled(source))
+                        return true;
                     // The target is pointed at the source's file path rather than given a separate
                     // copy of the file.
                     target.FullPath = sourcePath;
