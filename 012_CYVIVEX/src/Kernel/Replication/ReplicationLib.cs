@@ -53,9 +53,8 @@ namespace CYVIVEX.Kernel.Replication
 		/// <returns></returns>
 		public virtual bool Sucess()
 		{
-			// Only this result's own OK flag and the OK flags of the direct entries in References
-			// and Relations are checked; the nested references of a reference are not walked,
-			// unlike AllItems.
+			// This result's own OK flag, the OK flags of the direct entries in Relations and the
+			// Sucess of each entry in References are checked, so nested references are walked too.
 			if(!OK)
 				return false;
 
@@ -63,7 +62,7 @@ namespace CYVIVEX.Kernel.Replication
 			// nothing attached returns true.
 			if (References != null)
 				foreach (ReplicationResult item in References)
-					if (!item.OK)
+					if (!item.Sucess())
 						return false;
 			if (Relations != null)
 				foreach (RelationReplicationResult rel in Relations)
