@@ -85,7 +85,11 @@ namespace CYVIVEX.Kernel
             try
             {
                 Object value = ConditionValue;
-                // Convert.ChangeType throws for Guid, DateTime strings in an unsupported format,
+                if (typeof(T) == typeof(Guid) && value is String)
+                {
+                    value = new Guid((String)value);
+                }
+                // Convert.ChangeType throws for DateTime strings in an unsupported format,
                 // or custom types. Such failures are swallowed and reported as false.
                 conditionValue = (T)Convert.ChangeType(value, typeof(T));
                 return true;
