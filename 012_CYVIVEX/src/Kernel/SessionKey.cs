@@ -49,8 +49,8 @@ namespace CYVIVEX.Kernel
         }
 
         /// <summary>
-        /// A key built with a session ID only equals keys for that exact session; without one it
-        /// matches any session of the login on the device.
+        /// A key built with a session ID only equals keys for that exact session; a key without
+        /// one only equals other keys without one.
         /// </summary>
         public SessionKey(String login, String device, Guid sessionID) : this(login, device)
         {
@@ -67,11 +67,9 @@ namespace CYVIVEX.Kernel
             // Login and device compare ordinally and case-sensitively, so two logins differing
             // only in case are distinct keys.
             var result = Login.Equals(other.Login) && Device.Equals(other.Device);
-            // Only this key's session ID decides whether IDs are compared, so equality is not
-            // symmetric when just one side carries an ID.
+            // Both keys must carry the same session ID or both none, so equality is symmetric.
             if (result)
-                if (this.SessionID.HasValue)
-                    result = SessionID.Value.Equals(other.SessionID.Value);
+                result = Nullable.Equals(SessionID, other.SessionID);
             return result;
         }
 
@@ -86,8 +84,6 @@ namespace CYVIVEX.Kernel
             var bytes = new List<Byte>();
             bytes.AddRange(Encoding.UTF8.GetBytes(Login));
             bytes.AddRange(Encoding.UTF8.GetBytes(this.Device));
-            // The ID enters the hash only when present, so a key with an ID and one without hash
-            // differently even when Equals can still match them.
             if (SessionID.HasValue)
                 bytes.AddRange(Encoding.UTF8.GetBytes(SessionID.ToString()));
             return CalculateJenkinsHash(bytes.ToArray());
