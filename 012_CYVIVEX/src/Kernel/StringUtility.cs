@@ -97,9 +97,14 @@ namespace CYVIVEX.Kernel
                             ms.Position = 0;
                             using (DeflateStream ds = new DeflateStream(ms, CompressionMode.Decompress))
                             {
-                                // A single Read call fills the buffer. The buffer size comes from
+                                // Reads repeat until the buffer is full. The buffer size comes from
                                 // the stored length prefix.
-                                ds.Read(buffer, 0, buffer.Length);
+                                int offset = 0;
+                                int read;
+                                while (offset < buffer.Length && (read = ds.Read(buffer, offset, buffer.Length - offset)) > 0)
+                                {
+                                    offset += read;
+                                }
                             }
 
                             return Encoding.UTF8.GetString(buffer);
