@@ -41,7 +41,7 @@ namespace CYVIVEX.Kernel.SystemRule
         }
 
         /// <summary>
-        /// Only ContentClass instances are checked. Any other proband fails with an empty violation
+        /// Only ContentClass instances are checked. Any other proband passes with an empty violation
         /// list.
         /// </summary>
         public override bool IsFullfilled(BaseClass proband, out CYVIVEXClassList<RuleItem> violated)
@@ -50,9 +50,9 @@ namespace CYVIVEX.Kernel.SystemRule
             {
                 return base.IsFullfilled(proband, out violated);
             }
-            // Returns false while reporting no violation item.
+            // Other probands are not subject to this rule.
             violated = new CYVIVEXClassList<RuleItem>();
-            return false;
+            return true;
         }
         #endregion
 
