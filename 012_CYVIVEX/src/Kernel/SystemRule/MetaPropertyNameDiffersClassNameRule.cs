@@ -156,7 +156,7 @@ namespace CYVIVEX.Kernel.SystemRule
         {
             // A missing property or class counts as valid. The comparison is ordinal and
             // case-sensitive, so "Pump" and "pump" do not conflict.
-            return !(mProp != null && mClass != null && mProp.Name.Equals(mClass.Name));
+            return !(mProp != null && mClass != null && string.Equals(mProp.Name, mClass.Name));
         }
         #endregion
     }
