@@ -415,9 +415,8 @@ namespace CYVIVEX.Kernel
 
 		public override int GetHashCode()
 		{
-			// The hash comes from the base while equality goes by Value, so two equal items may
-			// hash differently in hashed collections.
-			return base.GetHashCode();
+			// The hash follows Value, as equality does; items without a value use the base hash.
+			return (this.Value != null) ? this.Value.GetHashCode() : base.GetHashCode();
 		}
 
 		 public override string DisplayString
