@@ -83,8 +83,12 @@ namespace CYVIVEX.Kernel.Utility
                 {
                     // Uses the first named argument of the first attribute on the member. That
                     // attribute must have at least one named argument with a string value,
-                    // otherwise this throws.
-                    return (string)attList[0].NamedArguments.First().TypedValue.Value;
+                    // otherwise the member's name is returned.
+                    var display = attList[0].NamedArguments.Select(a => a.TypedValue.Value).FirstOrDefault() as string;
+                    if (display != null)
+                    {
+                        return display;
+                    }
                 }
             }
             return memInfo?.Name ?? item.ToString();
