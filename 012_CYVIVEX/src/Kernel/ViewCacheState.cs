@@ -434,7 +434,7 @@ namespace CYVIVEX.Kernel
                             if (serializedData != null)
                             {
                                 UpdateRelationDictionary(new HierarchyStartingPoint(parentUid.Value), new TreeItemRelation(parentUid, serializedData.UID), true);
-                                UpdateRelationDictionary(new HierarchyStartingPoint(serializedData.UID), new TreeItemRelation(serializedData.UID, parentUid), false);
+                                UpdateRelationDictionary(new HierarchyStartingPoint(serializedData.UID), new TreeItemRelation(parentUid, serializedData.UID), false);
                             }
                         }
                     }
