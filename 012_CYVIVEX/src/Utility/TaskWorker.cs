@@ -27,6 +27,7 @@ namespace CYVIVEX.Utility
         /// make the change visible without a lock.
         /// </summary>
         private volatile bool stop;
+        private volatile int generation;
         private Thread workerThread;
         private volatile bool currentlyBusy = false;
         private List<T> tasks = new List<T>();
@@ -49,6 +50,7 @@ namespace CYVIVEX.Utility
                 if (stop)
                 {
                     Join();
+                    generation++;
                     stop = false;
                 }
                 // A Thread object can only be started once, so a fresh one is created unless the
@@ -109,7 +111,8 @@ namespace CYVIVEX.Utility
         /// </summary>
         protected void Work()
         {
-            while (!stop)
+            int ownGeneration = generation;
+            while (!stop && ownGeneration == generation)
             {
                 T task;
                 lock (tasks)
@@ -166,7 +169,7 @@ namespace CYVIVEX.Utility
 
             OnStopping();
             // Cleared on exit so IsStarted reports false and Start creates a new thread.
-            workerThread = null;
+            Interlocked.CompareExchange(ref workerThread, null, Thread.CurrentThread);
         }
 
         public virtual void OnStopping()
