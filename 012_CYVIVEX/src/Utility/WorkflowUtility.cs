@@ -39,7 +39,7 @@ namespace CYVIVEX.Utility
         /// </summary>
         const string sapRegexSingle = "mc\\:Ignorable\\=\\\"sap\\\"";
         const string sapRegexMulti = "mc\\:Ignorable\\=\\\"[\\sA-Za-z ]*sap\\s[\\sA-Za-z ]+\\\"";
-        const string sapRegexGeneral = "mc\\:Ignorable\\=\\\"[\\sA-Za-z ]*sap[\\sA-Za-z ]*\\\"";
+        const string sapRegexGeneral = "mc\\:Ignorable\\=\\\"[\\sA-Za-z0-9 ]*sap[\\sA-Za-z0-9 ]*\\\"";
 
         /// <summary>
         /// Fixed runtime namespaces first, then each distinct namespace found in the customizing
