@@ -90,9 +90,10 @@ namespace CYVIVEX.Tests.ClientLibrary
         }
 
         [Fact]
-        public void BrokenMarkerXmlIsReportedAsAnXmlError()
+        public void BrokenMarkerXmlIsNoSmartMarker()
         {
-            Assert.Throws<XmlException>(() => MarkerManager.TryTextIsSmartMarker("<CYVIVEX><ID>P-101</CYVIVEX>", out _));
+            Assert.False(MarkerManager.TryTextIsSmartMarker("<CYVIVEX><ID>P-101</CYVIVEX>", out var markers));
+            Assert.Null(markers);
         }
 
         [Fact]

@@ -19,13 +19,19 @@ namespace CYVIVEX.Kernel.Scanning.Marker
 
 		/// <summary>
 		/// Only text starting with exactly "&lt;CYVIVEX&gt;" is parsed; malformed XML after that
-		/// prefix makes XDocument.Parse throw instead of returning false.
+		/// prefix returns false.
 		/// </summary>
 		public static bool TryTextIsSmartMarker(string markerText, out List<IMarker> markers)
         {
 			if (markerText.StartsWith (MARKER_TAG)) {
 
-				var el = XDocument.Parse (markerText);
+				XDocument el;
+				try {
+					el = XDocument.Parse (markerText);
+				} catch (System.Xml.XmlException) {
+					markers = null;
+					return false;
+				}
 				if (el != null) {
 					bool markerFound = false;
 					// LLA markers
