@@ -12,7 +12,7 @@ namespace CYVIVEX.Library.Classes
 
         public static string GetHierarchyText(Guid contentUid, string sessionId)
         {
-            return GetHierarchyText(Kernel.Kernel.GetDataProvider(sessionId).GetLocalContentObject(contentUid));
+            return GetHierarchyText(Kernel.Kernel.GetDataProvider(sessionId).GetLocalContentObject(contentUid), sessionId);
         }
 
         public static string GetHierarchyText(IWinXContent c, string sessionId = null)
