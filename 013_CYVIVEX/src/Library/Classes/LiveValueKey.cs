@@ -27,9 +27,8 @@ namespace CYVIVEX.Library.Classes
         {
             if (other != null)
             {
-                // Two keys count as equal when their hash codes match. The IDs themselves are not
-                // compared.
-                return GetHashCode().Equals(other.GetHashCode());
+                // Two keys count as equal when each of their IDs matches the same field.
+                return ContentID == other.ContentID && MetaPropertyID == other.MetaPropertyID && MetaDefinitionID == other.MetaDefinitionID;
             }
             else
                 return false;
@@ -39,6 +38,9 @@ namespace CYVIVEX.Library.Classes
         {
             if (other != null)
             {
+                LiveValueKey key = other as LiveValueKey;
+                if (key != null)
+                    return Equals(key);
                 return GetHashCode().Equals(other.GetHashCode());
             }
             else
