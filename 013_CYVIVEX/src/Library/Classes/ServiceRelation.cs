@@ -53,9 +53,8 @@ namespace CYVIVEX.Library.Classes
 		{
 			if (other != null)
 			{
-				// Equality is decided by the combined hash alone, so two relations with differing
-				// fields whose hashes collide compare equal.
-				return GetHashCode().Equals(other.GetHashCode());
+				// Equality is decided by comparing all four fields.
+				return object.Equals(Type, other.Type) && IsDeleted == other.IsDeleted && Parent == other.Parent && Child == other.Child;
 			}
 			return false;
 		}
