@@ -265,7 +265,7 @@ namespace CYVIVEX.Library.Classes
         {
             lock (cacheLock)
             {
-                if (CacheState == CacheState.Cached && HasPropertyRelatedHierarchy == false && IsUncommitted == false && !ExistsOnlyInRAMCache)
+                if (CacheState == CacheState.Cached && HasPropertyRelatedHierarchy == false && IsUncommitted == false && !IsRawPropertyChanged() && !ExistsOnlyInRAMCache)
                 {
                     var propertiesToRemove = new List<IProperty>();
                     foreach (var property in RawProperties)
