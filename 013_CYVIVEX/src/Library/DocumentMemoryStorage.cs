@@ -88,8 +88,9 @@ namespace CYVIVEX.Library
             }
             lock (storagelocker)
             {
-                m_virtualStorage.Add(fileName, data);
-                if (m_filePathQueue != null)
+                bool added = !m_virtualStorage.ContainsKey(fileName);
+                m_virtualStorage[fileName] = data;
+                if (added && m_filePathQueue != null)
                 {
                     m_filePathQueue.Enqueue(fileName);
                     // At most one entry is evicted per save. With MaxItems 2, a third save removes
