@@ -42,7 +42,16 @@ namespace CYVIVEX.WinX.Library
                                       // returns, so runs never overlap. Otherwise a slow callback
                                       // can overlap the next run.
                                       if (waitForCallbackBeforeNextPeriod)
-                                          tuple.Item1(tuple.Item2);
+                                      {
+                                          try
+                                          {
+                                              tuple.Item1(tuple.Item2);
+                                          }
+                                          catch (Exception ex)
+                                          {
+                                              CYVIVEX.Kernel.Logging.LoggingHub.Log(this, "Timer", "Callback threw: " + ex, CYVIVEX.Kernel.Logging.LogLevel.Debug);
+                                          }
+                                      }
                                       else
                                           Task.Run(() => tuple.Item1(tuple.Item2)).ConfigureAwait(false);
 
