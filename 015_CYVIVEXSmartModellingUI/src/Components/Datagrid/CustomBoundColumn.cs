@@ -36,10 +36,13 @@ namespace CYVIVEX.SmartModelling.UI.Components.Datagrid
         protected override FrameworkElement GenerateEditingElement(DataGridCell cell, object dataItem)
         {
             // The editing binding is synchronous, unlike the display binding.
-            Binding binding = new Binding(((Binding)Binding).Path.Path);
-            binding.Source = dataItem;
+            Binding binding = (((Binding)Binding)?.Path?.Path is string path) ? new Binding(path) : null;
             var element = new ContentControl() { ContentTemplate = this.EditTemplate };
-            element.SetBinding(ContentControl.ContentProperty, binding);
+            if (binding != null)
+            {
+                binding.Source = dataItem;
+                element.SetBinding(ContentControl.ContentProperty, binding);
+            }
             return element;
         }
     }
