@@ -475,7 +475,8 @@ namespace CYVIVEX.SmartModelling.UI.Inspectors
                 if (value != null && !value.Equals(_selectedLeftMetaClass))
                 {
                     _selectedLeftMetaClass = value;
-                    CurrentRelation.LeftTargetMetaClass = value.SmartModel as SMMetaClass;
+                    if (CurrentRelation != null)
+                        CurrentRelation.LeftTargetMetaClass = value.SmartModel as SMMetaClass;
                     IsDirty = true;
                     Refresh();
                 }
@@ -498,7 +499,8 @@ namespace CYVIVEX.SmartModelling.UI.Inspectors
                 if (value != null && !value.Equals(_selectedRightMetaClass))
                 {
                     _selectedRightMetaClass = value;
-                    CurrentRelation.RightTargetMetaClass = value.SmartModel as SMMetaClass;
+                    if (CurrentRelation != null)
+                        CurrentRelation.RightTargetMetaClass = value.SmartModel as SMMetaClass;
                     IsDirty = true;
                     Refresh();
                 }
