@@ -479,6 +479,8 @@ namespace CYVIVEX.SmartModelling.UI.Inspectors
                 if ((data as PickerItemViewModel).SmartModel is SMSelectiveList)
                 {
                     // Clone & wrap selectivelist
+                    // Enable commit button
+                    IsDirty = true;
                     var owner = (MetaPropertyViewModel)BoundPropertyDescriptor.PropertyOwner;
                     // The dropped list is cloned into the working copy but not committed, so it
                     // stays pending until Commit or Cancel.
