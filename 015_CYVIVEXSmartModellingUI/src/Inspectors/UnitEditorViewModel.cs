@@ -282,6 +282,7 @@ namespace CYVIVEX.SmartModelling.UI.Inspectors
             // unchanged.
             IsDirty = false;
             _model = null;
+            _unitModel = null;
 
             Refresh();
         }
@@ -474,8 +475,8 @@ namespace CYVIVEX.SmartModelling.UI.Inspectors
 
         public void ResetSelection()
         {
+            _unitModel = null;
             CurrentUnitItem = null;
-            CurrentUnit = null;
         }
 
         #region IDRAGDROP
