@@ -719,7 +719,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels
                             //search for smartmodel because this pairs need the smartmodel reference
                             if (scopeConnection.To != null)
                             {
-                                var vmSm = ((ScopedMetaClassViewModel) scopeConnection.To.Element).SmartModel;
+                                var vmSm = ((SmartModelViewModel) scopeConnection.To.Element).SmartModel as ISMContextScope;
                                 var currentPair = new ConnectionScopePair(scopeConnection.ScopedConnectionSmartModel, vmSm);
                                 if (pair.Equals(currentPair))
                                 {
@@ -1037,7 +1037,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels
                 CancellationToken? cancelToken = FetchCancellationToken();
 
                 //start the importer
-                await Task.Factory.StartNew<Situation>(() =>
+                return await Task.Factory.StartNew<Situation>(() =>
                 {
                     // The spreadsheet is read on a thread pool task, off the UI thread.
                     var importer = new OleDBSmartModelImporter(ImportFileName);
@@ -1059,7 +1059,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels
                             RemoveBusyToken(token);
                         }
                         return true;
-                    });
+                    }).Unwrap();
             }
             else SmartModelerUIService.PostSmartMessage(this, "File format not recognized", SmartModelerUIService.SmartMessageItemType.Message);
 
