@@ -70,8 +70,11 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements
 
 				// Logged after the reload so the change log holds the detailed filter class, not
 				// the one it replaced.
-				changes.Add(query, Added.Instance);
-				changes.Add(query.FilterClass, Added.Instance);
+				if (query != null)
+				{
+					changes.Add(query, Added.Instance);
+					changes.Add(query.FilterClass, Added.Instance);
+				}
 			}	
 		}
 
