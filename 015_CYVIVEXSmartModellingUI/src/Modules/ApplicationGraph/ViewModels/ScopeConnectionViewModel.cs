@@ -348,6 +348,9 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels
                                 // New connections start without a relation.
                                 mConnection.UsesRelation = false;
                                 mConnection.AreDirectDependenciesSpecified = true;
+
+                                context.AllScopes.Add(child);
+
                                 context.AllConnections.Add(mConnection);
 
                                 SmartModelChangeLog changelog = new SmartModelChangeLog(true);
