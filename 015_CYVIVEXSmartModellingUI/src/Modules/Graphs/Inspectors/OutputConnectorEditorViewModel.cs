@@ -29,8 +29,8 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.Inspectors
             if (sender != null)
             {
                 var connected = sender.Value.Element;
-                if (connected != null)
-                    SmartModelerUIService.PostEventMessage(new NavigationEvent(((SmartModelViewModel)connected).SmartModel.UBIKID, NavigationEvent.NavigationActions.SelectAndFocus));
+                if (connected is SmartModelViewModel smartModel)
+                    SmartModelerUIService.PostEventMessage(new NavigationEvent(smartModel.SmartModel.UBIKID, NavigationEvent.NavigationActions.SelectAndFocus));
             }
         }
     }
