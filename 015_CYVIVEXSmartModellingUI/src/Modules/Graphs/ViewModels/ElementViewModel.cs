@@ -207,9 +207,9 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels
             // -1 appends; any other value is an insert position and must lie between 0 and the
             // current count.
             if(before == -1)
-                _inputConnectors.Add(connector);
+                InputConnectors.Add(connector);
             else
-                _inputConnectors.Insert(before, connector);
+                InputConnectors.Insert(before, connector);
             // Connectors added here recolour their connections whenever their source changes.
             connector.SourceChanged += (sender, e) => OnInputConnectorConnectionChanged(sender, e);
             return connector;
@@ -218,7 +218,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels
         protected OutputConnectorViewModel AddOutputConnector(string name)
         {
             OutputConnectorViewModel connector = new OutputConnectorViewModel(this, name);
-            _outputConnectors.Add(connector);
+            OutputConnectors.Add(connector);
             return connector;
         }
 
