@@ -1476,7 +1476,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 				// be read back. Errors are reported as messages, not thrown.
 				DataContractSerializer ser = new DataContractSerializer( typeof( Situation ), null, 0x7FFF, false, true, null );
 				// We want a System.Xml.XmlReader so createe on from the file name/
-				using( System.Xml.XmlReader reader = System.Xml.XmlReader.Create( new System.IO.StreamReader( fileName ) ) ) {
+				using( System.Xml.XmlReader reader = System.Xml.XmlReader.Create( new System.IO.StreamReader( fileName ), new System.Xml.XmlReaderSettings { CloseInput = true } ) ) {
 					Situation result = (Situation) ser.ReadObject( reader );
 					// The read situation is merged into an empty one before showing. ShowSituation
 					// is not awaited, so loading continues after this returns.
