@@ -68,7 +68,9 @@ namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.ViewModels
 			// The body is the text between the open and close tags, trimmed. For example,
 			// "//<ROSLYN>\r\nfoo\r\n//</ROSLYN>" gives "foo". If the close tag is missing or comes
 			// before the body, the user's text is dropped and DefaultCode is returned.
-			int startIndex = code.IndexOf(GetDebugableOpenTag()) + GetDebugableOpenTag().Length;
+			int startIndex = code.IndexOf(GetDebugableOpenTag());
+			if (startIndex > -1)
+				startIndex += GetDebugableOpenTag().Length;
 			int endIndex = code.IndexOf(GetDebugableCloseTag());
 
 			if (startIndex > -1 && endIndex > startIndex)
@@ -208,7 +210,11 @@ namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.ViewModels
 						else
 							wvm.Text = "<UNNAMED WORKFLOW>";
 						if (workflowGuid != Guid.Empty)
-							wvm.SmartModel = SmartModelerObjectService.Workflows.FirstOrDefault(a => a.SmartModel.UBIKID.Equals(workflowGuid)).SmartModel as Common.Models.SMWorkflow;
+						{
+							var match = SmartModelerObjectService.Workflows.FirstOrDefault(a => a.SmartModel.UBIKID.Equals(workflowGuid));
+							if (match != null)
+								wvm.SmartModel = match.SmartModel as Common.Models.SMWorkflow;
+						}
 						result.Add(wvm);
 
 
