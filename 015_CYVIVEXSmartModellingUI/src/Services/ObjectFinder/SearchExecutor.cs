@@ -299,7 +299,7 @@ namespace CYVIVEX.SmartModelling.UI.Services.ObjectFinder
                             {
                                 CYVIVEXClassList<ContentClass> foundInstances = res.ConvertToContents();
 
-                                foreach (ContentClass instanceKernelModel in res)
+                                foreach (ContentClass instanceKernelModel in foundInstances)
                                 {
                                     SMInstance model = CommonAccess.SmartModelFactory.CreateInstanceSmartModel(instanceKernelModel);
                                     model.SetTag("Source", Source.CYVIVEX_ENVIRONMENT);
