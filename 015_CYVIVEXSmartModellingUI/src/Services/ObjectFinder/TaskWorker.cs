@@ -47,7 +47,14 @@ namespace CYVIVEX.SmartModelling.UI.Services.ObjectFinder
 
                 if (audit != null)
                 {
-                    await performTask(audit);
+                    try
+                    {
+                        await performTask(audit);
+                    }
+                    catch (Exception ex)
+                    {
+                        System.Diagnostics.Trace.TraceError(ex.ToString());
+                    }
                 }
                 else
                 {
