@@ -1218,11 +1218,10 @@ namespace CYVIVEX.SyncHandler.Classes
 
                     // Removal happens only when no parents are left and the object is neither a
                     // root nor an infrastructure object; an object that still has a parent is
-                    // never removed here. Note that when parents remain, remday stays as it was
-                    // set above.
-                    if (local.ParentUIDs.Count == 0 && remday)
+                    // never removed here. Note that when parents remain, remday is cleared.
+                    if (remday)
                     {
-                        remday = !DataProvider.IsRootObject(local) && !DataProvider.IsInfrastructureObject(local);
+                        remday = local.ParentUIDs.Count == 0 && !DataProvider.IsRootObject(local) && !DataProvider.IsInfrastructureObject(local);
                     }
 
                     //make sure that not remove if appair one time in the save list!!
