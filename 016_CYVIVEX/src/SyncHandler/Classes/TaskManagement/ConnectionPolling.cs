@@ -46,7 +46,7 @@ namespace CYVIVEX.SyncHandler.Classes.TaskManagement
 
         private void ConnectionPollingThread()
         {
-            while(m_connectionPollingEnabled)
+            while(m_connectionPollingEnabled && Task.CurrentId == m_connectionPollingThread.Id)
             {
                 if(IsConnectionAvailable())
                 {
