@@ -229,7 +229,8 @@ namespace CYVIVEX.SyncHandler.Classes.TaskManagement
 
         private void TaskExecutionThread()
         {
-            while (m_taskExecutionEnabled)
+            // A loop replaced by a later start ends at its next check, so only one loop takes tasks.
+            while (m_taskExecutionEnabled && Task.CurrentId == m_taskExecutionThread.Id)
             {
                 // When idle, the queues are checked every 300 ms.
                 if (RemainingTasks == 0)
