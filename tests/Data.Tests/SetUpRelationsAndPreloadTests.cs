@@ -308,6 +308,18 @@ namespace CYVIVEX.Tests.Data
             Assert.Contains(ampere, ampere.SIUnit.UnitItems);
         }
 
+        // Lumen and lux are two units with their own records; the lux step does not overwrite the lumen record.
+        [Fact]
+        public void LumenAndLuxAreStoredAsTwoUnits()
+        {
+            definitions.Languages(environment);
+            definitions.Units(environment);
+
+            var units = saved.OfType<Unit>().Distinct().ToList();
+            Assert.Contains(units, unit => unit.Name == "LUMEN");
+            Assert.Contains(units, unit => unit.Name == "LUX");
+        }
+
         CYVIVEXAttribute Attribute(SystemObjects attributeClass, RelationalObject owner, string property, DateTime validated)
         {
             var attribute = (CYVIVEXAttribute)environment.GetSystemMetaClass(attributeClass).CreateNewInstance();
