@@ -320,6 +320,18 @@ namespace CYVIVEX.Tests.Data
             Assert.Contains(units, unit => unit.Name == "LUX");
         }
 
+        // A value in a unit item converts to its SI unit: 36 km/h is 10 m/s, 120 rpm is 2 Hz.
+        [Fact]
+        public void SpeedAndRotationItemsConvertToTheirSIUnits()
+        {
+            definitions.Languages(environment);
+            definitions.Units(environment);
+
+            var items = saved.OfType<UnitItem>().Distinct().ToList();
+            Assert.Equal(10, items.Single(item => item.Name == "KILOMETERPERHOUR").CalculateToBaseUnit(36), 9);
+            Assert.Equal(2, items.Single(item => item.Name == "REVOLUTIONPERMINUTE").CalculateToBaseUnit(120), 9);
+        }
+
         CYVIVEXAttribute Attribute(SystemObjects attributeClass, RelationalObject owner, string property, DateTime validated)
         {
             var attribute = (CYVIVEXAttribute)environment.GetSystemMetaClass(attributeClass).CreateNewInstance();
