@@ -332,6 +332,20 @@ namespace CYVIVEX.Tests.Data
             Assert.Equal(2, items.Single(item => item.Name == "REVOLUTIONPERMINUTE").CalculateToBaseUnit(120), 9);
         }
 
+        // Clearing a class's objects from the object pool leaves the system design classes in it (they are never
+        // removed), and they are still found by id.
+        [Fact]
+        public void ClearingAClassFromThePoolKeepsItsSystemClasses()
+        {
+            var pool = new DataPool();
+            var systemClass = classes.OfType<SystemDesignMetaClass>().First();
+            pool.AddItem(systemClass);
+
+            pool.ClearInstances(systemClass.ClassID);
+
+            Assert.Same(systemClass, pool.GetItem(systemClass.UID));
+        }
+
         CYVIVEXAttribute Attribute(SystemObjects attributeClass, RelationalObject owner, string property, DateTime validated)
         {
             var attribute = (CYVIVEXAttribute)environment.GetSystemMetaClass(attributeClass).CreateNewInstance();
