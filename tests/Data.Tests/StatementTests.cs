@@ -69,6 +69,14 @@ namespace CYVIVEX.Tests.Data
             Assert.Null(new DBColumnDescriptor("X", new DateTime(0), DbType.DateTime).ColumnValue);
         }
 
+        [Fact]
+        public void DateTimeColumnTakesDBNull()
+        {
+            var column = new DBColumnDescriptor("TS", DBNull.Value, DbType.DateTime);
+            Assert.Same(DBNull.Value, column.ColumnValue);
+            Assert.StartsWith("TS = @TS_", column.ToString());
+        }
+
         [Theory]
         [InlineData(PropertyTypes.Bool, DbType.Boolean)]
         [InlineData(PropertyTypes.Int, DbType.Int32)]
