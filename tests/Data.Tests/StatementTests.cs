@@ -77,6 +77,18 @@ namespace CYVIVEX.Tests.Data
             Assert.StartsWith("TS = @TS_", column.ToString());
         }
 
+        // A property whose name ends like an index suffix keeps its marker, so its column reads back as the same
+        // unindexed property.
+        [Fact]
+        public void UnindexedNameThatEndsLikeAnIndexReadsBackUnchanged()
+        {
+            string column = CYVIVEX.Data.Retro.ColumnNameManager.Instance.CreateName("SIZE_L2", -1);
+
+            Assert.Equal("PR_SIZE_L2@", column);
+            Assert.True(CYVIVEX.Data.Retro.ColumnNameManager.Instance.IsValidPropertyColumnName(column, out string property, out int index));
+            Assert.Equal(("SIZE_L2", -1), (property, index));
+        }
+
         [Theory]
         [InlineData(PropertyTypes.Bool, DbType.Boolean)]
         [InlineData(PropertyTypes.Int, DbType.Int32)]
