@@ -797,8 +797,12 @@ namespace CYVIVEX.Data.DynamicLiveMode
             var dao = DynamicLiveModeProvider.GetInstance(this.Environment).GetBaseClassDAO(query.FilterClass.UID);
             var actActivity = Guid.NewGuid();
             var conn = DataProvider.GetConnection(actActivity);
-            var dbDictionary = dao.PerformQuery(query, conn);
-            DataProvider.ReleaseConnection(actActivity);
+            Dictionary<Guid, Data.DynamicLiveMode.DAO.DTO.DBPropertyReadings> dbDictionary;
+            try {
+                dbDictionary = dao.PerformQuery(query, conn);
+            } finally {
+                DataProvider.ReleaseConnection(actActivity);
+            }
             return this.ExtractObjects<CYVIVEX.Kernel.Attributes.CYVIVEXAttribute>(query.FilterClass, dbDictionary);
 		}
 
@@ -1045,16 +1049,23 @@ namespace CYVIVEX.Data.DynamicLiveMode
             Dictionary<Guid, Data.DynamicLiveMode.DAO.DTO.DBPropertyReadings> objectsData;
             var actActivity = Guid.NewGuid();
 			var conn = DataProvider.GetConnection(actActivity);
-            objectsData = DynamicLiveModeProvider.GetInstance(this.Environment).GetBaseClassDAO(query.FilterClass.UID).PerformQuery(query, conn);
-            DataProvider.ReleaseConnection(actActivity);
+            try {
+                objectsData = DynamicLiveModeProvider.GetInstance(this.Environment).GetBaseClassDAO(query.FilterClass.UID).PerformQuery(query, conn);
+            } finally {
+                DataProvider.ReleaseConnection(actActivity);
+            }
             return this.ExtractObjects<BaseClass>(query.FilterClass, objectsData);
         }
         
         public int EvaluateRecordCount(Query query) {
             var actActivity = Guid.NewGuid();
             var conn = DataProvider.GetConnection(actActivity);
-            var recordCount = DynamicLiveModeProvider.GetInstance(this.Environment).GetBaseClassDAO(query.FilterClass.UID).CountQueryResults(query, conn);
-            DataProvider.ReleaseConnection(actActivity);
+            int recordCount;
+            try {
+                recordCount = DynamicLiveModeProvider.GetInstance(this.Environment).GetBaseClassDAO(query.FilterClass.UID).CountQueryResults(query, conn);
+            } finally {
+                DataProvider.ReleaseConnection(actActivity);
+            }
             return recordCount;
         }
         
