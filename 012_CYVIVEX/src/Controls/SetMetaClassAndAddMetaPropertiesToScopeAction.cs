@@ -36,8 +36,9 @@ namespace CYVIVEX.Controls
             {
                 MetaClass source = dDragSource.Parameter as MetaClass;
                 MetaClassScope target = dDropTarget.Parameter as MetaClassScope;
-                // Dereferences target before its null test below, so a drop target that is not a
-                // scope throws here.
+                // A drop target that is not a scope does nothing.
+                if (target == null)
+                    return;
                 target.TryGetValue("METACLASS", out MetaClass targetType);
 
                 //set meta class on empty scopes
