@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using CYVIVEX.Injection;
 using Microsoft.CSharp;
+using Moq;
 using Xunit;
 
 namespace CYVIVEX.Tests.Kernel
@@ -32,17 +33,28 @@ namespace TestPlugins
     public class FuturePlugin : ICyvivexPlugin { }
 }";
 
-        static DirectoryInfo CompilePluginFolder()
+        // A desk plugin that needs a newer database than the one the kernel runs on.
+        const string NewerDatabasePluginSource = @"
+using System.ComponentModel.Composition;
+using CYVIVEX.Injection;
+namespace NewerDatabasePlugins
+{
+    [Export(typeof(ICyvivexPlugin)), ExportMetadata(""ID"", ""desk""), ExportMetadata(""Version"", 1), ExportMetadata(""Type"", typeof(DeskPlugin)),
+     ExportMetadata(""TargetApplication"", TargetApplication.IDESK), ExportMetadata(""MinimumDatabaseVersion"", ""99.0"")]
+    public class DeskPlugin : ICyvivexPlugin { }
+}";
+
+        static DirectoryInfo CompilePluginFolder(string source = PluginSource, string assemblyName = "TestPlugins")
         {
             var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "kernel-plugins-" + Guid.NewGuid().ToString("N")));
             var parameters = new CompilerParameters
             {
-                OutputAssembly = Path.Combine(folder.FullName, "TestPlugins.dll"),
+                OutputAssembly = Path.Combine(folder.FullName, assemblyName + ".dll"),
                 GenerateInMemory = false
             };
             parameters.ReferencedAssemblies.Add(typeof(ICyvivexPlugin).Assembly.Location);
             parameters.ReferencedAssemblies.Add(typeof(System.ComponentModel.Composition.ExportAttribute).Assembly.Location);
-            CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters, PluginSource);
+            CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters, source);
             Assert.False(results.Errors.HasErrors, string.Join(Environment.NewLine, results.Errors.Cast<CompilerError>()));
             return folder;
         }
@@ -60,6 +72,18 @@ namespace TestPlugins
             Assert.Equal(new[] { "SampleV2", "DeskPlugin" }, manager.PluginTypes<ICyvivexPlugin>(TargetApplication.IDESK).Select(t => t.Name).OrderByDescending(n => n));
             Assert.Equal(new[] { "SampleV2" }, manager.PluginTypes<ICyvivexPlugin>(TargetApplication.Services).Select(t => t.Name));
             Assert.Single(manager.PluginAssemblies());
+        }
+
+        [Fact]
+        public void APluginThatNeedsANewerDatabaseIsNotLoadedForItsApplication()
+        {
+            var kernel = new KernelEnvironment();
+            kernel.Factory.Setup(f => f.GetDatabaseVersion(It.IsAny<Guid>(), null)).Returns(new Version(4, 0));
+            var manager = new CyvivexInjectionManager(kernel.Environment);
+            manager.AddInjectionFolders(new[] { CompilePluginFolder(NewerDatabasePluginSource, "NewerDatabasePlugins") });
+
+            Assert.Single(manager.Compose());
+            Assert.Empty(manager.PluginTypes<ICyvivexPlugin>(TargetApplication.IDESK));
         }
 
         [Fact]
