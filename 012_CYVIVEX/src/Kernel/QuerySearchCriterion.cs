@@ -21,6 +21,9 @@ namespace CYVIVEX.Kernel
             QuerySearchCriterion result = CreateCloneInstance();
             result.PropertyName = PropertyName;
             result.Index = Index;
+            // Copied only where it differs, as IDQuerySearchCriteria fixes the flag and refuses a set.
+            if (result.ExtraOrdinaryProperty != ExtraOrdinaryProperty)
+                result.ExtraOrdinaryProperty = ExtraOrdinaryProperty;
             result.LogicalAnd = LogicalAnd;
             result.Operator = Operator;
             result.PrimaryCriterion = PrimaryCriterion;
