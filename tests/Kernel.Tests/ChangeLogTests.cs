@@ -72,6 +72,23 @@ namespace CYVIVEX.Tests.Kernel
         }
 
         [Fact]
+        public void AnIndexTheEarlierVersionLeftAloneChangedFromTheVersionBefore()
+        {
+            var kernel = new KernelEnvironment();
+            var thing = kernel.NewThing("x");
+            kernel.Factory.Setup(f => f.GetAllChangeLogs(thing, "AMOUNT")).Returns(new IPropertyChangeLogItem[]
+            {
+                new Row { Version = 3, Index = 0, ValueDouble = 3.5 },
+                new Row { Version = 2, Index = 2, ValueDouble = 2.5 },
+                new Row { Version = 1, Index = 0, ValueDouble = 1.5 },
+            });
+
+            var logs = kernel.Environment.GetChangeLogManager().GetChangeLogs(thing, "AMOUNT").Cast<PropertyValueChangeLog<double>>().ToArray();
+
+            Assert.Equal(1.5, logs[0].ChangedIndexedValues[0].ChangedFrom);
+        }
+
+        [Fact]
         public void UnknownPropertiesHaveNoLogs()
         {
             var kernel = new KernelEnvironment();
