@@ -1,8 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using CYVIVEX.Content;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Comparer;
+using Moq;
 using Xunit;
 
 namespace CYVIVEX.Tests.Kernel
@@ -21,6 +23,20 @@ namespace CYVIVEX.Tests.Kernel
 
             things.Sort(new PropertyValueComparer("LABEL"));
             Assert.Equal(new BaseClass[] { one, none, three, two }, things);
+        }
+
+        [Fact]
+        public void ItemsWithoutAGuidValueSortBeforeItemsWithOne()
+        {
+            var kernel = new KernelEnvironment();
+            // No object is found for the key, so the value is the plain Guid.
+            kernel.Factory.Setup(f => f.ContentObject(It.IsAny<Guid>())).Returns((ContentClass)null);
+            var keyed = kernel.DefineClass("KEYED", () => new Document(), ("KEY", PropertyTypes.Guid));
+            BaseClass withKey = keyed.CreateTemporaryInstance(), withoutKey = keyed.CreateTemporaryInstance();
+            withKey.TrySetValue("KEY", Guid.NewGuid());
+
+            Assert.Equal(-1, new PropertyValueComparer("KEY").Compare(withoutKey, withKey));
+            Assert.Equal(1, new PropertyValueComparer("KEY").Compare(withKey, withoutKey));
         }
 
         [Fact]
