@@ -54,5 +54,12 @@ namespace CYVIVEX.Tests.Kernel
             Assert.True(PropertyValueUtility.TryConvert<GeoInformation, string>(point, PropertyTypes.String, out string text));
             Assert.Equal(point.ToString(), text);
         }
+
+        [Fact]
+        public void TextThatIsNoWktPointIsNotConvertedToAPosition()
+        {
+            Assert.False(PropertyValueUtility.TryConvert<string, GeoInformation>("47.5;11.25", PropertyTypes.GeoData, out GeoInformation position));
+            Assert.Null(position);
+        }
     }
 }
