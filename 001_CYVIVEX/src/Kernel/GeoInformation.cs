@@ -67,11 +67,13 @@ namespace CYVIVEX.Kernel
         public static string TransformDoubleToDegree(double coord)
         {
             var seconds = (int)System.Math.Round(coord * 3600);
+            var sign = seconds < 0 ? "-" : "";
+            seconds = System.Math.Abs(seconds);
             var deg = seconds / 3600;
-            seconds = System.Math.Abs(seconds % 3600);
+            seconds %= 3600;
             var min = seconds / 60;
             seconds %= 60;
-            return string.Format("{0}° {1}' {2}\"", deg, min, seconds);
+            return string.Format("{0}{1}° {2}' {3}\"", sign, deg, min, seconds);
         }
 
         /// <summary>
