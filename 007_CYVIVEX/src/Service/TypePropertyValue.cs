@@ -15,7 +15,7 @@ namespace CYVIVEX.Service
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Value != null ? Value.GetHashCode() : 0;
         }
 
         [DataMember]
