@@ -62,7 +62,7 @@ namespace CYVIVEX.WinX.SyncHandler.Classes.TaskManagement
 
         private void ConnectionPollingThread()
         {
-            while (m_connectionPollingEnabled)
+            while (m_connectionPollingEnabled && Task.CurrentId == m_connectionPollingThread.Id)
             {
                 if (IsConnectionAvailable())
                 {
