@@ -164,6 +164,12 @@ namespace CYVIVEX.Tests.ClientContent
         }
 
         [Fact]
+        public void APositionWestOfGreenwichKeepsItsSignInDegrees()
+        {
+            Assert.Equal("N51° 30' 0\" E-0° 7' 30\"", new GeoInformation(51.5, -0.125).ToString("gms"));
+        }
+
+        [Fact]
         public void ContentOfAnUnknownClassFailsAndAnUninitializedDeserializerGivesNothing()
         {
             var dto = new Service.CyvivexContent { UID = Guid.NewGuid(), MetaClassID = Guid.NewGuid() };
