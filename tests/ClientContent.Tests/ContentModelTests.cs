@@ -170,6 +170,20 @@ namespace CYVIVEX.Tests.ClientContent
         }
 
         [Fact]
+        public void AnIconDefaultValueComesOverTheWire()
+        {
+            var icon = new Service.DTO.V262.MetaProperty
+            {
+                ID = NameId, Name = "Icon",
+                DefaultValues = new TypeDefaultValues<PngIconData> { Value = new PngIconData { Value = new byte[] { 1, 2, 3 } } }
+            };
+
+            var received = OverTheWire<Service.MetaProperty>(icon);
+
+            Assert.Equal(new byte[] { 1, 2, 3 }, ((TypeDefaultValues<PngIconData>)received.DefaultValues).Value.Value);
+        }
+
+        [Fact]
         public void ContentOfAnUnknownClassFailsAndAnUninitializedDeserializerGivesNothing()
         {
             var dto = new Service.CyvivexContent { UID = Guid.NewGuid(), MetaClassID = Guid.NewGuid() };
