@@ -136,6 +136,28 @@ namespace CYVIVEX.Tests.SyncHandler
             }
         }
 
+        [Fact]
+        public async Task AnObjectMovedToAnotherParentStaysLocal()
+        {
+            using (var s = new Session())
+            {
+                await s.Start();
+                await Within(LevelOf(s, PumpId));
+                var toSave = new List<Library.Interfaces.IWinXContent>();
+                var toRemove = new List<Library.Interfaces.IWinXContent>();
+                var toRemoveWithEvent = new List<Library.Interfaces.IWinXContent>();
+
+                s.Sync.UpdateRelations(new Library.Interfaces.IServiceRelation[]
+                {
+                    new Library.Classes.ServiceRelation(Library.Interfaces.ServiceRelationType.Any, PumpId, SealId, true),
+                    new Library.Classes.ServiceRelation(Library.Interfaces.ServiceRelationType.Any, ManualId, SealId, false)
+                }, toSave, toRemove, toRemoveWithEvent);
+
+                Assert.DoesNotContain(toRemoveWithEvent, c => c.UID == SealId);
+                Assert.Equal(new[] { ManualId }, toSave.Single(c => c.UID == SealId).ParentUIDs);
+            }
+        }
+
         static Task LevelOf(Session s, Guid parent)
         {
             Task update;
