@@ -14,13 +14,22 @@ namespace CYVIVEX.Kernel.Scanning.Marker
         /// <summary>
         /// The text must start exactly with "&lt;CYVIVEX&gt;", with no leading whitespace. Otherwise
         /// markers is null and the result is false. A null markerText throws. Text that starts with
-        /// the tag but isn't well-formed XML makes XDocument.Parse throw rather than return false.
+        /// the tag but isn't well-formed XML returns false.
         /// </summary>
         public static bool TryTextIsSmartMarker(string markerText, out List<IMarker> markers)
         {
             if (markerText.StartsWith(MARKER_TAG))
             {
-                var xml = XDocument.Parse(markerText);
+                XDocument xml;
+                try
+                {
+                    xml = XDocument.Parse(markerText);
+                }
+                catch (System.Xml.XmlException)
+                {
+                    markers = null;
+                    return false;
+                }
                 if (xml != null)
                 {
                     bool        smartMarkerFound = false;
