@@ -37,12 +37,15 @@ namespace CYVIVEX.WinX.DataProvider.Classes.RamCache
             get 
             {
                 // Returns a copy, so callers may enumerate it while the storage changes.
-                if (m_contentStorage != null && m_contentStorage.Values != null)
+                lock (locker)
                 {
-                    // The copy is taken without locking, so it can race with concurrent writers.
-                    return m_contentStorage.Values.ToList();
+                    if (m_contentStorage != null && m_contentStorage.Values != null)
+                    {
+                        // The copy is taken under the lock, so it does not race with writers.
+                        return m_contentStorage.Values.ToList();
+                    }
+                    return null;
                 }
-                return null;
             }
         }
         /// <summary>
