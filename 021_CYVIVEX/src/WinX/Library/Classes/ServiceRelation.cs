@@ -46,9 +46,8 @@ namespace CYVIVEX.WinX.Library.Classes
 
         public bool Equals(ServiceRelation other)
         {
-            // Equality is decided by hash code alone, so relations with different fields but the
-            // same hash compare equal.
-            if (other != null) return GetHashCode().Equals(other.GetHashCode());
+            // Equality is decided by comparing all four fields.
+            if (other != null) return Type == other.Type && IsDeleted == other.IsDeleted && Parent == other.Parent && Child == other.Child;
 
             return false;
         }
