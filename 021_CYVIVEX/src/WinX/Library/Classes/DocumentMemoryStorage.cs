@@ -80,9 +80,10 @@ namespace CYVIVEX.WinX.Library.Classes
 
 			lock (storagelocker)
 			{
-				m_virtualStorage.Add(filePath, data);
+				bool added = !m_virtualStorage.ContainsKey(filePath);
+				m_virtualStorage[filePath] = data;
 
-				if (m_filePathQueue != null)
+				if (added && m_filePathQueue != null)
 				{
 					m_filePathQueue.Enqueue(filePath);
 					// At most one entry is evicted per save. Example: with MaxItems 2, saving A,
