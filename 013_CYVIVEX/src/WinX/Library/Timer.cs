@@ -80,7 +80,16 @@ namespace CYVIVEX.WinX.Library
                                   while (!IsCancellationRequested)
                                   {
                                       if (waitForCallbackBeforeNextPeriod)
-                                          tuple.Item1(tuple.Item2);
+                                      {
+                                          try
+                                          {
+                                              tuple.Item1(tuple.Item2);
+                                          }
+                                          catch (Exception ex)
+                                          {
+                                              CYVIVEX.Kernel.Logging.LoggingHub.Log(this, "Timer", "Callback threw: " + ex, CYVIVEX.Kernel.Logging.LogLevel.Debug);
+                                          }
+                                      }
                                       else
                                           Task.Run(() => tuple.Item1(tuple.Item2)).ConfigureAwait(false);
 
