@@ -21,7 +21,16 @@ namespace CYVIVEX.WinX.Library
                         // With waiting, a slow callback stretches the interval; without it, calls
                         // may overlap and their exceptions are not observed here.
                         if (waitForCallbackBeforeNextPeriod)
-                            tuple.Item1(tuple.Item2);
+                        {
+                            try
+                            {
+                                tuple.Item1(tuple.Item2);
+                            }
+                            catch (Exception ex)
+                            {
+                                CYVIVEX.Kernel.Logging.LoggingHub.Log(this, "Timer", "Callback threw: " + ex, CYVIVEX.Kernel.Logging.LogLevel.Debug);
+                            }
+                        }
                         else
                             Task.Run(() => tuple.Item1(tuple.Item2)).ConfigureAwait(false);
                         // Cancellation here faults the loop task with a cancellation exception,
