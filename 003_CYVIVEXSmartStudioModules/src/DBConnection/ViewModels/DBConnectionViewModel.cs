@@ -486,7 +486,7 @@ namespace CYVIVEX.SmartStudio.Modules.DBConnection.ViewModels
             {
                 SmartModelerUIService.PostOutputMessage(this, string.Format("Deserialize {0}", fileName));
                 DataContractSerializer ser = new DataContractSerializer(typeof(DBSettingsProxy));
-                using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(new StreamReader(fileName)))
+                using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(new StreamReader(fileName), new System.Xml.XmlReaderSettings { CloseInput = true }))
                 {
                     var p = ser.ReadObject(reader);
                     PostDeSerializeDC(p as DBSettingsProxy);
