@@ -163,6 +163,22 @@ namespace CYVIVEX.Tests.ClientLibrary
         }
 
         [Fact]
+        public void HierarchyTextOfASessionObjectNamesItsParents()
+        {
+            string session = Guid.NewGuid().ToString();
+            var plant = new WinXContent(Guid.NewGuid(), session) { DisplayStrings = new[] { "Plant" } };
+            var pump = new WinXContent(Guid.NewGuid(), session) { DisplayStrings = new[] { "Pump" } };
+            pump.ParentUIDs.Add(plant.UID);
+            var provider = new Mock<IDataProvider>();
+            provider.SetupGet(p => p.SessionId).Returns(session);
+            provider.Setup(p => p.GetLocalContentObject(plant.UID)).Returns(plant);
+            provider.Setup(p => p.GetLocalContentObject(pump.UID)).Returns(pump);
+            KernelLocator.SetDataProvider(provider.Object);
+
+            Assert.Equal(" > Plant > Pump", ContentUtils.GetHierarchyText(pump.UID, session));
+        }
+
+        [Fact]
         public async Task MemoryDocumentStorageKeepsTheNewestDocuments()
         {
             IDocumentStorage storage = new DocumentMemoryStorage(null, 2);
