@@ -111,6 +111,19 @@ namespace CYVIVEX.Tests.ClientLibrary
         }
 
         [Fact]
+        public void ClearingTheCacheKeepsAnEditThatIsNotSavedYet()
+        {
+            var content = Content(true);
+            var name = (Property<string>)content.RawProperties.Single();
+            name.CloseInitMode();
+            name.Value = "P-101";
+
+            content.ClearCache();
+
+            Assert.Equal("P-101", ((Property<string>)content.RawProperties.Single()).Value);
+        }
+
+        [Fact]
         public void CollectableClassificationKeepsEachInstanceOnce()
         {
             var cls = new PumpClassification(null);
