@@ -257,5 +257,15 @@ namespace CYVIVEX.Tests.ClientLibrary
             Thread.Sleep(100);
             Assert.InRange(calls, afterCancel, afterCancel + 1);
         }
+
+        [Fact]
+        public void TimerGoesOnCallingBackAfterACallbackFails()
+        {
+            int calls = 0;
+            using (var timer = new Timer(_ => { if (Interlocked.Increment(ref calls) == 1) throw new InvalidOperationException("first run fails"); }, null, 0, 20, true))
+            {
+                Assert.True(SpinWait.SpinUntil(() => calls >= 3, 5000));
+            }
+        }
     }
 }
