@@ -1,5 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using CYVIVEX.Library;
 using Xunit;
 using static CYVIVEX.Tests.SyncHandler.Session;
 
@@ -39,6 +42,28 @@ namespace CYVIVEX.Tests.SyncHandler
 
                 Assert.Equal("Seal", Name(s.Provider.GetLocalContentObject(SealId)).Value);
                 Assert.Empty(s.Provider.GetAllChangedContentObjects());
+            }
+        }
+
+        [Fact]
+        public async Task APastedCopyKeepsThePropertyValuesOfItsOriginal()
+        {
+            using (var s = new Session())
+            {
+                s.Server.Definitions[0].ChildDefinitions = new[] { PumpClass };
+                await s.Start();
+                Task update;
+                s.Provider.GetNextContentLevel(PumpId, out update);
+                await Within(update);
+                await WaitUntil(() => !s.Provider.Initializing);
+                var impeller = s.Provider.GetLocalContentObject(ImpellerId);
+
+                Assert.True(s.Provider.Copy(new PasteParameter { Uids = new List<Guid> { SealId } }));
+                Assert.True(await Within(s.Provider.Paste(impeller)));
+
+                var copy = s.Provider.GetLocalContentObject(impeller.ChildUIDs.Single());
+                Assert.NotEqual(SealId, copy.UID);
+                Assert.Equal("Seal", Name(copy).Value);
             }
         }
     }
