@@ -13,13 +13,13 @@ namespace CYVIVEX.Service.DTO.V262
 #endif
     public class ChartValueSeries
     {
-        [DataMember(IsRequired = true, Order = 5, EmitDefaultValue = false)]
+        [DataMember(IsRequired = true, Order = 5, EmitDefaultValue = true)]
         public string Name { get; set; }
 
-        [DataMember(IsRequired = true, Order = 10, EmitDefaultValue = false)]
+        [DataMember(IsRequired = true, Order = 10, EmitDefaultValue = true)]
         public int Color { get; set; }
 
-        [DataMember(IsRequired = true, Order = 15, EmitDefaultValue = false)]
+        [DataMember(IsRequired = true, Order = 15, EmitDefaultValue = true)]
         public ChartItem[] Items { get; set; }
     }
 }
