@@ -13,10 +13,10 @@ namespace CYVIVEX.Service.DTO.V262
 #endif
     public class ChartThreshold
     {
-        [DataMember(IsRequired = true, Order = 5, EmitDefaultValue = false)]
+        [DataMember(IsRequired = true, Order = 5, EmitDefaultValue = true)]
         public object Value { get; set; }
 
-        [DataMember(IsRequired = true, Order = 10, EmitDefaultValue = false)]
+        [DataMember(IsRequired = true, Order = 10, EmitDefaultValue = true)]
         public int Color { get; set; }
     }
 }
