@@ -97,6 +97,16 @@ namespace CYVIVEX.Tests.ClientContent
             Assert.False(name.HasUncommittedChanges());
         }
 
+        [Fact]
+        public void SettingIndexValuesKeepsTheSingleValue()
+        {
+            var level = new Property<int?> { Value = 3 };
+            level.IndexValues = new int?[] { 8, 9 };
+
+            Assert.Equal(3, level.Value);
+            Assert.Equal(new int?[] { 8, 9 }, level.IndexValues);
+        }
+
         [Theory]
         [InlineData(null, false, LockStatus.UNLOCKED)]
         [InlineData(null, true, LockStatus.LOCKED)]
