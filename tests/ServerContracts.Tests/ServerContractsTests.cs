@@ -217,6 +217,21 @@ namespace CYVIVEX.Tests.ServerContracts
         }
 
         [Fact]
+        public void WebRequest_TextBodyAndFile_ArePostedAsTheyAre()
+        {
+            using (var server = new LocalListener { Reply = "ok" })
+            {
+                var client = new CyvivexWebRequest(server.Url);
+                var method = new CyvivexWebRequest.ServiceMethodParameter { Name = "notes" };
+                Assert.True(client.Post(method, "pump checked", out var response, out var error, "text/plain"));
+                Assert.Equal("text/plain pump checked", server.ContentType + " " + server.Body);
+
+                Assert.True(client.PostFile(method, System.Text.Encoding.UTF8.GetBytes("{\"level\":7}"), CYVIVEX.Kernel.Content.Service.ContentType.json, out response, out error));
+                Assert.Equal("application/json {\"level\":7}", server.ContentType + " " + server.Body);
+            }
+        }
+
+        [Fact]
         public void Serializers_MalformedInput_GiveNullOrFalse()
         {
             Assert.Null(CYVIVEXSerializer.DeSerializeMetaDefinitionXMLItem("<MetaDefinitionSerializedItem"));
