@@ -232,6 +232,23 @@ namespace CYVIVEX.Tests.ServerContracts
         }
 
         [Fact]
+        public void Chart_WithZeroIntervalAndColour_RoundTrips()
+        {
+            var chart = new V262.ChartData
+            {
+                Header = "Pressure",
+                PrimaryAxis = new V262.ChartAxis { Header = "bar", Interval = 0 },
+                Series = new[] { new V262.ChartValueSeries { Name = "P-7", Color = 0, Items = new[] { new V262.ChartItem { XValue = 1.0, YValue = 2.5 } } } }
+            };
+
+            var back = CYVIVEXSerializer.DeSerializeObject<V262.ChartData>(CYVIVEXSerializer.SerializeObject(chart));
+
+            Assert.Equal("bar", back.PrimaryAxis.Header);
+            Assert.Equal(0, back.Series.Single().Color);
+            Assert.Equal(2.5, back.Series.Single().Items.Single().YValue);
+        }
+
+        [Fact]
         public void Serializers_MalformedInput_GiveNullOrFalse()
         {
             Assert.Null(CYVIVEXSerializer.DeSerializeMetaDefinitionXMLItem("<MetaDefinitionSerializedItem"));
