@@ -679,10 +679,9 @@ namespace CYVIVEX.Service
 		[DataMember]
 		public string TimeStamp
 		{
-			// The setter is empty, so an incoming value is discarded on deserialization. The
-			// receiver reports its own construction time instead.
+			// The local construction time, or the received value after deserialization.
 			get { return m_start.ToString("yyyy.MM.dd HH:mm:ss"); }
-			set { }
+			set { DateTime.TryParseExact(value, "yyyy.MM.dd HH:mm:ss", null, System.Globalization.DateTimeStyles.None, out m_start); }
 		}
 
 		[DataMember]
