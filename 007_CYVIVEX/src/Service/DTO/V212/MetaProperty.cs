@@ -124,15 +124,15 @@ namespace CYVIVEX.Service.DTO.V212
         }
 
         /// <summary>
-        /// Routes to the typed comparison when the types match; otherwise the base result applies,
-        /// which is always true.
+        /// Routes to the typed comparison when the types match; a null border or one of another
+        /// value type is not equal.
         /// </summary>
         public override bool Equals(ValueValidityBorder obj)
         {
             if (obj is ValueValidityBorder<T>)
                 return Equals((ValueValidityBorder<T>)obj);
 
-            return base.Equals(obj);
+            return false;
         }
 
         /// <summary>
