@@ -97,6 +97,16 @@ namespace CYVIVEX.Tests.ClientContent
             Assert.False(name.HasUncommittedChanges());
         }
 
+        [Fact]
+        public void SettingIndexValuesKeepsTheSingleValue()
+        {
+            var level = new Property<int?> { Value = 3 };
+            level.IndexValues = new int?[] { 8, 9 };
+
+            Assert.Equal(3, level.Value);
+            Assert.Equal(new int?[] { 8, 9 }, level.IndexValues);
+        }
+
         [Theory]
         [InlineData(null, false, LockStatus.UNLOCKED)]
         [InlineData(null, true, LockStatus.LOCKED)]
@@ -161,6 +171,26 @@ namespace CYVIVEX.Tests.ClientContent
             Assert.Equal(new[] { 1, 2 }, list.Items.Select(i => i.Value));
             Assert.Equal("running", list.Items.Last().DisplayText);
             Assert.Single(new SelectiveListDeserializer().Deserialize(lists));
+        }
+
+        [Fact]
+        public void APositionWestOfGreenwichKeepsItsSignInDegrees()
+        {
+            Assert.Equal("N51° 30' 0\" E-0° 7' 30\"", new GeoInformation(51.5, -0.125).ToString("gms"));
+        }
+
+        [Fact]
+        public void AnIconDefaultValueComesOverTheWire()
+        {
+            var icon = new Service.DTO.V262.MetaProperty
+            {
+                ID = NameId, Name = "Icon",
+                DefaultValues = new TypeDefaultValues<PngIconData> { Value = new PngIconData { Value = new byte[] { 1, 2, 3 } } }
+            };
+
+            var received = OverTheWire<Service.MetaProperty>(icon);
+
+            Assert.Equal(new byte[] { 1, 2, 3 }, ((TypeDefaultValues<PngIconData>)received.DefaultValues).Value.Value);
         }
 
         [Fact]

@@ -90,9 +90,10 @@ namespace CYVIVEX.Tests.ClientLibrary
         }
 
         [Fact]
-        public void BrokenMarkerXmlIsReportedAsAnXmlError()
+        public void BrokenMarkerXmlIsNoSmartMarker()
         {
-            Assert.Throws<XmlException>(() => MarkerManager.TryTextIsSmartMarker("<CYVIVEX><ID>P-101</CYVIVEX>", out _));
+            Assert.False(MarkerManager.TryTextIsSmartMarker("<CYVIVEX><ID>P-101</CYVIVEX>", out var markers));
+            Assert.Null(markers);
         }
 
         [Fact]
@@ -107,6 +108,19 @@ namespace CYVIVEX.Tests.ClientLibrary
             Assert.False(cls.FullfilledBy(new WinXContent(Guid.NewGuid())));
             Assert.Equal(new[] { pump.MetaDefinition }, cls.DefinedBy(new[] { pump.MetaDefinition, other.MetaDefinition, null }));
             Assert.Equal(new[] { pump }, cls.FullfilledBy<WinXContent>(new IWinXContent[] { pump, other }));
+        }
+
+        [Fact]
+        public void ClearingTheCacheKeepsAnEditThatIsNotSavedYet()
+        {
+            var content = Content(true);
+            var name = (Property<string>)content.RawProperties.Single();
+            name.CloseInitMode();
+            name.Value = "P-101";
+
+            content.ClearCache();
+
+            Assert.Equal("P-101", ((Property<string>)content.RawProperties.Single()).Value);
         }
 
         [Fact]
@@ -159,6 +173,22 @@ namespace CYVIVEX.Tests.ClientLibrary
             Assert.Null(KernelLocator.GetDataProvider(Guid.NewGuid().ToString()));
             Assert.Null(new PumpClassification(Guid.NewGuid().ToString()).ClassificationManager);
             Assert.Throws<ArgumentException>(() => KernelLocator.SetDataProvider(provider.Object));
+        }
+
+        [Fact]
+        public void HierarchyTextOfASessionObjectNamesItsParents()
+        {
+            string session = Guid.NewGuid().ToString();
+            var plant = new WinXContent(Guid.NewGuid(), session) { DisplayStrings = new[] { "Plant" } };
+            var pump = new WinXContent(Guid.NewGuid(), session) { DisplayStrings = new[] { "Pump" } };
+            pump.ParentUIDs.Add(plant.UID);
+            var provider = new Mock<IDataProvider>();
+            provider.SetupGet(p => p.SessionId).Returns(session);
+            provider.Setup(p => p.GetLocalContentObject(plant.UID)).Returns(plant);
+            provider.Setup(p => p.GetLocalContentObject(pump.UID)).Returns(pump);
+            KernelLocator.SetDataProvider(provider.Object);
+
+            Assert.Equal(" > Plant > Pump", ContentUtils.GetHierarchyText(pump.UID, session));
         }
 
         [Fact]
@@ -226,6 +256,16 @@ namespace CYVIVEX.Tests.ClientLibrary
             int afterCancel = calls;
             Thread.Sleep(100);
             Assert.InRange(calls, afterCancel, afterCancel + 1);
+        }
+
+        [Fact]
+        public void TimerGoesOnCallingBackAfterACallbackFails()
+        {
+            int calls = 0;
+            using (var timer = new Timer(_ => { if (Interlocked.Increment(ref calls) == 1) throw new InvalidOperationException("first run fails"); }, null, 0, 20, true))
+            {
+                Assert.True(SpinWait.SpinUntil(() => calls >= 3, 5000));
+            }
         }
     }
 }

@@ -308,6 +308,44 @@ namespace CYVIVEX.Tests.Data
             Assert.Contains(ampere, ampere.SIUnit.UnitItems);
         }
 
+        // Lumen and lux are two units with their own records; the lux step does not overwrite the lumen record.
+        [Fact]
+        public void LumenAndLuxAreStoredAsTwoUnits()
+        {
+            definitions.Languages(environment);
+            definitions.Units(environment);
+
+            var units = saved.OfType<Unit>().Distinct().ToList();
+            Assert.Contains(units, unit => unit.Name == "LUMEN");
+            Assert.Contains(units, unit => unit.Name == "LUX");
+        }
+
+        // A value in a unit item converts to its SI unit: 36 km/h is 10 m/s, 120 rpm is 2 Hz.
+        [Fact]
+        public void SpeedAndRotationItemsConvertToTheirSIUnits()
+        {
+            definitions.Languages(environment);
+            definitions.Units(environment);
+
+            var items = saved.OfType<UnitItem>().Distinct().ToList();
+            Assert.Equal(10, items.Single(item => item.Name == "KILOMETERPERHOUR").CalculateToBaseUnit(36), 9);
+            Assert.Equal(2, items.Single(item => item.Name == "REVOLUTIONPERMINUTE").CalculateToBaseUnit(120), 9);
+        }
+
+        // Clearing a class's objects from the object pool leaves the system design classes in it (they are never
+        // removed), and they are still found by id.
+        [Fact]
+        public void ClearingAClassFromThePoolKeepsItsSystemClasses()
+        {
+            var pool = new DataPool();
+            var systemClass = classes.OfType<SystemDesignMetaClass>().First();
+            pool.AddItem(systemClass);
+
+            pool.ClearInstances(systemClass.ClassID);
+
+            Assert.Same(systemClass, pool.GetItem(systemClass.UID));
+        }
+
         CYVIVEXAttribute Attribute(SystemObjects attributeClass, RelationalObject owner, string property, DateTime validated)
         {
             var attribute = (CYVIVEXAttribute)environment.GetSystemMetaClass(attributeClass).CreateNewInstance();

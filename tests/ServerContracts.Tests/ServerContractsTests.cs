@@ -217,6 +217,38 @@ namespace CYVIVEX.Tests.ServerContracts
         }
 
         [Fact]
+        public void WebRequest_TextBodyAndFile_ArePostedAsTheyAre()
+        {
+            using (var server = new LocalListener { Reply = "ok" })
+            {
+                var client = new CyvivexWebRequest(server.Url);
+                var method = new CyvivexWebRequest.ServiceMethodParameter { Name = "notes" };
+                Assert.True(client.Post(method, "pump checked", out var response, out var error, "text/plain"));
+                Assert.Equal("text/plain pump checked", server.ContentType + " " + server.Body);
+
+                Assert.True(client.PostFile(method, System.Text.Encoding.UTF8.GetBytes("{\"level\":7}"), CYVIVEX.Kernel.Content.Service.ContentType.json, out response, out error));
+                Assert.Equal("application/json {\"level\":7}", server.ContentType + " " + server.Body);
+            }
+        }
+
+        [Fact]
+        public void Chart_WithZeroIntervalAndColour_RoundTrips()
+        {
+            var chart = new V262.ChartData
+            {
+                Header = "Pressure",
+                PrimaryAxis = new V262.ChartAxis { Header = "bar", Interval = 0 },
+                Series = new[] { new V262.ChartValueSeries { Name = "P-7", Color = 0, Items = new[] { new V262.ChartItem { XValue = 1.0, YValue = 2.5 } } } }
+            };
+
+            var back = CYVIVEXSerializer.DeSerializeObject<V262.ChartData>(CYVIVEXSerializer.SerializeObject(chart));
+
+            Assert.Equal("bar", back.PrimaryAxis.Header);
+            Assert.Equal(0, back.Series.Single().Color);
+            Assert.Equal(2.5, back.Series.Single().Items.Single().YValue);
+        }
+
+        [Fact]
         public void Serializers_MalformedInput_GiveNullOrFalse()
         {
             Assert.Null(CYVIVEXSerializer.DeSerializeMetaDefinitionXMLItem("<MetaDefinitionSerializedItem"));

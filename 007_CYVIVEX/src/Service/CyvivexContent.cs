@@ -24,7 +24,7 @@ namespace CYVIVEX.Service
 		/// <returns></returns>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return this.UID.GetHashCode();
 		}
 		#endregion overrides
 
@@ -679,10 +679,9 @@ namespace CYVIVEX.Service
 		[DataMember]
 		public string TimeStamp
 		{
-			// The setter is empty, so an incoming value is discarded on deserialization. The
-			// receiver reports its own construction time instead.
+			// The local construction time, or the received value after deserialization.
 			get { return m_start.ToString("yyyy.MM.dd HH:mm:ss"); }
-			set { }
+			set { DateTime.TryParseExact(value, "yyyy.MM.dd HH:mm:ss", null, System.Globalization.DateTimeStyles.None, out m_start); }
 		}
 
 		[DataMember]
@@ -1010,7 +1009,7 @@ namespace CYVIVEX.Service
 					return false;
 				if (this.DisplayString != null)
 				{
-					if (toCompare.DisplayString == null)
+					if (!this.DisplayString.Equals(toCompare.DisplayString))
 						return false;
 				}
 				else if (toCompare.DisplayString != null)
@@ -1021,7 +1020,7 @@ namespace CYVIVEX.Service
 					return false;
 				if (this.Image != null)
 				{
-					if (!this.Image.Equals(toCompare.Image))
+					if (toCompare.Image == null || !this.Image.SequenceEqual(toCompare.Image))
 						return false;
 				}
 				else
