@@ -147,10 +147,6 @@ public class InterfaceManager
 
 				OnActionEvent(new InterfaceManagerActionEventArgs(CurrentConfigFile, interfaces.Count.ToString() + " import(s) configured"));
 			}
-			catch (XmlException e)
-			{
-				OnExceptionEvent(new InterfaceManagerExceptionEventArgs(e));
-			}
 			catch (Exception e)
 			{
 				OnExceptionEvent(new InterfaceManagerExceptionEventArgs(e));
@@ -186,10 +182,6 @@ public class InterfaceManager
 				}
 				
 				OnActionEvent(new InterfaceManagerActionEventArgs(CurrentConfigFile, interfaces.Count.ToString() + " export(s) configured"));
-			}
-			catch (XmlException e)
-			{
-				OnExceptionEvent(new InterfaceManagerExceptionEventArgs(e));
 			}
 			catch (Exception e)
 			{
