@@ -501,10 +501,15 @@ namespace CYVIVEX.Service
     /// 4  = satellite is blocked
     /// 7  = wrong internal login state (Cyvivex can't evaluate this authentication information, (management service error)
     /// -99= result code is hidden
+    /// No session information at all is an internal error.
     /// </summary>
     protected internal virtual int DetermineErrorCode(CreateSessionInformation info)
     {
-      if(HideAuthenticationErrorCode == false || info == null)
+      if(info == null)
+      {
+        return (int)ServiceDataErrorCode.Authentication_ERROR_InternalError;
+      }
+      if(HideAuthenticationErrorCode == false)
       {
         if(info.SatelliteOK == false)
         {

@@ -58,7 +58,7 @@ namespace CYVIVEX.Service
           }
         }
 
-        result.ErrorCode = info != null ? DetermineErrorCode(info) : (int)ServiceDataErrorCode.Authentication_ERROR_InternalError;
+        result.ErrorCode = DetermineErrorCode(info);
         if(result.ErrorCode == (int)ServiceDataErrorCode.Authentication_OK)
         {
           CYVIVEXKernel.LogDebugOutput(System.Reflection.MethodBase.GetCurrentMethod(), EventID.INTERFACE_AuthenticationOK, "Authenticate_V223: OK");
@@ -80,7 +80,7 @@ namespace CYVIVEX.Service
         result.Token = info.Token.ToString();
       }
       
-      result.ErrorCode = info != null ? DetermineErrorCode(info) : (int)ServiceDataErrorCode.Authentication_ERROR_InternalError;
+      result.ErrorCode = DetermineErrorCode(info);
       if(result.ErrorCode == (int)ServiceDataErrorCode.Authentication_OK)
       {
         CYVIVEXKernel.LogDebugOutput(System.Reflection.MethodBase.GetCurrentMethod(), EventID.INTERFACE_InternalAuthenticationOK, "InternalAuthenticate_V223: OK");

@@ -76,7 +76,7 @@ namespace CYVIVEX.Service
           result.Token = info.Token.ToString();
         }
                
-        result.ErrorCode = info != null ? DetermineErrorCode(info) : (int)ServiceDataErrorCode.Authentication_ERROR_InternalError;
+        result.ErrorCode = DetermineErrorCode(info);
         if(info != null && result is DTO.V260.AuthenticationResult && string.IsNullOrEmpty(info.AdditionalErrorText)==false)
         {
           ((DTO.V260.AuthenticationResult)result).ErrorInformation = info.AdditionalErrorText;
