@@ -347,20 +347,7 @@ namespace CYVIVEX.Data
 
         public virtual void Clear(Guid classID)
         {
-            DataPoolStructureItem structureItem = null;
-            lock (dataPoolLock)
-            {
-                if (m_pool.TryGetValue(classID, out structureItem))
-                {
-                    List<DataPoolItem> clearedItems = structureItem.Items();
-                    structureItem.Clear();
-                    foreach (DataPoolItem dpItem in clearedItems)
-                    {
-                        if (m_hashTable.ContainsKey(dpItem.ItemObject.UID) && structureItem.ContainsID(dpItem.ItemObject.UID, false) == false)
-                            m_hashTable.Remove(dpItem.ItemObject.UID);
-                    }
-                }
-            }
+            ClearInstances(classID);
         }
 
         public virtual void Clear()
