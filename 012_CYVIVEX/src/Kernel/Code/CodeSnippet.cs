@@ -240,8 +240,8 @@ namespace CYVIVEX.Kernel.Code
         }
 
         /// <summary>
-        /// VS Code expects an object keyed by the snippet name. The short text is escaped and used
-        /// as that key.
+        /// VS Code expects an object keyed by the snippet name. The short text is serialized as a
+        /// JSON string for that key.
         /// </summary>
         public virtual string ExportToJson()
         {
@@ -256,38 +256,14 @@ namespace CYVIVEX.Kernel.Code
 
             // The result of TrySerialize is not checked, so a failure leaves the JSON part empty.
             CYVIVEX.Service.JsonDeserializer.TrySerialize(snippet, out json);
+            CYVIVEX.Service.JsonDeserializer.TrySerialize(this.ShortText ?? "", out string key);
 
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("{");
-            sb.AppendLine("\"" + EscapeJsonString(this.ShortText) + "\":");
+            sb.AppendLine(key + ":");
             sb.AppendLine(json);
             sb.AppendLine("}");
 
-            return sb.ToString();
-        }
-
-        private static string EscapeJsonString(string text)
-        {
-            if (text == null)
-            {
-                return "";
-            }
-            StringBuilder sb = new StringBuilder();
-            foreach (char c in text)
-            {
-                if (c == '"' || c == '\\')
-                {
-                    sb.Append('\\').Append(c);
-                }
-                else if (c < ' ')
-                {
-                    sb.Append("\\u").Append(((int)c).ToString("x4"));
-                }
-                else
-                {
-                    sb.Append(c);
-                }
-            }
             return sb.ToString();
         }
 
