@@ -42,16 +42,7 @@ namespace CYVIVEX.WinX.Library
                                       // returns, so runs never overlap. Otherwise a slow callback
                                       // can overlap the next run.
                                       if (waitForCallbackBeforeNextPeriod)
-                                      {
-                                          try
-                                          {
-                                              tuple.Item1(tuple.Item2);
-                                          }
-                                          catch (Exception ex)
-                                          {
-                                              CYVIVEX.Kernel.Logging.LoggingHub.Log(this, "Timer", "Callback threw: " + ex, CYVIVEX.Kernel.Logging.LogLevel.Debug);
-                                          }
-                                      }
+                                          RunCallback(tuple);
                                       else
                                           Task.Run(() => tuple.Item1(tuple.Item2)).ConfigureAwait(false);
 
@@ -80,16 +71,7 @@ namespace CYVIVEX.WinX.Library
                                   while (!IsCancellationRequested)
                                   {
                                       if (waitForCallbackBeforeNextPeriod)
-                                      {
-                                          try
-                                          {
-                                              tuple.Item1(tuple.Item2);
-                                          }
-                                          catch (Exception ex)
-                                          {
-                                              CYVIVEX.Kernel.Logging.LoggingHub.Log(this, "Timer", "Callback threw: " + ex, CYVIVEX.Kernel.Logging.LogLevel.Debug);
-                                          }
-                                      }
+                                          RunCallback(tuple);
                                       else
                                           Task.Run(() => tuple.Item1(tuple.Item2)).ConfigureAwait(false);
 
@@ -103,6 +85,21 @@ namespace CYVIVEX.WinX.Library
                 CancellationToken.None,
                 TaskContinuationOptions.OnlyOnRanToCompletion | TaskContinuationOptions.ExecuteSynchronously,
                 TaskScheduler.Default);
+        }
+
+        /// <summary>
+        /// Runs the callback in waiting mode; one that throws is logged, so the loop goes on.
+        /// </summary>
+        private void RunCallback(Tuple<Action<object>, object> tuple)
+        {
+            try
+            {
+                tuple.Item1(tuple.Item2);
+            }
+            catch (Exception ex)
+            {
+                CYVIVEX.Kernel.Logging.LoggingHub.Log(this, "Timer", "Callback threw: " + ex, CYVIVEX.Kernel.Logging.LogLevel.Debug);
+            }
         }
 
         /// <summary>
