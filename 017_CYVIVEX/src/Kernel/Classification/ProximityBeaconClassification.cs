@@ -146,10 +146,9 @@ namespace CYVIVEX.Kernel.Classification
         {
             propFactor = Double.MinValue;
             IProperty<double?> prop;
-            if (TryGetProperty(content, PROPAGATION_FACTOR_PROPERTY, out prop))
+            if (TryGetProperty(content, PROPAGATION_FACTOR_PROPERTY, out prop) && prop.Value.HasValue)
             {
-                // A null stored value throws InvalidOperationException here because nothing
-                // catches it, unlike major and minor.
+                // A null stored value yields false, like major and minor.
                 propFactor = (double)prop.Value.Value;
                 return true;
             }
@@ -157,14 +156,13 @@ namespace CYVIVEX.Kernel.Classification
         }
 
         /// <summary>
-        /// int.MinValue marks that no value was read. A null stored value throws, because nothing
-        /// catches it here.
+        /// int.MinValue marks that no value was read. A null stored value yields false.
         /// </summary>
         public bool tryGetTransmissionPower(IContent content, out int transPow)
         {
             transPow = int.MinValue;
             IProperty<int?> prop;
-            if (TryGetProperty(content, TRANSMISSION_POWER_PROPERTY, out prop))
+            if (TryGetProperty(content, TRANSMISSION_POWER_PROPERTY, out prop) && prop.Value.HasValue)
             {
                 transPow = prop.Value.Value;
                 return true;
@@ -173,14 +171,13 @@ namespace CYVIVEX.Kernel.Classification
         }
 
         /// <summary>
-        /// Double.MinValue marks that no value was read. A null stored value throws, because
-        /// nothing catches it here.
+        /// Double.MinValue marks that no value was read. A null stored value yields false.
         /// </summary>
         public bool tryGetProximityDistance(IContent content, out double proxDist)
         {
             proxDist = Double.MinValue;
             IProperty<double?> prop;
-            if (TryGetProperty(content, PROXIMITY_DISTANCE_PROPERTY, out prop))
+            if (TryGetProperty(content, PROXIMITY_DISTANCE_PROPERTY, out prop) && prop.Value.HasValue)
             {
                 proxDist = (double)prop.Value.Value;
                 return true;
