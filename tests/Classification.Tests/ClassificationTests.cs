@@ -177,6 +177,23 @@ namespace CYVIVEX.Tests.Classification
         }
 
         [Fact]
+        public void ScanSearchUpdateWithNewMatchesReachesTheReceiver()
+        {
+            var session = new Session();
+            var pump = session.Add("Pump", new Guid[0]);
+            var receiver = new Mock<IScanResultReceiver>();
+            var args = new ScanEventArgs("4711", SearchType.QRCode);
+            var callback = new ScanSearchCallback(args, receiver.Object);
+            var parameter = new SearchParameter { Type = SearchType.QRCode, Value = "4711" };
+
+            // The local search finds nothing at first; a later update of the same search finds the pump.
+            callback.OnSearchFinished(new SearchResult { Parameter = parameter, Matches = new List<SearchMatch>() });
+            callback.OnSearchFinished(new SearchResult { Parameter = parameter, Matches = new List<SearchMatch> { new SearchMatch { Object = pump } }, IsFinal = true });
+
+            receiver.Verify(r => r.OnScanSearchResult(It.Is<IList<SearchMatch>>(m => m.Count == 1 && m[0].Object == pump), args), Times.Once());
+        }
+
+        [Fact]
         public void MroStatusRollsUpAndLocksRollDown()
         {
             var session = new Session();

@@ -196,8 +196,8 @@ namespace CYVIVEX.Kernel.Scanning
         }
 
         /// <summary>
-        /// True when every match in result1 has a match in result2 with the same UID and Version;
-        /// extra entries in result2 are ignored, so this check is one-sided.
+        /// True when both lists have the same count and every match in result1 has a match in
+        /// result2 with the same UID and Version.
         /// </summary>
         private bool IsResultEqual(IList<SearchMatch> result1, IList<SearchMatch> result2)
         {
@@ -205,6 +205,11 @@ namespace CYVIVEX.Kernel.Scanning
             {
                 // A null list counts as different, so the first callback, with LastResult still
                 // null, is always treated as a new result.
+                return false;
+            }
+
+            if (result1.Count != result2.Count)
+            {
                 return false;
             }
 
