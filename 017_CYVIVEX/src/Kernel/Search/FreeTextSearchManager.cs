@@ -84,8 +84,8 @@ namespace CYVIVEX.Kernel.Search
             var contentMatches = new Dictionary<Guid, ISet<SearchCriterion>>();
             var metaPropertyMatches = new Dictionary<Guid, ISet<SearchCriterion>>();
 
-            // One task per criterion runs in parallel; they all write into the same three
-            // dictionaries, which are plain Dictionary instances.
+            // One task per criterion runs in parallel; they all write into the same three plain
+            // dictionaries, under one lock on contentMatches.
             var tasks = new List<Task>();
             foreach (var criterion in criteria)
             {
@@ -117,17 +117,20 @@ namespace CYVIVEX.Kernel.Search
                 // before reading its result.
                 return Task.WhenAll(tasks.Where((t) => t != null)).ContinueWith((continuation) =>
                 {
-                    if (csTask != null)
+                    lock (contentMatches)
                     {
-                        AddMatches(contentMatches, csTask.Result, criterion);
-                    }
-                    if (psTask != null)
-                    {
-                        AddMatches(propertyMatches, psTask.Result, criterion);
-                    }
-                    if (mpTask != null)
-                    {
-                        AddMatches(metaPropertyMatches, mpTask.Result, criterion);
+                        if (csTask != null)
+                        {
+                            AddMatches(contentMatches, csTask.Result, criterion);
+                        }
+                        if (psTask != null)
+                        {
+                            AddMatches(propertyMatches, psTask.Result, criterion);
+                        }
+                        if (mpTask != null)
+                        {
+                            AddMatches(metaPropertyMatches, mpTask.Result, criterion);
+                        }
                     }
                 });
             }
