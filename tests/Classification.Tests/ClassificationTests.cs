@@ -11,9 +11,11 @@ using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Kernel.Scanning;
 using CYVIVEX.Kernel.Scanning.Marker;
 using CYVIVEX.Kernel.Search;
+using CYVIVEX.Kernel.Utils;
 using CYVIVEX.Library.Enum;
 using CYVIVEX.Library.Classes;
 using CYVIVEX.Library.Interfaces;
+using CYVIVEX.Library.Interfaces.Utils;
 using CYVIVEX.MRO;
 using CYVIVEX.MRO.Classification;
 using CYVIVEX.Utility;
@@ -191,6 +193,24 @@ namespace CYVIVEX.Tests.Classification
             callback.OnSearchFinished(new SearchResult { Parameter = parameter, Matches = new List<SearchMatch> { new SearchMatch { Object = pump } }, IsFinal = true });
 
             receiver.Verify(r => r.OnScanSearchResult(It.Is<IList<SearchMatch>>(m => m.Count == 1 && m[0].Object == pump), args), Times.Once());
+        }
+
+        [Fact]
+        public void RepeatedFailedGeoLookupOfAnObjectIsToastedOnce()
+        {
+            var session = new Session();
+            var profile = Mock.Of<IProfile>(p => p.LocationSettings == Mock.Of<ILocationSettings>());
+            Kernel.Kernel.ApplicationSettings = Mock.Of<IApplicationSettings>(a => a.CurrentProfile == profile);
+            var platform = new Mock<IPlatformUtils>();
+            Kernel.Kernel.PlatformUtils = platform.Object;
+            var pump = session.Add("Pump", new Guid[0]);
+            var geo = new GeoInfoUtilizer(session.Id);
+
+            // The pump carries no geo data, so both lookups fail.
+            geo.TryUseGeoInfo(pump);
+            geo.TryUseGeoInfo(pump);
+
+            platform.Verify(p => p.ShowSystemToast(It.IsAny<string>(), It.IsAny<string>(), null, null), Times.Once());
         }
 
         [Fact]

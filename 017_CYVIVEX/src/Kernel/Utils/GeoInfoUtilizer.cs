@@ -73,7 +73,7 @@ namespace CYVIVEX.Kernel.Utils
                 IGeoClassification cls = this.ClassificationManager.GetGeoClassification();
                 // The first match in list order wins, so the search engine's ordering decides
                 // which object sets the position.
-                var match = results.FirstOrDefault(x => cls.FullfilledBy(x.Object));
+                var match = results.FirstOrDefault(x => cls != null && cls.FullfilledBy(x.Object));
                 if (match != null)
                 {
                     return match.Object;
@@ -115,7 +115,7 @@ namespace CYVIVEX.Kernel.Utils
             {
                 // Suppresses a repeat toast for the same object within 30 seconds unless the
                 // position moved by more than 0.1 in Distance2D units.
-                if ((DateTime.Now - this.mLastGeoInfoToastTime).TotalSeconds < 30 && this.mLastReportedObjectID.Equals(content?.UID) && !(this.mLastReportedPosition.Distance2D(pos) > 0.1))
+                if ((DateTime.Now - this.mLastGeoInfoToastTime).TotalSeconds < 30 && this.mLastReportedObjectID.Equals(content?.UID) && (this.mLastReportedPosition == null || pos == null ? this.mLastReportedPosition == pos : !(this.mLastReportedPosition.Distance2D(pos) > 0.1)))
                 {
                     return;
                 }
