@@ -257,6 +257,18 @@ namespace CYVIVEX.Tests.Classification
             value.Value = "ok";
         }
 
+        [Fact]
+        public void SequentialTaskWithAnEmptyPredecessorEntryIsLocked()
+        {
+            var session = new Session(asDefault: true);
+            var task = session.Add("Check 2", new[] { SequentialTaskClassification.GUID }, ("VALUE", ""));
+            var predecessors = new Property<Guid?>(new MetaProperty { UID = Guid.NewGuid(), Name = SequentialTaskClassification.PREDECESSORIDS_PROPERTY_NAME });
+            predecessors.IndexValues = new Guid?[] { null };
+            task.AddPropertyValue(predecessors);
+
+            Assert.True(session.Classifications.GetSequentialTaskClassification().IsTaskLocked(task));
+        }
+
         [Theory]
         [InlineData(ValueDefinition.InclusiveGreater, 10.0, true)]
         [InlineData(ValueDefinition.ExclusiveGreater, 10.0, false)]

@@ -137,7 +137,7 @@ namespace CYVIVEX.MRO.Classification
                 List<IWinXContent> predecsssorObjects = new List<IWinXContent>(predecessorIds.Count());
                 foreach (var predecessorId in predecessorIds)
                 {
-                    IWinXContent predecessorObject = Kernel.Kernel.DataProvider.GetLocalContentObject(predecessorId.Value);
+                    IWinXContent predecessorObject = predecessorId.HasValue ? Kernel.Kernel.DataProvider.GetLocalContentObject(predecessorId.Value) : null;
                     if (predecessorObject == null)
                     {
                         predecessorObjects = null;
