@@ -19,8 +19,11 @@ namespace CYVIVEX.Utility.HierarchyFiltering
 
         public void ClearAll()
         {
-            mFilterObjects.Clear();
-            mFolderObjects.Clear();
+            lock (syncLock)
+            {
+                mFilterObjects.Clear();
+                mFolderObjects.Clear();
+            }
         }
 
         /// <summary>
