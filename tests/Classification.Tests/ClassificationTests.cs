@@ -341,6 +341,59 @@ namespace CYVIVEX.Tests.Classification
             Assert.False(filter.Filter(pumpB));
         }
 
+        /// <summary>
+        /// Logs the hierarchy filter out of the last session and into a new one of project P2,
+        /// whose composer hands out the profile "Hall A"; the preset is stored only when asked.
+        /// </summary>
+        static IHierarchyFilterManager LogInToHierarchyFilter(bool withPreset, IHierarchyFilterSubscriber subscriber)
+        {
+            Kernel.Kernel.LocalStorage = new FolderStorage();
+            var profile = new Mock<IProfile>();
+            profile.SetupGet(p => p.Project).Returns("P2");
+            Kernel.Kernel.ApplicationSettings = Mock.Of<IApplicationSettings>(s => s.CurrentProfile == profile.Object);
+            if (withPreset)
+                HierarchyFilterPreset.Store(new HierarchyFilterPreset
+                {
+                    IgnoreBranchDownload = true,
+                    Settings = { new HierarchyFilterSetting { PropertyName = "LOCATION", Level = 0 } }
+                });
+            Kernel.Kernel.HierarchyFilterComposer = Mock.Of<IHierarchyFilterComposer>(c => c.ComposeFilterProfile() == Task.FromResult(
+                "<HierarchyFilterRulesProfile><Name>Hall A</Name><HierarchyFilterRules><HierarchyFilterRule>" +
+                "<PropertyName>LOCATION</PropertyName><Value>hall a</Value><MatchingMode>Beginning</MatchingMode>" +
+                "</HierarchyFilterRule></HierarchyFilterRules></HierarchyFilterRulesProfile>"));
+            var filter = HierarchyFilterManager.Instance();
+            filter.Subscribe(subscriber);
+            filter.Deinitialize();
+            filter.Initialize(null);
+            return filter;
+        }
+
+        [Fact]
+        public async Task HierarchyFilterProfileComposedAfterLoggingInAgainIsApplied()
+        {
+            new Session(asDefault: true);
+            var filter = LogInToHierarchyFilter(true, Mock.Of<IHierarchyFilterSubscriber>());
+
+            Assert.True(await filter.ComposeFilterProfile());
+
+            Assert.Equal("Hall A", filter.GetCurrentProfile());
+            Assert.True(filter.FiltersApplied);
+        }
+
+        [Fact]
+        public async Task HierarchyFilterComposedWithoutPresetLeavesTheSubscriberIdle()
+        {
+            new Session(asDefault: true);
+            var subscriber = new Mock<IHierarchyFilterSubscriber>();
+            subscriber.SetupAllProperties();
+            var filter = LogInToHierarchyFilter(false, subscriber.Object);
+
+            Assert.True(await filter.ComposeFilterProfile());
+
+            Assert.False(filter.FiltersApplied);
+            Assert.False(subscriber.Object.IsBusy);
+        }
+
         [Fact]
         public async Task ReportIsWrittenAsXmlThatTheShippedStylesheetRenders()
         {

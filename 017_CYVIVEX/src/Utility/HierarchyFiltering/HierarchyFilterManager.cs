@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using CYVIVEX.Abstract.Content;
 using CYVIVEX.Extensions;
@@ -251,10 +252,10 @@ namespace CYVIVEX.Utility.HierarchyFiltering
 				// parallel walk ran.
 				FiltersApplied = mProfileUsedforCalculation == Config.CurrentProfile;
 				if (FiltersApplied) mSubscriber?.RefreshAll();
-
-				mIsBusy = false;
-				UpdateSubscriber();
 			}
+
+			mIsBusy = false;
+			UpdateSubscriber();
 		}
 
 		public async Task<bool> ComposeFilterProfile()
@@ -291,6 +292,8 @@ namespace CYVIVEX.Utility.HierarchyFiltering
 				}
 				else
 				{
+					if (Config.Profiles == null)
+						Config.Profiles = new List<HierarchyFilterRulesProfile>();
 					Config.Profiles.Add(profile);
 				}
 
@@ -385,7 +388,7 @@ namespace CYVIVEX.Utility.HierarchyFiltering
 								{
 									if(!string.IsNullOrEmpty(rule?.Value) && rule.MatchingMode == HierarchyFilterMatchingMode.RegEx)
 									{
-										matchingForEachProperty |= currentProp.DisplayValue.StartsWithIgnoreCase(rule.Value);
+										matchingForEachProperty |= Regex.IsMatch(currentProp.DisplayValue, rule.Value, RegexOptions.IgnoreCase);
 									}
 									else if(rule.MatchingMode == HierarchyFilterMatchingMode.Beginning)
 									{
