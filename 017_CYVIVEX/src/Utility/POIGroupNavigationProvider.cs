@@ -351,11 +351,14 @@ namespace CYVIVEX.Utility
         {
             if (classification != null)
             {
-                for (int i = mPoiGroupHierarchy.Count - 1; i >= 0; i--)
+                lock (openedPoiGroupLock)
                 {
-                    if (classification.FullfilledBy(mPoiGroupHierarchy[i]))
+                    for (int i = mPoiGroupHierarchy.Count - 1; i >= 0; i--)
                     {
-                        return mPoiGroupHierarchy[i];
+                        if (classification.FullfilledBy(mPoiGroupHierarchy[i]))
+                        {
+                            return mPoiGroupHierarchy[i];
+                        }
                     }
                 }
             }
