@@ -176,13 +176,16 @@ namespace CYVIVEX.WebClient.Config
         /// <returns>Der ausgelesene Wert</returns>
         public static bool GetTrueByGreaterZero(string settingName, bool defaultValue)
         {
-            bool value;
-            if (WebConfigHelper.TryGetSettingBool(settingName, out value))
+            lock (cacheLocker)
             {
-                return value;
-            }
+                bool value;
+                if (WebConfigHelper.TryGetSettingBool(settingName, out value))
+                {
+                    return value;
+                }
 
-            return defaultValue;
+                return defaultValue;
+            }
         }
 
         /// <summary>
