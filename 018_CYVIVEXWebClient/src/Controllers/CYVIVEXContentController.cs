@@ -134,7 +134,7 @@ namespace CYVIVEX.WebClient.Controllers
                 }
             }
 
-            model.HasUrlDocumentClassification = sessionDataProvider.GetClassificationManager().GetUrlDocumentClassification().FullfilledBy(content);
+            model.HasUrlDocumentClassification = (sessionDataProvider.GetClassificationManager().GetUrlDocumentClassification()?.FullfilledBy(content)) ?? false;
 
             var metaDef = await sessionDataProvider.GetMetaDefinitionWinX(content.MetaUID);
             if (metaDef != null)
