@@ -278,7 +278,7 @@ namespace CYVIVEX.WebClient.Controllers
                 }
             }
 
-            return await SessionDataProvider.GetMetaDefinitionIcon(content.MetaUID);
+            return content == null ? null : await SessionDataProvider.GetMetaDefinitionIcon(content.MetaUID);
         }
     }
 }
