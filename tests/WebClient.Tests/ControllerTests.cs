@@ -167,5 +167,24 @@ namespace CYVIVEX.Tests.WebClient
                 Assert.Equal("", session.Provider.LoginName);
             }
         }
+
+        [Fact]
+        public async Task ASaveOfACommitTheServiceSideRefusesShowsTheFormWithTheError()
+        {
+            using (var server = new ServiceSide())
+            using (var session = new WebSession())
+            {
+                Assert.True(await session.Login(Password));
+                await session.Controller<CYVIVEXContentListController>().Index(PumpId);
+                // Stopped, the service side refuses the commit's connection.
+                server.Dispose();
+
+                var posted = new CYVIVEXPropertyListViewModel { OwnerUID = SealId };
+                posted.EditModels.Add(new CYVIVEXPropertyViewModel { ID = "Name", Value = "Seal (worn)" });
+                var controller = session.Controller<CYVIVEXPropertyListController>();
+                Assert.Same(posted, ((ViewResult)await controller.Save(posted, null)).Model);
+                Assert.False(controller.ModelState.IsValid);
+            }
+        }
     }
 }

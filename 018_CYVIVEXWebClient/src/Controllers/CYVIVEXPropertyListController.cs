@@ -307,16 +307,17 @@ namespace CYVIVEX.WebClient.Controllers
                             }
                         }
 
-                        // A failed commit is swallowed; success stays false, the content is
-                        // dropped, and the Edit view is shown again with the posted model.
+                        // A failed commit is reported in the model state; success stays false, the
+                        // content is dropped, and the Edit view is shown again with the posted model.
                         bool success = false;
                         try
                         {
                             await SyncManager.Commit(new List<IWinXContent>() { content }, false);
                             success = true;
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            ModelState.AddModelError(string.Empty, ex.Message);
                         }
 
                         if (success)
