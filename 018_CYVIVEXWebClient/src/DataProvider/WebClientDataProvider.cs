@@ -298,9 +298,9 @@ namespace CYVIVEX.WebClient.DataProvider
 
                 if (!string.IsNullOrWhiteSpace(fullpath))
                 {
-                    // Extension from FileInfo includes the leading dot, e.g. ".pdf", which gives a
-                    // file name with two dots.
-                    extensions = new FileInfo(fullpath).Extension;
+                    // Extension from FileInfo includes the leading dot, e.g. ".pdf", which is
+                    // removed here.
+                    extensions = new FileInfo(fullpath).Extension.TrimStart('.');
                 }
             }
 
@@ -317,7 +317,7 @@ namespace CYVIVEX.WebClient.DataProvider
 
             // Example: a UID with "pdf" gives "<uid>.pdf"; without any extension, the plain UID is
             // returned.
-            return string.Format("{0}{1}{2}", document.UID.ToString(), extensions != null ? "." : "", extensions != null ? extensions : "");
+            return string.Format("{0}{1}{2}", document.UID.ToString(), !string.IsNullOrEmpty(extensions) ? "." : "", !string.IsNullOrEmpty(extensions) ? extensions : "");
         }
 
         public async Task<IList<IWinXContent>> GetContentListWinX(IList<Guid> idList)
