@@ -200,7 +200,9 @@ namespace CYVIVEX.WinX.DataService
         private static Task<Win8.DataService.CYVIVEXContentServiceReference.GetMetaDefinitionsV212CompletedEventArgs> GetMetaDefinitionsV212AsyncTask(Win8.DataService.CYVIVEXContentServiceReference.CYVIVEXContentClient client, string app, string context, string token, string version)
         {
             var tcs = CreateSource<Win8.DataService.CYVIVEXContentServiceReference.GetMetaDefinitionsV212CompletedEventArgs>();
-            client.GetMetaDefinitionsV212Completed += (sender, e) => TaskCompletion(tcs, e, () => e, null);
+            EventHandler<Win8.DataService.CYVIVEXContentServiceReference.GetMetaDefinitionsV212CompletedEventArgs> handler = null;
+            handler = (sender, e) => TaskCompletion(tcs, e, () => e, () => client.GetMetaDefinitionsV212Completed -= handler);
+            client.GetMetaDefinitionsV212Completed += handler;
             var request = new Win8.DataService.CYVIVEXContentServiceReference.GetMetaDefinitionsV212Request(app, context, token, version);
             client.GetMetaDefinitionsV212Async(request);
             return tcs.Task;
