@@ -46,11 +46,17 @@ namespace CYVIVEX.WinX.DataProvider
     /// </summary>
     protected virtual Guid DownloadDocument(IWinXContent document)
     {
+      return DownloadDocument(document, null);
+    }
+
+    private Guid DownloadDocument(IWinXContent document, BranchDownloadTracker tracker)
+    {
       var task = new LoadDocumentTask(null)
       {
         DocumentID = document.UID,
         ShowDocument = false
       };
+      tracker?.OnDocumentTaskAdded(task.Id);
       m_provider.SubmitSyncTask(task);
       return task.Id;
     }
@@ -202,7 +208,7 @@ namespace CYVIVEX.WinX.DataProvider
 
               if (bytes == null)
               {
-                tracker.OnDocumentTaskAdded(DownloadDocument(content));
+                DownloadDocument(content, tracker);
               }
 
             }
