@@ -604,10 +604,10 @@ namespace CYVIVEX.WinX.DataProvider
 						m_ramCache.UidLists.RemoveDocumentsToUpload(new[] {saveDocumentResult.DocumentID});
 
 						var newWinXContentObject = saveDocumentResult.Result.Content as WinXContent;
-						// Returning here skips removing the open task and the commit log, although
-						// the upload list entry was already cleared.
+						// Leaving the switch here still removes the open task and logs the commit
+						// as failed, although the upload list entry was already cleared.
 						if(newWinXContentObject == null)
-							return;
+							break;
 
 						// The old object is looked up by the returned content's UID so its parent
 						// and child links carry over to the replacement.
