@@ -226,7 +226,7 @@ namespace CYVIVEX.WinX.DataProvider
                     foreach (IServiceContent transmittedContentObject in transmitResult.Results.Contents)
                     {
                         //if the object is a winx content Object proceed it.
-                        if (transmittedContentObject.Content is WinXContent)
+                        if (transmittedContentObject != null && transmittedContentObject.Content is WinXContent)
                         {
                             // handle potential instances in child/parent lists for all transmitted objects
                             ProcessWinXContentUpdate(transmittedContentObject.Content as WinXContent);
