@@ -237,7 +237,7 @@ namespace CYVIVEX.WinX.DataProvider
             {
                 m_liveValueProvider = CreateLiveValueDataProviderInstance();
             }
-            else if (m_liveValueSyncHandler.State != TaskExecutionState.IDLE)
+            else if (m_liveValueSyncHandler != null && m_liveValueSyncHandler.State != TaskExecutionState.IDLE)
             {
                 DoLiveValueDataProviderLogin();
             }
