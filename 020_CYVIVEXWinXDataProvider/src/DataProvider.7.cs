@@ -89,9 +89,14 @@ namespace CYVIVEX.WinX.DataProvider
                         //async
                         UpdateProperties(markedProperties).ContinueWith(t =>
                         {
-                            // The continuation runs however UpdateProperties ends, so this toast
-                            // also appears if the task faults or is cancelled. The outer method
+                            // The continuation runs however UpdateProperties ends, but this toast
+                            // only appears when the task completed normally. The outer method
                             // does not wait for this task.
+                            if (t.IsFaulted || t.IsCanceled)
+                            {
+                                Debug.WriteLine("Database upgrade did not complete: " + t.Exception);
+                                return;
+                            }
                             if (Kernel.Kernel.PlatformUtils != null)
                                 Kernel.Kernel.PlatformUtils.ShowSystemToast(Resources.Database_Upgrade_Title,
                                     Resources.Database_Upgrade_Succeeded);
@@ -172,11 +177,10 @@ namespace CYVIVEX.WinX.DataProvider
         /// <returns></returns>
         private async Task LoadChildrenOnDemandAsync(IEnumerable<Guid> childUIDs)
         {
-            // LoadOnDemandChildren is async void, so this task finishes once the load has started,
-            // not when it is done. Its exceptions also do not reach this task.
+            // This task finishes when the load is done, and its exceptions reach this task.
             await Task.Run(() =>
             {
-                LoadOnDemandChildren(childUIDs);
+                return LoadOnDemandChildrenCoreAsync(childUIDs);
             }).ConfigureAwait(false);
         }
 
@@ -185,6 +189,15 @@ namespace CYVIVEX.WinX.DataProvider
         /// </summary>
         /// <param name="childUIDs">The child uids.</param>
         private async void LoadOnDemandChildren(IEnumerable<Guid> childUIDs)
+        {
+            await LoadOnDemandChildrenCoreAsync(childUIDs);
+        }
+
+        /// <summary>
+        /// Loads the children on demand as an awaitable task.
+        /// </summary>
+        /// <param name="childUIDs">The child uids.</param>
+        private async Task LoadOnDemandChildrenCoreAsync(IEnumerable<Guid> childUIDs)
         {
             // Objects that are already cached get replaced. ContentChanged is raised with LoadData
             // set to false, so listeners only refresh from the result and start no further load.
