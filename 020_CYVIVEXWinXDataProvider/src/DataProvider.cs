@@ -32,8 +32,9 @@ namespace CYVIVEX.WinX.DataProvider
 
             DocStorage = documentStorage;
 
-            // m_externalDataStorage is still null at this point and the externalProvider argument
-            // is never stored, so this handler is never attached here.
+            m_externalDataStorage = externalProvider;
+
+            // Content changes of the external storage are forwarded to this provider's listeners.
             if (m_externalDataStorage != null)
                 m_externalDataStorage.ContentChanged += externalDataStorage_ContentChanged;
         }
@@ -191,14 +192,14 @@ namespace CYVIVEX.WinX.DataProvider
             // rows that were removed.
             ClearRAMCache();
 
-            if (UseLocalContentDatabase)
-            {
-                await m_contentDatabaseService.Clear();
-            }
-
             if (UseDocumentStorage)
             {
                 await ClearDocuments(includeDocumentFiles);
+            }
+
+            if (UseLocalContentDatabase)
+            {
+                await m_contentDatabaseService.Clear();
             }
         }
 
@@ -439,11 +440,18 @@ namespace CYVIVEX.WinX.DataProvider
 
         /// <summary>
         /// This is async void, so an exception thrown by LoadOnDemandChildrenAsync cannot be
-        /// awaited or caught by the caller.
+        /// awaited by the caller; it is caught and logged here.
         /// </summary>
         public virtual async void LoadOnDemandChildren(IEnumerable<Guid> childUIDs)
         {
-            await LoadOnDemandChildrenAsync(childUIDs);
+            try
+            {
+                await LoadOnDemandChildrenAsync(childUIDs);
+            }
+            catch (Exception ex)
+            {
+                Debug.WriteLine("LoadOnDemandChildren failed: {0}", ex);
+            }
         }
 
         private IList<IWinXContent> GetCachedObjects(

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using CYVIVEX.WinX.DataProvider;
@@ -56,6 +58,53 @@ namespace CYVIVEX.Tests.WinXSync
                 Assert.Equal("Seal (worn)", ((CYVIVEX.Service.TypePropertyValue<string>)sent.PropertyValues.Single()).Value);
                 Assert.Equal("Seal (worn)", Name(provider.GetLocalContentObject(SealId)).Value);
                 Assert.True(provider.Disconnect());
+            }
+        }
+
+        sealed class ExternalStorage : IExternalContentStorage
+        {
+            public event ContentCreatedHandler ContentCreated;
+            public event ContentCreatedHandler ContentChanged;
+            public void AddAnonymousObjects(Guid parent, Guid metaID, IList<object> objectList) { }
+            public List<IWinXContent> GetChildContentObjects(Guid parentUID) => new List<IWinXContent>();
+            public void Change(IDataProviderResult e) => ContentChanged?.Invoke(this, e);
+        }
+
+        [Fact]
+        public void ContentChangesOfTheExternalStorageReachTheProvidersListeners()
+        {
+            var external = new ExternalStorage();
+            var provider = new DataProvider(new CYVIVEX.WinX.DataProvider.Classes.ContentFactory.DataServiceObjectFactory(), null, null, external);
+            IDataProviderResult seen = null;
+            provider.ContentChanged += (sender, e) => seen = e;
+            var change = new DataProviderContentResult { ResultList = new List<IWinXContent>() };
+            external.Change(change);
+            Assert.Same(change, seen);
+        }
+
+        [Fact]
+        public void ChildrenLoadOnDemandAndALoadFailingWhileTheServiceIsDownEndsQuietly()
+        {
+            // Not async: xunit then waits for the async void loads started on this thread and fails on an exception leaving them.
+            using (var s = new Session())
+            {
+                var provider = new DataProvider(s.Factory, null, null);
+                CYVIVEX.Kernel.Kernel.DataProvider = provider;
+                Assert.True(provider.Connect(s.Settings()));
+                Assert.True(Task.Run(() => provider.Connect("anna", "default", ServiceSide.Password, SyncMode.Manual, null)).Result);
+                Assert.Equal(LoginResultType.Success, provider.TryOnlineLogin("anna", ServiceSide.Password).Type);
+
+                var loaded = new TaskCompletionSource<bool>();
+                provider.ContentChanged += (sender, e) =>
+                {
+                    if ((e as DataProviderContentResult)?.ResultList?.Any(c => c.UID == SealId) == true) loaded.TrySetResult(true);
+                };
+                Task.Run(() => provider.LoadOnDemandChildren(new[] { SealId }));
+                Assert.True(loaded.Task.Wait(20000));
+                Assert.Equal("Seal", Name(provider.GetLocalContentObject(SealId)).Value);
+
+                s.Server.Down = true;
+                provider.LoadOnDemandChildren(new[] { ImpellerId });
             }
         }
     }
