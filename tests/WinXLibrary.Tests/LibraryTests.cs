@@ -67,6 +67,13 @@ namespace CYVIVEX.Tests.WinXLibrary
         }
 
         [Fact]
+        public void AuthenticationMarkersAreEqualByTheirIdButNeverEqualAnIdMarker()
+        {
+            Assert.Equal(new AuthenticationMarker("Badge", "A1"), new AuthenticationMarker("A1"));
+            Assert.False(new AuthenticationMarker("A1").Equals(new IdMarker("A1")));
+        }
+
+        [Fact]
         public void ContentIsChangedByItsPropertiesUnlessAProcessorBlocksTheUpload()
         {
             Kernel.Kernel.DataProvider = null;

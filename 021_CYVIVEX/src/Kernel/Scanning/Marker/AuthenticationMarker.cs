@@ -133,7 +133,7 @@ namespace CYVIVEX.Kernel.Scanning.Marker
 
         public override bool Equals(object obj)
         {
-            IdMarker idMarker = obj as IdMarker;
+            AuthenticationMarker idMarker = obj as AuthenticationMarker;
             if (idMarker != null && idMarker.ID != null && ID != null)
             {
                 return idMarker.ID.Equals(this.ID);
