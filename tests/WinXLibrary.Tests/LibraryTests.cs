@@ -74,6 +74,12 @@ namespace CYVIVEX.Tests.WinXLibrary
         }
 
         [Fact]
+        public void IdMarkersWithTheSameIdAreOneEntryInAHashSet()
+        {
+            Assert.Single(new HashSet<IdMarker> { new IdMarker("Pump", "P-101"), new IdMarker("P-101") });
+        }
+
+        [Fact]
         public void ContentIsChangedByItsPropertiesUnlessAProcessorBlocksTheUpload()
         {
             Kernel.Kernel.DataProvider = null;

@@ -102,7 +102,7 @@ namespace CYVIVEX.Kernel.Scanning.Marker
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return mID == null ? base.GetHashCode() : mID.GetHashCode();
         }
     }
 }
