@@ -152,7 +152,8 @@ namespace CYVIVEX.WinX.SyncHandler.Classes.TaskManagement
         /// </summary>
         private void TaskExecutionThread()
         {
-            while (m_taskExecutionEnabled)
+            // A loop that has been replaced by a later StartTaskExecution exits as well.
+            while (m_taskExecutionEnabled && Task.CurrentId == m_taskExecutionThread.Id)
             {
                 // When the threshold is exceeded and nobody handles it, the loop waits 5 s and
                 // then still goes on to run the next task. A subscribed handler is invoked on
