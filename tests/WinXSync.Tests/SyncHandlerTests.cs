@@ -7,6 +7,7 @@ using CYVIVEX.Service.DTO.V260;
 using CYVIVEX.WinX.Library.Classes;
 using CYVIVEX.WinX.Library.Enum;
 using CYVIVEX.WinX.Library.Interfaces;
+using CYVIVEX.WinX.SyncHandler.Classes.TaskManagement;
 using Xunit;
 using static CYVIVEX.Tests.WinXSync.Session;
 using WinXSyncHandler = CYVIVEX.WinX.SyncHandler.SyncHandler;
@@ -70,6 +71,18 @@ namespace CYVIVEX.Tests.WinXSync
                 Assert.Empty(s.Server.CallsOf("update"));
                 sync.Deinitialize();
             }
+        }
+
+        [Fact]
+        public void QueuedTasksAreTakenInTheOrderTheyCameWithARetryFirst()
+        {
+            var storage = new TaskStorage();
+            TaskInfo first = new UpdateTask(), second = new UpdateTask(), retried = new GetRootObjectsTask();
+            storage.AddTask(first);
+            storage.AddTask(second);
+            storage.AddTask(retried, true);
+
+            Assert.Equal(new[] { retried, first, second }, new[] { storage.GetNextTask(), storage.GetNextTask(), storage.GetNextTask() });
         }
     }
 }

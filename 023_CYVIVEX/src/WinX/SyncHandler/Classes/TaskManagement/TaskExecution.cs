@@ -538,9 +538,9 @@ namespace CYVIVEX.WinX.SyncHandler.Classes.TaskManagement
                     if (num < MAX_RETRIES)
                     {
                         m_retryCounters.Add(task.Id, num);
-                        // AddTask puts the task at the front of the queue, so the retry runs
-                        // before any other waiting task.
-                        m_taskStorage.AddTask(task);
+                        // With first set, AddTask puts the task at the front of the queue, so
+                        // the retry runs before any other waiting task.
+                        m_taskStorage.AddTask(task, true);
                         finishTask = false;
                     }
                 }

@@ -52,7 +52,8 @@ namespace CYVIVEX.WinX.SyncHandler.Classes.TaskManagement
         /// Adds a new task to the storage.
         /// </summary>
         /// <param name="task">Task to be added.</param>
-        public void AddTask(TaskInfo task)
+        /// <param name="first">Puts the task at the front, so a retried task runs next.</param>
+        public void AddTask(TaskInfo task, bool first = false)
         {
             lock (m_openTasks)
             {
@@ -71,9 +72,12 @@ namespace CYVIVEX.WinX.SyncHandler.Classes.TaskManagement
                         m_openTasks.Remove(t);
                     }
                 }
-                // Inserting at the front makes the queue last-in-first-out. Tasks added early can
-                // wait while newer ones keep arriving.
-                m_openTasks.AddFirst(task);
+                // Appending at the end keeps the queue first-in-first-out, so tasks are
+                // taken in the order they arrived.
+                if (first)
+                    m_openTasks.AddFirst(task);
+                else
+                    m_openTasks.AddLast(task);
             }
         }
 
