@@ -122,6 +122,27 @@ namespace CYVIVEX.Tests.WinXLibrary
         }
 
         [Fact]
+        public void OpticalCodeScanReportsTheQrCodeHitsWhenTheBarcodePassLoadsNothing()
+        {
+            var session = new Session(SyncMode.FULL);
+            var cm = session.Classifications;
+            var query = session.Add("Scan query", new[] { Session.Uid(cm.GetOpticalCodeScanQueryClassification()) }, ("QRCODE", ""), ("BARCODE", ""));
+            var byQr = Session.Create(Session.Definition("Motor", new[] { Session.Uid(cm.GetObjectWithOpticalCodeClassification()) }), "Motor");
+            session.Provider.Setup(p => p.GetInfrastructureObjects()).Returns(new DataProviderContentResult { ResultList = new IWinXContent[] { query } });
+            var task = Guid.NewGuid();
+            var levels = new Queue<DataProviderContentResult>(new[] { new DataProviderContentResult { LoadData = true, Sender = task }, new DataProviderContentResult() });
+            session.Provider.Setup(p => p.GetNextContentLevel(query.UID, null)).Returns(() => levels.Dequeue());
+            var received = new List<(string[], bool)>();
+            var manager = new OpticalCodeSearchManager(session.Provider.Object);
+            manager.SearchResultReceived += (s, r, final, t) => received.Add((r.Select(x => x.Content.DisplayStrings[0]).ToArray(), final));
+
+            manager.Search("4711");
+            session.Provider.Raise(p => p.ContentChanged += null, session.Provider.Object, new DataProviderContentResult { Sender = task, ResultList = new IWinXContent[] { byQr } });
+
+            Assert.Equal(new[] { (new string[0], false), (new[] { "Motor" }, true) }, received);
+        }
+
+        [Fact]
         public void MroStatusRollsUpAndLocksRollDown()
         {
             var session = new Session();

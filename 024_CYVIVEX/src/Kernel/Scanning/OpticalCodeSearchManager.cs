@@ -316,9 +316,7 @@ namespace CYVIVEX.Kernel.Scanning
 
                         // The chained call passes BarCode, which resets nextScanMode to None, so
                         // the chain stops after two passes.
-                        if (nextScanMode != ScanModes.None)
-                            StartOnlineSearch(nextSearchText, nextScanMode);
-                        else
+                        if (nextScanMode == ScanModes.None || !StartOnlineSearch(nextSearchText, nextScanMode))
                             OnSearchResultReceived(this, this.OnlineResult, true, nextSearchText);
                     }
                 }
