@@ -252,6 +252,17 @@ namespace CYVIVEX.Tests.WinXLibrary
         }
 
         [Fact]
+        public void RedliningIsImpossibleWhileTheProviderGivesNoMetaDefinitions()
+        {
+            var session = new Session();
+            var plan = session.Add("Plan", new[] { Session.Uid(session.Classifications.GetFileDocumentClassification()) }, ("FILETYPE", "*.pdf"));
+            var redlining = new RedliningManager(session.Provider.Object);
+
+            Assert.False(redlining.IsRedliningPossible(plan));
+            Assert.Null(redlining.ExecuteRedlining(plan, new byte[] { 1 }));
+        }
+
+        [Fact]
         public void PopupDocumentIsAnnouncedOnceWhenItsBytesArrive()
         {
             var session = new Session();

@@ -210,9 +210,14 @@ namespace CYVIVEX.WinX.Redlining
 				var classification = DataProvider.GetClassificationManager().GetRedLinedFileDocumentClassification();
 				if (classification != null)
 				{
+					var metaDefinitions = this.MetaDefinitions;
+					if (metaDefinitions == null)
+					{
+						return null;
+					}
 					var matchingMetas = new List<IMetaDefinition>();
-					matchingMetas.AddRange(classification.DefinedBy(this.MetaDefinitions));
-					foreach (IMetaDefinition meta in MetaDefinitions)
+					matchingMetas.AddRange(classification.DefinedBy(metaDefinitions));
+					foreach (IMetaDefinition meta in metaDefinitions)
 					{
 						if (meta.UID == docContentObj.MetaUID)
 						{
