@@ -49,7 +49,10 @@ namespace CYVIVEX.WorkflowBase.Activities
                  {
                      // Remove then Add replaces the value.
                      if (dictionary.Remove(key))
+                     {
                          dictionary.Add(key, value);
+                         success = true;
+                     }
                  }
              }
 
