@@ -136,8 +136,8 @@ namespace CYVIVEX.WorkflowBase.Activities
 			{	
 				var args = InArguments.Get<Dictionary<string, object>>(context);
 				var dict = new Dictionary<string, object>();
-				// Starts from the current OutArguments value. If the invocation throws, this value
-				// is written back unchanged.
+				// Starts from the current OutArguments value. If the invocation throws, the exception
+				// propagates and nothing is written back.
 				IDictionary<string, object> ret = OutArguments.Get<Dictionary<string, object>>(context);
 				
 				// Added before the caller's entries. An InArguments key "CYVIVEXObject" therefore
@@ -148,14 +148,7 @@ namespace CYVIVEX.WorkflowBase.Activities
 					foreach(var a in args) dict.Add(a.Key, a.Value);
 				}
 				
-				try
-				{
-					ret = Invoker.InvokeWorkflow(workflow, dict, verbose);
-				}
-				catch
-				{
-					
-				}
+				ret = Invoker.InvokeWorkflow(workflow, dict, verbose);
 				
 				OutArguments.Set(context, ret);	
 				
