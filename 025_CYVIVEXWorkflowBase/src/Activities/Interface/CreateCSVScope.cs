@@ -37,7 +37,6 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
 
         /// <summary>CSV document as currently assembled</summary>
         private string m_csvText = null;
-        private string m_fileName = "";
 
         /// <summary>
         /// Registers a fresh CSVDocumentProperty for the children before scheduling them, so nested
@@ -46,8 +45,6 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         protected override void Execute(NativeActivityContext context)
         {
             bool result = true;
-
-            m_fileName = FileName.Get(context);
 
             string csvSeparator = null;
             if (Separator != null)
@@ -73,12 +70,19 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         {
             metadata.SetChildrenCollection(Activities);
             metadata.SetVariablesCollection(Variables);
-            metadata.AddArgument(new RuntimeArgument("CreatedDocument", typeof(string), ArgumentDirection.Out));
+            AddBoundArgument(metadata, CreatedDocument, "CreatedDocument", typeof(string), ArgumentDirection.Out);
             metadata.AddImplementationVariable(current);
-            metadata.AddArgument(new RuntimeArgument("Separator", typeof(string), ArgumentDirection.In));
-            metadata.AddArgument(new RuntimeArgument("FileName", typeof(string), ArgumentDirection.In));
-            metadata.AddArgument(new RuntimeArgument("CYVIVEXObject", typeof(BaseClass), ArgumentDirection.In));
-            metadata.AddArgument(new RuntimeArgument("OutputEncoding", typeof(string), ArgumentDirection.In));
+            AddBoundArgument(metadata, Separator, "Separator", typeof(string), ArgumentDirection.In);
+            AddBoundArgument(metadata, FileName, "FileName", typeof(string), ArgumentDirection.In);
+            AddBoundArgument(metadata, CYVIVEXObject, "CYVIVEXObject", typeof(BaseClass), ArgumentDirection.In);
+            AddBoundArgument(metadata, OutputEncoding, "OutputEncoding", typeof(string), ArgumentDirection.In);
+        }
+
+        private static void AddBoundArgument(NativeActivityMetadata metadata, Argument binding, string name, Type type, ArgumentDirection direction)
+        {
+            RuntimeArgument argument = new RuntimeArgument(name, type, direction);
+            metadata.Bind(binding, argument);
+            metadata.AddArgument(argument);
         }
 
         /// <summary>
@@ -97,6 +101,7 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
             else
             {
                 // all activities have been executed - clean up
+                string m_fileName = FileName.Get(context);
                 CSVDocumentProperty csvDocumentProperty = context.Properties.Find(CSVDocumentProperty.Name) as CSVDocumentProperty;
                 if (csvDocumentProperty != null)
                 {
