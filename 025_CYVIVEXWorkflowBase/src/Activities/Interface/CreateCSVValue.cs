@@ -48,8 +48,12 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
             // The attribute expression is registered as a child so that it can be scheduled in
             // Execute.
             metadata.AddChild(AttributeText);
-            metadata.AddArgument(new RuntimeArgument("CSVDocument", typeof(string), ArgumentDirection.In));
-            metadata.AddArgument(new RuntimeArgument("CreatedText", typeof(string), ArgumentDirection.Out));
+            RuntimeArgument csvDocumentArgument = new RuntimeArgument("CSVDocument", typeof(string), ArgumentDirection.In);
+            metadata.Bind(CSVDocument, csvDocumentArgument);
+            metadata.AddArgument(csvDocumentArgument);
+            RuntimeArgument createdTextArgument = new RuntimeArgument("CreatedText", typeof(string), ArgumentDirection.Out);
+            metadata.Bind(CreatedText, createdTextArgument);
+            metadata.AddArgument(createdTextArgument);
         }
 
         /// <summary>
@@ -71,7 +75,7 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
             // Without a CSVDocument argument the value goes into the row collected by the
             // enclosing scope's CSVDocumentProperty; with one, the value is only appended to that
             // text and returned, and the shared row stays untouched.
-            string csvDocument = CSVDocument.Get(context);
+            string csvDocument = CSVDocument != null ? CSVDocument.Get(context) : null;
             if (string.IsNullOrEmpty(csvDocument))
             {
                 CSVDocumentProperty csvDocumentProperty = context.Properties.Find(CSVDocumentProperty.Name) as CSVDocumentProperty;
