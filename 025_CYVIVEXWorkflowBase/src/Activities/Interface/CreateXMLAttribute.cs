@@ -35,15 +35,19 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         {
             metadata.AddChild(AttributeName);
             metadata.AddChild(AttributeValue);
-            metadata.AddArgument(new RuntimeArgument("ParentElement", typeof(System.Xml.XmlElement), ArgumentDirection.In));
-            metadata.AddArgument(new RuntimeArgument("CreatedAttribute", typeof(System.Xml.XmlAttribute), ArgumentDirection.Out));
+            RuntimeArgument parentArgument = new RuntimeArgument("ParentElement", typeof(System.Xml.XmlElement), ArgumentDirection.In);
+            metadata.Bind(ParentElement, parentArgument);
+            metadata.AddArgument(parentArgument);
+            RuntimeArgument createdArgument = new RuntimeArgument("CreatedAttribute", typeof(System.Xml.XmlAttribute), ArgumentDirection.Out);
+            metadata.Bind(CreatedAttribute, createdArgument);
+            metadata.AddArgument(createdArgument);
         }
 
         protected override void Execute(NativeActivityContext context)
         {
             bool result = true;
             ExecutionId = Guid.NewGuid();
-            m_parent = ParentElement.Get(context);
+            m_parent = ParentElement != null ? ParentElement.Get(context) : null;
             // The document comes from the XMLDocumentProperty set up by an enclosing
             // CreateXMLElement, or else from the owner of the given parent element.
             XMLDocumentProperty xmldoc = context.Properties.Find("XMLDocumentProperty") as XMLDocumentProperty;
@@ -89,7 +93,7 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         {
             m_newAttribute = m_doc.CreateAttribute(result);
             m_parent.Attributes.Append(m_newAttribute);
-            CreatedAttribute.Set(context, m_newAttribute);
+            if (CreatedAttribute != null) CreatedAttribute.Set(context, m_newAttribute);
             if (AttributeValue != null) context.ScheduleActivity<string>(AttributeValue, OnValueEvaluated);
         }
 
