@@ -25,10 +25,12 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         public Activity<string> ElementValue { get; set; }
         public Activity<string> ElementComment { get; set; }
 
-        private XmlDocument m_doc = null;
-        private XmlElement m_parent = null;
-        private Guid m_executionId = Guid.Empty;
-        private XmlElement m_newElement = null;
+        // Set once per activity, not per run, so that overlapping runs, each with its own document
+        // property, still find their elements under this id.
+        private Guid m_executionId = Guid.NewGuid();
+        private Variable<XmlDocument> m_docVar = new Variable<XmlDocument>();
+        private Variable<XmlElement> m_parentVar = new Variable<XmlElement>();
+        private Variable<XmlElement> m_newElementVar = new Variable<XmlElement>();
 
 
         /// <summary>Initializes a new instance of the CreateXMLElement activity.</summary>
@@ -42,6 +44,9 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
             metadata.AddChild(ElementName);
             metadata.AddChild(ElementValue);
             metadata.AddChild(ElementComment);
+            metadata.AddImplementationVariable(m_docVar);
+            metadata.AddImplementationVariable(m_parentVar);
+            metadata.AddImplementationVariable(m_newElementVar);
             metadata.AddArgument(new RuntimeArgument("ParentElement", typeof(System.Xml.XmlElement), ArgumentDirection.In));
             metadata.AddArgument(new RuntimeArgument("CreatedElement", typeof(System.Xml.XmlElement), ArgumentDirection.Out));
             
@@ -50,39 +55,42 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         protected override void Execute(NativeActivityContext context)
         {
             bool result = true;
-            ExecutionId = Guid.NewGuid();
-            m_parent = ParentElement.Get(context);
+            XmlDocument doc = null;
+            XmlElement parent = ParentElement.Get(context);
             XMLDocumentProperty xmldoc = context.Properties.Find("XMLDocumentProperty") as XMLDocumentProperty;
             // The first element given an explicit parent publishes its document as an execution
             // property, so nested activities without a parent share that document.
             if (xmldoc == null)
             {
-                if (m_parent != null)
+                if (parent != null)
                 {
-                    m_doc = m_parent.OwnerDocument;
-                    context.Properties.Add("XMLDocumentProperty", new XMLDocumentProperty(m_doc, this, m_parent));
+                    doc = parent.OwnerDocument;
+                    context.Properties.Add("XMLDocumentProperty", new XMLDocumentProperty(doc, this, parent));
                 }
             }
             else
             {
-                m_doc = xmldoc.XMLDocument;
+                doc = xmldoc.XMLDocument;
             }
 
-            if (m_parent == null)
+            if (parent == null)
             {
                 object go = this;
                 do
                 {
                     // Climbs the non-public Parent chain until an ancestor has a recorded element
-                    // in the document property; m_parent stays null if none is found.
+                    // in the document property; parent stays null if none is found.
                     go = go.GetType().GetProperty("Parent", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(go, null);
-                    m_parent = go is IUBIKNestableActivity && xmldoc != null ? xmldoc.GetExecutionInfo(go as IUBIKNestableActivity) : null;
+                    parent = go is IUBIKNestableActivity && xmldoc != null ? xmldoc.GetExecutionInfo(go as IUBIKNestableActivity) : null;
                     if (go == null)
                     {
                         break;
                     }
-                } while (m_parent == null && go != null);
+                } while (parent == null && go != null);
             }
+
+            m_docVar.Set(context, doc);
+            m_parentVar.Set(context, parent);
 
             if (ElementName != null) context.ScheduleActivity<string>(ElementName, OnNameEvaluated);
             
@@ -96,13 +104,14 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         private void OnNameEvaluated(NativeActivityContext context, ActivityInstance completedInstance, string result)
         {
             // Creates the element with no prefix and no namespace.
-            m_newElement = m_doc.CreateElement("",result, "");
-            m_parent.AppendChild(m_newElement);
-            CreatedElement.Set(context, m_newElement);
+            XmlElement newElement = m_docVar.Get(context).CreateElement("",result, "");
+            m_parentVar.Get(context).AppendChild(newElement);
+            m_newElementVar.Set(context, newElement);
+            CreatedElement.Set(context, newElement);
             XMLDocumentProperty xmldoc = context.Properties.Find("XMLDocumentProperty") as XMLDocumentProperty;
             if (xmldoc != null)
             {
-                xmldoc.SetExecutionInfo(this, m_newElement);
+                xmldoc.SetExecutionInfo(this, newElement);
             }
             if (ElementValue != null) context.ScheduleActivity<string>(ElementValue, OnValueEvaluated);
             if (ElementComment != null) context.ScheduleActivity<string>(ElementComment, OnCommentEvaluated);
@@ -114,14 +123,14 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
 
         private void OnValueEvaluated(NativeActivityContext context, ActivityInstance completedInstance, string result)
         {
-            XmlText v = m_doc.CreateTextNode(result);
-            m_newElement.AppendChild(v);
+            XmlText v = m_docVar.Get(context).CreateTextNode(result);
+            m_newElementVar.Get(context).AppendChild(v);
         }
 
         private void OnCommentEvaluated(NativeActivityContext context, ActivityInstance completedInstance, string result)
         {
-            XmlComment v = m_doc.CreateComment(result);
-            m_newElement.AppendChild(v);
+            XmlComment v = m_docVar.Get(context).CreateComment(result);
+            m_newElementVar.Get(context).AppendChild(v);
         }
 
         private void OnComplete(NativeActivityContext context, ActivityInstance completedInstance)
