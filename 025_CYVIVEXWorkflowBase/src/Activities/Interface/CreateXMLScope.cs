@@ -36,10 +36,6 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         public OutArgument<XmlElement> XMLElement { get; set; }
         public InArgument<string> XMLRootName { get; set; }
         
-        private XmlDocument m_doc = null;
-        private XmlElement m_root = null;
-        private string m_fileName = "";
-        private string m_xmlRootName = null;
         /// <summary>
         /// Index of the child currently running; kept as a workflow variable so it survives between
         /// completion callbacks.
@@ -48,6 +44,8 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         {
             Default = 0
         };
+        private Variable<XmlDocument> document = new Variable<XmlDocument>();
+        private Variable<string> docFileName = new Variable<string>();
 
         private Guid m_uid = System.Guid.Empty;
         public Guid ExecutionId
@@ -69,27 +67,28 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
             // nested scopes each find their own root.
             ExecutionId = Guid.NewGuid();
 
-            m_fileName = FileName.Get(context);
-            m_xmlRootName = XMLRootName.Get(context);
-            m_doc = new XmlDocument();
+            docFileName.Set(context, FileName.Get(context));
+            string xmlRootName = XMLRootName.Get(context);
+            XmlDocument xmlDoc = new XmlDocument();
+            document.Set(context, xmlDoc);
 
             string xmlEncoding = Encoding.Get(context);
             // The XML declaration is written only when an encoding is given; otherwise the
             // document starts directly with the root element.
             if (! string.IsNullOrEmpty(xmlEncoding))
             {
-                XmlDeclaration xmldecl = m_doc.CreateXmlDeclaration("1.0", xmlEncoding, null);
-                m_doc.AppendChild(xmldecl);
+                XmlDeclaration xmldecl = xmlDoc.CreateXmlDeclaration("1.0", xmlEncoding, null);
+                xmlDoc.AppendChild(xmldecl);
             }
 
-            m_root = m_doc.CreateElement("", string.IsNullOrWhiteSpace(m_xmlRootName) ? ROOT_NODE : m_xmlRootName, "");
-            m_doc.AppendChild(m_root);
+            XmlElement root = xmlDoc.CreateElement("", string.IsNullOrWhiteSpace(xmlRootName) ? ROOT_NODE : xmlRootName, "");
+            xmlDoc.AppendChild(root);
 
-            XMLElement.Set(context, m_root);
+            XMLElement.Set(context, root);
 
             // Children read the document and root through this execution property by name, so it
             // has to be added before any child is scheduled.
-            context.Properties.Add("XMLDocumentProperty", new XMLDocumentProperty(m_doc, this, m_root));
+            context.Properties.Add("XMLDocumentProperty", new XMLDocumentProperty(xmlDoc, this, root));
 
             // With no children nothing is scheduled, so the completion callback never runs and the
             // file is never saved.
@@ -111,6 +110,8 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
             // Registered as an implementation variable so the index stays private to this activity
             // and is not visible to the children.
             metadata.AddImplementationVariable(current);
+            metadata.AddImplementationVariable(document);
+            metadata.AddImplementationVariable(docFileName);
 
             metadata.AddArgument(new RuntimeArgument("FileName", typeof(string), ArgumentDirection.In));
             metadata.AddArgument(new RuntimeArgument("Encoding", typeof(string), ArgumentDirection.In));
@@ -138,7 +139,8 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
             else
             {
                 // all chilren are completed
-                if (!String.IsNullOrEmpty(m_fileName)) m_doc.Save(m_fileName);
+                string fileName = docFileName.Get(context);
+                if (!String.IsNullOrEmpty(fileName)) document.Get(context).Save(fileName);
             }
         }
 
