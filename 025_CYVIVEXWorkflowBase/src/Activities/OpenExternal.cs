@@ -46,11 +46,11 @@ namespace CYVIVEX.WorkflowBase.Activities
                     if (proc != null)
                     {
                         // Process.Start can return null for the shell path (e.g. an
-                        // already-running handler reuses a process), which also falls through to
-                        // the direct start below.
+                        // already-running handler reuses a process); the document is then
+                        // treated as handed off to that handler.
                         normal = proc.WaitForExit(timeout * 1000);  
                     }
-                    else
+                    else if (info.Extension.ToLower() == ".exe")
                     {
                         ProcessStartInfo start = new ProcessStartInfo(fileName);
                         start.Arguments = arguments;
@@ -65,6 +65,10 @@ namespace CYVIVEX.WorkflowBase.Activities
                         // Timeout is in seconds; 0 means the wait returns immediately, so Result
                         // is false unless the process already ended.
                         normal = proc.WaitForExit(timeout * 1000);
+                    }
+                    else
+                    {
+                        normal = true;
                     }
                 }
                 else
