@@ -80,6 +80,7 @@ namespace CYVIVEX.WorkflowBase.Activities.Replication
 			}
 			
 			Result.Set(context, result);
+			ReplicationResult.Set(context, result);
 
 		}
 	}
