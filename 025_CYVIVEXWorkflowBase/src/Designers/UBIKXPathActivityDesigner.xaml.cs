@@ -440,9 +440,9 @@ namespace CYVIVEX.WorkflowBase.Designers {
             try {
                 int iterations = 20;
                 while (--iterations > 0) {
-                    // Reads the field m_worker, not sender, so after a restart this checks the new
-                    // worker's flag.
-                    if (m_worker.CancellationPending) {
+                    // Reads sender, not the field m_worker, so after a restart this checks this
+                    // worker's own flag.
+                    if (((BackgroundWorker)sender).CancellationPending) {
                         return;
                     }
                     System.Threading.Thread.Sleep(100);
