@@ -24,36 +24,43 @@ namespace CYVIVEX.WorkflowBase
         public static XElement GetXElementFromCSV(string file, string rootName, string rowName, string columnName, char separator, bool firstLineIsHeader, Encoding enc = null, int maxBufferSize = DEFAULT_BUFFER_SIZE)
         {
             GenericParser parser = enc != null ? new GenericParser(file, enc) : new GenericParser(file);
-            parser.FirstRowHasHeader = firstLineIsHeader;
-            parser.ColumnDelimiter = separator;
-            // Fields enclosed in double quotes may contain the separator.
-            parser.TextQualifier = '\"';
-            // Records longer than maxBufferSize characters cannot be parsed.
-            parser.MaxBufferSize = maxBufferSize;
-
-            String colPrefix = String.IsNullOrEmpty(columnName)? COLUMN_NAME : columnName;
-            String rowPrefix = String.IsNullOrEmpty(rowName) ? ROW_NAME : rowName;
-
-            var result = new XElement(rootName);
-
-            while (parser.Read())
+            try
             {
-                var row = new XElement(rowPrefix);
-                for (int i = 0; i < parser.ColumnCount; i++)
-                {
-                    String key = String.Format("{0}{1}", colPrefix, i);
-                    // Empty header cells fall back to the indexed name, so one file can mix both
-                    // naming styles.
-                    if (firstLineIsHeader && !String.IsNullOrEmpty(parser.GetColumnName(i)))
-                    {
-                        key = parser.GetColumnName(i);
-                    }
-                    row.Add(new XElement(key, parser[i]));
-                }
-                result.Add(row);
-            }
+                parser.FirstRowHasHeader = firstLineIsHeader;
+                parser.ColumnDelimiter = separator;
+                // Fields enclosed in double quotes may contain the separator.
+                parser.TextQualifier = '\"';
+                // Records longer than maxBufferSize characters cannot be parsed.
+                parser.MaxBufferSize = maxBufferSize;
 
-            return result;
+                String colPrefix = String.IsNullOrEmpty(columnName)? COLUMN_NAME : columnName;
+                String rowPrefix = String.IsNullOrEmpty(rowName) ? ROW_NAME : rowName;
+
+                var result = new XElement(rootName);
+
+                while (parser.Read())
+                {
+                    var row = new XElement(rowPrefix);
+                    for (int i = 0; i < parser.ColumnCount; i++)
+                    {
+                        String key = String.Format("{0}{1}", colPrefix, i);
+                        // Empty header cells fall back to the indexed name, so one file can mix both
+                        // naming styles.
+                        if (firstLineIsHeader && !String.IsNullOrEmpty(parser.GetColumnName(i)))
+                        {
+                            key = parser.GetColumnName(i);
+                        }
+                        row.Add(new XElement(key, parser[i]));
+                    }
+                    result.Add(row);
+                }
+
+                return result;
+            }
+            finally
+            {
+                parser.Dispose();
+            }
         }
         #endregion
 

@@ -58,6 +58,18 @@ namespace CYVIVEX.Tests.Workflow
         }
 
         [Fact]
+        public void ReadCsvDocumentReleasesTheFile()
+        {
+            string file = Write("items.csv", "ID\n1\n");
+
+            Utilities.GetXElementFromCSV(file, "Root", null, null, ',', true);
+
+            // The file can be rewritten at once, so the parser's reader has been closed.
+            File.WriteAllText(file, "ID\n2\n");
+            Assert.Equal("2", Utilities.GetXElementFromCSV(file, "Root", null, null, ',', true).Element("Row").Element("ID").Value);
+        }
+
+        [Fact]
         public void CsvErrorPaths()
         {
             Assert.ThrowsAny<Exception>(() => Utilities.GetXElementFromCSV(Write("long.csv", new string('x', 50) + "\n"), "Root", null, null, ',', false, null, 20));
