@@ -178,7 +178,10 @@ namespace CYVIVEX.WPF.Controls
                     if (this.CYVIVEXObject.TryGetValue<string>(TextDocumentClassification.TEXTCONTENT_PROPERTY_NAME, out filecontent) &&
                         this.CYVIVEXObject.TryGetValue<string>(FileDocumentClassification.FILETYPE_PROPERTY_NAME, out filetype))
                     {
-                        String temppath = System.IO.Path.GetTempPath() + Guid.NewGuid().ToString() + "." + filetype.TrimStart('*', '.');
+                        string ext = filetype.TrimStart('*', '.');
+                        if (ext.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) >= 0 || IsExecutableExtension(ext))
+                            ext = "txt";
+                        String temppath = System.IO.Path.GetTempPath() + Guid.NewGuid().ToString() + "." + ext;
                         File.WriteAllText(temppath, filecontent);
                         System.Diagnostics.Process.Start(temppath);
                     }
@@ -196,6 +199,16 @@ namespace CYVIVEX.WPF.Controls
                     }
                 }
             }
+        }
+
+        private static bool IsExecutableExtension(string ext)
+        {
+            string last = ext.TrimEnd('.', ' ');
+            last = last.Substring(last.LastIndexOf('.') + 1).Trim();
+            string[] known = { "EXE", "COM", "BAT", "CMD", "SCR", "PIF", "VBS", "VBE", "JS", "JSE", "WSF", "WSH", "WSC", "MSC", "MSI", "MSP", "PS1", "PSM1", "HTA", "LNK", "REG", "CPL", "JAR", "URL", "SCF", "INF", "APPLICATION", "GADGET", "DLL" };
+            string pathext = Environment.GetEnvironmentVariable("PATHEXT") ?? string.Empty;
+            return known.Concat(pathext.Split(';').Select(p => p.Trim().TrimStart('.')))
+                .Any(k => k.Length > 0 && string.Equals(k, last, StringComparison.OrdinalIgnoreCase));
         }
 
         private void MakeToolTip(object item)
