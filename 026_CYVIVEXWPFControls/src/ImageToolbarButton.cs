@@ -53,8 +53,7 @@ namespace CYVIVEX.WPF.Controls
 
         private void SetEnabled(bool isEnabled)
         {
-            this.IsEnabled = isEnabled;
-            this.Opacity = this.IsEnabled ? 1 : 0.5;
+            this.Opacity = isEnabled ? 1 : 0.5;
         }
 
         public ImageSource ImageSource
