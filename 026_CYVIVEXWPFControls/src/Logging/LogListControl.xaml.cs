@@ -80,6 +80,15 @@ namespace CYVIVEX.WPF.Controls.Logging
         static LogListControl()
         {
             s_logItems = new LoggingCollectionViewModel();
+            // Subscribed once for the shared collection, so each log is added once however many
+            // controls exist, and no control is kept alive by the logging singleton.
+            CYVIVEX.Kernel.Logging.LogEventHandler.Instance().OnCustomizingLog += LogListControl_OnCustomizingLog;
+            CYVIVEX.Kernel.Logging.LogEventHandler.Instance().OnDebugLog += LogListControl_OnDebugLog;
+            CYVIVEX.Kernel.Logging.LogEventHandler.Instance().OnErrorLog += LogListControl_OnErrorLog;
+            CYVIVEX.Kernel.Logging.LogEventHandler.Instance().OnServiceLog += LogListControl_OnServiceLog;
+            CYVIVEX.Kernel.Logging.LogEventHandler.Instance().OnSQLStatementLog += LogListControl_OnSQLStatementLog;
+            CYVIVEX.Kernel.Logging.LogEventHandler.Instance().OnWarningLog += LogListControl_OnWarningLog;
+            CYVIVEX.Kernel.Logging.LogEventHandler.Instance().OnWorkflowLog += LogListControl_OnWorkflowLog;
         }
 
         private static object s_locker = new object();
@@ -99,17 +108,9 @@ namespace CYVIVEX.WPF.Controls.Logging
             m_timer.Interval = new TimeSpan(0, 0, 20);
             m_timer.Start();
             logList.MouseRightButtonDown +=new MouseButtonEventHandler(logList_MouseRightButtonDown);
-
-            CYVIVEX.Kernel.Logging.LogEventHandler.Instance().OnCustomizingLog += LogListControl_OnCustomizingLog;
-            CYVIVEX.Kernel.Logging.LogEventHandler.Instance().OnDebugLog += LogListControl_OnDebugLog;
-            CYVIVEX.Kernel.Logging.LogEventHandler.Instance().OnErrorLog += LogListControl_OnErrorLog;
-            CYVIVEX.Kernel.Logging.LogEventHandler.Instance().OnServiceLog += LogListControl_OnServiceLog;
-            CYVIVEX.Kernel.Logging.LogEventHandler.Instance().OnSQLStatementLog += LogListControl_OnSQLStatementLog;
-            CYVIVEX.Kernel.Logging.LogEventHandler.Instance().OnWarningLog += LogListControl_OnWarningLog;
-            CYVIVEX.Kernel.Logging.LogEventHandler.Instance().OnWorkflowLog += LogListControl_OnWorkflowLog;
         }
 
-        private void LogListControl_OnWorkflowLog(object sender, LogDataEventArgs<DebugLogInformation> e)
+        private static void LogListControl_OnWorkflowLog(object sender, LogDataEventArgs<DebugLogInformation> e)
         {
             if (e != null && e.Data != null)
             {
@@ -120,13 +121,13 @@ namespace CYVIVEX.WPF.Controls.Logging
                     // whenever that thread reaches the queued call.
                     Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
                     {
-                        LogItems.AddNewLog(e.Data);
+                        s_logItems.AddNewLog(e.Data);
                     }));
                 }
             }
         }
 
-        private void LogListControl_OnWarningLog(object sender, LogDataEventArgs<WarningLogInformation> e)
+        private static void LogListControl_OnWarningLog(object sender, LogDataEventArgs<WarningLogInformation> e)
         {
             // Counted for every warning event, including ones whose data is null and which are
             // therefore not listed.
@@ -137,13 +138,13 @@ namespace CYVIVEX.WPF.Controls.Logging
                 {
                     Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
                     {
-                        LogItems.AddNewLog(e.Data);
+                        s_logItems.AddNewLog(e.Data);
                     }));
                 }
             }
         }
 
-        private void LogListControl_OnSQLStatementLog(object sender, LogDataEventArgs<LogInformation> e)
+        private static void LogListControl_OnSQLStatementLog(object sender, LogDataEventArgs<LogInformation> e)
         {
             if (e != null && e.Data != null)
             {
@@ -151,13 +152,13 @@ namespace CYVIVEX.WPF.Controls.Logging
                 {
                     Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
                     {
-                        LogItems.AddNewLog(e.Data);
+                        s_logItems.AddNewLog(e.Data);
                     }));
                 }
             }
         }
 
-        private void LogListControl_OnServiceLog(object sender, LogDataEventArgs<LogInformation> e)
+        private static void LogListControl_OnServiceLog(object sender, LogDataEventArgs<LogInformation> e)
         {
             if (e != null && e.Data != null)
             {
@@ -165,13 +166,13 @@ namespace CYVIVEX.WPF.Controls.Logging
                 {
                     Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
                     {
-                        LogItems.AddNewLog(e.Data);
+                        s_logItems.AddNewLog(e.Data);
                     }));
                 }
             }
         }
 
-        private void LogListControl_OnErrorLog(object sender, LogDataEventArgs<ExceptionLogInformation> e)
+        private static void LogListControl_OnErrorLog(object sender, LogDataEventArgs<ExceptionLogInformation> e)
         {
             if (e != null && e.Data != null)
             {
@@ -179,13 +180,13 @@ namespace CYVIVEX.WPF.Controls.Logging
                 {
                     Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
                     {
-                        LogItems.AddNewLog(e.Data);
+                        s_logItems.AddNewLog(e.Data);
                     }));
                 }
             }
         }
 
-        private void LogListControl_OnDebugLog(object sender, LogDataEventArgs<DebugLogInformation> e)
+        private static void LogListControl_OnDebugLog(object sender, LogDataEventArgs<DebugLogInformation> e)
         {
             if (e != null && e.Data != null)
             {
@@ -193,13 +194,13 @@ namespace CYVIVEX.WPF.Controls.Logging
                 {
                     Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
                     {
-                        LogItems.AddNewLog(e.Data);
+                        s_logItems.AddNewLog(e.Data);
                     }));
                 }
             }
         }
 
-        private void LogListControl_OnCustomizingLog(object sender, LogDataEventArgs<DebugLogInformation> e)
+        private static void LogListControl_OnCustomizingLog(object sender, LogDataEventArgs<DebugLogInformation> e)
         {
             if (e != null && e.Data != null)
             {
@@ -207,7 +208,7 @@ namespace CYVIVEX.WPF.Controls.Logging
                 {
                     Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
                     {
-                        LogItems.AddNewLog(e.Data);
+                        s_logItems.AddNewLog(e.Data);
                     }));
                 }
             }
@@ -510,6 +511,6 @@ namespace CYVIVEX.WPF.Controls.Logging
         } 
         #endregion
 
-        private int wcount = 0;
+        private static int wcount = 0;
     }
 }
