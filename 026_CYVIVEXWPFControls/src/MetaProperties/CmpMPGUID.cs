@@ -113,9 +113,18 @@ namespace CYVIVEX.WPF.Controls.MetaProperties
 
             if(relation != null)
             {
-                // With ItemsSource bound after the first drop-down, adding to Items throws, so
-                // this path relies on the list not being loaded yet.
-                if (!cmbValue.Items.Contains(relation)) cmbValue.Items.Add(relation);
+                // Once ItemsSource is bound after the first drop-down, the object is added to the
+                // bound list instead of to Items.
+                if (!cmbValue.Items.Contains(relation))
+                {
+                    var boundList = cmbValue.ItemsSource as CYVIVEXClassList<RelationalObject>;
+                    if (cmbValue.ItemsSource == null) cmbValue.Items.Add(relation);
+                    else if (boundList != null)
+                    {
+                        boundList.Add(relation as RelationalObject);
+                        cmbValue.Items.Refresh();
+                    }
+                }
 
                 cmbValue.SelectedItem = relation;
             }
