@@ -2296,7 +2296,7 @@ namespace CYVIVEX.DataProvider
                         // continuation always has a task.
                         UpdateProperties(propsByObjects).ContinueWith((t) =>
                         {
-                            OnDatabaseUpgraded(t.Result);
+                            OnDatabaseUpgraded(t.Status == TaskStatus.RanToCompletion && t.Result);
                         });
 
                     }
