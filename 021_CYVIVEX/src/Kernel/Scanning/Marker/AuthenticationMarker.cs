@@ -143,7 +143,7 @@ namespace CYVIVEX.Kernel.Scanning.Marker
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return mID == null ? base.GetHashCode() : mID.GetHashCode();
         }
 
     }
