@@ -65,7 +65,7 @@ namespace CYVIVEX.Kernel.Scanning.Marker
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return mID == null ? base.GetHashCode() : mID.GetHashCode();
 		}
 	}
 }
