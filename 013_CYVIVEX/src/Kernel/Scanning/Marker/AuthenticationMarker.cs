@@ -70,12 +70,12 @@ namespace CYVIVEX.Kernel.Scanning.Marker
 		}
 
 		/// <summary>
-		/// Compares only against IdMarker instances, so one AuthenticationMarker never equals
-		/// another; two null IDs are never equal.
+		/// Equal only to another AuthenticationMarker with the same non-null ID; two null IDs are
+		/// never equal.
 		/// </summary>
 		public override bool Equals(object obj)
 		{
-			var UIDMarker = obj as IdMarker;
+			var UIDMarker = obj as AuthenticationMarker;
 			return (UIDMarker != null)
 			       && (UIDMarker.ID != null)
 			       && (this.ID != null)
