@@ -83,12 +83,11 @@ namespace CYVIVEX.Kernel.Scanning.Marker
 		}
 
 		/// <summary>
-		/// Hash is the reference hash, so markers equal by ID can still land in different hash
-		/// buckets.
+		/// Hash of the ID, so markers equal by ID land in the same hash bucket.
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return mID == null ? base.GetHashCode() : mID.GetHashCode();
 		}
 	}
 }
