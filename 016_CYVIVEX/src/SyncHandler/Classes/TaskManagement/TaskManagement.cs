@@ -96,9 +96,9 @@ namespace CYVIVEX.SyncHandler.Classes.TaskManagement
                         }
                     }
 
-                    // New tasks go to the front, so the most recent is taken first (last in, first
-                    // out).
-                    m_openCommitTasks.Insert(0, task);
+                    // New tasks go to the back, so they are taken in the order they came (first in,
+                    // first out).
+                    m_openCommitTasks.Add(task);
                 }
             }
             else
@@ -123,7 +123,7 @@ namespace CYVIVEX.SyncHandler.Classes.TaskManagement
                         }
                     }
 
-                    m_openUpdateTasks.Insert(0, task);
+                    m_openUpdateTasks.Add(task);
                 }
             }
         }
