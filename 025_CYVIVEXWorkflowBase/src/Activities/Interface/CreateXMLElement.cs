@@ -47,8 +47,12 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
             metadata.AddImplementationVariable(m_docVar);
             metadata.AddImplementationVariable(m_parentVar);
             metadata.AddImplementationVariable(m_newElementVar);
-            metadata.AddArgument(new RuntimeArgument("ParentElement", typeof(System.Xml.XmlElement), ArgumentDirection.In));
-            metadata.AddArgument(new RuntimeArgument("CreatedElement", typeof(System.Xml.XmlElement), ArgumentDirection.Out));
+            RuntimeArgument parentArgument = new RuntimeArgument("ParentElement", typeof(System.Xml.XmlElement), ArgumentDirection.In);
+            metadata.Bind(ParentElement, parentArgument);
+            metadata.AddArgument(parentArgument);
+            RuntimeArgument createdArgument = new RuntimeArgument("CreatedElement", typeof(System.Xml.XmlElement), ArgumentDirection.Out);
+            metadata.Bind(CreatedElement, createdArgument);
+            metadata.AddArgument(createdArgument);
             
         }
 

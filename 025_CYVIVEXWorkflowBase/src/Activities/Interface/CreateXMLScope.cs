@@ -113,13 +113,20 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
             metadata.AddImplementationVariable(document);
             metadata.AddImplementationVariable(docFileName);
 
-            metadata.AddArgument(new RuntimeArgument("FileName", typeof(string), ArgumentDirection.In));
-            metadata.AddArgument(new RuntimeArgument("Encoding", typeof(string), ArgumentDirection.In));
-            metadata.AddArgument(new RuntimeArgument("CYVIVEXObject", typeof(BaseClass), ArgumentDirection.In));
-            metadata.AddArgument(new RuntimeArgument("XMLRootName", typeof(string), ArgumentDirection.In));
+            AddBoundArgument(metadata, FileName, "FileName", typeof(string), ArgumentDirection.In);
+            AddBoundArgument(metadata, Encoding, "Encoding", typeof(string), ArgumentDirection.In);
+            AddBoundArgument(metadata, CYVIVEXObject, "CYVIVEXObject", typeof(BaseClass), ArgumentDirection.In);
+            AddBoundArgument(metadata, XMLRootName, "XMLRootName", typeof(string), ArgumentDirection.In);
 
 
-            metadata.AddArgument(new RuntimeArgument("XMLElement", typeof(XmlElement), ArgumentDirection.Out));
+            AddBoundArgument(metadata, XMLElement, "XMLElement", typeof(XmlElement), ArgumentDirection.Out);
+        }
+
+        private static void AddBoundArgument(NativeActivityMetadata metadata, Argument binding, string name, Type type, ArgumentDirection direction)
+        {
+            RuntimeArgument argument = new RuntimeArgument(name, type, direction);
+            metadata.Bind(binding, argument);
+            metadata.AddArgument(argument);
         }
 
         /// <summary>
