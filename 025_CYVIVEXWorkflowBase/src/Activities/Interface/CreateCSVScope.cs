@@ -101,7 +101,7 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
             else
             {
                 // all activities have been executed - clean up
-                string m_fileName = FileName.Get(context);
+                string m_fileName = FileName != null ? FileName.Get(context) : null;
                 CSVDocumentProperty csvDocumentProperty = context.Properties.Find(CSVDocumentProperty.Name) as CSVDocumentProperty;
                 if (csvDocumentProperty != null)
                 {

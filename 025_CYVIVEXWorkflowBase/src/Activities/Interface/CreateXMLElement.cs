@@ -60,7 +60,7 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         {
             bool result = true;
             XmlDocument doc = null;
-            XmlElement parent = ParentElement.Get(context);
+            XmlElement parent = ParentElement != null ? ParentElement.Get(context) : null;
             XMLDocumentProperty xmldoc = context.Properties.Find("XMLDocumentProperty") as XMLDocumentProperty;
             // The first element given an explicit parent publishes its document as an execution
             // property, so nested activities without a parent share that document.
@@ -111,7 +111,7 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
             XmlElement newElement = m_docVar.Get(context).CreateElement("",result, "");
             m_parentVar.Get(context).AppendChild(newElement);
             m_newElementVar.Set(context, newElement);
-            CreatedElement.Set(context, newElement);
+            if (CreatedElement != null) CreatedElement.Set(context, newElement);
             XMLDocumentProperty xmldoc = context.Properties.Find("XMLDocumentProperty") as XMLDocumentProperty;
             if (xmldoc != null)
             {

@@ -67,12 +67,12 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
             // nested scopes each find their own root.
             ExecutionId = Guid.NewGuid();
 
-            docFileName.Set(context, FileName.Get(context));
-            string xmlRootName = XMLRootName.Get(context);
+            docFileName.Set(context, FileName != null ? FileName.Get(context) : null);
+            string xmlRootName = XMLRootName != null ? XMLRootName.Get(context) : null;
             XmlDocument xmlDoc = new XmlDocument();
             document.Set(context, xmlDoc);
 
-            string xmlEncoding = Encoding.Get(context);
+            string xmlEncoding = Encoding != null ? Encoding.Get(context) : null;
             // The XML declaration is written only when an encoding is given; otherwise the
             // document starts directly with the root element.
             if (! string.IsNullOrEmpty(xmlEncoding))
@@ -84,7 +84,7 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
             XmlElement root = xmlDoc.CreateElement("", string.IsNullOrWhiteSpace(xmlRootName) ? ROOT_NODE : xmlRootName, "");
             xmlDoc.AppendChild(root);
 
-            XMLElement.Set(context, root);
+            if (XMLElement != null) XMLElement.Set(context, root);
 
             // Children read the document and root through this execution property by name, so it
             // has to be added before any child is scheduled.
