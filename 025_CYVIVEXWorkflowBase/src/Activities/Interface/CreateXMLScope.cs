@@ -47,7 +47,11 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         private Variable<XmlDocument> document = new Variable<XmlDocument>();
         private Variable<string> docFileName = new Variable<string>();
 
-        private Guid m_uid = System.Guid.Empty;
+        /// <summary>
+        /// Set once per activity, not per run: it keys the root in each run's own execution
+        /// property, so overlapping runs and nested scopes each find their own root.
+        /// </summary>
+        private Guid m_uid = System.Guid.NewGuid();
         public Guid ExecutionId
         {
             get { return m_uid; }
@@ -63,9 +67,6 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         protected override void Execute(NativeActivityContext context)
         {
             bool result = true;
-            // A fresh id on each run keys this scope's root element in the execution property, so
-            // nested scopes each find their own root.
-            ExecutionId = Guid.NewGuid();
 
             docFileName.Set(context, FileName != null ? FileName.Get(context) : null);
             string xmlRootName = XMLRootName != null ? XMLRootName.Get(context) : null;
