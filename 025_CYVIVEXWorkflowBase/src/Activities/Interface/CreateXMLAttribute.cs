@@ -17,10 +17,10 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         public Activity<string> AttributeName { get; set; }
         public Activity<string> AttributeValue { get; set; }
 
-        private XmlDocument m_doc = null;
-        private XmlElement m_parent = null;
-        private XmlAttribute m_newAttribute = null;
         private Guid m_uid = Guid.Empty;
+        private Variable<XmlDocument> m_docVar = new Variable<XmlDocument>();
+        private Variable<XmlElement> m_parentVar = new Variable<XmlElement>();
+        private Variable<XmlAttribute> m_newAttributeVar = new Variable<XmlAttribute>();
 
         /// <summary>Initializes a new instance of the CreateXMLAttribute activity.</summary>
         public CreateXMLAttribute()
@@ -35,6 +35,9 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         {
             metadata.AddChild(AttributeName);
             metadata.AddChild(AttributeValue);
+            metadata.AddImplementationVariable(m_docVar);
+            metadata.AddImplementationVariable(m_parentVar);
+            metadata.AddImplementationVariable(m_newAttributeVar);
             RuntimeArgument parentArgument = new RuntimeArgument("ParentElement", typeof(System.Xml.XmlElement), ArgumentDirection.In);
             metadata.Bind(ParentElement, parentArgument);
             metadata.AddArgument(parentArgument);
@@ -47,38 +50,42 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         {
             bool result = true;
             ExecutionId = Guid.NewGuid();
-            m_parent = ParentElement != null ? ParentElement.Get(context) : null;
+            XmlDocument doc = null;
+            XmlElement parent = ParentElement != null ? ParentElement.Get(context) : null;
             // The document comes from the XMLDocumentProperty set up by an enclosing
             // CreateXMLElement, or else from the owner of the given parent element.
             XMLDocumentProperty xmldoc = context.Properties.Find("XMLDocumentProperty") as XMLDocumentProperty;
             if (xmldoc == null)
             {
-                if (m_parent != null)
+                if (parent != null)
                 {
-                    m_doc = m_parent.OwnerDocument;
+                    doc = parent.OwnerDocument;
                 }
             }
             else
             {
-                m_doc = xmldoc.XMLDocument;
+                doc = xmldoc.XMLDocument;
             }
 
             // Without a ParentElement the ancestors are searched for the nearest nestable activity
-            // whose created element is recorded in the document property; m_parent stays null if
+            // whose created element is recorded in the document property; parent stays null if
             // none is found.
-            if (m_parent == null)
+            if (parent == null)
             {
                 object go = this;
                 do
                 {
                     go = go.GetType().GetProperty("Parent", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(go, null);
-                    m_parent = go is IUBIKNestableActivity && xmldoc != null ? xmldoc.GetExecutionInfo(go as IUBIKNestableActivity) : null;
+                    parent = go is IUBIKNestableActivity && xmldoc != null ? xmldoc.GetExecutionInfo(go as IUBIKNestableActivity) : null;
                     if (go == null)
                     {
                         break;
                     }
-                } while (m_parent == null && go != null);
+                } while (parent == null && go != null);
             }
+
+            m_docVar.Set(context, doc);
+            m_parentVar.Set(context, parent);
 
             if (AttributeName != null) context.ScheduleActivity<string>(AttributeName, OnNameEvaluated);
 
@@ -91,15 +98,16 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         /// </summary>
         private void OnNameEvaluated(NativeActivityContext context, ActivityInstance completedInstance, string result)
         {
-            m_newAttribute = m_doc.CreateAttribute(result);
-            m_parent.Attributes.Append(m_newAttribute);
-            if (CreatedAttribute != null) CreatedAttribute.Set(context, m_newAttribute);
+            XmlAttribute newAttribute = m_docVar.Get(context).CreateAttribute(result);
+            m_parentVar.Get(context).Attributes.Append(newAttribute);
+            m_newAttributeVar.Set(context, newAttribute);
+            if (CreatedAttribute != null) CreatedAttribute.Set(context, newAttribute);
             if (AttributeValue != null) context.ScheduleActivity<string>(AttributeValue, OnValueEvaluated);
         }
 
         private void OnValueEvaluated(NativeActivityContext context, ActivityInstance completedInstance, string result)
         {
-            m_newAttribute.Value = result;
+            m_newAttributeVar.Get(context).Value = result;
         }
 
         protected override void Cancel(NativeActivityContext context)
