@@ -57,7 +57,9 @@ namespace CYVIVEX.WorkflowBase.Activities
             // here, so the activity faults.
             Relationship relationName = parent.Relations.First(s => s.Name == name);
 
-            Result.Set(context, Assign(parent, relationName, child)!= null);
+            RelationData data = Assign(parent, relationName, child);
+            RelationData.Set(context, data);
+            Result.Set(context, data != null);
         }
     }
 
@@ -76,7 +78,9 @@ namespace CYVIVEX.WorkflowBase.Activities
              // a null child throws here before Assign's null check.
              Relationship relation = child.Environment.GetSystemRelation(system);
 
-           Result.Set(context, Assign(parent, relation, child) != null);
+           RelationData data = Assign(parent, relation, child);
+           RelationData.Set(context, data);
+           Result.Set(context, data != null);
         }
     }
 
