@@ -107,6 +107,10 @@ namespace CYVIVEX.WPF.Controls.Logging
             // that much.
             m_timer.Interval = new TimeSpan(0, 0, 20);
             m_timer.Start();
+            // The running timer would keep a closed control alive, so it stops while the control is
+            // out of the window and starts again when the control is shown again.
+            this.Loaded += (s, e) => m_timer.Start();
+            this.Unloaded += (s, e) => m_timer.Stop();
             logList.MouseRightButtonDown +=new MouseButtonEventHandler(logList_MouseRightButtonDown);
         }
 
