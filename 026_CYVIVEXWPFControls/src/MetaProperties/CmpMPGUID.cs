@@ -220,6 +220,10 @@ namespace CYVIVEX.WPF.Controls.MetaProperties
                             // Sorted by Description, then by Name, and copied with AddRangeUnique,
                             // which suggests duplicates are dropped.
                             ul2.AddRangeUnique(ul.OrderBy(p => p.Description).ThenBy(p => p.Name));
+                            // Objects dropped before this first drop-down sit in Items, which must be
+                            // empty before ItemsSource is bound, so they move into the bound list.
+                            ul2.AddRangeUnique(cmbValue.Items.OfType<RelationalObject>().ToList(), true);
+                            cmbValue.Items.Clear();
                             // bind the combobox
                             cmbValue.ItemsSource = ul2;
                             cmbValue.DisplayMemberPath = "DisplayString";
