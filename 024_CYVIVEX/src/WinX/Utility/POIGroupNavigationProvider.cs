@@ -379,13 +379,16 @@ namespace CYVIVEX.WinX.Utility
         {
             if (classification != null)
             {
-                // Searches from the innermost group outward and does not take the lock, unlike the
-                // properties below.
-                for (int i = mPoiGroupHierarchy.Count - 1; i >= 0; i--)
+                // Searches from the innermost group outward, under the lock like the properties
+                // below.
+                lock (openedPoiGroupLock)
                 {
-                    if (classification.FullfilledBy(mPoiGroupHierarchy[i]))
+                    for (int i = mPoiGroupHierarchy.Count - 1; i >= 0; i--)
                     {
-                        return mPoiGroupHierarchy[i];
+                        if (classification.FullfilledBy(mPoiGroupHierarchy[i]))
+                        {
+                            return mPoiGroupHierarchy[i];
+                        }
                     }
                 }
             }
