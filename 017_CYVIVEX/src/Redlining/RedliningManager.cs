@@ -56,8 +56,7 @@ namespace CYVIVEX.Redlining
         /// </value>
         protected virtual IList<IMetaDefinition> MetaDefinitions
         {
-            // Fetched from the provider on every access, so GetRedlinedDocumentMetaClass may ask
-            // for the list twice per call.
+            // Fetched from the provider on every access.
             get { return this.DataProvider.GetMetaDefinitions(); }
         }
 
@@ -258,10 +257,15 @@ namespace CYVIVEX.Redlining
                 var fileClassification = this.DataProvider.GetClassificationManager().GetRedLinedFileDocumentClassification();
                 if (fileClassification != null)
                 {
+                    var metaDefinitions = this.MetaDefinitions;
+                    if (metaDefinitions == null)
+                    {
+                        return null;
+                    }
                     //look for meta classes based on this classification
                     List<IMetaDefinition> metaSubClassesWithSearchedClassification = new List<IMetaDefinition>();
-                    metaSubClassesWithSearchedClassification.AddRange(fileClassification.DefinedBy(this.MetaDefinitions));
-                    foreach (var meta in this.MetaDefinitions)
+                    metaSubClassesWithSearchedClassification.AddRange(fileClassification.DefinedBy(metaDefinitions));
+                    foreach (var meta in metaDefinitions)
                     {
                         // Only the content's own meta class is searched, and only its direct
                         // children count; the first child carrying the classification wins, in the
