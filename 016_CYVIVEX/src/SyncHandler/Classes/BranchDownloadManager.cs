@@ -124,6 +124,12 @@ namespace CYVIVEX.SyncHandler.Classes
         /// </summary>
         protected virtual Guid DownloadDocument(IWinXContent document)
         {
+            return DownloadDocument(document, null);
+        }
+
+        private Guid DownloadDocument(IWinXContent document, BranchDownloadTracker tracker)
+        {
+            tracker?.OnDocumentTaskAdded(document.UID);
             SyncManager.DownloadFile(document.UID);
             return document.UID;
         }
@@ -335,7 +341,7 @@ namespace CYVIVEX.SyncHandler.Classes
                     {
                         var docInfo = DataProvider.GetDocumentInfo(node);
                         if (!await Kernel.Kernel.DocumentStorage.IsDocumentAvailable(docInfo))
-                            tracker.OnDocumentTaskAdded(DownloadDocument(node));
+                            DownloadDocument(node, tracker);
                     }
                 }
             }
