@@ -256,10 +256,11 @@ namespace CYVIVEX.WinX.DataService
                 }
                 OperationContext.Current.OutgoingMessageProperties.Add(HttpRequestMessageProperty.Name, httpRequestProperty);
                 TaskCompletionSource<Authenticate_V223CompletedEventArgs> tcs = ServiceSyncHandlerBase.CreateSource<Authenticate_V223CompletedEventArgs>();
-                // A new handler is added on every call and never removed, so a reused client
-                // raises every earlier handler too; each one completes its own task source from
-                // the same event.
-                client.Authenticate_V223Completed += new EventHandler<Authenticate_V223CompletedEventArgs>((object sender, Authenticate_V223CompletedEventArgs e) => ServiceSyncHandlerBase.TaskCompletion<Authenticate_V223CompletedEventArgs>(tcs, e, () => e, null));
+                // The handler detaches itself once it has settled its task source, so later
+                // completions on the reused client no longer reach it.
+                EventHandler<Authenticate_V223CompletedEventArgs> handler = null;
+                handler = new EventHandler<Authenticate_V223CompletedEventArgs>((object sender, Authenticate_V223CompletedEventArgs e) => ServiceSyncHandlerBase.TaskCompletion<Authenticate_V223CompletedEventArgs>(tcs, e, () => e, () => client.Authenticate_V223Completed -= handler));
+                client.Authenticate_V223Completed += handler;
                 client.Authenticate_V223Async(tokenRequest);
                 return tcs.Task;
             }

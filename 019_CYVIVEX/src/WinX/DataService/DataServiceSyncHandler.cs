@@ -214,7 +214,9 @@ namespace CYVIVEX.WinX.DataService
         private static Task<Win8.DataService.CYVIVEXContentServiceReference.GetVersionCompletedEventArgs> GetVersionTask(Win8.DataService.CYVIVEXContentServiceReference.CYVIVEXContentClient client)
         {
             var tcs = CreateSource<Win8.DataService.CYVIVEXContentServiceReference.GetVersionCompletedEventArgs>();
-            client.GetVersionCompleted += (sender, e) => TaskCompletion(tcs, e, () => e, null);
+            EventHandler<Win8.DataService.CYVIVEXContentServiceReference.GetVersionCompletedEventArgs> handler = null;
+            handler = (sender, e) => TaskCompletion(tcs, e, () => e, () => client.GetVersionCompleted -= handler);
+            client.GetVersionCompleted += handler;
             var request = new Win8.DataService.CYVIVEXContentServiceReference.GetVersionRequest();
             client.GetVersionAsync(request);
             return tcs.Task;
@@ -223,7 +225,9 @@ namespace CYVIVEX.WinX.DataService
         private static Task<Win8.DataService.CYVIVEXContentServiceReference.GetHierarchyDeltasV212CompletedEventArgs> GetHierarchyDeltasV212AsyncTask(Win8.DataService.CYVIVEXContentServiceReference.CYVIVEXContentClient client, string app, string context, Service.DTO.V211.HierarchyDeltaArguments hdArgs, string token, string version, object userState)
         {
             var tcs = CreateSource<Win8.DataService.CYVIVEXContentServiceReference.GetHierarchyDeltasV212CompletedEventArgs>();
-            client.GetHierarchyDeltasV212Completed += (sender, e) => TaskCompletion(tcs, e, () => e, null);
+            EventHandler<Win8.DataService.CYVIVEXContentServiceReference.GetHierarchyDeltasV212CompletedEventArgs> handler = null;
+            handler = (sender, e) => TaskCompletion(tcs, e, () => e, () => client.GetHierarchyDeltasV212Completed -= handler);
+            client.GetHierarchyDeltasV212Completed += handler;
             var request = new Win8.DataService.CYVIVEXContentServiceReference.GetHierarchyDeltasV212Request(app, context, hdArgs, token, version);
             client.GetHierarchyDeltasV212Async(request);
             return tcs.Task;
@@ -232,7 +236,9 @@ namespace CYVIVEX.WinX.DataService
         private static Task<Win8.DataService.CYVIVEXContentServiceReference.GetInfrastructureContentDeltasCompletedEventArgs> GetInfrastructureContentDeltasAsyncTask(Win8.DataService.CYVIVEXContentServiceReference.CYVIVEXContentClient client, string app, string context, ObservableCollection<Service.TreeItem<Service.CyvivexContent>> toCompare, string depth, string token, string version)
         {
             var tcs = CreateSource<Win8.DataService.CYVIVEXContentServiceReference.GetInfrastructureContentDeltasCompletedEventArgs>();
-            client.GetInfrastructureContentDeltasCompleted += (sender, e) => TaskCompletion(tcs, e, () => e, null);
+            EventHandler<Win8.DataService.CYVIVEXContentServiceReference.GetInfrastructureContentDeltasCompletedEventArgs> handler = null;
+            handler = (sender, e) => TaskCompletion(tcs, e, () => e, () => client.GetInfrastructureContentDeltasCompleted -= handler);
+            client.GetInfrastructureContentDeltasCompleted += handler;
             // The version argument is accepted by this method but is not part of this request.
             var request = new Win8.DataService.CYVIVEXContentServiceReference.GetInfrastructureContentDeltasRequest(app, context, toCompare, depth, token);
             client.GetInfrastructureContentDeltasAsync(request);
@@ -242,7 +248,9 @@ namespace CYVIVEX.WinX.DataService
         private static Task<Win8.DataService.CYVIVEXContentServiceReference.UpdateContentListV212CompletedEventArgs> UpdateContentListV212AsyncTask(Win8.DataService.CYVIVEXContentServiceReference.CYVIVEXContentClient client, string app, string context, ObservableCollection<Service.CyvivexContent> dataShipments, string token)
         {
             var tcs = CreateSource<Win8.DataService.CYVIVEXContentServiceReference.UpdateContentListV212CompletedEventArgs>();
-            client.UpdateContentListV212Completed += (sender, e) => TaskCompletion(tcs, e, () => e, null);
+            EventHandler<Win8.DataService.CYVIVEXContentServiceReference.UpdateContentListV212CompletedEventArgs> handler = null;
+            handler = (sender, e) => TaskCompletion(tcs, e, () => e, () => client.UpdateContentListV212Completed -= handler);
+            client.UpdateContentListV212Completed += handler;
             // This request always sends SERVICEVERSION rather than a caller-supplied version.
             var request = new Win8.DataService.CYVIVEXContentServiceReference.UpdateContentListV212Request(app, context, token, dataShipments, SERVICEVERSION);
             client.UpdateContentListV212Async(request);
@@ -252,7 +260,9 @@ namespace CYVIVEX.WinX.DataService
         private static Task<Win8.DataService.CYVIVEXContentServiceReference.CreateSingleContentV212CompletedEventArgs> CreateSingleContentV212AsyncTask(Win8.DataService.CYVIVEXContentServiceReference.CYVIVEXContentClient client, string app, string context, string ownerId, Service.CyvivexContent dataShipment, string token, string version)
         {
             var tcs = CreateSource<Win8.DataService.CYVIVEXContentServiceReference.CreateSingleContentV212CompletedEventArgs>();
-            client.CreateSingleContentV212Completed += (sender, e) => TaskCompletion(tcs, e, () => e, null);
+            EventHandler<Win8.DataService.CYVIVEXContentServiceReference.CreateSingleContentV212CompletedEventArgs> handler = null;
+            handler = (sender, e) => TaskCompletion(tcs, e, () => e, () => client.CreateSingleContentV212Completed -= handler);
+            client.CreateSingleContentV212Completed += handler;
             var request = new Win8.DataService.CYVIVEXContentServiceReference.CreateSingleContentV212Request(app, context, ownerId, token, dataShipment, version);
             client.CreateSingleContentV212Async(request);
             return tcs.Task;
@@ -265,7 +275,9 @@ namespace CYVIVEX.WinX.DataService
         private static Task<Win8.DataService.CYVIVEXContentServiceReference.UploadFileCompletedEventArgs> CreateUploadFileAsyncTask(Win8.DataService.CYVIVEXContentServiceReference.CYVIVEXContentClient client, byte[] streamData, string docId, string fileType, string app, string context, string token)
         {
             var tcs = CreateSource<Win8.DataService.CYVIVEXContentServiceReference.UploadFileCompletedEventArgs>();
-            client.UploadFileCompleted += (sender, e) => TaskCompletion(tcs, e, () => e, null);
+            EventHandler<Win8.DataService.CYVIVEXContentServiceReference.UploadFileCompletedEventArgs> handler = null;
+            handler = (sender, e) => TaskCompletion(tcs, e, () => e, () => client.UploadFileCompleted -= handler);
+            client.UploadFileCompleted += handler;
             // The headers attach only to messages sent inside this scope. Because of that, the
             // Async call must stay within the using block.
             using (new OperationContextScope((IContextChannel)client.InnerChannel))
@@ -295,7 +307,9 @@ namespace CYVIVEX.WinX.DataService
         private static Task<Win8.DataService.CYVIVEXContentServiceReference.DownloadDocumentV212CompletedEventArgs> DownloadDocumentV212AsyncTask(Win8.DataService.CYVIVEXContentServiceReference.CYVIVEXContentClient client, string app, string context, string docId, string token, string version)
         {
             var tcs = CreateSource<Win8.DataService.CYVIVEXContentServiceReference.DownloadDocumentV212CompletedEventArgs>();
-            client.DownloadDocumentV212Completed += (sender, e) => TaskCompletion(tcs, e, () => e, null);
+            EventHandler<Win8.DataService.CYVIVEXContentServiceReference.DownloadDocumentV212CompletedEventArgs> handler = null;
+            handler = (sender, e) => TaskCompletion(tcs, e, () => e, () => client.DownloadDocumentV212Completed -= handler);
+            client.DownloadDocumentV212Completed += handler;
             var request = new Win8.DataService.CYVIVEXContentServiceReference.DownloadDocumentV212Request(app, context, docId, token, version);
             client.DownloadDocumentV212Async(request);
             return tcs.Task;
@@ -304,7 +318,9 @@ namespace CYVIVEX.WinX.DataService
         private static Task<Win8.DataService.CYVIVEXContentServiceReference.GetLiveValuesCompletedEventArgs> GetLiveValuesAsyncTask(Win8.DataService.CYVIVEXContentServiceReference.CYVIVEXContentClient client, string app, string context, ObservableCollection<Service.DTO.V244.PropertyKey> args, string token, string version)
         {
             var tcs = CreateSource<Win8.DataService.CYVIVEXContentServiceReference.GetLiveValuesCompletedEventArgs>();
-            client.GetLiveValuesCompleted += (sender, e) => TaskCompletion(tcs, e, () => e, null);
+            EventHandler<Win8.DataService.CYVIVEXContentServiceReference.GetLiveValuesCompletedEventArgs> handler = null;
+            handler = (sender, e) => TaskCompletion(tcs, e, () => e, () => client.GetLiveValuesCompleted -= handler);
+            client.GetLiveValuesCompleted += handler;
             var request = new Win8.DataService.CYVIVEXContentServiceReference.GetLiveValuesRequest(app, context, args, token, version);
             client.GetLiveValuesAsync(request);
             return tcs.Task;
