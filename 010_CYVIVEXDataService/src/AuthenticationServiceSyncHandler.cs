@@ -235,10 +235,11 @@ namespace CYVIVEX.DataService
 
 				OperationContext.Current.OutgoingMessageProperties.Add(HttpRequestMessageProperty.Name, requestMessage);
 				var tcs = CreateSource<Authenticate_V223CompletedEventArgs>();
-				// A new Completed handler is attached on every call to the shared client and never
-				// removed, so each later completion also reaches the task sources of earlier
-				// calls.
-				client.Authenticate_V223Completed += (sender, e) => TaskCompletion(tcs, e, () => e, null);
+				// The handler detaches itself once it has settled its task source, so later
+				// completions on the shared client no longer reach it.
+				EventHandler<Authenticate_V223CompletedEventArgs> handler = null;
+				handler = (sender, e) => TaskCompletion(tcs, e, () => e, () => client.Authenticate_V223Completed -= handler);
+				client.Authenticate_V223Completed += handler;
 				client.Authenticate_V223Async(tokenRequest);
 				return tcs.Task;
 			}

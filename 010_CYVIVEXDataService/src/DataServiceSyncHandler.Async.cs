@@ -188,12 +188,9 @@ namespace CYVIVEX.DataService
 
             EventHandler<GetMetaDefinitionsV212CompletedEventArgs> handler = null;
             handler = (sender, e) =>
-            {
-                client.GetMetaDefinitionsV212Completed -= handler;
-                TaskCompletion(tcs, e,
-                               () => { return e; },
-                               null);
-            };
+                    TaskCompletion(tcs, e,
+                                   () => { return e; },
+                                   () => client.GetMetaDefinitionsV212Completed -= handler);
             client.GetMetaDefinitionsV212Completed += handler;
 
             GetMetaDefinitionsV212Request request = new GetMetaDefinitionsV212Request(app, context, token, version);
@@ -208,10 +205,12 @@ namespace CYVIVEX.DataService
             {
                 var tcs = CreateSource<GetVersionCompletedEventArgs>();
 
-                client.GetVersionCompleted += (sender, e) =>
+                EventHandler<GetVersionCompletedEventArgs> handler = null;
+                handler = (sender, e) =>
                         TaskCompletion(tcs, e,
                                        () => { return e; },
-                                       null);
+                                       () => client.GetVersionCompleted -= handler);
+                client.GetVersionCompleted += handler;
 
                 GetVersionRequest request = new GetVersionRequest();
                 client.GetVersionAsync(request);
@@ -231,10 +230,12 @@ namespace CYVIVEX.DataService
             {
                 var tcs = CreateSource<GetHierarchyDeltasV212CompletedEventArgs>();
 
-                client.GetHierarchyDeltasV212Completed += (sender, e) =>
+                EventHandler<GetHierarchyDeltasV212CompletedEventArgs> handler = null;
+                handler = (sender, e) =>
                         TaskCompletion(tcs, e,
                                        () => { return e; },
-                                       null);
+                                       () => client.GetHierarchyDeltasV212Completed -= handler);
+                client.GetHierarchyDeltasV212Completed += handler;
 
                 GetHierarchyDeltasV212Request request = new GetHierarchyDeltasV212Request(app, context, hdArgs, token, version);
                 client.GetHierarchyDeltasV212Async(request);
@@ -251,10 +252,12 @@ namespace CYVIVEX.DataService
         {
             var tcs = CreateSource<UpdateContentListV212CompletedEventArgs>();
 
-            client.UpdateContentListV212Completed += (sender, e) =>
+            EventHandler<UpdateContentListV212CompletedEventArgs> handler = null;
+            handler = (sender, e) =>
                     TaskCompletion(tcs, e,
                                    () => { return e; },
-                                   null);
+                                   () => client.UpdateContentListV212Completed -= handler);
+            client.UpdateContentListV212Completed += handler;
 
             // The version sent is always SERVICEVERSION. No version parameter is taken.
             UpdateContentListV212Request request = new UpdateContentListV212Request(app, context, token, dataShipments, SERVICEVERSION);
@@ -267,10 +270,12 @@ namespace CYVIVEX.DataService
         {
             var tcs = CreateSource<CreateSingleContentV212CompletedEventArgs>();
 
-            client.CreateSingleContentV212Completed += (sender, e) =>
+            EventHandler<CreateSingleContentV212CompletedEventArgs> handler = null;
+            handler = (sender, e) =>
                     TaskCompletion(tcs, e,
                                    () => { return e; },
-                                   null);
+                                   () => client.CreateSingleContentV212Completed -= handler);
+            client.CreateSingleContentV212Completed += handler;
 
             CreateSingleContentV212Request request = new CreateSingleContentV212Request(app, context, ownerId, token, dataShipment, version);
             client.CreateSingleContentV212Async(request);
@@ -281,10 +286,12 @@ namespace CYVIVEX.DataService
         {
             var tcs = CreateSource<UploadFileCompletedEventArgs>();
 
-            client.UploadFileCompleted += (sender, e) =>
+            EventHandler<UploadFileCompletedEventArgs> handler = null;
+            handler = (sender, e) =>
                     TaskCompletion(tcs, e,
                                    () => { return e; },
-                                   null);
+                                   () => client.UploadFileCompleted -= handler);
+            client.UploadFileCompleted += handler;
 
             // The HTTP headers only apply to calls started inside this scope, so UploadFileAsync
             // must stay within the using block.
@@ -327,10 +334,12 @@ namespace CYVIVEX.DataService
         {
             var tcs = CreateSource<DownloadDocumentV212CompletedEventArgs>();
 
-            client.DownloadDocumentV212Completed += (sender, e) =>
+            EventHandler<DownloadDocumentV212CompletedEventArgs> handler = null;
+            handler = (sender, e) =>
                     TaskCompletion(tcs, e,
                                    () => { return e; },
-                                   null);
+                                   () => client.DownloadDocumentV212Completed -= handler);
+            client.DownloadDocumentV212Completed += handler;
 
             DownloadDocumentV212Request request = new DownloadDocumentV212Request(app, context, docId, token, version);
             client.DownloadDocumentV212Async(request);
