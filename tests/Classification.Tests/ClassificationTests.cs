@@ -11,9 +11,11 @@ using CYVIVEX.Kernel.Classification;
 using CYVIVEX.Kernel.Scanning;
 using CYVIVEX.Kernel.Scanning.Marker;
 using CYVIVEX.Kernel.Search;
+using CYVIVEX.Kernel.Utils;
 using CYVIVEX.Library.Enum;
 using CYVIVEX.Library.Classes;
 using CYVIVEX.Library.Interfaces;
+using CYVIVEX.Library.Interfaces.Utils;
 using CYVIVEX.MRO;
 using CYVIVEX.MRO.Classification;
 using CYVIVEX.Utility;
@@ -177,6 +179,41 @@ namespace CYVIVEX.Tests.Classification
         }
 
         [Fact]
+        public void ScanSearchUpdateWithNewMatchesReachesTheReceiver()
+        {
+            var session = new Session();
+            var pump = session.Add("Pump", new Guid[0]);
+            var receiver = new Mock<IScanResultReceiver>();
+            var args = new ScanEventArgs("4711", SearchType.QRCode);
+            var callback = new ScanSearchCallback(args, receiver.Object);
+            var parameter = new SearchParameter { Type = SearchType.QRCode, Value = "4711" };
+
+            // The local search finds nothing at first; a later update of the same search finds the pump.
+            callback.OnSearchFinished(new SearchResult { Parameter = parameter, Matches = new List<SearchMatch>() });
+            callback.OnSearchFinished(new SearchResult { Parameter = parameter, Matches = new List<SearchMatch> { new SearchMatch { Object = pump } }, IsFinal = true });
+
+            receiver.Verify(r => r.OnScanSearchResult(It.Is<IList<SearchMatch>>(m => m.Count == 1 && m[0].Object == pump), args), Times.Once());
+        }
+
+        [Fact]
+        public void RepeatedFailedGeoLookupOfAnObjectIsToastedOnce()
+        {
+            var session = new Session();
+            var profile = Mock.Of<IProfile>(p => p.LocationSettings == Mock.Of<ILocationSettings>());
+            Kernel.Kernel.ApplicationSettings = Mock.Of<IApplicationSettings>(a => a.CurrentProfile == profile);
+            var platform = new Mock<IPlatformUtils>();
+            Kernel.Kernel.PlatformUtils = platform.Object;
+            var pump = session.Add("Pump", new Guid[0]);
+            var geo = new GeoInfoUtilizer(session.Id);
+
+            // The pump carries no geo data, so both lookups fail.
+            geo.TryUseGeoInfo(pump);
+            geo.TryUseGeoInfo(pump);
+
+            platform.Verify(p => p.ShowSystemToast(It.IsAny<string>(), It.IsAny<string>(), null, null), Times.Once());
+        }
+
+        [Fact]
         public void MroStatusRollsUpAndLocksRollDown()
         {
             var session = new Session();
@@ -218,6 +255,18 @@ namespace CYVIVEX.Tests.Classification
             var value = (Property<string>)task["VALUE"];
             value.ValidationTS = DateTime.Now;
             value.Value = "ok";
+        }
+
+        [Fact]
+        public void SequentialTaskWithAnEmptyPredecessorEntryIsLocked()
+        {
+            var session = new Session(asDefault: true);
+            var task = session.Add("Check 2", new[] { SequentialTaskClassification.GUID }, ("VALUE", ""));
+            var predecessors = new Property<Guid?>(new MetaProperty { UID = Guid.NewGuid(), Name = SequentialTaskClassification.PREDECESSORIDS_PROPERTY_NAME });
+            predecessors.IndexValues = new Guid?[] { null };
+            task.AddPropertyValue(predecessors);
+
+            Assert.True(session.Classifications.GetSequentialTaskClassification().IsTaskLocked(task));
         }
 
         [Theory]
@@ -290,6 +339,59 @@ namespace CYVIVEX.Tests.Classification
 
             filter.RemoveFilter();
             Assert.False(filter.Filter(pumpB));
+        }
+
+        /// <summary>
+        /// Logs the hierarchy filter out of the last session and into a new one of project P2,
+        /// whose composer hands out the profile "Hall A"; the preset is stored only when asked.
+        /// </summary>
+        static IHierarchyFilterManager LogInToHierarchyFilter(bool withPreset, IHierarchyFilterSubscriber subscriber)
+        {
+            Kernel.Kernel.LocalStorage = new FolderStorage();
+            var profile = new Mock<IProfile>();
+            profile.SetupGet(p => p.Project).Returns("P2");
+            Kernel.Kernel.ApplicationSettings = Mock.Of<IApplicationSettings>(s => s.CurrentProfile == profile.Object);
+            if (withPreset)
+                HierarchyFilterPreset.Store(new HierarchyFilterPreset
+                {
+                    IgnoreBranchDownload = true,
+                    Settings = { new HierarchyFilterSetting { PropertyName = "LOCATION", Level = 0 } }
+                });
+            Kernel.Kernel.HierarchyFilterComposer = Mock.Of<IHierarchyFilterComposer>(c => c.ComposeFilterProfile() == Task.FromResult(
+                "<HierarchyFilterRulesProfile><Name>Hall A</Name><HierarchyFilterRules><HierarchyFilterRule>" +
+                "<PropertyName>LOCATION</PropertyName><Value>hall a</Value><MatchingMode>Beginning</MatchingMode>" +
+                "</HierarchyFilterRule></HierarchyFilterRules></HierarchyFilterRulesProfile>"));
+            var filter = HierarchyFilterManager.Instance();
+            filter.Subscribe(subscriber);
+            filter.Deinitialize();
+            filter.Initialize(null);
+            return filter;
+        }
+
+        [Fact]
+        public async Task HierarchyFilterProfileComposedAfterLoggingInAgainIsApplied()
+        {
+            new Session(asDefault: true);
+            var filter = LogInToHierarchyFilter(true, Mock.Of<IHierarchyFilterSubscriber>());
+
+            Assert.True(await filter.ComposeFilterProfile());
+
+            Assert.Equal("Hall A", filter.GetCurrentProfile());
+            Assert.True(filter.FiltersApplied);
+        }
+
+        [Fact]
+        public async Task HierarchyFilterComposedWithoutPresetLeavesTheSubscriberIdle()
+        {
+            new Session(asDefault: true);
+            var subscriber = new Mock<IHierarchyFilterSubscriber>();
+            subscriber.SetupAllProperties();
+            var filter = LogInToHierarchyFilter(false, subscriber.Object);
+
+            Assert.True(await filter.ComposeFilterProfile());
+
+            Assert.False(filter.FiltersApplied);
+            Assert.False(subscriber.Object.IsBusy);
         }
 
         [Fact]

@@ -67,6 +67,19 @@ namespace CYVIVEX.Tests.WinXLibrary
         }
 
         [Fact]
+        public void AuthenticationMarkersAreEqualByTheirIdButNeverEqualAnIdMarker()
+        {
+            Assert.Equal(new AuthenticationMarker("Badge", "A1"), new AuthenticationMarker("A1"));
+            Assert.False(new AuthenticationMarker("A1").Equals(new IdMarker("A1")));
+        }
+
+        [Fact]
+        public void IdMarkersWithTheSameIdAreOneEntryInAHashSet()
+        {
+            Assert.Single(new HashSet<IdMarker> { new IdMarker("Pump", "P-101"), new IdMarker("P-101") });
+        }
+
+        [Fact]
         public void ContentIsChangedByItsPropertiesUnlessAProcessorBlocksTheUpload()
         {
             Kernel.Kernel.DataProvider = null;

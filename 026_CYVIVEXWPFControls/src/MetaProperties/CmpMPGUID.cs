@@ -113,9 +113,18 @@ namespace CYVIVEX.WPF.Controls.MetaProperties
 
             if(relation != null)
             {
-                // With ItemsSource bound after the first drop-down, adding to Items throws, so
-                // this path relies on the list not being loaded yet.
-                if (!cmbValue.Items.Contains(relation)) cmbValue.Items.Add(relation);
+                // Once ItemsSource is bound after the first drop-down, the object is added to the
+                // bound list instead of to Items.
+                if (!cmbValue.Items.Contains(relation))
+                {
+                    var boundList = cmbValue.ItemsSource as CYVIVEXClassList<RelationalObject>;
+                    if (cmbValue.ItemsSource == null) cmbValue.Items.Add(relation);
+                    else if (boundList != null)
+                    {
+                        boundList.Add(relation as RelationalObject);
+                        cmbValue.Items.Refresh();
+                    }
+                }
 
                 cmbValue.SelectedItem = relation;
             }
@@ -211,6 +220,10 @@ namespace CYVIVEX.WPF.Controls.MetaProperties
                             // Sorted by Description, then by Name, and copied with AddRangeUnique,
                             // which suggests duplicates are dropped.
                             ul2.AddRangeUnique(ul.OrderBy(p => p.Description).ThenBy(p => p.Name));
+                            // Objects dropped before this first drop-down sit in Items, which must be
+                            // empty before ItemsSource is bound, so they move into the bound list.
+                            ul2.AddRangeUnique(cmbValue.Items.OfType<RelationalObject>().ToList(), true);
+                            cmbValue.Items.Clear();
                             // bind the combobox
                             cmbValue.ItemsSource = ul2;
                             cmbValue.DisplayMemberPath = "DisplayString";

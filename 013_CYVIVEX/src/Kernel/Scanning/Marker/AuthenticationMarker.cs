@@ -70,12 +70,12 @@ namespace CYVIVEX.Kernel.Scanning.Marker
 		}
 
 		/// <summary>
-		/// Compares only against IdMarker instances, so one AuthenticationMarker never equals
-		/// another; two null IDs are never equal.
+		/// Equal only to another AuthenticationMarker with the same non-null ID; two null IDs are
+		/// never equal.
 		/// </summary>
 		public override bool Equals(object obj)
 		{
-			var UIDMarker = obj as IdMarker;
+			var UIDMarker = obj as AuthenticationMarker;
 			return (UIDMarker != null)
 			       && (UIDMarker.ID != null)
 			       && (this.ID != null)
@@ -83,12 +83,11 @@ namespace CYVIVEX.Kernel.Scanning.Marker
 		}
 
 		/// <summary>
-		/// Hash is the reference hash, so markers equal by ID can still land in different hash
-		/// buckets.
+		/// Hash of the ID, so markers equal by ID land in the same hash bucket.
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return mID == null ? base.GetHashCode() : mID.GetHashCode();
 		}
 	}
 }

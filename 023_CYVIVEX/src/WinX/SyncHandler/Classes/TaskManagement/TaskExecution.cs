@@ -152,7 +152,8 @@ namespace CYVIVEX.WinX.SyncHandler.Classes.TaskManagement
         /// </summary>
         private void TaskExecutionThread()
         {
-            while (m_taskExecutionEnabled)
+            // A loop that has been replaced by a later StartTaskExecution exits as well.
+            while (m_taskExecutionEnabled && Task.CurrentId == m_taskExecutionThread.Id)
             {
                 // When the threshold is exceeded and nobody handles it, the loop waits 5 s and
                 // then still goes on to run the next task. A subscribed handler is invoked on
@@ -537,9 +538,9 @@ namespace CYVIVEX.WinX.SyncHandler.Classes.TaskManagement
                     if (num < MAX_RETRIES)
                     {
                         m_retryCounters.Add(task.Id, num);
-                        // AddTask puts the task at the front of the queue, so the retry runs
-                        // before any other waiting task.
-                        m_taskStorage.AddTask(task);
+                        // With first set, AddTask puts the task at the front of the queue, so
+                        // the retry runs before any other waiting task.
+                        m_taskStorage.AddTask(task, true);
                         finishTask = false;
                     }
                 }
