@@ -1,4 +1,5 @@
 using System;
+using System.Activities;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
@@ -11,6 +12,17 @@ namespace CYVIVEX.WorkflowBase
 {
     public static class Utilities
     {
+        /// <summary>
+        /// Adds a runtime argument to an activity's metadata, bound to the activity's argument
+        /// property, so Get and Set on that property reach the value of the running instance.
+        /// </summary>
+        internal static void AddBoundArgument(NativeActivityMetadata metadata, Argument binding, string name, Type type, ArgumentDirection direction)
+        {
+            RuntimeArgument argument = new RuntimeArgument(name, type, direction);
+            metadata.Bind(binding, argument);
+            metadata.AddArgument(argument);
+        }
+
         #region CSVtoXML Support
         private const string COLUMN_NAME = "Column";
         private const string ROW_NAME = "Row";

@@ -70,19 +70,12 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
         {
             metadata.SetChildrenCollection(Activities);
             metadata.SetVariablesCollection(Variables);
-            AddBoundArgument(metadata, CreatedDocument, "CreatedDocument", typeof(string), ArgumentDirection.Out);
+            Utilities.AddBoundArgument(metadata, CreatedDocument, "CreatedDocument", typeof(string), ArgumentDirection.Out);
             metadata.AddImplementationVariable(current);
-            AddBoundArgument(metadata, Separator, "Separator", typeof(string), ArgumentDirection.In);
-            AddBoundArgument(metadata, FileName, "FileName", typeof(string), ArgumentDirection.In);
-            AddBoundArgument(metadata, CYVIVEXObject, "CYVIVEXObject", typeof(BaseClass), ArgumentDirection.In);
-            AddBoundArgument(metadata, OutputEncoding, "OutputEncoding", typeof(string), ArgumentDirection.In);
-        }
-
-        private static void AddBoundArgument(NativeActivityMetadata metadata, Argument binding, string name, Type type, ArgumentDirection direction)
-        {
-            RuntimeArgument argument = new RuntimeArgument(name, type, direction);
-            metadata.Bind(binding, argument);
-            metadata.AddArgument(argument);
+            Utilities.AddBoundArgument(metadata, Separator, "Separator", typeof(string), ArgumentDirection.In);
+            Utilities.AddBoundArgument(metadata, FileName, "FileName", typeof(string), ArgumentDirection.In);
+            Utilities.AddBoundArgument(metadata, CYVIVEXObject, "CYVIVEXObject", typeof(BaseClass), ArgumentDirection.In);
+            Utilities.AddBoundArgument(metadata, OutputEncoding, "OutputEncoding", typeof(string), ArgumentDirection.In);
         }
 
         /// <summary>

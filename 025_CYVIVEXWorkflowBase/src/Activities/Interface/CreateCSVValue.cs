@@ -48,12 +48,8 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
             // The attribute expression is registered as a child so that it can be scheduled in
             // Execute.
             metadata.AddChild(AttributeText);
-            RuntimeArgument csvDocumentArgument = new RuntimeArgument("CSVDocument", typeof(string), ArgumentDirection.In);
-            metadata.Bind(CSVDocument, csvDocumentArgument);
-            metadata.AddArgument(csvDocumentArgument);
-            RuntimeArgument createdTextArgument = new RuntimeArgument("CreatedText", typeof(string), ArgumentDirection.Out);
-            metadata.Bind(CreatedText, createdTextArgument);
-            metadata.AddArgument(createdTextArgument);
+            Utilities.AddBoundArgument(metadata, CSVDocument, "CSVDocument", typeof(string), ArgumentDirection.In);
+            Utilities.AddBoundArgument(metadata, CreatedText, "CreatedText", typeof(string), ArgumentDirection.Out);
         }
 
         /// <summary>

@@ -38,12 +38,8 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
             metadata.AddImplementationVariable(m_docVar);
             metadata.AddImplementationVariable(m_parentVar);
             metadata.AddImplementationVariable(m_newAttributeVar);
-            RuntimeArgument parentArgument = new RuntimeArgument("ParentElement", typeof(System.Xml.XmlElement), ArgumentDirection.In);
-            metadata.Bind(ParentElement, parentArgument);
-            metadata.AddArgument(parentArgument);
-            RuntimeArgument createdArgument = new RuntimeArgument("CreatedAttribute", typeof(System.Xml.XmlAttribute), ArgumentDirection.Out);
-            metadata.Bind(CreatedAttribute, createdArgument);
-            metadata.AddArgument(createdArgument);
+            Utilities.AddBoundArgument(metadata, ParentElement, "ParentElement", typeof(System.Xml.XmlElement), ArgumentDirection.In);
+            Utilities.AddBoundArgument(metadata, CreatedAttribute, "CreatedAttribute", typeof(System.Xml.XmlAttribute), ArgumentDirection.Out);
         }
 
         protected override void Execute(NativeActivityContext context)

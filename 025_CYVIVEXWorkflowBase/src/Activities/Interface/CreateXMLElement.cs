@@ -47,12 +47,8 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
             metadata.AddImplementationVariable(m_docVar);
             metadata.AddImplementationVariable(m_parentVar);
             metadata.AddImplementationVariable(m_newElementVar);
-            RuntimeArgument parentArgument = new RuntimeArgument("ParentElement", typeof(System.Xml.XmlElement), ArgumentDirection.In);
-            metadata.Bind(ParentElement, parentArgument);
-            metadata.AddArgument(parentArgument);
-            RuntimeArgument createdArgument = new RuntimeArgument("CreatedElement", typeof(System.Xml.XmlElement), ArgumentDirection.Out);
-            metadata.Bind(CreatedElement, createdArgument);
-            metadata.AddArgument(createdArgument);
+            Utilities.AddBoundArgument(metadata, ParentElement, "ParentElement", typeof(System.Xml.XmlElement), ArgumentDirection.In);
+            Utilities.AddBoundArgument(metadata, CreatedElement, "CreatedElement", typeof(System.Xml.XmlElement), ArgumentDirection.Out);
             
         }
 

@@ -114,20 +114,13 @@ namespace CYVIVEX.WorkflowBase.Activities.Interface
             metadata.AddImplementationVariable(document);
             metadata.AddImplementationVariable(docFileName);
 
-            AddBoundArgument(metadata, FileName, "FileName", typeof(string), ArgumentDirection.In);
-            AddBoundArgument(metadata, Encoding, "Encoding", typeof(string), ArgumentDirection.In);
-            AddBoundArgument(metadata, CYVIVEXObject, "CYVIVEXObject", typeof(BaseClass), ArgumentDirection.In);
-            AddBoundArgument(metadata, XMLRootName, "XMLRootName", typeof(string), ArgumentDirection.In);
+            Utilities.AddBoundArgument(metadata, FileName, "FileName", typeof(string), ArgumentDirection.In);
+            Utilities.AddBoundArgument(metadata, Encoding, "Encoding", typeof(string), ArgumentDirection.In);
+            Utilities.AddBoundArgument(metadata, CYVIVEXObject, "CYVIVEXObject", typeof(BaseClass), ArgumentDirection.In);
+            Utilities.AddBoundArgument(metadata, XMLRootName, "XMLRootName", typeof(string), ArgumentDirection.In);
 
 
-            AddBoundArgument(metadata, XMLElement, "XMLElement", typeof(XmlElement), ArgumentDirection.Out);
-        }
-
-        private static void AddBoundArgument(NativeActivityMetadata metadata, Argument binding, string name, Type type, ArgumentDirection direction)
-        {
-            RuntimeArgument argument = new RuntimeArgument(name, type, direction);
-            metadata.Bind(binding, argument);
-            metadata.AddArgument(argument);
+            Utilities.AddBoundArgument(metadata, XMLElement, "XMLElement", typeof(XmlElement), ArgumentDirection.Out);
         }
 
         /// <summary>
