@@ -42,21 +42,17 @@ namespace CYVIVEX.WinX.DataProvider
     }
 
     /// <summary>
-    /// Schedules a document download task and returns the download task id.
+    /// Schedules a document download task and returns the download task id. The id is added to
+    /// the tracker before the task is submitted, so a fast completion still finds it.
     /// </summary>
-    protected virtual Guid DownloadDocument(IWinXContent document)
-    {
-      return DownloadDocument(document, null);
-    }
-
-    private Guid DownloadDocument(IWinXContent document, BranchDownloadTracker tracker)
+    protected virtual Guid DownloadDocument(IWinXContent document, BranchDownloadTracker tracker)
     {
       var task = new LoadDocumentTask(null)
       {
         DocumentID = document.UID,
         ShowDocument = false
       };
-      tracker?.OnDocumentTaskAdded(task.Id);
+      tracker.OnDocumentTaskAdded(task.Id);
       m_provider.SubmitSyncTask(task);
       return task.Id;
     }

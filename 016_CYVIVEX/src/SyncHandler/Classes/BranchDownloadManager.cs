@@ -119,17 +119,13 @@ namespace CYVIVEX.SyncHandler.Classes
         }
 
         /// <summary>
-        /// The returned UID doubles as the tracker's task id, so it must be the same id that
-        /// OnDocumentDownloaded later receives.
+        /// The UID doubles as the tracker's task id, so it must be the same id that
+        /// OnDocumentDownloaded later receives; it is added to the tracker before the download
+        /// starts, so a fast completion still finds it.
         /// </summary>
-        protected virtual Guid DownloadDocument(IWinXContent document)
+        protected virtual Guid DownloadDocument(IWinXContent document, BranchDownloadTracker tracker)
         {
-            return DownloadDocument(document, null);
-        }
-
-        private Guid DownloadDocument(IWinXContent document, BranchDownloadTracker tracker)
-        {
-            tracker?.OnDocumentTaskAdded(document.UID);
+            tracker.OnDocumentTaskAdded(document.UID);
             SyncManager.DownloadFile(document.UID);
             return document.UID;
         }
