@@ -180,7 +180,7 @@ namespace CYVIVEX.WinX.DataProvider
             // This task finishes when the load is done, and its exceptions reach this task.
             await Task.Run(() =>
             {
-                return LoadOnDemandChildrenCoreAsync(childUIDs);
+                return LoadOnDemandChildren(childUIDs);
             }).ConfigureAwait(false);
         }
 
@@ -188,16 +188,7 @@ namespace CYVIVEX.WinX.DataProvider
         /// Loads the children on demand.
         /// </summary>
         /// <param name="childUIDs">The child uids.</param>
-        private async void LoadOnDemandChildren(IEnumerable<Guid> childUIDs)
-        {
-            await LoadOnDemandChildrenCoreAsync(childUIDs);
-        }
-
-        /// <summary>
-        /// Loads the children on demand as an awaitable task.
-        /// </summary>
-        /// <param name="childUIDs">The child uids.</param>
-        private async Task LoadOnDemandChildrenCoreAsync(IEnumerable<Guid> childUIDs)
+        private async Task LoadOnDemandChildren(IEnumerable<Guid> childUIDs)
         {
             // Objects that are already cached get replaced. ContentChanged is raised with LoadData
             // set to false, so listeners only refresh from the result and start no further load.
