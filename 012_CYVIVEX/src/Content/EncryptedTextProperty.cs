@@ -39,7 +39,7 @@ namespace CYVIVEX.Content
                     val = this.AssemblyPasswordProtectedValue(password, val);
                 }
 
-                return base.InternalSetDataValue(CYVIVEX.Kernel.StringUtility.EnCryptString((string)val), index);
+                return base.InternalSetDataValue(CYVIVEX.Kernel.StringUtility.EnCryptString(val), index);
             }
             else
             {

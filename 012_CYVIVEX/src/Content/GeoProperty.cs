@@ -182,15 +182,15 @@ namespace CYVIVEX.Content
 
             if (idx == C_LAT)
             {
-                result = (this.IsNull()) ? null : (object)this.Latitude;
+                result = (this.IsNull()) ? null : this.Latitude;
             }
             else if (idx == C_LON)
             {
-                result = (this.IsNull()) ? null : (object)this.Longitude;
+                result = (this.IsNull()) ? null : this.Longitude;
             }
             else if (idx == C_ALT)
             {
-                result = (this.IsNull()) ? null : (object)this.Altitude;
+                result = (this.IsNull()) ? null : this.Altitude;
             }
 
             return result;

@@ -692,7 +692,7 @@ namespace CYVIVEX.Content
             }
             // Reached on null input or after a formatting exception. For value types this shows
             // the default, for example "0" or "False".
-            return ((GenType)default(GenType)).ToString();
+            return default(GenType).ToString();
         }
 
         public override string DisplayValue()
@@ -1209,7 +1209,7 @@ namespace CYVIVEX.Content
             // matters for a null result.
             if (parsedValue is GenType)
             {
-                SetIndexValue(index, (GenType)parsedValue);
+                SetIndexValue(index, parsedValue);
             }
             else
             {

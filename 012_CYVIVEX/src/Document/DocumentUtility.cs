@@ -173,7 +173,7 @@ namespace CYVIVEX.Document
                     {
                         // calculate reduction factor
                         // always calculate from original high resolution image for best results
-                        double factor = (double)image.Width / (double)image.Height;
+                        double factor = (double)image.Width / image.Height;
 
                         int result_width;
                         int result_height;

@@ -225,7 +225,7 @@ namespace CYVIVEX.Injection
                     // Several IDs can share one implementing type, so each type is listed once.
                     if (!result.Contains(plugin.Metadata.Type))
                     {
-                        result.Add((Type)plugin.Metadata.Type);
+                        result.Add(plugin.Metadata.Type);
                     }
                 }
             }

@@ -1146,7 +1146,7 @@ namespace CYVIVEX.Interface
                 // Linked objects are hashed by UID so the hash does not depend on their content.
                 if (value is BaseClass)
                 {
-                    hashValue = ValueCompareUtility.GetHashCode((object)((BaseClass)value).UID);
+                    hashValue = ValueCompareUtility.GetHashCode(((BaseClass)value).UID);
                 }
                 else
                 {

@@ -835,7 +835,7 @@ namespace CYVIVEX.Kernel
             {
                 if (MetaClass != null && MetaClass is IMetaClass)
                 {
-                    return (IMetaClass)MetaClass;
+                    return MetaClass;
                 }
 
                 return null;
@@ -1657,7 +1657,7 @@ namespace CYVIVEX.Kernel
             {
                 InternalBeforeRevertUnsavedChanges(updateInformation);
 
-                ((CYVIVEX.Data.IDataFactory)Environment.CYVIVEXDataFactory()).ReloadRecord(this, false);
+                Environment.CYVIVEXDataFactory().ReloadRecord(this, false);
 
                 InternalAfterRevertUnsavedChanges(updateInformation);
             }

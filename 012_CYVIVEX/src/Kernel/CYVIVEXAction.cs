@@ -147,7 +147,7 @@ namespace CYVIVEX.Kernel
             // Action is dependent to Instances
             if (!result && RunOnInstances)
             {
-                result = result || (obj?.MetaClass != null && RelatesFromSuperClass((MetaClass)obj.MetaClass));
+                result = result || (obj?.MetaClass != null && RelatesFromSuperClass(obj.MetaClass));
             }
 
             return result;

@@ -244,9 +244,9 @@ namespace CYVIVEX.Kernel
                 logInformation.SystemDirectory = Environment.SystemDirectory;
                 logInformation.Domain = Environment.UserDomainName;
 
-                // The generic constraint guarantees this cast succeeds, so information is never
+                // The generic constraint makes logInformation a DebugLogInformation, so information is never
                 // null here.
-                DebugLogInformation information = logInformation as DebugLogInformation;
+                DebugLogInformation information = logInformation;
 
                 if (method != null && method.Module != null && method.Module.Assembly != null)
                 {

@@ -2431,7 +2431,7 @@ namespace CYVIVEX.Kernel
 					{
 						query.AddSearchCriterionForMetaID(this.UID, QuerySearchItemOperator.Equals, true);
 						query.Evaluate();
-						items = ((IDataFactory)Environment.CYVIVEXDataFactory()).AllItemsFromPool(this.UID, onlyDirectContent);
+						items = Environment.CYVIVEXDataFactory().AllItemsFromPool(this.UID, onlyDirectContent);
 					}
 				}
 			}

@@ -643,7 +643,7 @@ namespace CYVIVEX.Kernel
                 SelectiveList selectivList = this.SelectiveList;
                 if (selectivList != null && selectivList is ISelectiveList)
                 {
-                    return (ISelectiveList)selectivList;
+                    return selectivList;
                 }
                 return null;
             }
@@ -965,7 +965,7 @@ namespace CYVIVEX.Kernel
                 UnitItem unitItem = this.UnitItem;
                 if (unitItem != null && unitItem is IUnitItem)
                 {
-                    return (IUnitItem)unitItem;
+                    return unitItem;
                 }
                 return null;
             }
@@ -1374,7 +1374,7 @@ namespace CYVIVEX.Kernel
             {
                 ContentClass contentClass = this.PropertyValueValidationObject;
                 if (contentClass != null && contentClass is IContentClass)
-                    return (IContentClass)contentClass;
+                    return contentClass;
                 return null;
             }
         }

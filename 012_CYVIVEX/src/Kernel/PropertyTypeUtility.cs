@@ -103,7 +103,7 @@ namespace CYVIVEX.Kernel
                 case PropertyTypes.complexProperty:
                     return null;
                 case PropertyTypes.integer:
-                    return ((Int32)(0));
+                    return 0;
                 case PropertyTypes.Long:
                     return ((Int64)(0));
                 case PropertyTypes.real:

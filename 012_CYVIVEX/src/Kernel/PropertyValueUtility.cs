@@ -427,7 +427,7 @@ namespace CYVIVEX.Kernel
             // what a double holds exactly.
             if (typeof(GenType) == typeof(Int64) && Int64.TryParse(prepared, out val64))
             {
-                convertedNumberValue = (object)val64;
+                convertedNumberValue = val64;
             }
             else
             {

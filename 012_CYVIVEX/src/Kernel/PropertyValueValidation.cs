@@ -208,7 +208,7 @@ namespace CYVIVEX.Kernel
                 if (TryGetValue<T>(sysStrTypeRes, out limitValue))
                 {
                     // for some strange reason the typed call returns always null instead of default(T)
-                    if ( (object) limitValue == null )
+                    if ( limitValue == null )
                         limitValue = default(T);
 
                     // The static Equals also handles a null reference-type limit.

@@ -299,7 +299,7 @@ namespace CYVIVEX.Kernel
                 if (value is BaseClass)
                 {
                     TypedQuerySearchCriterion<Guid> classCriteria = new TypedQuerySearchCriterion<Guid>();
-                    object tmpObj = (object)value;
+                    object tmpObj = value;
                     classCriteria.SearchValue = (tmpObj as BaseClass).UID;
                     criteria = classCriteria;
                 }

@@ -27,7 +27,7 @@ namespace CYVIVEX.Kernel
 
             // A version of 0 is never looked up, because 0 also means "not set".
             if ((environment != null) 
-                && ((int)version != 0)
+                && (version != 0)
                 && (environment.TryGetSystemString(SystemStrings.KERNEL_VERSION, out kernelVersionAttribute)))
             {
                 Query releaseQuery = Query.CreateTemporaryInstance(environment, SystemMetaClass(environment));

@@ -506,7 +506,7 @@ namespace CYVIVEX.Content.ACM
                         IViewCacheRelevantClassification vrc = ac as IViewCacheRelevantClassification;
                         if (vrc != null)
                         {
-                            ((CyvivexContent)content).AddClassification(vrc);
+                            content.AddClassification(vrc);
                         }
                     }
                 }

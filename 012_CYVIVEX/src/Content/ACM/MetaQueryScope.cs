@@ -74,7 +74,7 @@ namespace CYVIVEX.Content.ACM
 			{
 				// Resolution covers autonomous properties, properties taken from the query, filter
 				// class properties and free text.
-				MetaProperty targetMetaProperty = QueryScope.FindMetaProperty((ICustomQueryScope)this, content as IQuery, mProperty, out isOnFilterTarget);
+				MetaProperty targetMetaProperty = QueryScope.FindMetaProperty(this, content as IQuery, mProperty, out isOnFilterTarget);
 			
 				// Falls back to the scope's own property type when nothing in the query resolves.
 				BaseProperty property = targetMetaProperty != null ? targetMetaProperty.CreateEmptyProperty() : mProperty.CreateEmptyProperty();

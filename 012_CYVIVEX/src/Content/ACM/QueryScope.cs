@@ -155,7 +155,7 @@ namespace CYVIVEX.Content.ACM
 
 		private MetaProperty FindMetaProperty(MetaProperty linkedProperty, out bool isOnFilterTarget)
 		{
-			return QueryScope.FindMetaProperty((ICustomQueryScope)this, this.QueryInstance, linkedProperty, out isOnFilterTarget);
+			return QueryScope.FindMetaProperty(this, this.QueryInstance, linkedProperty, out isOnFilterTarget);
 		}
 
 		/// <summary>

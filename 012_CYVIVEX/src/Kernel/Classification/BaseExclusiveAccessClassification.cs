@@ -64,7 +64,7 @@ namespace CYVIVEX.Kernel.Classification
                     if (IsEnabledProperty(value))
                     {
                         ((TypePropertyValue<Nullable<bool>>)value).Value = enabled;
-                        ((PropertyValue)((TypePropertyValue<Nullable<bool>>)value)).DisplayValue = enabled.ToString();
+                        ((TypePropertyValue<Nullable<bool>>)value).DisplayValue = enabled.ToString();
                         // Version info carries these values, which can change without the content
                         // itself changing.
                         content.AddAdditionalVersionInfo(value.MetaPropertyID, enabled);
@@ -72,7 +72,7 @@ namespace CYVIVEX.Kernel.Classification
                     else if (IsCheckedOutTSProperty(value))
                     {
                         ((TypePropertyValue<Nullable<DateTime>>)value).Value = checkOutTS;
-                        ((PropertyValue)((TypePropertyValue<Nullable<System.DateTime>>)value)).DisplayValue = checkOutTS.HasValue ? checkOutTS.Value.ToString(Environment.SystemFormatString(PropertyTypes.DateTime))
+                        ((TypePropertyValue<Nullable<System.DateTime>>)value).DisplayValue = checkOutTS.HasValue ? checkOutTS.Value.ToString(Environment.SystemFormatString(PropertyTypes.DateTime))
                             : null;
                         // A null timestamp clears both the value and the display value but adds no
                         // version info.
@@ -82,7 +82,7 @@ namespace CYVIVEX.Kernel.Classification
                     else if (IsCheckedOutByProperty(value))
                     {
                         ((GuidPropertyValue)value).Value = login;
-                        ((PropertyValue)((GuidPropertyValue)value)).DisplayValue = loginString;
+                        ((GuidPropertyValue)value).DisplayValue = loginString;
                         if (login.HasValue)
                             content.AddAdditionalVersionInfo(value.MetaPropertyID, login.Value);
                     }

@@ -52,8 +52,8 @@ namespace CYVIVEX.Kernel.Classification
             {
                 //We need to load the current status
                 Nullable<DateTime> checkOutTS = null;
-                Nullable<System.Guid> login = (Nullable<System.Guid>)null;
-                string loginString = (string)null;
+                Nullable<System.Guid> login = null;
+                string loginString = null;
                 var accessItem = content.OriginContent as ICustomizableExclusiveAccessItem;
                 // A null status leaves the timestamp and user null, which reads as not checked
                 // out.

@@ -185,7 +185,7 @@ namespace CYVIVEX.Kernel.Classification
                         {
                             ((TypePropertyValue<Nullable<int>>)value).Value = docCount;
                             //Avoids DB-circle test
-                            ((PropertyValue)((TypePropertyValue<Nullable<int>>)value)).DisplayValue = docCount.ToString();
+                            ((TypePropertyValue<Nullable<int>>)value).DisplayValue = docCount.ToString();
                             //These information needs to go into the version when autonmous properties did not get into views
                             content.AddAdditionalVersionInfo(value.MetaPropertyID, docCount);
                         }
@@ -193,7 +193,7 @@ namespace CYVIVEX.Kernel.Classification
                         {
                             ((TypePropertyValue<Nullable<int>>)value).Value = childCount;
                             //Avoids DB-circle test
-                            ((PropertyValue)((TypePropertyValue<Nullable<int>>)value)).DisplayValue = childCount.ToString();
+                            ((TypePropertyValue<Nullable<int>>)value).DisplayValue = childCount.ToString();
                             //These information needs to go into the version when autonmous properties did not get into views
                             content.AddAdditionalVersionInfo(value.MetaPropertyID, childCount);
                         }

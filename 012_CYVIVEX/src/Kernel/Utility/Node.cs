@@ -139,7 +139,7 @@ namespace CYVIVEX.Kernel.Utility
         {
             // Compares whole subtrees. The raw fields are passed so that nodes whose children were
             // never read are not given empty lists.
-            return (this.Equals((object)other) && IsForestEqual(this._children, other._children));
+            return (this.Equals(other) && IsForestEqual(this._children, other._children));
         }
 
         public static bool IsForestEqual(List<Node<T>> a, List<Node<T>> b)

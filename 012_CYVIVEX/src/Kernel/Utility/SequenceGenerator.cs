@@ -113,7 +113,7 @@ namespace CYVIVEX.Kernel.Utility
 
         public bool TryCreateNewSequentialID(out int sequence)
         {
-            return TryCreateNewSequentialID((BaseClass)null, out sequence);
+            return TryCreateNewSequentialID(null, out sequence);
         }
 
         /// <summary>
