@@ -1373,62 +1373,50 @@ namespace CYVIVEX.Content
                 case PropertyTypes.Geo:
                     // The 'as' casts give null when the log's generic type does not match the
                     // property type, and that null is passed into the handler.
-                    var conv0 = new GeoropertyValueRecordHandler(log as PropertyValueChangeLog<GeoInformation>);
-                    return conv0.CreatePropertyValueRecord();
+                    return new GeoropertyValueRecordHandler(log as PropertyValueChangeLog<GeoInformation>).CreatePropertyValueRecord();
                 case PropertyTypes.Bool:
-                    var conv1 = new PropertyValueRecordHandler<bool>(log as PropertyValueChangeLog<bool>);
-                    return conv1.CreatePropertyValueRecord();
+                    return new PropertyValueRecordHandler<bool>(log as PropertyValueChangeLog<bool>).CreatePropertyValueRecord();
                 case PropertyTypes.String:
                 case PropertyTypes.Selective:
                     if(log.OriginProperty.MetaProperty.IndexCount == 0)
                     {
-                        var conv2 =  new StringPropertyValueRecordHandler(log as PropertyValueChangeLog<string>);
-                        return conv2.CreatePropertyValueRecord();
+                        return new StringPropertyValueRecordHandler(log as PropertyValueChangeLog<string>).CreatePropertyValueRecord();
                     }
                     else
                     {
-                        var conv3 = new IndexStringPropertyValueRecordHandler(log as PropertyValueChangeLog<string>);
-                        return conv3.CreatePropertyValueRecord();
+                        return new IndexStringPropertyValueRecordHandler(log as PropertyValueChangeLog<string>).CreatePropertyValueRecord();
                     } 
                 case PropertyTypes.Integer:
                     if (log.OriginProperty.MetaProperty.IndexCount == 0)
                     {
-                        var conv4 = new PropertyValueRecordHandler<int>(log as PropertyValueChangeLog<int>);
-                        return conv4.CreatePropertyValueRecord();
+                        return new PropertyValueRecordHandler<int>(log as PropertyValueChangeLog<int>).CreatePropertyValueRecord();
                     }
                     else
                     {
-                        var conv5 = new IndexPropertyValueRecordHandler<Int32>(log as PropertyValueChangeLog<int>);
-                        return conv5.CreatePropertyValueRecord();
+                        return new IndexPropertyValueRecordHandler<Int32>(log as PropertyValueChangeLog<int>).CreatePropertyValueRecord();
                     }
                 case PropertyTypes.Long:
                     if (log.OriginProperty.MetaProperty.IndexCount == 0)
                     {
-                        var conv6 = new PropertyValueRecordHandler<Int64>(log as PropertyValueChangeLog<Int64>);
-                        return conv6.CreatePropertyValueRecord();
+                        return new PropertyValueRecordHandler<Int64>(log as PropertyValueChangeLog<Int64>).CreatePropertyValueRecord();
                     }
                     else
                     {
-                        var conv7 = new IndexPropertyValueRecordHandler<Int64>(log as PropertyValueChangeLog<Int64>);
-                        return conv7.CreatePropertyValueRecord();
+                        return new IndexPropertyValueRecordHandler<Int64>(log as PropertyValueChangeLog<Int64>).CreatePropertyValueRecord();
                     }
                 case PropertyTypes.Double:
                     if (log.OriginProperty.MetaProperty.IndexCount == 0)
                     {
-                        var conv8 = new PropertyValueRecordHandler<double>(log as PropertyValueChangeLog<double>);
-                        return conv8.CreatePropertyValueRecord();
+                        return new PropertyValueRecordHandler<double>(log as PropertyValueChangeLog<double>).CreatePropertyValueRecord();
                     }
                     else
                     {
-                        var conv9 = new IndexPropertyValueRecordHandler<double>(log as PropertyValueChangeLog<double>);
-                        return conv9.CreatePropertyValueRecord();
+                        return new IndexPropertyValueRecordHandler<double>(log as PropertyValueChangeLog<double>).CreatePropertyValueRecord();
                     }
                 case PropertyTypes.DateTime:
-                    var conv10 = new PropertyValueRecordHandler<DateTime>(log as PropertyValueChangeLog<DateTime>);
-                    return conv10.CreatePropertyValueRecord();
+                    return new PropertyValueRecordHandler<DateTime>(log as PropertyValueChangeLog<DateTime>).CreatePropertyValueRecord();
                 case PropertyTypes.Guid:
-                    var conv11 = new PropertyValueRecordHandler<Guid>(log as PropertyValueChangeLog<Guid>);
-                    return conv11.CreatePropertyValueRecord();
+                    return new PropertyValueRecordHandler<Guid>(log as PropertyValueChangeLog<Guid>).CreatePropertyValueRecord();
                 case PropertyTypes.Unknown:
                 case PropertyTypes.Byte:
                 default:

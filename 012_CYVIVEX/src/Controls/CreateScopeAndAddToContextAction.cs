@@ -159,8 +159,7 @@ namespace CYVIVEX.Controls
             Relationship relationshipOfInterest = metaClass.Environment.CYVIVEXDataFactory().Relation(CONTEXTSCOPE_REL_UID);
             // Reuses a scope already related to the context for this meta class; only when none
             // exists is a new one built, and it is not saved here.
-            var temp = context.RelatesTo(relationshipOfInterest).OfType<MetaClassScope>().FirstOrDefault(mcScope => mcScope.TargetMetaClass == metaClass);
-            MetaClassScope scope = temp;
+            MetaClassScope scope = context.RelatesTo(relationshipOfInterest).OfType<MetaClassScope>().FirstOrDefault(mcScope => mcScope.TargetMetaClass == metaClass);
 
             if (scope == null)
             {

@@ -442,8 +442,7 @@ namespace CYVIVEX.Kernel
             var targetList = new CYVIVEXList<IRule>();
             foreach (GenType item in this)
             {
-                object cur = item;
-                if (cur is IRule iRule)
+                if (item is IRule iRule)
                 {
                     targetList.Add(iRule);
                 }

@@ -311,8 +311,7 @@ namespace CYVIVEX.Kernel
                 List<object> pdList = new List<object>();
                 foreach (GenType item in this)
                 {
-                    object obj = item;
-                    pdList.Add(obj);
+                    pdList.Add(item);
                 }
 
                 CYVIVEXListPropertyDescriptor newPd = new CYVIVEXListPropertyDescriptor(pdList.ToArray(), i);

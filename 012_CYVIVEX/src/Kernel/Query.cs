@@ -299,8 +299,7 @@ namespace CYVIVEX.Kernel
                 if (value is BaseClass)
                 {
                     TypedQuerySearchCriterion<Guid> classCriteria = new TypedQuerySearchCriterion<Guid>();
-                    object tmpObj = value;
-                    classCriteria.SearchValue = (tmpObj as BaseClass).UID;
+                    classCriteria.SearchValue = (value as BaseClass).UID;
                     criteria = classCriteria;
                 }
                 else
