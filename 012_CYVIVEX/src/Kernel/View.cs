@@ -253,8 +253,8 @@ namespace CYVIVEX.Kernel
             {
                 if (item.IsDefinedForParentsEvaluation(contentObject))
                 {
-                    CYVIVEXClassList<ContentClass> tmpChildren = item.Parents(contentObject, viewInfo);
-                    rvList.AddRangeUnique(tmpChildren);
+                    CYVIVEXClassList<ContentClass> parents = item.Parents(contentObject, viewInfo);
+                    rvList.AddRangeUnique(parents);
                 }
             }
             return rvList;
