@@ -302,7 +302,7 @@ namespace CYVIVEX.Kernel
             List<OSTypes> allOsTypes = GetOSTypes();
 
             // null is always OK...
-            if (osType == 0 || allOsTypes.Count == 0)
+            if (osType == OSTypes.Unknown || allOsTypes.Count == 0)
             {
                 return true;
             }

@@ -26,8 +26,7 @@ namespace CYVIVEX.Kernel
         public MainPropertyDescriptor(string name)
         {
             Name = name;
-            // Same value as NO_INDEX.
-            Index = -1; //NO_INDEX
+            Index = NO_INDEX;
         }
         public MainPropertyDescriptor(string name, int index)
         {

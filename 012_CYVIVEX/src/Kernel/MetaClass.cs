@@ -2377,7 +2377,7 @@ namespace CYVIVEX.Kernel
                     depth++;
                 }
             }
-            depth = -1;
+            depth = INHERITANCE_NO_MATCH;
             return false;
         }
         /// <summary>

@@ -27,7 +27,7 @@ namespace CYVIVEX.Kernel
 
             // A version of 0 is never looked up, because 0 also means "not set".
             if ((environment != null) 
-                && (version != 0)
+                && (version != KernelVersions.unknown)
                 && (environment.TryGetSystemString(SystemStrings.KERNEL_VERSION, out kernelVersionAttribute)))
             {
                 Query releaseQuery = Query.CreateTemporaryInstance(environment, SystemMetaClass(environment));

@@ -504,7 +504,7 @@ namespace CYVIVEX.Kernel.Content.Data.Classes
                 ((CYVIVEX.Service.DTO.V240.IRightsRestrictable)serviceContent).GroupRight = (int)evaluatedUserRight;
                 // The right value 0 means no access. Property rights are evaluated only for
                 // content that is accessible.
-                result = evaluatedUserRight != 0;
+                result = evaluatedUserRight != UserRights.NoRight;
                 if (result)
                 {
                     EvaluateAndSetPropertyUserRights(serviceContent, session, groupRightsEvaluator);
