@@ -304,7 +304,7 @@ namespace CYVIVEX.Abstract.Content
                 var tpvr = propvalrecord as TypePropertyValueRecord<T>;
                 if (tpvr != null)
                 {
-                    newValueRecords.Add(tpvr as TypePropertyValueRecord<T>);
+                    newValueRecords.Add(tpvr);
                 }
             }
             return newValueRecords;

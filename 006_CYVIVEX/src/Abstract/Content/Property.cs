@@ -56,25 +56,25 @@ namespace CYVIVEX.Abstract.Content
 			{
 				// Only the listed type arguments are unwrapped; any other T returns null here.
 				if (this is IProperty<int?> intProperty)
-					return ((IPropertyValueAccessor<int?>)intProperty).Value;
+					return intProperty.Value;
 				if (this is IProperty<double?> doubleProperty)
-					return ((IPropertyValueAccessor<double?>)doubleProperty).Value;
+					return doubleProperty.Value;
 				if (this is IProperty<string> stringProperty)
-					return ((IPropertyValueAccessor<string>)stringProperty).Value;
+					return stringProperty.Value;
 				if (this is IProperty<bool?> boolProperty)
-					return ((IPropertyValueAccessor<bool?>)boolProperty).Value;
+					return boolProperty.Value;
 				if (this is IProperty<Guid?> guidProperty)
-					return ((IPropertyValueAccessor<Guid?>)guidProperty).Value;
+					return guidProperty.Value;
 				if (this is IProperty<GeoData> geoProperty)
-					return ((IPropertyValueAccessor<GeoData>)geoProperty).Value;
+					return geoProperty.Value;
 				if (this is IProperty<DateTime?> dateProperty)
-					return ((IPropertyValueAccessor<DateTime?>)dateProperty).Value;
+					return dateProperty.Value;
 				if (this is IProperty<CYVIVEX.Service.DTO.V252.Geography> geographyProperty)
-					return ((IPropertyValueAccessor<CYVIVEX.Service.DTO.V252.Geography>)geographyProperty).Value;
+					return geographyProperty.Value;
 				if (this is IProperty<PngIconData> iconProperty)
-					return ((IPropertyValueAccessor<PngIconData>)iconProperty).Value;
+					return iconProperty.Value;
 				if (this is IProperty<FileReferenceData> fileProperty)
-					return ((IPropertyValueAccessor<FileReferenceData>)fileProperty).Value;
+					return fileProperty.Value;
 				return null;
 			}
 		}
