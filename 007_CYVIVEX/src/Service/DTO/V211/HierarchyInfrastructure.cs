@@ -17,6 +17,6 @@ namespace CYVIVEX.Service.DTO.V211
         /// The UID is null, as for HierarchyRoot, so only the subtype tells an infrastructure
         /// request apart from a root request.
         /// </summary>
-        public HierarchyInfrastructure() : base((Guid?)null) { }
+        public HierarchyInfrastructure() : base(null) { }
     }
 }

@@ -12,6 +12,6 @@ namespace CYVIVEX.Service.DTO.V211
         /// <summary>
         /// The UID is always null; the type itself marks the request.
         /// </summary>
-        public HierarchyRoot() : base((Guid?)null) { }
+        public HierarchyRoot() : base(null) { }
     }
 }

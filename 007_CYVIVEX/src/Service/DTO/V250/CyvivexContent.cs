@@ -30,7 +30,7 @@ namespace CYVIVEX.Service.DTO.V250
             // A less-derived content object is compared through the base class, ignoring the
             // fields added in this version.
             if (obj is Service.CyvivexContent)
-                return ((Service.CyvivexContent)this).Equals((Service.CyvivexContent)obj);
+                return this.Equals((Service.CyvivexContent)obj);
 
             return false;
         }

@@ -25,7 +25,7 @@ namespace CYVIVEX.Service.DTO.V260
 
         public bool Equals(V260.CyvivexContent toCompare)
         {
-            if (!base.Equals((V240.CyvivexContent)toCompare)) return false;
+            if (!base.Equals(toCompare)) return false;
 
             // GroupRight is compared after the base fields; a null GroupRight equals only null.
             if (GroupRight.HasValue)
