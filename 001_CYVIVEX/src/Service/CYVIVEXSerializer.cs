@@ -900,7 +900,7 @@ namespace CYVIVEX.Service
                 // Created is compared first, then the inherited fields; Created and OriginID are
                 // the only extra fields here, and OriginID is not compared.
                 if (!this.Created == toCompare.Created) return false;
-                else if (!base.Equals((UpdateContentResult)toCompare)) return false;
+                else if (!base.Equals(toCompare)) return false;
 
                 return true;
             }

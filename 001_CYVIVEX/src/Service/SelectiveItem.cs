@@ -47,7 +47,7 @@ namespace CYVIVEX.Service
                 {
                     // With no description property, the plain description text is used as the
                     // value, with no property or meta property behind it.
-                    this.Description = new TypePropertyValue<string>((IBaseProperty)null, (IMetaProperty)null);
+                    this.Description = new TypePropertyValue<string>(null, null);
                     this.Description.Value = selItem.Description;
                 }
             }

@@ -120,7 +120,7 @@ namespace CYVIVEX.Service
         private static Guid? Parse(string value)
         {
             Guid g;
-            return (value != null && Guid.TryParse(value.Trim(), out g)) ? g : (Guid?)null;
+            return (value != null && Guid.TryParse(value.Trim(), out g)) ? g : null;
         }
 
         public override bool Equals(object obj)

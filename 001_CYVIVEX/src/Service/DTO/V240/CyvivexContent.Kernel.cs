@@ -50,7 +50,7 @@ namespace CYVIVEX.Service.DTO.V240
                             hash = (hash ^ c) * 16777619;
                         }
                     }
-                    return (int)(version * 31 + (int)hash);
+                    return version * 31 + (int)hash;
                 }
             }
             set

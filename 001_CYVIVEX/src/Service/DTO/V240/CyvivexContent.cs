@@ -45,7 +45,7 @@ namespace CYVIVEX.Service.DTO.V240
         {
             // Base state must match first, and then both nullable validation fields are checked,
             // where two nulls count as equal.
-            if(!base.Equals((CYVIVEX.Service.CyvivexContent)toCompare))
+            if(!base.Equals(toCompare))
             {
                 return false;
             }

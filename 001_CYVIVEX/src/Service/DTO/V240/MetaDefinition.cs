@@ -34,7 +34,7 @@ namespace CYVIVEX.Service.DTO.V240
         {
             // Only base-class state is compared, because this class declares no members of its
             // own.
-            if(!base.Equals((CYVIVEX.Service.MetaDefinition)toCompare))
+            if(!base.Equals(toCompare))
             {
                 return false;
             }

@@ -47,7 +47,7 @@ namespace CYVIVEX.Service.DTO.V244
 
         public bool Equals(MetaProperty toCompare)
         {
-            if (!base.Equals((CYVIVEX.Service.DTO.V213.MetaProperty)toCompare))
+            if (!base.Equals(toCompare))
                 return false;
             else
             {

@@ -43,7 +43,7 @@ namespace CYVIVEX.Service.DTO.V250
 
         public bool Equals(MetaDefinition toCompare)
         {
-            if (!base.Equals((CYVIVEX.Service.DTO.V240.MetaDefinition)toCompare))
+            if (!base.Equals(toCompare))
                 return false;
             else if (DeleteInfo != toCompare.DeleteInfo)
                 return false;
