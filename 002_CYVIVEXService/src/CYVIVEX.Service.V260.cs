@@ -49,7 +49,7 @@ namespace CYVIVEX.Service
       var info = ExtractHeaderData(WebOperationContext.Current.IncomingRequest.Headers);
       if(info != null)
       {
-        result = (DTO.V223.AuthenticationResult)(DataFactory.CreateAuthenticationResult(DataEvaluator.ConvertToServiceVersion(info.ServiceVersion)));
+        result = DataFactory.CreateAuthenticationResult(DataEvaluator.ConvertToServiceVersion(info.ServiceVersion));
         if(info is TeamAuthenticationWebHeaderData)
         {
           AuthenticateTeam(result, ((TeamAuthenticationWebHeaderData)info));

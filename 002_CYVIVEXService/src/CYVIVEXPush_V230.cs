@@ -49,7 +49,7 @@ namespace CYVIVEX.Service
             if (Admit(token, result))
             {
                 Guid known;
-                Guid? pushID = Guid.TryParse(knownPushStatus, out known) ? known : (Guid?)null;
+                Guid? pushID = Guid.TryParse(knownPushStatus, out known) ? known : null;
                 Guid failed;
                 var failedPushes = arguments != null && arguments.FailedPushes != null
                     ? arguments.FailedPushes.Where(id => Guid.TryParse(id, out failed)).Select(Guid.Parse)

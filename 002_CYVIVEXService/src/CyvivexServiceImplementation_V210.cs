@@ -1413,7 +1413,7 @@ namespace CYVIVEX.Service
                     MetaClass mcUsed = null;
                     if (childMC != null)
                     {
-                        if (context.CreationAllowed((MetaClass)owner.MetaClass,childMC, out mcUsed))
+                        if (context.CreationAllowed(owner.MetaClass,childMC, out mcUsed))
                         {
                             IObjectUpdateInformation toCreate1 = CYVIVEXContent.CreateObjectUpdateInfo(currentSession, dataShipment);
                             // The instance is created from mcUsed, the meta class returned by
@@ -1869,7 +1869,7 @@ namespace CYVIVEX.Service
             }
             if (contentDS != null)
             {
-                int actualversion = ((CyvivexContent)contentDS).Version;
+                int actualversion = contentDS.Version;
 
                 // A changed version sends the full content with its changed children. An unchanged
                 // version with changed descendants sends only UID and version as a path node to

@@ -142,7 +142,7 @@ namespace CYVIVEX.Service.Classes.Tools
                 }
                 if (category == CYVIVEXKernel.cServiceCategory)
                 {
-                    CYVIVEXKernel.LogService(MethodBase.GetCurrentMethod(), -1, (Dictionary<string, object>)null, null);
+                    CYVIVEXKernel.LogService(MethodBase.GetCurrentMethod(), -1, null, null);
                 }
                 if (category == CYVIVEXKernel.cSQLCategory)
                 {
