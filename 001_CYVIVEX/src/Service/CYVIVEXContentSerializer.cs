@@ -109,7 +109,7 @@ namespace CYVIVEX.Service
                     {
                         // Clients older than service version 211 get no PNG icon values; the
                         // property is skipped rather than sent empty.
-                        if (prop.MetaProperty != null && (prop.MetaProperty.PropertyType == CYVIVEX.Kernel.PropertyTypes.ByteStream || prop.MetaProperty.PropertyType == CYVIVEX.Kernel.PropertyTypes.Signature) && (int)version < 211)
+                        if (prop.MetaProperty != null && (prop.MetaProperty.PropertyType == CYVIVEX.Kernel.PropertyTypes.ByteStream || prop.MetaProperty.PropertyType == CYVIVEX.Kernel.PropertyTypes.Signature) && version < ServiceVersions.V211)
                         {
                             continue;
                         }
@@ -183,7 +183,7 @@ namespace CYVIVEX.Service
         {
             if (propertyValue != null && property != null)
             {
-                if ((int)version >= 260)
+                if (version >= ServiceVersions.V260)
                 {
                 }
             }
