@@ -95,8 +95,7 @@ namespace CYVIVEX.Kernel
                 double lat;
                 double lon;
                 double alt;
-                // This must stay equal to SEPARATOR_CHAR, which ToString writes.
-                string[] strArray = value.Split(new char[1] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] strArray = value.Split(new char[1] { SEPARATOR_CHAR }, StringSplitOptions.RemoveEmptyEntries);
                 // Empty entries are dropped, so "1;;2;3" still yields three fields. With fewer
                 // than three fields the indexing throws inside the try and the result is false, as
                 // it is for null input.
