@@ -311,8 +311,7 @@ namespace CYVIVEX.Service
                 {
                     if (value is UInt16)
                     {
-                        UInt16 temp = (UInt16)value;
-                        propertyValue.SetValue((int)temp);
+                        propertyValue.SetValue((int)(UInt16)value);
                         innerSuccess = true;
                     }
                 }
