@@ -82,8 +82,7 @@ namespace CYVIVEX.Abstract.Content
                         // missing group right code becomes null.
                         if (rid != null && item is IRightsRestrictable)
                         {
-                            var s = (IRightsRestrictable)item;
-                            rid.Right = UserRightsUtil.From(s.GroupRight);
+                            rid.Right = UserRightsUtil.From(((IRightsRestrictable)item).GroupRight);
                         }
                     }
                 }
