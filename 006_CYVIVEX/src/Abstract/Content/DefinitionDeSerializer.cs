@@ -9,16 +9,16 @@ namespace CYVIVEX.Abstract.Content
     /// </summary>
     public class DefinitionDeSerializer : Deserializer<Service.MetaDefinition, IMetaDefinition>
     {
-        protected virtual MetaPropertyDeSerializer MetaPropertyDeSeriazler { get; set; }
+        protected virtual MetaPropertyDeSerializer MetaPropertyDeSerializer { get; set; }
 
         public virtual void Initialize(MetaPropertyDeSerializer deSerializer)
         {
-            MetaPropertyDeSeriazler = deSerializer;        
+            MetaPropertyDeSerializer = deSerializer;        
         }
 
         public override bool Initialized()
         {
-            return MetaPropertyDeSeriazler != null && MetaPropertyDeSeriazler.Initialized();
+            return MetaPropertyDeSerializer != null && MetaPropertyDeSerializer.Initialized();
         }
 
         public override IMetaDefinition Deserialize(Service.MetaDefinition definition)
@@ -33,7 +33,7 @@ namespace CYVIVEX.Abstract.Content
                 {
                     foreach (Service.MetaProperty metaprop in definition.MetaProperties)
                     {
-                        IMetaProperty newMetaProp = MetaPropertyDeSeriazler.Deserialize(metaprop);
+                        IMetaProperty newMetaProp = MetaPropertyDeSerializer.Deserialize(metaprop);
                         if (newMetaProp != null)
                         {
                             newMetaDefinition.AddMetaProperty(newMetaProp);
