@@ -273,15 +273,13 @@ namespace CYVIVEX.DataProvider
         /// </param>
         private static bool AreDefaultValuesEqual(CYVIVEX.Service.DefaultValues source, CYVIVEX.Service.DefaultValues compare)
         {
-			// The cast expects GetAllValues to return a List<object>; any other runtime type makes
-			// the cast throw InvalidCastException instead of returning false.
-			List<object> valuesSource = source != null ? (List<object>)source.GetAllValues() : null;
+			List<object> valuesSource = source != null ? source.GetAllValues() : null;
 			// Empty value lists and lists whose first entry is null count as "no value", so a null
 			// DefaultValues, an empty one and one holding only a leading null all compare equal to
 			// each other.
 			bool sourceIsNull = valuesSource == null || !valuesSource.Any () || valuesSource[0] == null;
 
-			List<object> valuesCompare = compare != null ? (List<object>)compare.GetAllValues() : null;
+			List<object> valuesCompare = compare != null ? compare.GetAllValues() : null;
 			bool compareIsNull = valuesCompare == null || !valuesCompare.Any () || valuesCompare[0] == null;
 
             if (sourceIsNull && compareIsNull)

@@ -594,7 +594,7 @@ namespace CYVIVEX.DataProvider
             {
                 foreach (var childGuid in childGuids)
                 {
-                    var newRelation = new ServiceRelation(relationType, (contentItem != null) ? (Guid?)contentItem.UID : null, childGuid, false);
+                    var newRelation = new ServiceRelation(relationType, (contentItem != null) ? contentItem.UID : null, childGuid, false);
 
                     if (!relations.Contains(newRelation))
                     {
@@ -1731,7 +1731,7 @@ namespace CYVIVEX.DataProvider
                     loadingTask.ContinueWith((continuation)
                         =>
                         {
-                        result = Encoding.UTF8.GetBytes(textContent as string);
+                        result = Encoding.UTF8.GetBytes(textContent);
 
                         }).Wait();
                 }

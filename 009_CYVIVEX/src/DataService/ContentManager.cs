@@ -497,7 +497,7 @@ namespace CYVIVEX.DataService
 					(copy as IHasRightDefinition).Right = (original as IHasRightDefinition).Right;
 				}
 
-				var wXcopy = copy as WinXContent;
+				var wXcopy = copy;
 				if (wXcopy != null)
 				{
 					// The cache state comes from the original; the flags below mark the copy as
