@@ -134,10 +134,10 @@ namespace CYVIVEX.DataService
                     case PropertyTypes.Image:
                         // Icon, File and Image all travel as PngIconPropertyValue, so they share
                         // one wire format.
-                        result = new PngIconPropertyValue { Value = (PngIconData)((IProperty<PngIconData>)inputProperty).Value };
+                        result = new PngIconPropertyValue { Value = ((IProperty<PngIconData>)inputProperty).Value };
                         break;
                     case PropertyTypes.FileWithThumbnail:
-                        result = new PngIconPropertyValue { Value = (PngIconData)((IProperty<PngIconData>)inputProperty).Value };
+                        result = new PngIconPropertyValue { Value = ((IProperty<PngIconData>)inputProperty).Value };
                         break;
                     case PropertyTypes.Chart:
                         result = new TypePropertyValue<ChartData> { Value = ((IProperty<ChartData>)inputProperty).Value };

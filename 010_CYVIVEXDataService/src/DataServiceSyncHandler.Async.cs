@@ -295,7 +295,7 @@ namespace CYVIVEX.DataService
 
             // The HTTP headers only apply to calls started inside this scope, so UploadFileAsync
             // must stay within the using block.
-            using (OperationContextScope scope = new OperationContextScope(client.InnerChannel as IContextChannel))
+            using (OperationContextScope scope = new OperationContextScope(client.InnerChannel))
             {
                 HttpRequestMessageProperty requestMessage = new HttpRequestMessageProperty();
                 // The request body holds only the bytes, so app, context, token and document ID

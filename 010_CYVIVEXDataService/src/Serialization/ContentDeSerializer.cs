@@ -46,7 +46,7 @@ namespace CYVIVEX.DataService.Serialization
         protected override IMetaDefinition GetMetaDefinition(Guid metaID)
         {
             // Without a factory no meta definition can be looked up, so null is returned.
-            if (((Deserializer<CyvivexContent, IContent>)this).Initialized())
+            if (this.Initialized())
             {
                 return this.m_factory.GetExistingMetaDefinitionInstance(metaID);
             }
