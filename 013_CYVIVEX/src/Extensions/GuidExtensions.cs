@@ -52,7 +52,7 @@ namespace CYVIVEX.Extensions
         {
             Guid guid;
             // Null, empty or malformed input returns null rather than throwing.
-            return !Guid.TryParse(str, out guid) ? null : (Guid?) guid;
+            return !Guid.TryParse(str, out guid) ? null : guid;
         }
 
         /// <summary>
