@@ -29,7 +29,7 @@ namespace CYVIVEX.Extensions
         public static Guid? ToNullableGuid(this string str)
         {
             Guid guid;
-            return !Guid.TryParse(str, out guid) ? null : (Guid?)guid;
+            return !Guid.TryParse(str, out guid) ? null : guid;
         }
 
         /// <summary>
