@@ -273,7 +273,7 @@ namespace CYVIVEX.SyncHandler.Classes
             {
                 DocumentsDownloaded = tracker.DocumentsDownloaded,
                 DocumentsToDownload = tracker.DocumentsToDownload,
-                FileLogger = (FileLogger)tracker.Logger
+                FileLogger = tracker.Logger
             };
 
             ProviderOnBranchDocumentsDownloaded(args);

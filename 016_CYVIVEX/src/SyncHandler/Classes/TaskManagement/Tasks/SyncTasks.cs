@@ -27,7 +27,7 @@ namespace CYVIVEX.SyncHandler.Classes.TaskManagement.Tasks
 
         protected override IResponseContent InternalExecute()
         {
-            IWinXContent objectToCommit = SyncManager?.DataProvider?.GetLocalContentObject(ContentToCommit) as IWinXContent;
+            IWinXContent objectToCommit = SyncManager?.DataProvider?.GetLocalContentObject(ContentToCommit);
             if (objectToCommit != null && objectToCommit.IsNewInstance)
             {
                 objectToCommit.OnCommitStarted();
@@ -65,7 +65,7 @@ namespace CYVIVEX.SyncHandler.Classes.TaskManagement.Tasks
             // Ids that no longer resolve locally, or that have no pending changes, are skipped.
             foreach(Guid contentId in ContentToCommit)
             {
-                IWinXContent dirtyContent = SyncManager?.DataProvider?.GetLocalContentObject(contentId) as IWinXContent;
+                IWinXContent dirtyContent = SyncManager?.DataProvider?.GetLocalContentObject(contentId);
                 if (dirtyContent != null && dirtyContent.HasUncommittedChanges())
                 {
                     dirtyContent.OnCommitStarted();
