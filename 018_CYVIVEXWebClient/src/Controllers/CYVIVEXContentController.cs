@@ -83,10 +83,8 @@ namespace CYVIVEX.WebClient.Controllers
                 double? val = 0;
                 DateTime? timestamp;
                 string unit = "";
-                // The cast requires the progress-reporting classification to implement
-                // IMeasurementTaskClassification; otherwise InvalidCastException. If no current
-                // value exists, ReportedValue and ReportedValueUnit stay unset.
-                if (((IMeasurementTaskClassification)valueReportingClassification).TryGetCurrentValue(content, out val, out timestamp, out unit))
+                // If no current value exists, ReportedValue and ReportedValueUnit stay unset.
+                if (valueReportingClassification.TryGetCurrentValue(content, out val, out timestamp, out unit))
                 {
                     model.ReportedValue = val;
                     model.ReportedValueUnit = unit;

@@ -376,7 +376,7 @@ namespace CYVIVEX.WebClient.Controllers
                     if (queryEval == null || (queryEval != null && queryEval == false)) {
                         if(DirectEditGuids.Contains(uid.Value))
                         {
-                            return RedirectToAction("../CYVIVEXPropertyList/Edit", new { uid = (System.Guid?)uid, isNewContent = false, parentUid = (System.Guid?)uid });
+                            return RedirectToAction("../CYVIVEXPropertyList/Edit", new { uid = uid, isNewContent = false, parentUid = uid });
                         }
 
                     }
@@ -400,9 +400,9 @@ namespace CYVIVEX.WebClient.Controllers
                 #region Check and Redirect To Properties
                 if (checkShowProperties.HasValue && checkShowProperties.Value) {
                     if (queryEval == null || (queryEval != null && queryEval == false)) {
-                        if (model != null && model.Owner != null && ((IClassification)SessionDataProvider.GetClassificationManager().GetShowPropertiesClassification()).FullfilledBy(model.Owner))
+                        if (model != null && model.Owner != null && SessionDataProvider.GetClassificationManager().GetShowPropertiesClassification().FullfilledBy(model.Owner))
                         {
-                            return RedirectToAction("../CYVIVEXPropertyList/Edit", new { uid = (System.Guid?)uid, isNewContent = false, parentUid = (System.Guid?)uid });
+                            return RedirectToAction("../CYVIVEXPropertyList/Edit", new { uid = uid, isNewContent = false, parentUid = uid });
                         }
                     }
                 }
@@ -613,8 +613,8 @@ namespace CYVIVEX.WebClient.Controllers
                 }
 
                 if (propToSet is IProperty<double?>) {
-                    ((propToSet as IProperty<double?>) as IPropertyValueAccessor<double?>).Value = reportedValue;
-                    (propToSet as IProperty).ValidationTS = DateTime.Now;
+                    (propToSet as IProperty<double?>).Value = reportedValue;
+                    propToSet.ValidationTS = DateTime.Now;
                     if (await Commit(content) && parentUid.HasValue) {
                         CYVIVEXContentListViewModel model = await GenerateModel(parentUid.Value);
                         if (model != null) {
@@ -641,8 +641,8 @@ namespace CYVIVEX.WebClient.Controllers
                 }
 
                 if (propToSet is IProperty<Boolean?>) {
-                    ((propToSet as IProperty<Boolean?>) as IPropertyValueAccessor<Boolean?>).Value = reportedValue;
-                    (propToSet as IProperty).ValidationTS = DateTime.Now;
+                    (propToSet as IProperty<Boolean?>).Value = reportedValue;
+                    propToSet.ValidationTS = DateTime.Now;
                     if (await Commit(content) && parentUid.HasValue) {
                         CYVIVEXDynamicContentListViewModel model = new CYVIVEXDynamicContentListViewModel(await GenerateModel(parentUid.Value));
                         if (model != null) {
@@ -814,7 +814,7 @@ namespace CYVIVEX.WebClient.Controllers
         {
             if (uid.HasValue)
             {
-                return RedirectToAction("EditTask", "CYVIVEXPropertyList", new { uid = (System.Guid?)uid, isNewContent = false, parentUid = (System.Guid?)parentUid });
+                return RedirectToAction("EditTask", "CYVIVEXPropertyList", new { uid = uid, isNewContent = false, parentUid = parentUid });
             }
 
             //No OwnerUID given use root View.
@@ -830,7 +830,7 @@ namespace CYVIVEX.WebClient.Controllers
                 if (c != null) {
                     IProperty p = c.Properties.FirstOrDefault(a => a.ID.Equals(propertyId) && a.MetaProperty.PropertyType == PropertyTypes.ptBool && a.MetaProperty.Lockstatus == LockStatus.lsNone);
                     if (p is IProperty<bool?>) {
-                        ((p as IProperty<bool?>) as IPropertyValueAccessor<bool?>).Value = value;
+                        (p as IProperty<bool?>).Value = value;
                     }
 
                     await Commit(c);
@@ -878,7 +878,7 @@ namespace CYVIVEX.WebClient.Controllers
                 IProperty p = c.Properties.FirstOrDefault(a => a.ID == refId
                     && a.MetaProperty.PropertyType == PropertyTypes.ptRef && a.MetaProperty.Lockstatus == LockStatus.lsNone);
                 if (p is IProperty<Guid?>) {
-                    ((p as IProperty<Guid?>) as IPropertyValueAccessor<Guid?>).Value = default(System.Guid?);
+                    (p as IProperty<Guid?>).Value = default(System.Guid?);
                 }
 
                 await Commit(c);
@@ -907,7 +907,7 @@ namespace CYVIVEX.WebClient.Controllers
                     if (taskContent != null) { await taskContent; docContents = SessionDataProvider.GetNextContentLevel(uid.Value, null, true); }
                     if (docContents != null) {
                         foreach (IWinXContent docContent in docContents) {
-                            if (docContent != null && docCls != null && ((IClassification)docCls).FullfilledBy(docContent)) {
+                            if (docContent != null && docCls != null && docCls.FullfilledBy(docContent)) {
                                 await SendDocumentResponse(docContent, true);
                                 return null;
                             }
@@ -1148,12 +1148,12 @@ namespace CYVIVEX.WebClient.Controllers
                         model.SortCriterionMetaPropertyUID = sortingMetaPropertyUID;
                         if (propertySortDirection.Value == ListSortDirection.Ascending)
                         {
-                            model.ContentItems = model.ContentItems.OrderBy(c => (object)(c.SortingAttribute)).ToList();
+                            model.ContentItems = model.ContentItems.OrderBy(c => c.SortingAttribute).ToList();
                             model.PropertySortDirection = ListSortDirection.Ascending;
                         }
                         else
                         {
-                            model.ContentItems = model.ContentItems.OrderByDescending(c => (object)(c.SortingAttribute)).ToList();
+                            model.ContentItems = model.ContentItems.OrderByDescending(c => c.SortingAttribute).ToList();
                             model.PropertySortDirection = ListSortDirection.Descending;
                         }
                     }
@@ -1230,7 +1230,7 @@ namespace CYVIVEX.WebClient.Controllers
 
                 }
 
-                model.OwnerIsThumbnailedFileDocument = ((IClassification)SessionDataProvider.GetClassificationManager().GetFileDocumentClassification()).FullfilledBy(model.Owner);
+                model.OwnerIsThumbnailedFileDocument = SessionDataProvider.GetClassificationManager().GetFileDocumentClassification().FullfilledBy(model.Owner);
 
                 model.NavigationRouteItems = (await NavigationMemory.GetBackRouteContent(model.Owner.UID)).Reverse<NavigationInfo>().ToList();
             }
