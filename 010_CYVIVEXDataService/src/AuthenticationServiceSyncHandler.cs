@@ -166,7 +166,7 @@ namespace CYVIVEX.DataService
 				// Success needs a non-null result, no transport error and error code 0; only then
 				// is the stored token replaced, so a failed renewal keeps the old one.
 				if (result.Result.Authenticate_V223Result != null &&
-					result.Error == null && result.Result.Authenticate_V223Result.ErrorCode == 0)
+					result.Error == null && result.Result.Authenticate_V223Result.ErrorCode == (int)Service.DTO.V223.AuthenticationErrorCode.NoError)
 				{
 					loginResult.Type = LoginResultType.Success;
 					Token = result.Result.Authenticate_V223Result.Token;
