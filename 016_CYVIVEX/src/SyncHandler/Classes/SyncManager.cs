@@ -1170,7 +1170,7 @@ namespace CYVIVEX.SyncHandler.Classes
                     var changes = dict[id];
 
                     // delete missing
-                    bool remday = false;
+                    bool markedForRemoval = false;
                     foreach (var change in changes)
                     {
                         if (change.Type == ServiceRelationType.Any)
@@ -1189,44 +1189,44 @@ namespace CYVIVEX.SyncHandler.Classes
                                 if (!list.Contains(idValue)) list.Add(idValue);
                             }
 
-                            if (!remday)
+                            if (!markedForRemoval)
                             {
                                 // Only losing a parent (or a root or infrastructure entry) marks
                                 // the object for removal. Losing a child never does.
-                                remday = (!parent) && change.IsDeleted;
+                                markedForRemoval = (!parent) && change.IsDeleted;
                             }
                         }
                         else if (change.Type == ServiceRelationType.Root)
                         {
                             DataProvider.ModifyLocalRootList(change.Child.Value, !change.IsDeleted);
 
-                            if (!remday)
+                            if (!markedForRemoval)
                             {
-                                remday = change.IsDeleted;
+                                markedForRemoval = change.IsDeleted;
                             }
                         }
                         else if (change.Type == ServiceRelationType.Infrastructure)
                         {
                             DataProvider.ModifyLocalInfrastructureList(change.Child.Value, !change.IsDeleted);
 
-                            if (!remday)
+                            if (!markedForRemoval)
                             {
-                                remday = change.IsDeleted;
+                                markedForRemoval = change.IsDeleted;
                             }
                         }
                     }
 
                     // Removal happens only when no parents are left and the object is neither a
                     // root nor an infrastructure object; an object that still has a parent is
-                    // never removed here. Note that when parents remain, remday is cleared.
-                    if (remday)
+                    // never removed here. Note that when parents remain, markedForRemoval is cleared.
+                    if (markedForRemoval)
                     {
-                        remday = local.ParentUIDs.Count == 0 && !DataProvider.IsRootObject(local) && !DataProvider.IsInfrastructureObject(local);
+                        markedForRemoval = local.ParentUIDs.Count == 0 && !DataProvider.IsRootObject(local) && !DataProvider.IsInfrastructureObject(local);
                     }
 
                     //make sure that not remove if appair one time in the save list!!
                     IWinXContent exists = null;
-                    if (remday)
+                    if (markedForRemoval)
                     {
                         if (!removeWithEvent.TryGetValue(local.UID, out exists) || exists == null)
                         {
