@@ -89,27 +89,27 @@ namespace CYVIVEX.Library.Classes
 		/// </summary>
 		public async Task CheckForCreatedDocuments()
 		{
-			IList<IFileItem> lofflineFiles = null, lfilesFiles = null;
+			IList<IFileItem> offlineFiles = null, newFiles = null;
 			if (m_localStorage != null)
 			{
-				lofflineFiles = await m_localStorage.GetFileList(GetDocFolderName(DocStorageType.Offline), StorageType.LocalStorage);
-				lfilesFiles = await m_localStorage.GetFileList(NEWFILES_FOLDER, StorageType.PublicLibrary);
+				offlineFiles = await m_localStorage.GetFileList(GetDocFolderName(DocStorageType.Offline), StorageType.LocalStorage);
+				newFiles = await m_localStorage.GetFileList(NEWFILES_FOLDER, StorageType.PublicLibrary);
 			}
 
 			var fileItemsList = new List<IFileItem>();
-			if (lofflineFiles != null)
-				fileItemsList.AddRange(lofflineFiles);
-			if (lfilesFiles != null)
-				fileItemsList.AddRange(lfilesFiles);
+			if (offlineFiles != null)
+				fileItemsList.AddRange(offlineFiles);
+			if (newFiles != null)
+				fileItemsList.AddRange(newFiles);
 
-			var nwlst = new List<Guid>();
+			var foundUids = new List<Guid>();
 			foreach (var fileItem in fileItemsList)
 			{
 				try
 				{
 					var guid = GetGuidFromFileName(fileItem.FileName);
 					if(IsValidDocument(guid))
-						nwlst.Add(guid);
+						foundUids.Add(guid);
 				}
 				catch (Exception e1)
 				{
@@ -117,12 +117,12 @@ namespace CYVIVEX.Library.Classes
 				}
 			}
 			// An empty scan leaves the existing set untouched rather than clearing it.
-			if (nwlst.Count > 0)
+			if (foundUids.Count > 0)
 			{
 				lock (locker)
 				{
 					created.Clear();
-					created.UnionWith(nwlst);
+					created.UnionWith(foundUids);
 				}
 			}
 		}
