@@ -75,11 +75,11 @@ namespace CYVIVEX.Kernel.Scanning.Marker
 		/// </summary>
 		public override bool Equals(object obj)
 		{
-			var UIDMarker = obj as AuthenticationMarker;
-			return (UIDMarker != null)
-			       && (UIDMarker.ID != null)
+			var idMarker = obj as AuthenticationMarker;
+			return (idMarker != null)
+			       && (idMarker.ID != null)
 			       && (this.ID != null)
-			       && UIDMarker.ID.Equals(this.ID);
+			       && idMarker.ID.Equals(this.ID);
 		}
 
 		/// <summary>

@@ -56,11 +56,11 @@ namespace CYVIVEX.Kernel.Scanning.Marker
 		/// </summary>
 		public override bool Equals(object obj)
 		{
-			var tagID = obj as IdMarker;
-			return (tagID != null)
-				&& (tagID.ID != null)
+			var idMarker = obj as IdMarker;
+			return (idMarker != null)
+				&& (idMarker.ID != null)
 				&& (this.ID != null)
-				&& tagID.ID.Equals(this.ID);
+				&& idMarker.ID.Equals(this.ID);
 		}
 
 		public override int GetHashCode()
