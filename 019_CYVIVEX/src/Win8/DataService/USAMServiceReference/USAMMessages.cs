@@ -1,6 +1,6 @@
 namespace CYVIVEX.Win8.DataService.USAMServiceReference {
     // Message contracts of the USAM operations (wrapper names as the service publishes them), besides those in Reference.cs and
-    // Reference.2.cs: the bare wrappers the generated client names.
+    // Reference.RegisterSessionV250.cs: the bare wrappers the generated client names.
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
