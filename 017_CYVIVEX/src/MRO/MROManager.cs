@@ -46,7 +46,7 @@ namespace CYVIVEX.MRO
 
         public void ResetTask(IWinXContent task)
         {
-            var taskCls = (ITaskClassification)GetTaskClassification(task);
+            var taskCls = GetTaskClassification(task);
             if (taskCls != null && taskCls.FullfilledBy(task))
                 taskCls.ResetTask(task);
         }

@@ -160,12 +160,12 @@ namespace CYVIVEX.Redlining
                         // Objects that are not IWinXContent are dropped and null is returned.
                         if (redlinedDocObject != null && redlinedDocObject is IWinXContent)
                         {
-                            (redlinedDocObject as IWinXContent).IsNewInstance = true;
+                            redlinedDocObject.IsNewInstance = true;
                             // File type is set before the display texts; neither step depends on
                             // the other's result.
-                            this.SetDocumentTypeOnNewRedlineDoc(redlinedDocObject as IWinXContent, content);
-                            this.SetDisplayTextsOnNewRedlineDoc(redlinedDocObject as IWinXContent, content);
-                            return redlinedDocObject as IWinXContent;
+                            this.SetDocumentTypeOnNewRedlineDoc(redlinedDocObject, content);
+                            this.SetDisplayTextsOnNewRedlineDoc(redlinedDocObject, content);
+                            return redlinedDocObject;
                         }
                     }
                 }

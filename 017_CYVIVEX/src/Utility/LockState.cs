@@ -112,13 +112,13 @@ namespace CYVIVEX.Utility
         /// </summary>
         private bool IsTemplatableDataLocked(IWinXContent content)
         {
-            var isTemplate = TemplatableDataClassification?.GetIsTemplate((IContent)content);
+            var isTemplate = TemplatableDataClassification?.GetIsTemplate(content);
             if(isTemplate == null || !isTemplate.Value)
             {
                 return false;
             }
 
-            return !TemplatableDataClassification?.IsEditable((IContent)content) ?? false;
+            return !TemplatableDataClassification?.IsEditable(content) ?? false;
         }
 
         private IDataProvider DataProvider 

@@ -68,7 +68,7 @@ namespace CYVIVEX.Utility
                     // counts of at most 2, never 3.
                     if (lockable != null && lockable.Content != null && !lockable.IsLocked)
                     {
-                        foreach (IProperty p in ((IContent)lockable.Content).Properties)
+                        foreach (IProperty p in lockable.Content.Properties)
                         {
                             if (IsEditable(p))
                             {

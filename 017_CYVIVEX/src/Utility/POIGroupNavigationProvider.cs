@@ -122,7 +122,7 @@ namespace CYVIVEX.Utility
                     IWinXContent lowestLevel = null;
                     int lowestPositiveLevel = int.MaxValue;
                     int highestNegativeLevel = int.MinValue;
-                    var objs = mProvider.GetContentObjects(levelClass as ICollectableClassification);
+                    var objs = mProvider.GetContentObjects(levelClass);
                     if (objs != null)
                     {
                         foreach (var obj in objs)
@@ -371,7 +371,7 @@ namespace CYVIVEX.Utility
         public IWinXContent GetPOIGroup(Guid id)
         {
             var poiGroupClass = mProvider.GetClassificationManager().GetPOIGroupClassification();
-            var objs = mProvider.GetContentObjects(poiGroupClass as ICollectableClassification);
+            var objs = mProvider.GetContentObjects(poiGroupClass);
             if (objs != null)
             {
                 foreach (var obj in objs)

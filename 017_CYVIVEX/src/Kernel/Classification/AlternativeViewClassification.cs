@@ -73,7 +73,7 @@ namespace CYVIVEX.Kernel.Classification
                 // UIDs whose content object is no longer available are skipped.
                 if (contentobject != null)
                 {
-                    IWinXContent content = contentobject as IWinXContent;
+                    IWinXContent content = contentobject;
                     Guid parentId;
                     if (this.TryGetParentUid(content, out parentId) && parentId == parent.UID)
                     {

@@ -94,7 +94,7 @@ namespace CYVIVEX.Kernel.Classification
                                 // than failing the cast.
                                 if (item is ISelectiveItem<string>)
                                 {
-                                    possibleFileExtensions.Add((item as ISelectiveItem<string>).Value);
+                                    possibleFileExtensions.Add(item.Value);
                                 }
                             }
                         }

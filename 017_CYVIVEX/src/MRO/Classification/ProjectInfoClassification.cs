@@ -37,7 +37,7 @@ namespace CYVIVEX.MRO.Classification
             Guid[] instanceIDs = GetProjectClassification().Instances();
             if (instanceIDs != null && instanceIDs.Length > 0)
             {
-                return GetProjectClassification().TryGetStartDate((IContent)Kernel.Kernel.GetDataProvider(SessionId).GetLocalContentObject(instanceIDs[0]), out date);
+                return GetProjectClassification().TryGetStartDate(Kernel.Kernel.GetDataProvider(SessionId).GetLocalContentObject(instanceIDs[0]), out date);
             }
             // Here date is DateTime.MinValue with false, not null, unlike the pass-through getters
             // below.
@@ -50,7 +50,7 @@ namespace CYVIVEX.MRO.Classification
             Guid[] instanceIDs = GetProjectClassification().Instances();
             if (instanceIDs != null && instanceIDs.Length > 0)
             {
-                return GetProjectClassification().TryGetEndDate((IContent)Kernel.Kernel.GetDataProvider(SessionId).GetLocalContentObject(instanceIDs[0]), out date);
+                return GetProjectClassification().TryGetEndDate(Kernel.Kernel.GetDataProvider(SessionId).GetLocalContentObject(instanceIDs[0]), out date);
             }
             date = default(DateTime);
             return false;

@@ -76,7 +76,7 @@ namespace CYVIVEX.MRO.Classification
                     {
                         // Each predecessor is judged by its own classification, so a check
                         // predecessor must hold true and not merely be validated.
-                        if (!Kernel.Kernel.ClassificationManager.GetTaskClassification(predecssor).TaskIsFinished((IContent)predecssor))
+                        if (!Kernel.Kernel.ClassificationManager.GetTaskClassification(predecssor).TaskIsFinished(predecssor))
                         {
                             return true;
                         }

@@ -80,7 +80,7 @@ namespace CYVIVEX.MRO.Classification
                     {
                         return prop;
                     }
-                    else if (result == null && prop.MetaProperty.NeedsValidation && (LockStatus)prop.MetaProperty.Lockstatus == LockStatus.In)
+                    else if (result == null && prop.MetaProperty.NeedsValidation && prop.MetaProperty.Lockstatus == LockStatus.In)
                     {
                         result = prop;
                     }

@@ -127,7 +127,7 @@ namespace CYVIVEX.Utility.HierarchyFiltering.Settings
         {
             get
             {
-                return Settings.Count == 0 ? (int?)null : CalculateHash();
+                return Settings.Count == 0 ? null : CalculateHash();
             }
         }
 
