@@ -231,7 +231,7 @@ namespace CYVIVEX.WinX.DataService
             // The scope must stay open until Authenticate_V223Async has been called, so the
             // headers are attached to that outgoing message; the returned task completes later,
             // after the scope is disposed.
-            using (new OperationContextScope((IContextChannel)client.InnerChannel))
+            using (new OperationContextScope(client.InnerChannel))
             {
                 HttpRequestMessageProperty httpRequestProperty = new HttpRequestMessageProperty();
                 httpRequestProperty.Headers[DEVICE_NAME_HEADER] = device;

@@ -280,7 +280,7 @@ namespace CYVIVEX.WinX.DataService
             client.UploadFileCompleted += handler;
             // The headers attach only to messages sent inside this scope. Because of that, the
             // Async call must stay within the using block.
-            using (new OperationContextScope((IContextChannel)client.InnerChannel))
+            using (new OperationContextScope(client.InnerChannel))
             {
                 HttpRequestMessageProperty requestProperty = new HttpRequestMessageProperty();
                 requestProperty.Headers[APP_HEADER] = app;
