@@ -40,7 +40,7 @@ namespace CYVIVEX.Kernel.Scanning
 
                 //reduce the probability when the common subsequence covers only a small part
                 //of the crosschecked text
-                float threshold = (float)Math.Sqrt(Math.Sqrt((double)(lcs.Length) / (double)compareValue.Length));
+                float threshold = (float)Math.Sqrt(Math.Sqrt((double)(lcs.Length) / compareValue.Length));
 
                 //only reduce probability below 100% - never over 100%
                 if (threshold < 1)

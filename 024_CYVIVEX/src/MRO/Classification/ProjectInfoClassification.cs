@@ -38,13 +38,11 @@ namespace CYVIVEX.MRO.Classification
         {
             IProjectClassification projectClassification = GetProjectClassification();
 
-            // The project classification is assumed to be collectable; otherwise the cast yields
-            // null and the call throws.
-            Guid[] allInstances = (projectClassification as ICollectableClassification).Instances();
+            Guid[] allInstances = projectClassification.Instances();
             if (allInstances != null && allInstances.Length > 0)
             {
                 return GetProjectClassification().TryGetStartDate(
-                    (IContent)Kernel.Kernel.DataProvider.GetLocalContentObject(allInstances[0]), out date);
+                    Kernel.Kernel.DataProvider.GetLocalContentObject(allInstances[0]), out date);
             }
             else
             {
@@ -64,11 +62,11 @@ namespace CYVIVEX.MRO.Classification
         {
             IProjectClassification projectClassification = GetProjectClassification();
 
-            Guid[] allInstances = (projectClassification as ICollectableClassification).Instances();
+            Guid[] allInstances = projectClassification.Instances();
             if (allInstances != null && allInstances.Length > 0)
             {
                 return GetProjectClassification().TryGetEndDate(
-                    (IContent)Kernel.Kernel.DataProvider.GetLocalContentObject(allInstances[0]), out date);
+                    Kernel.Kernel.DataProvider.GetLocalContentObject(allInstances[0]), out date);
             }
             else
             {

@@ -129,14 +129,14 @@ namespace CYVIVEX.WinX.Redlining
 
 						if (redlineDocBaseContent != null && redlineDocBaseContent is IWinXContent)
 						{
-							(redlineDocBaseContent as IWinXContent).IsNewContentUI = true;
+							redlineDocBaseContent.IsNewContentUI = true;
 
 
-							SetDocumentTypeOnNewRedlineDoc(redlineDocBaseContent as IWinXContent, content);
+							SetDocumentTypeOnNewRedlineDoc(redlineDocBaseContent, content);
 
-							SetDisplayTextsOnNewRedlineDoc(redlineDocBaseContent as IWinXContent, content);
+							SetDisplayTextsOnNewRedlineDoc(redlineDocBaseContent, content);
 
-							return redlineDocBaseContent as IWinXContent;
+							return redlineDocBaseContent;
 						}
 					}
 				}

@@ -131,7 +131,7 @@ namespace CYVIVEX.WinX.Utility
             var buildingID = POIGroupID(building);
             if (buildingID.HasValue)
             {
-                IBuildingLevelClassification blClass = mProvider.GetClassificationManager().GetBuildingLevelClassification() as IBuildingLevelClassification;
+                IBuildingLevelClassification blClass = mProvider.GetClassificationManager().GetBuildingLevelClassification();
                 if (blClass != null)
                 {
                     IWinXContent pos_result = null;
