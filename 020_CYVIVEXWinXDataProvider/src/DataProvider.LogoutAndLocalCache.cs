@@ -202,7 +202,7 @@ namespace CYVIVEX.WinX.DataProvider
                 if (m_currentSyncHandlerSettings != null)
                 {
 
-                    ((ISyncHandlerDataProviderRequest)m_liveValueSyncHandler).Initialize(m_currentSyncHandlerSettings, m_objectFactory, false);
+                    m_liveValueSyncHandler.Initialize(m_currentSyncHandlerSettings, m_objectFactory, false);
                     DoLiveValueDataProviderLogin();
                 }
                 else
@@ -219,7 +219,7 @@ namespace CYVIVEX.WinX.DataProvider
             {
                 try
                 {
-                    ((ISyncHandlerDataProviderRequest)m_liveValueSyncHandler).Login(Kernel.Kernel.AuthenticationManager.UserCredentials.Credentials, Kernel.Kernel.AuthenticationManager.UserCredentials.IsTeam);
+                    m_liveValueSyncHandler.Login(Kernel.Kernel.AuthenticationManager.UserCredentials.Credentials, Kernel.Kernel.AuthenticationManager.UserCredentials.IsTeam);
                 }
                 catch
                 {

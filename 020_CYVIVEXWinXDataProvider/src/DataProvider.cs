@@ -718,7 +718,7 @@ namespace CYVIVEX.WinX.DataProvider
                     // Infrastructure.
                     ServiceRelation serviceRelation = new ServiceRelation(
                         takeContentTypeFromTable,
-                        (winXContent != null ? (Guid?)winXContent.UID : null),
+                        (winXContent != null ? winXContent.UID : null),
                         childUID,
                         false);
 
