@@ -283,9 +283,7 @@ namespace CYVIVEX.Kernel.Scanning
 
                 lock (onlineSearchLock)
                 {
-                    var tmpAwaitTask = ((DataProviderContentResult)e).Sender;
-
-                    cont = (tmpAwaitTask == awaitedTaskUID);
+                    cont = (((DataProviderContentResult)e).Sender == awaitedTaskUID);
 
                     if (cont)
                         awaitedTaskUID = null;
