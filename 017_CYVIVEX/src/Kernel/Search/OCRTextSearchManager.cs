@@ -8,7 +8,7 @@ namespace CYVIVEX.Kernel.Search
 {
 	public class OCRTextSearchManager : LCSSearchManager
 	{
-	    public OCRTextSearchManager(IDataProvider provider, int probabilityThreshold = 75) : base(provider, probabilityThreshold) { }
+	    public OCRTextSearchManager(IDataProvider provider, int probabilityThreshold = DEFAULT_PROBABIILITY_THRESHOLD) : base(provider, probabilityThreshold) { }
 
         /// <summary>
         /// Always false, keeping OCR matches to locally held data.

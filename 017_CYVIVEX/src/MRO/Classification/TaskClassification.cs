@@ -94,7 +94,7 @@ namespace CYVIVEX.MRO.Classification
             if (TaskRelevantProperty(task) != null)
 			{
 				// Binary progress: 100 when finished, 0 otherwise, never partial.
-				progress = TaskIsFinished(task) ? 100 : 0;
+				progress = TaskIsFinished(task) ? MROManager.PROGRESS_FINISHED : 0;
 				return true;
 			}
 		    progress = null;
