@@ -9,7 +9,7 @@ namespace CYVIVEX.Kernel.Scanning
     public class OCRTextSearchManager : LCSSearchManager
     {
 
-        public OCRTextSearchManager(IDataProvider provider, int probabilityThreshold = 75)
+        public OCRTextSearchManager(IDataProvider provider, int probabilityThreshold = DEFAULT_PROBABIILITY_THRESHOLD)
             : base(provider, probabilityThreshold)
         {
         }

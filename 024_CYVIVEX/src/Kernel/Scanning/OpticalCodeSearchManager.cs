@@ -100,7 +100,7 @@ namespace CYVIVEX.Kernel.Scanning
             {
                 if (text.Equals(compareValue))
                 {
-                    probability = 100;
+                    probability = PROBABILITY_MAX;
                     return true;
                 }
             }
@@ -299,7 +299,7 @@ namespace CYVIVEX.Kernel.Scanning
 
                         foreach (Lib.IWinXContent result in ((DataProviderContentResult)e).ResultList)
                         {
-                            SearchResult searchResult = new SearchResult(result, 100);
+                            SearchResult searchResult = new SearchResult(result, PROBABILITY_MAX);
                             // SearchResult equality compares content UIDs, so an object already
                             // found by the QR pass is not added again by the barcode pass.
                             if (!OnlineResult.Contains(searchResult))

@@ -89,7 +89,7 @@ namespace CYVIVEX.Kernel.Scanning
             {
                 if (text.Equals(compareValue))
                 {
-                    probability = 100;
+                    probability = PROBABILITY_MAX;
                     return true;
                 }
             }
@@ -252,7 +252,7 @@ namespace CYVIVEX.Kernel.Scanning
                         foreach (var content in (e as DataProviderContentResult).ResultList)
                         {
                             //rough compare
-                            var ix = new SearchResult(content, 100);
+                            var ix = new SearchResult(content, PROBABILITY_MAX);
                             if (!OnlineResult.Contains(ix))
                             {
                                 if (query == null || content.UID != query.UID)

@@ -80,7 +80,7 @@ namespace CYVIVEX.MRO.Classification
 			IProperty prop = TaskRelevantProperty(task);
 			if (prop != null)
 			{
-                progress = (TaskIsFinished(task)) ? 100 : 0;
+                progress = (TaskIsFinished(task)) ? WinX.MRO.MROManager.PROGRESS_FINISHED : 0;
 				return true;
 			}
 			else
