@@ -39,7 +39,7 @@ namespace CYVIVEX.WinX.DataProvider
             // upgrade.
             int? databaseVersion = m_contentDatabaseService.GetDatabaseVersion();
             IsDatabaseUpdateNecessary = !databaseVersion.HasValue ||
-                                        databaseVersion.Value < 254;
+                                        databaseVersion.Value < _254_LazyLoading;
             // The second argument is true only when no upgrade is pending. With an outdated
             // database, objects load without that option, so the marked properties can be rebuilt
             // afterwards.
@@ -104,7 +104,7 @@ namespace CYVIVEX.WinX.DataProvider
                     }
                     else
                         // tell the kernel that the database version is the newest one.
-                        m_contentDatabaseService.SetDatabaseVersion(254);
+                        m_contentDatabaseService.SetDatabaseVersion(_254_LazyLoading);
 
 
 
@@ -125,7 +125,7 @@ namespace CYVIVEX.WinX.DataProvider
             // update.
             int? databaseVersion = m_contentDatabaseService.GetDatabaseVersion();
             IsDatabaseUpdateNecessary = !databaseVersion.HasValue ||
-                                        databaseVersion.Value < 254;
+                                        databaseVersion.Value < _254_LazyLoading;
             List<Guid> uids = new List<Guid>();
 
             // get all UIDs of uncommitted documents and infrastructure objects.
