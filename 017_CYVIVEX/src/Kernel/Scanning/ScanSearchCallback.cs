@@ -213,7 +213,7 @@ namespace CYVIVEX.Kernel.Scanning
                 return false;
             }
 
-            foreach (SearchMatch ssm in result1)
+            foreach (SearchMatch match1 in result1)
             {
                 bool result = false;
                 int index = 0;
@@ -221,14 +221,14 @@ namespace CYVIVEX.Kernel.Scanning
 
                 while (index < result2.Count && !willBreak)
                 {
-                    SearchMatch avp = result2[index];
+                    SearchMatch match2 = result2[index];
 
                     // Matching stops at the first entry with the same UID; a Version mismatch
                     // there makes the lists unequal even if a later entry would match.
-                    willBreak = ssm.Object != null && avp.Object != null && ssm.Object.UID.Equals(avp.Object.UID);
+                    willBreak = match1.Object != null && match2.Object != null && match1.Object.UID.Equals(match2.Object.UID);
                     if (willBreak)
                     {
-                        result = ssm.Object.Version == avp.Object.Version;
+                        result = match1.Object.Version == match2.Object.Version;
                     }
 
                     index++;
