@@ -269,9 +269,9 @@ namespace CYVIVEX.WinX.DataProvider
 
             // Content-filter and metadata worker threads start only after the cache holds the
             // data, one per processor.
-            var wgp = SingleContentManager.Instance;
-            wgp.StartThreadingContentFilter((uint)Environment.ProcessorCount);
-            wgp.StartThreadingMetadata((uint) Environment.ProcessorCount);
+            var singleContentManager = SingleContentManager.Instance;
+            singleContentManager.StartThreadingContentFilter((uint)Environment.ProcessorCount);
+            singleContentManager.StartThreadingMetadata((uint) Environment.ProcessorCount);
         }
 
         protected virtual async Task LoadFullDataFromLocalDB()
