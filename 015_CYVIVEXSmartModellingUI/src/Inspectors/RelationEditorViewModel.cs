@@ -119,7 +119,7 @@ namespace CYVIVEX.SmartModelling.UI.Inspectors
                 if (Context is RelationInstanceConnectionViewModel)
                     return (Context.From?.Element as RelationalInstanceViewModel)?.SmartModel?.MetaClass;
                 else if (Context is ScopeConnectionViewModel)
-                    return (Context.From?.Element as ScopedMetaClassViewModel)?.SmartModel?.SMObject as SMMetaClass;
+                    return (Context.From?.Element as ScopedMetaClassViewModel)?.SmartModel?.SMObject;
                 else
                     return null;
             }
@@ -160,7 +160,7 @@ namespace CYVIVEX.SmartModelling.UI.Inspectors
                 if (Context is RelationInstanceConnectionViewModel)
                     return (Context.To?.Element as RelationalInstanceViewModel)?.SmartModel?.MetaClass;
                 else if (Context is ScopeConnectionViewModel)
-                    return (Context.To?.Element as ScopedMetaClassViewModel)?.SmartModel?.SMObject as SMMetaClass;
+                    return (Context.To?.Element as ScopedMetaClassViewModel)?.SmartModel?.SMObject;
                 else
                     return null;
             }            

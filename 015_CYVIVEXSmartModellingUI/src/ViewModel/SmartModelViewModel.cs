@@ -73,7 +73,7 @@ namespace CYVIVEX.SmartModelling.UI.ViewModel
                 _source = value;
                 NotifyOfPropertyChange(() => Source);
                 var worksheet = Worksheet;
-                LoadDetails(null, worksheet != null ? worksheet.FetchCancellationToken() : (CancellationToken?)null, false, true);
+                LoadDetails(null, worksheet != null ? worksheet.FetchCancellationToken() : null, false, true);
             }
         }
 

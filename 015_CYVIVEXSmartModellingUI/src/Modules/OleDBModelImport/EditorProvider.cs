@@ -50,7 +50,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.OleDBModelImport
 
             SmartModelerUIService.PostSmartMessage(this, "Please open or create a project first!",
                 SmartModelerUIService.SmartMessageItemType.Message, FileTypes.FirstOrDefault()?.Name, 0, 0,
-                new Action(() => IoC.Get<IShell>().OpenDocument((IDocument)IoC.Get<IStartModule>())));
+                new Action(() => IoC.Get<IShell>().OpenDocument(IoC.Get<IStartModule>())));
             return null;
         }
 

@@ -32,7 +32,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.Actions
             _index = index;
         }
 
-        public String Name => $"Unscope MetaProperty {((SmartModelling.Common.Models.SMObject)_scopedMetaProperty).Name} from {_metaClass.Name}";
+        public String Name => $"Unscope MetaProperty {_scopedMetaProperty.Name} from {_metaClass.Name}";
 
         public void Execute()
         {

@@ -344,7 +344,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels
                                 var cDescription = parentMC?.Name + " -> " + childMC?.Name;
                                 var nameSpace = context.Namespace;
 
-                                mConnection = CommonAccess.SmartModelFactory.CreateScopedConnectionSmartModel(Guid.NewGuid(), nameSpace, cName, cDescription, parentMC, childMC, context, null) as SMScopedConnection;
+                                mConnection = CommonAccess.SmartModelFactory.CreateScopedConnectionSmartModel(Guid.NewGuid(), nameSpace, cName, cDescription, parentMC, childMC, context, null);
                                 // New connections start without a relation.
                                 mConnection.UsesRelation = false;
                                 mConnection.AreDirectDependenciesSpecified = true;

@@ -36,7 +36,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.BehaviorBrowser.ViewModels
         /// </summary>
         public bool UseRoslyn
         {
-            get { return (bool)BehaviorBrowser.Default.UseRoslyn; }
+            get { return BehaviorBrowser.Default.UseRoslyn; }
             set
             {
                 BehaviorBrowser.Default.UseRoslyn = value;

@@ -72,7 +72,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ClassPicker.ViewModels
             // the model. For example, a model named Pump gives "Pump.smmeta".
             if (CanExecuteDefaultCommand())
             {
-                var viewModel = IoC.Get<InheritanceGraphViewModel>() as InheritanceGraphViewModel;
+                var viewModel = IoC.Get<InheritanceGraphViewModel>();
                 viewModel.WorksheetName = string.Format("{0}.smmeta", SelectedObject.SmartModel.Name);
 
                 var shell = IoC.Get<IShell>();

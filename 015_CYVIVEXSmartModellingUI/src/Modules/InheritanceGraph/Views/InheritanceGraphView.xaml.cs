@@ -138,7 +138,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.Views
         {
             // The connector's visual must have a ConnectorViewModel as DataContext, or the cast
             // throws.
-            var sourceConnector = (ConnectorViewModel)((FrameworkElement)e.SourceConnector).DataContext;
+            var sourceConnector = (ConnectorViewModel)e.SourceConnector.DataContext;
             var mousePosition = Mouse.GetPosition(GraphControl);
 
             ConnectionViewModel connection = ViewModel.OnConnectionDragStarted(sourceConnector, mousePosition);
@@ -159,7 +159,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.InheritanceGraph.Views
         private void OnGraphControlConnectionDragCompleted(object sender, ConnectionDragCompletedEventArgs e)
         {
             var mousePosition = Mouse.GetPosition(GraphControl);
-            var sourceConnector = (ConnectorViewModel)((FrameworkElement)e.SourceConnector).DataContext;
+            var sourceConnector = (ConnectorViewModel)e.SourceConnector.DataContext;
             var connection = (ConnectionViewModel)e.Connection;
 
             ViewModel.OnConnectionDragCompleted(mousePosition, connection, sourceConnector);

@@ -171,7 +171,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.MetaProxyGraph.Views
 
         private void OnGraphControlConnectionDragStarted(object sender, CYVIVEX.SmartModelling.UI.Common.Modules.GraphEditor.Controls.ConnectionDragStartedEventArgs e)
         {
-            CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels.ConnectorViewModel sourceConnectorViewModel = (CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels.ConnectorViewModel)((CYVIVEX.SmartModelling.UI.Common.Modules.GraphEditor.Controls.ConnectionDragEventArgs)e).SourceConnector.DataContext;
+            CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels.ConnectorViewModel sourceConnectorViewModel = (CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels.ConnectorViewModel)e.SourceConnector.DataContext;
             Point inputPosition = Mouse.GetPosition(GraphControl);
             var connectionViewModel = ViewModel.OnConnectionDragStarted(sourceConnectorViewModel, inputPosition);
             // The connection stored here comes back as e.Connection in the dragging and completed
@@ -189,7 +189,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.MetaProxyGraph.Views
         private void OnGraphControlConnectionDragCompleted(object sender, CYVIVEX.SmartModelling.UI.Common.Modules.GraphEditor.Controls.ConnectionDragCompletedEventArgs e)
         {
                 Point inputPosition = Mouse.GetPosition(GraphControl);
-                CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels.ConnectorViewModel sourceConnectorViewModel = (CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels.ConnectorViewModel)((CYVIVEX.SmartModelling.UI.Common.Modules.GraphEditor.Controls.ConnectionDragEventArgs)e).SourceConnector.DataContext;
+                CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels.ConnectorViewModel sourceConnectorViewModel = (CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels.ConnectorViewModel)e.SourceConnector.DataContext;
                 var connectionViewModel = (CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels.ConnectionViewModel)e.Connection;
                 ViewModel.OnConnectionDragCompleted(inputPosition, connectionViewModel, sourceConnectorViewModel);
         }

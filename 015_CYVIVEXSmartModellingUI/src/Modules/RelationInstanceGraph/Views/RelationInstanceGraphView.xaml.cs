@@ -27,7 +27,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.RelationInstanceGraph.Views
 
         private void OnGraphControlConnectionDragStarted(object sender, ConnectionDragStartedEventArgs e)
         {
-            var sourceConnector = (ConnectorViewModel)((FrameworkElement)e.SourceConnector).DataContext;
+            var sourceConnector = (ConnectorViewModel)e.SourceConnector.DataContext;
             e.Connection = ViewModel.OnConnectionDragStarted(sourceConnector, Mouse.GetPosition(GraphControl));
         }
 
@@ -41,7 +41,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.RelationInstanceGraph.Views
         {
             if (e.Connection == null)
                 return;
-            var sourceConnector = (ConnectorViewModel)((FrameworkElement)e.SourceConnector).DataContext;
+            var sourceConnector = (ConnectorViewModel)e.SourceConnector.DataContext;
             ViewModel.OnConnectionDragCompleted(Mouse.GetPosition(GraphControl), (ConnectionViewModel)e.Connection, sourceConnector);
         }
     }

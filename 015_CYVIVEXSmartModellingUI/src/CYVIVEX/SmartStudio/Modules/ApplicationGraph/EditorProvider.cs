@@ -57,7 +57,7 @@ namespace CYVIVEX.SmartStudio.Modules.ApplicationGraph
             if (SmartModelerObjectService.CurrentProject == null)
             {
                 SmartModelerUIService.PostSmartMessage(this, "Please open or create a project first!", SmartModelerUIService.SmartMessageItemType.Message, FileTypes.FirstOrDefault()?.Name, 0, 0,
-               ()=>IoC.Get<IShell>().OpenDocument((IDocument)IoC.Get<IStartModule>()));
+               ()=>IoC.Get<IShell>().OpenDocument(IoC.Get<IStartModule>()));
                 return null;
 
             }
