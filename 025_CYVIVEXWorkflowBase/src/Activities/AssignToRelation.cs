@@ -51,7 +51,7 @@ namespace CYVIVEX.WorkflowBase.Activities
         {
             RelationalObject parent = Parent.Get(context);
             // The cast is a no-op since Child is already typed RelationalObject.
-            RelationalObject child = Child.Get(context) as RelationalObject;
+            RelationalObject child = Child.Get(context);
             string name = RelationName.Get(context);
             // First throws when Parent has no relation with this name; the exception is not caught
             // here, so the activity faults.
@@ -72,7 +72,7 @@ namespace CYVIVEX.WorkflowBase.Activities
         protected override void Execute(NativeActivityContext context)
         {
              RelationalObject parent = Parent.Get(context);
-             RelationalObject child = Child.Get(context) as RelationalObject;
+             RelationalObject child = Child.Get(context);
              SystemObjects system = Relation.Get(context);
              // The system relation is resolved through the child's environment, not the parent's;
              // a null child throws here before Assign's null check.

@@ -299,7 +299,7 @@ namespace CYVIVEX.WorkflowBase.Activities
 		protected override void Execute(NativeActivityContext context)
 		{
 			var parent = Parent.Get(context);
-			var child = Child.Get(context) as RelationalObject;
+			var child = Child.Get(context);
 			var name = RelationName.Get(context);
 			// Parent must be non-null here, because its Relations are read before Remove checks
 			// for null. The first relation with a matching name wins. No match gives null and
@@ -326,7 +326,7 @@ namespace CYVIVEX.WorkflowBase.Activities
 		protected override void Execute(NativeActivityContext context)
 		{
 			var parent = Parent.Get(context);
-			var child = Child.Get(context) as RelationalObject;
+			var child = Child.Get(context);
 			var name = Relation.Get(context);
 			// The relation is resolved from the child's environment, so Child must be non-null
 			// here.

@@ -46,9 +46,9 @@ namespace CYVIVEX.WorkflowBase.Activities
             else
             {
 				if (sort)
-					result = GetSortedViewChildren(v.SortedChildren(o as IACMCyvivexContent));
+					result = GetSortedViewChildren(v.SortedChildren(o));
 				else
-					result = v.Children(o as IACMCyvivexContent);
+					result = v.Children(o);
             }
 
             this.Result.Set(context, result);

@@ -74,7 +74,7 @@ namespace CYVIVEX.WorkflowBase.Activities
                 // keeps its earlier value.
                 if (ts.HasValue)
                 {
-                    TimeStamp.Set(context, (DateTime?)ts);
+                    TimeStamp.Set(context, ts);
                 }
             }
 

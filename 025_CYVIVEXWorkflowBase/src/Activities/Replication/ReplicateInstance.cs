@@ -53,7 +53,7 @@ namespace CYVIVEX.WorkflowBase.Activities.Replication
 			{
 				try
 				{
-					result = config.Replicate(sourceObject) as ReplicationResult;
+					result = config.Replicate(sourceObject);
 				}
 				catch(Exception e)
 				{
