@@ -117,7 +117,7 @@ namespace CYVIVEX.WPF.Controls
                     Header = CYVIVEX.UIBase.Resources.strings.New + "...",
                     ImageSource = new BitmapImage(new Uri(System.Windows.Navigation.BaseUriHelper.GetBaseUri(this), ADDIMAGEURI))
                 };
-                CYVIVEXClassList<VirtualViewItem> vci = this.View.ChildItems((IACMCyvivexContent)(ContentClass)this.CYVIVEXObject, false);
+                CYVIVEXClassList<VirtualViewItem> vci = this.View.ChildItems((ContentClass)this.CYVIVEXObject, false);
                 foreach (VirtualViewItem viewItem in vci)
                 {
                     if (viewItem.TargetMetaClass() != null)

@@ -123,10 +123,10 @@ namespace CYVIVEX.WPF.Controls.Logging
                     // Log events can arrive on any thread. AddNewLog is queued to the application
                     // dispatcher, so every change to the shared collection runs on the UI thread
                     // whenever that thread reaches the queued call.
-                    Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
+                    Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, () =>
                     {
                         s_logItems.AddNewLog(e.Data);
-                    }));
+                    });
                 }
             }
         }
@@ -140,10 +140,10 @@ namespace CYVIVEX.WPF.Controls.Logging
             {
                 lock (s_locker)
                 {
-                    Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
+                    Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, () =>
                     {
                         s_logItems.AddNewLog(e.Data);
-                    }));
+                    });
                 }
             }
         }
@@ -154,10 +154,10 @@ namespace CYVIVEX.WPF.Controls.Logging
             {
                 lock (s_locker)
                 {
-                    Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
+                    Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, () =>
                     {
                         s_logItems.AddNewLog(e.Data);
-                    }));
+                    });
                 }
             }
         }
@@ -168,10 +168,10 @@ namespace CYVIVEX.WPF.Controls.Logging
             {
                 lock (s_locker)
                 {
-                    Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
+                    Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, () =>
                     {
                         s_logItems.AddNewLog(e.Data);
-                    }));
+                    });
                 }
             }
         }
@@ -182,10 +182,10 @@ namespace CYVIVEX.WPF.Controls.Logging
             {
                 lock (s_locker)
                 {
-                    Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
+                    Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, () =>
                     {
                         s_logItems.AddNewLog(e.Data);
-                    }));
+                    });
                 }
             }
         }
@@ -196,10 +196,10 @@ namespace CYVIVEX.WPF.Controls.Logging
             {
                 lock (s_locker)
                 {
-                    Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
+                    Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, () =>
                     {
                         s_logItems.AddNewLog(e.Data);
-                    }));
+                    });
                 }
             }
         }
@@ -210,10 +210,10 @@ namespace CYVIVEX.WPF.Controls.Logging
             {
                 lock (s_locker)
                 {
-                    Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
+                    Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, () =>
                     {
                         s_logItems.AddNewLog(e.Data);
-                    }));
+                    });
                 }
             }
         }

@@ -82,7 +82,7 @@ namespace CYVIVEX.WPF.Controls.Logging
                 o =>
                 {
                     Hide();
-                    return (object)null;
+                    return null;
                 }), null);
 				e.Cancel = true;
 			}

@@ -92,8 +92,8 @@ namespace CYVIVEX.WPF.Controls.MetaProperties
             {
                 if (fileType.SelectedItem != null)
                 {
-                    allIFiles = ((BaseClass)fileType.SelectedItem).Description;
-                    allFiles = ((object)fileType.SelectedItem.Value).ToString();
+                    allIFiles = fileType.SelectedItem.Description;
+                    allFiles = fileType.SelectedItem.Value.ToString();
                 }
             }
 
