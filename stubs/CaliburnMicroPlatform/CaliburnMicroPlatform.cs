@@ -342,7 +342,7 @@ namespace Caliburn.Micro
                 MethodInfo method = target.GetType().GetMethods().FirstOrDefault(m => m.Name == m_methodName && m.GetParameters().Length == m_arguments.Length);
                 if (method == null)
                     return;
-                object[] values = m_arguments.Select(a => a == "$source" ? (object)m_element : a == "$eventArgs" ? (object)eventArgs : a).ToArray();
+                object[] values = m_arguments.Select(a => a == "$source" ? m_element : a == "$eventArgs" ? (object)eventArgs : a).ToArray();
                 object result = method.Invoke(target, values);
                 IEnumerable<IResult> results = result as IEnumerable<IResult>;
                 if (results != null)
