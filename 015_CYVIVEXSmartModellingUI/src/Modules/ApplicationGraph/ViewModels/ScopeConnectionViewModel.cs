@@ -114,10 +114,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels
                 // until Worksheet is set, and later Worksheet changes do not update it.
                 if (_editorBuilderContractType == null && Worksheet != null)
                 {
-                    var x = Worksheet.GetType();
-                    var z = typeof(IGenericPropertyEditorBuilderProvider<>);
-                    var y = z.MakeGenericType(x);
-                    _editorBuilderContractType = y;
+                    _editorBuilderContractType = typeof(IGenericPropertyEditorBuilderProvider<>).MakeGenericType(Worksheet.GetType());
                 }
                 return _editorBuilderContractType;
             }

@@ -1033,8 +1033,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 		/// Connectors 
 		/// </summary>
 		protected virtual InputConnectorViewModel FindNearbyInputConnector( Point mousePosition ) {
-			var list = ThreadSafeElementsCopy;
-			return list.SelectMany( x => x.InputConnectors )
+			return ThreadSafeElementsCopy.SelectMany( x => x.InputConnectors )
 				.FirstOrDefault( x => AreClose( x.Position, mousePosition, 30 ) && x.Element.IsEnabled );
 		}
 

@@ -369,8 +369,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.SnippetEditor.ViewModels
 	    /// </summary>
 	    private Dictionary<string, object> GetParameters()
 	    {
-		    var _params = Parameters.Values;
-		    return _params;
+		    return Parameters.Values;
 	    }
 
 	    private void Compiler_Output(object sender, CompilerEventArgs e)

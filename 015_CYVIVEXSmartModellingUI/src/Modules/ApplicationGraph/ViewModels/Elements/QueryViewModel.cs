@@ -168,8 +168,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements
 				{
 					foreach(var queryItem in SmartModel.QueryItems)
 					{
-						QueryItemViewModel tmp = new QueryItemViewModel(queryItem);
-						_queryItems.Add(tmp);
+						_queryItems.Add(new QueryItemViewModel(queryItem));
 					}
 				}
 				return _queryItems;
