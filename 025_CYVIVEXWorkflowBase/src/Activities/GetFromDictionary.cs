@@ -71,8 +71,7 @@ namespace CYVIVEX.WorkflowBase.Activities
                  {
                      // Throws InvalidCastException if the stored value is not a T; a null value
                      // throws when T is a value type.
-                     T t = (T)value;
-                     Value.Set(context, t);
+                     Value.Set(context, (T)value);
                  }
              }
 
