@@ -388,13 +388,13 @@ namespace CYVIVEX.WPF.Controls
 
         private void updateSubItems(CmpTreeViewItem item, CYVIVEXClassList<BaseClass> tosave = null)
         {
-            foreach (Object it2m in item.Items)
+            foreach (Object subItem in item.Items)
             {
-                if ((it2m != null) && (it2m is CmpTreeViewItem))
+                if ((subItem != null) && (subItem is CmpTreeViewItem))
                 {
                     // A null list means every child node is refreshed.
-                    if (tosave == null || tosave.Contains((it2m as CmpTreeViewItem).CYVIVEXObject))
-                        (it2m as CmpTreeViewItem).UpdateNode();
+                    if (tosave == null || tosave.Contains((subItem as CmpTreeViewItem).CYVIVEXObject))
+                        (subItem as CmpTreeViewItem).UpdateNode();
                 }
             }
         }
