@@ -96,16 +96,16 @@ namespace CYVIVEX.WorkflowBase
         private static IDictionary<String, Object> InternalInvokeWorkflow(Workflow workflow, Dictionary<string, object> parameters, bool verboseErrors)
         {
             TextReader reader = null;
-            Activity temp = null;
+            Activity activity = null;
             if (workflow != null && workflow.XAML != null)
             {
                 reader = new StringReader(workflow.XAML);
                 // Each call builds a fresh activity from the XAML, so runs never share an activity
                 // tree.
-                temp = ActivityXamlServices.Load(reader); // new workflow object from serialized XAML
-                temp.DisplayName = workflow.Name; // used for logging purposes, so that we can trace which workflow actually generated log entries
+                activity = ActivityXamlServices.Load(reader); // new workflow object from serialized XAML
+                activity.DisplayName = workflow.Name; // used for logging purposes, so that we can trace which workflow actually generated log entries
             }
-            return InternalInvokeWorkflow(temp, parameters, verboseErrors);
+            return InternalInvokeWorkflow(activity, parameters, verboseErrors);
         }
 
         internal static void SetWorkflowInvoker(IWorkflowInvoker invoker)
