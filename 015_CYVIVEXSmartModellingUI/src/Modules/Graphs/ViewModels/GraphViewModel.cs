@@ -680,7 +680,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 
 				// Models without specified direct dependencies get no element here, but they are
 				// still logged as added.
-				if( model.AreDirectDependenciesSpecified ) { // solvesnot[56476] 
+				if( model.AreDirectDependenciesSpecified ) {
 					var elementvm = CreateViewModel( model, source );
 					if( elementvm != null ) {
 						OnElementDropped( elementvm, false, cancelToken );
