@@ -104,7 +104,7 @@ namespace CYVIVEX.Tests.ClientLibrary
 
             Assert.True(cls.FullfilledBy(pump));
             Assert.False(cls.FullfilledBy(other));
-            Assert.False(cls.FullfilledBy((IWinXContent)null));
+            Assert.False(cls.FullfilledBy(null));
             Assert.False(cls.FullfilledBy(new WinXContent(Guid.NewGuid())));
             Assert.Equal(new[] { pump.MetaDefinition }, cls.DefinedBy(new[] { pump.MetaDefinition, other.MetaDefinition, null }));
             Assert.Equal(new[] { pump }, cls.FullfilledBy<WinXContent>(new IWinXContent[] { pump, other }));
