@@ -116,7 +116,7 @@ namespace CYVIVEX.Tests.Data
         public void AReadOfThreeObjectsKeepsTheirAttributes()
         {
             var proxyClass = classes.OfType<DocumentProxyMetaClass>().Single();
-            var proxies = Enumerable.Range(0, 3).Select(i => (RelationalObject)proxyClass.CreateNewInstance()).ToList();
+            var proxies = Enumerable.Range(0, 3).Select(i => proxyClass.CreateNewInstance()).ToList();
             var attributes = new List<CYVIVEXAttribute>();
             foreach (var (proxy, day) in proxies.Select((p, i) => (p, new DateTime(2026, 3, 2 + i))))
             {

@@ -55,7 +55,7 @@ namespace CYVIVEX.Tests.Data
         [InlineData("9c4e0b6a-64b0-4bd1-9cf3-3b2f8a2f3c10", ">", "COL > @")]
         public void GuidColumnConditions(string value, string op, string expectedStart)
         {
-            var column = new DBColumnDescriptor("COL", value == null ? (object)null : Guid.Parse(value), DbType.Guid) { Operator = op };
+            var column = new DBColumnDescriptor("COL", value == null ? null : Guid.Parse(value), DbType.Guid) { Operator = op };
             Assert.StartsWith(expectedStart, column.ToString());
         }
 
