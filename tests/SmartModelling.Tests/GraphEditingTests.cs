@@ -47,7 +47,7 @@ namespace SmartModelling.Tests
             IoC.GetInstance = (type, key) =>
                 type == typeof(IProgress) ? _progress : type == typeof(IShell) ? _shell : type == typeof(IInspectorTool) ? _inspector
                 : type == typeof(CommandRouter) ? (object)_router : null;
-            ((IActivate)_shell).ActivateAsync().Wait();
+            _shell.ActivateAsync().Wait();
         }
 
         /// <summary>

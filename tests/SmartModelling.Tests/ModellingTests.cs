@@ -60,8 +60,8 @@ namespace SmartModelling.Tests
         {
             PlatformProvider.Current = new InlinePlatform();
             SmartModelerUIService.EventAggregator = new EventAggregator();
-            IoC.GetInstance = (type, key) => type == typeof(IProgress) ? _progress : type == typeof(IShell) ? _shell : type == typeof(IInspectorTool) ? (object)_inspector : type == typeof(IBehaviorBrowser) ? _browser : null;
-            ((IActivate)_shell).ActivateAsync().Wait();
+            IoC.GetInstance = (type, key) => type == typeof(IProgress) ? _progress : type == typeof(IShell) ? _shell : type == typeof(IInspectorTool) ? _inspector : type == typeof(IBehaviorBrowser) ? _browser : null;
+            _shell.ActivateAsync().Wait();
         }
 
         private static SMInstance Pump()

@@ -90,7 +90,7 @@ namespace SmartModelling.Tests
             PlatformProvider.Current = new ModellingTests.InlinePlatform();
             SmartModelerUIService.EventAggregator = new EventAggregator();
             IoC.GetInstance = (type, key) => type == typeof(IProgress) ? new ProgressViewModel() : type == typeof(IShell) ? (object)_shell : null;
-            ((IActivate)_shell).ActivateAsync().Wait();
+            _shell.ActivateAsync().Wait();
         }
 
         private BaseClass Stored(Guid id)
