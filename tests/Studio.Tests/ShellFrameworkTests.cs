@@ -75,7 +75,7 @@ namespace Studio.Tests
             var definition = new SampleCommandDefinition();
             var service = new CommandService(new CommandDefinitionBase[] { definition });
             var router = new CommandRouter(new ICommandHandler[] { global });
-            IoC.GetInstance = (type, key) => type == typeof(IShell) ? shell : type == typeof(CommandRouter) ? (object)router : service;
+            IoC.GetInstance = (type, key) => type == typeof(IShell) ? shell : type == typeof(CommandRouter) ? router : service;
 
             TargetableCommand command = service.GetTargetableCommand(service.GetCommand(service.GetCommandDefinition(typeof(SampleCommandDefinition))));
             Assert.Same(command, service.GetTargetableCommand(service.GetCommand(definition)));

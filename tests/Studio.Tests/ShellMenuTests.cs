@@ -30,10 +30,10 @@ namespace Studio.Tests
             var container = new CompositionContainer(new TypeCatalog(typeof(ShellViewModel), typeof(ToolboxViewModel), typeof(SampleMenus)));
             var service = new CommandService(new CommandDefinitionBase[] { new SampleCommandDefinition() });
             var router = new CommandRouter(new ICommandHandler[0]);
-            IoC.GetInstance = (type, key) => type == typeof(ICommandService) ? service : type == typeof(CommandRouter) ? (object)router
+            IoC.GetInstance = (type, key) => type == typeof(ICommandService) ? service : type == typeof(CommandRouter) ? router
                 : container.GetExportedValue<object>(AttributedModelServices.GetContractName(type));
             var shell = (ShellViewModel)IoC.Get<IShell>();
-            ((IActivate)shell).ActivateAsync().Wait();
+            shell.ActivateAsync().Wait();
             var toolbox = (ToolboxViewModel)IoC.Get<IToolbox>();
             Assert.Empty(toolbox.Items);
 
