@@ -70,7 +70,7 @@ namespace StudioModules.Tests
             IoC.GetInstance = (type, key) => type == typeof(IInspectorTool) ? inspector : null;
             new CYVIVEX.SmartStudio.Modules.EnvironmentEditor.Module().Initialize();
 
-            await ((IActivate)new EnvironmentViewModel()).ActivateAsync();
+            await new EnvironmentViewModel().ActivateAsync();
 
             Assert.Collection(inspector.SelectedObject.Inspectors.OrderBy(i => i.GetType().Name), i => Assert.IsType<InjectionMetaDataEditorViewModel>(i),
                 i => Assert.IsType<SystemSettingsEditorViewModel>(i));
@@ -93,7 +93,7 @@ namespace StudioModules.Tests
             {
                 var webServices = new WebServicesViewModel();
                 webServices.DBConnection = new DBSettings { DataSource = "sql", DataBase = "Plant" };
-                await ((IActivate)webServices).ActivateAsync();
+                await webServices.ActivateAsync();
 
                 Assert.Equal(new[] { "USAM", "Content", "External access", "Visual Studio" }, webServices.WebServices.Select(s => s.Name));
                 var usam = Assert.IsType<WebServiceViewModel>(webServices.WebServices[0]);

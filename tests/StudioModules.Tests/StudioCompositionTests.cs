@@ -179,7 +179,7 @@ namespace StudioModules.Tests
             var service = new CommandService(new CommandDefinitionBase[] { definition });
             var router = new CommandRouter(new ICommandHandler[] { new SaveFileCommandHandler(shell, new IEditorProvider[0]) });
             IoC.GetInstance = (type, key) => type == typeof(IShell) ? shell : type == typeof(CommandRouter) ? (object)router : null;
-            await ((IActivate)shell).ActivateAsync();
+            await shell.ActivateAsync();
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".smp");
             try
             {
