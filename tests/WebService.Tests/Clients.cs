@@ -72,7 +72,7 @@ namespace CYVIVEX.Tests.WebService
         public T Soap<T>(string service, string binding)
         {
             Binding wire = binding == "SOAP11"
-                ? (Binding)new BasicHttpBinding()
+                ? new BasicHttpBinding()
                 : new WSHttpBinding(SecurityMode.None);
             return new ChannelFactory<T>(wire, Address(service) + "/" + binding).CreateChannel();
         }
