@@ -85,7 +85,7 @@ namespace CYVIVEX.Tests.WinXLibrary
             foreach (var meta in definition.MetaProperties)
                 content.AddPropertyValue(meta.PropertyType == PropertyTypes.Double ? new Property<double?>(meta)
                     : meta.PropertyType == PropertyTypes.Int ? new Property<int?>(meta)
-                    : meta.PropertyType == PropertyTypes.Guid ? new Property<Guid?>(meta) : (IProperty)new Property<string>(meta));
+                    : meta.PropertyType == PropertyTypes.Guid ? new Property<Guid?>(meta) : new Property<string>(meta));
             return content;
         }
 
