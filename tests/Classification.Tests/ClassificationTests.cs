@@ -226,8 +226,8 @@ namespace CYVIVEX.Tests.Classification
             var locked = new List<Guid>();
             mro.LockStateChanged += (sender, uid) => locked.Add(uid);
 
-            var workPackage = session.Add("WP", new[] { WorkPackageClassification.GUID, TaskOwnerClassification.GUID }, ("ORGA_STATUS", 0.0));
-            var owner = session.Add("Group", new[] { TaskOwnerClassification.GUID }, ("ORGA_STATUS", 0.0));
+            var workPackage = session.Add("WP", new[] { WorkPackageClassification.GUID, TaskOwnerClassification.GUID }, ("ORGA_STATUS", MROManager.ORGA_STATUS_UNFINISHED));
+            var owner = session.Add("Group", new[] { TaskOwnerClassification.GUID }, ("ORGA_STATUS", MROManager.ORGA_STATUS_UNFINISHED));
             var first = session.Add("Check 1", new[] { TaskClassification.GUID_V2MRO }, ("VALUE", ""));
             var second = session.Add("Check 2", new[] { TaskClassification.GUID_V2MRO }, ("VALUE", ""), ("WEIGHT", 3.0));
             Session.Link(workPackage, owner);
