@@ -153,8 +153,8 @@ namespace CYVIVEX.Tests.WinXLibrary
             var cm = session.Classifications;
             Guid owner = TaskOwnerClassification.GUID, task = TaskClassification.GUID_V2MRO;
 
-            var wp = session.Add("WP", new[] { WorkPackageClassification.GUID, owner }, ("ORGA_STATUS", 0.0));
-            var group = session.Add("Group", new[] { owner }, ("ORGA_STATUS", 0.0));
+            var wp = session.Add("WP", new[] { WorkPackageClassification.GUID, owner }, ("ORGA_STATUS", MROManager.ORGA_STATUS_UNFINISHED));
+            var group = session.Add("Group", new[] { owner }, ("ORGA_STATUS", MROManager.ORGA_STATUS_UNFINISHED));
             var first = session.Add("Check 1", new[] { task }, ("VALUE", ""));
             var second = session.Add("Check 2", new[] { task }, ("VALUE", ""), ("WEIGHT", 3.0));
             var readOnly = session.Add("Foreign group", new[] { owner });
