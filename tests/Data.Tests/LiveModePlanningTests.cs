@@ -67,7 +67,7 @@ namespace CYVIVEX.Tests.Data
             var label = Property(Label, "LABEL", PropertyTypes.String, 255);
             var pump = Entity("PUMP", (label, PropertyIndexTypes.ColumnIndex));
             // A property ignored for the adaption is passed as null and gets no column.
-            pump.AddPropertyAssignment(null, -1).AddProperty(Constants.INDEX_TYPE_METAPROPERTY_UID, "INDEXTYPE", 0);
+            pump.AddPropertyAssignment(null, -1).AddProperty(Constants.INDEX_TYPE_METAPROPERTY_UID, "INDEXTYPE", (int)PropertyIndexTypes.NoIndex);
 
             var steps = Plan(new IDifferentiable[] { pump, label }, new IDifferentiable[0]);
 
