@@ -86,7 +86,7 @@ namespace CYVIVEX.Tests.Kernel
             Assert.Equal(acm.Kernel.Thing.UID, definition.ID);
             Assert.Equal((int)ACMDeleteConfiguration.RemoveFromOwner, definition.DeleteInfo);
             Assert.Equal(new[] { "LABEL", "COUNT" }, definition.MetaProperties.Select(p => p.Name));
-            Assert.Equal(new[] { 0, -1 }, definition.MetaProperties.Cast<V213.MetaProperty>().Select(p => p.Visibility));
+            Assert.Equal(new[] { (int)ACMVisibility.Visible, (int)ACMVisibility.Hidden }, definition.MetaProperties.Cast<V213.MetaProperty>().Select(p => p.Visibility));
             Assert.Equal(new int?[] { (int)LockStatus.Setable, (int)LockStatus.NotLocked }, definition.MetaProperties.Cast<V262.MetaProperty>().Select(p => p.LockStatus));
 
             ScopedContentAbstract content = context.AbstractContent(acm.Kernel.NewThing("x", 3));
