@@ -269,7 +269,7 @@ namespace CYVIVEX.Tests.WebService
 
                 Assert.Equal((int)CYVIVEX.Service.DTO.V223.AuthenticationErrorCode.ServiceUnavailable, ErrorCode(refused));
                 Assert.DoesNotMatch("Token>[0-9a-f-]{36}<", refused);
-                Assert.Equal(0, ErrorCode(granted));
+                Assert.Equal((int)ServiceDataErrorCode.Authentication_OK, ErrorCode(granted));
                 Assert.Matches("Token>[0-9a-f-]{36}<", granted);
             }
             finally
