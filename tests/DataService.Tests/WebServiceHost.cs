@@ -7,6 +7,7 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Threading;
 using CYVIVEX.Service;
+using AuthenticationErrorCode = CYVIVEX.Service.DTO.V223.AuthenticationErrorCode;
 using AuthenticationResult = CYVIVEX.Service.DTO.V223.AuthenticationResult;
 
 namespace CYVIVEX.Tests.DataService
@@ -83,7 +84,7 @@ namespace CYVIVEX.Tests.DataService
                 }
                 var token = "T" + ++issued;
                 tokens.Add(token);
-                return new AuthenticationResult { ErrorCode = 0, Token = token };
+                return new AuthenticationResult { ErrorCode = (int)AuthenticationErrorCode.NoError, Token = token };
             }
         }
 
