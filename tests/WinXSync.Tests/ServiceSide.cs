@@ -7,6 +7,7 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using CYVIVEX.Service;
 using CYVIVEX.Service.DTO.V211;
+using AuthenticationErrorCode = CYVIVEX.Service.DTO.V223.AuthenticationErrorCode;
 using AuthenticationResult = CYVIVEX.Service.DTO.V223.AuthenticationResult;
 
 namespace CYVIVEX.Tests.WinXSync
@@ -93,7 +94,7 @@ namespace CYVIVEX.Tests.WinXSync
                 }
                 var token = "T" + ++issued;
                 tokens.Add(token);
-                return new AuthenticationResult { ErrorCode = 0, Token = token };
+                return new AuthenticationResult { ErrorCode = (int)AuthenticationErrorCode.NoError, Token = token };
             }
         }
 
