@@ -10,6 +10,7 @@ using CYVIVEX.Kernel.Classification;
 using CYVIVEX.MRO.Classification;
 using CYVIVEX.Service;
 using CYVIVEX.Service.DTO.V211;
+using AuthenticationErrorCode = CYVIVEX.Service.DTO.V223.AuthenticationErrorCode;
 using AuthenticationResult = CYVIVEX.Service.DTO.V223.AuthenticationResult;
 
 namespace CYVIVEX.Tests.WebClient
@@ -157,7 +158,7 @@ namespace CYVIVEX.Tests.WebClient
                     return new AuthenticationResult { ErrorCode = 3 };
                 var token = "T" + ++issued;
                 tokens.Add(token);
-                return new AuthenticationResult { ErrorCode = 0, Token = token };
+                return new AuthenticationResult { ErrorCode = (int)AuthenticationErrorCode.NoError, Token = token };
             }
         }
 
