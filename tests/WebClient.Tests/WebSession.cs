@@ -90,11 +90,11 @@ namespace CYVIVEX.Tests.WebClient
         class Response : HttpResponseBase
         {
             public readonly MemoryStream Body = new MemoryStream();
-            public readonly NameValueCollection Headers_ = new NameValueCollection();
+            public readonly NameValueCollection AppendedHeaders = new NameValueCollection();
 
             public override bool BufferOutput { get; set; }
             public override string ContentType { get; set; }
-            public override void AppendHeader(string name, string value) => Headers_.Add(name, value);
+            public override void AppendHeader(string name, string value) => AppendedHeaders.Add(name, value);
             public override void BinaryWrite(byte[] buffer) => Body.Write(buffer, 0, buffer.Length);
             public override void End() { }
         }
