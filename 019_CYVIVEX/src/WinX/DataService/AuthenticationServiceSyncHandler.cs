@@ -199,7 +199,7 @@ namespace CYVIVEX.WinX.DataService
             {
                 // Success needs a result, no transport error and an error code of zero; only then
                 // is the token replaced, so a failed login keeps the previous token.
-                if (response.Result.Authenticate_V223Result != null && response.Error == null && response.Result.Authenticate_V223Result.ErrorCode == 0)
+                if (response.Result.Authenticate_V223Result != null && response.Error == null && response.Result.Authenticate_V223Result.ErrorCode == (int)CYVIVEX.Service.DTO.V223.AuthenticationErrorCode.NoError)
                 {
                     loginStatus.Type = LoginResultType.OK;
                     Token = response.Result.Authenticate_V223Result.Token;
