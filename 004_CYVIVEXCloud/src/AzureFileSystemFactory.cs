@@ -21,7 +21,7 @@ namespace CYVIVEX.Cloud
                     // them, without the "azure://" prefix, are the storage connection string, e.g.
                     // "azure://AccountName=x;AccountKey=y;BlobEndpoint=z;data;files".
                     string storage = String.Join(";", strArray, 0, strArray.Length - 2);
-                    base.FileSystem = new AzureFileSystem(strArray[strArray.Length - 1], ((IDataFactory) base.CyvivexEnvironment.CYVIVEXDataFactory()).DataProvider.DatabaseName, storage.StartsWith("azure://") ? storage.Substring(8) : storage, strArray[strArray.Length - 2]);
+                    base.FileSystem = new AzureFileSystem(strArray[strArray.Length - 1], base.CyvivexEnvironment.CYVIVEXDataFactory().DataProvider.DatabaseName, storage.StartsWith("azure://") ? storage.Substring(8) : storage, strArray[strArray.Length - 2]);
                 }
             }
             catch
