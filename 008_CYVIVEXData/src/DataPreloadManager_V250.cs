@@ -133,7 +133,7 @@ namespace CYVIVEX.Data
 
             if (attributeMetaClass != null)
             {
-                lResult.AddRange((IEnumerable<CYVIVEXAttribute>)DataFactory.AttributesByOwner(attributeMetaClass, instances.ToArray()));
+                lResult.AddRange(DataFactory.AttributesByOwner(attributeMetaClass, instances.ToArray()));
             }
 
             return (lResult);

@@ -31,7 +31,7 @@ namespace CYVIVEX.Data
         {
             DBColumnDescriptor cd = null;
             // The descriptor is cast to IPropertyDescriptor, so every input must implement it.
-            var columnName = Factory.ColumnNameManager.CreateName((IPropertyDescriptor)propColumn);
+            var columnName = Factory.ColumnNameManager.CreateName(propColumn);
             var type = DBColumnDescriptor.TranslateToDataBaseType(propColumn.PropertyType);
 
             // Geography values get their own descriptor, and IsNull is not checked for them.
@@ -57,7 +57,7 @@ namespace CYVIVEX.Data
             // string, and only on the property with that name.
             if (Factory.Environment.TryGetSystemString(SystemStrings.NAME, out nameName))
             {
-                cd.AutoIncreaseValue = ((IPropertyDescriptor)propColumn).Name == nameName;
+                cd.AutoIncreaseValue = propColumn.Name == nameName;
             }
 
             // adding change log values if required

@@ -36,9 +36,9 @@ namespace CYVIVEX.Data
                 {
                     // ID columns keep their bare name and are always typed as Guid, with no like
                     // comparison.
-                    if (((IPropertyDescriptor)propColumn).IDColumn)
+                    if (propColumn.IDColumn)
                     {
-                        cd = CreateNewColumnDescriptorInstance(((IPropertyDescriptor)propColumn).Name, propColumn.Value, DbType.Guid);
+                        cd = CreateNewColumnDescriptorInstance(propColumn.Name, propColumn.Value, DbType.Guid);
                     }
                     else
                     {
@@ -72,9 +72,9 @@ namespace CYVIVEX.Data
         {
             if (colDescriptor != null)
                 return new LogicalColumnDescriptor(
-                     Factory.ColumnNameManager.CreateName((IPropertyDescriptor)colDescriptor), 
+                     Factory.ColumnNameManager.CreateName(colDescriptor), 
                      Factory.ColumnNameManager.CreateName(colDescriptor.CompareProperty),
-                     ((IBasePropertyDescriptor)colDescriptor).PropertyType,
+                     colDescriptor.PropertyType,
                      Factory.DatabaseTimeZone);
             return null;
         }
@@ -88,9 +88,9 @@ namespace CYVIVEX.Data
             if (colDescriptor != null)
             {
                 var descriptor =  new SingleJoinColumnDescriptor(
-                    Factory.ColumnNameManager.CreateName((IPropertyDescriptor)colDescriptor), 
-                    Factory.ColumnNameManager.CreateName(((ILogicalQueryPropertyDescriptor)colDescriptor).CompareProperty),
-                    ((IBasePropertyDescriptor)colDescriptor).PropertyType,
+                    Factory.ColumnNameManager.CreateName(colDescriptor), 
+                    Factory.ColumnNameManager.CreateName(colDescriptor.CompareProperty),
+                    colDescriptor.PropertyType,
                     Factory.DatabaseTimeZone);
                 descriptor.Query = colDescriptor.SingleJoin;
                 return descriptor;

@@ -397,7 +397,7 @@ namespace CYVIVEX.Data
         public virtual IDataFactory CreateDataFactory(bool skipDatabaseAdaption)
         {
             DLMUBIKDataFactory dataFactory = new DLMUBIKDataFactory(skipDatabaseAdaption);
-            dataFactory.DataProvider = (IDataProvider)this;
+            dataFactory.DataProvider = this;
             return dataFactory;
         }
 

@@ -78,7 +78,7 @@ namespace CYVIVEX.Data.DBMaintenance
             }
             catch (Exception exc)
             {
-                CYVIVEXKernel.LogException((int)ErrorCodes.ERROR_CYVIVEX_DBMAINTENANCEMANAGER_PERFORMDATABASECLEANUP, this, exc);
+                CYVIVEXKernel.LogException(ErrorCodes.ERROR_CYVIVEX_DBMAINTENANCEMANAGER_PERFORMDATABASECLEANUP, this, exc);
             }
             return false;
         }

@@ -128,7 +128,7 @@ namespace CYVIVEX.Data.DBMaintenance
 
             List<DbCommand> cmds = this.DataFactory.SqlProvider.BuildFindProxyInstances(metaClass,
                 DataFactory.TableNameManager.CreateName(metaClass),
-                ((ITableNameManager)DataFactory.ViewNameManager).CreateName(metaClass),
+                DataFactory.ViewNameManager.CreateName(metaClass),
                 columnNames.ToArray());
 
             // Only a single command is run; any other count yields an empty list.

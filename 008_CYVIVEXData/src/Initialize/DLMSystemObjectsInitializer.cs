@@ -265,7 +265,7 @@ namespace CYVIVEX.Data.Initialize {
                     ((DLMUBIKDataFactory)environment.CYVIVEXDataFactory()).DatabaseTimeZone = TimeZoneFix.ConvertToTimeZone(ts);
 
                 // This covers both a missing setting and a conversion that yields null.
-                if (((IDataFactory)environment.CYVIVEXDataFactory()).DatabaseTimeZone == null)
+                if (environment.CYVIVEXDataFactory().DatabaseTimeZone == null)
                     ((DLMUBIKDataFactory)environment.CYVIVEXDataFactory()).DatabaseTimeZone = TimeZoneFix.GetDefaultTimeZone();
             }
             catch (Exception ex)

@@ -108,7 +108,7 @@ namespace CYVIVEX.Data.Initialize
             }
             catch (Exception exc)
             {
-                CYVIVEXKernel.LogException((int)ErrorCodes.ERROR_CYVIVEX_SYSTEMOBJECTSINITIALIZER_GETSYSTEMOBJECTS, this, exc);
+                CYVIVEXKernel.LogException(ErrorCodes.ERROR_CYVIVEX_SYSTEMOBJECTSINITIALIZER_GETSYSTEMOBJECTS, this, exc);
             }
             return null;
         }

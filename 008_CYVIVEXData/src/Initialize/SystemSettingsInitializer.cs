@@ -74,7 +74,7 @@ namespace CYVIVEX.Data.Initialize
             }
             catch (Exception exc)
             {
-                CYVIVEXKernel.LogException((int)ErrorCodes.ERROR_CYVIVEX_SYSTEMSETTINGSINITIALIZE_INITIALIZESYSTEMSETTINGS, this, exc);
+                CYVIVEXKernel.LogException(ErrorCodes.ERROR_CYVIVEX_SYSTEMSETTINGSINITIALIZE_INITIALIZESYSTEMSETTINGS, this, exc);
             }
             return false;
         }
@@ -113,7 +113,7 @@ namespace CYVIVEX.Data.Initialize
             }
             catch (Exception exc)
             {
-                CYVIVEXKernel.LogException((int)ErrorCodes.ERROR_CYVIVEX_SYSTEMSETTINGSINITIALIZE_INITIALIZESYSTEMSTRINGS, this, exc);
+                CYVIVEXKernel.LogException(ErrorCodes.ERROR_CYVIVEX_SYSTEMSETTINGSINITIALIZE_INITIALIZESYSTEMSTRINGS, this, exc);
             }
             return false;
         }
@@ -134,7 +134,7 @@ namespace CYVIVEX.Data.Initialize
             }
             catch (Exception exc)
             {
-                CYVIVEXKernel.LogException((int)ErrorCodes.ERROR_CYVIVEX_SYSTEMSETTINGSINITIALIZE_INITIALIZEDATETIMEFORMAT, this, exc);
+                CYVIVEXKernel.LogException(ErrorCodes.ERROR_CYVIVEX_SYSTEMSETTINGSINITIALIZE_INITIALIZEDATETIMEFORMAT, this, exc);
             }
         }
 
@@ -154,7 +154,7 @@ namespace CYVIVEX.Data.Initialize
             }
             catch (Exception exc)
             {
-                CYVIVEXKernel.LogException((int)ErrorCodes.ERROR_CYVIVEX_SYSTEMSETTINGSINITIALIZE_INITIALIZEFILEPATH, this, exc);
+                CYVIVEXKernel.LogException(ErrorCodes.ERROR_CYVIVEX_SYSTEMSETTINGSINITIALIZE_INITIALIZEFILEPATH, this, exc);
             }
         }
 

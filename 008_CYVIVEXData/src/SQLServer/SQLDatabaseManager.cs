@@ -539,7 +539,7 @@ namespace CYVIVEX.Data.SQLServer
                 var inStatement = new SQLInStruct(IDColumnName, selContSql);
                 var whereClause = SQLStatement.CreateWherePart(new DBColumnDescriptor[] { notDeletedCol }, inStatement);
 
-                var selPropSql = SQLStatement.CreateSelectStatement(((ITableNameManager)DataFactory.ViewNameManager).CreateName(metaClass), SQLStatement.CreateSelectPart(IDColumnName), whereClause, null);
+                var selPropSql = SQLStatement.CreateSelectStatement(DataFactory.ViewNameManager.CreateName(metaClass), SQLStatement.CreateSelectPart(IDColumnName), whereClause, null);
 
                 var cmd = CreateSelectCommand(selPropSql, cols.ToArray());
 

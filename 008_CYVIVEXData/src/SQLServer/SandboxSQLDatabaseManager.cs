@@ -464,7 +464,7 @@ namespace CYVIVEX.Data.SQLServer
                 inSts[1] = new SQLInStruct(SandboxPropertyNameColumnName, set);
 
                 SQLStatement statement = SQLStatement.CreateDeleteStatement(SandboxPropertyTableName,
-                    SQLStatement.CreateWherePart((DBColumnDescriptor[])null, inSts));
+                    SQLStatement.CreateWherePart(null, inSts));
 
                 DbCommand command = DataBase.GetSqlStringCommand(statement.ToString());
 

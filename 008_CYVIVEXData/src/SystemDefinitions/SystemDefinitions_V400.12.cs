@@ -238,12 +238,12 @@ namespace CYVIVEX.Data.SystemDefinitions
             // overrides of the Create method can still change it before it is stored.
             Query rfid = CreateRFIDScanQuery(environment);
             if (rfid != null)
-                ((BaseClass)rfid).Save();
+                rfid.Save();
 
             // A null from the Create method means no template was created, so nothing is saved.
             Query idm = CreateIDMarkerScanQuery(environment);
             if (idm != null)
-                ((BaseClass)idm).Save();
+                idm.Save();
         }
 
         /// <summary>
@@ -259,8 +259,8 @@ namespace CYVIVEX.Data.SystemDefinitions
             if (CustomRFIDTagScanQueryMetaClass != null)
             {
                 var rfid = CustomRFIDTagScanQueryMetaClass.GetOrCreateInstance(QRY_RFIDSCANQUERY_GUID) as Query;
-                ((BaseClass)rfid).Name = "QRY_RFIDSCANQUERY";
-                ((BaseClass)rfid).Namespace = "Templates";
+                rfid.Name = "QRY_RFIDSCANQUERY";
+                rfid.Namespace = "Templates";
                 // The filter class is the UBIKOBJECT system meta class, so the template scans
                 // every object of that class and its descendants.
                 rfid.FilterClass = environment.GetSystemMetaClass(SystemObjects.UBIKOBJECT_METACLASS);
@@ -283,8 +283,8 @@ namespace CYVIVEX.Data.SystemDefinitions
             if (CustomRFIDTagScanQueryMetaClass != null)
             {
                 var rfid = CustomRFIDTagScanQueryMetaClass.GetOrCreateInstance(QRY_IDMARKERSCANQUERY_GUID) as Query;
-                ((BaseClass)rfid).Name = "QRY_IDMARKERSCANQUERY";
-                ((BaseClass)rfid).Namespace = "Templates";
+                rfid.Name = "QRY_IDMARKERSCANQUERY";
+                rfid.Namespace = "Templates";
                 // The same filter class is used as in the RFID template.
                 rfid.FilterClass = environment.GetSystemMetaClass(SystemObjects.UBIKOBJECT_METACLASS);
 

@@ -37,8 +37,8 @@ namespace CYVIVEX.Data.SystemDefinitions
                 environment.AddSystemObject(c.GetValue<int>(MainSystemMetaProperties.PROPERTY_NAME_KEY),
                     c.GetValue<Guid>(MainSystemMetaProperties.PROPERTY_NAME_IDENTIFIER),
                     c.GetValue<Guid>(MainSystemMetaProperties.PROPERTY_NAME_META_IDENTIFIER),
-                    c.TryGetValue(MainSystemMetaProperties.PROPERTY_NAME_CUSTOMIZED_UID, out customUid) && customUid != Guid.Empty ? customUid : (Guid?)null,
-                    c.TryGetValue(MainSystemMetaProperties.PROPERTY_NAME_CUSTOMIZED_METAUID, out customMetaUid) && customMetaUid != Guid.Empty ? customMetaUid : (Guid?)null);
+                    c.TryGetValue(MainSystemMetaProperties.PROPERTY_NAME_CUSTOMIZED_UID, out customUid) && customUid != Guid.Empty ? customUid : null,
+                    c.TryGetValue(MainSystemMetaProperties.PROPERTY_NAME_CUSTOMIZED_METAUID, out customMetaUid) && customMetaUid != Guid.Empty ? customMetaUid : null);
             }
         }
     }

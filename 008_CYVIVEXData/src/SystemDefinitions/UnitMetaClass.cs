@@ -39,11 +39,11 @@ namespace CYVIVEX.Data.SystemDefinitions
 
             // The symbol gets 0 and the other four unit properties get 10 for the same
             // SystemStrings.LINE_0 setting, so the symbol is set apart from the rest.
-            this.SetRelationPropertyValue(MainSystemMetaProperties.PROPERTY_UID_SYMBOL, (SystemStrings)SystemStrings.LINE_0, (object)0, -1);
-            this.SetRelationPropertyValue(MainSystemMetaProperties.PROPERTY_UID_BASEUNIT, (SystemStrings)SystemStrings.LINE_0, (object)10, -1);
-            this.SetRelationPropertyValue(MainSystemMetaProperties.PROPERTY_UID_QSYMBOL, (SystemStrings)SystemStrings.LINE_0, (object)10, -1);
-            this.SetRelationPropertyValue(MainSystemMetaProperties.PROPERTY_UID_DSYMBOL, (SystemStrings)SystemStrings.LINE_0, (object)10, -1);
-            this.SetRelationPropertyValue(MainSystemMetaProperties.PROPERTY_UID_QUANTITY, (SystemStrings)SystemStrings.LINE_0, (object)10, -1);
+            this.SetRelationPropertyValue(MainSystemMetaProperties.PROPERTY_UID_SYMBOL, SystemStrings.LINE_0, 0, -1);
+            this.SetRelationPropertyValue(MainSystemMetaProperties.PROPERTY_UID_BASEUNIT, SystemStrings.LINE_0, 10, -1);
+            this.SetRelationPropertyValue(MainSystemMetaProperties.PROPERTY_UID_QSYMBOL, SystemStrings.LINE_0, 10, -1);
+            this.SetRelationPropertyValue(MainSystemMetaProperties.PROPERTY_UID_DSYMBOL, SystemStrings.LINE_0, 10, -1);
+            this.SetRelationPropertyValue(MainSystemMetaProperties.PROPERTY_UID_QUANTITY, SystemStrings.LINE_0, 10, -1);
         }
 
 

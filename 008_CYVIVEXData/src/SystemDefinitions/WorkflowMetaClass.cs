@@ -36,8 +36,8 @@ namespace CYVIVEX.Data.SystemDefinitions
 
 			// Only XAML (3) and category (5) get values for SystemStrings.LINE_0; the other three
 			// properties keep their defaults.
-			this.SetRelationPropertyValue(MainSystemMetaProperties.PROPERTY_UID_XAML, (SystemStrings)SystemStrings.LINE_0, (object)3, -1);
-            this.SetRelationPropertyValue(MainSystemMetaProperties.PROPERTY_UID_WORKFLOW_CATEGORY, (SystemStrings)SystemStrings.LINE_0, (object)5, -1);
+			this.SetRelationPropertyValue(MainSystemMetaProperties.PROPERTY_UID_XAML, SystemStrings.LINE_0, 3, -1);
+            this.SetRelationPropertyValue(MainSystemMetaProperties.PROPERTY_UID_WORKFLOW_CATEGORY, SystemStrings.LINE_0, 5, -1);
         }
 
         public override MetaClass Inheritance

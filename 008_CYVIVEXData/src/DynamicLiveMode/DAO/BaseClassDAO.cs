@@ -219,7 +219,7 @@ namespace CYVIVEX.Data.DynamicLiveMode.DAO
             { CommandTimeout = COMMAND_TIMEOUT_SECONDS };
             command.Parameters.Add(new SqlParameter("@id", SqlDbType.UniqueIdentifier) { Value = id });
             object result = command.ExecuteScalar();
-            return result == null || result is DBNull ? (Guid?)null : (Guid)result;
+            return result == null || result is DBNull ? null : (Guid)result;
         }
 
         /// <summary>

@@ -111,7 +111,7 @@ namespace CYVIVEX.Data.DynamicLiveMode.DAO
                 else if (ENTITY_NAME_COLUMN_NAME == name)
                     tuple.EntityName = reader.IsDBNull(index) ? null : reader.GetString(index);
                 else if (INHERITANCE_PARENT_ID_COLUMN_NAME == name)
-                    tuple.InheritanceParentId = reader.IsDBNull(index) ? (Guid?)null : reader.GetGuid(index);
+                    tuple.InheritanceParentId = reader.IsDBNull(index) ? null : reader.GetGuid(index);
                 else if (ISDELETED_COLUMN_NAME == name)
                     tuple.IsDeleted = reader.GetBoolean(index);
             }

@@ -54,9 +54,9 @@ namespace CYVIVEX.Data.SystemDefinitions.V400a
 
             metaProperties.Add(metaClassesProp);
 
-            // The cast gives access to the predefined ACM settings, which are set only on this
+            // The SystemDesignMetaProperty result gives access to the predefined ACM settings, which are set only on this
             // property.
-            var authToken = (SystemDesignMetaProperty)SystemDesignMetaProperty.CreateSystemDesignMetaProperty(
+            var authToken = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(
                 environment,
                 PropertyTypes.pString,
                 "MP_EXTAUTHTOKEN",
