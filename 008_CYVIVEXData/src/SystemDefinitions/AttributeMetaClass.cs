@@ -72,9 +72,6 @@ namespace CYVIVEX.Data.SystemDefinitions
             }
             set
             {
-                #pragma warning disable 0168, 0219
-                MetaClassTypes fakeSet = value;
-                #pragma warning restore 0168, 0219
             }
         }
 

@@ -66,9 +66,6 @@ namespace CYVIVEX.Data.SystemDefinitions
             }
             set
             {
-                #pragma warning disable 0168, 0219
-                MetaClassTypes fakeSet = value;
-                #pragma warning restore 0168, 0219
             }
         }
 
