@@ -45,9 +45,9 @@ namespace CYVIVEX.Data.SystemDefinitions
 
       // The list is empty, so the class defines no own properties beyond those inherited from
       // Structured.
-      CYVIVEXClassList<MetaProperty> testList = new CYVIVEXClassList<MetaProperty>();
+      CYVIVEXClassList<MetaProperty> metaProperties = new CYVIVEXClassList<MetaProperty>();
 
-      this.DefineMetaProperties(testList);
+      this.DefineMetaProperties(metaProperties);
 
     }
 

@@ -42,8 +42,8 @@ namespace CYVIVEX.Data.SystemDefinitions
       this.InitStrings(CustomApplicationMetaClass.NAME, CustomApplicationMetaClass.NAMESPACE, CustomApplicationMetaClass.DESCRIPTION);
 
       // The list is empty, so all properties come from the predefined ACM application class.
-      CYVIVEXClassList<MetaProperty> testList = new CYVIVEXClassList<MetaProperty>();
-      this.DefineMetaProperties(testList);
+      CYVIVEXClassList<MetaProperty> metaProperties = new CYVIVEXClassList<MetaProperty>();
+      this.DefineMetaProperties(metaProperties);
     }
 
     #endregion

@@ -44,8 +44,8 @@ namespace CYVIVEX.Data.SystemDefinitions
       this.InitStrings(CustomContextMetaClass.NAME, CustomContextMetaClass.NAMESPACE, CustomContextMetaClass.DESCRIPTION);
 
       // The list is empty, so all properties come from the predefined context.
-      CYVIVEXClassList<MetaProperty> testList = new CYVIVEXClassList<MetaProperty>();
-      this.DefineMetaProperties(testList);
+      CYVIVEXClassList<MetaProperty> metaProperties = new CYVIVEXClassList<MetaProperty>();
+      this.DefineMetaProperties(metaProperties);
     }
 
     #endregion

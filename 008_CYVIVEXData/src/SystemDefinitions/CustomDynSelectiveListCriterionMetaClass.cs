@@ -50,8 +50,8 @@ namespace CYVIVEX.Data.SystemDefinitions
       this._parent = parent;
 
       // The list is empty, so all criterion properties come from the parent.
-      CYVIVEXClassList<MetaProperty> testList = new CYVIVEXClassList<MetaProperty>();
-      this.DefineMetaProperties(testList);
+      CYVIVEXClassList<MetaProperty> metaProperties = new CYVIVEXClassList<MetaProperty>();
+      this.DefineMetaProperties(metaProperties);
     }
 
     #endregion

@@ -48,8 +48,8 @@ namespace CYVIVEX.Data.SystemDefinitions
       this._parent = parent;
 
       // The list is empty, so all properties come from the file document parent.
-      CYVIVEXClassList<MetaProperty> testList = new CYVIVEXClassList<MetaProperty>();
-      this.DefineMetaProperties(testList);
+      CYVIVEXClassList<MetaProperty> metaProperties = new CYVIVEXClassList<MetaProperty>();
+      this.DefineMetaProperties(metaProperties);
     }
 
     #endregion
