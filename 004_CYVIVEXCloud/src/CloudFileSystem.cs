@@ -77,9 +77,9 @@ namespace CYVIVEX.Cloud
             // The source may be a local file or a blob already in the container.
             if (System.IO.File.Exists(filePath) || this.CloudContainer.FileExists(filePath))
             {
-                bool flag2 = this.FileExists(docType, uid, extension);
+                bool targetExists = this.FileExists(docType, uid, extension);
                 string path = this.GetFilePath(docType, uid, extension);
-                if (flag2)
+                if (targetExists)
                 {
                     if (overwriteExisting)
                     {
@@ -89,9 +89,9 @@ namespace CYVIVEX.Cloud
                         {
                             return true;
                         }
-                        // If the delete fails, flag2 stays true, the upload is skipped and false
+                        // If the delete fails, targetExists stays true, the upload is skipped and false
                         // is returned.
-                        flag2 = !this.DeleteFile(docType, uid, extension);
+                        targetExists = !this.DeleteFile(docType, uid, extension);
                     }
                     else
                     {
@@ -99,7 +99,7 @@ namespace CYVIVEX.Cloud
                         return true;
                     }
                 }
-                if (!flag2)
+                if (!targetExists)
                 {
                     try
                     {
