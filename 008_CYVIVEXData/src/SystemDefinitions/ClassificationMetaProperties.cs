@@ -56,53 +56,53 @@ namespace CYVIVEX.Data.SystemDefinitions
             
             // The three rotation components each get their own floating point property and
             // identifier; the X, Y and Z entries only differ in name, identifier and description.
-            SystemDesignMetaProperty arContentRotationXMetaRopp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.FloatingPointNumber, CYVIVEX.Kernel.Classification.ARContentRotationClassification.ROTATION_X_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARContentRotationClassification.MP_ROTATION_X_GUID, false, 0);
-            arContentRotationXMetaRopp.Description = "AR Content Rotation X";
-            metaPropList.Add(arContentRotationXMetaRopp);
+            SystemDesignMetaProperty arContentRotationXMetaProp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.FloatingPointNumber, CYVIVEX.Kernel.Classification.ARContentRotationClassification.ROTATION_X_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARContentRotationClassification.MP_ROTATION_X_GUID, false, 0);
+            arContentRotationXMetaProp.Description = "AR Content Rotation X";
+            metaPropList.Add(arContentRotationXMetaProp);
 
-            SystemDesignMetaProperty arContentRotationYMetaRopp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.FloatingPointNumber, CYVIVEX.Kernel.Classification.ARContentRotationClassification.ROTATION_Y_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARContentRotationClassification.MP_ROTATION_Y_GUID, false, 0);
-            arContentRotationYMetaRopp.Description = "AR Content Rotation Y";
-            metaPropList.Add(arContentRotationYMetaRopp);
+            SystemDesignMetaProperty arContentRotationYMetaProp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.FloatingPointNumber, CYVIVEX.Kernel.Classification.ARContentRotationClassification.ROTATION_Y_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARContentRotationClassification.MP_ROTATION_Y_GUID, false, 0);
+            arContentRotationYMetaProp.Description = "AR Content Rotation Y";
+            metaPropList.Add(arContentRotationYMetaProp);
 
-            SystemDesignMetaProperty arContentRotationZMetaRopp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.FloatingPointNumber, CYVIVEX.Kernel.Classification.ARContentRotationClassification.ROTATION_Z_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARContentRotationClassification.MP_ROTATION_Z_GUID, false, 0);
-            arContentRotationZMetaRopp.Description = "AR Content Rotation Z";
-            metaPropList.Add(arContentRotationZMetaRopp);
+            SystemDesignMetaProperty arContentRotationZMetaProp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.FloatingPointNumber, CYVIVEX.Kernel.Classification.ARContentRotationClassification.ROTATION_Z_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARContentRotationClassification.MP_ROTATION_Z_GUID, false, 0);
+            arContentRotationZMetaProp.Description = "AR Content Rotation Z";
+            metaPropList.Add(arContentRotationZMetaProp);
 
             // Boolean flag kept next to the rotation values, with its name and identifier taken
             // from the same rotation classification.
-            SystemDesignMetaProperty arContentRotationIsFacingCameraMetaRopp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.Boolean, CYVIVEX.Kernel.Classification.ARContentRotationClassification.IS_FACING_CAMERA_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARContentRotationClassification.MP_ISFACINGCAMERA_GUID, false, 0);
-            arContentRotationIsFacingCameraMetaRopp.Description = "Is Facing Camera";
-            metaPropList.Add(arContentRotationIsFacingCameraMetaRopp);
+            SystemDesignMetaProperty arContentRotationIsFacingCameraMetaProp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.Boolean, CYVIVEX.Kernel.Classification.ARContentRotationClassification.IS_FACING_CAMERA_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARContentRotationClassification.MP_ISFACINGCAMERA_GUID, false, 0);
+            arContentRotationIsFacingCameraMetaProp.Description = "Is Facing Camera";
+            metaPropList.Add(arContentRotationIsFacingCameraMetaProp);
 
             // Only the X scale component is defined here, while rotation and translation each
             // define X, Y and Z.
-            SystemDesignMetaProperty arContentScaleXMetaRopp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.FloatingPointNumber, CYVIVEX.Kernel.Classification.ARContentScaleClassification.SCALE_X_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARContentScaleClassification.MP_SCALE_X_GUID, false, 0);
-            arContentScaleXMetaRopp.Description = "Scale X";
-            metaPropList.Add(arContentScaleXMetaRopp);
+            SystemDesignMetaProperty arContentScaleXMetaProp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.FloatingPointNumber, CYVIVEX.Kernel.Classification.ARContentScaleClassification.SCALE_X_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARContentScaleClassification.MP_SCALE_X_GUID, false, 0);
+            arContentScaleXMetaProp.Description = "Scale X";
+            metaPropList.Add(arContentScaleXMetaProp);
 
             // Translation follows the same X, Y and Z layout as rotation, each as its own floating
             // point property.
-            SystemDesignMetaProperty arContentTranslationXMetaRopp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.FloatingPointNumber, CYVIVEX.Kernel.Classification.ARContentTranslationClassification.TRANSLATION_X_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARContentTranslationClassification.MP_TRANSLATION_X_GUID, false, 0);
-            arContentTranslationXMetaRopp.Description = "AR Content Translation X";
-            metaPropList.Add(arContentTranslationXMetaRopp);
+            SystemDesignMetaProperty arContentTranslationXMetaProp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.FloatingPointNumber, CYVIVEX.Kernel.Classification.ARContentTranslationClassification.TRANSLATION_X_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARContentTranslationClassification.MP_TRANSLATION_X_GUID, false, 0);
+            arContentTranslationXMetaProp.Description = "AR Content Translation X";
+            metaPropList.Add(arContentTranslationXMetaProp);
 
-            SystemDesignMetaProperty arContentTranslationYMetaRopp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.FloatingPointNumber, CYVIVEX.Kernel.Classification.ARContentTranslationClassification.TRANSLATION_Y_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARContentTranslationClassification.MP_TRANSLATION_Y_GUID, false, 0);
-            arContentTranslationYMetaRopp.Description = "AR Content Translation Y";
-            metaPropList.Add(arContentTranslationYMetaRopp);
+            SystemDesignMetaProperty arContentTranslationYMetaProp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.FloatingPointNumber, CYVIVEX.Kernel.Classification.ARContentTranslationClassification.TRANSLATION_Y_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARContentTranslationClassification.MP_TRANSLATION_Y_GUID, false, 0);
+            arContentTranslationYMetaProp.Description = "AR Content Translation Y";
+            metaPropList.Add(arContentTranslationYMetaProp);
 
-            SystemDesignMetaProperty arContentTranslationZMetaRopp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.FloatingPointNumber, CYVIVEX.Kernel.Classification.ARContentTranslationClassification.TRANSLATION_Z_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARContentTranslationClassification.MP_TRANSLATION_Z_GUID, false, 0);
-            arContentTranslationZMetaRopp.Description = "AR Content Translation Z";
-            metaPropList.Add(arContentTranslationZMetaRopp);
+            SystemDesignMetaProperty arContentTranslationZMetaProp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.FloatingPointNumber, CYVIVEX.Kernel.Classification.ARContentTranslationClassification.TRANSLATION_Z_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARContentTranslationClassification.MP_TRANSLATION_Z_GUID, false, 0);
+            arContentTranslationZMetaProp.Description = "AR Content Translation Z";
+            metaPropList.Add(arContentTranslationZMetaProp);
 
             // The marker ID is stored as an integer, while the marker side length below is a
             // floating point number.
-            SystemDesignMetaProperty arMarkerIDMetaRopp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.Integer, CYVIVEX.Kernel.Classification.ARMarkerClassification.AR_MARKER_ID_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARMarkerClassification.MP_AR_MARKER_ID_GUID, false, 0);
-            arMarkerIDMetaRopp.Description = "AR Marker ID";
-            metaPropList.Add(arMarkerIDMetaRopp);
+            SystemDesignMetaProperty arMarkerIDMetaProp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.Integer, CYVIVEX.Kernel.Classification.ARMarkerClassification.AR_MARKER_ID_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARMarkerClassification.MP_AR_MARKER_ID_GUID, false, 0);
+            arMarkerIDMetaProp.Description = "AR Marker ID";
+            metaPropList.Add(arMarkerIDMetaProp);
 
-            SystemDesignMetaProperty arMarkerSideLengthMetaRopp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.FloatingPointNumber, CYVIVEX.Kernel.Classification.ARMarkerClassification.AR_MARKER_SIDE_LENGTH_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARMarkerClassification.MP_AR_MARKER_SIDE_LENGTH_GUID, false, 0);
-            arMarkerSideLengthMetaRopp.Description = "AR Marker Side Lenght";
-            metaPropList.Add(arMarkerSideLengthMetaRopp);
+            SystemDesignMetaProperty arMarkerSideLengthMetaProp = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.FloatingPointNumber, CYVIVEX.Kernel.Classification.ARMarkerClassification.AR_MARKER_SIDE_LENGTH_PROPERTY_NAME, NS_SYSTEM, CYVIVEX.Kernel.Classification.ARMarkerClassification.MP_AR_MARKER_SIDE_LENGTH_GUID, false, 0);
+            arMarkerSideLengthMetaProp.Description = "AR Marker Side Lenght";
+            metaPropList.Add(arMarkerSideLengthMetaProp);
 
             // This entry takes its identifier from a constant named with a UID suffix rather than
             // a GUID suffix, as do the yaw, pitch and roll entries that follow; only the constant
