@@ -468,8 +468,7 @@ namespace CYVIVEX.Data
 
         public string GetStatusInfo()
         {
-            string result = "status";
-            return result;
+            return "status";
         }
 
     }

@@ -404,8 +404,7 @@ namespace CYVIVEX.Data.DynamicLiveMode
                             sw.Start();
                             dao.MarkDependingInstancesAsDeleted(dependencyProperties, sublist, conn);
                             sw.Stop();
-                            var t = sw.Elapsed;
-                            CYVIVEXKernel.LogInformation(MethodInfo.GetCurrentMethod(), -1, $"Bulk Dependency Delete duration for {sublist.Count} instances: {t}", this);
+                            CYVIVEXKernel.LogInformation(MethodInfo.GetCurrentMethod(), -1, $"Bulk Dependency Delete duration for {sublist.Count} instances: {sw.Elapsed}", this);
                         };
                         AddItem(actionsByMetaClass, dependecyDeletion, mc);
                     }
@@ -435,8 +434,7 @@ namespace CYVIVEX.Data.DynamicLiveMode
                             sw.Start();
                             dao.MarkAsDeleted(sublist, conn);
                             sw.Stop();
-                            var t = sw.Elapsed;
-                            CYVIVEXKernel.LogInformation(MethodInfo.GetCurrentMethod(), -1, $"Bulk Delete duration for {sublist.Count} instances: {t}", this);
+                            CYVIVEXKernel.LogInformation(MethodInfo.GetCurrentMethod(), -1, $"Bulk Delete duration for {sublist.Count} instances: {sw.Elapsed}", this);
                         };
                         AddItem(actionsByMetaClass, shallowDeletion, mc);
                     }
@@ -484,8 +482,7 @@ namespace CYVIVEX.Data.DynamicLiveMode
                             sw.Start();
                             dao.BulkSave(sublist, conn);
                             sw.Stop();
-                            var t = sw.Elapsed;
-                            CYVIVEXKernel.LogInformation(MethodInfo.GetCurrentMethod(), -1, $"Bulk Save duration for {sublist.Count} instances: {t}", this);
+                            CYVIVEXKernel.LogInformation(MethodInfo.GetCurrentMethod(), -1, $"Bulk Save duration for {sublist.Count} instances: {sw.Elapsed}", this);
                         };
                         AddItem(actionsByMetaClass, bulkSave, metaClass);
                     }

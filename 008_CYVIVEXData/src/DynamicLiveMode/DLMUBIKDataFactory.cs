@@ -836,8 +836,7 @@ namespace CYVIVEX.Data.DynamicLiveMode
 					        query.AddSearchCriterion("OWNER", -1, ownerGuids, QuerySearchItemOperator.InSet, false);
 
                             var result = dao.PerformQuery(query, conn);
-                            var tmpAttributes = this.ExtractObjects<CYVIVEX.Kernel.Attributes.CYVIVEXAttribute>(attributeMetaClass, result);
-					        attributes.AddRange(tmpAttributes);
+					        attributes.AddRange(this.ExtractObjects<CYVIVEX.Kernel.Attributes.CYVIVEXAttribute>(attributeMetaClass, result));
 				        }
                         
     				    pos += step;
