@@ -328,8 +328,8 @@ namespace CYVIVEX.Data.DynamicLiveMode.ModelAdaption
           if (indexCnt < 0) indexCnt = 0;
           // The direct cast means every meta property reaching here must be a SystemMetaProperty.
           // Any other type gives null here and a NullReferenceException on the call.
-          var ii2 = (metaProperty as SystemMetaProperty).PoolIndexType(metaClass);
-          if (ii2 != 0)
+          var poolIndexType = (metaProperty as SystemMetaProperty).PoolIndexType(metaClass);
+          if (poolIndexType != 0)
           {
             var pt = metaProperty.PropertyType;
             var dt = ConvertToDBType(pt);
@@ -340,7 +340,7 @@ namespace CYVIVEX.Data.DynamicLiveMode.ModelAdaption
               // index type.
               if (metaProperty.StringLen <= 0 || metaProperty.StringLen > 450)
               {
-                ii2 = 0;
+                poolIndexType = 0;
               }
             }
           }
@@ -350,7 +350,7 @@ namespace CYVIVEX.Data.DynamicLiveMode.ModelAdaption
           for (int i = -1; i < indexCnt; i++)
           {
             var p2a = entity.AddPropertyAssignment(propertyDefinition, i);
-            p2a.AddProperty(Constants.INDEX_TYPE_METAPROPERTY_UID, "INDEXTYPE", (int)ii2);
+            p2a.AddProperty(Constants.INDEX_TYPE_METAPROPERTY_UID, "INDEXTYPE", (int)poolIndexType);
           }
         }
         result.Add(entity);
