@@ -2377,7 +2377,7 @@ namespace CYVIVEX.Kernel
                     depth++;
                 }
             }
-            depth = -1;
+            depth = INHERITANCE_NO_MATCH;
             return false;
         }
         /// <summary>
@@ -2431,7 +2431,7 @@ namespace CYVIVEX.Kernel
 					{
 						query.AddSearchCriterionForMetaID(this.UID, QuerySearchItemOperator.Equals, true);
 						query.Evaluate();
-						items = ((IDataFactory)Environment.CYVIVEXDataFactory()).AllItemsFromPool(this.UID, onlyDirectContent);
+						items = Environment.CYVIVEXDataFactory().AllItemsFromPool(this.UID, onlyDirectContent);
 					}
 				}
 			}

@@ -82,8 +82,7 @@ namespace CYVIVEX.Abstract.Content
                         // missing group right code becomes null.
                         if (rid != null && item is IRightsRestrictable)
                         {
-                            var s = (IRightsRestrictable)item;
-                            rid.Right = UserRightsUtil.From(s.GroupRight);
+                            rid.Right = UserRightsUtil.From(((IRightsRestrictable)item).GroupRight);
                         }
                     }
                 }
@@ -304,7 +303,7 @@ namespace CYVIVEX.Abstract.Content
                 var tpvr = propvalrecord as TypePropertyValueRecord<T>;
                 if (tpvr != null)
                 {
-                    newValueRecords.Add(tpvr as TypePropertyValueRecord<T>);
+                    newValueRecords.Add(tpvr);
                 }
             }
             return newValueRecords;

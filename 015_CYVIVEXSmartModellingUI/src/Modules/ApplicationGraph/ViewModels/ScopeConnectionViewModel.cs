@@ -114,10 +114,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels
                 // until Worksheet is set, and later Worksheet changes do not update it.
                 if (_editorBuilderContractType == null && Worksheet != null)
                 {
-                    var x = Worksheet.GetType();
-                    var z = typeof(IGenericPropertyEditorBuilderProvider<>);
-                    var y = z.MakeGenericType(x);
-                    _editorBuilderContractType = y;
+                    _editorBuilderContractType = typeof(IGenericPropertyEditorBuilderProvider<>).MakeGenericType(Worksheet.GetType());
                 }
                 return _editorBuilderContractType;
             }
@@ -344,7 +341,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels
                                 var cDescription = parentMC?.Name + " -> " + childMC?.Name;
                                 var nameSpace = context.Namespace;
 
-                                mConnection = CommonAccess.SmartModelFactory.CreateScopedConnectionSmartModel(Guid.NewGuid(), nameSpace, cName, cDescription, parentMC, childMC, context, null) as SMScopedConnection;
+                                mConnection = CommonAccess.SmartModelFactory.CreateScopedConnectionSmartModel(Guid.NewGuid(), nameSpace, cName, cDescription, parentMC, childMC, context, null);
                                 // New connections start without a relation.
                                 mConnection.UsesRelation = false;
                                 mConnection.AreDirectDependenciesSpecified = true;

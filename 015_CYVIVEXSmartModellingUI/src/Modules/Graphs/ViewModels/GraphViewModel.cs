@@ -680,7 +680,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 
 				// Models without specified direct dependencies get no element here, but they are
 				// still logged as added.
-				if( model.AreDirectDependenciesSpecified ) { // solvesnot[56476] 
+				if( model.AreDirectDependenciesSpecified ) {
 					var elementvm = CreateViewModel( model, source );
 					if( elementvm != null ) {
 						OnElementDropped( elementvm, false, cancelToken );
@@ -1033,8 +1033,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels {
 		/// Connectors 
 		/// </summary>
 		protected virtual InputConnectorViewModel FindNearbyInputConnector( Point mousePosition ) {
-			var list = ThreadSafeElementsCopy;
-			return list.SelectMany( x => x.InputConnectors )
+			return ThreadSafeElementsCopy.SelectMany( x => x.InputConnectors )
 				.FirstOrDefault( x => AreClose( x.Position, mousePosition, 30 ) && x.Element.IsEnabled );
 		}
 
