@@ -552,10 +552,10 @@ namespace CYVIVEX.WinX.DataProvider
 
                     if (createContent)
                     {
-                        IWinXContent meintest = m_ramCache.ContentObjects.GetContentObject(childUid.Guid);
-                        if (meintest != null)
+                        IWinXContent childContent = m_ramCache.ContentObjects.GetContentObject(childUid.Guid);
+                        if (childContent != null)
                         {
-                            InternalUploadNewContentObject(meintest, newCreatedParent.UID);
+                            InternalUploadNewContentObject(childContent, newCreatedParent.UID);
                         }
                     }
                 }
