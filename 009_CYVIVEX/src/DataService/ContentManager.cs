@@ -497,18 +497,17 @@ namespace CYVIVEX.DataService
 					(copy as IHasRightDefinition).Right = (original as IHasRightDefinition).Right;
 				}
 
-				var wXcopy = copy;
-				if (wXcopy != null)
+				if (copy != null)
 				{
 					// The cache state comes from the original; the flags below mark the copy as
 					// new and present only in RAM.
-					wXcopy.SetCacheState(original.CacheState);
+					copy.SetCacheState(original.CacheState);
 
-					wXcopy.IsDeleted = false;
-					wXcopy.IsDeletedLocally = false;
-					wXcopy.LastOfflineSync = null;
-					wXcopy.IsNewInstance = true;
-					wXcopy.ExistsOnlyInRAMCache = true;
+					copy.IsDeleted = false;
+					copy.IsDeletedLocally = false;
+					copy.LastOfflineSync = null;
+					copy.IsNewInstance = true;
+					copy.ExistsOnlyInRAMCache = true;
 				}
 
 				return copy;

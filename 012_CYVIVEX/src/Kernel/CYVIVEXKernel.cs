@@ -244,10 +244,6 @@ namespace CYVIVEX.Kernel
                 logInformation.SystemDirectory = Environment.SystemDirectory;
                 logInformation.Domain = Environment.UserDomainName;
 
-                // The generic constraint makes logInformation a DebugLogInformation, so information is never
-                // null here.
-                DebugLogInformation information = logInformation;
-
                 if (method != null && method.Module != null && method.Module.Assembly != null)
                 {
                     logInformation.Assembly = new AssemblyInformation(method.Module.Assembly);
@@ -267,7 +263,7 @@ namespace CYVIVEX.Kernel
                 // Warning besitzt zusätzlich KernelVersion und CustomizingAssembly
                 if (logInformation != null && owner != null && owner is BaseClass)
                 {
-                    information.CyvivexObject = (BaseClass)owner;
+                    logInformation.CyvivexObject = (BaseClass)owner;
 
                     var warningInformation = logInformation as WarningLogInformation;
 
