@@ -127,15 +127,11 @@ namespace CYVIVEX.Data.SystemDefinitions
                 certStorePath.Description = "Certificate Store Path";
             }
 
-            // A null result makes the next line
-            // throw a NullReferenceException.
             var transportProfile = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.Integer, PROPERTY_NAME_TRANSPORTPROFILETYPE, NS_SYSTEM_INTERFACE_OPCUA, PROPERTY_UID_TRANSPORTPROFILETYPE, false);
             // The TRANSPORTPROFILETYPE integer carries the description "Server URL". That text is
             // what users see for this property.
             transportProfile.Description = "Server URL";
 
-            // This result is stored as a MetaProperty. A null result
-            // fails on the description line.
             MetaProperty opcuaMessageSecurityModeMP = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.Integer, PROPERTY_NAME_OPCUA_MESSAGE_SECURITY_MODE, NS_SYSTEM_INTERFACE_OPCUA, PROPERTY_UID_OPCUA_MESSAGE_SECURITY_MODE, false);
             {
                 opcuaMessageSecurityModeMP.Description = "OPCUA Message Security Mode";
