@@ -73,11 +73,10 @@ namespace CYVIVEX.Kernel.Classification
                 // UIDs whose content object is no longer available are skipped.
                 if (contentobject != null)
                 {
-                    IWinXContent content = contentobject;
                     Guid parentId;
-                    if (this.TryGetParentUid(content, out parentId) && parentId == parent.UID)
+                    if (this.TryGetParentUid(contentobject, out parentId) && parentId == parent.UID)
                     {
-                        result.Add(content);
+                        result.Add(contentobject);
                     }
                 }
             }
