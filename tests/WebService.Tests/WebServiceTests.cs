@@ -26,8 +26,8 @@ namespace CYVIVEX.Tests.WebService
         [InlineData("SOAP11")]
         public void Each_service_answers_its_soap_bindings(string binding)
         {
-            Assert.Equal((int)ServiceVersions.V480, hosting.Soap<IContentClient>(ServiceHosting.ContentService, binding).GetVersion());
-            Assert.Equal((int)ServiceVersions.V250, hosting.Soap<IUsamClient>(ServiceHosting.UsamService, binding).GetVersion());
+            Assert.Equal(480, hosting.Soap<IContentClient>(ServiceHosting.ContentService, binding).GetVersion());
+            Assert.Equal(250, hosting.Soap<IUsamClient>(ServiceHosting.UsamService, binding).GetVersion());
             // The push service needs the environment for every operation; without the database it says so.
             Assert.Equal(NoDatabase, hosting.Soap<IPushClient>(ServiceHosting.PushService, binding).DebugInfo("token"));
             // Without the database there are no presets to take a version of.
