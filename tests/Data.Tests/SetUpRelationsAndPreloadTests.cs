@@ -110,6 +110,18 @@ namespace CYVIVEX.Tests.Data
             Assert.Equal("REL_PUMP_MOTOR", relation.DataMetaClass.Name);
         }
 
+        // The directory service user's credentials are kept encrypted and shown masked, as a login's password is, while
+        // the directory bind still reads them as entered.
+        [Fact]
+        public void TheDirectoryServiceCredentialsAreShownMasked()
+        {
+            var service = (LDAPService)environment.GetSystemMetaClass(SystemObjects.META_LDAP_SERVICE).CreateNewInstance();
+            service.CREDENTIALS = "s3cret";
+
+            Assert.NotEqual("s3cret", service["CREDENTIALS"].DisplayValue());
+            Assert.Equal("s3cret", service.CREDENTIALS);
+        }
+
         // A read of three document proxies: the data layer's preload reads their proxy attributes and their other
         // attributes under the attribute classes the definitions register, and each proxy keeps its own.
         [Fact]

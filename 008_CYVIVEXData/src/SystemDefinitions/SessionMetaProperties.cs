@@ -186,9 +186,9 @@ namespace CYVIVEX.Data.SystemDefinitions
             baseProviderUrl.Description = "Base url for the LDAP Server";
             metaProperties.Add(baseProviderUrl);
 
-            // CREDENTIALS is created as a plain String field in System.LDAP. It is a different
-            // field from the Encrypted PASSWORD field.
-            var crendentials = SystemDesignMetaProperty.CreateStringSystemDesignMetaProperty(environment, PROPERTY_NAME_CREDENTIALS, NS_SYSTEM_LDAP, PROPERTY_UID_CREDENTIALS, false, 0, 255);
+            // CREDENTIALS is the service user's secret in System.LDAP, so it is an Encrypted field
+            // like the PASSWORD field, though a different one.
+            var crendentials = SystemDesignMetaProperty.CreateSystemDesignMetaProperty(environment, PropertyTypes.Encrypted, PROPERTY_NAME_CREDENTIALS, NS_SYSTEM_LDAP, PROPERTY_UID_CREDENTIALS, false, 0);
             crendentials.Description = "Credentials of the Service User";
             metaProperties.Add(crendentials);
 

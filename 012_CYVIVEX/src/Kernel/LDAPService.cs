@@ -42,12 +42,8 @@ namespace CYVIVEX.Kernel
 		{
 			get
 			{
-				string ret;
-				if (TryGetPropertyValue(CREDENTIALS_KEY, out ret))
-				{
-					return ret;
-				}
-				return "";
+				// Stored encrypted and masked in ordinary reads; the directory bind needs the plain text.
+				return Properties?[CREDENTIALS_KEY] is CYVIVEX.Content.EncryptedTextProperty tp ? tp.GetDecryptedPassword() ?? "" : "";
 			}
 			set
 			{
