@@ -75,6 +75,17 @@ namespace CYVIVEX.Tests.Data
             Assert.True(classes.Sum(mc => mc.MetaProperties.Count) > 0);
         }
 
+        // The context-scope data class is derived from its template as the kernel derives a relation's data class: of
+        // the template's relation data type, made under its own runtime name rather than as the template.
+        [Fact]
+        public void TheContextScopeDataClassIsDerivedFromItsTemplate()
+        {
+            var data = classes.OfType<ContextScopeRelationDataMetaClass>().Single();
+
+            Assert.Equal(MetaClassTypes.RelationData, data.InheritedClassType);
+            Assert.Equal("CYVIVEX.Runtime.Sys.SYSREL_CONTEXTSCOPE", data.RuntimeTypeName);
+        }
+
         [Fact]
         public void EveryMetaClassOfTheDefinitionsIsListed()
         {

@@ -74,8 +74,8 @@ namespace CYVIVEX.Data.SystemDefinitions
     {
       get
       {
-        // Reports the same relation class type as its template.
-        return MetaClassTypes.CLASSTYPE_INTERFACE_META_RELATION;
+        // Takes the relation class type of its template, as a data class derived from a template does.
+        return MetaClassTypes.CLASSTYPE_META_INSTANCE_COMPLETION;
       }
       set
       {
