@@ -110,6 +110,23 @@ namespace CYVIVEX.Tests.Data
             Assert.Equal("REL_PUMP_MOTOR", relation.DataMetaClass.Name);
         }
 
+        // Objects find their files through the system document relation: its target, the file document class, is a
+        // document class.
+        [Fact]
+        public void ObjectsFindTheirFilesThroughTheDocumentRelation()
+        {
+            definitions.Relations(environment);
+            factory.Setup(f => f.RelationsByMetaClass(It.IsAny<MetaClass>())).Returns((MetaClass mc) =>
+            {
+                var relations = new CYVIVEXClassList<Relationship>();
+                relations.AddRange(stored.Values.OfType<Relationship>().Where(r => r.TargetTypeLeft == mc));
+                return relations;
+            });
+
+            var documents = environment.GetSystemRelation(SystemObjects.BaseClass2Document);
+            Assert.Contains(documents, documents.TargetTypeLeft.DocumentRelations);
+        }
+
         // The directory service user's credentials are kept encrypted and shown masked, as a login's password is, while
         // the directory bind still reads them as entered.
         [Fact]

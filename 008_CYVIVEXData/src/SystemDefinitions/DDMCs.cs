@@ -449,14 +449,11 @@ namespace CYVIVEX.Data.SystemDefinitions
             });
         }
 
-        /// <summary>
-        /// DYNSELLIST takes the class type of the parent, so file documents are made as documents.
-        /// </summary>
         public override MetaClassTypes ClassType
         {
             get
             {
-                return MetaClassTypes.DYNSELLIST;
+                return MetaClassTypes.DOCUMENT;
             }
             set { }
         }
