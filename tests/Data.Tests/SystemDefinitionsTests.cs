@@ -75,6 +75,17 @@ namespace CYVIVEX.Tests.Data
             Assert.True(classes.Sum(mc => mc.MetaProperties.Count) > 0);
         }
 
+        // The preset settings, shared and per user, are of their root's preset setting type (the number the context
+        // scope's meta definitions give the clients).
+        [Fact]
+        public void ThePresetSettingClassesAreOfTheirRootsType()
+        {
+            var root = classes.OfType<PresetSettingRootMetaClass>().Single();
+
+            Assert.Equal(new[] { MetaClassTypes.PRESET_SETTING, MetaClassTypes.PRESET_SETTING },
+                classes.Where(mc => mc.Inheritance == root).Select(mc => mc.ClassType).ToArray());
+        }
+
         // The context-scope data class is derived from its template as the kernel derives a relation's data class: of
         // the template's relation data type, made under its own runtime name rather than as the template.
         [Fact]

@@ -66,8 +66,8 @@ namespace CYVIVEX.Data.SystemDefinitions
         /// <value>The type of the class.</value>
         public override MetaClassTypes ClassType
         {
-            // This reports DATA rather than PRESETSETTING, and writes are ignored.
-            get => MetaClassTypes.DATA;
+            // This reports PRESETSETTING like its root parent, and writes are ignored.
+            get => MetaClassTypes.PRESETSETTING;
             set { }
         }
     }
