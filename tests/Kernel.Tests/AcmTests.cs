@@ -1,11 +1,18 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using CYVIVEX.Content;
 using CYVIVEX.Content.ACM;
+using CYVIVEX.Interface.LiveValues;
 using CYVIVEX.Kernel;
+using CYVIVEX.Kernel.Content.Data.Classes;
 using CYVIVEX.Kernel.Content.Service;
 using Xunit;
 using V213 = CYVIVEX.Service.DTO.V213;
+using V240 = CYVIVEX.Service.DTO.V240;
 using V250 = CYVIVEX.Service.DTO.V250;
+using V260 = CYVIVEX.Service.DTO.V260;
 using V262 = CYVIVEX.Service.DTO.V262;
 
 namespace CYVIVEX.Tests.Kernel
@@ -129,6 +136,47 @@ namespace CYVIVEX.Tests.Kernel
             Assert.Equal(ACMDeleteConfiguration.Deleteable, child.IsDeletionAllowed(thing));
             Assert.Equal(ACMDeleteConfiguration.NotDeleteable, child.IsDeletionAllowed(part));
             Assert.Equal(ACMDeleteConfiguration.Deleteable, parent.IsDeletionAllowed(part));
+        }
+
+        // The user groups and their logins as the rights evaluator reads them from the database.
+        class Groups : GroupRightsEvaluator
+        {
+            readonly Dictionary<Guid, List<Login>> members;
+            public Groups(CYVIVEXEnvironment environment, Guid group, Login member) : base(environment) { members = new Dictionary<Guid, List<Login>> { [group] = new List<Login> { member } }; }
+            protected override void ScanForAllRelatedMetaClasses() { }
+            protected override void EvaluateGroupsAndLogins() { SetGroupAndLoginData(new Dictionary<Guid, UserGroup>(), members); }
+        }
+
+        class Guarded : Document
+        {
+            public V240.GroupRight[] Rights;
+            public override IEnumerable<V240.GroupRight> CustomGroupRights(IEnumerable<V240.GroupRight> defaultRights) => Rights;
+        }
+
+        class Linking : Document
+        {
+            public BaseClass Target;
+            public override BaseClass GetLinkedObject(string referenceID) => Target;
+        }
+
+        class UserSession : CYVIVEXSession
+        {
+            public Login User;
+            public override Login Login => User;
+        }
+
+        [Fact]
+        public void ALinkedLiveValueGetsTheUsersRightOnTheLinkTarget()
+        {
+            var user = new Login();
+            Guid readers = Guid.NewGuid();
+            var target = new Guarded { Rights = new[] { new V240.GroupRight { GroupID = readers, Right = (int)UserRights.Read } } };
+            var value = new CYVIVEX.Service.PropertyValue { MetaPropertyTag = new LiveValueMetaProperty() };
+            var content = new V260.CyvivexContent { OriginContent = new Linking { Target = target }, PropertyValues = new[] { value } };
+
+            typeof(ViewProvider).GetMethod("EvaluateUserRights", BindingFlags.Static | BindingFlags.NonPublic)
+                .Invoke(null, new object[] { content, new UserSession { User = user }, new Groups(KernelEnvironment.Create(), readers, user) });
+            Assert.Equal((int)UserRights.Read, value.GroupRight);
         }
     }
 }

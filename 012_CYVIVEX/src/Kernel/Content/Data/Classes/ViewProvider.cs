@@ -557,7 +557,7 @@ namespace CYVIVEX.Kernel.Content.Data.Classes
                         UserRights liveValueLinkUserRight;
                         // The live-value rule overrides the normal per-property evaluation only
                         // when ApplyyLiveValueRightsLogic returns true.
-                        if (ApplyyLiveValueRightsLogic(serviceContent, currentValue,session, out liveValueLinkUserRight))
+                        if (ApplyyLiveValueRightsLogic(serviceContent, currentValue,session, groupRightsEvaluator, out liveValueLinkUserRight))
                         {
                             currentValue.GroupRight = (int)liveValueLinkUserRight;
                         }
@@ -570,7 +570,7 @@ namespace CYVIVEX.Kernel.Content.Data.Classes
             }
         }
 
-        private static bool ApplyyLiveValueRightsLogic(CyvivexContent serviceContent, PropertyValue propertyValue, CYVIVEXSession session, out UserRights right)
+        private static bool ApplyyLiveValueRightsLogic(CyvivexContent serviceContent, PropertyValue propertyValue, CYVIVEXSession session, GroupRightsEvaluator groupRightsEvaluator, out UserRights right)
         {
             right = UserRights.NoRight; 
             if (propertyValue.MetaPropertyTag is Interface.LiveValues.LiveValueMetaProperty)
@@ -593,9 +593,9 @@ namespace CYVIVEX.Kernel.Content.Data.Classes
                     {
                         //liveValueProperty has no right setting - the liveValueProperty doesnt know if this liveValueProperty is linked or if it is not accissible - which is also a right
                         BaseClass linkTarget = content.GetLinkedObject(liveValueProperty.Name);
-                        // A live value with a link target gets Edit, and one without a link target
-                        // gets NoRight.
-                        right = linkTarget == null ? UserRights.NoRight : UserRights.Edit;
+                        // A live value with a link target gets the user's right on that target, and
+                        // one without a link target gets NoRight.
+                        right = linkTarget == null ? UserRights.NoRight : groupRightsEvaluator.EvaluateRight((linkTarget as ContentClass)?.CustomGroupRights(null)?.ToArray(), (null != session) ? session.Login : null);
                         return true;
                     }
                 }
