@@ -36,8 +36,8 @@ namespace CYVIVEX.Interface
         }
 
         /// <summary>
-        /// Proxy to CYVIVEX needs Client or a bidirectional mode. The other direction also accepts
-        /// Undefined, so an unset mode still lets updates flow that way.
+        /// Proxy to CYVIVEX needs Client or a bidirectional mode, the other direction Master or a
+        /// bidirectional mode.
         /// </summary>
         public bool UpdateAllowed(bool directionProxyToCyvivex)
 		{
@@ -46,7 +46,7 @@ namespace CYVIVEX.Interface
 				return UpdateMode == ProxyUpdateModes.Client || UpdateMode == ProxyUpdateModes.BiDirectional || UpdateMode == ProxyUpdateModes.BiDirectional_MasterInCaseOfConflict;
 			}
 
-			return UpdateMode == ProxyUpdateModes.Undefined as ProxyUpdateModes? || UpdateMode == ProxyUpdateModes.BiDirectional || UpdateMode == ProxyUpdateModes.BiDirectional_MasterInCaseOfConflict;
+			return UpdateMode == ProxyUpdateModes.Master || UpdateMode == ProxyUpdateModes.BiDirectional || UpdateMode == ProxyUpdateModes.BiDirectional_MasterInCaseOfConflict;
 		}
 	}
 }
