@@ -1,6 +1,8 @@
 using System;
 using System.Globalization;
+using CYVIVEX.Content;
 using CYVIVEX.Kernel;
+using Moq;
 using Xunit;
 
 namespace CYVIVEX.Tests.Kernel
@@ -60,6 +62,27 @@ namespace CYVIVEX.Tests.Kernel
         {
             Assert.False(PropertyValueUtility.TryConvert<string, GeoInformation>("47.5;11.25", PropertyTypes.GeoData, out GeoInformation position));
             Assert.Null(position);
+        }
+
+        // A double property with a unit keeps what is written to it when its unit is taken away
+        // (or can no longer be found).
+        [Fact]
+        public void AUnitPropertyWhoseUnitIsGoneKeepsItsValue()
+        {
+            var kernel = new KernelEnvironment().Started();
+            kernel.Environment.SystemEnabled = true;
+            var amount = (SystemDesignMetaProperty)kernel.Thing.GetMetaProperty("AMOUNT");
+            Guid litre = Guid.NewGuid();
+            amount.SetUnitItemID(litre);
+            kernel.Factory.Setup(f => f.GetBaseObject(It.IsAny<MetaClass>(), litre)).Returns(kernel.DefineClass("UNITITEM", () => new UnitItem()).CreateTemporaryInstance());
+            ContentClass thing = kernel.NewThing();
+            Assert.True(thing.TrySetValue("AMOUNT", 2.5));
+
+            amount.SetUnitItemID(null);
+            Assert.True(thing.TryGetValue("AMOUNT", out double before));
+            Assert.True(thing.TrySetValue("AMOUNT", 4.0));
+            Assert.True(thing.TryGetValue("AMOUNT", out double after));
+            Assert.Equal(new[] { 2.5, 4.0 }, new[] { before, after });
         }
     }
 }

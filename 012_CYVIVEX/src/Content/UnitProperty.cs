@@ -62,8 +62,7 @@ namespace CYVIVEX.Content
                 else
                 {
                     double v = Convert.ToDouble(value);
-                    // Without a UnitItem, a non-null value falls through and 0.0 is returned, not
-                    // the value itself.
+                    // Without a UnitItem the value is kept as it is.
                     if (this.UnitItem != null)
                     {
                         if (calcFromBaseUnit)
@@ -76,6 +75,7 @@ namespace CYVIVEX.Content
                         }
                         return result;
                     }
+                    return v;
                 }
 			}
 			catch (Exception ex)
