@@ -26,14 +26,14 @@ namespace CYVIVEX.Kernel.Classes.DataObjects.Consumer.LoginValidator
             try
             {
                 var service = Service;
-                using (DirectoryEntry entry = this.CreateDirectoryEntry(service.BASEPROVIDERURL + "/" + service.SEARCHBASE, service.PRINCIPAL, service.CREDENTIALS, AuthenticationTypes.None))
+                using (DirectoryEntry entry = this.CreateDirectoryEntry(service.BASEPROVIDERURL + "/" + service.SEARCHBASE, service.PRINCIPAL, service.CREDENTIALS, AuthenticationTypes.SecureSocketsLayer))
                 {
                     if (SearchUser(entry, administratorCredentail))
                     {
                         administratorCredentail = true;
 
                         // Check the CYVIVEX login
-                        using (DirectoryEntry userEntry = this.CreateDirectoryEntry(service.BASEPROVIDERURL + "/" + this.CyvivexLogin.SEARCHBASE, this.CyvivexLogin.IDENTIFIER + "=" + this.CyvivexLogin.LOGINNAME + "," + this.CyvivexLogin.LDAPGroup?.BASEDN, password, AuthenticationTypes.None))
+                        using (DirectoryEntry userEntry = this.CreateDirectoryEntry(service.BASEPROVIDERURL + "/" + this.CyvivexLogin.SEARCHBASE, this.CyvivexLogin.IDENTIFIER + "=" + this.CyvivexLogin.LOGINNAME + "," + this.CyvivexLogin.LDAPGroup?.BASEDN, password, AuthenticationTypes.SecureSocketsLayer))
                         {
                             if (this.SearchUser(userEntry, administratorCredentail))
                             {
