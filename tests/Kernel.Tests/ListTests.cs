@@ -1,4 +1,10 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using CYVIVEX.Content;
 using CYVIVEX.Kernel;
 using Xunit;
 
@@ -13,6 +19,47 @@ namespace CYVIVEX.Tests.Kernel
             list.AddRange(new[] { 1, 2, 3, 4, 5 });
 
             Assert.Equal(new List<int> { 4, 5 }, list.GetRange(3, 10));
+        }
+
+        // A reference view whose children point at their owner through PARENT, with the given NODE
+        // objects as the children a preload reads.
+        class ParentView : ReferenceViewItem
+        {
+            public MetaClass Nodes;
+            public List<ContentClass> Loaded = new List<ContentClass>();
+            public override string ReferencePropertyName { get { return "PARENT"; } set { } }
+            public override bool EvaluateRelationReverse { get { return true; } set { } }
+            public override MetaClass ChildrenMetaClassType { get { return Nodes; } set { } }
+            public override MetaClass DefinedMetaClass { get { return Nodes; } set { } }
+            protected override CYVIVEXClassList<ContentClass> PreloadBaseChildrenCollection(ViewCacheState state)
+            {
+                var list = new CYVIVEXClassList<ContentClass>();
+                list.AddRange(Loaded);
+                return list;
+            }
+            public void Cache(Guid owner, ContentClass item) { AddToCache(owner, item); }
+        }
+
+        static ParentView NewParentView(KernelEnvironment kernel)
+        {
+            return new ParentView { Nodes = kernel.DefineClass("NODE", () => new Document(), ("PARENT", PropertyTypes.Reference)) };
+        }
+
+        [Fact]
+        public void ItemsCachedForOneOwnerOnSeveralThreadsAtOnceAreAllKept()
+        {
+            var kernel = new KernelEnvironment();
+            var view = NewParentView(kernel);
+            var owner = Guid.NewGuid();
+            var child = kernel.NewThing("x");
+
+            Parallel.For(0, 8, new ParallelOptions { MaxDegreeOfParallelism = 8 }, _ =>
+            {
+                for (int i = 0; i < 50000; i++)
+                    view.Cache(owner, child);
+            });
+
+            Assert.Equal(8 * 50000, view.CacheSize());
         }
     }
 }

@@ -115,11 +115,9 @@ namespace CYVIVEX.Kernel
             items = new List<ContentClass>();
             m_cache.Add(uid, items);
           }
-        }
 
-        // The list is added to outside the lock; only the dictionary lookup and insert are
-        // guarded.
-        items.Add(item);
+          items.Add(item);
+        }
       }
     }
 
