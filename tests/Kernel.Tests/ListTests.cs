@@ -61,5 +61,19 @@ namespace CYVIVEX.Tests.Kernel
 
             Assert.Equal(8 * 50000, view.CacheSize());
         }
+
+        [Fact]
+        public void AGeoSearchKeepsNegativeCoordinates()
+        {
+            var kernel = new KernelEnvironment();
+            var places = kernel.DefineClass("PLACE", () => new Document(), ("POSITION", PropertyTypes.GeoInformation));
+            var query = Query.CreateTemporaryInstance(kernel.Environment, places);
+            query.AddSearchCriterion("POSITION", -1, new GeoInformation(-33.45, -70.67, 570), QuerySearchItemOperator.Equals);
+
+            var criteria = ((IEnumerable)typeof(Query).GetMethod("PropertySearchDescritors", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(query, null))
+                .Cast<IBasePropertyDescriptor>();
+
+            Assert.Equal(new object[] { -33.45, -70.67, 570.0 }, criteria.Select(c => c.Value));
+        }
     }
 }

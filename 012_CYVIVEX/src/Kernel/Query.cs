@@ -526,22 +526,21 @@ namespace CYVIVEX.Kernel
                 if (metaProperty.PropertyType == PropertyTypes.geoInformation)
                 {
                     List<QueryPropertyDescriptor> resultList = new List<QueryPropertyDescriptor>();
-                    // Only coordinates greater than zero are used, so zero or negative latitude,
-                    // longitude or altitude adds no condition; e.g. (47.1, 0, 500) gives indexes 0
-                    // and 2.
-                    if (criteria.SearchValue.Latitude > 0)
+                    // Only coordinates other than zero are used, so a zero latitude, longitude or
+                    // altitude adds no condition; e.g. (47.1, 0, 500) gives indexes 0 and 2.
+                    if (criteria.SearchValue.Latitude != 0)
                     {
                         resultList.Add(new QueryPropertyDescriptor(criteria.PropertyName,
                             0, criteria.ExtraOrdinaryProperty, criteria.SearchValue.Latitude,
                             PropertyTypes.doubleType, criteria.Operator, criteria.LogicalAnd));
                     }
-                    if (criteria.SearchValue.Longitude > 0)
+                    if (criteria.SearchValue.Longitude != 0)
                     {
                         resultList.Add(new QueryPropertyDescriptor(criteria.PropertyName,
                             1, criteria.ExtraOrdinaryProperty, criteria.SearchValue.Longitude,
                             PropertyTypes.doubleType, criteria.Operator, criteria.LogicalAnd));
                     }
-                    if (criteria.SearchValue.Altitude > 0)
+                    if (criteria.SearchValue.Altitude != 0)
                     {
                         resultList.Add(new QueryPropertyDescriptor(criteria.PropertyName,
                             2, criteria.ExtraOrdinaryProperty, criteria.SearchValue.Altitude,
