@@ -46,6 +46,23 @@ namespace CYVIVEX.Tests.Kernel
         }
 
         [Fact]
+        public void AChildRemovedAfterThePreloadIsNoLongerAmongTheCachedChildren()
+        {
+            var kernel = new KernelEnvironment();
+            var view = NewParentView(kernel);
+            var owner = (ContentClass)view.Nodes.CreateTemporaryInstance();
+            var child = (ContentClass)view.Nodes.CreateTemporaryInstance();
+            Assert.True(view.AddElement(owner, child));
+            view.Loaded.Add(child);
+            view.Preload(null);
+            Assert.Equal(new[] { child }, view.Children(owner, true, null));
+
+            Assert.True(view.RemoveElement(owner, child));
+
+            Assert.Empty(view.Children(owner, true, null));
+        }
+
+        [Fact]
         public void ItemsCachedForOneOwnerOnSeveralThreadsAtOnceAreAllKept()
         {
             var kernel = new KernelEnvironment();

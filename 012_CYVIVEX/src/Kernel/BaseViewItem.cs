@@ -121,6 +121,16 @@ namespace CYVIVEX.Kernel
       }
     }
 
+    protected void RemoveFromCache(Guid uid, ContentClass item)
+    {
+      lock (cacheLock)
+      {
+        List<ContentClass> items;
+        if (m_cache.TryGetValue(uid, out items))
+          items.Remove(item);
+      }
+    }
+
     /// <summary>
     /// Returns the cached list itself, not a copy; an unknown UID yields a new empty list that is
     /// not stored.

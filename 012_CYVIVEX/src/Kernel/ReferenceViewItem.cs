@@ -186,8 +186,7 @@ namespace CYVIVEX.Kernel
               ret = refObj.Equals(owner);
           }
 
-          // Keeps the preloaded cache consistent with the new link. Removal does not update the
-          // cache.
+          // Keeps the preloaded cache consistent with the new link.
           if (ret && Preloaded)
             AddToCache(owner.UID, child);
         }
@@ -206,6 +205,7 @@ namespace CYVIVEX.Kernel
         CYVIVEXKernel.ThrowAssertion(MethodBase.GetCurrentMethod(), 10193, this);
       else
       {
+        bool ret = false;
         string refName = ReferencePropertyName;
         if (!string.IsNullOrEmpty(refName))
         {
@@ -218,7 +218,7 @@ namespace CYVIVEX.Kernel
             if (refObj != null && refObj.Equals(child))
             {
               owner.SetLinkedObject(refName, null);
-              return (owner.GetLinkedObject(refName) == null);
+              ret = (owner.GetLinkedObject(refName) == null);
             }
           }
           else
@@ -227,10 +227,15 @@ namespace CYVIVEX.Kernel
             if (refObj != null && refObj.Equals(owner))
             {
               child.SetLinkedObject(refName, null);
-              return (child.GetLinkedObject(refName) == null);
+              ret = (child.GetLinkedObject(refName) == null);
             }
           }
+
+          // Keeps the preloaded cache consistent with the cleared link.
+          if (ret && Preloaded)
+            RemoveFromCache(owner.UID, child);
         }
+        return ret;
       }
 
       return false; //fail-safe

@@ -157,8 +157,8 @@ namespace CYVIVEX.Kernel
                     owner.AddRelation(rel, child);
                 }
 
-                // The cache only grows while preloaded, and it is keyed by the owner UID, the same
-                // parent key Preload uses. Removal does not touch the cache.
+                // The cache only changes while preloaded, and it is keyed by the owner UID, the same
+                // parent key Preload uses. RemoveElement takes the child out again.
                 if (Preloaded)
                 {
                     AddToCache(owner.UID, child);
@@ -190,15 +190,22 @@ namespace CYVIVEX.Kernel
             if (rel != null)
             {
                 // Mirrors AddElement: the link is removed from whichever side AddElement stored it
-                // on.
+                // on, and the child from the cache under the owner UID.
+                bool removed;
                 if (EvaluateRelationReverse)
                 {
-                    return child.RemoveRelation(rel, owner);
+                    removed = child.RemoveRelation(rel, owner);
                 }
                 else
                 {
-                    return owner.RemoveRelation(rel, child);
+                    removed = owner.RemoveRelation(rel, child);
                 }
+
+                if (removed && Preloaded)
+                {
+                    RemoveFromCache(owner.UID, child);
+                }
+                return removed;
             }
             return false;
         }
