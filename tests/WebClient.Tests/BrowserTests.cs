@@ -180,6 +180,18 @@ namespace CYVIVEX.Tests.WebClient
         }
 
         [Fact]
+        public async Task DeleteOnAnItemsPageDeletesItAtTheServiceAndShowsItsParent()
+        {
+            var browser = await SignIn(Password);
+            await browser.Get("CYVIVEXContentList/Index?uid=" + PumpId);
+            await browser.Get("CYVIVEXContentList/Index?uid=" + GasketId);
+            await browser.Submit("Delete");
+
+            Assert.Contains("<h1>P-1</h1>", browser.Page);
+            await ControllerTests.WaitFor(() => site.Server.Calls.Contains("update:" + GasketId + " deleted"));
+        }
+
+        [Fact]
         public async Task CancelOnTheDynamicFormCommitsNothing()
         {
             var browser = await SignIn(Password);

@@ -40,7 +40,7 @@ namespace CYVIVEX.Tests.WebClient
 
         static T Model<T>(ActionResult result) => (T)((ViewResult)result).Model;
 
-        static async Task WaitFor(Func<bool> condition)
+        internal static async Task WaitFor(Func<bool> condition)
         {
             for (int i = 0; i < 200 && !condition(); i++) await Task.Delay(50);
             Assert.True(condition());

@@ -98,6 +98,8 @@ namespace CYVIVEX.Tests.WebClient
                 Definition(BinderClass, "Binder", new[] { ChildInformation }, new[] { ManualClass }, Text(NameId, "Name"),
                     new Service.DTO.V262.MetaProperty { ID = DocCountId, Name = "DOCCOUNT", PropertyType = (int)PropertyTypes.Integer })
             };
+            // Pumps may be deleted.
+            ((Service.DTO.V250.MetaDefinition)definitions[0]).DeleteInfo = (int)Kernel.ACMDeleteConfiguration.Deleteable;
             Add(PumpId, PumpClass, "P-1");
             Add(ManualId, ManualClass, "Manual", "*.pdf");
             Add(SealId, PumpClass, "Seal");

@@ -660,7 +660,8 @@ namespace CYVIVEX.WebClient.Controllers
 
         #region Methods (8) 
 
-        [HttpGet]
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public async Task<ActionResult> Delete(Guid? uid)
         {
             if (uid.HasValue)
