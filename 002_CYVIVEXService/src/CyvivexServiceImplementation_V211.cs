@@ -525,13 +525,13 @@ namespace CYVIVEX.Service
                                     if (internalCreatedObject != null)
                                     {
                                         CyvivexContent newItem = CYVIVEXContent.ToCyvivexContent(localCtx, internalCreatedObject, version);
-                                        // The creation is announced to the ViewProvider only when
-                                        // the new item is visible to the session.
+                                        // The new item is handed back only when it is visible to
+                                        // the session; the ViewProvider learns of it either way.
                                         if (newItem != null && ViewProvider.EvaluateUserRights(newItem, session, localCtx.GetGroupRightsEvaluator()))
                                         {
                                             result.Data = newItem;
-                                            Environment.ViewProvider.OnObjectCreated(internalCreatedObject, Guid.Parse(ownerID), localCtx);
                                         }
+                                        Environment.ViewProvider.OnObjectCreated(internalCreatedObject, Guid.Parse(ownerID), localCtx);
                                     }
                                 }
                             }
