@@ -9,8 +9,10 @@ using Mono.Cecil;
 using CYVIVEX.SmartModelling.Common.Models;
 using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Inspectors;
 using CYVIVEX.SmartModelling.UI.Modules.Worksheet.ViewModels;
+using CYVIVEX.SmartModelling.UI.Organization;
 using CYVIVEX.SmartModelling.UI.Services;
 using CYVIVEX.SmartModelling.UI.ViewModel;
+using CYVIVEX.SmartStudio.Modules.ProjectEditor.Actions;
 using CYVIVEX.SmartStudio.Modules.ProjectEditor.ViewModels;
 using CYVIVEX.SmartStudio.Modules.ProjectView;
 using CYVIVEX.SmartStudio.Startup;
@@ -167,6 +169,32 @@ namespace StudioModules.Tests
             finally
             {
                 File.Delete(file);
+                ProjectLifeCycleHandler.CloseProject();
+            }
+        }
+
+        [Fact]
+        public async Task Removing_a_worksheet_that_is_not_open_is_undone()
+        {
+            IoC.GetInstance = (type, key) => type == typeof(IShell) ? new Shell() : null;
+            try
+            {
+                var project = new ProjectViewModel();
+                await project.New("Plant.smp");
+                var worksheet = new Worksheet { Name = "Plant", Type = typeof(SampleWorksheetViewModel).FullName };
+                project.Worksheets.Add(worksheet);
+                project.Project.AllWorksheets.Add(worksheet);
+                var remove = new RemoveWorksheet(project, worksheet);
+
+                remove.Execute();
+                Assert.Empty(project.Worksheets);
+                remove.Undo();
+
+                Assert.Same(worksheet, Assert.Single(project.Worksheets));
+                Assert.Same(worksheet, Assert.Single(project.Project.AllWorksheets));
+            }
+            finally
+            {
                 ProjectLifeCycleHandler.CloseProject();
             }
         }

@@ -52,12 +52,11 @@ namespace CYVIVEX.SmartStudio.Modules.ProjectEditor.Actions
 
 		public void Undo()
 		{
-			// Restores only when a view model existed at construction. Otherwise the worksheet
-			// stays removed.
+			_project.Worksheets.Add(_worksheet);
+			_project.Project?.AllWorksheets.Add(_worksheet);
+			// Reopens the document only when a view model existed at construction.
 			if (_vm != null)
 			{
-				_project.Worksheets.Add(_worksheet);
-				_project.Project?.AllWorksheets.Add(_worksheet);
 				IoC.Get<IShell>().OpenDocument(_vm);
 			}
 		}
