@@ -85,6 +85,26 @@ namespace CYVIVEX.Tests.Classification
         }
 
         [Fact]
+        public void OnlineFreeTextSearchFillsTheServersFreeTextQuery()
+        {
+            var session = new Session();
+            // The free-text query the service hands out, with the class and property the server defines.
+            var query = session.Add("Free text", new[] { new Guid("FB668267-1C7B-4DB0-B373-6A16CA3FF6CB") }, ("FREETEXT", ""));
+            session.Provider.Setup(p => p.GetInfrastructureObjects()).Returns(new List<IWinXContent> { query });
+            session.Provider.Setup(p => p.GetLocalChildren(query.UID, false)).Returns(new List<IWinXContent>());
+            var sync = new Mock<ISyncManager>();
+            sync.SetupGet(s => s.SessionId).Returns(session.Id);
+            sync.SetupGet(s => s.SyncMode).Returns(SyncMode.Online);
+            sync.Setup(s => s.Update(It.IsAny<Guid>(), 1, 0, It.IsAny<Action>(), false)).Returns(Task.FromResult(0));
+            Kernel.Kernel.SetSyncManager(sync.Object);
+
+            new FreeTextSearchManager(session.Provider.Object).Search(new SearchParameter { Type = SearchType.FreeText, Value = "Pump 7" }, Mock.Of<ISearchCallback>());
+
+            sync.Verify(s => s.Update(query.UID, 1, 0, It.IsAny<Action>(), false), Times.Once());
+            Assert.Equal("Pump 7", query["FREETEXT"].DisplayValue);
+        }
+
+        [Fact]
         public async Task LcsSearchFindsContentByAnInexactOcrReading()
         {
             var session = new Session();

@@ -12,8 +12,8 @@ namespace CYVIVEX.Kernel.Classification
 {    
     internal class FreeTextQueryClassification : QueryClassification, IFreeTextQueryClassification
     {
-        public static Guid GUID = Guid.NewGuid();
-        public const string FREETEXT_PROPERTY_NAME = "ReplaceMe";
+        public static Guid GUID = new Guid("FB668267-1C7B-4DB0-B373-6A16CA3FF6CB");
+        public const string FREETEXT_PROPERTY_NAME = "FREETEXT";
 
         public FreeTextQueryClassification(string sessionId) : base(sessionId)
         {
