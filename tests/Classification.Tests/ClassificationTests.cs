@@ -361,6 +361,39 @@ namespace CYVIVEX.Tests.Classification
             Assert.False(filter.Filter(pumpB));
         }
 
+        [Fact]
+        public async Task HierarchyFilterIgnoringClassificationShowsObjectsWithoutPresetPropertiesOnlyForWhatTheyHold()
+        {
+            var session = new Session(asDefault: true);
+            var filter = HierarchyFilterManager.Instance();
+            filter.Deinitialize();
+            Kernel.Kernel.LocalStorage = new FolderStorage();
+            var profile = new Mock<IProfile>();
+            profile.SetupGet(p => p.Project).Returns("P3");
+            Kernel.Kernel.ApplicationSettings = Mock.Of<IApplicationSettings>(s => s.CurrentProfile == profile.Object);
+            HierarchyFilterPreset.Store(new HierarchyFilterPreset
+            {
+                IgnoreClassification = true,
+                IgnoreBranchDownload = true,
+                Settings = { new HierarchyFilterSetting { PropertyName = "LOCATION", Level = 0 } }
+            });
+            // A profile without rules rules out no object that carries a preset property.
+            Kernel.Kernel.HierarchyFilterComposer = Mock.Of<IHierarchyFilterComposer>(c => c.ComposeFilterProfile() == Task.FromResult(
+                "<HierarchyFilterRulesProfile><Name>All</Name><HierarchyFilterRules /></HierarchyFilterRulesProfile>"));
+            var site = session.Add("Site", new Guid[0]);
+            var pump = session.Add("Pump", new Guid[0], ("LOCATION", "Hall A/3"));
+            var notes = session.Add("Notes", new Guid[0]);
+            site.LastOfflineSync = notes.LastOfflineSync = DateTime.Now;
+            Session.Link(site, pump);
+            filter.Subscribe(Mock.Of<IHierarchyFilterSubscriber>());
+            filter.Initialize(null);
+
+            Assert.True(await filter.ComposeFilterProfile());
+
+            // Without a preset property an object is a folder: the site holds the pump, the notes hold nothing.
+            Assert.Equal(new[] { "Notes" }, new[] { site, pump, notes }.Where(filter.Filter).Select(c => c.DisplayStrings[0]));
+        }
+
         /// <summary>
         /// Logs the hierarchy filter out of the last session and into a new one of project P2,
         /// whose composer hands out the profile "Hall A"; the preset is stored only when asked.

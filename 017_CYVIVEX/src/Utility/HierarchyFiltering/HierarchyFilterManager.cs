@@ -488,7 +488,7 @@ namespace CYVIVEX.Utility.HierarchyFiltering
 					}
 				}
 
-				return true;
+				return false;
 			}
 			else
 				return Config?.Preset?.HierarchyFilterableObjects?.Contains(content.UID) == true ||
