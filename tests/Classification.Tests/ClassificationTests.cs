@@ -85,6 +85,26 @@ namespace CYVIVEX.Tests.Classification
         }
 
         [Fact]
+        public void OnlineFreeTextSearchFillsTheServersFreeTextQuery()
+        {
+            var session = new Session();
+            // The free-text query the service hands out, with the class and property the server defines.
+            var query = session.Add("Free text", new[] { new Guid("FB668267-1C7B-4DB0-B373-6A16CA3FF6CB") }, ("FREETEXT", ""));
+            session.Provider.Setup(p => p.GetInfrastructureObjects()).Returns(new List<IWinXContent> { query });
+            session.Provider.Setup(p => p.GetLocalChildren(query.UID, false)).Returns(new List<IWinXContent>());
+            var sync = new Mock<ISyncManager>();
+            sync.SetupGet(s => s.SessionId).Returns(session.Id);
+            sync.SetupGet(s => s.SyncMode).Returns(SyncMode.Online);
+            sync.Setup(s => s.Update(It.IsAny<Guid>(), 1, 0, It.IsAny<Action>(), false)).Returns(Task.FromResult(0));
+            Kernel.Kernel.SetSyncManager(sync.Object);
+
+            new FreeTextSearchManager(session.Provider.Object).Search(new SearchParameter { Type = SearchType.FreeText, Value = "Pump 7" }, Mock.Of<ISearchCallback>());
+
+            sync.Verify(s => s.Update(query.UID, 1, 0, It.IsAny<Action>(), false), Times.Once());
+            Assert.Equal("Pump 7", query["FREETEXT"].DisplayValue);
+        }
+
+        [Fact]
         public async Task LcsSearchFindsContentByAnInexactOcrReading()
         {
             var session = new Session();
@@ -339,6 +359,39 @@ namespace CYVIVEX.Tests.Classification
 
             filter.RemoveFilter();
             Assert.False(filter.Filter(pumpB));
+        }
+
+        [Fact]
+        public async Task HierarchyFilterIgnoringClassificationShowsObjectsWithoutPresetPropertiesOnlyForWhatTheyHold()
+        {
+            var session = new Session(asDefault: true);
+            var filter = HierarchyFilterManager.Instance();
+            filter.Deinitialize();
+            Kernel.Kernel.LocalStorage = new FolderStorage();
+            var profile = new Mock<IProfile>();
+            profile.SetupGet(p => p.Project).Returns("P3");
+            Kernel.Kernel.ApplicationSettings = Mock.Of<IApplicationSettings>(s => s.CurrentProfile == profile.Object);
+            HierarchyFilterPreset.Store(new HierarchyFilterPreset
+            {
+                IgnoreClassification = true,
+                IgnoreBranchDownload = true,
+                Settings = { new HierarchyFilterSetting { PropertyName = "LOCATION", Level = 0 } }
+            });
+            // A profile without rules rules out no object that carries a preset property.
+            Kernel.Kernel.HierarchyFilterComposer = Mock.Of<IHierarchyFilterComposer>(c => c.ComposeFilterProfile() == Task.FromResult(
+                "<HierarchyFilterRulesProfile><Name>All</Name><HierarchyFilterRules /></HierarchyFilterRulesProfile>"));
+            var site = session.Add("Site", new Guid[0]);
+            var pump = session.Add("Pump", new Guid[0], ("LOCATION", "Hall A/3"));
+            var notes = session.Add("Notes", new Guid[0]);
+            site.LastOfflineSync = notes.LastOfflineSync = DateTime.Now;
+            Session.Link(site, pump);
+            filter.Subscribe(Mock.Of<IHierarchyFilterSubscriber>());
+            filter.Initialize(null);
+
+            Assert.True(await filter.ComposeFilterProfile());
+
+            // Without a preset property an object is a folder: the site holds the pump, the notes hold nothing.
+            Assert.Equal(new[] { "Notes" }, new[] { site, pump, notes }.Where(filter.Filter).Select(c => c.DisplayStrings[0]));
         }
 
         /// <summary>
