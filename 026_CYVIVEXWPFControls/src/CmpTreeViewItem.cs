@@ -171,9 +171,6 @@ namespace CYVIVEX.WPF.Controls
             {
                 m_Dummy = new CmpTreeViewItemDummy();
                 this.Items.Add(m_Dummy);
-                // The field is cleared straight after adding, so KillDummy never finds a dummy and
-                // the placeholder stays in Items.
-                m_Dummy = null;
             }
         }
         private void KillDummy()
