@@ -5,10 +5,12 @@ using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using CYVIVEX.SmartModelling.Common.Models;
+using CYVIVEX.SmartModelling.Common.Models.ACM;
 using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector;
 using CYVIVEX.SmartModelling.UI.Common.Modules.Inspector.Inspectors;
 using CYVIVEX.SmartModelling.UI.Interfaces;
 using CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels;
+using CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements;
 using CYVIVEX.SmartModelling.UI.Modules.BehaviorBrowser;
 using CYVIVEX.SmartModelling.UI.Modules.BehaviorBrowser.ViewModels;
 using CYVIVEX.SmartModelling.UI.Modules.Graphs.ViewModels;
@@ -25,6 +27,7 @@ using CYVIVEX.WPF.Gemini.Framework.Commands;
 using CYVIVEX.WPF.Gemini.Framework.Services;
 using CYVIVEX.WPF.Gemini.Modules.Shell.ViewModels;
 using Xunit;
+using static CYVIVEX.SmartModelling.Common.CommonAccess;
 
 namespace SmartModelling.Tests
 {
@@ -164,6 +167,32 @@ namespace SmartModelling.Tests
 
             graph.CloseWithoutAsking = true;
             _shell.CloseDocument(graph);
+        }
+
+        /// <summary>
+        /// A scoped query element without its connectors (their colours need WPF).
+        /// </summary>
+        private class ScopedQueryElement : ScopedQueryViewModel
+        {
+            public ScopedQueryElement(SMScopedQuery query) : base(Source.PROJECT, query, null) { }
+            public override void Initialize() { }
+        }
+
+        [Fact]
+        public void Query_item_selected_on_a_scoped_query_element_becomes_the_selected_object()
+        {
+            var query = SmartModelFactory.CreateQuerySmartModel(Guid.NewGuid(), "", "Pumps", "", new SMMetaClass { UBIKID = Guid.NewGuid(), Name = "Pump" });
+            query.QueryItems.Add(SmartModelFactory.CreateQueryItemSmartModel(Guid.NewGuid(), "", "Tag", "", query));
+            var scoped = SmartModelFactory.CreateScopedQuerySmartModel(query, null);
+            scoped.FillInScopedQueryItemsFromQuery();
+            var element = new ScopedQueryElement(scoped);
+
+            var item = element.ScopedQueryItems.Single();
+            item.IsSelected = true;
+            element.ToggleQueryItemSelect();
+
+            Assert.Same(item, SmartModelerUIService.SelectedObject);
+            SmartModelerUIService.SelectedObject = null;
         }
 
         [Fact]

@@ -118,6 +118,7 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements
 
 		public override void Refresh()
 		{
+			_scopedQueryItems = null;
 			RaisePropertyChanged(() => ScopedQueryItems); 
 			base.Refresh();
 		}
@@ -134,15 +135,19 @@ namespace CYVIVEX.SmartModelling.UI.Modules.ApplicationGraph.ViewModels.Elements
 				SmartModelerUIService.SelectedObject = x;
 		}
 		
+		private BindableCollection<ScopedQueryItemViewModel> _scopedQueryItems;
+
 		/// <summary>
-		/// Each read wraps the model's items in new view models, so no item state or reference
-		/// survives between reads. Empty when SmartModel is null.
+		/// The model's items wrapped in view models, kept until Refresh so their selection survives
+		/// between reads. Empty when SmartModel is null.
 		/// </summary>
 		public BindableCollection<ScopedQueryItemViewModel> ScopedQueryItems
 		{
 			get
 			{
-				var ls = new BindableCollection<ScopedQueryItemViewModel>();
+				if(_scopedQueryItems != null)
+					return _scopedQueryItems;
+				var ls = _scopedQueryItems = new BindableCollection<ScopedQueryItemViewModel>();
 				if(SmartModel != null)
 				{
 					foreach(var x in SmartModel.ScopedQueryItems)
