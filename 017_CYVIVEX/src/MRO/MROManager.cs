@@ -432,8 +432,13 @@ namespace CYVIVEX.MRO
 
                 IMROStatus taskOwnerStatus;
                 // Reads the owner's cached status, so an owner that has not been cached yet does
-                // not lock its children.
-                if (mroStatuses.TryGetValue(taskOwner.UID, out taskOwnerStatus))
+                // not lock its children. Read under locker, since GetMROStatus gets here without it.
+                bool isCached;
+                lock (locker)
+                {
+                    isCached = mroStatuses.TryGetValue(taskOwner.UID, out taskOwnerStatus);
+                }
+                if (isCached)
                 {
                     if (taskOwnerStatus is IWorkPackageStatus)
                     {

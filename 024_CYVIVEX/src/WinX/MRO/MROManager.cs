@@ -614,7 +614,13 @@ namespace CYVIVEX.WinX.MRO
 					return true;
 
 				IMROStatus parentMroStatus;
-				if (mroStatuses.TryGetValue(parentTaskOwner.UID, out parentMroStatus))
+				// Read under locker, since GetMROStatus gets here without it.
+				bool isCached;
+				lock (locker)
+				{
+					isCached = mroStatuses.TryGetValue(parentTaskOwner.UID, out parentMroStatus);
+				}
+				if (isCached)
 				{
 					if (parentMroStatus is IWorkPackageStatus)
 						return (parentMroStatus as IWorkPackageStatus).IsLocked || (parentMroStatus as IWorkPackageStatus).WPOrgaStatus == ORGA_STATUS_FINISHED;
