@@ -79,8 +79,11 @@ namespace CYVIVEX.MRO
         {
             // Reads only the cached status, so a work package that was never loaded or calculated
             // can never be confirmed.
-            if (wp != null && mroStatuses.ContainsKey(wp.UID))
-                return CanConfirmWorkPackage(mroStatuses[wp.UID] as IWorkPackageStatus);
+            lock (locker)
+            {
+                if (wp != null && mroStatuses.ContainsKey(wp.UID))
+                    return CanConfirmWorkPackage(mroStatuses[wp.UID] as IWorkPackageStatus);
+            }
             return false;
         }
 

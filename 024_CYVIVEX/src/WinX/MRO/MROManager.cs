@@ -108,8 +108,11 @@ namespace CYVIVEX.WinX.MRO
 		public bool CanConfirmWorkPackage(IWinXContent wp)
 		{
 			// Returns false when no status has been cached yet, for example before Initialize.
-			if (wp != null && mroStatuses.ContainsKey(wp.UID))
-				return CanConfirmWorkPackage(mroStatuses[wp.UID] as IWorkPackageStatus);
+			lock (locker)
+			{
+				if (wp != null && mroStatuses.ContainsKey(wp.UID))
+					return CanConfirmWorkPackage(mroStatuses[wp.UID] as IWorkPackageStatus);
+			}
 
 			return false;
 		}
