@@ -124,6 +124,30 @@ namespace CYVIVEX.Tests.ClientLibrary
         }
 
         [Fact]
+        public void UpdateWithoutDatabaseInteractionHandsEditsToTheSuccessorWithoutSavingOrCommitting()
+        {
+            string session = Guid.NewGuid().ToString();
+            var provider = new Mock<IDataProvider>();
+            provider.SetupGet(p => p.SessionId).Returns(session);
+            KernelLocator.SetDataProvider(provider.Object);
+            var sync = new Mock<ISyncManager>();
+            sync.SetupGet(s => s.SessionId).Returns(session);
+            KernelLocator.SetSyncManager(sync.Object);
+            var local = Content(true, session);
+            var name = (Property<string>)local.RawProperties.Single();
+            name.CloseInitMode();
+            name.Value = "P-101";
+            var successor = new WinXContent(local.UID, 2, local.MetaDefinition, session);
+            successor.AddPropertyValue(Factory.CreatePropertyInstance<string>(name.MetaProperty));
+
+            local.OnUpdated(successor, local.UID, true);
+
+            Assert.Equal("P-101", ((Property<string>)successor.RawProperties.Single()).Value);
+            provider.Verify(p => p.SaveLocally(It.IsAny<IWinXContent>(), It.IsAny<bool>()), Times.Never());
+            sync.Verify(s => s.Commit(It.IsAny<IWinXContent>(), It.IsAny<bool>()), Times.Never());
+        }
+
+        [Fact]
         public void CollectableClassificationKeepsEachInstanceOnce()
         {
             var cls = new PumpClassification(null);

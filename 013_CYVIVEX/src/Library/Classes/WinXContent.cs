@@ -378,7 +378,7 @@ namespace CYVIVEX.Library.Classes
         public virtual void OnUpdated(IWinXContent successor, Guid startPoint, bool withoutDatabaseInteraction = false, bool branchDownload = false, bool fileUpload = false)
         {
             // Runs first, so processors and parents already see the successor carrying the edits.
-            MoveUncommittedProperties(successor);
+            MoveUncommittedProperties(successor, withoutDatabaseInteraction);
 
             if (m_classificationProcessors != null)
                 foreach (var p in m_classificationProcessors)
@@ -560,9 +560,10 @@ namespace CYVIVEX.Library.Classes
         /// <summary>
         /// Matches successor properties by MetaUID, not ID, since the successor holds its own
         /// property instances. If anything was copied, the successor is saved and committed again
-        /// while it still has changes. A null successor copies nothing and saves nothing.
+        /// while it still has changes, unless withoutDatabaseInteraction is set. A null successor
+        /// copies nothing and saves nothing.
         /// </summary>
-        private void MoveUncommittedProperties(IWinXContent successor)
+        private void MoveUncommittedProperties(IWinXContent successor, bool withoutDatabaseInteraction)
         {
             bool val = false;
 
@@ -588,7 +589,7 @@ namespace CYVIVEX.Library.Classes
                 }
             }
 
-            if (val)
+            if (val && !withoutDatabaseInteraction)
             {
                 successor.Save();
                 if (successor.HasUncommittedChanges())
