@@ -76,6 +76,15 @@ namespace CYVIVEX.Tests.ServerContracts
             Assert.Equal(sent, value.Value != null);
         }
 
+        // Content that can't be converted (here without its meta-definition) fails the call instead of
+        // coming back without its property values.
+        [Fact]
+        public void KernelContent_WithoutMetaDefinition_IsNotSentHalfFilled()
+        {
+            var content = new FakeContent(new FakeMetaClass());
+            Assert.Throws<NullReferenceException>(() => CYVIVEXContentSerializer.SerializeExt(content, null, null, null, ServiceVersions.V260, OSTypes.Win10));
+        }
+
         [Fact]
         public void MetaDefinition_FromKernel_RoundTripsAndDowngrades()
         {

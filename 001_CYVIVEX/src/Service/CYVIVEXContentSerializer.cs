@@ -31,9 +31,9 @@ namespace CYVIVEX.Service
             // numbers.
             CyvivexContent result = DataFactory.CreateCyvivexContentInstance(version);
 
-            // Any exception in the conversion is swallowed, and the partially filled result is
-            // still returned. For example, a null metaDefinition leaves UID, flags, display
-            // strings and version set but PropertyValues unassigned.
+            // Any exception in the conversion is passed on to the caller, so a partially filled
+            // result (for example without PropertyValues after a null metaDefinition) is never
+            // returned.
             try
             {
                 result.UID = content.UID;
@@ -174,6 +174,7 @@ namespace CYVIVEX.Service
             }
             catch (System.Exception)
             {
+                throw;
             }
 
             return result;
@@ -219,8 +220,8 @@ namespace CYVIVEX.Service
         /// <param name="osType">The special operating system the serialized object will transmitted to.</param>
         public static CyvivexContent SerializeExt(IContentAbstract abstractContent, ServiceVersions version, OSTypes osType)
         {
-            // Unlike the IContentClass overload, a null input yields null rather than an empty
-            // instance.
+            // Unlike the IContentClass overload, which throws on a null input, a null input
+            // yields null.
             if (abstractContent == null)
             {
                 return null;
@@ -296,6 +297,7 @@ namespace CYVIVEX.Service
             }
             catch (System.Exception)
             {
+                throw;
             }
 
             return result;
