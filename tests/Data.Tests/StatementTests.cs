@@ -107,6 +107,14 @@ namespace CYVIVEX.Tests.Data
             Assert.Equal(expected, DBColumnDescriptor.TranslateToDataBaseType(type));
         }
 
+        // A column added for a long-integer property holds 64-bit values; one for an integer property stays int.
+        [Fact]
+        public void LongIntegerPropertyColumnIsBigint()
+        {
+            Assert.Equal("BIGINT", new DBColumnDescriptor("PR_COUNT", null, PropertyTypes.Long).ColumnTypeText());
+            Assert.Equal("int", new DBColumnDescriptor("PR_LEVEL", null, PropertyTypes.Int).ColumnTypeText());
+        }
+
         [Fact]
         public void EntityTableWithItsKeyAndDefaultIndexes()
         {

@@ -273,8 +273,8 @@ namespace CYVIVEX.Data.SQLServer
                 case DbType.Int16:
                 case DbType.Int32:
                 case DbType.Int64:
-                    // Int64 is also mapped to int here.
-                    return "int";
+                    // Int64 gets BIGINT, so 64-bit values fit; the smaller integers get int.
+                    return type == DbType.Int64 ? "BIGINT" : "int";
                 case DbType.String:
                     // A MaxStringLength of 0 or less gives NVARCHAR(MAX).
                     if (this.MaxStringLength > 0)
