@@ -220,11 +220,11 @@ namespace CYVIVEX.Data
                 if (m_pool.TryGetValue(metaClassId, out structureItem))
                 {
                     // Only items held directly by this class are dropped; derived classes keep
-                    // theirs. Clear also drops the child links of this class.
+                    // theirs, and the links to them stay.
                     List<DataPoolItem> clearedItems = structureItem.Items();
-                    structureItem.Clear();
                     foreach (DataPoolItem dpItem in clearedItems)
                     {
+                        structureItem.Remove(dpItem.ItemObject.UID, false);
                         if (m_hashTable.ContainsKey(dpItem.ItemObject.UID) && structureItem.ContainsID(dpItem.ItemObject.UID, false) == false)
                             m_hashTable.Remove(dpItem.ItemObject.UID);
                     }

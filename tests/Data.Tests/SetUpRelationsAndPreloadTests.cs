@@ -375,6 +375,22 @@ namespace CYVIVEX.Tests.Data
             Assert.Same(systemClass, pool.GetItem(systemClass.UID));
         }
 
+        // Clearing a class's own objects from the object pool keeps the objects of its derived classes counted under it.
+        [Fact]
+        public void ClearingAClassFromThePoolKeepsItsDerivedClassesObjects()
+        {
+            var pool = new DataPool();
+            var document = environment.GetSystemMetaClass(SystemObjects.DOCUMENT).CreateNewInstance();
+            var fileDocument = environment.GetSystemMetaClass(SystemObjects.FILEDOCUMENT).CreateNewInstance();
+            pool.AddItem(document);
+            pool.AddItem(fileDocument);
+
+            pool.ClearInstances(document.ClassID);
+
+            Assert.Equal(new[] { fileDocument }, pool.AllItems(document.ClassID));
+            Assert.Equal(1, pool.Count(document.ClassID));
+        }
+
         CYVIVEXAttribute Attribute(SystemObjects attributeClass, RelationalObject owner, string property, DateTime validated)
         {
             var attribute = (CYVIVEXAttribute)environment.GetSystemMetaClass(attributeClass).CreateNewInstance();
