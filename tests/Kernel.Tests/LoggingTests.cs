@@ -23,5 +23,13 @@ namespace CYVIVEX.Tests.Kernel
             string errorFile = Directory.GetFiles(folder).Single(f => Path.GetFileName(f).StartsWith("Error"));
             Assert.Contains(marker, File.ReadAllText(errorFile));
         }
+
+        // Log entries carry the database version; an environment without a data factory (as after
+        // Terminate) reports a zero version.
+        [Fact]
+        public void AnEnvironmentWithoutDataFactoryHasAZeroDatabaseVersion()
+        {
+            Assert.Equal(new Version(0, 0, 0, 0), new CYVIVEXEnvironment(null, 0).DataBaseVersion);
+        }
     }
 }

@@ -2068,7 +2068,7 @@ namespace CYVIVEX.Kernel
                 if (this.CYVIVEXDataFactory() != null)
                     return this.CYVIVEXDataFactory().GetDatabaseVersion(CYVIVEX_KERNEL_MODULE_ID);
 
-                return new Version("0");
+                return new Version(0, 0, 0, 0);
             }
         }
 
