@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classes.Basic;
+using CYVIVEX.Kernel.Logging;
 using Serilog;
 using Xunit;
 
@@ -22,6 +23,28 @@ namespace CYVIVEX.Tests.Kernel
 
             string errorFile = Directory.GetFiles(folder).Single(f => Path.GetFileName(f).StartsWith("Error"));
             Assert.Contains(marker, File.ReadAllText(errorFile));
+        }
+
+        // Error-log handlers receive logged exceptions with the user, device and assembly filled in.
+        [Fact]
+        public void ErrorLogHandlersReceiveLoggedExceptionsWithTheirFieldsFilledIn()
+        {
+            string user = null, device = null;
+            AssemblyInformation assembly = null;
+            LogEventHandler.ExceptionEventhandler handler = (sender, e) => { user = e.Data.UserName; device = e.Data.DeviceName; assembly = e.Data.Assembly; };
+            LogEventHandler.Instance().OnErrorLog += handler;
+            try
+            {
+                try { throw new InvalidOperationException("kernel test"); }
+                catch (InvalidOperationException ex) { CYVIVEXKernel.LogException(4711, null, ex); }
+            }
+            finally
+            {
+                LogEventHandler.Instance().OnErrorLog -= handler;
+            }
+
+            Assert.Equal(new[] { System.Environment.UserName, System.Environment.MachineName }, new[] { user, device });
+            Assert.NotNull(assembly);
         }
 
         // Log entries carry the database version; an environment without a data factory (as after

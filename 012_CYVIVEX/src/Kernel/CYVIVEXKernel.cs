@@ -328,12 +328,12 @@ namespace CYVIVEX.Kernel
                     entry.Stacktrace = ex.StackTrace;
                     entry.Method = ex.TargetSite;
                 }
-                // The event fires before InitializeLogInformation, so handlers receive the entry
-                // without environment, assembly or database fields.
-                LogEventHandler.Instance().FireErrorLog(exceptionOwner, entry);
-                
                 // Bei neuer EventLogging kann EventLogging ohne Konfiguration angesprochen werden
                 InitializeLogInformation(entry, entry.Method, exceptionOwner);
+
+                // The event fires after InitializeLogInformation, so handlers receive the entry
+                // with its environment, assembly and database fields.
+                LogEventHandler.Instance().FireErrorLog(exceptionOwner, entry);
 
                 Process process = null;
                 ProcessModule processModule = null;
@@ -452,7 +452,7 @@ namespace CYVIVEX.Kernel
                 logEntry.Exception = ex;
                 logEntry.MessageID = id;
                 // ex.Message throws for a null ex, so no event is raised then. Initialisation runs
-                // after the event fires, so handlers see a partly filled entry.
+                // before the event fires, so handlers see a filled entry.
                 logEntry.MessageText = ex.Message;
 
                 if (ex != null)
@@ -460,9 +460,9 @@ namespace CYVIVEX.Kernel
                     logEntry.Stacktrace = ex.StackTrace;
                     logEntry.Method = ex.TargetSite;
                 }
-                LogEventHandler.Instance().FireErrorLog(owner, logEntry);
-
                 InitializeLogInformation(logEntry, logEntry.Method, owner);
+
+                LogEventHandler.Instance().FireErrorLog(owner, logEntry);
             }
             catch (Exception) {
             }
