@@ -1,5 +1,6 @@
 using System.Linq;
 using CYVIVEX.Kernel;
+using CYVIVEX.Kernel.Classification.SSO;
 using Xunit;
 
 namespace CYVIVEX.Tests.Kernel
@@ -19,6 +20,14 @@ namespace CYVIVEX.Tests.Kernel
 
             var list = new SystemSelectiveList(kernel.Environment, type);
             Assert.Equal(name, list.Items().Single(item => Equals(item.Value, value)).Name);
+        }
+
+        // Sync and IO operations are flags: clearing one from a combination leaves the other whole.
+        [Fact]
+        public void OperationFlagsClearedFromACombinationLeaveTheOthersWhole()
+        {
+            Assert.Equal(SyncOperation.UPDATE_BRANCH, (SyncOperation.UPDATE | SyncOperation.UPDATE_BRANCH) & ~SyncOperation.UPDATE);
+            Assert.Equal(IOOperation.CREATE, (IOOperation.READ | IOOperation.CREATE) & ~IOOperation.READ);
         }
     }
 }

@@ -2,15 +2,16 @@ using System;
 namespace CYVIVEX.Kernel.Classification.SSO
 {
     /// <summary>
-    /// Each value is double the one before it, so 0xA is 10 and 0x14 is 20.
+    /// Each value is a bit of its own, double the one before it, so combined operations can be
+    /// told apart and cleared one by one.
     /// </summary>
     [Flags]
     public enum IOOperation
     {
-        READ = 0xA,
-        WRITE = 0x14,
-        CREATE = 0x28,
-        UPLOAD_FILE = 0x50,
+        READ = 0x1,
+        WRITE = 0x2,
+        CREATE = 0x4,
+        UPLOAD_FILE = 0x8,
 
         // The web service's names for the operations above.
         DeltaQuery = READ,
@@ -20,17 +21,17 @@ namespace CYVIVEX.Kernel.Classification.SSO
     }
 
     /// <summary>
-    /// Same doubling as IOOperation: 0xA, 0x14, 0x28, up to 0x140, which is 320.
+    /// Same doubling as IOOperation: 0x1, 0x2, 0x4, up to 0x20, which is 32.
     /// </summary>
     [Flags()]
     public enum SyncOperation
     {
-        UPDATE = 0xA,
-        UPDATE_CHILDREN = 0x14,
-        UPDATE_BRANCH = 0x28,
-        CREATE = 0x50,
-        COMMIT = 0xA0,
-        UPLOAD_FILE = 0x140
+        UPDATE = 0x1,
+        UPDATE_CHILDREN = 0x2,
+        UPDATE_BRANCH = 0x4,
+        CREATE = 0x8,
+        COMMIT = 0x10,
+        UPLOAD_FILE = 0x20
     }
 
 }
