@@ -509,13 +509,34 @@ namespace CYVIVEX.DataExchange
         }
 
         /// <summary>
-        /// Uses the same relation as AllImportedObjects, so failed imports are included too.
+        /// The objects of AllImportedObjects whose stored import status is created or updated;
+        /// failed, skipped and undefined ones are left out.
         /// </summary>
         public virtual CYVIVEXClassList<RelationalObject> SuccessfullyImportedObjects
         {
             get
             {
-                return RelatesTo(SystemObjects.RELATION_DATAEXCHANGE_IMPORTRESULT);
+                CYVIVEXClassList<RelationalObject> successful = new CYVIVEXClassList<RelationalObject>();
+                BaseClass relationClass;
+                String importStatusPropName;
+
+                if (Environment.TryGetSystemString(SystemStrings.IMPORTSTATUS, out importStatusPropName)
+                    && Environment.TryGetSystemObject(SystemObjects.RELATION_DATAEXCHANGE_IMPORTRESULT, out relationClass)
+                    && relationClass is Relationship)
+                {
+                    foreach (RelationalObject importedObject in AllImportedObjects)
+                    {
+                        Property<int> importStatusProperty = GetRelationalProperty((Relationship)relationClass,
+                            importedObject, importStatusPropName, false) as Property<int>;
+                        if (importStatusProperty != null
+                            && (importStatusProperty.Value == (int)DataExchangeImportStatus.created
+                                || importStatusProperty.Value == (int)DataExchangeImportStatus.updated))
+                        {
+                            successful.Add(importedObject);
+                        }
+                    }
+                }
+                return successful;
             }
         }
 
