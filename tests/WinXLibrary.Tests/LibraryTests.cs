@@ -137,5 +137,28 @@ namespace CYVIVEX.Tests.WinXLibrary
             Assert.Empty(storage.GetChangedDocuments());
             Assert.Equal(new[] { true }, saved);
         }
+
+        [Fact]
+        public async Task ARescanAfterTheEditIsRevertedFindsNoChangedDocument()
+        {
+            var files = new MemoryStorage();
+            Kernel.Kernel.HashUtils = Mock.Of<IHashUtils>();
+            Mock.Get(Kernel.Kernel.HashUtils).Setup(h => h.AreHashEqual(It.IsAny<byte[]>(), It.IsAny<byte[]>()))
+                .Returns<byte[], byte[]>((a, b) => a != null && b != null && a.SequenceEqual(b));
+            var storage = new DocumentStorage(files, "Docs");
+            var doc = new DocumentInfo { DocumentID = Guid.NewGuid(), FileEnding = "pdf" };
+            await storage.SaveDocument(doc, new byte[] { 1, 2 });
+            Assert.True(await storage.CreateCopyForEdit(doc));
+            files.Files[(StorageType.PublicLibrary, "Edit", doc.DocumentID + ".pdf")] = new byte[] { 9 };
+            await storage.CheckForChangedDocuments();
+            Assert.True(storage.IsDocumentChanged(doc));
+
+            // The user takes the edit back: the copy equals the stored document again.
+            files.Files[(StorageType.PublicLibrary, "Edit", doc.DocumentID + ".pdf")] = new byte[] { 1, 2 };
+            await storage.CheckForChangedDocuments();
+
+            Assert.False(storage.IsDocumentChanged(doc));
+            Assert.Empty(storage.GetChangedDocuments());
+        }
     }
 }

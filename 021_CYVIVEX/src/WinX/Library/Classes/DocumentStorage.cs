@@ -99,15 +99,12 @@ namespace CYVIVEX.WinX.Library.Classes
                     }
                     catch (Exception) { }
                 }
-                // A scan that finds no differing file leaves the previous changed set untouched;
-                // only a non-empty result replaces it.
-                if (newChanged.Count > 0)
+                // The scan's result replaces the previous changed set, so a scan that finds no
+                // differing file clears it.
+                lock (locker)
                 {
-                    lock (locker)
-                    {
-                        this.changed.Clear();
-                        this.changed.UnionWith(newChanged);
-                    }
+                    this.changed.Clear();
+                    this.changed.UnionWith(newChanged);
                 }
             }
         }
