@@ -212,6 +212,9 @@ namespace CYVIVEX.Tests.WinXLibrary
             var open = session.Add("Shelf", new Guid[0]);
             IContent[] all = { doorA, doorB, gate, cabinet, open };
             Assert.Equal(new[] { true, true, true, true, false }, all.Select(unlock.IsLocked));
+            // A handler of the event already finds the whole group unlocked.
+            bool[] seen = null;
+            unlock.Unlocked += c => seen = all.Select(unlock.IsLocked).ToArray();
 
             doorA.OnFound();
             doorB.OnFound();
@@ -219,6 +222,7 @@ namespace CYVIVEX.Tests.WinXLibrary
 
             Assert.Equal(new[] { false, false, true, false, false }, all.Select(unlock.IsLocked));
             Assert.Equal(new IContent[] { doorA }, unlocked);
+            Assert.Equal(new[] { false, false, true, true, false }, seen);
             Thread.Sleep(20);
             unlock.SetTimeOut(0);
             Assert.Equal(new[] { true, true, true, true, false }, all.Select(unlock.IsLocked));

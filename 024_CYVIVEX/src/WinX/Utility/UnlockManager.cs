@@ -53,19 +53,19 @@ namespace CYVIVEX.WinX.Utility
                         {
                             // Scanning a code that is already known only restarts its timeout.
                             // Unlocked fires only the first time a code is seen, or after it has
-                            // expired. It fires while the lock is held, so handlers must not call
-                            // back into this manager from another thread.
+                            // expired, once the code is stored. It fires while the lock is held, so
+                            // handlers must not call back into this manager from another thread.
                             if (this.mUnlockGroupCodes.ContainsKey(unlockCode))
                             {
                                 this.mUnlockGroupCodes[unlockCode] = DateTime.Now;
                             }
                             else
                             {
+                                this.mUnlockGroupCodes.Add(unlockCode, DateTime.Now);
                                 if (this.Unlocked != null)
                                 {
                                     this.Unlocked(content);
                                 }
-                                this.mUnlockGroupCodes.Add(unlockCode, DateTime.Now);
                             }
                         }
                     }
