@@ -80,6 +80,12 @@ namespace CYVIVEX.Tests.WinXLibrary
         }
 
         [Fact]
+        public void LocationMarkersWithTheSameCoordinatesAreOneEntryInAHashSet()
+        {
+            Assert.Single(new HashSet<LLAMarker> { new LLAMarker("Gate", 47.07, 15.43, 353.5), new LLAMarker("Hall 2", 47.07, 15.43, 353.5) });
+        }
+
+        [Fact]
         public void ContentIsChangedByItsPropertiesUnlessAProcessorBlocksTheUpload()
         {
             Kernel.Kernel.DataProvider = null;

@@ -130,7 +130,7 @@ namespace CYVIVEX.Kernel.Scanning.Marker
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return mLatitude.GetHashCode() ^ mLongitude.GetHashCode() ^ mAltitude.GetHashCode();
         }
     }
 }
