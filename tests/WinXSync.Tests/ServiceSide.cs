@@ -27,6 +27,9 @@ namespace CYVIVEX.Tests.WinXSync
 
         [OperationContract(Action = "http://tempuri.org/IUBIKContent_V212/UpdateContentListV212", ReplyAction = "http://tempuri.org/IUBIKContent_V212/UpdateContentListV212Response")]
         BCDataShipments UpdateContentListV212(string appName, string contextName, string authentication, CyvivexContent[] dataShipments, string version);
+
+        [OperationContract(Action = "http://tempuri.org/IUBIKContent/GetVersion", ReplyAction = "http://tempuri.org/IUBIKContent/GetVersionResponse")]
+        int GetVersion();
     }
 
     /// <summary>
@@ -160,6 +163,12 @@ namespace CYVIVEX.Tests.WinXSync
                 content.Version++;
             }
             return new BCDataShipments { OK = true, Data = stored };
+        }
+
+        public int GetVersion()
+        {
+            if (Down) throw new FaultException("The content database is not reachable.");
+            return 480;
         }
 
         public void Dispose()

@@ -74,6 +74,36 @@ namespace CYVIVEX.Tests.WinXSync
         }
 
         [Fact]
+        public async Task InitializedAgainTheHandlerPollsOnlyThroughItsNewService()
+        {
+            using (var s = new Session())
+            {
+                var sync = new WinXSyncHandler(s.Settings(), s.Factory);
+                int reestablished = 0;
+                var first = new TaskCompletionSource<bool>();
+                sync.ConnectionReestablished += () => { reestablished++; first.TrySetResult(true); };
+                s.Server.Down = true;
+
+                // A polling that runs goes on after the new Initialize and reports the service back.
+                sync.StartServicePolling(0, 50);
+                sync.Initialize(s.Settings(), s.Factory);
+                s.Server.Down = false;
+                Assert.True(await Within(first.Task));
+                sync.StopServicePolling();
+
+                // Stopped after a new Initialize, no polling is left to report it again.
+                s.Server.Down = true;
+                sync.StartServicePolling(0, 50);
+                sync.Initialize(s.Settings(), s.Factory);
+                sync.StopServicePolling();
+                s.Server.Down = false;
+                await Task.Delay(1000);
+                Assert.Equal(1, reestablished);
+                sync.Deinitialize();
+            }
+        }
+
+        [Fact]
         public void QueuedTasksAreTakenInTheOrderTheyCameWithARetryFirst()
         {
             var storage = new TaskStorage();

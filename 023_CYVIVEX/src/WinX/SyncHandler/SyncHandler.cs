@@ -71,6 +71,9 @@ namespace CYVIVEX.WinX.SyncHandler
                 DetachTaskExecutionEvents();
                 m_taskexecution.StopTaskExecution();
             }
+            // A running service polling stops here and goes on below, on the new data service.
+            var polling = m_servicePolling != null && m_servicePolling.IsPolling ? m_servicePolling : null;
+            if (polling != null) StopServicePolling();
             SuspendOnOffline = suspendOnOffline;
             // Stays Undefined until StartTaskExecution or StopTaskExecution runs. Deinitialize
             // sets Idle, so Idle marks a handler that is not initialized.
@@ -124,6 +127,7 @@ namespace CYVIVEX.WinX.SyncHandler
                 m_dataService.SetToken(login.Token);
                 StartTaskExecution();
             }
+            if (polling != null) StartServicePolling(polling.StableConnectionTimeSeconds, polling.PollingIntervalMSeconds);
         }
 
         private void AttachTaskExecutionEvents()

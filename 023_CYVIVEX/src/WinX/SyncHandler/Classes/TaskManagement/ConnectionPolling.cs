@@ -32,6 +32,13 @@ namespace CYVIVEX.WinX.SyncHandler.Classes.TaskManagement
         }
 
         /// <summary>
+        /// True from the start of the polling until it is stopped or has reported the connection
+        /// </summary>
+        public bool IsPolling { get { return m_connectionPollingEnabled; } }
+        public int StableConnectionTimeSeconds { get { return m_stableConnectionTimeSeconds; } }
+        public int PollingIntervalMSeconds { get { return m_pollingIntervalMSeconds; } }
+
+        /// <summary>
         /// Starts the periodic connection polling
         /// </summary>
         /// <param name="stableConnectionTimeSeconds">Time in seconds the connection must stay available</param>
