@@ -12,6 +12,7 @@ using CYVIVEX.Kernel.Scanning.Marker;
 using CYVIVEX.Library;
 using CYVIVEX.Library.Classes;
 using CYVIVEX.Library.Interfaces;
+using CYVIVEX.Library.Interfaces.Utils;
 using Moq;
 using Xunit;
 using KernelLocator = CYVIVEX.Kernel.Kernel;
@@ -234,6 +235,35 @@ namespace CYVIVEX.Tests.ClientLibrary
             Assert.Equal(4, saved.Count);
             await storage.DeleteDocument(docs[0]);
             Assert.Null(await storage.LoadDocument(docs[0]));
+        }
+
+        [Fact]
+        public async Task ARescanAfterTheEditIsRevertedFindsNoChangedDocument()
+        {
+            var doc = new DocumentInfo { DocumentID = Guid.NewGuid(), FileEnding = "pdf" };
+            string name = doc.DocumentID + ".pdf";
+            byte[] edit = { 9 };
+            var files = new Mock<ILocalStorage>();
+            files.Setup(f => f.GetFileList(DocumentStorage.EditFolderName, StorageType.PublicLibrary)).ReturnsAsync(new List<IFileItem> { Mock.Of<IFileItem>(i => i.FileName == name) });
+            files.Setup(f => f.Restore(name, DocumentStorage.EditFolderName, StorageType.PublicLibrary)).ReturnsAsync(() => edit);
+            files.Setup(f => f.GetFileURI(name, It.IsAny<string>(), StorageType.LocalStorage)).ReturnsAsync("file:///docs/" + name);
+            files.Setup(f => f.IsFileAvailable(It.IsAny<string>())).ReturnsAsync(true);
+            files.Setup(f => f.Restore(It.IsAny<Uri>())).ReturnsAsync(new byte[] { 1, 2 });
+            KernelLocator.HashUtils = Mock.Of<IHashUtils>();
+            Mock.Get(KernelLocator.HashUtils).Setup(h => h.AreHashEqual(It.IsAny<byte[]>(), It.IsAny<byte[]>()))
+                .Returns<byte[], byte[]>((a, b) => a != null && b != null && a.SequenceEqual(b));
+            var known = Content(false);
+            KernelLocator.DataProvider = Mock.Of<IDataProvider>(p => p.GetLocalContentObject(doc.DocumentID) == known);
+            var storage = new DocumentStorage(files.Object, "Docs");
+            await storage.CheckForChangedDocuments();
+            Assert.True(storage.IsDocumentChanged(doc));
+
+            // The user takes the edit back: the copy equals the stored document again.
+            edit = new byte[] { 1, 2 };
+            await storage.CheckForChangedDocuments();
+
+            Assert.False(storage.IsDocumentChanged(doc));
+            Assert.Empty(storage.GetChangedDocuments());
         }
 
         class TempLogConfig : LogConfig

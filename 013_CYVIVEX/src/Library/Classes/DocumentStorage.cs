@@ -164,14 +164,12 @@ namespace CYVIVEX.Library.Classes
 					{
 					}
 				}
-				// As with created, an empty result keeps the previous changed set.
-				if (list.Count > 0)
+				// The scan's result replaces the previous changed set, so a scan that finds no
+				// differing file clears it.
+				lock (locker)
 				{
-					lock (locker)
-					{
-						changed.Clear();
-						changed.UnionWith(list);
-					}
+					changed.Clear();
+					changed.UnionWith(list);
 				}
 			}
 		}
