@@ -80,6 +80,12 @@ namespace CYVIVEX.Tests.ClientLibrary
             }
         }
 
+        [Fact]
+        public void LocationMarkersWithTheSameCoordinatesAreOneEntryInAHashSet()
+        {
+            Assert.Single(new HashSet<LLAMarker> { new LLAMarker("Gate", 47.07, 15.43, 353.5), new LLAMarker("Hall 2", 47.07, 15.43, 353.5) });
+        }
+
         [Theory]
         [InlineData("P-101")]
         [InlineData("<cyvivex><ID>P-101</ID></cyvivex>")]

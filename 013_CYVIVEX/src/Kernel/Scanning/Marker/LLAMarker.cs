@@ -93,7 +93,7 @@ namespace CYVIVEX.Kernel.Scanning.Marker
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return mLatitude.GetHashCode() ^ mLongitude.GetHashCode() ^ mAltitude.GetHashCode();
         }
     }
 }
