@@ -27,6 +27,7 @@ namespace CYVIVEX.Tests.SyncHandler
         public readonly ServiceSide Server = new ServiceSide();
         public readonly string Id = Guid.NewGuid().ToString();
         public readonly DataProvider.DataProvider Provider;
+        public readonly DataProviderSettings Settings;
         public SyncManager Sync => (SyncManager)Kernel.Kernel.GetSyncManager(Id);
 
         public Session()
@@ -46,7 +47,7 @@ namespace CYVIVEX.Tests.SyncHandler
             Provider = new DataProvider.DataProvider(new DataServiceObjectFactory(Id), null, null, Id);
             Kernel.Kernel.SetDataProvider(Provider);
             Kernel.Kernel.SetDocumentStorage(new DocumentMemoryStorage(Id));
-            Provider.Connect(new DataProviderSettings
+            Provider.Connect(Settings = new DataProviderSettings
             {
                 Application = "MRO", Context = "PLANT", ConnectionTimeOut = 10,
                 AuthProtocol = "http", AuthServer = "127.0.0.1", AuthPort = Server.Port, AuthService = ServiceSide.UsamService, AuthServiceConfig = ServiceConfig.SOAP11,

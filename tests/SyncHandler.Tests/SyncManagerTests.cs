@@ -137,6 +137,36 @@ namespace CYVIVEX.Tests.SyncHandler
         }
 
         [Fact]
+        public async Task ConnectedAgainTheSyncHandlerPollsOnlyThroughItsNewService()
+        {
+            using (var s = new Session())
+            {
+                await s.Start();
+                var handler = s.Sync.SyncHandler;
+                int reestablished = 0;
+                var first = new TaskCompletionSource<bool>();
+                s.Sync.ConnectionReestablished += () => { reestablished++; first.TrySetResult(true); };
+                s.Server.Down = true;
+
+                // A polling that runs goes on after the new connect and reports the service back.
+                handler.StartServicePolling(0, 50);
+                Assert.True(s.Provider.Connect(s.Settings));
+                s.Server.Down = false;
+                await Within(first.Task);
+                handler.StopServicePolling();
+
+                // Stopped after a new connect, no polling is left to report it again.
+                s.Server.Down = true;
+                handler.StartServicePolling(0, 50);
+                Assert.True(s.Provider.Connect(s.Settings));
+                handler.StopServicePolling();
+                s.Server.Down = false;
+                await Task.Delay(1000);
+                Assert.Equal(1, reestablished);
+            }
+        }
+
+        [Fact]
         public async Task AnObjectMovedToAnotherParentStaysLocal()
         {
             using (var s = new Session())

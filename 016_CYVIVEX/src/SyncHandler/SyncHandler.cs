@@ -95,13 +95,19 @@ namespace CYVIVEX.SyncHandler
 
         public void Initialize(ISyncManager syncMan, ISyncHandlerSettings settings, IDataFactory factory, IAuthenticationServiceSyncHandler authService, bool suspendOnOffline = true)
         {
+            // Initialized again (a second connect of the data provider), the old task execution stops
+            // and is detached (the sync manager starts the new one), and a running service polling
+            // stops here and goes on below, on the new data service.
+            if (m_taskexecution != null) { DetachTaskExecutionEvents(); m_taskexecution.StopTaskExecution(); }
+            var polling = m_servicePolling != null && m_servicePolling.IsPolling ? m_servicePolling : null;
+            if (polling != null) { StopServicePolling(); }
             SyncManager = syncMan;
             SuspendOnOffline = suspendOnOffline;
 
             State = TaskExecutionState.Undefined;
             m_settings = settings;
             // Every Initialize call builds a fresh data service, polling and task execution, so
-            // earlier tasks and subscriptions are not carried over.
+            // earlier tasks and SyncStateChanged subscriptions are not carried over.
             m_dataService = new DataServiceSyncHandler();
             m_dataService.Initialize(new DataServiceSettings()
             {
@@ -122,6 +128,7 @@ namespace CYVIVEX.SyncHandler
             m_taskexecution = new TaskExecution(m_dataService, m_authService, syncMan);
             // Events must be attached after m_taskexecution is created, or the attach is skipped.
             AttachTaskExecutionEvents();
+            if (polling != null) { StartServicePolling(polling.StableConnectionTimeSeconds, polling.PollingIntervalMSeconds); }
         }
 
         /// <summary>

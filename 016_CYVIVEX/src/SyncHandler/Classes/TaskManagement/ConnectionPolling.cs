@@ -24,6 +24,13 @@ namespace CYVIVEX.SyncHandler.Classes.TaskManagement
             m_dataServiceHandler = dataService;
         }
 
+        /// <summary>
+        /// True from the start of the polling until it is stopped or has reported the connection.
+        /// </summary>
+        public bool IsPolling { get { return m_connectionPollingEnabled; } }
+        public int StableConnectionTimeSeconds { get { return m_stableConnectionTimeSeconds; } }
+        public int PollingIntervalMSeconds { get { return m_pollingIntervalMSeconds; } }
+
         public virtual void StartConnectionPolling(int stableConnectionTimeSeconds, int pollingIntervalMSeconds)
         {
             // Clears the enabled flag so a loop from an earlier start exits at its next check;
