@@ -79,8 +79,11 @@ namespace CYVIVEX.MRO
         {
             // Reads only the cached status, so a work package that was never loaded or calculated
             // can never be confirmed.
-            if (wp != null && mroStatuses.ContainsKey(wp.UID))
-                return CanConfirmWorkPackage(mroStatuses[wp.UID] as IWorkPackageStatus);
+            lock (locker)
+            {
+                if (wp != null && mroStatuses.ContainsKey(wp.UID))
+                    return CanConfirmWorkPackage(mroStatuses[wp.UID] as IWorkPackageStatus);
+            }
             return false;
         }
 
@@ -432,8 +435,13 @@ namespace CYVIVEX.MRO
 
                 IMROStatus taskOwnerStatus;
                 // Reads the owner's cached status, so an owner that has not been cached yet does
-                // not lock its children.
-                if (mroStatuses.TryGetValue(taskOwner.UID, out taskOwnerStatus))
+                // not lock its children. Read under locker, since GetMROStatus gets here without it.
+                bool isCached;
+                lock (locker)
+                {
+                    isCached = mroStatuses.TryGetValue(taskOwner.UID, out taskOwnerStatus);
+                }
+                if (isCached)
                 {
                     if (taskOwnerStatus is IWorkPackageStatus)
                     {

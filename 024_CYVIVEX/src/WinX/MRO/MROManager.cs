@@ -108,8 +108,11 @@ namespace CYVIVEX.WinX.MRO
 		public bool CanConfirmWorkPackage(IWinXContent wp)
 		{
 			// Returns false when no status has been cached yet, for example before Initialize.
-			if (wp != null && mroStatuses.ContainsKey(wp.UID))
-				return CanConfirmWorkPackage(mroStatuses[wp.UID] as IWorkPackageStatus);
+			lock (locker)
+			{
+				if (wp != null && mroStatuses.ContainsKey(wp.UID))
+					return CanConfirmWorkPackage(mroStatuses[wp.UID] as IWorkPackageStatus);
+			}
 
 			return false;
 		}
@@ -614,7 +617,13 @@ namespace CYVIVEX.WinX.MRO
 					return true;
 
 				IMROStatus parentMroStatus;
-				if (mroStatuses.TryGetValue(parentTaskOwner.UID, out parentMroStatus))
+				// Read under locker, since GetMROStatus gets here without it.
+				bool isCached;
+				lock (locker)
+				{
+					isCached = mroStatuses.TryGetValue(parentTaskOwner.UID, out parentMroStatus);
+				}
+				if (isCached)
 				{
 					if (parentMroStatus is IWorkPackageStatus)
 						return (parentMroStatus as IWorkPackageStatus).IsLocked || (parentMroStatus as IWorkPackageStatus).WPOrgaStatus == ORGA_STATUS_FINISHED;
