@@ -114,10 +114,7 @@ namespace CYVIVEX.Tests.WinXLibrary
         public async Task DocumentStorageKeepsEditCopiesApartUntilTheyAreUploaded()
         {
             var files = new MemoryStorage();
-            Kernel.Kernel.HashUtils = Mock.Of<IHashUtils>();
-            Mock.Get(Kernel.Kernel.HashUtils).Setup(h => h.AreHashEqual(It.IsAny<byte[]>(), It.IsAny<byte[]>()))
-                .Returns<byte[], byte[]>((a, b) => a != null && b != null && a.SequenceEqual(b));
-            var storage = new DocumentStorage(files, "Docs");
+            var storage = DocumentStorageComparingByContent(files);
             var saved = new List<bool>();
             storage.DocumentSaved += (info, success) => saved.Add(success);
             var doc = new DocumentInfo { DocumentID = Guid.NewGuid(), FileEnding = "pdf" };
@@ -148,10 +145,7 @@ namespace CYVIVEX.Tests.WinXLibrary
         public async Task ARescanAfterTheEditIsRevertedFindsNoChangedDocument()
         {
             var files = new MemoryStorage();
-            Kernel.Kernel.HashUtils = Mock.Of<IHashUtils>();
-            Mock.Get(Kernel.Kernel.HashUtils).Setup(h => h.AreHashEqual(It.IsAny<byte[]>(), It.IsAny<byte[]>()))
-                .Returns<byte[], byte[]>((a, b) => a != null && b != null && a.SequenceEqual(b));
-            var storage = new DocumentStorage(files, "Docs");
+            var storage = DocumentStorageComparingByContent(files);
             var doc = new DocumentInfo { DocumentID = Guid.NewGuid(), FileEnding = "pdf" };
             await storage.SaveDocument(doc, new byte[] { 1, 2 });
             Assert.True(await storage.CreateCopyForEdit(doc));
@@ -165,6 +159,15 @@ namespace CYVIVEX.Tests.WinXLibrary
 
             Assert.False(storage.IsDocumentChanged(doc));
             Assert.Empty(storage.GetChangedDocuments());
+        }
+
+        // Document storage whose hash check compares the files' bytes.
+        static DocumentStorage DocumentStorageComparingByContent(MemoryStorage files)
+        {
+            Kernel.Kernel.HashUtils = Mock.Of<IHashUtils>();
+            Mock.Get(Kernel.Kernel.HashUtils).Setup(h => h.AreHashEqual(It.IsAny<byte[]>(), It.IsAny<byte[]>()))
+                .Returns<byte[], byte[]>((a, b) => a != null && b != null && a.SequenceEqual(b));
+            return new DocumentStorage(files, "Docs");
         }
     }
 }

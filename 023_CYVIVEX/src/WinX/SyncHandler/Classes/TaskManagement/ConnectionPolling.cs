@@ -32,7 +32,7 @@ namespace CYVIVEX.WinX.SyncHandler.Classes.TaskManagement
         }
 
         /// <summary>
-        /// True from the start of the polling until it is stopped or has reported the connection
+        /// True from the start of the polling until it is stopped or has reported the connection.
         /// </summary>
         public bool IsPolling { get { return m_connectionPollingEnabled; } }
         public int StableConnectionTimeSeconds { get { return m_stableConnectionTimeSeconds; } }
