@@ -214,6 +214,7 @@ namespace CYVIVEX.WinX.DataProvider
 			// concurrent call would overwrite them.
 			lock (DownloadLocker)
 			{
+				DocumentDownloadedResult = null;
 				using (var waitHandle = DocumentDownloadedWaitHandle = new AutoResetEvent(false))
 				{
 					DocumentDownloaded += new DocumentDownloadedHandler(DataProviderAwaitable_DocumentDownloaded);
@@ -240,6 +241,7 @@ namespace CYVIVEX.WinX.DataProvider
 
 			if(this.GetClassificationManager().GetFileDocumentClassification().FullfilledBy(newDocumentContent))
 			{
+				ContentCreatedResult = null;
 				using (var waitHandle = ContentCreatedWaitHandle = new AutoResetEvent(false))
 				{
 					ContentCreated += new ContentCreatedHandler(DataProviderAwaitable_ContentCreated);
